@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using System.Web.Http;
+using CalviNor.Utils;
+
+namespace CalviNor.Server.Controllers
+{
+    public class ConfigurationController : ApiController
+    {
+
+        public IEnumerable<object> Get()
+        {
+            IList<Object> list = new List<object>();
+            list.Add(Configuration.CurrentConfiguration);
+            return list;
+        }
+
+        public Configuration Base()
+        {
+            return Configuration.CurrentConfiguration;
+        }
+    }
+}

@@ -1,0 +1,105 @@
+using System;
+using System.IO;
+using System.Runtime.Serialization;
+using System.Xml.Serialization;
+using CalviNor.Utils;
+
+namespace CalviNor.Comunication.Configuration
+{
+    /// <summary>
+    /// Configuração do Serviço de Envio de sms
+    /// </summary>
+    [Serializable, DataContract]
+    public class Configuration
+    {
+        private static Configuration config = null;
+
+        [DataMemberAttribute]
+        public static string DefaultConfigFile => Path.Combine(ConfigurationBase.ApplicationConfigurationFolder, "Comunication.config");
+
+        [DataMemberAttribute]
+        public int ModemCOM { get; set; }
+        [DataMemberAttribute]
+        public int ModemBaudRate { get; set; }
+        [DataMemberAttribute]
+        public int ModemTimeOut { get; set; }
+        [DataMemberAttribute]
+        public int SMSMaxRetrySendingNumber { get; set; }
+        [DataMemberAttribute]
+        public int QuantityOfSMSSendSimultaneos { get; set; }
+        [DataMemberAttribute]
+        public string ModemSendAndReceiveCron { get; set; }
+
+        /// <summary>
+        /// Valores Default
+        /// </summary>
+        public Configuration()
+        {
+            ModemCOM = 18;
+            ModemBaudRate = 9600;
+            ModemTimeOut = 1000;
+            SMSMaxRetrySendingNumber = 3;
+            QuantityOfSMSSendSimultaneos = 100;
+            // Fires every 20 seconds, at seconds 0, 20 and 40.
+            ModemSendAndReceiveCron = "0/20 * * * * ?";
+        }
+
+        private static void Serialize(string file, Configuration configuration)
+        {
+            XmlSerializer serializer = new XmlSerializer(configuration.GetType());
+
+            // CreateText replaces any existing file.
+            StreamWriter files = File.CreateText(file);
+
+            serializer.Serialize(files, configuration);
+            files.Flush();
+            files.Close();
+        }
+
+        private static Configuration Deserialize(string file)
+        {
+            // XmlSerializer builds the object through the parameterless constructor, so elements
+            // missing from the file keep their default values.
+            XmlSerializer serializer = new XmlSerializer(typeof(Configuration));
+            StreamReader file1 = File.OpenText(file);
+            Configuration config = (Configuration)serializer.Deserialize(file1);
+            file1.Close();
+            return config;
+        }
+
+        /// <summary>
+        /// Guarda as configuraçoes em ficheiro
+        /// </summary>
+        public void Save()
+        {
+            Serialize(DefaultConfigFile, this);
+        }
+
+        /// <summary>
+        /// Configurações actuais
+        /// </summary>
+        public static Configuration CurrentConfiguration
+        {
+            get
+            {
+                try
+                {
+                    // Only the first successful read is cached; later edits to the file, or calls
+                    // to Save, do not change the instance returned here.
+                    if (config == null)
+                        config = Deserialize(Configuration.DefaultConfigFile);
+                    return config;
+                }
+                catch (Exception)
+                {
+                    // Any read failure, such as a missing file or invalid XML, falls back to the
+                    // defaults and overwrites the file with them. If saving also throws, the
+                    // exception leaves the getter.
+                    Configuration c = new Configuration();
+                    c.Save();
+                    return c;
+                }
+            }
+        }
+    }
+}

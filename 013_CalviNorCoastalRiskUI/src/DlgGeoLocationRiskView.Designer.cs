@@ -1,0 +1,102 @@
+namespace CalviNor.CoastalRisk.UI
+{
+    partial class DlgGeoLocationRiskView
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
+            this.kryptonDataGridViewGeoLocationRisk = new ComponentFactory.Krypton.Toolkit.KryptonDataGridView();
+            this.geoLocationViewBindingSource = new System.Windows.Forms.BindingSource(this.components);
+            this.labelPropertyDataGridViewTextBoxColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.dataGridViewTextBoxColumn1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            ((System.ComponentModel.ISupportInitialize)(this.panel1)).BeginInit();
+            this.panel1.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.kryptonDataGridViewGeoLocationRisk)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.geoLocationViewBindingSource)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // panel1
+            // 
+            this.panel1.Controls.Add(this.kryptonDataGridViewGeoLocationRisk);
+            this.panel1.Size = new System.Drawing.Size(736, 295);
+            // 
+            // kryptonDataGridViewGeoLocationRisk
+            // 
+            this.kryptonDataGridViewGeoLocationRisk.AllowUserToAddRows = false;
+            this.kryptonDataGridViewGeoLocationRisk.AllowUserToDeleteRows = false;
+            this.kryptonDataGridViewGeoLocationRisk.AllowUserToResizeRows = false;
+            this.kryptonDataGridViewGeoLocationRisk.AutoGenerateColumns = false;
+            this.kryptonDataGridViewGeoLocationRisk.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.Fill;
+            this.kryptonDataGridViewGeoLocationRisk.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            this.labelPropertyDataGridViewTextBoxColumn,
+            this.dataGridViewTextBoxColumn1});
+            this.kryptonDataGridViewGeoLocationRisk.DataSource = this.geoLocationViewBindingSource;
+            this.kryptonDataGridViewGeoLocationRisk.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.kryptonDataGridViewGeoLocationRisk.Location = new System.Drawing.Point(0, 0);
+            this.kryptonDataGridViewGeoLocationRisk.MultiSelect = false;
+            this.kryptonDataGridViewGeoLocationRisk.Name = "kryptonDataGridViewGeoLocationRisk";
+            this.kryptonDataGridViewGeoLocationRisk.ReadOnly = true;
+            this.kryptonDataGridViewGeoLocationRisk.RowHeadersVisible = false;
+            this.kryptonDataGridViewGeoLocationRisk.RowHeadersWidthSizeMode = System.Windows.Forms.DataGridViewRowHeadersWidthSizeMode.DisableResizing;
+            this.kryptonDataGridViewGeoLocationRisk.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
+            this.kryptonDataGridViewGeoLocationRisk.Size = new System.Drawing.Size(736, 295);
+            this.kryptonDataGridViewGeoLocationRisk.TabIndex = 0;
+            // 
+            // geoLocationViewBindingSource
+            // 
+            this.geoLocationViewBindingSource.DataSource = typeof(CalviNor.CoastalRisk.Business.GeoLocationView);
+            // 
+            // labelPropertyDataGridViewTextBoxColumn
+            // 
+            this.labelPropertyDataGridViewTextBoxColumn.DataPropertyName = "LabelProperty";
+            this.labelPropertyDataGridViewTextBoxColumn.HeaderText = "Location";
+            this.labelPropertyDataGridViewTextBoxColumn.Name = "labelPropertyDataGridViewTextBoxColumn";
+            this.labelPropertyDataGridViewTextBoxColumn.ReadOnly = true;
+            // 
+            // dataGridViewTextBoxColumn1
+            // 
+            this.dataGridViewTextBoxColumn1.DataPropertyName = "Value";
+            dataGridViewCellStyle1.Format = "N0";
+            dataGridViewCellStyle1.NullValue = null;
+            this.dataGridViewTextBoxColumn1.DefaultCellStyle = dataGridViewCellStyle1;
+            this.dataGridViewTextBoxColumn1.HeaderText = "Value";
+            this.dataGridViewTextBoxColumn1.Name = "dataGridViewTextBoxColumn1";
+            this.dataGridViewTextBoxColumn1.ReadOnly = true;
+            // 
+            // DlgGeoLocationRiskView
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
+            this.ClientSize = new System.Drawing.Size(736, 365);
+            this.HeaderText = "* Generated by code *";
+            this.KeyPreview = true;
+            this.Name = "DlgGeoLocationRiskView";
+            this.ShowBtnOkCancel = false;
+            this.Text = "Geo Location Risk Index";
+            this.Load += new System.EventHandler(this.DlgGeoLocationRisk_Load);
+            ((System.ComponentModel.ISupportInitialize)(this.panel1)).EndInit();
+            this.panel1.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.kryptonDataGridViewGeoLocationRisk)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.geoLocationViewBindingSource)).EndInit();
+            this.ResumeLayout(false);
+
+        }
+
+        private ComponentFactory.Krypton.Toolkit.KryptonDataGridView kryptonDataGridViewGeoLocationRisk;
+        private System.Windows.Forms.BindingSource geoLocationViewBindingSource;
+        private System.Windows.Forms.DataGridViewTextBoxColumn labelPropertyDataGridViewTextBoxColumn;
+        private System.Windows.Forms.DataGridViewTextBoxColumn dataGridViewTextBoxColumn1;
+    }
+}

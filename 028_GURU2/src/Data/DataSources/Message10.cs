@@ -1,0 +1,13 @@
+using GURU.Core.IO;
+
+namespace GURU2.Data.DataSources
+{
+    /// <summary>
+    /// No fields or reader are defined here.
+    /// </summary>
+    public class Message10 : NEXRADMessage
+    {
+        const int FILE_HEADER_SIZE = 24;
+        const int CTM_HEADER_SIZE = 12;
+    }
+}

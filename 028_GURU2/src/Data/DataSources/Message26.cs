@@ -1,0 +1,16 @@
+using GURU.Core.IO;
+using System;
+
+namespace GURU2.Data.DataSources
+{
+    /// <summary>
+    /// Writing is rejected for this message type.
+    /// </summary>
+    public class Message26 : NEXRADMessage
+    {
+        public override void Write(BinaryWriterBE bw)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}

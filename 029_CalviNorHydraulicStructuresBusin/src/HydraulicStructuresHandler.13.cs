@@ -1,0 +1,6 @@
+namespace CalviNor.HydraulicStructures.Business
+{
+    public static partial class HydraulicStructuresHandler
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using CalviNor.HydraulicStructures.Domain;
+using PT.FrameworkIntegration.DAL;
+
+namespace CalviNor.HydraulicStructures.DAL
+{
+	/// <summary>
+	/// Adds only a constructor; all data access is inherited from DALBase, bound to the given
+	/// session scope.
+	/// </summary>
+	public class CropDAL : DALBase<Crop>,ICropDAL
+	{
+		public CropDAL(ISessionScope sc)
+			: base(sc)
+		{
+		}
+		
+	}
+
+	
+}

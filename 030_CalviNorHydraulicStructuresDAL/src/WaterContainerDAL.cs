@@ -1,0 +1,19 @@
+using CalviNor.HydraulicStructures.Domain;
+using PT.FrameworkIntegration.DAL;
+
+namespace CalviNor.HydraulicStructures.DAL
+{
+	/// <summary>
+	/// Adds only a constructor; all data access is inherited from DALBase, bound to the given
+	/// session scope.
+	/// </summary>
+	public class WaterContainerDAL : DALBase<WaterContainer>,IWaterContainerDAL
+	{
+		public WaterContainerDAL(ISessionScope sc)
+			: base(sc)
+		{
+		}
+		
+	}
+	
+}

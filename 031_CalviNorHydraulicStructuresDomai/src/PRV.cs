@@ -1,0 +1,25 @@
+using System;
+using GeoAPI.Geometries;
+
+namespace CalviNor.HydraulicStructures.Domain
+{
+    /// <summary>
+    /// A valve at one point, built from an id, a description and a geometry.
+    /// </summary>
+    [Serializable]
+    public class PRV : Valve
+    {
+        #region Constructors
+
+        public PRV() {}
+
+        public PRV(int elementId, string description, IPoint geometry)
+        {
+            ElementId = elementId;
+            Description = description;
+            Geometry = geometry;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CalviNor.LogicalTests.Domain;
+using CalviNor.RiskManagement.DAL;
+using Common.Logging;
+using PT.FrameworkIntegration.DAL;
+
+namespace CalviNor.RiskManagement.Business
+{
+	/// <summary>
+	/// Risk provider that walks level tests from the highest key downward and returns the first
+	/// level whose test result is decided true.
+	/// </summary>
+	public sealed class TimeSeriesRiskManager : IRiskProvider
+	{
+      private PerformLogicalTestDelegate _performLogicalTests;
+      public PerformLogicalTestDelegate PerformLogicalTests { get { return _performLogicalTests; } set { _performLogicalTests = value; } }
+
+		public int GetRiskLevelAtArea(long areaAtRiskID , DateTime instant , IDictionary <int, ILogicalTest> logicalTests)
+		{
+			ILog log = LogManager.GetLogger (typeof(TimeSeriesRiskManager));
+
+			using (ISessionScope scope = BDManagerBaseClass.Instance.NewISessionScope (false)) {
+
+				IRiskManagementDAL riskManagementDAL = new RiskManagementDAL (scope);
+
+				/* Gets the AreaAtRiskID geometry */
+				var AreaAtRiskID = riskManagementDAL.AreaAtRisk.GetByID (areaAtRiskID);
+
+				   // Keys are visited downward from the largest and level 1 is never tested. Each
+				   // key below the maximum must be present, or the indexer throws
+				   // KeyNotFoundException. An empty dictionary throws on Max.
+				   for (int i = logicalTests.Keys.Max(); i > 1; i--)
+				   {
+					   var L = logicalTests[i];
+	               
+					   // A null entry for a level ends the walk with -1 rather than skipping to
+					   // the next lower level.
+					   if (L != null)
+						   {
+						   // The delegate must be assigned and must set CurrentResult on the test,
+						   // because the result is read from the test itself afterwards.
+						   PerformLogicalTests(L, AreaAtRiskID.Geometry, instant);
+						   LogicalTest.Results result = L.CurrentResult;
+
+							   if (result == LogicalTest.Results.True)
+								   return i;
+
+							   // Any False at a level stops the walk with -1. Only a result that
+							   // is neither True nor False moves on to the next lower level.
+							   if (result == LogicalTest.Results.False)
+								   return -1;
+						   }
+					   else
+						   return -1;
+				   }
+               
+				   // Reached only when every level above 1 ended undecided, so level 1 is the
+				   // default.
+				   return 1;
+			   }
+		}
+	}
+}

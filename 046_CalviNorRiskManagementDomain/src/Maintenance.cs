@@ -1,0 +1,71 @@
+using NHibernate.Mapping.Attributes;
+using System;
+using System.Linq;
+
+namespace CalviNor.RiskManagement.Domain
+{
+    /// <summary>
+    /// Class that represents a outdoor maintenance date.
+    /// </summary>
+    [Class(DynamicUpdate=true)]
+    public class Maintenance
+    {
+        #region Properties
+
+        #region Fields
+        long id;
+        DateTime maintenanceDate;
+        string description;
+        Outdoor outdoor;
+        #endregion
+        [Generator(1, Class = "native")]
+        [Id(Name = "ID")]
+        public virtual long ID
+        {
+            get { return id; }
+            set { id = value; }
+        }
+
+        [Property]
+        public virtual DateTime MaintenanceDate
+        {
+            get { return maintenanceDate; }
+            set { maintenanceDate = value; }
+        }
+
+        [Property(Length = 3999)]
+        public virtual string MaintenanceDescription
+        {
+            get { return description; }
+            // Strings longer than 4000 characters keep only their first 4000, and null is stored
+            // as null.
+            set { if (value != null) description = value.Substring(0, Math.Min(value.Length, 4000)); else description = value; }
+        }
+        #endregion
+
+        /// <summary>
+        /// Mapped NotNull, and the constructors leave it unset, so Outdoor must be assigned before
+        /// saving.
+        /// </summary>
+        [ManyToOne(Name = "Outdoor", Column = "MAINTENANCELIST_ID", NotNull = true)]
+        public virtual Outdoor Outdoor
+        {
+            get { return outdoor; }
+            set { outdoor = value; }
+        }
+
+        #region Constructors
+
+        public Maintenance()
+        {
+        }
+
+        public Maintenance(DateTime date,string description)
+        {
+            MaintenanceDate = date;
+            MaintenanceDescription = description;
+        }
+
+        #endregion
+    }
+}
