@@ -10,7 +10,7 @@ namespace PT.FrameworkIntegration.DAL
     /// </summary>
     public class BDManagerBaseClass
     {
-        public enum CompanyTypes { DalsaLio = 1, Caldetia = 2 }
+        public enum CompanyTypes { DalsaLio = 1, Caldetia = 2, calvinor = DalsaLio, ActionTelnovio = DalsaLio }
 
         static CompanyTypes companyType;
         /// <summary>
@@ -21,8 +21,14 @@ namespace PT.FrameworkIntegration.DAL
 
         static IBDManagerBaseClass _instance = null;
 
+        /// <summary>
+        /// Connection strings of the named databases that NewNamedISessionScope opens, by name.
+        /// </summary>
+        public static readonly System.Collections.Generic.Dictionary<string, string> NamedConnectionStrings = new System.Collections.Generic.Dictionary<string, string>();
+
         public static void CreateNamedBDManager(string name, string connectionString)
         {
+            lock (NamedConnectionStrings) NamedConnectionStrings[name] = connectionString;
         }
 
         /// <summary>

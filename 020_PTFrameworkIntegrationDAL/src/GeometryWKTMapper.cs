@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using NHibernate.UserTypes;
 using System.Data.SqlClient;
 using System.Data;
+using System.Data.Common;
+using NHibernate.Engine;
 using NHibernate.SqlTypes;
 using NetTopologySuite.IO;
 using NHibernate;
@@ -61,9 +63,9 @@ namespace PT.FrameworkIntegration.DAL
         /// <summary>
         /// Only the first column name is read; a database null yields a null geometry.
         /// </summary>
-        public object NullSafeGet(IDataReader rs, string[] names, object owner)
+        public object NullSafeGet(DbDataReader rs, string[] names, ISessionImplementor session, object owner)
         {
-            var obj = NHibernateUtil.String.NullSafeGet(rs, names[0]);
+            var obj = NHibernateUtil.String.NullSafeGet(rs, names[0], session);
             if (obj == null)
                 return null;
 
@@ -73,7 +75,7 @@ namespace PT.FrameworkIntegration.DAL
             return geometry;
         }
 
-        public void NullSafeSet(IDbCommand cmd, object value, int index)
+        public void NullSafeSet(DbCommand cmd, object value, int index, ISessionImplementor session)
         {
             IDataParameter parameter = ((IDataParameter)((IList)cmd.Parameters)[index]);
             if (value == null)

@@ -1,0 +1,72 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+
+namespace CalviNor.Utils
+{
+    /// <summary>
+    /// The folders where the programs keep their settings, data, temporary files and templates. Data lives in
+    /// the machine's common application data folder under the entry program's company and product names,
+    /// settings in its "Configurations" folder (the folders the studio opens to all users). Each folder is
+    /// created when it is first asked for.
+    /// </summary>
+    public class ConfigurationBase
+    {
+        private static string applicationDataFolder;
+
+        /// <summary>Root folder of the program's data; a program or test may point it elsewhere.</summary>
+        public static string ApplicationDataFolder
+        {
+            get
+            {
+                return CreateFolder(applicationDataFolder ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), CompanyName, ProductName));
+            }
+            set { applicationDataFolder = value; }
+        }
+
+        public static string ApplicationConfigurationFolder
+        {
+            get { return CreateFolder(Path.Combine(ApplicationDataFolder, "Configurations")); }
+        }
+
+        public static string ApplicationTemplatesFolder
+        {
+            get { return CreateFolder(Path.Combine(ApplicationDataFolder, "Templates")); }
+        }
+
+        public static string ApplicationTempFolder
+        {
+            get { return CreateFolder(Path.Combine(Path.GetTempPath(), CompanyName, ProductName)); }
+        }
+
+        private static Assembly EntryAssembly
+        {
+            get { return Assembly.GetEntryAssembly() ?? typeof(ConfigurationBase).Assembly; }
+        }
+
+        private static string CompanyName
+        {
+            get
+            {
+                var company = EntryAssembly.GetCustomAttribute<AssemblyCompanyAttribute>();
+                return company != null && company.Company.Length > 0 ? company.Company : Process.GetCurrentProcess().ProcessName;
+            }
+        }
+
+        private static string ProductName
+        {
+            get
+            {
+                var product = EntryAssembly.GetCustomAttribute<AssemblyProductAttribute>();
+                return product != null && product.Product.Length > 0 ? product.Product : EntryAssembly.GetName().Name;
+            }
+        }
+
+        private static string CreateFolder(string folder)
+        {
+            if (!Directory.Exists(folder)) Directory.CreateDirectory(folder);
+            return folder;
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+
+namespace CalviNor.Utils
+{
+    /// <summary>
+    /// A BindingList that a grid can sort by clicking a column header: the items are ordered by the value of
+    /// the column's property (IComparable values, nulls first).
+    /// </summary>
+    public class SortableBindingList<T> : BindingList<T>
+    {
+        private bool isSorted;
+        private PropertyDescriptor sortProperty;
+        private ListSortDirection sortDirection;
+
+        public SortableBindingList() { }
+
+        /// <summary>Binds to the list itself, so edits in the grid reach it.</summary>
+        public SortableBindingList(IList<T> list) : base(list) { }
+
+        public SortableBindingList(IEnumerable<T> items) : base(items.ToList()) { }
+
+        protected override bool SupportsSortingCore { get { return true; } }
+        protected override bool IsSortedCore { get { return isSorted; } }
+        protected override PropertyDescriptor SortPropertyCore { get { return sortProperty; } }
+        protected override ListSortDirection SortDirectionCore { get { return sortDirection; } }
+
+        protected override void ApplySortCore(PropertyDescriptor property, ListSortDirection direction)
+        {
+            var sorted = direction == ListSortDirection.Ascending
+                ? Items.OrderBy(item => property.GetValue(item), Comparer.Default).ToList()
+                : Items.OrderByDescending(item => property.GetValue(item), Comparer.Default).ToList();
+            for (int i = 0; i < sorted.Count; i++) Items[i] = sorted[i];
+
+            sortProperty = property;
+            sortDirection = direction;
+            isSorted = true;
+            OnListChanged(new ListChangedEventArgs(ListChangedType.Reset, -1));
+        }
+
+        protected override void RemoveSortCore()
+        {
+            isSorted = false;
+            sortProperty = null;
+        }
+
+        private class Comparer : IComparer<object>
+        {
+            public static readonly Comparer Default = new Comparer();
+
+            public int Compare(object x, object y)
+            {
+                return System.Collections.Comparer.Default.Compare(x, y);
+            }
+        }
+    }
+}

@@ -1,0 +1,192 @@
+// Stand-in for the Krypton Toolkit's simple controls: each one is the Windows Forms control of the
+// same kind, with Krypton's Values (text and image) and style properties on top.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace ComponentFactory.Krypton.Toolkit
+{
+    internal static class Content
+    {
+        /// <summary>Values of a button-like control: the image goes left of the text.</summary>
+        internal static ContentValues For(ButtonBase b)
+        {
+            ContentValues v = null;
+            v = new ContentValues(() => b.Text, t => b.Text = t, () =>
+            {
+                b.Image = v.Image;
+                b.ImageAlign = ContentAlignment.MiddleLeft;
+                b.TextImageRelation = TextImageRelation.ImageBeforeText;
+            });
+            return v;
+        }
+    }
+
+    public class KryptonLabel : Label
+    {
+        private LabelStyle labelStyle;
+
+        public KryptonLabel()
+        {
+            AutoSize = true;
+            Values = new ContentValues(() => Text, t => Text = t, () =>
+            {
+                Image = Values.Image;
+                ImageAlign = ContentAlignment.MiddleLeft;
+            });
+        }
+
+        public ContentValues Values { get; }
+
+        public LabelStyle LabelStyle
+        {
+            get { return labelStyle; }
+            set
+            {
+                labelStyle = value;
+                Font = new Font(Font, value == LabelStyle.BoldControl ? FontStyle.Bold : FontStyle.Regular);
+            }
+        }
+    }
+
+    public class KryptonButton : Button
+    {
+        public KryptonButton() { Values = Content.For(this); }
+        public ContentValues Values { get; }
+    }
+
+    public class KryptonCheckButton : CheckBox
+    {
+        public KryptonCheckButton()
+        {
+            Appearance = Appearance.Button;
+            TextAlign = ContentAlignment.MiddleCenter;
+            Values = Content.For(this);
+        }
+
+        public ContentValues Values { get; }
+    }
+
+    public class KryptonCheckBox : CheckBox
+    {
+        private LabelStyle labelStyle;
+
+        public KryptonCheckBox()
+        {
+            AutoSize = true;
+            Values = Content.For(this);
+        }
+
+        public ContentValues Values { get; }
+
+        public LabelStyle LabelStyle
+        {
+            get { return labelStyle; }
+            set
+            {
+                labelStyle = value;
+                Font = new Font(Font, value == LabelStyle.BoldControl ? FontStyle.Bold : FontStyle.Regular);
+            }
+        }
+    }
+
+    public class KryptonRadioButton : RadioButton
+    {
+        public KryptonRadioButton()
+        {
+            AutoSize = true;
+            Values = Content.For(this);
+        }
+
+        public ContentValues Values { get; }
+    }
+
+    /// <summary>A button that drops its KryptonContextMenu below itself when clicked.</summary>
+    public class KryptonDropButton : Button
+    {
+        public KryptonDropButton() { Values = Content.For(this); }
+
+        public ContentValues Values { get; }
+        public bool Splitter { get; set; } = true;
+        public KryptonContextMenu KryptonContextMenu { get; set; }
+
+        protected override void OnClick(EventArgs e)
+        {
+            base.OnClick(e);
+            KryptonContextMenu?.Show(this, new Point(0, Height));
+        }
+    }
+
+    public class KryptonTextBox : TextBox
+    {
+    }
+
+    public class KryptonComboBox : ComboBox, ISupportInitialize
+    {
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+
+    public class KryptonNumericUpDown : NumericUpDown
+    {
+    }
+
+    public class KryptonDomainUpDown : DomainUpDown
+    {
+    }
+
+    public class KryptonCheckedListBox : CheckedListBox
+    {
+    }
+
+    /// <summary>Date picker; ValueNullable is DBNull while its check box is cleared.</summary>
+    public class KryptonDateTimePicker : DateTimePicker
+    {
+        public DateTime CalendarTodayDate { get; set; } = DateTime.Today;
+
+        public object ValueNullable
+        {
+            get { return !ShowCheckBox || Checked ? (object)Value : DBNull.Value; }
+            set
+            {
+                if (value is DateTime)
+                {
+                    Value = (DateTime)value;
+                    Checked = true;
+                }
+                else
+                    Checked = false;
+            }
+        }
+    }
+
+    public class KryptonRichTextBox : RichTextBox
+    {
+        public KryptonRichTextBox()
+        {
+            StateNormal = new PaletteState();
+            StateNormal.Changed = () => BorderStyle = StateNormal.Border.Draw == InheritBool.False ? BorderStyle.None : BorderStyle.FixedSingle;
+        }
+
+        public PaletteState StateNormal { get; }
+    }
+
+    public class KryptonSeparator : Splitter, ISupportInitialize
+    {
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+
+    public class KryptonTreeView : TreeView
+    {
+        public PaletteBackStyle BackStyle { get; set; }
+        public new PaletteBorderStyle BorderStyle { get; set; }
+        public ButtonStyle ItemStyle { get; set; }
+    }
+
+    public class KryptonTreeNode : TreeNode
+    {
+        public KryptonTreeNode(string text) : base(text) { }
+    }
+}
