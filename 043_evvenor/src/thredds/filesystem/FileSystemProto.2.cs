@@ -84,7 +84,7 @@ namespace thredds.filesystem {
 				[global::IKVM.Attributes.LineNumberTable(2219)]
 				[global::IKVM.Attributes.NameSig("clear", "()Lcom.google.protobuf.MessageLite$Builder;")]
 				[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Synthetic)]
-				public new global::com.google.protobuf.MessageLite.Builder __ncf3599c2f6a0d24b1ef6a699() {
+				public new global::com.google.protobuf.MessageLite.Builder clearAsMessageLiteBuilder() {
 					return this.clear();
 				}
 				
@@ -104,7 +104,7 @@ namespace thredds.filesystem {
 				[global::IKVM.Attributes.LineNumberTable(2219)]
 				[global::IKVM.Attributes.NameSig("getDefaultInstanceForType", "()Lcom.google.protobuf.Message;")]
 				[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Synthetic)]
-				public new global::com.google.protobuf.Message __n9c734c7d9ca7f4af762bec1e() {
+				public new global::com.google.protobuf.Message getDefaultInstanceForTypeAsMessage() {
 					return this.getDefaultInstanceForType();
 				}
 				
@@ -116,7 +116,7 @@ namespace thredds.filesystem {
 				[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Synthetic)]
 				[global::IKVM.Attributes.Throws(new string[] {
 					"java.io.IOException"})]
-				public new global::com.google.protobuf.AbstractMessageLite.Builder __n6de6e4907d57b2d872625f2f(global::com.google.protobuf.CodedInputStream x0, global::com.google.protobuf.ExtensionRegistryLite x1) {
+				public new global::com.google.protobuf.AbstractMessageLite.Builder mergeFromAsAbstractMessageLiteBuilder(global::com.google.protobuf.CodedInputStream x0, global::com.google.protobuf.ExtensionRegistryLite x1) {
 					return this.mergeFrom(x0, x1);
 				}
 				
@@ -125,7 +125,7 @@ namespace thredds.filesystem {
 				[global::IKVM.Attributes.LineNumberTable(2219)]
 				[global::IKVM.Attributes.NameSig("clone", "()Lcom.google.protobuf.AbstractMessageLite$Builder;")]
 				[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Synthetic)]
-				public new global::com.google.protobuf.AbstractMessageLite.Builder __n5a29863c39811c002e3c2751() {
+				public new global::com.google.protobuf.AbstractMessageLite.Builder cloneAsAbstractMessageLiteBuilder() {
 					return this.clone();
 				}
 				
@@ -136,7 +136,7 @@ namespace thredds.filesystem {
 				[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Final | global::IKVM.Attributes.Modifiers.Synthetic)]
 				[global::IKVM.Attributes.Throws(new string[] {
 					"java.lang.CloneNotSupportedException"})]
-				public new object __n5a29863c39811c002e3c2751() {
+				public new object cloneAsObject() {
 					// This variant carries the java.lang.Object clone signature. It therefore
 					// declares CloneNotSupportedException, even though it only forwards to clone.
 					return this.clone();
@@ -148,7 +148,7 @@ namespace thredds.filesystem {
 				/// </summary>
 				[global::IKVM.Attributes.HideFromJava]
 				global::com.google.protobuf.Message com.google.protobuf.MessageOrBuilder.getDefaultInstanceForType() {
-					return this.__n9c734c7d9ca7f4af762bec1e();
+					return this.getDefaultInstanceForTypeAsMessage();
 				}
 				
 				[global::IKVM.Attributes.HideFromJava]

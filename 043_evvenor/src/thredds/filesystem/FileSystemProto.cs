@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using IKVM.Attributes;
-using IKVM.Runtime;
 
 namespace thredds.filesystem
 {

@@ -67,7 +67,7 @@ namespace evvenor.nc2.stream
 					return NcStreamProto.bdy();
 				}
 
-				protected override com.google.protobuf.GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable()
+				protected internal override com.google.protobuf.GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable()
 				{
 					return NcStreamProto.bfk();
 				}

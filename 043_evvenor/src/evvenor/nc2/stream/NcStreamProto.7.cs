@@ -237,7 +237,7 @@ namespace evvenor.nc2.stream
             [global::IKVM.Attributes.LineNumberTableAttribute((ushort)1901)]
             [global::IKVM.Attributes.ThrowsAttribute(new string[] {
             "java.io.ObjectStreamException"})]
-            protected override object writeReplace()
+            protected internal override object writeReplace()
             {
                 // Defers to GeneratedMessage for the object Java serialization writes in place of
                 // this one.
@@ -365,17 +365,17 @@ namespace evvenor.nc2.stream
             /// created eagerly.
             /// </summary>
             [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Static)]
-            internal static bool alwaysUseFieldBuildersOnInit()
+            internal static bool useFieldBuilders()
             {
                 return global::com.google.protobuf.GeneratedMessage.alwaysUseFieldBuilders;
             }
 
             [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Static)]
             [global::IKVM.Attributes.LineNumberTableAttribute((ushort)1609)]
-            internal static object accessSetName(global::evvenor.nc2.stream.NcStreamProto.Variable variable, object value)
+            internal static object setNameField(global::evvenor.nc2.stream.NcStreamProto.Variable variable, object value)
             {
                 // The access setters assign fields directly and touch no presence bits. The bit
-                // field is set separately through accessSetBitField, so both must be applied
+                // field is set separately through setBitField0, so both must be applied
                 // together to give a consistent message.
                 variable.name_ = value;
                 return value;
@@ -383,7 +383,7 @@ namespace evvenor.nc2.stream
 
             [global::IKVM.Attributes.LineNumberTableAttribute((ushort)1609)]
             [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Static)]
-            internal static global::evvenor.nc2.stream.NcStreamProto.DataType accessSetDataType(global::evvenor.nc2.stream.NcStreamProto.Variable variable, global::evvenor.nc2.stream.NcStreamProto.DataType value)
+            internal static global::evvenor.nc2.stream.NcStreamProto.DataType setDataTypeField(global::evvenor.nc2.stream.NcStreamProto.Variable variable, global::evvenor.nc2.stream.NcStreamProto.DataType value)
             {
                 variable.dataType_ = value;
                 return value;
@@ -391,7 +391,7 @@ namespace evvenor.nc2.stream
 
             [global::IKVM.Attributes.LineNumberTableAttribute((ushort)1609)]
             [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Static)]
-            internal static global::java.util.List accessSetShape(global::evvenor.nc2.stream.NcStreamProto.Variable variable, global::java.util.List value)
+            internal static global::java.util.List setShapeField(global::evvenor.nc2.stream.NcStreamProto.Variable variable, global::java.util.List value)
             {
                 variable.shape_ = value;
                 return value;
@@ -399,7 +399,7 @@ namespace evvenor.nc2.stream
 
             [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Static)]
             [global::IKVM.Attributes.LineNumberTableAttribute((ushort)1609)]
-            internal static global::java.util.List accessSetAtts(global::evvenor.nc2.stream.NcStreamProto.Variable variable, global::java.util.List value)
+            internal static global::java.util.List setAttsField(global::evvenor.nc2.stream.NcStreamProto.Variable variable, global::java.util.List value)
             {
                 variable.atts_ = value;
                 return value;
@@ -407,7 +407,7 @@ namespace evvenor.nc2.stream
 
             [global::IKVM.Attributes.LineNumberTableAttribute((ushort)1609)]
             [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Static)]
-            internal static bool accessSetUnsigned(global::evvenor.nc2.stream.NcStreamProto.Variable variable, bool value)
+            internal static bool setUnsignedField(global::evvenor.nc2.stream.NcStreamProto.Variable variable, bool value)
             {
                 variable.unsigned_ = value;
                 return value;
@@ -415,7 +415,7 @@ namespace evvenor.nc2.stream
 
             [global::IKVM.Attributes.LineNumberTableAttribute((ushort)1609)]
             [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Static)]
-            internal static global::com.google.protobuf.ByteString accessSetData(global::evvenor.nc2.stream.NcStreamProto.Variable variable, global::com.google.protobuf.ByteString value)
+            internal static global::com.google.protobuf.ByteString setDataField(global::evvenor.nc2.stream.NcStreamProto.Variable variable, global::com.google.protobuf.ByteString value)
             {
                 variable.data_ = value;
                 return value;
@@ -423,7 +423,7 @@ namespace evvenor.nc2.stream
 
             [global::IKVM.Attributes.LineNumberTableAttribute((ushort)1609)]
             [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Static)]
-            internal static object accessSetEnumType(global::evvenor.nc2.stream.NcStreamProto.Variable variable, object value)
+            internal static object setEnumTypeField(global::evvenor.nc2.stream.NcStreamProto.Variable variable, object value)
             {
                 variable.enumType_ = value;
                 return value;
@@ -431,7 +431,7 @@ namespace evvenor.nc2.stream
 
             [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Static)]
             [global::IKVM.Attributes.LineNumberTableAttribute((ushort)1609)]
-            internal static global::java.util.List accessSetDimIndex(global::evvenor.nc2.stream.NcStreamProto.Variable variable, global::java.util.List value)
+            internal static global::java.util.List setDimIndexField(global::evvenor.nc2.stream.NcStreamProto.Variable variable, global::java.util.List value)
             {
                 variable.dimIndex_ = value;
                 return value;
@@ -439,7 +439,7 @@ namespace evvenor.nc2.stream
 
             [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Static)]
             [global::IKVM.Attributes.LineNumberTableAttribute((ushort)1609)]
-            internal static int accessSetBitField(global::evvenor.nc2.stream.NcStreamProto.Variable variable, int value)
+            internal static int setBitField0(global::evvenor.nc2.stream.NcStreamProto.Variable variable, int value)
             {
                 // This replaces all presence bits at once. Any bit left out reads as unset, and
                 // its field is skipped when writing.
@@ -449,7 +449,7 @@ namespace evvenor.nc2.stream
 
             [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Static)]
             [global::IKVM.Attributes.LineNumberTableAttribute((ushort)1609)]
-            internal static global::java.util.List accessGetShape(global::evvenor.nc2.stream.NcStreamProto.Variable variable)
+            internal static global::java.util.List getShapeField(global::evvenor.nc2.stream.NcStreamProto.Variable variable)
             {
                 // Exposes the live list to the builder. Changes made through it are visible in
                 // this message.
@@ -457,27 +457,27 @@ namespace evvenor.nc2.stream
             }
 
             [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Static)]
-            internal static bool alwaysUseFieldBuildersForShape()
+            internal static bool useShapeFieldBuilder()
             {
                 return global::com.google.protobuf.GeneratedMessage.alwaysUseFieldBuilders;
             }
 
             [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Static)]
             [global::IKVM.Attributes.LineNumberTableAttribute((ushort)1609)]
-            internal static global::java.util.List accessGetAtts(global::evvenor.nc2.stream.NcStreamProto.Variable variable)
+            internal static global::java.util.List getAttsField(global::evvenor.nc2.stream.NcStreamProto.Variable variable)
             {
                 return variable.atts_;
             }
 
             [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Static)]
-            internal static bool alwaysUseFieldBuildersForAtts()
+            internal static bool useAttsFieldBuilder()
             {
                 return global::com.google.protobuf.GeneratedMessage.alwaysUseFieldBuilders;
             }
 
             [global::IKVM.Attributes.LineNumberTableAttribute((ushort)1609)]
             [global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Synthetic | global::IKVM.Attributes.Modifiers.Static)]
-            internal static global::java.util.List accessGetDimIndex(global::evvenor.nc2.stream.NcStreamProto.Variable variable)
+            internal static global::java.util.List getDimIndexField(global::evvenor.nc2.stream.NcStreamProto.Variable variable)
             {
                 return variable.dimIndex_;
             }

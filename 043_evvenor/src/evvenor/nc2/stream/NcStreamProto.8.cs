@@ -144,7 +144,7 @@ namespace evvenor.nc2.stream
                 {
                     "com.google.protobuf.InvalidProtocolBufferException"
                 })]
-                internal static Variable buildParsedFrom(Builder builder)
+                internal static Variable accessBuildParsed(Builder builder)
                 {
                     return builder.buildParsed();
                 }
@@ -408,7 +408,7 @@ namespace evvenor.nc2.stream
                 [LineNumberTable(1984)]
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 [Modifiers(Modifiers.Synthetic)]
-                internal Builder(GeneratedMessage.BuilderParent builderParent, AccessMarker marker)
+                internal Builder(GeneratedMessage.BuilderParent builderParent, global::hl marker)
                     : this(builderParent)
                 {
                 }

@@ -62,7 +62,7 @@ namespace evvenor.nc2.stream
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.NameSig("toBuilder", "()Lcom.google" +
 				".protobuf.MessageLite$Builder;")]
-			public new com.google.protobuf.MessageLite.Builder __n6d8585a04abcb6470d26aa06()
+			public new com.google.protobuf.MessageLite.Builder toBuilderAsMessageLiteBuilder()
 			{
 				return toBuilder();
 			}
@@ -72,7 +72,7 @@ namespace evvenor.nc2.stream
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.NameSig("newBuilderForType", "()Lcom" +
 				".google.protobuf.MessageLite$Builder;")]
-			public new com.google.protobuf.MessageLite.Builder __n19d7ef6c9e27195ab72dcbd4()
+			public new com.google.protobuf.MessageLite.Builder newBuilderForTypeAsMessageLiteBuilder()
 			{
 				return newBuilderForType();
 			}
@@ -92,7 +92,7 @@ namespace evvenor.nc2.stream
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.NameSig("getDefaultInstanceForType", 
 				"()Lcom.google.protobuf.Message;")]
-			public new com.google.protobuf.Message __n9c734c7d9ca7f4af762bec1e()
+			public new com.google.protobuf.Message getDefaultInstanceForTypeAsMessage()
 			{
 				return getDefaultInstanceForType();
 			}
@@ -557,7 +557,7 @@ namespace evvenor.nc2.stream
 				[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
 				[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				[global::IKVM.Attributes.NameSig("clear", "()Lcom.google.protobuf.AbstractMessage$Builder;")]
-				public new com.google.protobuf.AbstractMessage.Builder __ncf3599c2f6a0d24b1ef6a699()
+				public new com.google.protobuf.AbstractMessage.Builder clearAsAbstractMessageBuilder()
 				{
 					return clear();
 				}
@@ -566,7 +566,7 @@ namespace evvenor.nc2.stream
 				[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
 				[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				[global::IKVM.Attributes.NameSig("clone", "()Lcom.google.protobuf.AbstractMessage$Builder;")]
-				public new com.google.protobuf.AbstractMessage.Builder __n5a29863c39811c002e3c2751()
+				public new com.google.protobuf.AbstractMessage.Builder cloneAsAbstractMessageBuilder()
 				{
 					return clone();
 				}
@@ -579,7 +579,7 @@ namespace evvenor.nc2.stream
 					"r;")]
 				[global::IKVM.Attributes.Throws(new string[] {
 					"java.io.IOException"})]
-				public new com.google.protobuf.Message.Builder __n6de6e4907d57b2d872625f2f(com.google.protobuf.CodedInputStream input, com.google.protobuf.ExtensionRegistryLite extensionRegistry)
+				public new com.google.protobuf.Message.Builder mergeFromAsMessageBuilder(com.google.protobuf.CodedInputStream input, com.google.protobuf.ExtensionRegistryLite extensionRegistry)
 				{
 					return mergeFrom(input, extensionRegistry);
 				}
@@ -588,7 +588,7 @@ namespace evvenor.nc2.stream
 				[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
 				[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				[global::IKVM.Attributes.NameSig("clone", "()Lcom.google.protobuf.Message$Builder;")]
-				public new com.google.protobuf.Message.Builder __n5a29863c39811c002e3c2751()
+				public new com.google.protobuf.Message.Builder cloneAsMessageBuilder()
 				{
 					return clone();
 				}

@@ -82,14 +82,14 @@ namespace evvenor.nc2.ft.point.remote
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public static Descriptors.Descriptor getDescriptor()
 				{
-					return PointStreamProto.internal_static_evvenor_nc2_ft_point_remote_PointFeatureCollection_descriptor;
+					return PointStreamProto.internal_static_pointStream_PointFeatureCollection_descriptor;
 				}
 
 				[LineNumberTableAttribute(2314)]
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable()
 				{
-					return PointStreamProto.internal_static_evvenor_nc2_ft_point_remote_PointFeatureCollection_fieldAccessorTable;
+					return PointStreamProto.internal_static_pointStream_PointFeatureCollection_fieldAccessorTable;
 				}
 
 				[LineNumberTableAttribute((ushort)2356)]

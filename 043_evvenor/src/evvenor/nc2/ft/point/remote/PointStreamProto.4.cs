@@ -2,7 +2,7 @@ using System;
 
 namespace evvenor.nc2.ft.point.remote
 {
-	public sealed partial class PointStreamProto : global::System.Object
+	public sealed partial class PointStreamProto : java.lang.Object
 	{
 		public sealed partial class PointFeature : global::com.google.protobuf.GeneratedMessage, global::com.google.protobuf.MessageOrBuilder, global::com.google.protobuf.MessageLiteOrBuilder, PointStreamProto.PointFeatureOrBuilder
 		{
