@@ -261,7 +261,7 @@ namespace CalviNor.Models.MohidRiver.NumericalModel
                 enterData.GetData("SUCCESSFUL", ref flag);
                 if (flag)
                 {
-                    this.ExitStatus = ModelEngineExitStatus.Successful;
+                    this.ExitStatus = ModelEngineExitStatus.Success;
                 }
                 else
                 {

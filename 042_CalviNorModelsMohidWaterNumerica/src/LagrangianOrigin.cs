@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CalviNor.Models.AWOM.Hydrodynamic;
 
 namespace CalviNor.Models.MohidWater.NumericalModel.Modules
 {

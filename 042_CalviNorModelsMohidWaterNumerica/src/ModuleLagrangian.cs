@@ -348,7 +348,7 @@ namespace CalviNor.Models.MohidWater.NumericalModel.Modules
                         if (file.GetData("MOVEMENT", ref fbfilename)) lagrangianOrigin.Movement = fbfilename;
                         if (file.GetData("VARVELHX", ref doubleValue)) lagrangianOrigin.VarVelHX = doubleValue;
                         if (file.GetData("VARVELH", ref doubleValue)) lagrangianOrigin.VarVelH = doubleValue;
-                        if (file.GetData("TURBV", ref fbfilename)) lagrangianOrigin.TurbV = fbfilename;
+                        if (file.GetData("TURB_V", ref fbfilename)) lagrangianOrigin.TurbV = fbfilename;
 
                         // An origin must have a location. POSITION_COORDINATES wins when both keys
                         // are present, and POSITION_CELLS is only consulted when coordinates are

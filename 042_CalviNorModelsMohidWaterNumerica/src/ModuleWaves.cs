@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using CalviNor.Models.MohidWater.NumericalModel.Base;
-using CalviNor.Models.MohidWater.WorkPackage;
 using CalviNor.Utils;
 
 namespace CalviNor.Models.MohidWater.NumericalModel.Modules

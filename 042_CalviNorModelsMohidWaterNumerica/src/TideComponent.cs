@@ -1,5 +1,3 @@
-using CalviNor.Models.MohidWater.NumericalModel.Base;
-using CalviNor.Models.MohidWater.WorkPackage;
 using CalviNor.Utils;
 
 namespace CalviNor.Models.MohidWater.NumericalModel.Modules

@@ -1,4 +1,3 @@
-using CalviNor.Models.MohidWater.NumericalModel.Base;
 
 namespace CalviNor.Models.MohidWater.NumericalModel.Modules
 {

@@ -624,7 +624,7 @@ namespace MOHID.Operational.Business
                 // ending without errors returns the model log as the error text.
                 modelEngine.ExecuteEngine(modelRun.ModelDomain.WorkingDirectory, 0);
 
-                if (modelEngine.ExitStatus != ModelEngineExitStatus.EndWithOutErrors)
+                if (modelEngine.ExitStatus != ModelEngineExitStatus.Success)
                 {
                     error = modelEngine.ModelLog;
                 }

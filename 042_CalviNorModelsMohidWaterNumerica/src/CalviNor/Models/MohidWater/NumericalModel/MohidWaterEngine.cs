@@ -251,7 +251,7 @@ namespace CalviNor.Models.MohidWater.NumericalModel
                     ed.GetData("SUCCESSFUL", ref success);
 
                     if (success)
-                        ExitStatus = ModelEngineExitStatus.Sucess;
+                        ExitStatus = ModelEngineExitStatus.Success;
                     else
                         ExitStatus = ModelEngineExitStatus.ModelError;
                 }

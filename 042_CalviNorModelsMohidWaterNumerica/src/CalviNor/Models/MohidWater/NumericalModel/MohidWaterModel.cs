@@ -115,7 +115,7 @@ namespace CalviNor.Models.MohidWater.NumericalModel
             // reading DataFileName throws. If there are two, SingleOrDefault throws.
             IModuleInSimulation modelMIS = moduleInSimulations.Where(m => m.NumericalModule.Name == "Model").SingleOrDefault();
 
-            // The Model file is written first with the timing keys. CreateDefaultModuleDataFile
+            // The Model file is written first with the timing keys. CreateDefaultModuleFile
             // then reads it back for "Model" and wraps it in the sample header and footer.
             // Swapping these steps would lose the timing keys.
             using (EnterData IN_MODEL = new EnterData(modelMIS.DataFileName, FileAccess.Write, true))
@@ -135,7 +135,7 @@ namespace CalviNor.Models.MohidWater.NumericalModel
 
             foreach (IModuleInSimulation mis in moduleInSimulations)
             {
-                CreateDefaultModuleDataFile(mis.DataFileName, mis.NumericalModule.Name);
+                CreateDefaultModuleFile(mis.DataFileName, mis.NumericalModule.Name);
             }
         }
 
@@ -144,7 +144,7 @@ namespace CalviNor.Models.MohidWater.NumericalModel
         /// a footer. Modules with no template here get only the header and footer, and "Model"
         /// reuses whatever file already sits at path.
         /// </summary>
-        internal static void CreateDefaultModuleDataFile(string path, string moduleName)
+        internal static void CreateDefaultModuleFile(string path, string moduleName)
         {
             StringBuilder content = new StringBuilder("!MOHID Studio Sample Data File\r\n");
 

@@ -115,7 +115,7 @@ namespace CalviNor.Models.MohidWater.NumericalModel
         {
             // The arguments are passed in reverse order, path first. The file is named from
             // moduleName, not from this instance's Name.
-            MohidWaterModel.CreateDefaultModuleDataFile(path, moduleName);
+            MohidWaterModel.CreateDefaultModuleFile(path, moduleName);
         }
 
         /// <summary>
