@@ -23,7 +23,7 @@ namespace CalviNor.Server
             try
             {
                 var catalog = new AggregateCatalog();
-                catalog.Catalogs.Add(new DirectoryCatalog(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "*plugin*"));
+                catalog.Catalogs.Add(new DirectoryCatalog(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "*Plugin*"));
 
                 //Create the CompositionContainer with the parts in the catalog
                 var container = new CompositionContainer(catalog);

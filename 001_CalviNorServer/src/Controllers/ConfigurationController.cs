@@ -11,13 +11,13 @@ namespace CalviNor.Server.Controllers
         public IEnumerable<object> Get()
         {
             IList<Object> list = new List<object>();
-            list.Add(Configuration.CurrentConfiguration);
+            list.Add(CalviNor.Utils.Configuration.CurrentConfiguration);
             return list;
         }
 
         public Configuration Base()
         {
-            return Configuration.CurrentConfiguration;
+            return CalviNor.Utils.Configuration.CurrentConfiguration;
         }
     }
 }

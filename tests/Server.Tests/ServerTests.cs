@@ -1,0 +1,173 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using CalviNor.BDManager;
+using CalviNor.Generic.UI.Controls;
+using CalviNor.Server;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Server.Tests
+{
+    /// <summary>
+    /// Runs the server program with -console, on a free port and the test database, until it is disposed (Enter).
+    /// </summary>
+    public sealed class ServerFixture : IDisposable
+    {
+        private readonly DatabaseFixture database = new DatabaseFixture();
+        private readonly Process process;
+        public readonly HttpClient Client = new HttpClient();
+
+        public ServerFixture()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+
+            string folder = AppDomain.CurrentDomain.BaseDirectory;
+            string configFile = Path.Combine(folder, "CalviNor.Server.exe.config");
+            XDocument config = XDocument.Load(configFile);
+            config.Descendants("add").Single(a => (string)a.Attribute("key") == "REST API Port").SetAttributeValue("value", port);
+            config.Descendants("add").Single(a => (string)a.Attribute("name") == "CalviNor").SetAttributeValue("connectionString", database.ConnectionString);
+            config.Save(configFile);
+
+            var start = new ProcessStartInfo("mono", "CalviNor.Server.exe -console")
+            {
+                WorkingDirectory = folder,
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true
+            };
+            start.EnvironmentVariables["GSMCOMM_DEVICES"] = Path.Combine(Path.GetTempPath(), "no-modem");
+            process = Process.Start(start);
+            process.OutputDataReceived += (s, e) => { };
+            process.BeginOutputReadLine();
+
+            Client.BaseAddress = new Uri("http://localhost:" + port + "/api/");
+            Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("user:password")));
+            for (int i = 0; i < 120 && !Get("ServerManager/list").Contains(SmsPlugin); i++)
+                Thread.Sleep(500);
+        }
+
+        public const string SmsPlugin = "SMS Send and Receive Plugin";
+
+        /// <summary>The body of a GET, or the status code when it fails.</summary>
+        public string Get(string path)
+        {
+            try
+            {
+                HttpResponseMessage response = Client.GetAsync(path).Result;
+                return response.IsSuccessStatusCode ? response.Content.ReadAsStringAsync().Result : ((int)response.StatusCode).ToString();
+            }
+            catch (AggregateException)
+            {
+                return "no answer";
+            }
+        }
+
+        public void Dispose()
+        {
+            process.StandardInput.WriteLine();
+            if (!process.WaitForExit(20000))
+                process.Kill();
+            database.Dispose();
+        }
+    }
+
+    public class ServerTests : IClassFixture<ServerFixture>
+    {
+        private readonly ServerFixture server;
+
+        public ServerTests(ServerFixture server)
+        {
+            this.server = server;
+        }
+
+        private string Status()
+        {
+            var plugin = JArray.Parse(server.Get("ServerManager/list"))[1].Single(p => (string)p["PluginName"] == ServerFixture.SmsPlugin);
+            return (string)plugin["PluginStatus"];
+        }
+
+        [Fact]
+        public async Task ListAsksForAUserAndShowsTheVersionAndTheLoadedPlugins()
+        {
+            Assert.Equal(HttpStatusCode.Unauthorized, (await new HttpClient().GetAsync(server.Client.BaseAddress + "ServerManager/list")).StatusCode);
+            JArray list = JArray.Parse(server.Get("ServerManager/list"));
+            Assert.Equal(typeof(PluginManager).Assembly.GetName().Version.ToString(), (string)list[0]);
+            Assert.Equal("Running", Status());
+        }
+
+        [Fact]
+        public void StopAndStartAPluginByName()
+        {
+            string name = Uri.EscapeDataString(ServerFixture.SmsPlugin);
+            Assert.Equal("Stopped", (string)JObject.Parse(server.Get("ServerManager/stop?pluginName=" + name))["PluginStatus"]);
+            Assert.Equal("500", server.Get("ServerManager/stop?pluginName=" + name));
+            Assert.Equal("Running", (string)JObject.Parse(server.Get("ServerManager/start?pluginName=" + name))["PluginStatus"]);
+            Assert.Equal("404", server.Get("ServerManager/start?pluginName=Unknown"));
+            Assert.Equal("404", server.Get("ServerManager/stop?pluginName=Unknown"));
+        }
+
+        [Fact]
+        public void StopAllAndStartAll()
+        {
+            server.Get("ServerManager/stopall");
+            Assert.Equal("Stopped", Status());
+            server.Get("ServerManager/startall");
+            Assert.Equal("Running", Status());
+        }
+
+        [Fact]
+        public async Task ConfigurationGetListsTheSettingsThatBaseGives()
+        {
+            JArray list = JArray.Parse(server.Get("Configuration/Get"));
+            HttpResponseMessage response = await server.Client.PostAsync("Configuration/Base", new StringContent(""));
+            Assert.Equal(list.Single().ToString(), JObject.Parse(await response.Content.ReadAsStringAsync()).ToString());
+        }
+    }
+
+    public class CheckDbTests
+    {
+        [Fact]
+        public void CheckDbCreatesAMissingDatabaseThroughTheSetupDialog()
+        {
+            string saved = BDManagerBaseClassNH.ConnectionString;
+            BDManagerBaseClassNH.ConnectionString = DatabaseFixture.Server + "server_checkdb_" + Guid.NewGuid().ToString("N");
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                DlgSetupDatabase_v2 dialog = Application.OpenForms.OfType<DlgSetupDatabase_v2>().FirstOrDefault();
+                if (dialog != null)
+                {
+                    timer.Stop();
+                    ((Button)dialog.Controls.Find("btnCreate", true)[0]).PerformClick();
+                }
+            };
+            try
+            {
+                Assert.False(BDManagerBaseClassNH.ValidateDatabaseExistence());
+                timer.Start();
+                typeof(PluginManager).Assembly.GetType("CalviNor.Server.Program").GetMethod("CheckDb").Invoke(null, null);
+                Assert.True(BDManagerBaseClassNH.ValidateDatabaseExistence());
+            }
+            finally
+            {
+                timer.Dispose();
+                DatabaseFixture.Drop(BDManagerBaseClassNH.ConnectionString);
+                BDManagerBaseClassNH.ConnectionString = saved;
+            }
+        }
+    }
+}
