@@ -285,6 +285,14 @@ namespace CalviNor.CoastalRisk.Domain
         }
 
         /// <summary>
+        /// The label of the position, that is of its vessel.
+        /// </summary>
+        public virtual string LabelProperty
+        {
+            get { return VehiclePosition.LabelProperty; }
+        }
+
+        /// <summary>
         /// IsSelected is not mapped, so it is never persisted.
         /// </summary>
         public virtual bool IsSelected { get; set; }

@@ -83,6 +83,12 @@ namespace CalviNor.VehicleTracking.Domain
         [Property]
         public virtual System.DateTime NextVesselPropertiesUpdateDateTime { get; set; }
 
+        /// <summary>
+        /// Whether the vessel takes part in the risk calculation (VehicleDAL.GetAllVesselsForRiskCalculation).
+        /// </summary>
+        [Property]
+        public virtual bool UseVessel { get; set; }
+
         #region Métodos
 
         /// <summary>
