@@ -8,7 +8,6 @@ using System.IO.Compression;
 using System.IO.Ports;
 using System.CodeDom;
 using GURU2.Utilities;
-using GURU2.Resources;
 using GURU2.Tools;
 using GURU2.Rendering;
 using GURU2.Rendering.Viewports;

@@ -3,10 +3,7 @@ using GURU.Core.ALPACAS;
 using GURU.Core.Threading;
 using GURU2.Data;
 using GURU2.Data.Metadata;
-using GURU2.Data.Querying;
-using GURU2.Dialogs;
 using GURU2.Events.Tasks;
-using GURU2.Generators;
 using GURU2.GIS;
 using GURU2.Rendering;
 using GURU2.Rendering.Viewports;
@@ -841,7 +838,7 @@ namespace GURU2
                     final = ValidateCommand(segs, 0);
                     if (final == null)
                     {
-                        GURU.Core.Data.Georeference.NMEA.Begin(new IPEndPoint(IPAddress.Parse("10.3.3.132"), 3829));
+                        GURU.Core.Data.Georeference.NMEA.Begin(new IPEndPoint(IPAddress.Parse(App.NMEAHost), App.NMEAPort));
                     }
                     else CommandPrint(final);
                     break;

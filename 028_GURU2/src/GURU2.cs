@@ -70,9 +70,9 @@ namespace GURU2
 				// Doubled backslashes are collapsed to one so the filename split below finds the
 				// last separator.
 				FilePath = Path.Replace("\\\\", "\\");
-				// When there is no backslash, LastIndexOf returns -1 and the whole path becomes
-				// FileName.
-				FileName = FilePath.Substring(FilePath.LastIndexOf("\\") + 1);
+				// The name follows the last separator (\ or /); with none, LastIndexOfAny returns -1
+				// and the whole path becomes FileName.
+				FileName = FilePath.Substring(FilePath.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
 
 				//Determine an estimate of the type of the file coming in
 				CompressionType = Inflator.GetCompression(FilePath);
@@ -313,7 +313,7 @@ namespace GURU2
 				}
 				else if (FileName.EndsWith(".pvol.h5"))
 				{
-					SensorName = GURU2.Data.DataSources.ODIM.GetSensorName(DecompressedStream);
+					SensorName = GURU2.Data.ODIM.GetSensorName(DecompressedStream);
 					Format = FileFormat.ODIM;
 					Type = DataType.Raw;
 					isIngestible = true;

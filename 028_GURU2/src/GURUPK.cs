@@ -35,6 +35,7 @@ namespace GURU2
             MemoryStream mss = new MemoryStream();
             StreamWriter sw = new StreamWriter(mss);
             sw.Write(pkmd5);
+            sw.Flush();
             mss.Position = 0;
             byte[] bs = md5.ComputeHash(mss);
             string md5s = "";
@@ -75,6 +76,7 @@ namespace GURU2
             MemoryStream mss = new MemoryStream();
             StreamWriter sw = new StreamWriter(mss);
             sw.Write(pkmd5);
+            sw.Flush();
             mss.Position = 0;
             byte[] bs = md5.ComputeHash(mss);
             string md5s = "";

@@ -5,7 +5,6 @@ using GURU2.Data.DataSources;
 using GURU2.GIS;
 using GURU2.IO;
 using GURU2.Rendering;
-using GURU2.Rendering.WPF_Layers;
 using GURU2.Utilities;
 using Microsoft.Win32;
 using System;

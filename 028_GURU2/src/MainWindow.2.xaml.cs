@@ -1,7 +1,6 @@
 using GURU.Core;
 using GURU2.Data;
 using GURU2.DirectX;
-using GURU2.Geometry;
 using GURU2.GIS;
 using GURU2.Operations;
 using GURU2.Rendering;

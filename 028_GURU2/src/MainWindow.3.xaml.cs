@@ -1,14 +1,11 @@
 using GURU.Core;
 using GURU.Core.ALPACAS;
-using GURU2.Coprocessor;
 using GURU2.DirectX;
 using GURU2.Events;
 using GURU2.Exports;
 using GURU2.GIS;
 using GURU2.Operations;
 using GURU2.Rendering;
-using GURU2.Rendering.RenderObjects;
-using GURU2.Rendering.Textures;
 using GURU2.Rendering.Viewports;
 using GURU2.Tools;
 using GURU2.Utilities;
@@ -454,7 +451,7 @@ namespace GURU2
             splash.UpdateText("Initializing ALPACAS...");
             // Chat is turned off in plotter mode. This must be set before Client.Initialize.
             Client.EnableChat = !App.PlotterMode;
-            Client.Initialize(ApplicationData.Folders["Configuration"] + "ALPACAS.cfg", ALPACASChatMessagesReceived);
+            Client.Initialize(ApplicationData.Folders["Configuration"] + "ALPACAS.cfg", ALPACAS_ProcessChatData);
 
             chatWindow = new ChatWindow();
 

@@ -1,13 +1,9 @@
-using GURU2.Colors;
 using GURU2.Data;
-using GURU2.Documents;
 using GURU2.Exports;
-using GURU2.Imports;
 using GURU2.Operations;
 using GURU2.Rendering;
 using GURU2.Rendering.Viewports;
 using GURU2.Tools;
-using GURU2.Radar;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,10 +14,8 @@ using System.Windows.Shapes;
 using System.IO;
 using System.Windows.Input;
 using System.Windows.Media;
-using GURU2.Misc;
 using Microsoft.Win32;
 using Microsoft.VisualBasic;
-using GURU2.Functions;
 using GURU.Core;
 
 namespace GURU2

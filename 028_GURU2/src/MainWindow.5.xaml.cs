@@ -18,23 +18,14 @@ using GURU.Core;
 using Gavaghan.Geodesy;
 
 using GURU2.DirectX;
-using GURU2.Charting;
-using GURU2.Dialogs;
 using GURU2.Data;
 using GURU2.Exports;
 using GURU2.GIS;
-using GURU2.Licensing;
-using GURU2.Meteorology;
-using GURU2.OpenGL;
 using GURU2.Rendering;
 using GURU2.Tools;
-using GURU2.Threading;
-using GURU2.Shapefiles;
-using GURU2.ZipStorer;
 
 using SlimDX;
 
-using CDText = GURU2.Data.AdaptationBlock.CDText;
 
 using System.Security.Cryptography.X509Certificates;
 using GURU2.Events;
@@ -637,12 +628,12 @@ namespace GURU2
                                             // that aren't ProjectedSquareGrid.
                                             switch (dl.GridType)
                                             {
-                                                case GridType.TANGENTIAL:
+                                                case GridType.TangentialGrid:
                                                     TangentialGridLayer tg = dl as TangentialGridLayer;
                                                     UpdateDataExplorerTangentialGrid(gd, dc, tg, LeftClickDownLocation);
                                                     break;
-                                                case GridType.PROJECTED_NETCDF:
-                                                case GridType.PROJECTED_SQUARE:
+                                                case GridType.ConformalDualDopplerGrid:
+                                                case GridType.ConformalGrid:
                                                     ProjectedSquareGrid pg = dl as ProjectedSquareGrid;
                                                     if (pg != null)
                                                         UpdateDataExplorerProjectedGrid(gd, dc, pg, LeftClickDownLocation);

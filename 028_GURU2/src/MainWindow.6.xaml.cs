@@ -1,12 +1,9 @@
 using GURU.Core;
-using GURU2.AWSUtilities;
 using GURU2.Data;
 using GURU2.DirectX;
-using GURU2.Display;
 using GURU2.GIS;
 using GURU2.Operations;
 using GURU2.Rendering;
-using GURU2.Serialization;
 using GURU2.Tools;
 using GURU2.Utilities;
 using System;

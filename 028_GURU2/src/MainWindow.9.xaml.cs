@@ -2,7 +2,6 @@ using GURU.Core;
 using HDF.PInvoke;
 using Microsoft.Research.Science.Data;
 using PureHDF;
-using PureHDF.Filters;
 using System.Windows;
 using System.Windows.Media.Media3D;
 using System.Windows.Forms;

@@ -17,7 +17,6 @@ using System.Globalization;
 using System.IO;
 using GURU.Core;
 using GURU.Core.Threading;
-using Triangle;
 using SlimDX.Direct3D9;
 using System.Net.NetworkInformation;
 using System.Reflection;

@@ -40,7 +40,7 @@ namespace GURU2
             {
                 // Sites missing from the radar index are still listed, with the site code used for
                 // both Site and WFO.
-                Radar r = Metadata.RadarIndex.getRadar(src.Sites[i]);
+                Radar r = Data.Metadata.RadarIndex.getRadar(src.Sites[i]);
                 if (r != null)
                 {
                     RadarEntry re = new RadarEntry() { Poll = false, Site = r.Name, WFO = r.WFO, Location = r.Location, State = r.State, Index = i, Favorite = src.Favorites.Contains(r.Name) };

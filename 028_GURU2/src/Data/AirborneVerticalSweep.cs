@@ -11,8 +11,6 @@ using System.Runtime.InteropServices;
 
 using GURU2.Rendering;
 using GURU2.GIS;
-using GURU2.Netcdf;
-using GURU2.Symbology;
 using GURU2.Utilities;
 using GURU2.Data.DataSources;
 
@@ -1158,6 +1156,11 @@ namespace GURU2.Data
         ~AirborneVerticalSweep()
         {
             Dispose(false);
+        }
+
+        protected override GlobalCoordinates GeometryToRender(double Azimuth, double Elevation, double Range)
+        {
+            return BeamGeometry.GetFinalPosition(new GlobalCoordinates(this.RadarInfo.Latitude, this.RadarInfo.Longitude), this.RadarInfo.AltitudeMSL + this.RadarInfo.AntennaHeightAGL, Azimuth, Elevation, Range);
         }
     }
 }

@@ -1,13 +1,5 @@
 using Cudafy;
-using GURU2.Algorithm.Geographic;
-using GURU2.Core;
 using GURU2.Data.DataSources;
-using GURU2.Data.WSR88D;
-using GURU2.Functions;
-using GURU2.Input;
-using GURU2.Output;
-using GURU2.Processing.VCP;
-using GURU_UNMANAGED;
 using SlimDX.Direct3D9;
 using System;
 using System.Collections.Generic;

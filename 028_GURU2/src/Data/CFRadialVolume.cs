@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
 using System.Text;
-using Utility;
 using System.Windows.Forms;
 using System.Windows;
 using System.IO;
@@ -12,7 +11,6 @@ using System.Windows.Controls;
 using GURU2.Data.DataSources;
 using HDF.PInvoke;
 using Microsoft.Research.Science.Data;
-using Microsoft.Research.Science.Data.Imperative;
 using Microsoft.Research.Science.Data.NetCDF4;
 using GURU2.Utilities;
 

@@ -28,7 +28,7 @@ namespace GURU2.Data
             RenameProducts(VCP);
         }
 
-        public Cut(Sweep swp, int idx, int angIdx)
+        public Cut(Sweep swp, int idx, int angIdx = -1)
         {
             // A single sweep never needs renaming, so this constructor skips RenameProducts.
             Sweeps.Add(swp);

@@ -4,7 +4,6 @@ using System.IO;
 using System.IO.Compression;
 using GURU2.Data.Datasets;
 using GURU2.Data.DataSources;
-using GURU2.Data.Processing;
 using GURU2.Events;
 using GURU2.Utilities;
 using GURU.Core.Threading;
@@ -17,7 +16,6 @@ using GURU2.Data.Ingestion;
 using GURU2.Operations;
 using GURU2.Data.Data_Sources;
 using GURU2.Data.Data_Sources.Grid;
-using GURU2.Data.Datasets.Grid;
 using System.Drawing;
 using PureHDF;
 

@@ -496,6 +496,26 @@ namespace GURU2.Data
                 DataManager.SetSelectedDataBinding(NewDataSeries[0].Bindings[0]);
             }
         }
+
+        /// <summary>
+        /// A live series polling a DOW upload folder (Path) on the first configured FTP source. The caller
+        /// starts the polling.
+        /// </summary>
+        public static LiveDataSeries CreateRELAMPAGOLiveDataSeries(string SensorName, string Path)
+        {
+            FTPDataSource source = DataSourceManager.FTPSources[0];
+            int i = LiveSequenceNumber++;
+            string name = SensorName + " / Live - " + i;
+            string pollingDir = ApplicationData.Folders["Polling"] + source.Name + "\\" + SensorName + "\\";
+            LiveDataSeries d = new LiveDataSeries(name, SensorName, source);
+            d.SequenceNumber = i;
+            d.Parent = Program.winMain;
+            d.Poller = new FTPPoller(d, SensorName, 10000, pollingDir, source.Host, source.Username, source.Password, Path);
+            LiveDataSeriesDict.Add(name, d);
+            DataBinding db = new DataBinding(d);
+            OnAddRemoveDataSeries();
+            return d;
+        }
     }
 
     

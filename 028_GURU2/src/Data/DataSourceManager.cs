@@ -10,7 +10,6 @@ using GURU2.Utilities;
 using GURU2.Rendering;
 using System.IO.Compression;
 using System.Linq.Expressions;
-using GURU.Precipitation;
 
 namespace GURU2.Data
 {

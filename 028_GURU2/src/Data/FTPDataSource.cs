@@ -5,6 +5,7 @@ using System.Net;
 using System.IO;
 using System.Drawing;
 using System.Windows.Media;
+using Color = System.Drawing.Color;
 using System.Windows;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;

@@ -1,5 +1,4 @@
 using Gavaghan.Geodesy;
-using GURU.Core.Algorithms;
 using GURU2.Data.DataSources;
 using GURU2.Events;
 using GURU2.GIS;

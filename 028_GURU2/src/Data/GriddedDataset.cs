@@ -435,10 +435,10 @@ namespace GURU2.Data {
             // add no layers, which gives a null result.
             for (int i = 0; i < grid.Dimensions[2]; i++) {
                 switch(grid.GridType) {
-                    case CUDA.Tasks.GridType.ConformalDualDopplerGrid:
+                    case GridType.ConformalDualDopplerGrid:
                         layers.Add(DualDopplerGridLayer.FromGURUGridFile(ds, df, grid, i, ref NumLayerGroups));
                         break;
-                    case CUDA.Tasks.GridType.ConformalGrid:
+                    case GridType.ConformalGrid:
                         layers.Add(ProjectedSquareGrid.FromGURUGridFile(ds, df, grid, i, ref NumLayerGroups));
                         break;
                 }
@@ -566,6 +566,21 @@ namespace GURU2.Data {
 
         public override bool CanExtractTrackedRHI() {
             return false;
+        }
+        public override long GetMemoryUsageBytes() {
+            return Layers.Sum(x => x.GetTotalMemoryUsageBytes());
+        }
+
+        public override long GetTextureMemoryUsageBytes() {
+            return Layers.Sum(x => x.GetTextureMemoryUsageBytes());
+        }
+
+        public override long GetGeometryMemoryUsageBytes() {
+            return Layers.Sum(x => x.GetGeometryMemoryUsageBytes());
+        }
+
+        public override long GetDataMemoryUsageBytes() {
+            return Layers.Sum(x => x.GetDataMemoryUsageBytes());
         }
     }
 }

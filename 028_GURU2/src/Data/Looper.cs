@@ -7,28 +7,16 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
 using GURU2.Data;
-using GURU2.Data.Resources;
 using GURU2.Rendering;
-using GURU2.Rendering.Graphics;
-using GURU2.Rendering.Shaders;
-using GURU2.Rendering.Billboards;
 
-using GURU2.UI;
-using GURU2.UI.Controls;
-using GURU2.Rendering.Camera;
-using GURU2.BasicGeometry;
 using SlimDX.Direct3D9;
-using GURU2.Rendering.HUD;
 using SlimDX.D3DCompiler;
 using System.Windows.Media.Media3D;
 using GURU2.Data.Datasets;
 using Cudafy;
-using Cudafy.Atomics;
 using Cudafy.Host;
 using Cudafy.Translator;
-using static alglib.ap;
 using System.Windows.Forms;
-using static alglib.matinv;
 
 namespace GURU2.Data
 {

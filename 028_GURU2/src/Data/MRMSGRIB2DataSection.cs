@@ -1,5 +1,4 @@
 using GURU.Core.IO;
-using GURU.Core.IO.Files;
 using System;
 using System.Drawing;
 

@@ -1,5 +1,4 @@
 using Cudafy.Translator;
-using GURU2.Processing;
 using PureHDF;
 using PureHDF.VOL.Native;
 using System;
@@ -72,7 +71,7 @@ namespace GURU2.Data
             double SensorWL = (How.Attribute("wavelength").Read<double>());
             // The wavelength is in cm; it is converted to metres, then the frequency is taken as
             // 3e8/λ. For example, 5.3 cm gives about 5.66e9 Hz.
-            string SensorBand = GURU2.Radar.GetBand(300000000.0 / (SensorWL / 100.0));
+            string SensorBand = GURU2.Data.Radar.GetBand(300000000.0 / (SensorWL / 100.0));
             file.Dispose();
             return source["RAD"] + " (" + SensorBand + ")";
         }

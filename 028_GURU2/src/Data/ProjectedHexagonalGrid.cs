@@ -862,5 +862,30 @@ namespace GURU2.Data
             Dispose(false);
         }
         #endregion
+        public override long GetTotalMemoryUsageBytes()
+        {
+            return GetDataMemoryUsageBytes() + GetGeometryMemoryUsageBytes() + GetTextureMemoryUsageBytes();
+        }
+
+        public override long GetGeometryMemoryUsageBytes()
+        {
+            return vbo == null ? 0 : vbo.GetMemoryUsageBytes();
+        }
+
+        public override long GetTextureMemoryUsageBytes()
+        {
+            long Value = 0;
+            foreach (TextureObject2D I in this.TextureData)
+                Value += I.GetMemoryUsageBytes();
+            return Value;
+        }
+
+        /// <summary>
+        /// Four bytes per cell of every product grid.
+        /// </summary>
+        public override long GetDataMemoryUsageBytes()
+        {
+            return Data == null ? 0 : Data.Sum(x => (long)x.Length * sizeof(float));
+        }
     }
 }

@@ -12,9 +12,7 @@ using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 using System.IO;
 using HDF.PInvoke;
-using GURU2.GDAL.GeoTIFF;
 using GURU2.Utilities;
-using GURU2.Rendering.Resources;
 using GURU.Core.IO;
 
 namespace GURU2.Data
@@ -1482,5 +1480,30 @@ namespace GURU2.Data
             Dispose(false);
         }
         #endregion
+        public override long GetTotalMemoryUsageBytes()
+        {
+            return GetDataMemoryUsageBytes() + GetGeometryMemoryUsageBytes() + GetTextureMemoryUsageBytes();
+        }
+
+        public override long GetGeometryMemoryUsageBytes()
+        {
+            return vbo == null ? 0 : vbo.GetMemoryUsageBytes();
+        }
+
+        public override long GetTextureMemoryUsageBytes()
+        {
+            long Value = 0;
+            foreach (TextureObject2D I in this.TextureData)
+                Value += I.GetMemoryUsageBytes();
+            return Value;
+        }
+
+        /// <summary>
+        /// Four bytes per cell of every product grid.
+        /// </summary>
+        public override long GetDataMemoryUsageBytes()
+        {
+            return Data == null ? 0 : Data.Sum(x => (long)x.Length * sizeof(float));
+        }
     }
 }

@@ -9,7 +9,6 @@ using GURU2.Data.DataSources;
 using SlimDX.Direct3D11;
 using SlimDX;
 using System.Diagnostics;
-using GURU2.GIS.Shapes.Shapefile;
 using GURU2.GIS.Terrain;
 using GURU2.GIS.Projections;
 using Gavaghan.Geodesy;
@@ -1197,6 +1196,11 @@ namespace GURU2.Data
 
         ~RHI() {
             Dispose(false);
+        }
+
+        protected override GlobalCoordinates GeometryToRender(double Azimuth, double Elevation, double Range)
+        {
+            return BeamGeometry.GetFinalPosition(new GlobalCoordinates(this.RadarInfo.Latitude, this.RadarInfo.Longitude), this.RadarInfo.AltitudeMSL + this.RadarInfo.AntennaHeightAGL, Azimuth, Elevation, Range);
         }
     }
 }

@@ -1,28 +1,19 @@
-using GURU2.Coord;
 using GURU2.Rendering;
 using System;
-using GURU2.Coord.GeneralizedAxisProjections;
 using System.Windows;
 using Cudafy;
 using Cudafy.Host;
 using Cudafy.Translator;
 using Microsoft.VisualBasic;
 using GURU2.Data.Metadata;
-using GURU2.Rendering.Objects;
-using GURU2.Rendering.Images;
-using GURU2.Rendering.Images.Filters;
-using GURU2.Rendering.Images.DomainTransformations;
-using GURU2.Logic;
 using GURU2.IO;
-using GURU2.IO.AWS;
-using GURU2.Processing;
 
 namespace GURU2.Data
 {
     /// <summary>
     /// A radar site; numeric fields start at negative infinity, which marks them as not known.
     /// </summary>
-    public class Radar
+    public partial class Radar
     {
         public string Name = "<none>";
         public double Latitude = Double.NegativeInfinity;

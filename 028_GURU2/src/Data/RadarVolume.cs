@@ -3,7 +3,6 @@ using GURU2.Data.Metadata;
 using GURU2.Events;
 using GURU2.GIS;
 using GURU2.Utilities;
-using GURU2.Data.DataProcessing.RADAR;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -347,9 +346,9 @@ namespace GURU2.Data {
             }
 
             List<string> Keep = new List<string>();
-            foreach (Cut swp in Cuts) {
-                List<List<string>> Products = swp.GetProducts();
-                foreach (List<string> L in Products) {
+            foreach (Cut c in Cuts) {
+                List<List<string>> cProducts = c.GetProducts();
+                foreach (List<string> L in cProducts) {
                     foreach (string E in L) {
                         if (!Keep.Contains(E)) {
                             Keep.Add(E);
@@ -359,10 +358,10 @@ namespace GURU2.Data {
             }
 
             //Remove all incomplete data types
-            foreach (Cut swp in Cuts) {
+            foreach (Cut c in Cuts) {
                 List<string> Present = new List<string>();
-                List<List<string>> Products = swp.GetProducts();
-                foreach (List<string> L in Products) {
+                List<List<string>> cProducts = c.GetProducts();
+                foreach (List<string> L in cProducts) {
                     Present = Present.Concat(L).ToList();
                 }
                 for (var i = 0; i < Keep.Count; i++) {
@@ -467,9 +466,9 @@ namespace GURU2.Data {
             }
 
             List<string> Keep = new List<string>();
-            foreach (Cut swp in Cuts) {
-                List<List<string>> Products = swp.GetProducts();
-                foreach (List<string> L in Products) {
+            foreach (Cut c in Cuts) {
+                List<List<string>> cProducts = c.GetProducts();
+                foreach (List<string> L in cProducts) {
                     foreach (string E in L) {
                         if (!Keep.Contains(E)) {
                             Keep.Add(E);
@@ -479,10 +478,10 @@ namespace GURU2.Data {
             }
 
             //Remove all incomplete data types
-            foreach (Cut swp in Cuts) {
+            foreach (Cut c in Cuts) {
                 List<string> Present = new List<string>();
-                List<List<string>> Products = swp.GetProducts();
-                foreach (List<string> L in Products) {
+                List<List<string>> cProducts = c.GetProducts();
+                foreach (List<string> L in cProducts) {
                     Present = Present.Concat(L).ToList();
                 }
                 for (var i = 0; i < Keep.Count; i++) {
@@ -579,9 +578,9 @@ namespace GURU2.Data {
             }
 
             List<string> Keep = new List<string>();
-            foreach (Cut swp in Cuts) {
-                List<List<string>> Products = swp.GetProducts();
-                foreach (List<string> L in Products) {
+            foreach (Cut c in Cuts) {
+                List<List<string>> cProducts = c.GetProducts();
+                foreach (List<string> L in cProducts) {
                     foreach (string E in L) {
                         if (!Keep.Contains(E)) {
                             Keep.Add(E);
@@ -591,10 +590,10 @@ namespace GURU2.Data {
             }
 
             //Remove all incomplete data types
-            foreach (Cut swp in Cuts) {
+            foreach (Cut c in Cuts) {
                 List<string> Present = new List<string>();
-                List<List<string>> Products = swp.GetProducts();
-                foreach (List<string> L in Products) {
+                List<List<string>> cProducts = c.GetProducts();
+                foreach (List<string> L in cProducts) {
                     Present = Present.Concat(L).ToList();
                 }
                 for (var i = 0; i < Keep.Count; i++) {

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using static GURU2.Data.Radar;
+using DataType = GURU2.Data.Radar.DataType;
 using System.Linq;
 using GURU2.Data.DataSources;
 namespace GURU2.Data

@@ -6,7 +6,6 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using Gavaghan.Geodesy;
 using GURU.Core.Data.Georeference;
-using GURU.Core.Data.Volume;
 using GURU2.Data.DataSources;
 using GURU2.GIS;
 using GURU2.Operations;

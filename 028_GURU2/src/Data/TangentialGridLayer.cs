@@ -474,5 +474,58 @@ namespace GURU2.Data
             Dispose(false);
         }
 
+        public override long GetTotalMemoryUsageBytes()
+        {
+            return GetDataMemoryUsageBytes() + GetGeometryMemoryUsageBytes() + GetTextureMemoryUsageBytes();
+        }
+
+        public override long GetGeometryMemoryUsageBytes()
+        {
+            return vbo == null ? 0 : vbo.GetMemoryUsageBytes();
+        }
+
+        public override long GetTextureMemoryUsageBytes()
+        {
+            long Value = 0;
+            foreach (TextureObject2D I in this.TextureData)
+                Value += I.GetMemoryUsageBytes();
+            return Value;
+        }
+
+        /// <summary>
+        /// Four bytes per cell of every product grid.
+        /// </summary>
+        public override long GetDataMemoryUsageBytes()
+        {
+            return Data == null ? 0 : Data.Sum(x => (long)x.Length * sizeof(float));
+        }
+
+        /// <summary>
+        /// Draws one product through its colour palette, as the projected grids do.
+        /// </summary>
+        public override void Render(string prod, string filter)
+        {
+            int ProdCode = GetProductCode(prod);
+            if (ProdCode == -1 || vbo == null) return;
+            Renderer.device.ImmediateContext.InputAssembler.InputLayout = Renderer.DAT_InputLayout;
+            Renderer.device.ImmediateContext.InputAssembler.PrimitiveTopology = vbo.primitiveTopology;
+            Renderer.device.ImmediateContext.InputAssembler.SetVertexBuffers(0, vbo.GetVertexBufferBinding());
+            Renderer.DAT_RF.Set(-3.000E38F);
+            Renderer.DAT_NoData.Set(-2.000E38F);
+            int filtInd = GetProductCode(filter);
+            if (filtInd != -1) Renderer.DAT_filterData.SetResource(TextureData[filtInd].TextureSRV);
+            ColorPaletteInstance palI = ColorPaletteManager.Get(prod);
+            Renderer.DAT_valueData.SetResource(TextureData[ProdCode].TextureSRV);
+            Renderer.DAT_NextAdjacency.SetResource(vbo.NextBeamAdjacency.TextureSRV);
+            Renderer.DAT_PrevAdjacency.SetResource(vbo.PrevBeamAdjacency.TextureSRV);
+            Renderer.DAT_EnableRGB.Set(0);
+            Renderer.DAT_nSteps.Set(palI.ColorPalette.Values.Count);
+            Renderer.DAT_ColorSteps.SetResource(palI.ColorPalette.PaletteTexture.TextureSRV);
+            Renderer.DAT_UserScaler.Set((float)palI.UserScaler);
+            Renderer.DAT_UserOffset.Set((float)palI.UserOffset);
+            Renderer.DAT_Scaler.Set((float)palI.Scaler);
+            Renderer.DAT_Offset.Set((float)palI.Offset);
+            Renderer.ExecuteTechnique(Renderer.DAT_RenderGeographicalMeshPalette, vbo.VertexCount);
+        }
     }
 }

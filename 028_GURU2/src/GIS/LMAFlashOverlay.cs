@@ -15,7 +15,6 @@ using System.Windows.Interop;
 using GURU.Core;
 using GURU2.Rendering;
 using GURU2.Data;
-using GURU2.Math;
 using SlimDX;
 using GURU2.Utilities;
 

@@ -12,7 +12,6 @@ using System.Windows.Interop;
 using GURU.Core;
 using GURU2.Rendering;
 using GURU2.Data;
-using GURU2.Math;
 using SlimDX;
 
 namespace GURU2.GIS
@@ -25,7 +24,7 @@ namespace GURU2.GIS
         /// last entry are read without a check. Entries are taken to be in time order, since the
         /// first and last entries set the overlay's start time and duration.
         /// </summary>
-        public LMAOverlay(ALPACAS.ALPACASPosition[] bls)
+        public LMAOverlay(GURU.Core.ALPACAS.ALPACASPosition[] bls)
         {
             FileName = "";
             Name = "";

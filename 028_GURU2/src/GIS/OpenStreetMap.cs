@@ -1,5 +1,4 @@
 using GURU.Core.Threading;
-using GURU.Core.Utilities;
 using GURU2.Data;
 using GURU2.Data.Metadata;
 using GURU2.GIS.RTree;
@@ -9,6 +8,7 @@ using GURU2.Utilities;
 using SlimDX;
 using SlimDX.Direct3D11;
 using SlimDX.DXGI;
+using Viewport = SlimDX.Direct3D11.Viewport;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -563,7 +563,7 @@ namespace GURU2.GIS
 
             DBFTable dbf = new DBFTable(dbfPath);
 
-            Feature[] features = shp.Features.Where(x => x.GetShapeType() != ShapeIdentifier.Null).ToArray();
+            Feature[] features = shp.Features.Where(x => x.GetShapeType() != ShapeIdentifier.NullShape).ToArray();
             features = features.Where(x => x.GetShapeType() == shp.ShapeType).ToArray();
             
             List<string> lbls = new List<string>(features.Length);

@@ -6,7 +6,6 @@ using System.Net.Http;
 using System.Windows;
 using GURU2.Data;
 using GURU2.Rendering;
-using GURU2.ToolWindows;
 
 namespace GURU2.GIS{
     /// <summary>

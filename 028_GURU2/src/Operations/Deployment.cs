@@ -1,7 +1,5 @@
 using System;
 using GURU2.Data;
-using GURU2.Drawables;
-using GURU2.Drawables.OSM;
 using GURU2.Rendering;
 using GURU2.Utilities;
 using SlimDX.Direct3D11;

@@ -306,5 +306,10 @@ namespace GURU2.Polling
         {
             Program.Print(System.Drawing.Color.IndianRed, "Poller", text);
         }
+
+        public override void SetPollingInterval(int IntervalMilliseconds)
+        {
+            PollingIntervalMilliseconds = IntervalMilliseconds;
+        }
     }
 }

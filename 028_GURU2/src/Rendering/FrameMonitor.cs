@@ -1,4 +1,3 @@
-using GURU.Core.Debugging;
 using GURU.Core.Threading;
 using System;
 using System.Collections.Generic;

@@ -8,11 +8,11 @@ using System.Windows;
 using GURU2.GIS;
 using GURU2.GIS.Projections;
 using GURU2.Data;
-using GURU2.Action;
 using GURU2.DirectX;
 using GURU2.Operations;
 using GURU2.Utilities;
 using GURU2.Rendering.Viewports;
+using Viewport = GURU2.Rendering.Viewports.Viewport;
 using System.Collections.Concurrent;
 
 namespace GURU2.Rendering

@@ -8,19 +8,10 @@ using SlimDX;
 using SlimDX.D3DCompiler;
 using SlimDX.Direct3D11;
 using SlimDX.DXGI;
-using GURU2.AudioEngine;
-using GURU2.Audio;
 using GURU2.Data;
 using GURU2.DirectX;
-using GURU2.Forms;
-using GURU2.GPS;
-using GURU2.Properties;
-using GURU2.Oscilloscope;
 using GURU2.Tools;
-using GURU2.Memory;
-using GURU.Trilateration;
 using Cudafy.Host;
-using Cudafy.Maths;
 
 namespace GURU2.Rendering
 {

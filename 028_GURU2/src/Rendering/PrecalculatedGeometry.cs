@@ -137,11 +137,11 @@ namespace GURU2.Rendering
         }
 
         /// <summary>
-        /// Blocks until ThreadKill.Val becomes true, so run it on its own thread.
+        /// Blocks until ThreadKill.Value becomes true, so run it on its own thread.
         /// </summary>
         public static void MonitorGPUMemory()
         {
-            while (ThreadKill.Val == false)
+            while (ThreadKill.Value == false)
             {
                 // New geometries arrive through the concurrent queue, so RegisteredGeometries is
                 // only touched by this loop's thread.

@@ -1045,6 +1045,7 @@ namespace GURU2.Tools {
         Alert,
         Mesonet,
         Nonmesonet,
-        Pod
+        Pod,
+        Radar
     }
 }

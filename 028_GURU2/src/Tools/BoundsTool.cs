@@ -9,10 +9,8 @@ using System.Windows.Input;
 
 using System.Globalization;
 
-using GURU2.Windows;
 using GURU2.Data;
 using GURU2.Rendering;
-using GURU2.Views;
 
 namespace GURU2.Tools
 {
@@ -341,7 +339,7 @@ namespace GURU2.Tools
                 double[] MouseVals = RenderSurface.viewport.ClientToSpatial(dataLayerType, RenderSurface.GetClientSize(), MousePos);
                 double[] MouseLatLong = new double[] { MouseVals[1], MouseVals[0] };
 
-                if (State == BoundsToolState.Creating && PressedButton == GURU2.Windows.MouseButton.Left && ControlKey == true)
+                if (State == BoundsToolState.Creating && PressedButton == MouseButton.Left && ControlKey == true)
                 {
                     // The constructor gets longitude then latitude. Only the box is added here;
                     // its size is set by MouseMove while Ctrl and the left button stay down.
@@ -357,7 +355,7 @@ namespace GURU2.Tools
                     Renderer.RerenderAll();
                 }
 
-                if (State == BoundsToolState.None && PressedButton == GURU2.Windows.MouseButton.Left && ControlKey == true && SelectedBoundingBox > -1)
+                if (State == BoundsToolState.None && PressedButton == MouseButton.Left && ControlKey == true && SelectedBoundingBox > -1)
                 {
                     ResizeHandle SelectedHandle = CheckResizeHandleHit();
 
@@ -428,12 +426,12 @@ namespace GURU2.Tools
 
             if (dataLayerType == DatasetLayerType.GeoPPI || dataLayerType == DatasetLayerType.GeoGrid)
             {
-                if (State == BoundsToolState.Creating && ReleasedButton == GURU2.Windows.MouseButton.Left && ControlKey == true)
+                if (State == BoundsToolState.Creating && ReleasedButton == MouseButton.Left && ControlKey == true)
                 {
                     State = BoundsToolState.None;
                     Renderer.RerenderAll();
                 }
-                else if (State == BoundsToolState.Resizing || (State == BoundsToolState.Resizing && ReleasedButton == GURU2.Windows.MouseButton.Left && ControlKey == true))
+                else if (State == BoundsToolState.Resizing || (State == BoundsToolState.Resizing && ReleasedButton == MouseButton.Left && ControlKey == true))
                 {
                     State = BoundsToolState.None;
                     Renderer.RerenderAll();

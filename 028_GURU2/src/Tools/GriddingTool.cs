@@ -1,6 +1,5 @@
 using GURU2.Data;
 using GURU2.Rendering;
-using GURU2.UI;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using GURU2.UI;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -8,7 +8,7 @@ namespace GURU2.Utilities
     /// Empty input gives NegativeInfinity for StdDev, Median and Variance. It throws for Percentile
     /// and Mode. Spread measures divide by n-1 (sample form), so a single value yields 0/0 = NaN.
     /// </summary>
-    public class Statistics
+    public static class Statistics
     {
         #region Methods
 
@@ -228,7 +228,7 @@ namespace GURU2.Utilities
         /// <param name="values">Collection of double key values to search</param>
         /// <param name="target">Target key value</param>
         /// <returns></returns>
-        public static int GetClosestIndex(IEnumerable<double> values, double target)
+        public static int GetClosestIndex(this IEnumerable<double> values, double target)
         {
             int ind = -1;
             double err = Double.PositiveInfinity;
@@ -251,7 +251,7 @@ namespace GURU2.Utilities
         /// </summary>
         /// <param name="values">Collection of DateTimle key values to search</param>
         /// <param name="target">Target key value</param>
-        public static int GetClosestIndex(IEnumerable<DateTime> values, DateTime target)
+        public static int GetClosestIndex(this IEnumerable<DateTime> values, DateTime target)
         {
             int ind = -1;
             long err = long.MaxValue;

@@ -9,7 +9,6 @@ using Cudafy;
 using Cudafy.Host;
 using Cudafy.Translator;
 using GURU2.CUDA;
-using GURU2.CUDA.Kernels;
 using GURU2.Data;
 using GURU2.GIS;
 using GURU2.GIS.Projections;

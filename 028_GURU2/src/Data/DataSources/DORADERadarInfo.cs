@@ -28,7 +28,7 @@ namespace GURU2.Data.DataSources
         public DateTime StopTime;
         public int VolNum;
         public int SwpNum;
-        public int ScanType;
-        public int Deploy;
+        public ScanType ScanType;
+        public DORADESweep.Deployment Deploy;
     }
 }

@@ -3,15 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using GURU.Core.IO;
-using GURU2.Data.DataSources.OFSA;
-using GURU.Core.Logging;
-using GURU2.Data.DataSources.OFSA.Blocks;
 
 using GURU2.Data;
 using System.Data;
 using GURU2.Utilities;
 
-using GURU2.Data.DataSources.DORADE.Blocks;
 
 namespace GURU2.Data.DataSources
 {
@@ -20,7 +16,7 @@ namespace GURU2.Data.DataSources
     /// 32-bit length that counts the whole block. The tag list is what isDORADE, SeekBlock and
     /// GetParams match against, so a tag missing from it is treated as unknown.
     /// </summary>
-    public class DORADESweep
+    public partial class DORADESweep
     {
         public static string[] DORADEBlocks = { "COMM", "SSWB", "VOLD", "RADD", "CFAC", "PARM", "CELV", "CSFD", "SWIB", "ASIB", "RYIB", "RDAT", "QDAT", "XSTF", "NULL", "RKTB",
                                                   "FRAD", "FRIB", "LIDR", "FLIB", "SITU", "ISIT", "INDF", "MINI", "NDDS", "TIME", "WAVE" };

@@ -76,6 +76,11 @@ namespace GURU2.Data.DataSources
             bool retVal = struct_id == 14142;
             return retVal;
         }
+
+        /// <summary>
+        /// MDV field projection codes (field header proj_type) used here.
+        /// </summary>
+        public enum Projection_types { PROJ_LAMBERT_TANGENTIAL = 3 }
     }
 
     /// <summary>

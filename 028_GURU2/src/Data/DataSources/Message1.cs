@@ -233,5 +233,44 @@ namespace GURU2.Data.DataSources
                     return false;
             }
         }
+
+        /// <summary>
+        /// Writes the message as the 2432-byte frame it was read from: the header, the fields in
+        /// declaration order and the gates at their pointers, coded as they are decoded above.
+        /// </summary>
+        public override void Write(BinaryWriterBE bw)
+        {
+            byte[] buffer = new byte[TOTAL_MESSAGE_SIZE];
+            System.IO.MemoryStream memoryStream = new System.IO.MemoryStream(buffer);
+            BinaryWriterBE bin = new BinaryWriterBE(memoryStream);
+            bin.Write(new byte[CTM_HEADER_SIZE]);
+            bin.Write(MessageSize); bin.Write(ChannelID); bin.Write(MessageType); bin.Write(SequenceNumber);
+            bin.Write(JulianDate); bin.Write(MillisecondsSinceMidnight); bin.Write(MessageSegments); bin.Write(SegmentNumber);
+            long body = memoryStream.Position;
+            bin.Write(DataMilliseconds); bin.Write(DataJulianDate); bin.Write((ushort)Math.Round(UnambiguousRange * 10));
+            bin.Write((ushort)((int)Math.Round(Azimuth / 0.043945f) << 3)); bin.Write(RadialNumber); bin.Write(RadialStatus);
+            bin.Write((ushort)((int)Math.Round(ElevationAngle / 0.043945f) << 3)); bin.Write(SweepNumber);
+            bin.Write((short)SurveillanceRangeToFirstGate); bin.Write((short)DopplerRangeToFirstGate);
+            bin.Write((short)SurveillanceGateSize); bin.Write((short)DopplerGateSize);
+            bin.Write(SurveillanceGateCount); bin.Write(DopplerGateCount); bin.Write(SectorNumber); bin.Write(CalibrationConstant);
+            bin.Write(ReflectivityPointer); bin.Write(VelocityPointer); bin.Write(SpectrumWidthPointer); bin.Write(VelocityResolution);
+            bin.Write(VolumeCoveragePattern); bin.Write(Spare_CPCI); bin.Write(Spare_01); bin.Write(Spare_02); bin.Write(Spare_03);
+            bin.Write((ushort)Math.Round(NyquistVelocity / 0.01f)); bin.Write((ushort)Math.Round(AtmosphericAttenuation / 0.001f));
+            bin.Write((ushort)Math.Round(RFThreshold / 0.1f)); bin.Write(SpotBlankingStatus);
+            float resolutionScale = VelocityResolution / 4.0f;
+            WriteGates(buffer, body + ReflectivityPointer, Reflectivity, v => (v + 33.0f) * 2.0f);
+            WriteGates(buffer, body + VelocityPointer, Velocity, v => v / resolutionScale + 129f);
+            WriteGates(buffer, body + SpectrumWidthPointer, SpectrumWidth, v => v / 0.5f + 129f);
+            bw.Write(buffer);
+        }
+
+        /// <summary>
+        /// Codes below threshold (-Infinity) as 0, range folded (NaN) as 1, other values as given.
+        /// </summary>
+        static void WriteGates(byte[] buffer, long offset, float[] gates, Func<float, float> code)
+        {
+            for (int i = 0; i < gates.Length; i++)
+                buffer[offset + i] = float.IsNegativeInfinity(gates[i]) ? (byte)0 : float.IsNaN(gates[i]) ? (byte)1 : (byte)Math.Round(code(gates[i]));
+        }
     }
 }

@@ -1,4 +1,3 @@
-using GURU.Core.DataTypes;
 using GURU.Core.IO;
 using GURU2.Polling;
 using Microsoft.Research.Science.Data.NetCDF4;

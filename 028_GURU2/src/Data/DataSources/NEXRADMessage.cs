@@ -19,7 +19,23 @@ namespace GURU2.Data.DataSources
         public ushort SegmentNumber;
         /// <summary>
         /// Implementations must emit fields in declaration order so the byte layout stays fixed.
+        /// This one writes a 2432-byte frame of the CTM header and these header fields, zero-padded,
+        /// for messages that carry nothing else.
         /// </summary>
-        public abstract void Write(GURU.Core.IO.BinaryWriterBE bw);
+        public virtual void Write(GURU.Core.IO.BinaryWriterBE bw)
+        {
+            byte[] buffer = new byte[2432];
+            GURU.Core.IO.BinaryWriterBE bin = new GURU.Core.IO.BinaryWriterBE(new System.IO.MemoryStream(buffer));
+            bin.Write(new byte[12]);
+            bin.Write(MessageSize);
+            bin.Write(ChannelID);
+            bin.Write(MessageType);
+            bin.Write(SequenceNumber);
+            bin.Write(JulianDate);
+            bin.Write(MillisecondsSinceMidnight);
+            bin.Write(MessageSegments);
+            bin.Write(SegmentNumber);
+            bw.Write(buffer);
+        }
     }
 }

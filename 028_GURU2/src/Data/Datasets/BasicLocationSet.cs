@@ -1,20 +1,13 @@
 using System.Collections.Generic;
 using System.Linq;
-using GURU2.Rendering.Images;
 using System.Drawing.Imaging;
-using GURU2.Rendering.Objects;
-using GURU2.Logic;
-using GURU2.Rendering.DataSets;
 using System;
 using SlimDX.Direct3D11;
 using SlimDX.DXGI;
 using System.IO;
 using GURU2.Rendering;
-using GURU2.Rendering.Images.DomainTransformations;
-using GURU2.Rendering.Images.Filters;
 using GURU2.IO;
 using System.Drawing;
-using GURU2.IO.AWS;
 using System.Globalization;
 
 namespace GURU2.Data.Datasets

@@ -3,8 +3,6 @@ using GURU2.Data.Metadata;
 using GURU2.Events;
 using GURU2.Utilities;
 using Microsoft.Research.Science.Data;
-using Microsoft.Research.Science.Data.CSW;
-using Microsoft.Research.Science.Data.Imperative;
 using System;
 using System.Collections.Generic;
 using System.IO.Compression;

@@ -1,8 +1,5 @@
-using GURU2.Data.DataSets;
 using GURU2.Data.DataSources;
 using Microsoft.Research.Science.Data;
-using Microsoft.Research.Science.Data.CSW;
-using Microsoft.Research.Science.Data.Imperative;
 using System.Collections.Generic;
 using System.Linq;
 

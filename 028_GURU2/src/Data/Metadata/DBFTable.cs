@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.IO;
-using GURU2.Logic;
+using System.Globalization;
 using GURU2.Data;
 using GURU2.Data.Datasets;
 using Microsoft.Research.Science.Data;
-using Microsoft.Research.Science.Data.Imperative;
 using GURU2.IO;
 
 namespace GURU2.Data.Metadata

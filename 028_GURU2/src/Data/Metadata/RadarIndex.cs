@@ -1,9 +1,4 @@
-using GURU2.Data.Datasets.BackgroundModels;
-using GURU2.Data.Objects;
-using GURU2.Processing;
 using GURU2.Rendering;
-using GURU2.Rendering.Objects;
-using Microsoft.Research.Science.Data.Imperative;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

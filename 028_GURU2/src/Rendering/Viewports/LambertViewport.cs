@@ -11,7 +11,7 @@ using GURU.Core.Threading;
 using GURU2.GIS;
 using GURU2.GIS.Projections;
 using GURU2.GIS.RTree;
-using GURU2.Layers;
+using Point = System.Windows.Point;
 using GURU2.Utilities;
 
 namespace GURU2.Rendering.Viewports

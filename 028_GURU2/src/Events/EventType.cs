@@ -1,0 +1,4 @@
+namespace GURU2.Events
+{
+    public enum EventType { SweepLoaded, CutLoaded, RadarVolumeLoaded, DataSourcePolled }
+}

@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using SlimDX.Direct3D11;
+using GURU2.Utilities;
+using Buffer = SlimDX.Direct3D11.Buffer;
+
+namespace GURU2.Rendering
+{
+    /// <summary>
+    /// The shared Direct3D 11 device and the effect every layer draws with: its techniques, its
+    /// variables and input layouts, named as in the effect, plus the fonts and shared geometry.
+    /// </summary>
+    public static class Renderer
+    {
+        public static Device device;
+        public static List<RenderSurface> RenderSurfaces = new List<RenderSurface>();
+        public static double DPIScale = 1.0;
+        public static float BaseFontScaler = 1f, BasePlaceLabelFontSize = 12f, BaseLegendFontSize = 12f, BaseDatasetLabelFontSize = 14f, BaseScaleLabelFontSize = 14f, BaseProductLabelFontSize = 16f;
+
+        public static VectorFont OpenSans;
+        public static OverlayPrimitiveGeometry ColorBarGeometry;
+        public static List<OverlayPrimitiveGeometry> ColorBarBG = new List<OverlayPrimitiveGeometry>();
+        /// <summary>Meshes shared by the grids of one sensor, by sensor name.</summary>
+        public static Dictionary<string, MeshDatasetGeometry> MRMSGeometry = new Dictionary<string, MeshDatasetGeometry>();
+        public static List<uint> LMAFlashTimes = null;
+        /// <summary>Range tick vertices and their count; the stream-out buffer of expanded text.</summary>
+        public static Buffer TIX_Vertices, TXT_StreamBuffer;
+        public static int TickCount = 0;
+
+        public static EffectTechnique DAT_RenderCartesianMeshPalette, DAT_RenderCartesianMeshRGB, DAT_RenderGeographicalHexagonalMeshPalette,
+            DAT_RenderGeographicalMeshPalette, DAT_RenderGeographicalMeshPalette_Textured, DAT_RenderGeographicalMeshRG, DAT_RenderGeographicalMeshRGB,
+            DAT_RenderGeographicalMeshRGBV_Textured, DAT_RenderGeographicalMeshRGB_Textured, DAT_RenderPaletteLegend, DAT_RenderPaletteLegendBackground,
+            PLT_RenderLinesOscilloscope, PLT_RenderLinesSolar, SHP_RenderFill, SHP_RenderLines, SHP_RenderLinesStyled, SHP_RenderLinesStyledID,
+            SHP_RenderPoints2D, SHP_RenderPoints2DT, SHP_RenderPoints3DT, SHP_RenderPoints3DTFlash, SHP_RenderPoints3DTFlash_RHI, SHP_RenderPoints3DT_RHI,
+            TXT_ExpandLinePrimitives, TXT_RenderGeographicalEllipseFill, TXT_RenderGeographicalEllipseSB, TXT_RenderGeographicalText,
+            TXT_RenderGeographicalTextTemporal, TXT_RenderStaticRect, TXT_RenderStaticText, TXT_RenderTicks;
+
+        public static InputLayout DAT_InputLayout, DAT_InputLayout_Textured, DAT_RectInputLayout, PLT_PulseInputLayout, PLT_SolarInputLayout,
+            SHP_InputLayout, SHP_InputLayout3DTemporal, SHP_InputLayout3DTemporalFlash, SHP_InputLayoutStyled, SHP_InputLayoutTemporal,
+            TXT_GeographicalEllipseInputLayout, TXT_GeographicalInputLayout, TXT_GeographicalTemporalInputLayout, TXT_LinePrimitiveInputLayout,
+            TXT_StaticInputLayout, TXT_StaticRectInputLayout, TXT_TickLayout;
+
+        public static EffectResourceVariable DAT_BData, DAT_ColorSteps, DAT_CosCache, DAT_GData, DAT_MosaicMaxGates, DAT_NextAdjacency, DAT_PrevAdjacency,
+            DAT_RData, DAT_SinCache, DAT_filterData, DAT_valueData, SHP_Cache, SHP_Membership, SHP_StyleData, SHP_Visibility, TXT_Cache, TXT_SDFData,
+            TXT_TextureCoordinates, TXT_VertexOffsets, TXT_Visibility;
+
+        public static EffectVectorVariable TXT_BorderColor, TXT_FillColor, TXT_TickColor;
+
+        public static EffectScalarVariable DAT_CacheBound, DAT_CacheFactor, DAT_CenterX, DAT_CenterY, DAT_DrawDepth, DAT_EnableRGB, DAT_F, DAT_FilterActive,
+            DAT_FilterComparison, DAT_FilterValue, DAT_InverseCanvasHalfHeight, DAT_InverseCanvasHalfWidth, DAT_MosaicRestrict, DAT_NoData, DAT_Nyquist,
+            DAT_Offset, DAT_PtScaleX, DAT_PtScaleY, DAT_RF, DAT_RLon, DAT_RotatesClockwise, DAT_SP0, DAT_Scaler, DAT_Smooth, DAT_TextureGates,
+            DAT_TextureRays, DAT_TrigCached, DAT_UserOffset, DAT_UserScaler, DAT_n, DAT_nSteps, DAT_p0, PLT_AzCenter, PLT_BurstCount,
+            PLT_DetectionThreshold, PLT_FirstBurst, PLT_HalfAzWindow, PLT_LatestBurst0, PLT_LatestBurst1, PLT_MaxMag, PLT_MinMag, PLT_Samples, SHP_A,
+            SHP_B, SHP_CacheCenter, SHP_CacheHeight, SHP_CacheNorth, SHP_CacheSouth, SHP_CenterX, SHP_CenterY, SHP_CurrentTime, SHP_DPIScale,
+            SHP_DisableMembership, SHP_DrawDepth, SHP_F, SHP_FilterVisibility, SHP_G, SHP_GeographicScale, SHP_InverseCanvasHalfHeight,
+            SHP_InverseCanvasHalfWidth, SHP_R, SHP_RHIRadarAzi, SHP_RHIRadarLat, SHP_RHIRadarLon, SHP_RHIRange, SHP_RHITolerance, SHP_RLon, SHP_SP0,
+            SHP_SelectedIndex, SHP_TemporalFilterMode, SHP_TextureHeight, SHP_TextureWidth, SHP_XHalfLineWidth, SHP_YHalfLineWidth, SHP_n, SHP_p0,
+            TXT_CacheCenter, TXT_CacheHeight, TXT_CacheNorth, TXT_CacheSouth, TXT_CurrentTime, TXT_DotSizeX, TXT_DotSizeY, TXT_DrawDepth,
+            TXT_EdgeThreshold, TXT_F, TXT_FilterVisibility, TXT_InverseCanvasHalfHeight, TXT_InverseCanvasHalfWidth, TXT_LineWeight, TXT_MaxX,
+            TXT_MaxY, TXT_MetersPerPoint, TXT_MinX, TXT_MinY, TXT_OutsideBorder, TXT_PtScaleX, TXT_PtScaleY, TXT_RLon, TXT_ReductionDivisor,
+            TXT_RestrictOriginX, TXT_RestrictOriginY, TXT_SP0, TXT_TickSize, TXT_TickSpacing, TXT_TickWeight, TXT_n, TXT_p0;
+
+        /// <summary>
+        /// Loads the label font (Resources\OpenSans.sdf beside the executable).
+        /// </summary>
+        public static void LoadAssets()
+        {
+            OpenSans = new VectorFont(ApplicationData.Folders["Executable"] + @"Resources\OpenSans.sdf");
+        }
+
+        /// <summary>
+        /// Binds every technique, variable and input layout above to the effect's member of the same
+        /// name, and creates the shared buffers and legend geometry.
+        /// </summary>
+        public static void Initialize(Device d)
+        {
+            device = d;
+            Effect effect = new Effect();
+            foreach (FieldInfo f in typeof(Renderer).GetFields(BindingFlags.Public | BindingFlags.Static))
+            {
+                if (f.FieldType == typeof(EffectTechnique)) f.SetValue(null, effect.GetTechniqueByName(f.Name));
+                else if (f.FieldType == typeof(EffectScalarVariable)) f.SetValue(null, effect.GetVariableByName(f.Name).AsScalar());
+                else if (f.FieldType == typeof(EffectVectorVariable)) f.SetValue(null, effect.GetVariableByName(f.Name).AsVector());
+                else if (f.FieldType == typeof(EffectResourceVariable)) f.SetValue(null, effect.GetVariableByName(f.Name).AsResource());
+                else if (f.FieldType == typeof(InputLayout)) f.SetValue(null, new InputLayout(d, TXT_RenderStaticText.GetPassByIndex(0).Description.Signature, new InputElement[0]));
+            }
+            TXT_StreamBuffer = new Buffer(d, new BufferDescription(1 << 20, ResourceUsage.Default, BindFlags.VertexBuffer | BindFlags.StreamOutput, CpuAccessFlags.None, ResourceOptionFlags.None, 0));
+            TIX_Vertices = new Buffer(d, new BufferDescription(16, ResourceUsage.Default, BindFlags.VertexBuffer, CpuAccessFlags.None, ResourceOptionFlags.None, 0));
+            ColorBarGeometry = new OverlayPrimitiveGeometry(new float[] { 1f, -1f }, new float[] { -60f, 40f }, new float[] { 20f, 200f }, new float[2], new float[] { 1f, 1f, 1f, 1f });
+            ColorBarBG.Add(new OverlayPrimitiveGeometry(new float[] { 1f, -1f }, new float[] { -70f, 30f }, new float[] { 60f, 220f }, new float[2], new float[] { 0f, 0f, 0f, 0.5f }));
+        }
+
+        public static string GetDeviceInfo()
+        {
+            return device == null ? "no device" : "Direct3D 11 device, feature level " + device.FeatureLevel;
+        }
+
+        public static void RerenderAll()
+        {
+            foreach (RenderSurface rs in RenderSurfaces.ToArray()) rs.control.Rerender();
+        }
+
+        public static void ForceRerenderAll()
+        {
+            foreach (RenderSurface rs in RenderSurfaces.ToArray()) rs.control.ForceRerender();
+        }
+
+        /// <summary>
+        /// Draws Vertices vertices of the bound buffers once per pass of the technique.
+        /// </summary>
+        public static void ExecuteTechnique(EffectTechnique T, int Vertices)
+        {
+            for (int p = 0; p < T.Description.PassCount; p++)
+            {
+                T.GetPassByIndex(p).Apply(device.ImmediateContext);
+                device.ImmediateContext.Draw(Vertices, 0);
+            }
+        }
+
+        public static void ExecuteTechniqueIndexed(EffectTechnique T, int Indices)
+        {
+            for (int p = 0; p < T.Description.PassCount; p++)
+            {
+                T.GetPassByIndex(p).Apply(device.ImmediateContext);
+                device.ImmediateContext.DrawIndexed(Indices, 0, 0);
+            }
+        }
+    }
+}
