@@ -1,4 +1,7 @@
+using System;
 using System.IO;
+using System.IO.Compression;
+using GURU.Core.IO;
 using GURU2.Data;
 using GURU2.Data.DataSources;
 using Xunit;
@@ -56,6 +59,91 @@ namespace GURU2.Tests
             Assert.Equal(90.0, ray.MandatoryHeader.Azimuth);
             Assert.Equal(35 + 10 / 60.0, ray.MandatoryHeader.Latitude, 6);
             Assert.Equal(new[] { 12.34f, float.NegativeInfinity, -2.5f }, ray.Data[0]);
+        }
+            [Fact]
+        public void Dorade_SniffedReadAndWrittenBack()
+        {
+            string path = TestFiles.Temp("swp.1220501123015.DOW7.0.0.5_PPI_v1");
+            File.WriteAllBytes(path, TestFiles.Dorade());
+            var df = new DataFile(path);
+            Assert.Equal(FileFormat.DORADESweep, df.Format);
+            Assert.Equal("DOW7 (X)", df.SensorName);
+            var sweep = new DORADESweep(df.DecompressedStream);
+            Assert.Equal(new DateTime(2022, 5, 1, 12, 30, 15), sweep.RadarInfo.StartTime);
+            Assert.Equal(ScanType.PPI, sweep.RadarInfo.ScanType);
+            Assert.Equal(500, sweep.RadarInfo.AltitudeMSL);
+            Assert.Equal(225, sweep.GetGateRange(1));
+
+            string copy = TestFiles.Temp("swp.copy");
+            sweep.Write(copy, false);
+            var again = new DORADESweep(new MemoryStream(File.ReadAllBytes(copy)));
+            foreach (var s in new[] { sweep, again })
+            {
+                DORADERay ray = Assert.Single(s.PublicRays);
+                Assert.Equal(90f, ray.RYIB.Azimuth);
+                Assert.Equal(new[] { 12.5f, float.NegativeInfinity, -10f }, ray.Products["DBZ"].Data);
+            }
+            Assert.Equal(35.5, again.RadarInfo.Latitude);
+            Assert.Equal(300, again.GetGateRange(2));
+        }
+
+        [Fact]
+        public void SigmetRaw_SniffedAndItsInterleavedRaysDecoded()
+        {
+            string path = TestFiles.Temp("DOW7220501123015.RAW1A2B");
+            File.WriteAllBytes(path, TestFiles.SigmetRaw());
+            var df = new DataFile(path);
+            Assert.Equal(FileFormat.SigmetRAW, df.Format);
+            Assert.Equal("DOW7 (X)", df.SensorName);
+            var raw = SigmetRAWFile.FromFile(df);
+            Assert.Equal(new[] { "VEL", "REF" }, raw.GetProductNames());
+            SigmetRay vel = raw.SweepData[0][0][0], dbz = raw.SweepData[0][1][0];
+            Assert.Equal(90.0, dbz.Azimuth);
+            Assert.Equal(new[] { 8f, 0f, float.NegativeInfinity }, vel.Data);
+            Assert.Equal(new[] { 10f, float.NegativeInfinity, -5.5f }, dbz.Data);
+        }
+
+        [Fact]
+        public void Mdv_GzippedFileSniffedAndItsLevelInflated()
+        {
+            string path = TestFiles.Temp("120000.mdv.gz");
+            byte[] mdvBytes = TestFiles.Mdv();
+            using (var gz = new GZipStream(File.Create(path), CompressionMode.Compress)) gz.Write(mdvBytes, 0, mdvBytes.Length);
+            var df = new DataFile(path);
+            Assert.Equal(FileFormat.MDVFile, df.Format);
+            var mdv = new MDVFile(df);
+            FieldHeader field = Assert.Single(mdv.FieldHeaders);
+            Assert.Equal("DBZ", new string(field.field_name).TrimEnd('\0'));
+            Assert.Equal(new[] { 2, 2, 1, 3 }, new[] { field.nx, field.ny, field.nz, field.proj_type });
+            Assert.Equal(-30f, field.bias);
+            Assert.Equal(0.5f, mdv.VLevelHeaders[0].level[0]);
+            Assert.Equal(new byte[] { 100, 0, 80, 120 }, mdv.FieldData[0].DecompressedData[0]);
+        }
+
+        [Fact]
+        public void MrmsGrib2_SectionsAndPngFieldDecoded()
+        {
+            // Read section by section as the MRMSGRIB2 constructor does: that constructor cannot
+            // be compiled on Mono without WPF, as the data section's error path names Program.
+            var br = new DualBinaryReader(new MemoryStream(TestFiles.MrmsGrib2()));
+            Assert.Equal("GRIB", new string(br.ReadChars(4)));
+            br.ReadBytes(12);
+            var id = new GRIB2IdentificationSection(br);
+            var grid = new MRMSGRIB2GridDefinition(br);
+            Assert.Equal(500u, new MRMSGRIB2ProductDefinitionSection(br).FirstFixedSurfaceValueScaled);
+            var drs = new MRMSGRIB2DataRepresentationSection(br);
+            new MRMSGRIB2BitmapSection(br);
+            uint length = br.ReadUInt32BE(); br.ReadByte();
+            var png = new GrayscalePNG(br.ReadBytes((int)length - 5), drs.RequiredBits);
+            Assert.Equal("7777", new string(br.ReadChars(4)));
+            Assert.Equal(new[] { 2022, 30 }, new int[] { id.Year, id.Minute });
+            Assert.Equal(new[] { 3u, 2u }, new[] { grid.ParallelPointCount, grid.MeridianPointCount });
+            Assert.Equal(new[] { 55.0, -130.0, 0.01 }, new[] { grid.Latitude1, grid.Longitude1, grid.XIncrement });
+            Assert.Equal(-10f, drs.ReferenceValue);
+            Assert.Equal(1, drs.DecimalScaleFactor);
+            byte[] row = png.ImageData2D[0];
+            Assert.Equal(300, row[2] << 8 | row[3]);
+            Assert.Equal(new byte[] { 0, 1, 0, 2, 255, 255 }, png.ImageData2D[1]);
         }
     }
 }

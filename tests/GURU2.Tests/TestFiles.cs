@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using GURU.Core.IO;
@@ -133,6 +134,163 @@ namespace GURU2.Tests
                 foreach (short v in new short[] { 1234, -32768, -250 }) w.Write(v);
                 w.Write(148);
             }, true);
+        }
+
+        static void Block(BinaryWriter w, string id, Action<BinaryWriter> body)
+        {
+            byte[] b = Build(body);
+            w.Write(id.ToCharArray()); w.Write(b.Length + 8); w.Write(b);
+        }
+
+        /// <summary>
+        /// A little-endian DORADE sweep of radar DOW7 (9.4 GHz, PPI) on 2022-05-01: one ray at azimuth
+        /// 90 with a DBZ field of three 16-bit gates scaled by 2 (25, bad, -20) at 150, 225 and 300 m.
+        /// </summary>
+        public static byte[] Dorade()
+        {
+            return Build(w =>
+            {
+                Block(w, "SSWB", b => b.Write(new byte[188]));
+                Block(w, "VOLD", b => { foreach (short v in new short[] { 1, 7, 0, 0 }) b.Write(v); b.Write(new byte[20]); foreach (short v in new short[] { 2022, 5, 1, 12, 30, 15 }) b.Write(v); b.Write(new byte[24]); });
+                Block(w, "RADD", b =>
+                {
+                    b.Write("DOW7    ".ToCharArray()); foreach (float f in new float[] { 0, 0, 0, 0, 0, 0, 0.9f, 0.9f }) b.Write(f);
+                    b.Write((short)0); b.Write((short)1); b.Write(new byte[12 + 8 + 8]);
+                    foreach (float f in new float[] { -97.5f, 35.5f, 0.5f, 25, 60000 }) b.Write(f);
+                    b.Write((short)1); b.Write((short)2); foreach (float f in new float[] { 9.4f, 0, 0, 0, 0, 1, 1, 0, 0, 0 }) b.Write(f);
+                });
+                Block(w, "PARM", b =>
+                {
+                    b.Write("DBZ".PadRight(56, '\0').ToCharArray()); b.Write(new byte[8]);
+                    foreach (short v in new short[] { 0, 0, 0, 2 }) b.Write(v); b.Write(new byte[12]);
+                    b.Write(2f); b.Write(0f); b.Write(-32768);
+                });
+                Block(w, "CELV", b => { b.Write(3); b.Write(150f); b.Write(225f); b.Write(300f); });
+                Block(w, "CFAC", b => b.Write(new byte[64]));
+                Block(w, "SWIB", b => { b.Write("DOW7    ".ToCharArray()); b.Write(1); b.Write(1); b.Write(0f); b.Write(360f); b.Write(0.5f); b.Write(0); });
+                Block(w, "RYIB", b => { b.Write(1); b.Write(121); foreach (short v in new short[] { 12, 30, 15, 0 }) b.Write(v); b.Write(90f); b.Write(0.5f); b.Write(new byte[12]); });
+                Block(w, "ASIB", b => b.Write(new byte[72]));
+                Block(w, "RDAT", b => { b.Write("DBZ".PadRight(8, '\0').ToCharArray()); b.Write((short)25); b.Write(short.MinValue); b.Write((short)-20); });
+                Block(w, "NULL", b => { });
+                // Rotation table as the writer lays it out: seven header words, a pad word, the
+                // index queue and one entry per ray.
+                Block(w, "RKTB", b => { b.Write(1f); b.Write(1); b.Write(32); b.Write(36); b.Write(1); b.Write(0); b.Write(0); b.Write(90f); b.Write(0); b.Write(0); });
+            });
+        }
+
+        /// <summary>
+        /// A Sigmet (IRIS) RAW product of site DOW7 (3.2 cm, PRF 1000 Hz, so Nyquist 8 m/s) in three
+        /// 6144-byte records: the product header, the ingest header (PPI task recording DB_VEL and
+        /// DB_DBZ2), and one data record of sweep 1 holding one ray at azimuth 90 per product:
+        /// 8-bit VEL codes 255, 128, 0 and 16-bit DBZ2 codes 33768, 0, 32218.
+        /// </summary>
+        public static byte[] SigmetRaw()
+        {
+            var b = new byte[3 * 6144];
+            var w = new BinaryWriter(new MemoryStream(b));
+            void Shorts(int at, params short[] v) { w.Seek(at, SeekOrigin.Begin); foreach (short s in v) w.Write(s); }
+            void Ints(int at, params int[] v) { w.Seek(at, SeekOrigin.Begin); foreach (int i in v) w.Write(i); }
+            Shorts(0, 27, 8); Ints(4, b.Length); Shorts(24, 15);
+            // Offsets follow the reader: product header at 0 (its end block at 332), ingest header
+            // at 6144 (task DSP mask at 6772, scan mode at 7568), data record at 12288 with two
+            // 76-byte ingest data headers, then the rays. Every time structure needs a valid date.
+            foreach (int t in new[] { 32, 44, 56, 364, 6244, 8312, 12312, 12388 }) { Ints(t, 45015); Shorts(t + 4, 0, 2022, 5, 1); }
+            Encoding.ASCII.GetBytes("DOW7".PadRight(16)).CopyTo(b, 332);
+            Ints(452, 1000); Ints(480, 320); Ints(496, 3);
+            Ints(6772, (1 << 3) | (1 << 9)); Shorts(7568, 1);
+            Shorts(12288, 1, 1);
+            Shorts(12324, 1, 0, 0, 1, 1, 0, 8, 3); Shorts(12400, 1, 0, 0, 1, 1, 0, 16, 9);
+            // Run-length coded rays: 0x8000 | n literal words, then 1 ends the ray.
+            Shorts(12452, short.MinValue + 8, 0x4000, 0, 0x4000, 0, 3, 0, unchecked((short)0x80FF), 0, 1);
+            Shorts(12472, short.MinValue + 9, 0x4000, 0, 0x4000, 0, 3, 0, unchecked((short)33768), 0, 32218, 1);
+            return b;
+        }
+
+        /// <summary>
+        /// A big-endian MDV file with one 2 x 2 x 1 byte field DBZ (scale 0.5, bias -30) on a Lambert
+        /// tangential grid, its one level at 0.5 km zlib-compressed (codes 100, 0, 80, 120).
+        /// </summary>
+        public static byte[] Mdv()
+        {
+            var packed = new MemoryStream();
+            packed.WriteByte(0x78); packed.WriteByte(0x9C);
+            using (var ds = new DeflateStream(packed, CompressionMode.Compress, true)) ds.Write(new byte[] { 100, 0, 80, 120 }, 0, 4);
+            return Build(w =>
+            {
+                w.Write(1016); foreach (int i in new[] { 14142, 1, 0, 0, 1651406400, 1651406700, 0, 0, 1, 0, 2, 0, 0, 0, 0, 1, 0, 0, 1, 2, 2, 1, 0, 1024, 1440, 2464, 0 }) w.Write(i);
+                w.Write(new byte[35 * 4 + 512]); w.Write("DOW7".PadRight(256, '\0').ToCharArray()); w.Write(1016);
+                w.Write(408); foreach (int i in new[] { 14143, 0, 0, 0, 0, 0, 0, 0, 2, 2, 1, 3, 1, 1, 2464, 0 }) w.Write(i);
+                w.Write(new byte[40]); w.Write(1); w.Write(new byte[12 * 4]);
+                w.Write(35.5f); w.Write(-97.5f); w.Write(new byte[36]); foreach (float f in new[] { 0.5f, 0.5f, 0.5f, -0.5f, -0.5f, 0.5f, 0.5f, -30f, 0, 0 }) w.Write(f); w.Write(new byte[40]);
+                w.Write(new byte[64]); w.Write("DBZ".PadRight(16, '\0').ToCharArray()); w.Write("dBZ".PadRight(48, '\0').ToCharArray()); w.Write(408);
+                w.Write(1016); w.Write(14144); w.Write(new byte[126 * 4]); w.Write(0.5f); w.Write(new byte[126 * 4]); w.Write(1016);
+                w.Write(0); w.Write((int)packed.Length);
+                w.Write(0xf7f7f7f5); w.Write(4); w.Write((int)packed.Length + 24); w.Write((int)packed.Length); w.Write(0L); w.Write(packed.ToArray());
+            }, true);
+        }
+
+        /// <summary>
+        /// An MRMS GRIB2 message: a 3 x 2 latitude/longitude grid from 55 N, 130 W at 0.01 degrees,
+        /// valid 2022-05-01 12:30, packed as a 16-bit greyscale PNG (template 5.41, reference -10,
+        /// decimal scale 1) with rows 100 300 0 and 1 2 65535.
+        /// </summary>
+        public static byte[] MrmsGrib2()
+        {
+            var rows = Build(w => { foreach (ushort v in new ushort[] { 100, 300, 0, 1, 2, 65535 }) w.Write(v); }, true);
+            var idat = new MemoryStream();
+            idat.WriteByte(0x78); idat.WriteByte(0x9C);
+            using (var ds = new DeflateStream(idat, CompressionMode.Compress, true)) { ds.WriteByte(0); ds.Write(rows, 0, 6); ds.WriteByte(0); ds.Write(rows, 6, 6); }
+            byte[] png = Build(w =>
+            {
+                w.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+                w.Write(13); w.Write("IHDR".ToCharArray()); w.Write(3); w.Write(2); w.Write(new byte[] { 16, 0, 0, 0, 0 }); w.Write(0);
+                w.Write((int)idat.Length); w.Write("IDAT".ToCharArray()); w.Write(idat.ToArray()); w.Write(0);
+                w.Write(0); w.Write("IEND".ToCharArray()); w.Write(0);
+            }, true);
+            return Build(w =>
+            {
+                w.Write("GRIB".ToCharArray()); w.Write((short)0); w.Write((byte)209); w.Write((byte)2); w.Write(16L + 21 + 72 + 34 + 21 + 6 + 5 + png.Length + 4);
+                w.Write(21); w.Write((byte)1); w.Write((ushort)161); w.Write((ushort)0); w.Write(new byte[] { 2, 1, 0 }); w.Write((ushort)2022); w.Write(new byte[] { 5, 1, 12, 30, 0, 0, 0 });
+                w.Write(72); w.Write((byte)3); w.Write((byte)0); w.Write(6); w.Write((short)0); w.Write((short)0); w.Write((byte)6); w.Write(new byte[15]);
+                foreach (int i in new[] { 3, 2, 0, 1000000, 55000000, 230000000 }) w.Write(i); w.Write((byte)0); foreach (int i in new[] { 54990000, 230020000, 10000, 10000 }) w.Write(i); w.Write((byte)64);
+                w.Write(34); w.Write((byte)4); w.Write((short)0); w.Write((short)0); w.Write(new byte[13]); w.Write((byte)102); w.Write((byte)0); w.Write(500); w.Write((byte)255); w.Write(new byte[5]);
+                w.Write(21); w.Write((byte)5); w.Write(6); w.Write((short)41); w.Write(-10f); w.Write((short)0); w.Write((short)1); w.Write((byte)16); w.Write((byte)0);
+                w.Write(6); w.Write((byte)6); w.Write((byte)255);
+                w.Write(5 + png.Length); w.Write((byte)7); w.Write(png);
+                w.Write("7777".ToCharArray());
+            }, true);
+        }
+
+        /// <summary>
+        /// A little-endian 2 x 2 palette GeoTIFF in one uncompressed strip (pixels 1 2 / 3 4), whose
+        /// offset and size sit in the directory entries themselves; 30 m cells tied at (-2000000,
+        /// 3000000) on the Albers equal-area projection of 29.5 and 45.5 N, origin 23 N 96 W.
+        /// </summary>
+        public static byte[] GeoTiff()
+        {
+            const int count = 14, start = 8 + 2 + 12 * count + 4;
+            var extra = new MemoryStream();
+            extra.Write(new byte[] { 1, 2, 3, 4 }, 0, 4);
+            var entries = new List<byte[]>();
+            void Tag(ushort tag, ushort type, int n, int value, byte[] data = null)
+            {
+                if (data != null) { value = start + (int)extra.Length; extra.Write(data, 0, data.Length); }
+                entries.Add(Build(w => { w.Write(tag); w.Write(type); w.Write(n); w.Write(value); }));
+            }
+            byte[] Doubles(params double[] v) => Build(w => { foreach (double d in v) w.Write(d); });
+            foreach (var t in new[] { new[] { 256, 2 }, new[] { 257, 2 }, new[] { 258, 8 }, new[] { 259, 1 }, new[] { 262, 3 } }) Tag((ushort)t[0], 3, 1, t[1]);
+            Tag(273, 4, 1, start); Tag(277, 3, 1, 1); Tag(278, 3, 1, 2); Tag(279, 4, 1, 4);
+            Tag(339, 3, 1, 1);
+            Tag(33550, 12, 3, 0, Doubles(30, 30, 0));
+            Tag(33922, 12, 6, 0, Doubles(0, 0, 0, -2000000, 3000000, 0));
+            Tag(34735, 3, 32, 0, Build(w => { foreach (ushort v in new ushort[] { 1, 1, 0, 7, 1024, 0, 1, 1, 1025, 0, 1, 1, 3075, 0, 1, 11, 3078, 34736, 1, 0, 3079, 34736, 1, 1, 3080, 34736, 1, 2, 3081, 34736, 1, 3 }) w.Write(v); }));
+            Tag(34736, 12, 4, 0, Doubles(29.5, 45.5, -96, 23));
+            return Build(w =>
+            {
+                w.Write("II".ToCharArray()); w.Write((ushort)42); w.Write(8); w.Write((ushort)count);
+                foreach (byte[] e in entries) w.Write(e);
+                w.Write(0); w.Write(extra.ToArray());
+            });
         }
     }
 }

@@ -68,7 +68,7 @@ namespace GURU2.Data.DataSources
 
         public static bool isMDVFile(DataFile df)
         {
-            BinaryReader br = new BinaryReader(df.DecompressedStream);
+            BinaryReader br = new BinaryReaderBE(df.DecompressedStream);
             br.BaseStream.Position = 0;
             int record_len = br.ReadInt32();
             

@@ -96,13 +96,13 @@ namespace GURU2.Data.DataSources
                         uint Offset = IFD.Payload;
                         uint Count = IFD.Count;
                         br.BaseStream.Position = Offset;
-                        for (long i = 0; i < Count; i++) TileOffsets.Add(br.ReadUInt32());
+                        if (IFD.SelfContained) TileOffsets.Add(Offset); else for (long i = 0; i < Count; i++) TileOffsets.Add(br.ReadUInt32());
                         break;
                     case TIFFTag.TileByteCounts:
                         uint Offset1 = IFD.Payload;
                         uint Count1 = IFD.Count;
                         br.BaseStream.Position = Offset1;
-                        for (long i = 0; i < Count1; i++) TileLengths.Add(br.ReadUInt32());
+                        if (IFD.SelfContained) TileLengths.Add(Offset1); else for (long i = 0; i < Count1; i++) TileLengths.Add(br.ReadUInt32());
                         break;
 
                     case TIFFTag.SampleFormat:
@@ -112,13 +112,13 @@ namespace GURU2.Data.DataSources
                         Offset = IFD.Payload;
                         Count = IFD.Count;
                         br.BaseStream.Position = Offset;
-                        for (long i = 0; i < Count; i++) StripOffsets.Add(br.ReadUInt32());
+                        if (IFD.SelfContained) StripOffsets.Add(Offset); else for (long i = 0; i < Count; i++) StripOffsets.Add(br.ReadUInt32());
                         break;
                     case TIFFTag.StripByteCounts:
                         Offset1 = IFD.Payload;
                         Count1 = IFD.Count;
                         br.BaseStream.Position = Offset1;
-                        for (long i = 0; i < Count1; i++) StripLengths.Add(br.ReadUInt32());
+                        if (IFD.SelfContained) StripLengths.Add(Offset1); else for (long i = 0; i < Count1; i++) StripLengths.Add(br.ReadUInt32());
                         break;
                     case TIFFTag.RowsPerStrip:
                         RowsPerStrip = (int)IFD.Payload;
@@ -311,7 +311,7 @@ namespace GURU2.Data.DataSources
             ifd.Type = (TIFFDataType)br.ReadUInt16();
             ifd.Count = (uint)br.ReadUInt32();
             ifd.Payload = (uint)br.ReadUInt32();
-            if (TIFFImage.GetTypeSize(ifd.Type) * ifd.Count < 4) ifd.SelfContained = true;
+            if (TIFFImage.GetTypeSize(ifd.Type) * ifd.Count <= 4) ifd.SelfContained = true;
             return ifd;
         }
         public bool SelfContained = false;
