@@ -16,7 +16,8 @@ namespace CalviNor.Shared.Domain
         ASCIIPolygons,
         HDFGridData,
         ShapeFile,
-        NamedGeometryLayer
+        NamedGeometryLayer,
+        XMLGeometry = NamedGeometryLayer
     }
 
     /// <summary>

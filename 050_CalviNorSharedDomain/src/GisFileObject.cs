@@ -23,7 +23,14 @@ namespace CalviNor.Shared.Domain
         PDFFile,
         PowerPointShow,
         Video,
-        InternetLink
+        InternetLink,
+        Grid = GridFile,
+        Model = GridFile,
+        GridData = GridDataFile,
+        Hydrodynamic = GridDataFile,
+        SHAPEFILE_TO_GRIDDATA = GridDataFile,
+        File2D = GridDataFile,
+        Gis = GridDataFile
     }
 
     public enum FileSubTypes
@@ -37,6 +44,11 @@ namespace CalviNor.Shared.Domain
         HDFPolygons,
         NamedPoints,
         NamedLines,
-        NamedPolygons
+        NamedPolygons,
+        NotSet = None,
+        NONE = None,
+        Bathymetry = None,
+        Connectivity = None,
+        GridData = None
     }
 }

@@ -1373,7 +1373,7 @@ namespace CalviNor.Shared.Domain
         /// direction has one cell fewer.
         /// </summary>
         public static Grid BuildVariableGrid(double originX, double originY, double angle,
-                IList<double> xx, IList<double> yy, int coordTip, string proj4String, int utmZone = - 999)
+                IList<double> xx, IList<double> yy, int coordTip = 5, string proj4String = null, int utmZone = - 999)
         {
             Grid newGrid = new Grid();
 
@@ -1505,7 +1505,7 @@ namespace CalviNor.Shared.Domain
             return newGrid;
         }
 
-        public static Grid BuildFromCenterCoordinates(IList<double> xx, IList<double> yy, int coordTip, string proj4String)
+        public static Grid BuildFromCenterCoordinates(IList<double> xx, IList<double> yy, int coordTip, string proj4String = null)
         {
             // The origin is the first centre minus half the first step. Offsets are the midpoints
             // between centres, then one past the last centre by half a step. Centres 5, 15, 25
@@ -1541,6 +1541,25 @@ namespace CalviNor.Shared.Domain
                 return false;
             }
         }
+
+        /// <summary>
+        /// The cell holding the point, or -1 and -1 outside the grid. Safe to call from parallel
+        /// loops, since the search keeps its last cell in this grid.
+        /// </summary>
+        public void GetIJ(IPoint p, out int i, out int j)
+        {
+            lock (this)
+            {
+                GridPoint gp = GetGridPoint(p);
+                i = gp == null ? -1 : gp.I;
+                j = gp == null ? -1 : gp.J;
+            }
+        }
+
+        /// <summary>
+        /// Number of vertical layers of the 3D data on this grid; set by GridData3D.
+        /// </summary>
+        public int KUB { get; set; }
 
         public static bool GridPointInGrid(Grid grid, GridPoint gp)
         {
@@ -1590,7 +1609,18 @@ namespace CalviNor.Shared.Domain
             [DataMember]
             FromVector,
             [DataMember]
-            Generic
+            Generic,
+            VariableMercator,
+            Constant = ConstantSpacing,
+            Variable = FromVector,
+            Regular = Generic
+        }
+
+        public enum HeightComputation
+        {
+            CONSTANT,
+            UTM,
+            PROJ4
         }
     }
 }

@@ -102,6 +102,7 @@ namespace NHibernate.Mapping.Attributes
         public string Cascade { get; set; }
         public bool Inverse { get; set; }
         public bool Generic { get; set; }
+        public string OrderBy { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = false)]

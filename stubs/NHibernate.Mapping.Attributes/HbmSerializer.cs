@@ -26,7 +26,8 @@ namespace NHibernate.Mapping.Attributes
                 Type[] types;
                 try { types = assembly.GetTypes(); }
                 catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
-                foreach (var type in types.OrderBy(t => t.FullName))
+                // A joined subclass must follow the class it extends: base classes first.
+                foreach (var type in types.OrderBy(Depth).ThenBy(t => t.FullName))
                 {
                     var cls = type.GetCustomAttribute<ClassAttribute>(false);
                     var sub = type.GetCustomAttribute<JoinedSubclassAttribute>(false);
@@ -38,6 +39,8 @@ namespace NHibernate.Mapping.Attributes
             stream.Position = 0;
             return stream;
         }
+
+        static int Depth(Type t) { int d = 0; for (; t.BaseType != null; t = t.BaseType) d++; return d; }
 
         static string TypeName(Type t) { return t.FullName + ", " + t.Assembly.GetName().Name; }
 
@@ -66,6 +69,10 @@ namespace NHibernate.Mapping.Attributes
             Attr(w, "extends", TypeName(sub.ExtendsType ?? type.BaseType));
             Attr(w, "table", sub.Table);
             if (sub.DynamicUpdate) Attr(w, "dynamic-update", true);
+            // A subclass of a class mapped not lazy is not lazy either (no proxy of the base hides its type).
+            var root = type.BaseType;
+            while (root != null && !root.IsDefined(typeof(ClassAttribute), false)) root = root.BaseType;
+            if (root != null && !root.GetCustomAttribute<ClassAttribute>(false).Lazy) Attr(w, "lazy", false);
             var key = type.GetCustomAttribute<KeyAttribute>(false);
             w.WriteStartElement("key");
             Attr(w, "column", key != null && key.Column != null ? key.Column : "ID");
@@ -146,6 +153,7 @@ namespace NHibernate.Mapping.Attributes
                 Attr(w, "table", bag.Table);
                 Attr(w, "cascade", bag.Cascade);
                 if (bag.Inverse) Attr(w, "inverse", true);
+                Attr(w, "order-by", bag.OrderBy);
                 w.WriteStartElement("key");
                 Attr(w, "column", key != null ? key.Column : null);
                 w.WriteEndElement();

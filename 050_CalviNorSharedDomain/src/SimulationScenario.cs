@@ -1,0 +1,59 @@
+using System;
+using NHibernate.Mapping.Attributes;
+
+namespace CalviNor.Shared.Domain
+{
+    /// <summary>
+    /// A named scenario that series can belong to (weather conditions, water needs, ...).
+    /// </summary>
+    [Class(DynamicUpdate = true)]
+    public class SimulationScenario
+    {
+        public enum SimulationScenarioTypes
+        {
+            Basic,
+            WeatherConditions,
+            WaterNeeds,
+            WATER,
+            Hydrological,
+            BalanceFlow
+        }
+
+        [Id(Name = "ID")]
+        [Generator(1, Class = "native")]
+        public virtual long ID { get; set; }
+
+        [Property]
+        public virtual string Name { get; set; }
+
+        [Property]
+        public virtual string Description { get; set; }
+
+        [Property]
+        public virtual SimulationScenarioTypes Type { get; set; }
+
+        /// <summary>
+        /// Identifies the scenario across databases.
+        /// </summary>
+        [Property]
+        public virtual Guid GUID { get; set; }
+
+        public SimulationScenario()
+        {
+            GUID = Guid.NewGuid();
+        }
+
+        public SimulationScenario(string name)
+            : this()
+        {
+            Name = name;
+        }
+
+        public SimulationScenario(string name, string description, SimulationScenarioTypes type)
+            : this(name)
+        {
+            Description = description;
+            Type = type;
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using NHibernate.Mapping.Attributes;
+
+namespace CalviNor.Shared.Domain
+{
+    /// <summary>
+    /// One value of a time series. Values compare by Instant, so an ordered array of them can be
+    /// searched with Array.BinarySearch.
+    /// </summary>
+    [Class(DynamicUpdate = true)]
+    public class TimeSeriesValue : IComparable
+    {
+        [Id(Name = "ID")]
+        [Generator(1, Class = "native")]
+        public virtual long ID { get; set; }
+
+        [Property]
+        public virtual DateTime Instant { get; set; }
+
+        [Property]
+        public virtual double Value { get; set; }
+
+        [ManyToOne(Column = "TIMESERIES_ID")]
+        public virtual TimeSeries TimeSeries { get; set; }
+
+        public virtual double ModulusValue
+        {
+            get { return Math.Abs(Value); }
+        }
+
+        public TimeSeriesValue()
+        {
+        }
+
+        public TimeSeriesValue(DateTime instant, double value)
+        {
+            Instant = instant;
+            Value = value;
+        }
+
+        public virtual int CompareTo(object obj)
+        {
+            return Instant.CompareTo(((TimeSeriesValue)obj).Instant);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using NHibernate.Mapping.Attributes;
+
+namespace CalviNor.Shared.Domain
+{
+    /// <summary>
+    /// A stored usage report row; only its key is read in this code.
+    /// </summary>
+    [Class(DynamicUpdate = true)]
+    public class UsageReport
+    {
+        [Id(Name = "ID")]
+        [Generator(1, Class = "native")]
+        public virtual long ID { get; set; }
+    }
+}
