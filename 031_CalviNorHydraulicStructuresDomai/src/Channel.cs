@@ -41,7 +41,8 @@ namespace CalviNor.HydraulicStructures.Domain
             /// <summary>
             /// A channel with no restrictions to flow
             /// </summary>
-            FreeFlow
+            FreeFlow,
+            Adduction, Hydroelectric, OpenChannel, Tunnel, FreeFlowConnector, ManualGate, Channel, WaterBodyLink, WaterBodyLimit, MainCollector, ControlPoint, Irrigation
         }
 
         private IList<ChannelReach> reaches;

@@ -23,7 +23,8 @@ namespace CalviNor.HydraulicStructures.Domain
         public enum PumpStates
         {
             Pumping = 1,
-            Stopped = 2
+            Stopped = 2,
+            ON = Pumping, OFF = Stopped
         }
 
         /// <summary>
@@ -34,7 +35,8 @@ namespace CalviNor.HydraulicStructures.Domain
         {
             Active = 1,
             Reserve = 2,
-            Undefined = 99
+            Undefined = 99,
+            Inactive, manual, off
         }
 
         public enum PumpSpeedTypes

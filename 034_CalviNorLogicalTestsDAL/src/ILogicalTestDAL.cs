@@ -19,7 +19,7 @@ namespace CalviNor.LogicalTests.DAL
         // ACCESORS -------------------------------------------------------------------------
         IList<LogicalTest> GetAllExceptThis(LogicalTest lt);
         IList<LogicalTest> GetAllLogicalTimeSeriesTest();
-        IList<LogicalTest> GetAllLogicalCombinations();
+        IList<LogicalCombination> GetAllLogicalCombinations();
 
         // ATTRIBUTES -----------------------------------------------------------------------
         ILogicalTimeSeriesTestDAL LogicalTimeSeriesTest { get; set; }

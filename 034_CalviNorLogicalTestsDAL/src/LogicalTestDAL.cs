@@ -58,10 +58,10 @@ namespace CalviNor.LogicalTests.DAL
             return ListAll.Where(obj => obj is LogicalTimeSeriesTest).ToList();
         }
 
-        public IList<LogicalTest> GetAllLogicalCombinations()
+        public IList<LogicalCombination> GetAllLogicalCombinations()
         {
             var ListAll = this.Scope.Session.CreateCriteria(typeof(LogicalTest)).List<LogicalTest>();
-            return ListAll.Where(obj => obj is LogicalCombination).ToList();
+            return ListAll.OfType<LogicalCombination>().ToList();
         }
 
         public IList<LogicalTest> GetAllWaterLevelInWaterContainer()

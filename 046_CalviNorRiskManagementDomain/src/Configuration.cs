@@ -56,6 +56,10 @@ namespace CalviNor.RiskManagement.Domain
 
         public string TimeToSendRiskInformation { get; set; }
 
+        public string TimeToFetchFTPFiles { get; set; }
+
+        public string TimeToSendSMSToOutbox { get; set; }
+
         public virtual string MailFrom { get; set; }
         public virtual string MailTo { get; set; }
 

@@ -34,7 +34,7 @@ namespace CalviNor.Shared.Business
         /// </summary>
         /// <param name="gridData"></param>
         /// <param name="sourcePoints"></param>
-        public static void FillGridDataByIWD(GridData gridData, IList<Coordinate> sourcePoints, int interpolationMethod, IGeometryCollection gcPolygons = null)
+        public static void FillGridDataByIWD(GridData gridData, IList<Coordinate> sourcePoints, int interpolationMethod = 0, IGeometryCollection gcPolygons = null)
         {
             GridData pointsForInterplolation = getInterpolationMapping(gridData, gcPolygons);
 
@@ -1088,7 +1088,7 @@ namespace CalviNor.Shared.Business
             Average,
             InverseWeightedDistance,
             Triangulation,
-            Rfd
+            ReferenceField
         }
 
         public static void FillGridDataFromRaster(GridData gd, LayerGroup rasterGroup, double minimumValue)

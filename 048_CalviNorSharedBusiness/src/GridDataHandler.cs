@@ -212,7 +212,7 @@ namespace CalviNor.Shared.Business
             {
                 for (int i = 0; i < drainageDirection.Grid.JUB; i++)
                 {
-                    if (drainageDirection.Mapping[j, i])
+                    if (drainageDirection.Mapping[j, i] && drainageDirection.Values[j, i] != NODRAINAGE_)
                     {
                         // Values are stored as doubles; the double overload of TargetPoint rounds
                         // them back to a direction code.
@@ -224,15 +224,12 @@ namespace CalviNor.Shared.Business
                         while (GridPointInGrid(drainageDirection.Grid, targetPoint) && drainageDirection.Mapping[targetPoint.I, targetPoint.J])
                         {
                             result.Values[targetPoint.I, targetPoint.J]++;
-                            targetPoint = TargetPoint(drainageDirection.Values[targetPoint.I, targetPoint.J], targetPoint.I, targetPoint.J);
                             // A NODRAINAGE_ cell maps to itself in TargetPoint. Without this check
                             // the walk would loop forever on a sink, so the sink is counted once
                             // and the walk ends here.
-                            if (GridPointInGrid(drainageDirection.Grid, targetPoint) && drainageDirection.Values[targetPoint.I, targetPoint.J] == NODRAINAGE_)
-                            {
-                                result.Values[targetPoint.I, targetPoint.J]++;
+                            if (drainageDirection.Values[targetPoint.I, targetPoint.J] == NODRAINAGE_)
                                 break;
-                            }
+                            targetPoint = TargetPoint(drainageDirection.Values[targetPoint.I, targetPoint.J], targetPoint.I, targetPoint.J);
                         }
                     }
                 }

@@ -469,7 +469,7 @@ namespace CalviNor.Shared.Business
                     var datasetPaths = hdfFile.HDFDataSets;
 
                     if (datasetPathDic != null)
-                        datasetPaths = datasetPaths.Where(x => datasetPathDic.ContainsValue(x.FullDataSetPath)).ToList();
+                        datasetPaths = datasetPaths.Where(x => datasetPathDic.Values.Contains(x.FullDataSetPath)).ToList();
 
                     //Get the mapping points of the datasets inside the polygon of the father grid
 
@@ -668,7 +668,7 @@ namespace CalviNor.Shared.Business
 
                                         for (int k = kMinRefinement+1; k < gridData3DRefined.Grid.KUB; k++)
                                         {
-                                            float diff = Math.Abs(gridData3DFather.Values[i, j, hdfFile.NumberOfLayers] -
+                                            float diff = (float)Math.Abs(gridData3DFather.Values[i, j, hdfFile.NumberOfLayers] -
                                                            gridData3DFather.Values[i, j, hdfFile.NumberOfLayers - 1]);
 
                                             
@@ -739,7 +739,7 @@ namespace CalviNor.Shared.Business
 
                                     for (int k = kMinRefinement + 1; k < gridData3DRefined.Grid.KUB; k++)
                                     {
-                                        float diff = Math.Abs(gridData3DFather.Values[i, j, hdfFile.NumberOfLayers] -
+                                        float diff = (float)Math.Abs(gridData3DFather.Values[i, j, hdfFile.NumberOfLayers] -
                                                               gridData3DFather.Values[i, j, hdfFile.NumberOfLayers - 1]);
 
                                         var depVal = diff * (k - kMinRefinement) / ((kMaxRefinement - kMinRefinement) * sonVerticalRefinment) +

@@ -415,6 +415,18 @@ namespace CalviNor.Shared.Business
             private IPoint particlePosition;
             private double iGrid;
             private double jGrid;
+
+            public LagrangianParticle(IPoint particlePosition, int jGrid, int iGrid, double particleProperty)
+            {
+                this.particlePosition = ParticlePosition = particlePosition;
+                this.iGrid = iGrid;
+                this.jGrid = jGrid;
+                ParticleProperty = particleProperty;
+            }
+
+            public int I { get { return (int)iGrid; } }
+
+            public int J { get { return (int)jGrid; } }
         }
 
         #region AuxiliarComputations

@@ -10,7 +10,7 @@ namespace CalviNor.Shared.Business
         /// One tracked particle's position, volume and property value, read from particle-tracking
         /// results for per-cell aggregation.
         /// </summary>
-        public class LagrangianParticle
+        public partial class LagrangianParticle
         {
             #region Properties
 

@@ -199,7 +199,7 @@ namespace CalviNor.Shared.Business
         /// <param name="include1D">if set to <c>true</c> [include1 D].</param>
         /// <param name="include2D">if set to <c>true</c> [include2 D].</param>
         /// <param name="include3D">if set to <c>true</c> [include3 D].</param>
-        private static void GetHDFDataSetsFromFile(HDFFile hdfFile, HDFReader HR, string RootGroupName, bool include1D, bool include2D, bool include3D)
+        private static void GetHDFDataSetsFromFile(HDFFile hdfFile, HDFReader HR, string RootGroupName, bool include1D, bool include2D, bool include3D = false)
         {
             lock (HDFReader.HdfLocker)
             {

@@ -82,7 +82,7 @@ namespace CalviNor.Shared.Business
             return files.ToList();
         }
 
-        public void AddFile(string path, FileTypes fileType, FileSubTypes subType)
+        public void AddFile(string path, FileTypes fileType, FileSubTypes subType = FileSubTypes.None)
         {
             // Paths match ignoring case, so re-adding an existing path only refreshes it;
             // SingleOrDefault throws if two cached entries differ only by case.

@@ -108,7 +108,7 @@ namespace CalviNor.Shared.Business
             try {
                 logger.InfoFormat("Inserting {0} values to station {1}.", newSeries.Values.Count, station.Name);
                 var dal = new SharedDAL(sc);
-                station = dal.MonitoringStation.GetByID(station.ID);
+                station = dal.MonitoringStation.GetByID(station.ID) ?? station;
                 // Values inside the spin-up period are not stored. Example: a series starting at
                 // 00:00 with a 24 h spin-up is stored from 00:00 of the next day.
                 var startInsert = newSeries.StartInstant.Value.Add(SpinUpPeriod);

@@ -22,7 +22,7 @@ namespace CalviNor.Shared.Domain
             J = j;
         }
 
-        public IPoint CenterPoint
+        public virtual IPoint CenterPoint
         {
             get { return Grid.CenterPoint(I, J); }
         }
@@ -70,6 +70,14 @@ namespace CalviNor.Shared.Domain
             : base(gridData.Grid, i, j)
         {
             Value = value;
+        }
+
+        /// <summary>
+        /// The centre of the cell with the value as Z, so that a cell serves as an xyz point.
+        /// </summary>
+        public override IPoint CenterPoint
+        {
+            get { IPoint p = base.CenterPoint; return new NetTopologySuite.Geometries.Point(p.X, p.Y, Value); }
         }
     }
 }

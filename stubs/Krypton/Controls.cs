@@ -76,6 +76,14 @@ namespace ComponentFactory.Krypton.Toolkit
         {
             AutoSize = true;
             Values = Content.For(this);
+            // Designer code binds CheckState to bool properties; Mono does not convert between them.
+            DataBindings.CollectionChanged += (s, e) =>
+            {
+                var b = e.Element as Binding;
+                if (b == null || b.PropertyName != "CheckState") return;
+                b.Format += (o, a) => { if (a.Value is bool) a.Value = (bool)a.Value ? CheckState.Checked : CheckState.Unchecked; };
+                b.Parse += (o, a) => { if (a.Value is CheckState) a.Value = (CheckState)a.Value != CheckState.Unchecked; };
+            };
         }
 
         public ContentValues Values { get; }

@@ -35,7 +35,8 @@ namespace Shared.Tests
         }
     }
 
-    public class SharedDALTests : IClassFixture<DatabaseFixture>
+    [Collection("Shared database")]
+    public class SharedDALTests
     {
         [Fact]
         public void QueriesFindSeriesValuesAndStationsByParameterAndDate()

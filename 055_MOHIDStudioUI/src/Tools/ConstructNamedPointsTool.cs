@@ -28,7 +28,7 @@ namespace MOHID.Studio.UI.Tools
             // dialog.
             var dlg = new DlgConstructNamedPoints(false, null);
 
-            CalviNor.GIS.UI.Forms.GenericMapToolWindow.ShowToolWindow(
+            GenericMapToolWindow.ShowToolWindow(
                                                         dlg,
                                                         (CalviNor.GIS.LayerManager.LayerManager)layerManager,
                                                         (CalviNor.GIS.UI.MapControl)mapControl,

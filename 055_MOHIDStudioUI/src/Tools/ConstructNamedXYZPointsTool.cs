@@ -29,7 +29,7 @@ namespace MOHID.Studio.UI.Tools
             // The true flag is what separates this XYZ variant from the plain named points tool.
             var dlg = new DlgConstructNamedPoints(true, null);
 
-            CalviNor.GIS.UI.Forms.GenericMapToolWindow.ShowToolWindow(
+            GenericMapToolWindow.ShowToolWindow(
                                                         dlg,
                                                         (CalviNor.GIS.LayerManager.LayerManager)layerManager,
                                                         (CalviNor.GIS.UI.MapControl)mapControl,

@@ -59,9 +59,9 @@ namespace MOHID.Studio.UI.Tools
         {
             // The "as" cast yields null when the type is not a GenericMapToolWindow; the window
             // call then receives null.
-            var dlg = (Activator.CreateInstance(_baseTool) as CalviNor.GIS.UI.Forms.GenericMapToolWindow);
+            var dlg = (Activator.CreateInstance(_baseTool) as GenericMapToolWindow);
 
-            CalviNor.GIS.UI.Forms.GenericMapToolWindow.ShowToolWindow(
+            GenericMapToolWindow.ShowToolWindow(
                                                         dlg,
                                                         (CalviNor.GIS.LayerManager.LayerManager)layerManager,
                                                         (CalviNor.GIS.UI.MapControl)mapControl,

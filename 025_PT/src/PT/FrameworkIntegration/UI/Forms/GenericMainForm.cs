@@ -259,10 +259,8 @@ namespace PT.FrameworkIntegration.UI.Forms
                             {
                                 Title = ribbonPanelName
                             };
+                page.Items.Add(panel);
             }
-            // This runs even for an existing panel, so that panel is added to Items again on every
-            // call.
-            page.Items.Add(panel);
             return panel;
         }
 
@@ -394,7 +392,7 @@ namespace PT.FrameworkIntegration.UI.Forms
             dockPaneStripToolWindowGradient1.InactiveTabGradient = tabGradient7;
             dockPaneStripSkin1.ToolWindowGradient = dockPaneStripToolWindowGradient1;
             dockPanelSkin1.DockPaneStripSkin = dockPaneStripSkin1;
-            this.dockPanelMain.Skin = dockPanelSkin1;
+            this.dockPanelMain.Theme = new DockPanelSkinTheme(dockPanelSkin1);
             // 
             // qStatusBar1
             // 

@@ -1,0 +1,20 @@
+using System.Windows.Forms;
+using WeifenLuo.WinFormsUI.Docking;
+
+namespace CalviNor.Utils.Presenter.UI
+{
+    /// <summary>A dockable presenter window: its root container fills it; ContentScaleFactor is the scale of the content placed in it.</summary>
+    public class PresenterLayoutWindow : DockContent
+    {
+        public PresenterLayoutWindow()
+        {
+            Text = "Presenter";
+            RootContainer = new ContentContainer { Dock = DockStyle.Fill };
+            Controls.Add(RootContainer);
+        }
+
+        public ContentContainer RootContainer { get; }
+
+        public float ContentScaleFactor { get; set; } = 1f;
+    }
+}

@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.Drawing;
+using System.Linq;
+using PT.FrameworkIntegration.UI.Forms;
+using PT.FrameworkIntegration.UI.Interfaces;
+using Qios.DevSuite.Components.Ribbon;
+using Xunit;
+
+namespace Desktop.Tests
+{
+    public abstract class TestTool : IPlugInTool
+    {
+        protected TestTool(long key) { PluginLicenseKey = key; }
+        public Image CustomToolIcon { get { return null; } }
+        public string ToolGroupName { get { return "Tests"; } }
+        public string ToolSubGroupName { get { return "Tools"; } }
+        public string ToolName { get { return GetType().Name; } }
+        public string ToolDescription { get { return ToolName; } }
+        public bool ToolActive { get { return true; } }
+        public bool ToolLicensed { get; set; }
+        public long PluginLicenseKey { get; }
+        public void InitializeTool(GenericMainForm mainWindow, object layerManager, object mapControl, object explorerWindow) { }
+    }
+
+    [Export(typeof(IPlugInTool))] public class FreeTool : TestTool { public FreeTool() : base(0) { } }
+    [Export(typeof(IPlugInTool))] public class DeselectedTool : TestTool { public DeselectedTool() : base(7) { } }
+    [Export(typeof(IPlugInTool))] public class UnlicensedTool : TestTool { public UnlicensedTool() : base(8) { } }
+
+    public class TestMainForm : GenericMainForm
+    {
+        public IList<IPlugInTool> Tools { get { return toolList; } }
+
+        public void LoadTools(IList<StudioPlugin> studioPlugins, IList<string> licensedPlugins)
+        {
+            LoadToolPlugins("Tests", null, null, studioPlugins, licensedPlugins);
+        }
+    }
+
+    public class MainFormTests
+    {
+        [Fact]
+        public void LoadToolPluginsLicensesFreeToolsDropsDeselectedAndFlagsUnlicensed()
+        {
+            var studioPlugins = new List<StudioPlugin> { new StudioPlugin { PluginId = "7", LoadPlugin = false }, new StudioPlugin { PluginId = "8", LoadPlugin = true } };
+            using (var form = new TestMainForm())
+            {
+                form.LoadTools(studioPlugins, new List<string> { "9" });
+
+                Assert.True(form.Tools.OfType<FreeTool>().Single().ToolLicensed);
+                Assert.Empty(form.Tools.OfType<DeselectedTool>());
+                Assert.False(form.Tools.OfType<UnlicensedTool>().Single().ToolLicensed);
+                Assert.All(studioPlugins, p => Assert.True(p.InstalledPlugin));
+            }
+        }
+
+        [Fact]
+        public void GetPanelForToolCreatesEachPageAndPanelOnce()
+        {
+            using (var form = new TestMainForm())
+            {
+                QRibbonPanel grid = form.GetPanelForTool("MOHID Files", "Grid");
+                QRibbonPanel again = form.GetPanelForTool("MOHID Files", "Grid");
+                QRibbonPanel other = form.GetPanelForTool("MOHID Files", "Grid Data");
+
+                Assert.Same(grid, again);
+                Assert.Equal(new[] { grid, other }, ((QRibbonPage)grid.Parent).Items);
+                Assert.Single(form.qRibbonMain.Controls.Cast<QRibbonPage>(), p => p.Text == "MOHID Files");
+            }
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using CalviNor.BDManager;
+using CalviNor.Shared.DAL;
+using CalviNor.Shared.Domain;
+using CalviNor.Shared.UI;
+using CalviNor.Generic.UI.Controls;
+using Npgsql;
+using PT.FrameworkIntegration.DAL;
+using Xunit;
+
+namespace Desktop.Tests
+{
+    /// <summary>Creates a database for the tests through the manager and drops it at the end.</summary>
+    public sealed class DatabaseFixture : IDisposable
+    {
+        const string Server = "Host=localhost;Username=calvinor;Password=calvinor;Database=";
+
+        public DatabaseFixture()
+        {
+            BDManagerBaseClass.CompanyType = BDManagerBaseClass.CompanyTypes.calvinor;
+            BDManagerBaseClassNH.ConnectionString = Server + "desktop_tests_" + Guid.NewGuid().ToString("N");
+            BDManagerBaseClassNH.CreateDatabase();
+        }
+
+        public void Dispose()
+        {
+            NpgsqlConnection.ClearAllPools();
+            var database = new NpgsqlConnectionStringBuilder(BDManagerBaseClassNH.ConnectionString).Database;
+            using (var connection = new NpgsqlConnection(Server + "postgres"))
+            using (var command = new NpgsqlCommand("drop database if exists \"" + database + "\" with (force)", connection))
+            {
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
+        }
+    }
+
+    public class OkTimeSeriesDialog : DlgTimeSeriesAddOrEdit
+    {
+        public OkTimeSeriesDialog(ISessionScope scope, TimeSeries series) : base(scope, series, false, false, CalviNorApplications.CalviNorSediments) { }
+        public ComboBox Stations { get { return (ComboBox)typeof(DlgTimeSeriesAddOrEdit).GetField("monitoringStationKryptonComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this); } }
+        public void Ok() { btnOK_Click(this, EventArgs.Empty); }
+    }
+
+    public class TimeSeriesDialogTests : IClassFixture<DatabaseFixture>
+    {
+        [Fact]
+        public void OkSavesTheNewSeriesWithTheChosenStationAndCommits()
+        {
+            var series = new TimeSeries(new Parameter("Temperature", "Temperature"), TimeSeries.TimeSeriesTypes.Surface);
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var station = new MonitoringStation("Buoy");
+                scope.Save(series.Parameter);
+                scope.Save(station);
+                using (var dialog = new OkTimeSeriesDialog(scope, series))
+                {
+                    dialog.Show();
+                    dialog.Stations.SelectedItem = station;
+                    dialog.Ok();
+                    Assert.Equal(DialogResult.OK, dialog.DialogResult);
+                }
+                scope.RollbackWithoutClose();
+            }
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                TimeSeries saved = new SharedDAL(scope).TimeSeries.GetByID(series.ID);
+                Assert.Equal("Buoy", saved.MonitoringStationName);
+                Assert.Equal("Temperature", saved.ParameterName);
+            }
+        }
+    }
+}

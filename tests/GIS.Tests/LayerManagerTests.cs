@@ -1,0 +1,55 @@
+using System.Drawing;
+using System.IO;
+using CalviNor.GIS.LayerManager;
+using CalviNor.GIS.LayerManager.Style;
+using SharpMap.Data;
+using SharpMap.Data.Providers;
+using SharpMap.Layers;
+using Xunit;
+
+namespace GIS.Tests
+{
+    public class LayerManagerTests
+    {
+        [Fact]
+        public void StyledShapefileLayerIsSavedAndLoadedWithItsWorkspaceFile()
+        {
+            string shapefile = MapData.SquaresShapefile();
+            var manager = new LayerManager();
+            var layer = new PresistableLayer(PresistableLayer.LayerTypes.ShapeFile, new VectorLayer("squares", new ShapeFile(shapefile)),
+                new SimpleVectorLayerStyle("Blue", SimpleVectorLayerStyle.GeometryTypes.Polygon) { LineColor = Color.Blue, BaseLineWidth = 3 })
+            { ProjectionInfoString = LayerManager.WGS84_Proj4String };
+            manager.AddLayer(layer);
+            manager.InsertTopLayer(new PresistableLayer(PresistableLayer.LayerTypes.Geometry, new LayerGroup("temporary")) { TemporaryLayer = true });
+
+            string file = Path.Combine(Path.GetDirectoryName(shapefile), "Workspace_LayerManager.xml");
+            manager.Save(file);
+            var loaded = new LayerManager();
+            loaded.LoadLayerManagerFromXML(file);
+
+            var back = Assert.Single(loaded.Layers);
+            Assert.Equal("squares", back.LayerName);
+            Assert.Equal(PresistableLayer.LayerTypes.ShapeFile, back.LayerType);
+            Assert.Equal(shapefile, ((ShapeFile)((VectorLayer)back.Layer).DataSource).ConnectionID);
+            var style = Assert.IsType<SimpleVectorLayerStyle>(back.LayerStyle);
+            Assert.Equal(Color.Blue.ToArgb(), style.LineColor.ToArgb());
+            Assert.Equal(3, ((VectorLayer)back.Layer).Style.Line.Width);
+            Assert.Equal(LayerManager.WGS84_Proj4String, loaded.ProjectionInfoString);
+            Assert.Same(back.Layer, Assert.Single(loaded.Map.Layers));
+        }
+
+        [Fact]
+        public void ShapefileLayerAnswersTheFeaturesInAnEnvelope()
+        {
+            var layer = new VectorLayer("squares", new ShapeFile(MapData.SquaresShapefile()));
+            var ds = new FeatureDataSet();
+
+            layer.ExecuteIntersectionQuery(new GeoAPI.Geometries.Envelope(1.5, 3.5, 0.2, 0.8), ds);
+
+            var row = (FeatureDataRow)Assert.Single(ds.Tables[0].Rows);
+            Assert.Equal(new object[] { 1u, "B" }, row.ItemArray);
+            Assert.Equal(2, row.Geometry.EnvelopeInternal.MinX);
+            Assert.False(layer.DataSource.IsOpen);
+        }
+    }
+}
