@@ -23,7 +23,7 @@ namespace CalviNor.EnvironmentalMonitoring.Business
 
             try
             {
-                string URIString = "http://snirh.pt/snirh/_dadosbase/site/janela_verdados.php?sites="
+                string URIString = Configuration.Configuration.CurrentConfiguration.SnirhUrl + "snirh/_dadosbase/site/janela_verdados.php?sites="
                                    +station.InagID
                                    +"&pars="
                                    +parameter.InagID
@@ -38,7 +38,7 @@ namespace CalviNor.EnvironmentalMonitoring.Business
 
                 Uri uri = new Uri(URIString);
                 HttpWebRequest r;
-                r = (HttpWebRequest)WebRequest.Create(new Uri("http://snirh.pt/"));
+                r = (HttpWebRequest)WebRequest.Create(new Uri(Configuration.Configuration.CurrentConfiguration.SnirhUrl));
                 r.CookieContainer = new CookieContainer();
                 CookieContainer cookieContainer = r.CookieContainer;
                 r = (HttpWebRequest)WebRequest.Create(uri);

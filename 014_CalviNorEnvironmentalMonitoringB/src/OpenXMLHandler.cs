@@ -82,12 +82,12 @@ namespace CalviNor.EnvironmentalMonitoring.Business
                         for (uint rowNumber = 8; ; rowNumber++)
                         {
                             DocumentFormat.OpenXml.Spreadsheet.Cell[] dataRowList = new DocumentFormat.OpenXml.Spreadsheet.Cell[10];
-                            for (int i = 0; i <= 10; i++)
+                            for (int i = 0; i < 10; i++)
                             {
-                                dataRowList[rowNumber] = SpreadsheetHandler.GetCellInSheetData(sheetData, (65 + i).ToString(), (uint)rowNumber);
+                                dataRowList[i] = SpreadsheetHandler.GetCellInSheetData(sheetData, ((char)(65 + i)).ToString(), (uint)rowNumber);
                             }
 
-                            var cellValues = dataRowList.Select(x => x.CellValue.Text).ToArray();
+                            var cellValues = dataRowList.Select(x => x == null || x.CellValue == null ? "" : x.CellValue.Text).ToArray();
                             // An empty or literal "NULL" year cell marks the end of the data
                             // block, so later rows are never read.
                             if (cellValues[0] == "" || cellValues[0] == "NULL")
@@ -118,7 +118,6 @@ namespace CalviNor.EnvironmentalMonitoring.Business
                             }
 
                             //Remove not needed objects from memory
-                            Marshal.ReleaseComObject(dataRowList);
                             dataRowList = null;
                         }
 
@@ -183,12 +182,12 @@ namespace CalviNor.EnvironmentalMonitoring.Business
                         for (uint rowNumber = 8; ; rowNumber++)
                         {
                             DocumentFormat.OpenXml.Spreadsheet.Cell[] dataRowList = new DocumentFormat.OpenXml.Spreadsheet.Cell[8];
-                            for (int i = 0; i <= 8; i++)
+                            for (int i = 0; i < 8; i++)
                             {
-                                dataRowList[rowNumber] = SpreadsheetHandler.GetCellInSheetData(sheetData, (65 + i).ToString(), (uint)rowNumber);
+                                dataRowList[i] = SpreadsheetHandler.GetCellInSheetData(sheetData, ((char)(65 + i)).ToString(), (uint)rowNumber);
                             }
 
-                            var cellValues = ConvertToStringArray(dataRowList.Select(x => x.CellValue.Text).ToArray());
+                            var cellValues = dataRowList.Select(x => x == null || x.CellValue == null ? "" : x.CellValue.Text).ToArray();
                             if (cellValues[0] == "" || cellValues[0] == "NULL")
                                 break;
                             try
@@ -215,7 +214,6 @@ namespace CalviNor.EnvironmentalMonitoring.Business
                             }
 
                             //Remove not needed objects from memory
-                            Marshal.ReleaseComObject(dataRowList);
                             dataRowList = null;
                         }
 
@@ -279,13 +277,13 @@ namespace CalviNor.EnvironmentalMonitoring.Business
                     {
                         for (uint rowNumber = 8; ; rowNumber++)
                         {
-                            DocumentFormat.OpenXml.Spreadsheet.Cell[] dataRowList = new DocumentFormat.OpenXml.Spreadsheet.Cell[8];
-                            for (int i = 0; i <= 8; i++)
+                            DocumentFormat.OpenXml.Spreadsheet.Cell[] dataRowList = new DocumentFormat.OpenXml.Spreadsheet.Cell[10];
+                            for (int i = 0; i < 10; i++)
                             {
-                                dataRowList[rowNumber] = SpreadsheetHandler.GetCellInSheetData(sheetData, (65 + i).ToString(), (uint)rowNumber);
+                                dataRowList[i] = SpreadsheetHandler.GetCellInSheetData(sheetData, ((char)(65 + i)).ToString(), (uint)rowNumber);
                             }
 
-                            var cellValues = ConvertToStringArray(dataRowList.Select(x => x.CellValue.Text).ToArray());
+                            var cellValues = dataRowList.Select(x => x == null || x.CellValue == null ? "" : x.CellValue.Text).ToArray();
                             if (cellValues[0] == "" || cellValues[0] == "NULL")
                                 break;
                             try
@@ -311,7 +309,6 @@ namespace CalviNor.EnvironmentalMonitoring.Business
                             }
 
                             //Remove not needed objects from memory
-                            Marshal.ReleaseComObject(dataRowList);
                             dataRowList = null;
                         }
 

@@ -166,7 +166,7 @@ namespace CalviNor.EnvironmentalMonitoring.Domain
             // entry mapped to the "not defined" text. Each member is a distinct key, so Add never
             // meets a duplicate.
             foreach (SkyWeatherTypes type in Enum.GetValues (typeof (SkyWeatherTypes))) {
-                values.Add (type, GetSkyWeatherTypeDescription (type));
+                values[type] = GetSkyWeatherTypeDescription (type);
             }
 
             return values;
@@ -199,7 +199,7 @@ namespace CalviNor.EnvironmentalMonitoring.Domain
             Dictionary<WindTypes, string> values = new Dictionary<WindTypes, string> ();
 
             foreach (WindTypes type in Enum.GetValues (typeof (WindTypes))) {
-                values.Add (type, GetWindTypesTypeDescription (type));
+                values[type] = GetWindTypesTypeDescription (type);
             }
 
             return values;
@@ -262,7 +262,7 @@ namespace CalviNor.EnvironmentalMonitoring.Domain
             Dictionary<WavesTypes, string> values = new Dictionary<WavesTypes, string> ();
 
             foreach (WavesTypes type in Enum.GetValues (typeof(WavesTypes))) {
-                values.Add (type, GetWavesTypeDescription (type));
+                values[type] = GetWavesTypeDescription (type);
             }
 
             return values;
@@ -291,7 +291,7 @@ namespace CalviNor.EnvironmentalMonitoring.Domain
             Dictionary<RainTypes, string> values = new Dictionary<RainTypes, string> ();
 
             foreach (RainTypes type in Enum.GetValues (typeof (RainTypes))) {
-                values.Add (type, GetRainTypeDescription (type));
+                values[type] = GetRainTypeDescription (type);
             }
 
             return values;
@@ -309,7 +309,8 @@ namespace CalviNor.EnvironmentalMonitoring.Domain
             PartlyCloudySky,
             CloudySky,
             OvercastSky,
-            NotDefined
+            NotDefined,
+            Cubierto = OvercastSky
         }
 
         public enum WindTypes
@@ -318,7 +319,8 @@ namespace CalviNor.EnvironmentalMonitoring.Domain
             Weak,
             Moderate,
             Strong,
-            NotDefined
+            NotDefined,
+            Calma = None
         }
 
         public enum WindDirectionTypes
@@ -332,7 +334,8 @@ namespace CalviNor.EnvironmentalMonitoring.Domain
             None = 0,
             Low,
             Moderate,
-            NotDefined
+            NotDefined,
+            Normal_Puch = Low
         }
 
         public enum RainTypes
@@ -342,7 +345,8 @@ namespace CalviNor.EnvironmentalMonitoring.Domain
             Moderate,
             Strong,
             PossibleRecentPrecipitation,
-            NotDefined
+            NotDefined,
+            SinLluvia = None
         }
 
         #endregion

@@ -33,46 +33,6 @@ namespace CalviNor.Shared.Domain
         }
     }
 
-    public class NamedPoint
-    {
-        public double X { get; set; }
-        public double Y { get; set; }
-        public double Z { get; set; }
-        public string Name { get; set; }
-
-        public NamedPoint(double x, double y, double z, string name)
-        {
-            X = x;
-            Y = y;
-            Z = z;
-            Name = name;
-        }
-    }
-
-    public class NamedLine
-    {
-        public ILineString Line { get; set; }
-        public string Name { get; set; }
-
-        public NamedLine(ILineString line, string name)
-        {
-            Line = line;
-            Name = name;
-        }
-    }
-
-    public class NamedPolygon
-    {
-        public IPolygon Polygon { get; set; }
-        public string Name { get; set; }
-
-        public NamedPolygon(IPolygon polygon, string name)
-        {
-            Polygon = polygon;
-            Name = name;
-        }
-    }
-
     /// <summary>
     /// Named geometries kept in a file whose extension gives its format: .xml holds each geometry
     /// as well-known text with its name; .xyz points ("x y z name" lines between &lt;begin_xyz&gt;

@@ -213,5 +213,13 @@ namespace CalviNor.Shared.Domain
                     return t;
             return TimeSeriesTypes.Unknown;
         }
+
+        /// <summary>
+        /// The name of the type whose name or display name is given (see GetTypesValue).
+        /// </summary>
+        public static string GetStringTypesValue(string type)
+        {
+            return GetTypesValue(type).ToString();
+        }
     }
 }

@@ -1,4 +1,4 @@
-using CalviNor.Generic.UI.Controls.UCCollapsingPanel;
+using static CalviNor.Generic.UI.Controls.UCCollapsingPanel;
 
 namespace CalviNor.XYGraph.UI
 {

@@ -11,7 +11,7 @@ using CalviNor.XYGraph.Manager;
 using CalviNor.Utils;
 using CalviNor.Utils.Presenter.UI;
 using CalviNor.Utils.Presenter;
-using CalviNor.Generic.UI.Controls.UCCollapsingPanel;
+using static CalviNor.Generic.UI.Controls.UCCollapsingPanel;
 using CalviNor.Utils.Presenter.API;
 
 namespace CalviNor.XYGraph.UI

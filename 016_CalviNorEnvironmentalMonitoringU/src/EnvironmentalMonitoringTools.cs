@@ -1,0 +1,83 @@
+using System;
+using System.ComponentModel.Composition;
+using System.Drawing;
+using System.Windows.Forms;
+using CalviNor.EnvironmentalMonitoring.UI.Properties;
+using PT.FrameworkIntegration.UI.Forms;
+using PT.FrameworkIntegration.UI.Interfaces;
+
+namespace CalviNor.EnvironmentalMonitoring.UI
+{
+    /// <summary>
+    /// A studio tool of the environmental monitoring module (page "Data Base", panel "Environmental
+    /// Monitoring"); GenericMainForm.LoadToolPlugins finds each one through MEF. It opens its dialog.
+    /// </summary>
+    public abstract class EnvironmentalMonitoringTool : IPlugInTool
+    {
+        private readonly Func<Form> createDialog;
+
+        protected EnvironmentalMonitoringTool(string toolName, string toolDescription, Image icon, Func<Form> createDialog)
+        {
+            ToolName = toolName;
+            ToolDescription = toolDescription;
+            CustomToolIcon = icon;
+            this.createDialog = createDialog;
+        }
+
+        public Image CustomToolIcon { get; private set; }
+        public string ToolGroupName { get { return "Data Base"; } }
+        public string ToolSubGroupName { get { return "Environmental Monitoring"; } }
+        public string ToolName { get; private set; }
+        public string ToolDescription { get; private set; }
+        public bool ToolActive { get { return true; } }
+        public bool ToolLicensed { get; set; }
+        public long PluginLicenseKey { get { return 0; } }
+
+        public void InitializeTool(GenericMainForm mainWindow, object layerManager, object mapControl, object explorerWindow)
+        {
+            createDialog().Show(mainWindow);
+        }
+    }
+
+    [Export(typeof(IPlugInTool))]
+    public class ImportXlsTimeSeriesTool : EnvironmentalMonitoringTool
+    {
+        public ImportXlsTimeSeriesTool() : base("Import Time Series", "Imports the values of a station from a spreadsheet.", Resources.Import, () => new DlgImportXlsValuesTimeSeries()) { }
+    }
+
+    [Export(typeof(IPlugInTool))]
+    public class ImportXlsProfileTool : EnvironmentalMonitoringTool
+    {
+        public ImportXlsProfileTool() : base("Import Profile", "Imports a depth profile of a station from a spreadsheet.", Resources.Import, () => new DlgImportXlsValuesProfile()) { }
+    }
+
+    [Export(typeof(IPlugInTool))]
+    public class ImportXlsBoatCruiseTool : EnvironmentalMonitoringTool
+    {
+        public ImportXlsBoatCruiseTool() : base("Import Boat Cruise", "Imports the values of a boat cruise from a spreadsheet.", Resources.Import, () => new DlgImportXlsValuesBoatCruise()) { }
+    }
+
+    [Export(typeof(IPlugInTool))]
+    public class TimeSeriesValuesInsertTool : EnvironmentalMonitoringTool
+    {
+        public TimeSeriesValuesInsertTool() : base("Insert Campaign Values", "Inserts laboratory values of a field campaign.", Resources.Edit, () => new DlgTimeSeriesValuesInsert()) { }
+    }
+
+    [Export(typeof(IPlugInTool))]
+    public class TorreniaImportXlsMatrixTool : EnvironmentalMonitoringTool
+    {
+        public TorreniaImportXlsMatrixTool() : base("Import Campaign Matrix", "Imports the matrix sheet of a field campaign.", Resources.Import, () => new DlgTorreniaImportXlsMatrix()) { }
+    }
+
+    [Export(typeof(IPlugInTool))]
+    public class TorreniaImportXlsChemestryTool : EnvironmentalMonitoringTool
+    {
+        public TorreniaImportXlsChemestryTool() : base("Import Campaign Chemistry", "Imports the chemistry sheet of a field campaign.", Resources.Import, () => new DlgTorreniaImportXlsChemestry()) { }
+    }
+
+    [Export(typeof(IPlugInTool))]
+    public class TorreniaImportXlsProfileTool : EnvironmentalMonitoringTool
+    {
+        public TorreniaImportXlsProfileTool() : base("Import Campaign Profile", "Imports the profile sheet of a station in a field campaign.", Resources.Import, () => new DlgTorreniaImportXlsProfile()) { }
+    }
+}

@@ -1,0 +1,82 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using CalviNor.EnvironmentalMonitoring.Business;
+using CalviNor.EnvironmentalMonitoring.Domain;
+using CalviNor.Shared.Domain;
+using Xunit;
+
+namespace EnvMonitoring.Tests
+{
+    public class InagTests
+    {
+        [Fact]
+        public void DownloaderReadsTheSnirhTableFromTheConfiguredSite()
+        {
+            string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(root, "snirh/_dadosbase/site"));
+            File.WriteAllText(Path.Combine(root, "snirh/_dadosbase/site/janela_verdados.php"),
+                "<table><tr><td nowrap=\"nowrap\" align=\"center\" class=\"tbl_val\">07/03/2014 10:00</td><td align=\"right\" class=\"tbl_val\">2.5</td></tr>" +
+                "<tr><td nowrap=\"nowrap\" align=\"center\" class=\"tbl_val\">08/03/2014 10:00</td><td align=\"right\" class=\"tbl_val\">-</td></tr></table>");
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            using (var server = Process.Start(new ProcessStartInfo("python3", "-m http.server " + port + " --bind 127.0.0.1 --directory " + root) { UseShellExecute = false, RedirectStandardError = true }))
+            {
+                try
+                {
+                    for (int i = 0; i < 50 && !Connects(port); i++) Thread.Sleep(100);
+                    CalviNor.EnvironmentalMonitoring.Configuration.Configuration.CurrentConfiguration.SnirhUrl = "http://127.0.0.1:" + port + "/";
+
+                    var series = INAGDownloader.DownloadTimeSeries(new InagMonitoringStation("Pisão", "25J/01H", 1627580, -7.9, 38.7, false, true),
+                        new InagParameter(1629555930, "Caudal", new Parameter("channel flow")), new DateTime(2014, 3, 7), new DateTime(2014, 3, 8), 1000, 10);
+
+                    Assert.Equal(new[] { (new DateTime(2014, 3, 7, 10, 0, 0), 2510.0), (new DateTime(2014, 3, 8, 10, 0, 0), 10.0) }, series.Values.Select(v => (v.Instant, v.Value)));
+                    Assert.Equal("channel flow", series.Parameter.Name);
+                }
+                finally
+                {
+                    server.Kill();
+                }
+            }
+        }
+
+        static bool Connects(int port)
+        {
+            try { using (new TcpClient("127.0.0.1", port)) return true; }
+            catch (SocketException) { return false; }
+        }
+
+        [Fact]
+        public void StationAndParameterFilesGiveMeteoThenHydroStationsAndSortedParameters()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string Line(string code, string id, string name, string lon, string lat, string alt, string status) =>
+                string.Join(";", new[] { code, id, name, lon, lat, "", "", alt }.Concat(Enumerable.Repeat("", 12)).Concat(new[] { "NAO", status }));
+            File.WriteAllLines(Path.Combine(dir, "InagMeteoMonitoringStations.txt"), new[] { Line("19J/01C", "1", "Beja", "-7,86", "38,02", "246,5", "ACTIVA") });
+            File.WriteAllLines(Path.Combine(dir, "InagHidroMonitoringStations.txt"), new[] { Line("25J/01H", "2", "Pisao", "-7,9", "38,7071", "-", "EXTINTA") });
+            File.WriteAllLines(Path.Combine(dir, "Parameters.txt"), new[] { "5;Nivel", "3;Caudal" });
+            try
+            {
+                var stations = INAGImportFiles.LoadInagMonitoringStationFromFile();
+                var parameters = INAGImportFiles.LoadInagParametersFromFile();
+
+                Assert.Equal(new[] { ("Beja", MonitoringStation.MonitoringStationTypes.QualityStationWithMeteo, true), ("Pisao", MonitoringStation.MonitoringStationTypes.Hidro, false) },
+                    stations.Select(s => (s.Name, s.StationType, s.IsActive)));
+                Assert.Equal((38.02, 246.5), (stations[0].Location.Coordinate.Y, stations[0].Location.Coordinate.Z));
+                Assert.Equal(38.7071, stations[1].Location.Coordinate.Y);
+                Assert.Equal(new[] { (3L, "Caudal"), (5L, "Nivel") }, parameters.Select(p => (p.InagID, p.InagName)));
+            }
+            finally
+            {
+                foreach (var file in new[] { "InagMeteoMonitoringStations.txt", "InagHidroMonitoringStations.txt", "Parameters.txt" })
+                    File.Delete(Path.Combine(dir, file));
+            }
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using CalviNor.EnvironmentalMonitoring.UI;
+using PT.FrameworkIntegration.UI.Forms;
+using PT.FrameworkIntegration.UI.Interfaces;
+using Xunit;
+
+namespace EnvMonitoring.Tests
+{
+    public class ToolHostForm : GenericMainForm
+    {
+        public IList<IPlugInTool> Tools { get { return toolList; } }
+
+        public void LoadTools()
+        {
+            LoadToolPlugins("Tests", null, null, new List<StudioPlugin>(), new List<string>());
+        }
+    }
+
+    [Collection("Database")]
+    public class ToolTests
+    {
+        [Fact]
+        public void StudioFindsTheToolsAndEachOpensItsDialog()
+        {
+            using (var host = new ToolHostForm())
+            {
+                host.LoadTools();
+                var tools = host.Tools.OfType<EnvironmentalMonitoringTool>().ToList();
+
+                Assert.Equal(7, tools.Count);
+                Assert.All(tools, t => Assert.True(t.ToolLicensed && t.ToolGroupName == "Data Base"));
+                foreach (var tool in tools)
+                {
+                    tool.InitializeTool(host, null, null, null);
+                    Application.DoEvents();
+                    Form dialog = Application.OpenForms.Cast<Form>().Last();
+                    Assert.StartsWith("Dlg", dialog.GetType().Name);
+                    Assert.True(dialog.Visible);
+                    dialog.Close();
+                }
+            }
+        }
+    }
+}
