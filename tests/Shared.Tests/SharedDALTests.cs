@@ -8,6 +8,9 @@ using Npgsql;
 using PT.FrameworkIntegration.DAL;
 using Xunit;
 
+// The HDF5 library is not thread-safe: the tests of this assembly run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Shared.Tests
 {
     /// <summary>Creates a database for the tests through the manager and drops it at the end.</summary>

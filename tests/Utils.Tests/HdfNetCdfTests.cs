@@ -6,6 +6,9 @@ using CalviNor.Utils.NetCDF;
 using HDF5DotNet;
 using Xunit;
 
+// The HDF5 library is not thread-safe: the tests of this assembly run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Utils.Tests
 {
     public class HdfNetCdfTests
