@@ -37,6 +37,9 @@ namespace CalviNor.LogicalTests.Domain
         [Property]
         public virtual string Name { get; set; }
 
+        [Property]
+        public virtual string Description { get; set; }
+
         public virtual Results CurrentResult { get; set; }
 
         public virtual LogicalTestTypes LogicalTestType { get { return LogicalTestTypes.Nameless; } }

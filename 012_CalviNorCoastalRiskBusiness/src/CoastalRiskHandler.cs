@@ -504,9 +504,6 @@ namespace CalviNor.CoastalRisk.Business
             var riskValueDriftGrounding = probabilityIndexValueDriftGrounding + severityIndexDriftGrounding;
             var riskValueGroundingDuringNavigation = probabilityIndexValueGroundingDuringNavigation + severityIndexGroundingDuringNavigation;
 
-            // The constructor's argument order here differs from the order of the local variables;
-            // the severity arguments are passed as drift, foundering, then grounding during
-            // navigation.
             var vesselRisk = new VesselRisk(position,
                 riskValueCollisionShipToShip,
                 riskValueFoundering,
@@ -521,8 +518,8 @@ namespace CalviNor.CoastalRisk.Business
                 probabilityIndexValueDriftGrounding,
                 probabilityIndexValueGroundingDuringNavigation,
                 severityIndexCollisionShipToShip,
-                severityIndexDriftGrounding,
                 severityIndexFoundering,
+                severityIndexDriftGrounding,
                 severityIndexGroundingDuringNavigation);
 
             vesselRisk.IntegratedRiskValueNonModelled = determineIntegratedRiskValue(vesselRisk, false);
@@ -1472,9 +1469,9 @@ namespace CalviNor.CoastalRisk.Business
                         log.Info("Saving GeoLocation Risk: GeoLocation saved with success: " + view.GeoLocation);
                     }
 
-                    // The view's location is replaced by the name match, which is null for a
-                    // location that was just saved.
-                    view.GeoLocation = gl;
+                    // The view's location is replaced by the stored one of the same name; a location
+                    // that was just saved keeps its own.
+                    if (gl != null) view.GeoLocation = gl;
                     sessionScope.Save(new GeoLocationRisk(
                         view.DateTimeOfRisk,
                         view.GeoLocation,
@@ -1623,7 +1620,7 @@ namespace CalviNor.CoastalRisk.Business
                         geoRiskPortCollisionNonModelled = Math.Max(0, (risk.FrequencyIndexPortCollision + adHocIndex + socioEconomicIndex + risk.SeverityIndexPortCollisionNonModelled - correctionFactorCoeficiente));
                         if (currentConfiguration.DetermineRiskUsingLagrangian)
                         {
-                            geoRiskPortCollisionModelled = Math.Max(0, (risk.FrequencyIndexPortCollision + adHocIndex + socioEconomicIndex + risk.SeverityIndexPortCollisionNonModelled));
+                            geoRiskPortCollisionModelled = Math.Max(0, (risk.FrequencyIndexPortCollision + adHocIndex + socioEconomicIndex + risk.SeverityIndexPortCollisionModelled));
                         }
                     }
 
@@ -1632,7 +1629,7 @@ namespace CalviNor.CoastalRisk.Business
                         geoRiskGroundingNonModelled = Math.Max(0, (risk.FrequencyIndexGrounding + adHocIndex + socioEconomicIndex + risk.SeverityIndexGroundingNonModelled - correctionFactorCoeficiente));
                         if (currentConfiguration.DetermineRiskUsingLagrangian)
                         {
-                            geoRiskGroundingModelled = Math.Max(0, (risk.FrequencyIndexGrounding + adHocIndex + socioEconomicIndex + risk.SeverityIndexGroundingNonModelled));
+                            geoRiskGroundingModelled = Math.Max(0, (risk.FrequencyIndexGrounding + adHocIndex + socioEconomicIndex + risk.SeverityIndexGroundingModelled));
                         }
                     }
 
@@ -1641,7 +1638,7 @@ namespace CalviNor.CoastalRisk.Business
                         geoRiskFounderingNonModelled = Math.Max(0, (risk.FrequencyIndexFoundering + adHocIndex + socioEconomicIndex + risk.SeverityIndexFounderingNonModelled - correctionFactorCoeficiente));
                         if (currentConfiguration.DetermineRiskUsingLagrangian)
                         {
-                            geoRiskFounderingModelled = Math.Max(0, (risk.FrequencyIndexFoundering + adHocIndex + socioEconomicIndex + risk.SeverityIndexFounderingNonModelled));
+                            geoRiskFounderingModelled = Math.Max(0, (risk.FrequencyIndexFoundering + adHocIndex + socioEconomicIndex + risk.SeverityIndexFounderingModelled));
                         }
                     }
                     
@@ -1650,7 +1647,7 @@ namespace CalviNor.CoastalRisk.Business
                         geoRiskGroundingDuringNavigationNonModelled = Math.Max(0, (risk.FrequencyIndexGroundingDuringNavigation + adHocIndex + socioEconomicIndex + risk.SeverityIndexGroundingDuringNavigationNonModelled - correctionFactorCoeficiente));
                         if (currentConfiguration.DetermineRiskUsingLagrangian)
                         {
-                            geoRiskGroundingDuringNavigationModelled = Math.Max(0, (risk.FrequencyIndexGroundingDuringNavigation + adHocIndex + socioEconomicIndex + risk.SeverityIndexGroundingDuringNavigationNonModelled));
+                            geoRiskGroundingDuringNavigationModelled = Math.Max(0, (risk.FrequencyIndexGroundingDuringNavigation + adHocIndex + socioEconomicIndex + risk.SeverityIndexGroundingDuringNavigationModelled));
                         }
                     }
 
@@ -1659,7 +1656,7 @@ namespace CalviNor.CoastalRisk.Business
                         geoRiskDriftGroundingNonModelled = Math.Max(0, (risk.FrequencyIndexDriftGrounding + adHocIndex + socioEconomicIndex + risk.SeverityIndexDriftGroundingNonModelled - correctionFactorCoeficiente));
                         if (currentConfiguration.DetermineRiskUsingLagrangian)
                         {
-                            geoRiskDriftGroundingModelled = Math.Max(0, (risk.FrequencyIndexDriftGrounding + adHocIndex + socioEconomicIndex + risk.SeverityIndexDriftGroundingNonModelled));
+                            geoRiskDriftGroundingModelled = Math.Max(0, (risk.FrequencyIndexDriftGrounding + adHocIndex + socioEconomicIndex + risk.SeverityIndexDriftGroundingModelled));
                         }
                     }
 
@@ -1825,15 +1822,15 @@ namespace CalviNor.CoastalRisk.Business
         /// <summary>
         /// Rebuilds yearly frequencies from the stored frequency indexes with 10^(index - 6), which
         /// inverts determineProbabilityIndexValue. Values clamped at 0 or 8 do not round-trip: an
-        /// index of 0 comes back as 1e-6, never as 0. Sea positions sum three accident types and
-        /// Land positions sum four; any other position type gives 0, and then
+        /// index of 0 comes back as 1e-6, never as 0. ShallowWater positions sum three accident types and
+        /// DeepWater positions sum four; any other position type gives 0, and then
         /// determineProbabilityIndexValue gives index 0.
         /// </summary>
         private static Double determineSummedOfProbability(VesselRisk risk)
         {
             Double probability;
 
-            if (risk.VesselPositionType == VesselRisk.VesselPositionTypes.Sea)
+            if (risk.VesselPositionType == VesselRisk.VesselPositionTypes.ShallowWater)
             {
                 probability = Math.Pow(10, risk.FrequencyIndexCollisionShipToShip - 6);
                 var probability1 = Math.Pow(10, risk.FrequencyIndexPortCollision - 6);
@@ -1842,7 +1839,7 @@ namespace CalviNor.CoastalRisk.Business
                 return probability + probability1 + probability2;
 
             }
-            else if (risk.VesselPositionType == VesselRisk.VesselPositionTypes.Land)
+            else if (risk.VesselPositionType == VesselRisk.VesselPositionTypes.DeepWater)
             {
                 probability = Math.Pow(10, risk.FrequencyIndexCollisionShipToShip - 6);
                 var probability1 = Math.Pow(10, risk.FrequencyIndexFoundering - 6);
@@ -1856,7 +1853,7 @@ namespace CalviNor.CoastalRisk.Business
 
         /// <summary>
         /// Frequency-weighted mean of the per-type severity indexes, with weights rebuilt from the
-        /// stored frequency indexes. Any position type other than Sea uses the four deep-water
+        /// stored frequency indexes. Any position type other than ShallowWater uses the four deep-water
         /// types. A zero weight sum returns 0, and the caller reads 0 as "no severity".
         /// </summary>
         private static Double getSeverityIndexRiskByVessel(VesselRisk risk, bool useModelledValues)
@@ -1869,7 +1866,7 @@ namespace CalviNor.CoastalRisk.Business
             Double probabilityDriftGrounding = 0;
             Double sumOfProbabilities = 0;
 
-            if (risk.VesselPositionType == VesselRisk.VesselPositionTypes.Sea)
+            if (risk.VesselPositionType == VesselRisk.VesselPositionTypes.ShallowWater)
             {
                 probabilityCollisionShipToShip = Math.Pow(10, risk.FrequencyIndexCollisionShipToShip - 6);
                 probabilityPortCollision = Math.Pow(10, risk.FrequencyIndexPortCollision - 6);
@@ -1939,9 +1936,7 @@ namespace CalviNor.CoastalRisk.Business
             {
                 statusError = "Coastal Risk Calculation: Modelled - Copying Model Folder to Working Folder";
                 log.Error(statusError);
-                // Directory.Delete without recursion throws when the folder is not empty, and that
-                // exception leaves this method.
-                Directory.Delete(configuration.WorkingModelRootDirectory);
+                Directory.Delete(configuration.WorkingModelRootDirectory, true);
                 return;
             }
 
@@ -2437,7 +2432,7 @@ namespace CalviNor.CoastalRisk.Business
                 {
                     vess.DeadWeight = view.DeadWeight;
                 }
-                else if (vess.VesselType == Vessel.VesselTypes.Undefined && view.VesselType != Vessel.VesselTypes.Undefined)
+                else if (vess.VesselType == Vessel.VesselTypes.NotDefined && view.VesselType != Vessel.VesselTypes.NotDefined)
                 {
                     vess.VesselType = view.VesselType;
                 }
@@ -2541,7 +2536,7 @@ namespace CalviNor.CoastalRisk.Business
                 // are saved; the rest are skipped.
                 if ((v.VesselType == Vessel.VesselTypes.Fishing && v.DeadWeight > 100) ||
                     (v.VesselType == Vessel.VesselTypes.Tanker && v.DeadWeight > 100) ||
-                    v.VesselType == Vessel.VesselTypes.Cargo || v.VesselType == Vessel.VesselTypes.High_speed_craft)
+                    v.VesselType == Vessel.VesselTypes.Cargo || v.VesselType == Vessel.VesselTypes.HighSpeed)
                 {
                     using (ISessionScope session = BDManagerBaseClass.GetInstance().NewISessionScope())
                     {

@@ -44,9 +44,10 @@ namespace CalviNor.CoastalRisk.Business
                 var myXPathDoc = new XPathDocument(filename);
                 var nav = myXPathDoc.CreateNavigator();
                 string pattern1 = "<name>Carta";
-                // The end marker needs CRLF line breaks and this exact indentation; a file saved
-                // with other whitespace yields no matches and so no locations.
-                string pattern2 = "</Placemark>\\r\\n      </Folder>\\r\\n    </Folder>\\r\\n";
+                // The end marker follows the layout InnerXml writes (two-space indentation, line
+                // breaks of the platform, CRLF or LF); other nesting yields no matches and so no
+                // locations.
+                string pattern2 = "</Placemark>\\r?\\n      </Folder>\\r?\\n    </Folder>\\r?\\n";
                 // The lazy group stops at the first end marker, so each match covers one top-level
                 // section.
                 Regex search1 = new Regex(pattern1 + "((.|\n)*?)" + pattern2, RegexOptions.IgnoreCase);

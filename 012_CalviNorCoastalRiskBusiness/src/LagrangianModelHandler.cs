@@ -311,8 +311,8 @@ namespace CalviNor.CoastalRisk.Business
                 dataFileLagResultData.WriteLine("<BeginOrigin>");
                 foreach (var actual in originDataPoints)
                 {
-                    // The if/else chains are separate, so a name or coordinate line is written in
-                    // its replaced form and then the template line is written again after it.
+                    // Name, coordinate and oil time series lines are written in their replaced form,
+                    // every other template line as it is.
                     if (actual.Trim().StartsWith("ORIGIN_NAME"))
                         dataFileLagResultData.WriteLine("ORIGIN_NAME", position.Vehicle.UniqueIdentification);
                     else if (actual.Trim().StartsWith("POSITION_COORDINATES"))
@@ -320,7 +320,7 @@ namespace CalviNor.CoastalRisk.Business
 
                     // The oil time series is keyed by the vessel identifier, the same value used
                     // for ORIGIN_NAME.
-                    if (actual.Trim().StartsWith("OIL_TIMESERIE"))
+                    else if (actual.Trim().StartsWith("OIL_TIMESERIE"))
                         dataFileLagResultData.WriteLine("OIL_TIMESERIE", position.Vehicle.UniqueIdentification);
                     else
                         dataFileLagResultData.WriteLine(actual);

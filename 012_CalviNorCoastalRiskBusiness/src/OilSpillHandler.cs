@@ -95,19 +95,17 @@ namespace CalviNor.CoastalRisk.Business {
 					readLineContent(lines, lineStart + 1, lastLinesToRead, oilSpill.DateTime, ref oilSpills);
 
 					count++;
-					// Index of the next count line: each earlier block takes its particle lines
-					// plus one count line. With 12 as start, 5 particles and count 1, this is 12 +
-					// 5 + 1 = 18.
-					int number = lineStart + (lastLinesToRead * count) + count;
+					// Index of the next count line: just after this block's particle lines. With 12
+					// as start and 5 particles, this is 12 + 5 + 1 = 18.
+					int number = lineStart + lastLinesToRead + 1;
 
 					if (!(number + 1 < lines.Length))
 						goForward = false;
 					else
 						lastLinesToRead = System.Convert.ToInt32(lines[number]);
 
-					// Adds the newly read count, so the next block is read from just after its own
-					// count line.
-					lineStart += lastLinesToRead + 1;
+					// The next block is read from just after its own count line.
+					lineStart = number;
 				}
 			} catch (Exception ex) {
 				logger.Error("Error parsing TRO file - Reading file content: Error while reading line content\nFilename: " + filename, ex);

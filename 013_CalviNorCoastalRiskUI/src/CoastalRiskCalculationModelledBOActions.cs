@@ -5,6 +5,7 @@ namespace CalviNor.CoastalRisk.UI
     using CalviNor.CoastalRisk.Domain;
     using CalviNor.GIS.LayerManager.Style;
     using CalviNor.Utils;
+    using Configuration = CalviNor.CoastalRisk.Business.Configuration;
     using PT.FrameworkIntegration.DAL;
     using SharpMap.Layers;
     using SharpMap.Styles;
@@ -28,7 +29,7 @@ namespace CalviNor.CoastalRisk.UI
             // The gradient range comes from configuration; values outside it are drawn or hidden
             // according to the ShowBelowMin and ShowAboveMax flags set below.
             GradientLayerStyle layerStyle = new GradientLayerStyle("Risk", (double)Configuration.CurrentConfiguration.ScaleForModelledRiskGradientLayerStyleMinValue, (double)Configuration.CurrentConfiguration.ScaleForModelledRiskGradientLayerStyleMaxValue);
-            layerStyle.ShowBelowMin = Configuration.CurrentConfiguration.ScaleForNonModelledRiskGradientLayerStyleShowBellowMinValue;
+            layerStyle.ShowBelowMin = Configuration.CurrentConfiguration.ScaleForModelledRiskGradientLayerStyleShowBellowMinValue;
             layerStyle.ShowAboveMax = Configuration.CurrentConfiguration.ScaleForModelledRiskGradientLayerStyleShowAboveMaxValue;
             layerStyle.HTMLAboveMaxColor = "Red";
             layerStyle.BaseLineWidth = 3;

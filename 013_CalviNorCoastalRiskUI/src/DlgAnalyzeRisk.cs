@@ -624,7 +624,7 @@ namespace CalviNor.CoastalRisk.UI
             //Unregister event handler
             DateTimeManager.Instance.DisplayTimeChanged -= new EventHandler<EventArgs>(Instance_DisplayTimeChanged);
 
-            selectObjectKryptonCheckButton.CheckedChanged -= new EventHandler(selectObjectKryptonCheckButton_Click);
+            selectObjectKryptonCheckButton.CheckedChanged -= new EventHandler(selectObjectKryptonCheckButton_CheckedChanged);
 
             this.bindingSourceBusinessObjectSelected.ListChanged -= new ListChangedEventHandler(bindingSourceBusinessObjectSelected_ListChanged);
 

@@ -18,6 +18,7 @@ using PT.FrameworkIntegration.UI.Forms;
 using PT.FrameworkIntegration.UI.Forms.MDI;
 using System.IO;
 using System.Linq;
+using Configuration = CalviNor.CoastalRisk.Business.Configuration;
 
 namespace CalviNor.CoastalRisk.UI
 {

@@ -6,6 +6,7 @@ namespace CalviNor.CoastalRisk.UI
     using CalviNor.CoastalRisk.UI.Properties;
     using CalviNor.GIS.LayerManager.Style;
     using CalviNor.Utils;
+    using Configuration = CalviNor.CoastalRisk.Business.Configuration;
     using CalviNor.VehicleTracking.Domain;
     using CalviNor.VehicleTracking.Domain.Context;
     using PT.FrameworkIntegration.DAL;

@@ -51,6 +51,12 @@ namespace MOHID.Operational.Configuration
         public string CheckAndImportFilesCronExpression { get; set; }
 
         /// <summary>
+        /// The folder of the GFS cycles (gfs.yyyyMMddHH) on the NOAA server.
+        /// </summary>
+        [DataMember]
+        public string GfsServerUrl { get; set; }
+
+        /// <summary>
         /// XmlSerializer runs this constructor before applying file values, so these defaults
         /// remain for any element absent from the file, and the root folder is created even when
         /// loading.
@@ -72,6 +78,8 @@ namespace MOHID.Operational.Configuration
             // Six-field cron with seconds first: fires at second 0, minute 0, every sixth hour
             // from midnight, so at 00:00, 06:00, 12:00 and 18:00.
             CheckAndImportFilesCronExpression = "0 0 0/6 * * ?";         
+
+            GfsServerUrl = "http://nomads.ncep.noaa.gov/pub/data/nccf/com/gfs/prod";
         }
 
         private static void Serialize(string file, Configuration configuration)

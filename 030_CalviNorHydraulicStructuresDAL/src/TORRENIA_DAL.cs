@@ -35,6 +35,7 @@ namespace CalviNor.HydraulicStructures.DAL
 					dr.GetValues(values);
 					rows.Add(values);
 				}
+				dr.Close();
 
 				return rows;
 			}
@@ -58,6 +59,7 @@ namespace CalviNor.HydraulicStructures.DAL
 					dr.GetValues(values);
 					rows.Add(values);
 				}
+				dr.Close();
 
 				return rows;
 			}
@@ -81,6 +83,7 @@ namespace CalviNor.HydraulicStructures.DAL
 					dr.GetValues(values);
 					rows.Add(values);
 				}
+				dr.Close();
 
 				return rows;
 			}

@@ -88,6 +88,12 @@ namespace CalviNor.HydraulicStructures.Domain
         [ManyToOne(Column = "CROPGROUP_ID", ClassType = typeof(CropGroup))]
         public virtual CropGroup CropGroup { get; set; }
 
+        /// <summary>
+        /// A permanent crop (orchard, vineyard) stays planted in the years after its plantation year.
+        /// </summary>
+        [Property]
+        public virtual bool Permanent { get; set; }
+
         public Crop()
         {
             GUID = Guid.NewGuid();

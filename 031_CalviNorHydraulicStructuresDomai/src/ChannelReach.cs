@@ -129,5 +129,7 @@ namespace CalviNor.HydraulicStructures.Domain
 
         [Property]
         public virtual double Geometry3 { get; set; }
+
+        public virtual ChannelReach ChannelReach { get; set; }
     }
 }

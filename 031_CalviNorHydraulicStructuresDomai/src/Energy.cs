@@ -91,6 +91,10 @@ namespace CalviNor.HydraulicStructures.Domain
         [Property]
         public virtual double ActivePower { get; set; }
 
+        public virtual string DayLightSavingPeriodTypeDescription { get { return EnergyTariffSchedule.GetDaylightSavingTimePeriodTypeDescription(DayLightSavingPeriodType); } }
+
+        public virtual string EnergyTariffScheduleTypeDescription { get { return EnergyTariffSchedule.GetEnergyTariffScheduleTypeTypeDescription(EnergyTariffScheduleType); } }
+
         public EnergyTariffPrice()
         {
             GUID = Guid.NewGuid();
@@ -134,6 +138,16 @@ namespace CalviNor.HydraulicStructures.Domain
                 case EnergyTariffScheduleTypes.vazio: return "Vazio Normal";
                 default: return "Super Vazio";
             }
+        }
+
+        public static string GetDaylightSavingTimePeriodTypeDescription(DaylightSavingTimePeriodTypes type)
+        {
+            return type == DaylightSavingTimePeriodTypes.IsDaylightSavingTime ? "Summertime" : "Wintertime";
+        }
+
+        public static string GetDayOfWeekTypeDescription(DayOfWeekTypes type)
+        {
+            return type == DayOfWeekTypes.Sunday ? "Sunday" : type == DayOfWeekTypes.Saturday ? "Saturday" : "Workday";
         }
 
         [Id(Name = "ID")]

@@ -154,6 +154,12 @@ namespace CalviNor.HydraulicStructures.Domain
         }
 
 
+        /// <summary>
+        /// Identifies the pump when databases are synchronized.
+        /// </summary>
+        [PropertyAttribute]
+        public virtual long PowerPlantId { get; set; }
+
         [PropertyAttribute]
         public virtual double HeadLoss
         {

@@ -49,6 +49,10 @@ namespace CalviNor.HydraulicStructures.Domain
         public virtual double CurrentFlowNew { get; set; }
 
         public virtual TimeSeries TimeSeries { get; set; }
+
+        public virtual WaterStructure UpstreamObject { get { return From; } }
+
+        public virtual WaterStructure DownstreamObject { get { return To; } }
     }
 
     /// <summary>

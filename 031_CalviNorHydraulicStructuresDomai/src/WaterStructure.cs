@@ -15,6 +15,10 @@ namespace CalviNor.HydraulicStructures.Domain
     [Class(DynamicUpdate = true, Lazy = false)]
     public abstract class WaterStructure
     {
+        public enum WaterStructureTypes { Reservoir, Other }
+
+        public virtual WaterStructureTypes WaterStructureType { get { return this is Reservoir ? WaterStructureTypes.Reservoir : WaterStructureTypes.Other; } }
+
         [Id(Name = "ID")]
         [Generator(1, Class = "native")]
         public virtual long ID { get; set; }

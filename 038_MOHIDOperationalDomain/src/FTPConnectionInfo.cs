@@ -1,5 +1,5 @@
 using System;
-using Shared.Domain;
+using CalviNor.Shared.Domain;
 
 namespace MOHID.Operational.Domain
 {

@@ -187,7 +187,7 @@ namespace MOHID.Operational.UI
             // 
             // modelTypeComboBox
             // 
-            this.modelTypeComboBox.DataBindings.Add(new System.Windows.Forms.Binding("SelectedValue", this.modelDomainBindingSource, "ModelType", true));
+            this.modelTypeComboBox.DataBindings.Add(new System.Windows.Forms.Binding("SelectedItem", this.modelDomainBindingSource, "ModelType", true));
             this.modelTypeComboBox.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.modelDomainBindingSource, "ModelType", true));
             this.modelTypeComboBox.DataSource = this.modelDomain_ModelTypesBindingSource;
             this.modelTypeComboBox.FormattingEnabled = true;

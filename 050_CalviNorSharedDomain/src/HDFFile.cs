@@ -38,10 +38,12 @@ namespace CalviNor.Shared.Domain
             HDFDataSets.Add(dataSet);
         }
 
+        /// <summary>
+        /// The data set keeps its file, which its callers save next; the orphan row is deleted then.
+        /// </summary>
         public virtual void RemoveHDFDataSet(HDFDataSet dataSet)
         {
             HDFDataSets.Remove(dataSet);
-            dataSet.HDFFile = null;
         }
 
         private HDFReader reader;

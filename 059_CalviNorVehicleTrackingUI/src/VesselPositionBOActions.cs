@@ -119,7 +119,7 @@ namespace CalviNor.VehicleTracking.UI
         {
             var vectorStyle = new VectorStyle();
 
-            if (position.VehicleStatusType == VehiclePosition.VehicleStatusTypes.UNDERWAY)
+            if (position.VehicleStatusType == VehiclePosition.VehicleStatusTypes.Underway)
             {
                 // Course 90 gives rotation 0, so the symbol image as drawn stands for course 90,
                 // and course 0 turns it by -90.
@@ -139,15 +139,15 @@ namespace CalviNor.VehicleTracking.UI
 
         private Image vesselSymbolAnchored(Vessel.VesselTypes vesselType)
         {
-            if (vesselType == Vessel.VesselTypes.CARGO)
+            if (vesselType == Vessel.VesselTypes.Cargo)
             {
                 return Resources.VesselCargoAnchored;
             }
-            else if (vesselType == Vessel.VesselTypes.FISHING)
+            else if (vesselType == Vessel.VesselTypes.Fishing)
             {
                 return Resources.VesselFishingAnchored;
             }
-            else if (vesselType == Vessel.VesselTypes.TANKER)
+            else if (vesselType == Vessel.VesselTypes.Tanker)
             {
                 return Resources.VesselTankerAnchored;
             }
@@ -159,15 +159,15 @@ namespace CalviNor.VehicleTracking.UI
 
         private Image vesselSymbolUnderway(Vessel.VesselTypes vesselType)
         {
-            if (vesselType == Vessel.VesselTypes.CARGO)
+            if (vesselType == Vessel.VesselTypes.Cargo)
             {
                 return Resources.VesselCargoUnderway;
             }
-            else if (vesselType == Vessel.VesselTypes.FISHING)
+            else if (vesselType == Vessel.VesselTypes.Fishing)
             {
                 return Resources.VesselFishingUnderway;
             }
-            else if (vesselType == Vessel.VesselTypes.TANKER)
+            else if (vesselType == Vessel.VesselTypes.Tanker)
             {
                 return Resources.VesselTankerUnderway;
             }

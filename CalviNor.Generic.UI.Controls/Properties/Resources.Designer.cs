@@ -64,6 +64,7 @@ namespace CalviNor.Generic.UI.Controls.Properties
         public static string Step3_OnNext_2 { get { return ResourceManager.GetString("Step3_OnNext_2", Culture); } }
         public static string Step6_OnNext_1 { get { return ResourceManager.GetString("Step6_OnNext_1", Culture); } }
         public static string Step6_OnNext_Error_Settings { get { return ResourceManager.GetString("Step6_OnNext_Error_Settings", Culture); } }
+        public static string DlgChannelDetails_saveObject_Invalid_Channel { get { return ResourceManager.GetString("DlgChannelDetails_saveObject_Invalid_Channel", Culture); } }
         public static string Step8_OnShowStep_Agriculture_Water_Consumers { get { return ResourceManager.GetString("Step8_OnShowStep_Agriculture_Water_Consumers", Culture); } }
         public static string Step8_OnShowStep_Channels { get { return ResourceManager.GetString("Step8_OnShowStep_Channels", Culture); } }
         public static string Step8_OnShowStep_Conditional_Operating_Conditions { get { return ResourceManager.GetString("Step8_OnShowStep_Conditional_Operating_Conditions", Culture); } }

@@ -11,7 +11,7 @@ namespace CalviNor.Utils.OfficeXML
     public static class SpreadsheetHandler
     {
         /// <summary>The data of the sheet with this name, null when the workbook has none.</summary>
-        public static SheetData GetSheetDataWithName(SpreadsheetDocument document, string sheetName)
+        public static SheetData GetSheetDataWithName(this SpreadsheetDocument document, string sheetName)
         {
             Sheet sheet = document.WorkbookPart.Workbook.Descendants<Sheet>().FirstOrDefault(s => s.Name != null && s.Name.Value == sheetName);
             return sheet == null ? null : SheetDataOf(document, sheet);
@@ -24,14 +24,14 @@ namespace CalviNor.Utils.OfficeXML
         }
 
         /// <summary>The cell at the column ("A") and row (1 for the first), null when the sheet has none there.</summary>
-        public static Cell GetCellInSheetData(SheetData sheetData, string column, uint row)
+        public static Cell GetCellInSheetData(this SheetData sheetData, string column, uint row)
         {
             Row sheetRow = sheetData.Elements<Row>().FirstOrDefault(r => r.RowIndex != null && r.RowIndex.Value == row);
             return sheetRow == null ? null : sheetRow.Elements<Cell>().FirstOrDefault(c => c.CellReference != null && c.CellReference.Value == column + row);
         }
 
         /// <summary>Removes the row (1 for the first) if the sheet has it.</summary>
-        public static void RemoveRowInSheetData(SheetData sheetData, uint row)
+        public static void RemoveRowInSheetData(this SheetData sheetData, uint row)
         {
             Row sheetRow = sheetData.Elements<Row>().FirstOrDefault(r => r.RowIndex != null && r.RowIndex.Value == row);
             if (sheetRow != null) sheetRow.Remove();
@@ -41,7 +41,7 @@ namespace CalviNor.Utils.OfficeXML
         /// Writes the value in the cell, creating the row and cell in order when missing, with the given
         /// style. Numbers are stored as numbers, dates as Excel serial dates, anything else as shared text.
         /// </summary>
-        public static void SetCellValue(SpreadsheetDocument document, SheetData sheetData, string column, uint row, object value, UInt32Value styleIndex)
+        public static void SetCellValue(this SpreadsheetDocument document, SheetData sheetData, string column, uint row, object value, UInt32Value styleIndex)
         {
             Row sheetRow = sheetData.Elements<Row>().FirstOrDefault(r => r.RowIndex != null && r.RowIndex.Value == row);
             if (sheetRow == null)
@@ -77,7 +77,7 @@ namespace CalviNor.Utils.OfficeXML
         }
 
         /// <summary>Saves the worksheets and the workbook.</summary>
-        public static void SaveDocument(SpreadsheetDocument document)
+        public static void SaveDocument(this SpreadsheetDocument document)
         {
             foreach (WorksheetPart part in document.WorkbookPart.WorksheetParts) part.Worksheet.Save();
             if (document.WorkbookPart.SharedStringTablePart != null) document.WorkbookPart.SharedStringTablePart.SharedStringTable.Save();

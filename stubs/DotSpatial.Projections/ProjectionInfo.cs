@@ -29,6 +29,12 @@ namespace DotSpatial.Projections
         {
             return proj4;
         }
+
+        /// <summary>Whether the projection is geographic (longitude and latitude).</summary>
+        public bool IsLatLon
+        {
+            get { return CoordinateSystem is GeographicCoordinateSystem; }
+        }
     }
 }
 

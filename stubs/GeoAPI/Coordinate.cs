@@ -63,6 +63,7 @@ namespace GeoAPI.Geometries
 
         public bool Contains(Coordinate p) { return E.Contains(p.C); }
         public bool Contains(double x, double y) { return E.Contains(x, y); }
+        public bool Contains(Envelope other) { return E.Contains(other.E); }
         public bool Intersects(Envelope other) { return E.Intersects(other.E); }
         public void ExpandBy(double deltaX, double deltaY) { E.ExpandBy(deltaX, deltaY); }
         public Envelope Clone() { return new Envelope(E.Copy()); }

@@ -13,6 +13,8 @@ namespace Quartz
     public interface IJobExecutionContext
     {
         IJobDetail JobDetail { get; }
+        DateTimeOffset? FireTimeUtc { get; }
+        DateTimeOffset? NextFireTimeUtc { get; }
     }
 
     public interface IJobDetail
@@ -80,11 +82,15 @@ namespace Quartz.Impl
 
     internal class JobExecutionContextImpl : IJobExecutionContext
     {
-        public JobExecutionContextImpl(IJobDetail jobDetail)
+        public JobExecutionContextImpl(IJobDetail jobDetail, DateTimeOffset? fireTimeUtc, DateTimeOffset? nextFireTimeUtc)
         {
             JobDetail = jobDetail;
+            FireTimeUtc = fireTimeUtc;
+            NextFireTimeUtc = nextFireTimeUtc;
         }
 
         public IJobDetail JobDetail { get; private set; }
+        public DateTimeOffset? FireTimeUtc { get; private set; }
+        public DateTimeOffset? NextFireTimeUtc { get; private set; }
     }
 }

@@ -43,6 +43,8 @@ namespace Server.Tests
         private class Context : IJobExecutionContext
         {
             public IJobDetail JobDetail { get; set; }
+            public DateTimeOffset? FireTimeUtc { get; set; }
+            public DateTimeOffset? NextFireTimeUtc { get; set; }
         }
 
         public SmsTests(SmsFixture fixture)

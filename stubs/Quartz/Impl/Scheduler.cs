@@ -24,6 +24,7 @@ namespace Quartz
         void Standby();
         void Shutdown();
         DateTimeOffset ScheduleJob(IJobDetail jobDetail, ITrigger trigger);
+        IListenerManager ListenerManager { get; }
     }
 }
 
@@ -75,6 +76,7 @@ namespace Quartz.Impl
         }
 
         public bool IsStarted { get { return scheduler.IsStarted; } }
+        public IListenerManager ListenerManager { get { return new ListenerManager(scheduler); } }
         public void Start() { scheduler.Start().Wait(); }
         public void Standby() { scheduler.Standby().Wait(); }
         public void Shutdown() { scheduler.Shutdown().Wait(); }
@@ -99,8 +101,14 @@ namespace Quartz.Impl
         public Task Execute(Q3::Quartz.IJobExecutionContext context)
         {
             JobDetailImpl job = (JobDetailImpl)context.JobDetail.JobDataMap[JobDetailKey];
-            ((IJob)Activator.CreateInstance(job.JobType)).Execute(new JobExecutionContextImpl(job));
+            ((IJob)Activator.CreateInstance(job.JobType)).Execute(Context(context));
             return Task.FromResult(0);
+        }
+
+        /// <summary>The 2.x context of a firing: the 2.x job detail and the fire times.</summary>
+        internal static IJobExecutionContext Context(Q3::Quartz.IJobExecutionContext context)
+        {
+            return new JobExecutionContextImpl((JobDetailImpl)context.JobDetail.JobDataMap[JobDetailKey], context.FireTimeUtc, context.NextFireTimeUtc);
         }
     }
 }

@@ -143,8 +143,8 @@ namespace MOHID.Operational.Business
             {
                 switch (boundaryCondition.Domain.ModelType)
                 {
-                    case ModelDomain.ModelTypes.MOHIDWater:
-                    case ModelDomain.ModelTypes.MOHIDLand:
+                    case ModelDomain.ModelTypes.MohidWater:
+                    case ModelDomain.ModelTypes.MohidLand:
                         MOHIDTimeSeriesReader.WriteTimeSeries(ts.ToString(),
                             ts.Location as IPoint, ts.Parameter, boundaryCondition.Domain.Name, ts.Values,
                             boundaryCondition.TargetFile);
@@ -283,8 +283,8 @@ namespace MOHID.Operational.Business
                 {
                     switch (boundaryCondition.Domain.ModelType)
                     {
-                        case ModelDomain.ModelTypes.MOHIDWater:
-                        case ModelDomain.ModelTypes.MOHIDLand:
+                        case ModelDomain.ModelTypes.MohidWater:
+                        case ModelDomain.ModelTypes.MohidLand:
                             HDFFileHandler.WriteGridBasedHDFFile(boundaryCondition.TargetFile, boundaryCondition.Parameter,
                                 allGridData, null);
                             break;
@@ -411,7 +411,7 @@ namespace MOHID.Operational.Business
                                                 hdfFile, 
                                                 progress, 
                                                 cancellationTokenSource.Token,
-                                                null);
+                                                (IList<String>)null);
 
 
                     var globalGrid = new GridData(Run.ModelDomain.GridFile);
@@ -942,9 +942,9 @@ namespace MOHID.Operational.Business
                     var projects = DAL.Project.GetAll();
                     // Project names are counted before GetByName is called, so a missing or
                     // duplicated name fails with a clear message instead of an ambiguous lookup.
-                    foreach (var project in projects)
+                    foreach (var p in projects)
                     {
-                        if (project.Name == boomSimConfig.ModelDomainName)
+                        if (p.Name == boomSimConfig.ModelDomainName)
                         {
                             counter++;
                         }
@@ -1105,7 +1105,7 @@ namespace MOHID.Operational.Business
                           selModelDomain,
                           boomSimConfig.StartDate,
                           boomSimConfig.EndDate,
-                          Path.Combine(targetPath,"hydro.hdf5"),progress,cts,null);
+                          Path.Combine(targetPath,"hydro.hdf5"),progress,cts,(IList<String>)null);
 
                     // Extraction can finish without producing a file. Existence is checked so the
                     // run fails here with a clear message rather than inside the model.

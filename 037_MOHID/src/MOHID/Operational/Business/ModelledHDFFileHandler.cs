@@ -56,7 +56,7 @@ namespace MOHID.Operational.Business {
             }
         }
 
-        public static void InsertHDFFileIntoDB(String fileName, ModelDomain modelDomain, TimeSpan spinUpPeriod) {
+        public static void InsertHDFFileIntoDB(String fileName, ModelDomain modelDomain, TimeSpan spinUpPeriod = default(TimeSpan)) {
             try {
                 using (GridBasedHDFFile hdfFile = HDFFileHandler.LoadGridBasedHDFFile(fileName, "/Results", true)) {
                     ModelRun newRun = null;
@@ -183,7 +183,7 @@ namespace MOHID.Operational.Business {
         /// Extract time series stored in hdffile
         /// </summary>
         /// <param name="hdfFileName"></param>
-        public static void ExtractTimeseriesIntoDB(String hdfFileName, ModelDomain domain, TimeSpan spinUp) {
+        public static void ExtractTimeseriesIntoDB(String hdfFileName, ModelDomain domain, TimeSpan spinUp = default(TimeSpan)) {
             // UserSensor is kept only for model types not listed in the switch below.
             MonitoringStation.MonitoringStationTypes stationType = MonitoringStation.MonitoringStationTypes.UserSensor;
 

@@ -727,7 +727,7 @@ namespace CalviNor.VehicleTracking.Business
                         }
                         else
                         {
-                            vesselView.StatusType = VehiclePosition.VehicleStatusTypes.UnderWay; // Under Way
+                            vesselView.StatusType = VehiclePosition.VehicleStatusTypes.Underway; // Under Way
                         }
                     }
                     matchData = rgxCoordinate.Match(match.Value);
@@ -785,7 +785,7 @@ namespace CalviNor.VehicleTracking.Business
             vesselView.MMSI = mmsi;
            
             //base uri
-            var serverUri = new Uri("http://new.marinetraffic.com/en/ais/details/ships/" + mmsi);
+            var serverUri = new Uri(Configuration.CurrentConfiguration.MarineTrafficShipDetailsUrl + mmsi);
             
             var sb = new StringBuilder();
             try

@@ -164,26 +164,26 @@ namespace CalviNor.VehicleTracking.Business
                     return;
 
                 //Not Available = 0
-                scope.SaveOrUpdate(new VesselTypeGroup("", Vessel.VesselTypes.NotAvailable));
-                // Two groups map to NotAvailable: the empty name above and "Unspecified".
-                scope.SaveOrUpdate(new VesselTypeGroup("Unspecified", Vessel.VesselTypes.NotAvailable));
+                scope.SaveOrUpdate(new VesselTypeGroup("", Vessel.VesselTypes.Unknown));
+                // Two groups map to Unknown: the empty name above and "Unspecified".
+                scope.SaveOrUpdate(new VesselTypeGroup("Unspecified", Vessel.VesselTypes.Unknown));
 
                 //Safe water = 10
-                scope.SaveOrUpdate(new VesselTypeGroup("Safe water", Vessel.VesselTypes.Safewater));
+                scope.SaveOrUpdate(new VesselTypeGroup("Safe water", Vessel.VesselTypes.SafeWater));
                 // Names are grouped by the category that their comment heads. A name's category,
                 // not its position in the list, decides how it is classified.
-                scope.SaveOrUpdate(new VesselTypeGroup("Medical Trans", Vessel.VesselTypes.Safewater));
+                scope.SaveOrUpdate(new VesselTypeGroup("Medical Trans", Vessel.VesselTypes.SafeWater));
 
                 //Law enforcement = 20
-                scope.SaveOrUpdate(new VesselTypeGroup("Law Enforce", Vessel.VesselTypes.Law));
-                scope.SaveOrUpdate(new VesselTypeGroup("Military Ops", Vessel.VesselTypes.Law));
-                scope.SaveOrUpdate(new VesselTypeGroup("Sar", Vessel.VesselTypes.Law));
+                scope.SaveOrUpdate(new VesselTypeGroup("Law Enforce", Vessel.VesselTypes.LawEnforce));
+                scope.SaveOrUpdate(new VesselTypeGroup("Military Ops", Vessel.VesselTypes.LawEnforce));
+                scope.SaveOrUpdate(new VesselTypeGroup("Sar", Vessel.VesselTypes.LawEnforce));
 
                 //Tug = 30
                 scope.SaveOrUpdate(new VesselTypeGroup("Tug", Vessel.VesselTypes.Tug));
 
                 //High speed crafft = 40
-                scope.SaveOrUpdate(new VesselTypeGroup("High Speed Craft", Vessel.VesselTypes.HSC));
+                scope.SaveOrUpdate(new VesselTypeGroup("High Speed Craft", Vessel.VesselTypes.HighSpeed));
 
                 //Passenger = 60
                 scope.SaveOrUpdate(new VesselTypeGroup("Passenger", Vessel.VesselTypes.Passenger));
@@ -308,35 +308,35 @@ namespace CalviNor.VehicleTracking.Business
                 scope.SaveOrUpdate(new VesselTypeGroup("Floating Crane", Vessel.VesselTypes.Other));
 
                 //Fixed Navigation Aid
-                scope.SaveOrUpdate(new VesselTypeGroup("Reference Point", Vessel.VesselTypes.FixedNavigationAId));
-                // Every name from here to the end maps to FixedNavigationAId. None of these counts
+                scope.SaveOrUpdate(new VesselTypeGroup("Reference Point", Vessel.VesselTypes.ReferencePoint));
+                // Every name from here to the end maps to ReferencePoint. None of these counts
                 // as cargo, tanker or fishing.
-                scope.SaveOrUpdate(new VesselTypeGroup("Light, With Sectors", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Light, Without Sectors", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Manned VTS", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Beacon, Cardinal N", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Beacon, Cardinal S", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Beacon, Cardinal E", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Beacon, Cardinal W", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Leading Light Rear", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Leading Light Front", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Beacon, Port Hand", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Beacon, Starboard Hand", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Beacon, Preferred Channel Port Hand", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Beacon, Preferred Channel Starboard Hand", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Beacon, Isolated Danger", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Beacon, Safe Water", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Beacon, Special Mark", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Cardinal Mark N", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Cardinal Mark S", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Cardinal Mark E", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Cardinal Mark W", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Port Hand Mark", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Starboard Hand Mark", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Preferred Channel Port Hand", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Preferred Channel Starboard Hand", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Isolated Danger", Vessel.VesselTypes.FixedNavigationAId));
-                scope.SaveOrUpdate(new VesselTypeGroup("Navigation AID", Vessel.VesselTypes.FixedNavigationAId));
+                scope.SaveOrUpdate(new VesselTypeGroup("Light, With Sectors", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Light, Without Sectors", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Manned VTS", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Beacon, Cardinal N", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Beacon, Cardinal S", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Beacon, Cardinal E", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Beacon, Cardinal W", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Leading Light Rear", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Leading Light Front", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Beacon, Port Hand", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Beacon, Starboard Hand", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Beacon, Preferred Channel Port Hand", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Beacon, Preferred Channel Starboard Hand", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Beacon, Isolated Danger", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Beacon, Safe Water", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Beacon, Special Mark", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Cardinal Mark N", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Cardinal Mark S", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Cardinal Mark E", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Cardinal Mark W", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Port Hand Mark", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Starboard Hand Mark", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Preferred Channel Port Hand", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Preferred Channel Starboard Hand", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Isolated Danger", Vessel.VesselTypes.ReferencePoint));
+                scope.SaveOrUpdate(new VesselTypeGroup("Navigation AID", Vessel.VesselTypes.ReferencePoint));
             }
         }
         #endregion

@@ -91,7 +91,7 @@ namespace MOHID.Operational.Business.GFS
                 if (!Directory.Exists(directoryName))
                     Directory.CreateDirectory(directoryName);
 
-                var remoteUri = "http://nomads.ncep.noaa.gov/pub/data/nccf/com/gfs/prod/gfs." + resultDate.ToString("yyyyMMddHH");
+                var remoteUri = Configuration.Configuration.CurrentConfiguration.GfsServerUrl + "/gfs." + resultDate.ToString("yyyyMMddHH");
 
                 downloadHelpers = new List<GfsDownloadHelper>();
 
@@ -198,7 +198,7 @@ namespace MOHID.Operational.Business.GFS
                     return "Maximum of retry exceeded";
                 }
 
-                // Status.log marks a complete folder. The converter reads every file in the
+                // Status.log marks a complete folder. The converter reads every other file in the
                 // folder, so it should not run on a folder without this marker.
                 File.WriteAllText(System.IO.Path.Combine(directoryName, "Status.log"), "STATUS : OK");
 
@@ -350,8 +350,9 @@ namespace MOHID.Operational.Business.GFS
 
                     // Files are taken in name order, and each one is assumed to be the next 3-hour
                     // step. The step count comes from position, not from the file name, so a
-                    // missing or extra file, such as Status.log, shifts every later instant.
-                    foreach (var file in Directory.GetFiles(storageDirectory).OrderBy(x => x))
+                    // missing or extra file shifts every later instant; the Status.log marker is
+                    // left out.
+                    foreach (var file in Directory.GetFiles(storageDirectory).Where(x => Path.GetFileName(x) != "Status.log").OrderBy(x => x))
                     {
                         var airTemperature = getGridDataFromGFSFile(file, t,GFSProperties.AirTemperature, pathToWgribTool, true);
                         airTemperature.Instant = currentDate;
@@ -434,7 +435,7 @@ namespace MOHID.Operational.Business.GFS
                     var currentDate = new DateTime(year, month, day, hour, 0, 0);
 
                     int i = 1;
-                    foreach (var file in Directory.GetFiles(storageDirectory).OrderBy(x => x))
+                    foreach (var file in Directory.GetFiles(storageDirectory).Where(x => Path.GetFileName(x) != "Status.log").OrderBy(x => x))
                     {
                         var airTemperature = getGridDataFromGFSFile(file, t, GFSProperties.AirTemperature, pathToWgribTool, false);
                         airTemperature.Instant = currentDate;

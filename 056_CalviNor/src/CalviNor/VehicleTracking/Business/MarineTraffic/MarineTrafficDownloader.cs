@@ -28,7 +28,7 @@ namespace CalviNor.VehicleTracking.Business.MarineTraffic
 
         public static void DownloadXml()
         {
-            var url = "http://services.marinetraffic.com/api/exportvessels/" + Configuration.CurrentConfiguration.MarineTrafficKey + "/msgtype:extended/timespan:10/protocol:csv";
+            var url = Configuration.CurrentConfiguration.MarineTrafficExportUrl + Configuration.CurrentConfiguration.MarineTrafficKey + "/msgtype:extended/timespan:10/protocol:csv";
             _csvFile = Path.Combine(ConfigurationBase.ApplicationTempFolder, "MARINE_TRAFFIC.csv");
 
             // Starts with no free slot so the wait below blocks until the completion handler
@@ -143,7 +143,7 @@ namespace CalviNor.VehicleTracking.Business.MarineTraffic
                         switch (vesselType)
                         {
                             case Vessel.VesselTypes.Cargo:
-                            case Vessel.VesselTypes.Special:
+                            case Vessel.VesselTypes.Other:
                             case Vessel.VesselTypes.Tanker:
                             case Vessel.VesselTypes.Tug:
                             {
@@ -213,13 +213,13 @@ namespace CalviNor.VehicleTracking.Business.MarineTraffic
                                     Course = course,                                    
                                     Speed = speed / 10.0,
                                     VehicleStatusType = (speed > 0)
-                                                            ? VehiclePosition.VehicleStatusTypes.Moving
-                                                            : VehiclePosition.VehicleStatusTypes.Stoped,
+                                                            ? VehiclePosition.VehicleStatusTypes.Underway
+                                                            : VehiclePosition.VehicleStatusTypes.Stopped,
                                     UpdateDateTime = update
                                 });
 
                                 // Cálculo del Peso Muerto si no está informado
-                                if (Math.Abs(vessel.DeadWeight) < 0.00001 && (vessel.VesselType == Vessel.VesselTypes.Cargo || vessel.VesselType == Vessel.VesselTypes.Tanker || vessel.VesselType == Vessel.VesselTypes.Special) )
+                                if (Math.Abs(vessel.DeadWeight) < 0.00001 && (vessel.VesselType == Vessel.VesselTypes.Cargo || vessel.VesselType == Vessel.VesselTypes.Tanker || vessel.VesselType == Vessel.VesselTypes.Other) )
                                 {
                                     double cb = 0;
                                     switch (vessel.VesselType)
@@ -230,7 +230,7 @@ namespace CalviNor.VehicleTracking.Business.MarineTraffic
                                         case Vessel.VesselTypes.Tanker:
                                             cb = 0.88;
                                             break;
-                                        case Vessel.VesselTypes.Special:
+                                        case Vessel.VesselTypes.Other:
                                             cb = 0.85;
                                             break;
                                         // Unreachable, because the enclosing condition admits only

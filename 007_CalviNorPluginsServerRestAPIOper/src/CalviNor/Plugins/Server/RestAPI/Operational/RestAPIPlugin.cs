@@ -42,8 +42,7 @@ namespace CalviNor.Plugins.Server.RestAPI.Operational
         }
 
         /// <summary>
-        /// Start refuses to run unless the plugin is Stopped. On success it returns true and leaves
-        /// the status unchanged.
+        /// Start refuses to run unless the plugin is Stopped. On success the status becomes Running.
         /// </summary>
         public bool Start()
         {
@@ -54,6 +53,7 @@ namespace CalviNor.Plugins.Server.RestAPI.Operational
             }
             try
             {
+                this.status = ServerPluginStatus.Running;
                 return true;
             }
             catch (Exception e)

@@ -1,0 +1,186 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using CalviNor.Utils;
+using CalviNor.VehicleTracking.Business;
+using CalviNor.VehicleTracking.Business.MarineTraffic;
+using CalviNor.VehicleTracking.DAL;
+using CalviNor.VehicleTracking.Domain;
+using ICSharpCode.SharpZipLib.Zip;
+using PT.FrameworkIntegration.DAL;
+using VehicleTracking.VehicleTracking.Business;
+using Xunit;
+using Status = CalviNor.VehicleTracking.Domain.VehiclePosition.VehicleStatusTypes;
+using Types = CalviNor.VehicleTracking.Domain.Vessel.VesselTypes;
+using Configuration = CalviNor.VehicleTracking.Business.Configuration;
+
+namespace CoastalRisk.Tests
+{
+    [Collection("Database")]
+    public class VehicleTrackingTests
+    {
+        static Vessel Stored(string mmsi)
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var vessel = new VehicleTrackingDAL(scope).Vessel.GetVesselByMMSI(mmsi);
+                if (vessel != null) { vessel.VehiclePositions.ToList(); vessel.VehicleVoyages.ToList(); }
+                return vessel;
+            }
+        }
+
+        [Fact]
+        public void ExportedPositionsAreStoredForCargoTankerAndTugOnly()
+        {
+            using (var server = new LocalServer())
+            {
+                // The key and the rest of the service path follow the configured address, here as a query.
+                Configuration.CurrentConfiguration.MarineTrafficExportUrl = server.Url + "export.csv?";
+                File.WriteAllLines(Path.Combine(server.Folder, "export.csv"), new[]
+                {
+                    "MMSI,LAT,LON,SPEED,COURSE,TIMESTAMP,SHIPNAME,SHIPTYPE,IMO,CALLSIGN,FLAG,CLASS,DWT,BUILT,DESTINATION,ETA,LENGTH,WIDTH,DRAUGHT,GT,DEADWEIGHT,YEAR",
+                    "263100001,38.5,-9.5,125,270,2021-05-01 10:00:00,BULKY,70,9100001,CS1,PT,,,,SINES,2021-05-02 08:00:00,100,20,8,5000,0,2001",
+                    "263100002,38.6,-9.6,0,0,2021-05-01 10:00:00,OILY,80,9100002,CS2,PT,,,,LISBOA,,180,30,10,9000,40000,",
+                    "263100003,38.7,-9.7,100,10,2021-05-01 10:00:00,FERRY,60,9100003,CS3,PT,,,,LISBOA,,50,10,3,500,0,"
+                });
+
+                // The processed file is kept under a name stamped to the minute.
+                foreach (var old in Directory.GetFiles(ConfigurationBase.ApplicationTempFolder, "MARINE_TRAFFIC_*.csv")) File.Delete(old);
+
+                MarineTrafficDownloader.DownloadXml();
+
+                var cargo = Stored("263100001");
+                Assert.Equal(Types.Cargo, cargo.VesselType);
+                Assert.Equal(100 * 20 * 8 * 0.72 * 1.025, cargo.DeadWeight, 6);
+                Assert.True(cargo.DeadWeightEstimated);
+                var position = cargo.VehiclePositions.Single();
+                Assert.Equal(new[] { -9.5, 38.5, 12.5 }, new[] { position.Longitude, position.Latitude, position.Speed });
+                Assert.Equal(Status.Underway, position.VehicleStatusType);
+                Assert.Equal("SINES", cargo.VehicleVoyages.Single().Destination);
+                Assert.Equal(Status.Stopped, Stored("263100002").VehiclePositions.Single().VehicleStatusType);
+                Assert.Equal(40000, Stored("263100002").DeadWeight);
+                Assert.Null(Stored("263100003"));
+                Assert.Single(Directory.GetFiles(ConfigurationBase.ApplicationTempFolder, "MARINE_TRAFFIC_*.csv"));
+            }
+        }
+
+        static string Placemark(string name, string colour, double lon, double lat, string mmsi)
+        {
+            return "<Placemark><name>" + name + "</name><styleUrl>#" + new string('x', 45) + colour + "</styleUrl>" +
+                "<description>&lt;b&gt;Flag:&lt;/b&gt;&amp;nbsp;Portugal&amp;nbsp;&lt;img src='f.png'/&gt;&lt;b&gt;Speed/Course:&lt;/b&gt;&amp;nbsp;12 knots/90&amp;deg;" +
+                "&lt;a href=\"http://www.marinetraffic.com/ais/shipdetails.aspx?mmsi=" + mmsi + "\"&gt;&lt;/a&gt;</description>" +
+                "<Point><coordinates>" + lon.ToString(CultureInfo.InvariantCulture) + "," + lat.ToString(CultureInfo.InvariantCulture) + ",0</coordinates></Point></Placemark>";
+        }
+
+        [Fact]
+        public void KmzSnapshotUpdatesShipsOfTheRegionAtTheConfiguredInterval()
+        {
+            var configuration = Configuration.CurrentConfiguration;
+            configuration.DownloadRegionLongitudeWest = -10;
+            configuration.DownloadRegionLongitudeEast = -8;
+            configuration.DownloadRegionLatitudeSouth = 37;
+            configuration.DownloadRegionLatitudeNorth = 40;
+            configuration.FilterVesselTypebyCargoFishingTanker = true;
+            configuration.VesselPositionUpdateInterval = 10;
+            using (var server = new LocalServer())
+            {
+                string kml = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><kml><Document>" +
+                    Placemark("ANCHORED CARGO", "green_", -9.1, 38.1, "263200001") + Placemark("TANKER", "red", -9.2, 38.2, "263200002") +
+                    Placemark("BLUE", "blue", -9.3, 38.3, "263200003") + Placemark("FAR CARGO", "green", -20, 38.4, "263200004") +
+                    "<!--" + new string(' ', 30000) + "--></Document></kml>";
+                using (var zip = new ZipOutputStream(File.Create(Path.Combine(server.Folder, "ships.kmz"))))
+                {
+                    zip.SetLevel(0);
+                    zip.PutNextEntry(new ZipEntry("doc.kml"));
+                    var bytes = Encoding.UTF8.GetBytes(kml);
+                    zip.Write(bytes, 0, bytes.Length);
+                }
+
+                string kmlFile = DownloadVehicleInfo.DownloadAndExtractVesselFileFromMarineTraffic(server.Url + "ships.kmz");
+                var stamp = new DateTime(2021, 5, 2, 10, 0, 0);
+                DownloadVehicleInfo.UpdateVesselsPositionFromMarineTraffic(kmlFile, stamp);
+                DownloadVehicleInfo.UpdateVesselsPositionFromMarineTraffic(kmlFile, stamp.AddMinutes(5));
+                DownloadVehicleInfo.UpdateVesselsPositionFromMarineTraffic(kmlFile, stamp.AddMinutes(15));
+            }
+
+            var cargo = Stored("263200001");
+            Assert.Equal(Types.Cargo, cargo.VesselType);
+            Assert.Equal("Portugal", cargo.Flag);
+            Assert.Equal(Status.Anchored, cargo.LastPositionReceived.VehicleStatusType);
+            Assert.Equal(2, cargo.VehiclePositions.Count);
+            var tanker = Stored("263200002").LastPositionReceived;
+            Assert.Equal(new[] { -9.2, 38.2, 12, 90 }, new[] { tanker.Longitude, tanker.Latitude, tanker.Speed, tanker.Course });
+            Assert.Equal(Status.Underway, tanker.VehicleStatusType);
+            Assert.Null(Stored("263200003"));
+            Assert.Null(Stored("263200004"));
+        }
+
+        [Fact]
+        public void DetailsPageUpdatesTheVesselsThatAreDue()
+        {
+            var stamp = new DateTime(2021, 5, 3, 10, 0, 0);
+            var configuration = Configuration.CurrentConfiguration;
+            configuration.ThreadSleepTimeAfterDownloadRequest = 0;
+            configuration.VesselPropertiesUpdateInterval = 60;
+            Db.Save(new Vessel("OLD NAME", "ES", "263300001", Types.Cargo) { NextVesselPropertiesUpdateDateTime = stamp.AddMinutes(-1) },
+                new Vessel("LATER", "ES", "263300002", Types.Cargo) { NextVesselPropertiesUpdateDateTime = stamp.AddDays(1) });
+            using (var server = new LocalServer())
+            {
+                configuration.MarineTrafficShipDetailsUrl = server.Url + "ships/";
+                Directory.CreateDirectory(Path.Combine(server.Folder, "ships"));
+                File.WriteAllText(Path.Combine(server.Folder, "ships", "263300001"),
+                    "<html><head><title>NEW NAME - Ship details</title></head><body><img class=\"flag:PT\"/>" +
+                    "<span>IMO: </span><b>9300001</b><span>Year Built: </span><b>2005</b>" +
+                    "<span>Length \u00d7 Breadth: </span><b>200 &times; 30 m</b><span>DeadWeight: </span><b>50000 t</b>" +
+                    "<div class=\"panel-body\"><img data-original=\"http://photos/1.jpg\" alt=\"ship\"/></div></body></html>", new UTF8Encoding(false));
+
+                DownloadVehicleInfo.UpdateVesselsPropertiesFromMarineTraffic(stamp);
+            }
+
+            var vessel = Stored("263300001");
+            Assert.Equal(new[] { "NEW NAME", "PT", "9300001", "http://photos/1.jpg" }, new[] { vessel.Name, vessel.Flag, vessel.IMO, vessel.Photo });
+            Assert.Equal(new[] { 2005.0, 200, 30, 50000 }, new[] { vessel.Year, vessel.Length, vessel.Breadth, vessel.DeadWeight });
+            Assert.Equal(stamp.AddMinutes(60), vessel.NextVesselPropertiesUpdateDateTime);
+            Assert.Equal("LATER", Stored("263300002").Name);
+        }
+
+        [Fact]
+        public void VesselTypeGroupsAreSeededOnceAndReadBackAsTheirTypes()
+        {
+            VehicleTrackingHandler.VesselTypesDeploy();
+            VehicleTrackingHandler.VesselTypesDeploy();
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var groups = new VehicleTrackingDAL(scope).VesselTypeGroup.GetAll();
+                Assert.Equal(136, groups.Count);
+                Assert.DoesNotContain(groups, g => Vessel.GetVesselTypeByTypeName(g.VesselTypeFamilyGroup) == Types.NotDefined);
+                Assert.Equal(Types.ReferencePoint, Vessel.GetVesselTypeByTypeName(groups.First(g => g.VesselTypeDescription == "Navigation AID").VesselTypeFamilyGroup));
+                Assert.Equal(Types.HighSpeed, Vessel.GetVesselTypeByTypeName(groups.First(g => g.VesselTypeDescription == "High Speed Craft").VesselTypeFamilyGroup));
+            }
+        }
+
+        [Fact]
+        public void VesselIsValidatedAndRemovableOnlyWithoutPositionsOrVoyages()
+        {
+            var saved = new Vessel("A", "PT", "263400001") { ID = 5 };
+            var list = new[] { saved, new Vessel("B", "PT", "263400002") };
+            Assert.Equal("The Name is empty", ObjectValidator.ValidateVessel(new Vessel("", "PT", "1"), list));
+            Assert.Equal("MMSI must be unique", ObjectValidator.ValidateVessel(new Vessel("C", "PT", "263400001"), list));
+            Assert.Equal("", ObjectValidator.ValidateVessel(saved, list));
+            Assert.Equal("Vessel Type must be unique", ObjectValidator.ValidateVesselTypeGroup(new VesselTypeGroup("Tug", Types.Tug), new[] { new VesselTypeGroup("Tug", Types.Tug) }));
+
+            var idle = new Vessel("IDLE", "PT", "263400003");
+            var moving = new Vessel("MOVING", "PT", "263400004");
+            moving.AddNewPosition(new VehiclePosition(-9, 38, 1, 0, Status.Underway, new DateTime(2021, 5, 4)));
+            Db.Save(idle, moving);
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                Assert.True(VehicleTrackingHandler.CheckDependencyForVessel(scope, idle));
+                Assert.False(VehicleTrackingHandler.CheckDependencyForVessel(scope, moving));
+            }
+        }
+    }
+}
