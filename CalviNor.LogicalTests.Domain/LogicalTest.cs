@@ -17,7 +17,7 @@ namespace CalviNor.LogicalTests.Domain
     /// A named condition. Each kind of test is a joined subclass; the result of the last evaluation is
     /// kept in memory only.
     /// </summary>
-    [Class(DynamicUpdate = true)]
+    [Class(DynamicUpdate = true, Lazy = false)]
     public abstract class LogicalTest : ILogicalTest
     {
         /// <summary>

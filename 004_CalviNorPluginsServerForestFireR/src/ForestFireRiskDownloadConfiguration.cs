@@ -31,8 +31,8 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
         [DataMember]
         public string FTPPassword
         {
-            get { return Configuration.Base64Decode(FTPPasswordEncoded); }
-            set { FTPPasswordEncoded = Configuration.Base64Encode(value); }
+            get { return Utils.Configuration.Base64Decode(FTPPasswordEncoded); }
+            set { FTPPasswordEncoded = Utils.Configuration.Base64Encode(value); }
         }
         [DataMember]
         public string FTPDirectory { get; set; }

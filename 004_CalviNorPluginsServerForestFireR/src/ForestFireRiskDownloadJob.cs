@@ -97,11 +97,11 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
                                         IRiskManagementDAL dal = new RiskManagementDAL(session);
                                         IGeographicFeaturesDAL geoDal = new GeographicFeaturesDAL(session);
 
-                                        riskType = dal.RiskType.GetByType(CalviNor.RiskManagement.Domain.RiskType.RiskTypes.Fire);
+                                        riskType = dal.RiskType.GetByType(CalviNor.RiskManagement.Domain.RiskType.RiskTypes.ForestFireRisk);
 
                                         IList<AreaAtRisk> areasAtRisk = dal.AreaAtRisk.GetAllByRiskTypeExtended(riskType);
                                         IList<GeoReferenceBase> georeferences = geoDal.GeoReferenceBase.GetAll();
-                                        IList<RiskLevel> levels = dal.RiskLevel.GetAllSortByNameOrder(CalviNor.RiskManagement.Domain.RiskType.RiskTypes.Fire);
+                                        IList<RiskLevel> levels = dal.RiskLevel.GetAllSortByNameOrder(CalviNor.RiskManagement.Domain.RiskType.RiskTypes.ForestFireRisk);
 
                                         DbaseFileReader dbReader = new DbaseFileReader(localDownloadedFile);
                                         DbaseFileHeader header = dbReader.GetHeader();
@@ -193,7 +193,7 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
                             var dal = new RiskManagementDAL(scope);
                             foreach (var outdoor in dal.Outdoor.GetAll())
                             {
-                                var a = dal.AreaAtRisk.GetAreaAtRiskByRiskType(outdoor.County, CalviNor.RiskManagement.Domain.RiskType.RiskTypes.Fire);
+                                var a = dal.AreaAtRisk.GetAreaAtRiskByRiskType(outdoor.County, CalviNor.RiskManagement.Domain.RiskType.RiskTypes.ForestFireRisk);
                                 if (a != null && a.LastStatus != null && outdoor.AutomaticUpdateMode && outdoor.Operational)
                                 {
                                     // Only DayOfYear is compared, with no year, so a status from

@@ -92,7 +92,7 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
                         .Build();
                         scheduler.ScheduleJob(ProcessIncomingMessageJobDetail, trigger2);
                     }
-                    else if (!scheduler.IsStarted)
+                    else
                     {
                         scheduler.Start();
                     }
@@ -128,8 +128,6 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
                     scheduler.Standby();
                     status = ServerPluginStatus.Off;
                     logger.Info(Name + " stopped successuflly");
-
-                    scheduler.Shutdown();
                     return true;
                 }
                 catch (Exception e)

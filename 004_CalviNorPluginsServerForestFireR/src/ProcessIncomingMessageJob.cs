@@ -117,7 +117,7 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
                 DateTime dateTimeMessage = DateTime.Now.AddMinutes(-System.Convert.ToDouble(tokens2[1].Substring(6)));
                 bool lowBattery = false;
                 Outdoor outdoor = outdoors.Single(x => x.PhoneNumber.Substring(x.PhoneNumber.Length - 9) == smsMessage.PhoneNumber.Substring(smsMessage.PhoneNumber.Length - 9));
-                RiskLevel riskLevelEntity = rmDAL.RiskLevel.GetRiskLevel(riskLevel, RiskType.RiskTypes.FireRisk);
+                RiskLevel riskLevelEntity = rmDAL.RiskLevel.GetRiskLevel(riskLevel, RiskType.RiskTypes.ForestFireRisk);
 
                 if (riskLevelEntity == null) return;
 
@@ -222,9 +222,9 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
                 string[] tokens2 = tokens[4].Split(' ');
                 string gpsLocationID = tokens2[0].Substring(5);
                 DateTime dateTimeMessage = DateTime.Now.AddMinutes(-System.Convert.ToDouble(tokens2[1].Substring(6)));
-                bool lowBattery = false;
+                bool lowBattery = true;
                 Outdoor outdoor = outdoors.Single(x => x.PhoneNumber.Substring(x.PhoneNumber.Length - 9) == smsMessage.PhoneNumber.Substring(smsMessage.PhoneNumber.Length - 9));
-                RiskLevel riskLevelEntity = rmDAL.RiskLevel.GetRiskLevel(riskLevel, RiskType.RiskTypes.FireRisk);
+                RiskLevel riskLevelEntity = rmDAL.RiskLevel.GetRiskLevel(riskLevel, RiskType.RiskTypes.ForestFireRisk);
 
                 if (riskLevelEntity == null) return;
 

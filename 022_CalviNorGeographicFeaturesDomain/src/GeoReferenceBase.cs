@@ -16,7 +16,7 @@ namespace CalviNor.GeographicFeatures.Domain
     {
         #region Enums
 
-        public enum GeoReferenceBaseTypes { Buildings, Roads, NaturalReserves, SmallPopulation, Farm, Education, MedicalCenter, FireDepartment, PoliceDepartment, PeopleAglomeration, Transportation, DistrictLimits, CountyLimits, ParishLimits, WaterBodies, WaterSupplyNetwork, IrrigationZones, Other };
+        public enum GeoReferenceBaseTypes { Buildings, Roads, NaturalReserves, SmallPopulation, Farm, Education, MedicalCenter, FireDepartment, PoliceDepartment, PeopleAglomeration, Transportation, DistrictLimits, CountyLimits, ParishLimits, WaterBodies, WaterSupplyNetwork, IrrigationZones, Other, SkSubdistrict };
 
         #endregion Enums
 

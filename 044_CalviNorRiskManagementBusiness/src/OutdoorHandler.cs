@@ -35,7 +35,7 @@ namespace CalviNor.RiskManagement.Business
             // field 2 the date and field 3 the level.
             string[] data = strData.Split(',');
 
-            GeoReferenceBase geoRef = geoDAL.GeoReferenceBase.GetGeoByNameAndByType(data[1], GeoReferenceBase.GeoReferenceBaseTypes.Concelho);
+            GeoReferenceBase geoRef = geoDAL.GeoReferenceBase.GetGeoByNameAndByType(data[1], GeoReferenceBase.GeoReferenceBaseTypes.CountyLimits);
 
             // Parsing uses the current culture, and a malformed date or level throws here, outside
             // the try block.

@@ -35,14 +35,14 @@ namespace CalviNor.RiskManagement.Business
             using (ISessionScope ses = BDManagerBaseClass.GetInstance().NewISessionScope())
             {
                 IRiskManagementDAL dal = new RiskManagementDAL(ses);
-                RiskType riskProperty = dal.RiskType.GetByType(RiskType.RiskTypes.ForestFire);
+                RiskType riskProperty = dal.RiskType.GetByType(RiskType.RiskTypes.ForestFireRisk);
                 // If a ForestFire type already exists it is left as it is; its levels are not
                 // checked or added to, so running this again is harmless.
                 if (riskProperty == null)
                 {
                     riskProperty = new RiskType();
                     riskProperty.Description = ResourceRiskManagement.StrNameForestFireRisk;
-                    riskProperty.TypeOfRisk = RiskType.RiskTypes.ForestFire;
+                    riskProperty.TypeOfRisk = RiskType.RiskTypes.ForestFireRisk;
                     RiskLevelColor col = new RiskLevelColor(Color.Gray);
                     // Each colour is saved in the session before any level refers to it.
                     ses.Save(col);
@@ -80,13 +80,13 @@ namespace CalviNor.RiskManagement.Business
             using (ISessionScope ses = BDManagerBaseClass.GetInstance().NewISessionScope())
             {
                 IRiskManagementDAL dal = new RiskManagementDAL(ses);
-                RiskType riskProperty = dal.RiskType.GetByType(RiskType.RiskTypes.Meteorological);
+                RiskType riskProperty = dal.RiskType.GetByType(RiskType.RiskTypes.MeteorologicalRisk);
                 // The check-then-create pattern is the same as for forest fire: an existing
                 // Meteorological type is never changed.
                 if (riskProperty == null)
                 {
                     riskProperty = new RiskType();
-                    riskProperty.TypeOfRisk = RiskType.RiskTypes.Meteorological;
+                    riskProperty.TypeOfRisk = RiskType.RiskTypes.MeteorologicalRisk;
                     riskProperty.Description = ResourceRiskManagement.StrNameMeteorologicalRisk;
                     RiskLevelColor col = new RiskLevelColor(Color.Gray);
                     ses.Save(col);
@@ -117,12 +117,12 @@ namespace CalviNor.RiskManagement.Business
             using (ISessionScope ses = BDManagerBaseClass.GetInstance().NewISessionScope())
             {
                 IRiskManagementDAL dal = new RiskManagementDAL(ses);
-                RiskType riskProperty = dal.RiskType.GetByType(RiskType.RiskTypes.Flood);
+                RiskType riskProperty = dal.RiskType.GetByType(RiskType.RiskTypes.FloodRisk);
                 if (riskProperty == null)
                 {
                     riskProperty = new RiskType();
                     riskProperty.Description = ResourceRiskManagement.StrNameFloodRisk;
-                    riskProperty.TypeOfRisk = RiskType.RiskTypes.Flood;
+                    riskProperty.TypeOfRisk = RiskType.RiskTypes.FloodRisk;
                     RiskLevelColor col = new RiskLevelColor(Color.Gray);
                     ses.Save(col);
                     RiskLevelColor col1 = new RiskLevelColor(Color.Green);
@@ -139,10 +139,10 @@ namespace CalviNor.RiskManagement.Business
                     // Flood levels are numbered 1 to 5 and use col1 to col5; col is saved but no
                     // level here refers to it.
                     riskProperty.AddNewStateLevel(new RiskLevel(ResourceRiskManagement.StrFloodRiskLevel1, 1, col1));
-                    riskProperty.AddNewStateLevel(new RiskLevel(ResourceRiskManagement.StrFloodRiskLevel1, 2, col2));
-                    riskProperty.AddNewStateLevel(new RiskLevel(ResourceRiskManagement.StrFloodRiskLevel1, 3, col3));
-                    riskProperty.AddNewStateLevel(new RiskLevel(ResourceRiskManagement.StrFloodRiskLevel1, 4, col4));
-                    riskProperty.AddNewStateLevel(new RiskLevel(ResourceRiskManagement.StrFloodRiskLevel1, 5, col5));
+                    riskProperty.AddNewStateLevel(new RiskLevel(ResourceRiskManagement.StrFloodRiskLevel2, 2, col2));
+                    riskProperty.AddNewStateLevel(new RiskLevel(ResourceRiskManagement.StrFloodRiskLevel3, 3, col3));
+                    riskProperty.AddNewStateLevel(new RiskLevel(ResourceRiskManagement.StrFloodRiskLevel4, 4, col4));
+                    riskProperty.AddNewStateLevel(new RiskLevel(ResourceRiskManagement.StrFloodRiskLevel5, 5, col5));
                     ses.Save(riskProperty);
                 }
             }
@@ -189,12 +189,12 @@ namespace CalviNor.RiskManagement.Business
             using (ISessionScope ses = BDManagerBaseClass.GetInstance().NewISessionScope())
             {
                 IRiskManagementDAL dal = new RiskManagementDAL(ses);
-                RiskType riskProperty = dal.RiskType.GetByType(RiskType.RiskTypes.VesselTraffic);
+                RiskType riskProperty = dal.RiskType.GetByType(RiskType.RiskTypes.VesselTrafficRisk);
                 if (riskProperty == null)
                 {
                     riskProperty = new RiskType();
                     riskProperty.Description = ResourceRiskManagement.StrNameVesselRisk;
-                    riskProperty.TypeOfRisk = RiskType.RiskTypes.VesselTraffic;
+                    riskProperty.TypeOfRisk = RiskType.RiskTypes.VesselTrafficRisk;
                     RiskLevelColor col = new RiskLevelColor(Color.Gray);
                     ses.Save(col);
                     RiskLevelColor col2 = new RiskLevelColor(Color.Green);

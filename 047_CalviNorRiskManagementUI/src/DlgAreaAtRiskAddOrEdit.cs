@@ -56,7 +56,7 @@ namespace CalviNor.RiskManagement.UI
                 case RiskType.RiskTypes.MeteorologicalRisk:
                     sRiskType = ResourceRiskManagement.StrNameMeteorologicalRisk;
                     break;
-                case RiskType.RiskTypes.WaterQualityRisk:
+                case RiskType.RiskTypes.WaterQuality:
                     sRiskType = ResourceRiskManagement.StrNameWaterQualityRisk;
                     break;
                 default:

@@ -6,7 +6,7 @@ using CalviNor.Generic.UI.Controls;
 using CalviNor.RiskManagement.Business;
 using CalviNor.RiskManagement.DAL;
 using CalviNor.RiskManagement.Domain;
-using CalviNor.RiskManagement.Domain.RiskType;
+using static CalviNor.RiskManagement.Domain.RiskType;
 using CalviNor.Utils;
 using CalviNor.Utils.DAL;
 using ComponentFactory.Krypton.Toolkit;
@@ -32,7 +32,7 @@ namespace CalviNor.RiskManagement.UI
                 case RiskTypes.FloodRisk:
                     Text = ResourceRiskManagement.StrNameFloodRisk;
                     break;
-                case RiskTypes.ForestFire:
+                case RiskTypes.ForestFireRisk:
                     Text = ResourceRiskManagement.StrNameForestFireRisk;
                     break;
                 case RiskTypes.MeteorologicalRisk:

@@ -136,7 +136,7 @@ namespace CalviNor.RiskManagement.UI
             groups.Insert(count++, new PersonGroup(Resources.DlgRiskInfoAddOrEdit_JoinGroupsAndPersons____Pessoas_));
             foreach (RiskInformationRecipient riskInformationRecipient in ppl)
             {
-                groups.Insert(count,riskInformationRecipient);
+                groups.Insert(count++,riskInformationRecipient);
             }
             return groups;
         }

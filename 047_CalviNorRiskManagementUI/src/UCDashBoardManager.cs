@@ -5,6 +5,7 @@ using CalviNor.Utils;
 using PT.FrameworkIntegration.DAL;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using CalviNor.RiskManagement.Business;
@@ -44,7 +45,7 @@ namespace CalviNor.RiskManagement.UI
 
         public UCDashBoard GetDashboardControlByDashboard(DashBoard r)
         {
-            return null;
+            return ucDashBoards.FirstOrDefault(u => u.DashBoard == r);
         }
 
         public void MoveUCDashboardDown(DashBoard r)

@@ -1,0 +1,137 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using CalviNor.Comunication.DAL;
+using CalviNor.Comunication.Domain;
+using CalviNor.GeographicFeatures.Domain;
+using CalviNor.Plugins.Server.ForestFireRiskDownloader;
+using CalviNor.RiskManagement.DAL;
+using CalviNor.RiskManagement.Domain;
+using NetTopologySuite.IO;
+using PT.FrameworkIntegration.DAL;
+using Quartz;
+using Xunit;
+
+namespace Risk.Tests
+{
+    /// <summary>A run of a job as the scheduler makes it, with a progress that does nothing.</summary>
+    public class JobRun : IJobExecutionContext
+    {
+        public JobRun()
+        {
+            JobDetail = JobBuilder.Create<ProcessIncomingMessageJob>().Build();
+            JobDetail.JobDataMap["Progress"] = new Progress<Tuple<int, string>>();
+        }
+
+        public IJobDetail JobDetail { get; }
+        public DateTimeOffset? FireTimeUtc { get { return DateTimeOffset.UtcNow; } }
+        public DateTimeOffset? NextFireTimeUtc { get { return null; } }
+    }
+
+    [Collection("Database")]
+    public class ForestFireTests
+    {
+        [Fact]
+        public void DownloadJobImportsTheNewFilesOfTheFtpServerOnceAndPointsTheOutdoorsAtTheirLevel()
+        {
+            string served = Data.NewFolder();
+            DateTime yesterday = DateTime.Today.AddDays(-1);
+            var header = new DbaseFileHeader();
+            header.AddColumn("CODE", 'C', 10, 0);
+            for (int i = 1; i <= 13; i++) header.AddColumn("F" + i, 'N', 10, 0);
+            Data.WriteDbf(Path.Combine(served, "rcm_stats24_" + yesterday.ToString("dd-MM-yyyy") + ".dbf"), header, 2,
+                i => new ArrayList(new object[] { i == 0 ? "0801" : "9999" }.Concat(Enumerable.Range(1, 13).Select(c => (object)(double)(c == 13 ? 4 : 0))).ToList()));
+            Data.WriteDbf(Path.Combine(served, "rcm_stats24_" + yesterday.AddDays(-5).ToString("dd-MM-yyyy") + ".dbf"), header, 0, null);
+            GeoReferenceBase county;
+            Outdoor outdoor;
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                RiskManagementTests.ForestFire(scope);
+                county = RiskManagementTests.SaveArea(scope, "Albufeira", "0801", GeoReferenceBase.GeoReferenceBaseTypes.CountyLimits, 300);
+                outdoor = new Outdoor("Albufeira 1", "", county.Geometry.Centroid, "+351933333333", false) { County = county, AutomaticUpdateMode = true };
+                scope.Save(outdoor);
+            }
+
+            using (var ftp = new LocalServer("pyftpdlib", "-i localhost -p {0} -u fire -P secret -d " + served))
+            {
+                var settings = ForestFireRiskDownloadConfiguration.CurrentConfiguration;
+                settings.FTPHost = "localhost:" + ftp.Port;
+                settings.FTPUsername = "fire";
+                settings.FTPPassword = "secret";
+                new ForestFireRiskDownloadJob().Execute(new JobRun());
+                new ForestFireRiskDownloadJob().Execute(new JobRun());
+            }
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                AreaAtRisk area = new RiskManagementDAL(scope).AreaAtRisk.GetAreaAtRiskByRiskType(county, RiskType.RiskTypes.ForestFireRisk);
+                RiskStatus status = Assert.Single(area.RiskStatusList);
+                Assert.Equal(new object[] { 4, yesterday.AddDays(1.5) }, new object[] { status.RiskLevel.Level, status.Date });
+                SMSMessage sms = Assert.Single(new ComunicationDal(scope).SMSMessage.GetAll(), s => s.PhoneNumber == outdoor.PhoneNumber);
+                Assert.Equal("PNT;2*", sms.Message);
+            }
+            Assert.Single(Directory.GetFiles(ForestFireRiskDownloadConfiguration.CurrentConfiguration.FTPStorageDirectory));
+        }
+
+        [Fact]
+        public void IncomingMessagesOfAnOutdoorAddItsStatusAndAreMarkedOld()
+        {
+            Outdoor outdoor = new Outdoor("Loule 1", "", Data.Square(0, 0).Centroid, "+351944444444", false);
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                RiskManagementTests.ForestFire(scope);
+                scope.Save(outdoor);
+                // The level field holds 6 - level; the fields are read from fixed offsets.
+                scope.Save(new SMSMessage(SMSMessage.SMSMessageTypes.Incoming, SMSMessage.SMSPriorityTypes.Mid, "944444444", "REP L1,LVL:2,TMP:215C,HUM:40,GPSID7 DELAY:5*", DateTime.Now));
+                scope.Save(new SMSMessage(SMSMessage.SMSMessageTypes.Incoming, SMSMessage.SMSPriorityTypes.Mid, "944444444", "BAT L1,LVL:3,TMP:180C,HUM:50,GPSID7 DELAY:0*", DateTime.Now));
+            }
+
+            new ProcessIncomingMessageJob().Execute(new JobRun());
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var statuses = new RiskManagementDAL(scope).Outdoor.GetByID(outdoor.ID).OrderStatusList;
+                Assert.Equal(new[] { 4, 3 }, statuses.Select(s => s.RiskLevel.Level).OrderByDescending(l => l));
+                Assert.Equal(new[] { 21.5, 18.0 }, statuses.OrderByDescending(s => s.RiskLevel.Level).Select(s => s.BatteryLevel));
+                Assert.True(statuses.Single(s => s.RiskLevel.Level == 3).DoorState);
+                Assert.All(new ComunicationDal(scope).SMSMessage.GetAll().Where(s => s.PhoneNumber == "944444444"), s => Assert.Equal(SMSMessage.SMSMessageTypes.Old, s.SMSMessageType));
+            }
+        }
+        static bool Processed(SMSMessage message)
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                    if (new ComunicationDal(scope).SMSMessage.GetByID(message.ID).SMSMessageType == SMSMessage.SMSMessageTypes.Old) return true;
+                Thread.Sleep(100);
+            }
+            return false;
+        }
+
+        static SMSMessage SaveIncoming()
+        {
+            var message = new SMSMessage(SMSMessage.SMSMessageTypes.Incoming, SMSMessage.SMSPriorityTypes.Mid, "955555555", "ACK*", DateTime.Now);
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                scope.Save(message);
+            return message;
+        }
+
+        [Fact]
+        public void PluginRunsTheIncomingMessageJobOnItsScheduleAgainAfterAStop()
+        {
+            ForestFireRiskDownloadConfiguration.CurrentConfiguration.IncomingMessageCronExpression = "0/1 * * * * ?";
+            var plugin = new ForestFireRiskPlugin();
+            Assert.True(plugin.Start());
+            Assert.True(Processed(SaveIncoming()));
+            Assert.True(plugin.Stop());
+            Assert.False(plugin.Stop());
+
+            Assert.True(plugin.Start());
+            Assert.Equal("On", plugin.GetPluginDetails().PluginStatus);
+            Assert.True(Processed(SaveIncoming()));
+            plugin.Stop();
+        }
+    }
+}
