@@ -158,12 +158,12 @@ namespace CalviNor.Plugins.Tools.Database.Snirh
 
             // Hydrometric stations get blue markers, qualimetric stations yellow, and any other
             // type grey.
-            if (inagms.StationType == MonitoringStation.MonitoringStationTypes.HidrometricStation)
+            if (inagms.StationType == MonitoringStation.MonitoringStationTypes.Hidro)
             {
                 style.SymbolOffset = new PointF(0f, 0f);
                 style.Symbol = Resources.BlueMarker;
             }
-            else if (inagms.StationType == MonitoringStation.MonitoringStationTypes.QualimetricStation)
+            else if (inagms.StationType == MonitoringStation.MonitoringStationTypes.QualityStationWithMeteo)
             {
                 style.SymbolOffset = new PointF(0f, 0f);
                 style.Symbol = Resources.YellowMarker;
@@ -420,7 +420,7 @@ namespace CalviNor.Plugins.Tools.Database.Snirh
             else if (kryptonCheckBoxHydrologicalStation.Checked)
             {
                 var hydorlogicalStation =
-                    inagMSfromFile.Where(ms => ms.StationType == MonitoringStation.MonitoringStationTypes.HidrometricStation).ToList();
+                    inagMSfromFile.Where(ms => ms.StationType == MonitoringStation.MonitoringStationTypes.Hidro).ToList();
 
                 foreach (var inagMonitoringStation in hydorlogicalStation)
                     ngp.NamedGeometryCollection.AddNamedGeometry(
@@ -431,7 +431,7 @@ namespace CalviNor.Plugins.Tools.Database.Snirh
             else if (kryptonCheckBoxMeteorologicalStation.Checked)
             {
                 var qualimetricStation =
-                    inagMSfromFile.Where(ms => ms.StationType == MonitoringStation.MonitoringStationTypes.QualimetricStation).ToList();
+                    inagMSfromFile.Where(ms => ms.StationType == MonitoringStation.MonitoringStationTypes.QualityStationWithMeteo).ToList();
 
                 foreach (var inagMonitoringStation in qualimetricStation)
                     ngp.NamedGeometryCollection.AddNamedGeometry(

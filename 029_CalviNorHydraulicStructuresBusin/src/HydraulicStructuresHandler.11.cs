@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using CalviNor.HydraulicStructures.DAL;
 using CalviNor.HydraulicStructures.Domain;
+using CrossSection = CalviNor.HydraulicStructures.Domain.CrossSection;
 using CalviNor.Shared.DAL;
 using CalviNor.Shared.Domain;
 using WaterContainer = CalviNor.HydraulicStructures.Domain.WaterContainer;
@@ -43,8 +44,8 @@ namespace CalviNor.HydraulicStructures.Business
                 var clientCropGroups = clientHydraulicDAL.CropGroup.GetAll(new[] { "Crops" });
 
                 // These are read through the client scope. Each server water need must find a
-                // BalanceFlow scenario here with the same GUID.
-                var serverScenarios = sharedDAL.SimulationScenario.GetAllQueryable().Where(x=>x.Type == SimulationScenario.SimulationScenarioTypes.BalanceFlow).ToList();
+                // WaterNeeds scenario here with the same GUID.
+                var serverScenarios = sharedDAL.SimulationScenario.GetAllQueryable().Where(x=>x.Type == SimulationScenario.SimulationScenarioTypes.WaterNeeds).ToList();
 
                 //syncronize IrrigationMethods first because these will be linked to crop groups
                 logger.Info("Synchronizing IrrigationMethods");
@@ -82,10 +83,10 @@ namespace CalviNor.HydraulicStructures.Business
                         }
 
                         //add water needs
-                        var monitoringStation = sharedDAL.MonitoringStation.GetByNameAndType("TORRENIA", MonitoringStation.MonitoringStationTypes.None);
+                        var monitoringStation = sharedDAL.MonitoringStation.GetByNameAndType("TORRENIA", MonitoringStation.MonitoringStationTypes.WaterStructure);
                         foreach (var serverWaterNeeds in serverGroup.WaterNeeds)
                         {
-                            // Single throws if the client has no BalanceFlow scenario with the
+                            // Single throws if the client has no WaterNeeds scenario with the
                             // server scenario's GUID, and the sync stops there.
                             var simulationScenario = serverScenarios.Single(x => x.GUID == serverWaterNeeds.SimulationScenario.GUID);
                             var clientCurrentWaterNeeds = new WaterNeeds(clientCurrentGroup, simulationScenario);

@@ -271,7 +271,7 @@ namespace CalviNor.HydraulicStructures.Business
             ISharedDAL sharedDAL = new SharedDAL(scope);
             // A series is created for each hydrological scenario and each of inflow, ecological
             // flow and precipitation. Evaporation gets a single series with no scenario.
-            var hidrologicalScenarios = sharedDAL.SimulationScenario.GetAllQueryable().Where(x => x.Type == SimulationScenario.SimulationScenarioTypes.Hydrological).ToList();
+            var hidrologicalScenarios = sharedDAL.SimulationScenario.GetAllQueryable().Where(x => x.Type == SimulationScenario.SimulationScenarioTypes.WeatherConditions).ToList();
 
             Parameter parameterEvaporation = sharedDAL.Parameter.GetByName(HydraulicStructuresHandler.EVAPORATION);
             Parameter parameterNaturalInflow = sharedDAL.Parameter.GetByName(HydraulicStructuresHandler.NATURALINFLOW);
@@ -285,7 +285,7 @@ namespace CalviNor.HydraulicStructures.Business
 
             // The station takes the reservoir's name, which is what the inflow and ecological flow
             // lookups match on later.
-            MonitoringStation valleyDamStation = new MonitoringStation(valleyDamedReservoir.Name, MonitoringStation.MonitoringStationTypes.Reservoir);
+            MonitoringStation valleyDamStation = new MonitoringStation(valleyDamedReservoir.Name, MonitoringStation.MonitoringStationTypes.WaterStructure);
 
             TimeSeries evaporationTimeSeries = HydraulicStructuresHandler.InitializeMontlhyTimeSeries(parameterEvaporation);
             valleyDamStation.AddTimeSeries(evaporationTimeSeries);

@@ -27,10 +27,10 @@ namespace CalviNor.HydraulicStructures.Business
             var dayOfWeek = ((int)currentInstant.DayOfWeek) == 0 ? LogicalTests.Domain.DayOfWeekTypes.Sunday : currentInstant.DayOfWeek == DayOfWeek.Saturday ? LogicalTests.Domain.DayOfWeekTypes.Saturday : LogicalTests.Domain.DayOfWeekTypes.Monday;
             // get EnergyTariffSchedule at current instant
             ebtEneryTariffSchedule = (from r in subSystem.EnergyTariffSchedules
-                                      where r.DaylightSavingTime == daylightSavingTime
+                                      where r.DaylightSavingTimePeriod == daylightSavingTime
                                             && r.DayOfWeek == dayOfWeek
-                                            && ((currentInstant.TimeOfDay >= r.TimeStart)
-                                            && (currentInstant.TimeOfDay < r.TimeEnd))
+                                            && ((currentInstant.TimeOfDay >= r.TimeStart.TimeOfDay)
+                                            && (currentInstant.TimeOfDay < r.TimeEnd.TimeOfDay))
                                       select r).Single();
 
             return ebtEneryTariffSchedule;
@@ -51,7 +51,7 @@ namespace CalviNor.HydraulicStructures.Business
             var dayOfWeek = ((int)day.DayOfWeek) == 0 ? LogicalTests.Domain.DayOfWeekTypes.Sunday : day.DayOfWeek == DayOfWeek.Saturday ? LogicalTests.Domain.DayOfWeekTypes.Saturday : LogicalTests.Domain.DayOfWeekTypes.Monday;
             // get EnergyTariffSchedule at current instant
             ebtEneryTariffSchedule = (from r in subSystem.EnergyTariffSchedules
-                                      where r.DaylightSavingTime == daylightSavingTime
+                                      where r.DaylightSavingTimePeriod == daylightSavingTime
                                             && r.DayOfWeek == dayOfWeek
                                             && r.EnergyTariffScheduleType >= minSchedule
                                             && r.EnergyTariffScheduleType <= maxSchedule
@@ -75,13 +75,13 @@ namespace CalviNor.HydraulicStructures.Business
         }
 
         /// <summary>
-        /// Cyclic series hold one value per month, stored in year DateTime.MinValue.Year. Single
+        /// Cyclic series hold one value per month, stored in year 1900. Single
         /// throws if a month is missing or repeated.
         /// </summary>
         private static double GetMontlyValue(TimeSeries timeSeries,DateTime instant)
         {
             return (from r in timeSeries.Values
-                    where r.Instant.Month == instant.Month && r.Instant.Year == DateTime.MinValue.Year
+                    where r.Instant.Month == instant.Month && r.Instant.Year == 1900
                     select r).Single().Value;
         }
 
@@ -115,11 +115,11 @@ namespace CalviNor.HydraulicStructures.Business
             var daylightSavingTime = date.IsDaylightSavingTime() ? EnergyTariffSchedule.DaylightSavingTimePeriodTypes.IsDaylightSavingTime : EnergyTariffSchedule.DaylightSavingTimePeriodTypes.IsNotDaylightSavingTime;
             var dayOfWeek = ((int)date.DayOfWeek) == 0 ? LogicalTests.Domain.DayOfWeekTypes.Sunday : date.DayOfWeek == DayOfWeek.Saturday ? LogicalTests.Domain.DayOfWeekTypes.Saturday : LogicalTests.Domain.DayOfWeekTypes.Monday;
             // filter EnergyTariffSchedule acording to day of week
-            EnergyTariffSchedule energyCycle = subSystem.EnergyTariffSchedules.Where(r => r.DaylightSavingTime == daylightSavingTime && r.DayOfWeek == dayOfWeek && ((date.TimeOfDay >= r.TimeStart) && (date.TimeOfDay < r.TimeEnd))).FirstOrDefault();
+            EnergyTariffSchedule energyCycle = subSystem.EnergyTariffSchedules.Where(r => r.DaylightSavingTimePeriod == daylightSavingTime && r.DayOfWeek == dayOfWeek && ((date.TimeOfDay >= r.TimeStart.TimeOfDay) && (date.TimeOfDay < r.TimeEnd.TimeOfDay))).FirstOrDefault();
             // if no energyCycle try to find one regardless of the day of week
             if (energyCycle == null)
             {
-                energyCycle=subSystem.EnergyTariffSchedules.Where(r => r.DaylightSavingTime == daylightSavingTime && ((date.TimeOfDay >= r.TimeStart) && (date.TimeOfDay < r.TimeEnd))).FirstOrDefault();
+                energyCycle=subSystem.EnergyTariffSchedules.Where(r => r.DaylightSavingTimePeriod == daylightSavingTime && ((date.TimeOfDay >= r.TimeStart.TimeOfDay) && (date.TimeOfDay < r.TimeEnd.TimeOfDay))).FirstOrDefault();
             }
 
             // filter EnergyTariffPrice  acording to EnergyTariffSchedule of station

@@ -64,9 +64,9 @@ namespace CalviNor.HydraulicStructures.Business
             ISharedDAL LocalISharedDAL = new SharedDAL(scope);
 
             // The level station is found by the reservoir name together with the
-            // ReservoirWaterLevel type, so a rename that leaves the station out of step means it
+            // WaterStructure type, so a rename that leaves the station out of step means it
             // is not found here.
-            MonitoringStation Station = LocalISharedDAL.MonitoringStation.GetByNameAndType(valleyDamedReservoir.Name, MonitoringStation.MonitoringStationTypes.ReservoirWaterLevel);
+            MonitoringStation Station = LocalISharedDAL.MonitoringStation.GetByNameAndType(valleyDamedReservoir.Name, MonitoringStation.MonitoringStationTypes.WaterStructure);
             // The station is deleted before the reservoir, inside the same scope.
             scope.Delete(Station);
 

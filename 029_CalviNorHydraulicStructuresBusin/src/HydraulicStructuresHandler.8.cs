@@ -64,7 +64,7 @@ namespace CalviNor.HydraulicStructures.Business
                                 {
                                     // The scenario must already exist locally with the same Name
                                     // and Type. Single throws if there is none or more than one.
-                                    series.SimulationScenario = clientDAL.SimulationScenario.GetAllQueryable().Single(x => x.Name == serverSeries.SimulationScenario.Name && x.Type == (int?)serverSeries.SimulationScenario.Type);
+                                    series.SimulationScenario = clientDAL.SimulationScenario.GetAllQueryable().Single(x => x.Name == serverSeries.SimulationScenario.Name && x.Type == serverSeries.SimulationScenario.Type);
                                 }
 
                                 foreach (TimeSeriesValue value in serverSeries.Values)
@@ -92,7 +92,7 @@ namespace CalviNor.HydraulicStructures.Business
                                                       && x.SimulationScenario != null
                                                       && x.Parameter.Name == serverSeries.Parameter.Name
                                                       && x.SimulationScenario.Name == serverSeries.SimulationScenario.Name &&
-                                                      x.SimulationScenario.Type == (int?)serverSeries.SimulationScenario.Type);
+                                                      x.SimulationScenario.Type == serverSeries.SimulationScenario.Type);
                                 if (series == null)
                                 {
                                     series = new TimeSeries();
@@ -100,7 +100,7 @@ namespace CalviNor.HydraulicStructures.Business
                                     series.Parameter = clientDAL.Parameter.GetByName(serverSeries.Parameter.Name);
                                     if (serverSeries.SimulationScenario != null)
                                     {
-                                        series.SimulationScenario = clientDAL.SimulationScenario.GetAllQueryable().Single(x => x.Name == serverSeries.SimulationScenario.Name && x.Type == (int?)serverSeries.SimulationScenario.Type);
+                                        series.SimulationScenario = clientDAL.SimulationScenario.GetAllQueryable().Single(x => x.Name == serverSeries.SimulationScenario.Name && x.Type == serverSeries.SimulationScenario.Type);
                                     }
 
                                     // The new series is added with no values. The count check

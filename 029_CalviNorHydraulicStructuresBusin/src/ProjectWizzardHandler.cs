@@ -6,6 +6,7 @@ using CalviNor.Generic.UI.Controls;
 using CalviNor.HydraulicStructures.Business.Modules;
 using CalviNor.HydraulicStructures.DAL;
 using CalviNor.HydraulicStructures.Domain;
+using CrossSection = CalviNor.HydraulicStructures.Domain.CrossSection;
 using CalviNor.LogicalTests.Domain;
 using CalviNor.Models.Base;
 using CalviNor.Shared.DAL;

@@ -258,14 +258,14 @@ namespace CalviNor.HydraulicStructures.Business
                 // directions between the two types.
                 if (biDAL.SimulationScenario.GetAll().Count == 0)
                 {
-                    scope.Save(new SimulationScenario("Dry", "Simulation scenario for plant water needs: 80%", SimulationScenario.ScenarioTypes.WaterNeeds));
-                    scope.Save(new SimulationScenario("Normal", "Simulation scenario for plant water needs: 50%", SimulationScenario.ScenarioTypes.WaterNeeds));
-                    scope.Save(new SimulationScenario("Wet", "Simulation scenario for plant water needs: 20%", SimulationScenario.ScenarioTypes.WaterNeeds));
-                    scope.Save(new SimulationScenario("Average Real", "Simulation scenario for plant water needs: Average Real for an year", SimulationScenario.ScenarioTypes.WaterNeeds));
+                    scope.Save(new SimulationScenario("Dry", "Simulation scenario for plant water needs: 80%", SimulationScenario.SimulationScenarioTypes.WaterNeeds));
+                    scope.Save(new SimulationScenario("Normal", "Simulation scenario for plant water needs: 50%", SimulationScenario.SimulationScenarioTypes.WaterNeeds));
+                    scope.Save(new SimulationScenario("Wet", "Simulation scenario for plant water needs: 20%", SimulationScenario.SimulationScenarioTypes.WaterNeeds));
+                    scope.Save(new SimulationScenario("Average Real", "Simulation scenario for plant water needs: Average Real for an year", SimulationScenario.SimulationScenarioTypes.WaterNeeds));
 
-                    scope.Save(new SimulationScenario("Dry", "Simulation scenario for Dry Weather Conditions: 20%", SimulationScenario.ScenarioTypes.WeatherConditions));
-                    scope.Save(new SimulationScenario("Normal", "Simulation scenario for Normal Weather Conditions: 50%", SimulationScenario.ScenarioTypes.WeatherConditions));
-                    scope.Save(new SimulationScenario("Wet", "Simulation scenario for Wet Weather Conditions: 80%", SimulationScenario.ScenarioTypes.WeatherConditions));
+                    scope.Save(new SimulationScenario("Dry", "Simulation scenario for Dry Weather Conditions: 20%", SimulationScenario.SimulationScenarioTypes.WeatherConditions));
+                    scope.Save(new SimulationScenario("Normal", "Simulation scenario for Normal Weather Conditions: 50%", SimulationScenario.SimulationScenarioTypes.WeatherConditions));
+                    scope.Save(new SimulationScenario("Wet", "Simulation scenario for Wet Weather Conditions: 80%", SimulationScenario.SimulationScenarioTypes.WeatherConditions));
                 }
 
                 // Unlike the items above, the subsystem is saved on every call. setupSubSystem
@@ -401,17 +401,17 @@ namespace CalviNor.HydraulicStructures.Business
                 // exist for its station, parameter and scenario, because the helper overwrites
                 // values and never creates series.
                 extractTimeSeriesFilesWithMonitoringStations(scope, Path.Combine(temporaryWorkingFolder, @"AlbufeirasHumido.srm"),
-                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Wet" && x.Type == SimulationScenario.ScenarioTypes.WeatherConditions),
+                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Wet" && x.Type == SimulationScenario.SimulationScenarioTypes.WeatherConditions),
                     biDAL.Parameter.GetByName("Escoamento"),
                     1f/1);
 
                 extractTimeSeriesFilesWithMonitoringStations(scope, Path.Combine(temporaryWorkingFolder, @"AlbufeirasMedio.srm"),
-                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Normal" && x.Type == SimulationScenario.ScenarioTypes.WeatherConditions),
+                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Normal" && x.Type == SimulationScenario.SimulationScenarioTypes.WeatherConditions),
                     biDAL.Parameter.GetByName("Escoamento"),
                     1f/1);
 
                 extractTimeSeriesFilesWithMonitoringStations(scope, Path.Combine(temporaryWorkingFolder, @"AlbufeirasSeco.srm"),
-                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Dry" && x.Type == SimulationScenario.ScenarioTypes.WeatherConditions),
+                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Dry" && x.Type == SimulationScenario.SimulationScenarioTypes.WeatherConditions),
                     biDAL.Parameter.GetByName("Escoamento"),
                     1f / 1);
 
@@ -421,17 +421,17 @@ namespace CalviNor.HydraulicStructures.Business
                 // Precipitation is divided by 1000 and by the seconds in a 30-day month, so the
                 // factor is 1 / 2,592,000,000. A file value of 60 is stored as about 2.31e-8.
                 extractTimeSeriesFilesWithMonitoringStations(scope, Path.Combine(temporaryWorkingFolder, @"RainHumido.srm"),
-                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Wet" && x.Type == SimulationScenario.ScenarioTypes.WeatherConditions),
+                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Wet" && x.Type == SimulationScenario.SimulationScenarioTypes.WeatherConditions),
                     biDAL.Parameter.GetByName("Precipitação"),
                     1d / (1000d * 30 * 24 * 60 * 60));
 
                 extractTimeSeriesFilesWithMonitoringStations(scope, Path.Combine(temporaryWorkingFolder, @"RainMedio.srm"),
-                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Normal" && x.Type == SimulationScenario.ScenarioTypes.WeatherConditions),
+                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Normal" && x.Type == SimulationScenario.SimulationScenarioTypes.WeatherConditions),
                     biDAL.Parameter.GetByName("Precipitação"),
                     1d / (1000d * 30 * 24 * 60 * 60));
 
                 extractTimeSeriesFilesWithMonitoringStations(scope, Path.Combine(temporaryWorkingFolder, @"RainSeco.srm"),
-                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Dry" && x.Type == SimulationScenario.ScenarioTypes.WeatherConditions),
+                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Dry" && x.Type == SimulationScenario.SimulationScenarioTypes.WeatherConditions),
                     biDAL.Parameter.GetByName("Precipitação"),
                     1d / (1000d * 30 * 24 * 60 * 60));
 
@@ -450,19 +450,19 @@ namespace CalviNor.HydraulicStructures.Business
                 // Dry has its own file.
                 extractTimeSeriesFilesWithMonitoringStations(scope,
                     Path.Combine(temporaryWorkingFolder, @"CaudalEcologico.srm"),
-                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Wet" && x.Type == SimulationScenario.ScenarioTypes.WeatherConditions),
+                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Wet" && x.Type == SimulationScenario.SimulationScenarioTypes.WeatherConditions),
                     biDAL.Parameter.GetByName("Caudal Ecológico"),
                     1f/1);
                 
                 extractTimeSeriesFilesWithMonitoringStations(scope,
                     Path.Combine(temporaryWorkingFolder, @"CaudalEcologico.srm"),
-                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Normal" && x.Type == SimulationScenario.ScenarioTypes.WeatherConditions),
+                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Normal" && x.Type == SimulationScenario.SimulationScenarioTypes.WeatherConditions),
                     biDAL.Parameter.GetByName("Caudal Ecológico"),
                     1f/1);
 
                 extractTimeSeriesFilesWithMonitoringStations(scope,
                     Path.Combine(temporaryWorkingFolder, @"CaudalEcologicoDry.srm"),
-                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Dry" && x.Type == SimulationScenario.ScenarioTypes.WeatherConditions),
+                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Dry" && x.Type == SimulationScenario.SimulationScenarioTypes.WeatherConditions),
                     biDAL.Parameter.GetByName("Caudal Ecológico"),
                     1f / 1);
 
@@ -513,7 +513,7 @@ namespace CalviNor.HydraulicStructures.Business
                 // scenario descriptions.
                 extractTimeSeriesFilesWithParameters(scope,
                     Path.Combine(temporaryWorkingFolder, @"WaterNeeds20.srm"),
-                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Wet" && x.Type == SimulationScenario.ScenarioTypes.WaterNeeds),
+                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Wet" && x.Type == SimulationScenario.SimulationScenarioTypes.WaterNeeds),
                     biDAL.Parameter.GetByName("Plant Water Needs"),
                     1d / (1000d * 30 * 24 * 60 * 60));
 
@@ -521,7 +521,7 @@ namespace CalviNor.HydraulicStructures.Business
                 
                 extractTimeSeriesFilesWithParameters(scope,
                     Path.Combine(temporaryWorkingFolder, @"WaterNeeds50.srm"),
-                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Normal" && x.Type == SimulationScenario.ScenarioTypes.WaterNeeds),
+                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Normal" && x.Type == SimulationScenario.SimulationScenarioTypes.WaterNeeds),
                     biDAL.Parameter.GetByName("Plant Water Needs"),
                     1d / (1000d * 30 * 24 * 60 * 60));
 
@@ -529,7 +529,7 @@ namespace CalviNor.HydraulicStructures.Business
                 
                 extractTimeSeriesFilesWithParameters(scope,
                     Path.Combine(temporaryWorkingFolder, @"WaterNeeds80.srm"),
-                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Dry" && x.Type == SimulationScenario.ScenarioTypes.WaterNeeds),
+                    biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Dry" && x.Type == SimulationScenario.SimulationScenarioTypes.WaterNeeds),
                     biDAL.Parameter.GetByName("Plant Water Needs"),
                     1d / (1000d * 30 * 24 * 60 * 60));
 
@@ -537,7 +537,7 @@ namespace CalviNor.HydraulicStructures.Business
 
                 extractTimeSeriesFilesWithParameters(scope,
                 Path.Combine(temporaryWorkingFolder, @"WaterNeedsReais.srm"),
-                biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Average Real" && x.Type == SimulationScenario.ScenarioTypes.WaterNeeds),
+                biDAL.SimulationScenario.GetAllQueryable().SingleOrDefault(x => x.Name == "Average Real" && x.Type == SimulationScenario.SimulationScenarioTypes.WaterNeeds),
                 biDAL.Parameter.GetByName("Plant Water Needs"),
                 1d / (1000d * 30 * 24 * 60 * 60));
 

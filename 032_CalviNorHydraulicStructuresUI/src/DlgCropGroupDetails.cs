@@ -51,29 +51,29 @@ namespace CalviNor.HydraulicStructures.UI
             {
                 //Create some sample data
                 ISharedDAL sharedDAL = new SharedDAL(scope);
-                // SingleOrDefault returns null when no Basic scenario has this name and throws
+                // SingleOrDefault returns null when no WaterNeeds scenario has this name and throws
                 // when there are several; a null scenario is passed on unchecked.
                 SimulationScenario wet =
                     (from x in sharedDAL.SimulationScenario.GetAllQueryable()
-                     where x.Name == "Wet" && x.Type == SimulationScenario.SimulationScenarioTypes.Basic
+                     where x.Name == "Wet" && x.Type == SimulationScenario.SimulationScenarioTypes.WaterNeeds
                      select x).SingleOrDefault();
 
                 SimulationScenario normal =
                     (from x in sharedDAL.SimulationScenario.GetAllQueryable()
-                     where x.Name == "Normal" && x.Type == SimulationScenario.SimulationScenarioTypes.Basic
+                     where x.Name == "Normal" && x.Type == SimulationScenario.SimulationScenarioTypes.WaterNeeds
                      select x).SingleOrDefault();
 
                 SimulationScenario dry =
                     (from x in sharedDAL.SimulationScenario.GetAllQueryable()
-                     where x.Name == "Dry" && x.Type == SimulationScenario.SimulationScenarioTypes.Basic
+                     where x.Name == "Dry" && x.Type == SimulationScenario.SimulationScenarioTypes.WaterNeeds
                      select x).SingleOrDefault();
 
                 SimulationScenario average =
                     (from x in sharedDAL.SimulationScenario.GetAllQueryable()
-                     where x.Name == "Average Real" && x.Type == SimulationScenario.SimulationScenarioTypes.Basic
+                     where x.Name == "Average Real" && x.Type == SimulationScenario.SimulationScenarioTypes.WaterNeeds
                      select x).SingleOrDefault();
 
-                MonitoringStation torrenia = sharedDAL.MonitoringStation.GetByNameAndType("TORRENIA", MonitoringStation.MonitoringStationTypes.Metereological);
+                MonitoringStation torrenia = sharedDAL.MonitoringStation.GetByNameAndType("TORRENIA", MonitoringStation.MonitoringStationTypes.WaterStructure);
                 Parameter plantWN = sharedDAL.Parameter.GetByName("Plant Water Needs");
 
                 createSingleTimeSeries(plantWN, wet, torrenia);

@@ -27,9 +27,9 @@ namespace CalviNor.HydraulicStructures.UI
             {
                 IHydraulicStructuresDAL dal = new HydraulicStructuresDAL(s);
 
-                // Only rows whose WaterConsumerType is WaterConsumer are drawn. ToList runs the
+                // Only rows whose WaterConsumerType is Generic are drawn. ToList runs the
                 // query while the session scope is still open.
-                var q = dal.WaterConsumer.GetAllQueryable().Where(x => x.WaterConsumerType== WaterConsumerType.WaterConsumer).ToList();
+                var q = dal.WaterConsumer.GetAllQueryable().Where(x => x.WaterConsumerType== WaterConsumer.WaterConsumerTypes.Generic).ToList();
 
                 return q as IList;
             }

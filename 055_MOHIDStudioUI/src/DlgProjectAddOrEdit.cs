@@ -84,10 +84,10 @@ namespace MOHID.Studio.UI
                 {
                     // Prefer the model named "mohid water" in any case. SingleOrDefault throws if
                     // more than one model has that name.
-                    domainObjectOV.BusinessObject.Model = source.Where(x => x.ModelName.ToLower() == "mohid water").SingleOrDefault() as INumericalModel;
+                    domainObjectOV.BusinessObject.Model = source.Where(x => x.ModelName.ToLower() == "mohid water").SingleOrDefault();
 
                     if (domainObjectOV.BusinessObject.Model == null)
-                        domainObjectOV.BusinessObject.Model = source.FirstOrDefault() as INumericalModel;
+                        domainObjectOV.BusinessObject.Model = source.FirstOrDefault();
                 }
 
                 if (domainObjectOV.BusinessObject.FatherProject != null)
@@ -136,7 +136,7 @@ namespace MOHID.Studio.UI
 
         void numericalModelBindingSource_CurrentChanged(object sender, EventArgs e)
         {
-            INumericalModel numericalModel = (numericalModelBindingSource.Current as INumericalModel);
+            NumericalModel numericalModel = (numericalModelBindingSource.Current as NumericalModel);
             // Choosing any model enables the DTM controls again, whatever the constructor set.
             kryptonLabel6.Enabled = true;
             dTMFileKryptonTextBox.Enabled = true;

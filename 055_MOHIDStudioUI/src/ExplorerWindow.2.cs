@@ -14,7 +14,6 @@ using CalviNor.Utils;
 using CalviNor.XYGraph.UI;
 using System.Diagnostics;
 using System.Drawing.Drawing2D;
-using MOHID.Configuration;
 using MOHID.Studio.UI.ModuleProperties;
 using ComponentFactory.Krypton.Toolkit;
 

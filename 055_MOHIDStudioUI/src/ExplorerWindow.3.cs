@@ -13,7 +13,6 @@ using ComponentFactory.Krypton.Toolkit;
 using CalviNor.Generic.UI.Controls;
 using CalviNor.Generic.UI.Controls.OpenSave;
 using CalviNor.GIS.LayerManager;
-using CalviNor.DALManager;
 using CalviNor.Shared.DAL.ProjectManagement;
 using CalviNor.Shared.Domain;
 using CalviNor.Shared.Domain.ProjectManagement.Solution;

@@ -6,4 +6,11 @@ namespace MOHID.Studio.UI
     /// Handler signature for events carrying a PropertySpecEventArgs payload.
     /// </summary>
     public delegate void PropertySpecEventHandler(Object sender, PropertySpecEventArgs e);
+
+    /// <summary>
+    /// Payload of PropertySpecEventHandler.
+    /// </summary>
+    public class PropertySpecEventArgs : EventArgs
+    {
+    }
 }

@@ -1,8 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
+using CalviNor.Shared.Business;
 using CalviNor.GIS.LayerManager.Style;
 using CalviNor.Shared.Domain;
 using SharpMap.Data.Providers;
@@ -92,6 +95,32 @@ namespace CalviNor.GIS.LayerManager
         {
             var layer = new LayerGroup("Bing " + mapType) { Proj4Projection = DotSpatial.Projections.KnownCoordinateSystems.Projected.World.WebMercator.ToProj4String() };
             return new PresistableLayer(PresistableLayer.LayerTypes.Geometry, layer) { TemporaryLayer = true };
+        }
+
+        /// <summary>
+        /// Puts on the manager (of a vertical cut window) the section along the grid cells from (StartI, StartJ) to
+        /// (EndI, EndJ) of the configuration: the colour parameter and the arrows (the horizontal velocity along the
+        /// cut and the vertical one), written first to a temporary results file. An empty file name is left out; the
+        /// particles are not drawn in the section.
+        /// </summary>
+        public static void CreateVerticalCutLayers(LayerManager layerManager, StyleManager styleManager, VerticalCutConfiguration config,
+            string colorFileName, string parameterName, LayerStyle colorStyle, string arrowsFileName, string arrowParameter, LayerStyle arrowStyle,
+            string particleFileName, string particleParameterName, LayerStyle particleStyle, IProgress<Tuple<int, string>> progress, CancellationToken ct)
+        {
+            string source = string.IsNullOrEmpty(colorFileName) ? arrowsFileName : colorFileName;
+            if (string.IsNullOrEmpty(source)) return;
+            GeoAPI.Geometries.IGeometry line;
+            using (var file = HDFFileHandler.LoadGridBasedHDFFile(source, "/Results", config.Geographic))
+                line = new NetTopologySuite.Geometries.LineString(new[] { file.Grid.GetCenter(config.StartI - 1, config.StartJ - 1), file.Grid.GetCenter(config.EndI - 1, config.EndJ - 1) });
+            string cutFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".hdf5");
+            HDFFileHandler.CreateVerticalFile(cutFile, config, colorFileName, parameterName, arrowsFileName, arrowParameter, line, progress, ct);
+            if (ct.IsCancellationRequested) return;
+            if (!string.IsNullOrEmpty(colorFileName))
+                layerManager.AddLayer(new PresistableLayer(PresistableLayer.LayerTypes.GridDataHDF5Animation,
+                    new HDFGridDataAnimation("Color", cutFile, parameterName, "WaterPoints2D", 0, false, "/Results", false), colorStyle));
+            if (!string.IsNullOrEmpty(arrowsFileName))
+                layerManager.InsertTopLayer(new PresistableLayer(PresistableLayer.LayerTypes.VectorHDF5Animation,
+                    new HDFVectorAnimation("Vector", cutFile, arrowParameter, "WaterPoints2D", 0, false, "/Results"), arrowStyle));
         }
 
         /// <summary>

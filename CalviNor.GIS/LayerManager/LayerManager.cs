@@ -201,7 +201,7 @@ namespace CalviNor.GIS.LayerManager
         /// <summary>
         /// The transformation between two projections; null when either is missing or both are the same.
         /// </summary>
-        public static ICoordinateTransformation CreateCoordinateTransformationBetweenLayers(string fromProj4String, string toProj4String)
+        public static CoordinateTransformation CreateCoordinateTransformationBetweenLayers(string fromProj4String, string toProj4String)
         {
             if (string.IsNullOrEmpty(fromProj4String) || string.IsNullOrEmpty(toProj4String) || fromProj4String.Trim() == toProj4String.Trim())
                 return null;

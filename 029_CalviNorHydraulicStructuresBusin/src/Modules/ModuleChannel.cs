@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using System.Linq;
 using CalviNor.HydraulicStructures.Domain;
+using CrossSection = CalviNor.HydraulicStructures.Domain.CrossSection;
 using CalviNor.Shared.Domain;
 using CalviNor.Utils;
 using DotSpatial.Projections;

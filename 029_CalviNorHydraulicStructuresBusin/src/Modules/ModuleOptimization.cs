@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using CalviNor.Generic;
 using CalviNor.HydraulicStructures.Domain;
+using CrossSection = CalviNor.HydraulicStructures.Domain.CrossSection;
 using CalviNor.Shared.Domain;
 using CalviNor.Utils;
 

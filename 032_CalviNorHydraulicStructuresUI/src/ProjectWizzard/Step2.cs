@@ -100,7 +100,7 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
             // restore the selection; a plain query would make that cast null and skip it.
             simulationScenarioBindingSource.DataSource = sharedDAL.SimulationScenario
                                 .GetAllQueryable()
-                                .Where(x => x.Type == SimulationScenarioType.Hydrologic).ToList();
+                                .Where(x => x.Type == SimulationScenario.SimulationScenarioTypes.WeatherConditions).ToList();
         }
         
         protected override void OnShowStep(ShowStepEventArgs e)

@@ -41,7 +41,7 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
             mapControl1.mapBox.Map = _layerManager.Map;
 
             ISharedDAL SharedDAL = new SharedDAL(scope);
-            simulationScenarioBindingSource.DataSource = SharedDAL.SimulationScenario.GetAllQueryable().Where(x => x.Type == SimulationScenario.SimulationScenarioTypes.WATER).ToList();
+            simulationScenarioBindingSource.DataSource = SharedDAL.SimulationScenario.GetAllQueryable().Where(x => x.Type == SimulationScenario.SimulationScenarioTypes.WaterNeeds).ToList();
 
             mapControl1.ShowLegendWindow = false;
         }

@@ -100,7 +100,7 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
             ISharedDAL sharedDAL = new SharedDAL(scope);
             // Only global, non-"Real" scenarios are listed, so a reset always copies theoretical
             // values.
-            simulationScenarioBindingSource.DataSource = sharedDAL.SimulationScenario.GetAllQueryable().Where(x => x.Type == SimulationScenarioType.Global && !x.Name.Contains("Real")).ToList();
+            simulationScenarioBindingSource.DataSource = sharedDAL.SimulationScenario.GetAllQueryable().Where(x => x.Type == SimulationScenario.SimulationScenarioTypes.WaterNeeds && !x.Name.Contains("Real")).ToList();
             // Overrides the designer's "Description" display member.
             kryptonComboBox1.DisplayMember = "Name";
 

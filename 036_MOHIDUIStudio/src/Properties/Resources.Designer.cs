@@ -48,6 +48,24 @@ namespace MOHID.UI.Studio.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The program is already running.
+        /// </summary>
+        public static string Program_Main_1 {
+            get {
+                return ResourceManager.GetString("Program_Main_1", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Information.
+        /// </summary>
+        public static string Program_Main_Information {
+            get {
+                return ResourceManager.GetString("Program_Main_Information", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
         public static global::System.Drawing.Bitmap DalsaLio401 {

@@ -192,13 +192,13 @@ namespace MOHID.Studio.UI.ProjectManagement
             {
                 IStudioDAL dal = new StudioDAL(scope);
 
-                var s1 = ((MOHID.Studio.UI.ProjectManagement.SimulationTreeNode)(treeView1.SelectedNode)).Simulation;
+                var s1 = ((SimulationTreeNode)(treeView1.SelectedNode)).Simulation;
 
                 // Both simulations are read again inside this session scope, so their Modules come
                 // from the current database state rather than from the tree nodes.
                 s1 = dal.Simulation.GetByID(s1.ID);
 
-                var s2 = ((MOHID.Studio.UI.ProjectManagement.SimulationTreeNode)(treeView2.SelectedNode)).Simulation;
+                var s2 = ((SimulationTreeNode)(treeView2.SelectedNode)).Simulation;
 
                 s2 = dal.Simulation.GetByID(s2.ID);
 

@@ -5,7 +5,6 @@ using CalviNor.Shared.Domain;
 using CalviNor.Utils;
 using DotSpatial.Projections;
 using GeoAPI.Geometries;
-using MOHID.Configuration;
 using MOHID.Studio.UI.Forms;
 using NetTopologySuite.Geometries;
 using SharpMap.Data;

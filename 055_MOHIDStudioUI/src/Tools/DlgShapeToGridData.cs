@@ -62,6 +62,14 @@ namespace MOHID.Studio.UI.Tools
 			featureColumnBindingSource.DataSource = featureColumns;
 		}
 
+		/// <summary>
+		/// An output file needs a name in an existing folder.
+		/// </summary>
+		private bool checkIfOutputFileIsValid(string fileName)
+		{
+			return !string.IsNullOrEmpty(fileName) && System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(fileName)));
+		}
+
 		//Process the operation
 		private void kryptonButton5_Click(object sender, EventArgs e)
 		{

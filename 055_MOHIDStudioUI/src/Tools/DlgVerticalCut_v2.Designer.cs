@@ -298,7 +298,7 @@ namespace MOHID.Studio.UI.Tools
             // 
             // verticalCutConfigurationBindingSource
             // 
-            this.verticalCutConfigurationBindingSource.DataSource = typeof(CalviNor.Shared.Business.Views.VerticalCutConfiguration);
+            this.verticalCutConfigurationBindingSource.DataSource = typeof(CalviNor.Shared.Domain.VerticalCutConfiguration);
             // 
             // kryptonLabel4
             // 

@@ -32,7 +32,7 @@ namespace MOHID.Studio.UI.Tools
 {
     public partial class DlgVerticalCut_v2 : GenericMapToolWindow
     {
-        CalviNor.Shared.Business.Views.VerticalCutConfiguration config = new CalviNor.Shared.Business.Views.VerticalCutConfiguration();
+        CalviNor.Shared.Domain.VerticalCutConfiguration config = new CalviNor.Shared.Domain.VerticalCutConfiguration();
         CalviNor.Shared.Domain.Grid _currentGrid = null;
 
         IList<PresistableLayer> hdfColorFilesCutable = new List<PresistableLayer>();

@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using CalviNor.Generic;
+using CalviNor.Generic.UI.Controls;
+using CalviNor.HydraulicStructures.Business;
+using CalviNor.HydraulicStructures.DAL;
+using CalviNor.HydraulicStructures.Domain;
+using CalviNor.Utils;
+using ComponentFactory.Krypton.Toolkit;
+using PT.FrameworkIntegration.DAL;
+
+namespace CalviNor.HydraulicStructures.UI
+{
+    /// <summary>
+    /// The objects picked on the map (name and description): Edit, or a double click, opens the detail
+    /// dialog of the current one; Remove is offered where the type has a removal rule.
+    /// </summary>
+    public class DlgObjectList<T> : GenericListView where T : class
+    {
+        private readonly BindingSource domainBindingSource = new BindingSource();
+        private readonly KryptonDataGridView domainKryptonDataGridView = new KryptonDataGridView { Dock = DockStyle.Fill, AutoGenerateColumns = false, ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect };
+
+        public DlgObjectList(ISessionScope scope, IList<T> domainObjects, Func<T, Form> createDetails, Func<T, bool> remove = null)
+        {
+            this.scope = scope;
+            HeaderText = typeof(T).Name;
+            foreach (var name in new[] { "Name", "Description" }.Where(n => typeof(T).GetProperty(n) != null))
+                domainKryptonDataGridView.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = name, HeaderText = name, AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill });
+            domainBindingSource.DataSource = domainObjects;
+            domainKryptonDataGridView.DataSource = domainBindingSource;
+            kryptonHeaderGroup1.Panel.Controls.Add(domainKryptonDataGridView);
+            btnAdd.Visible = false;
+            btnRemove.Visible = remove != null;
+            btnEdit.Enabled = btnRemove.Enabled = domainObjects.Count > 0;
+
+            EventHandler edit = (s, e) =>
+            {
+                var current = domainBindingSource.Current as T;
+                if (current == null) return;
+                using (var dlg = createDetails(current))
+                    dlg.ShowDialog(this);
+                domainBindingSource.ResetCurrentItem();
+            };
+            btnEdit.Click += edit;
+            domainKryptonDataGridView.CellDoubleClick += (s, e) => edit(s, e);
+            btnRemove.Click += (s, e) =>
+            {
+                var current = domainBindingSource.Current as T;
+                if (current != null && remove(current))
+                    domainBindingSource.Remove(current);
+                btnEdit.Enabled = btnRemove.Enabled = domainBindingSource.Count > 0;
+            };
+        }
+    }
+
+    /// <summary>
+    /// Edits one object in a property grid; OK validates it, saves it in the scope and commits.
+    /// </summary>
+    public class DlgObjectDetails<T> : GenericDetailForm where T : class
+    {
+        private readonly GenericObjectView<T> domainObjectOV;
+
+        public DlgObjectDetails(ISessionScope scope, T domainObject, IList<T> domainObjects, GenericObjectView<T>.ObjectValidatorDelegate validator, bool readOnly = false)
+        {
+            this.scope = scope;
+            DomainObject = domainObject;
+            domainObjectOV = new GenericObjectView<T>(scope, domainObject, domainObjects, validator);
+            Text = HeaderText = typeof(T).Name + " " + domainObject;
+            ClientSize = new System.Drawing.Size(460, 520);
+            panel1.Controls.Add(new PropertyGridControl { Dock = DockStyle.Fill, SelectedObject = domainObject });
+            if (readOnly) EnableReadOnlyMode(this);
+        }
+
+        protected override void btnOK_Click(object sender, EventArgs e)
+        {
+            var message = domainObjectOV.ValidateAndSaveObject();
+            if (message != string.Empty)
+            {
+                MessageBox.Show(message, "Invalid Field", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                DialogResult = DialogResult.None;
+            }
+            else
+                base.btnOK_Click(sender, e);
+        }
+    }
+
+    public class DlgValleyDamedReservoirDetails : DlgObjectDetails<ValleyDamedReservoir>
+    {
+        public DlgValleyDamedReservoirDetails(ISessionScope scope, ValleyDamedReservoir domainObject)
+            : base(scope, domainObject, new HydraulicStructuresDAL(scope).ValleyDamedReservoir.GetAll(), ObjectValidator.ValidateValleyDamedReservoir) { }
+    }
+
+    public class DlgValleyDamedReservoir : DlgObjectList<ValleyDamedReservoir>
+    {
+        public DlgValleyDamedReservoir(ISessionScope scope, IList<ValleyDamedReservoir> domainObjects)
+            : base(scope, domainObjects, x => new DlgValleyDamedReservoirDetails(scope, x), x =>
+            {
+                string errorMessage;
+                if (!HydraulicStructuresHandler.CanRemoveReservoirFromDB(scope, x, out errorMessage))
+                {
+                    MessageBoxHandler.ShowErrorMessage(errorMessage, "Remove");
+                    return false;
+                }
+                HydraulicStructuresHandler.RemoveReservoirFromDB(scope, x);
+                scope.CommitWithoutClose();
+                return true;
+            }) { }
+    }
+
+    public class DlgPumpingStationDetails : DlgObjectDetails<PumpingStation>
+    {
+        public DlgPumpingStationDetails(ISessionScope scope, PumpingStation domainObject, bool readOnly)
+            : base(scope, domainObject, new HydraulicStructuresDAL(scope).PumpingStation.GetAll(), ObjectValidator.ValidatePumpingStation, readOnly) { }
+    }
+
+    public class DlgPumpingStation : DlgObjectList<PumpingStation>
+    {
+        public DlgPumpingStation(ISessionScope scope, IList<PumpingStation> domainObjects)
+            : base(scope, domainObjects, x => new DlgPumpingStationDetails(scope, x, false)) { }
+    }
+
+    public class DlgAutomaticGateDetails : DlgObjectDetails<AutomaticGate>
+    {
+        public DlgAutomaticGateDetails(ISessionScope scope, AutomaticGate domainObject, bool readOnly)
+            : base(scope, domainObject, new HydraulicStructuresDAL(scope).AutomaticGate.GetAll(), ObjectValidator.ValidateAutomaticGate, readOnly) { }
+    }
+
+    public class DlgTurbineDetails : DlgObjectDetails<Turbine>
+    {
+        public DlgTurbineDetails(ISessionScope scope, Turbine domainObject)
+            : base(scope, domainObject, new HydraulicStructuresDAL(scope).Turbine.GetAll(), ObjectValidator.ValidateTurbine) { }
+    }
+
+    public class DlgPowerPlant : DlgObjectList<PowerPlant>
+    {
+        public DlgPowerPlant(ISessionScope scope, IList<PowerPlant> domainObjects)
+            : base(scope, domainObjects, x => new DlgPowerPlantDetails(scope, x)) { }
+    }
+
+    public class DlgChannelReach : DlgObjectList<ChannelReach>
+    {
+        public DlgChannelReach(ISessionScope scope, IList<ChannelReach> domainObjects)
+            : base(scope, domainObjects, x => new DlgChannelReachDetails(scope, x)) { }
+    }
+
+    public class DlgEnergyTariffScheduleDetails : DlgObjectDetails<EnergyTariffSchedule>
+    {
+        public DlgEnergyTariffScheduleDetails(ISessionScope scope, EnergyTariffSchedule domainObject)
+            : base(scope, domainObject, null, ObjectValidator.ValidateEnergyTariffSchedule) { }
+    }
+
+    public class DlgSubIrrigationUnitDetails : DlgObjectDetails<IrrigationUnit>
+    {
+        public DlgSubIrrigationUnitDetails(ISessionScope scope, IrrigationUnit domainObject)
+            : base(scope, domainObject, new HydraulicStructuresDAL(scope).IrrigationUnit.GetAll(), ObjectValidator.ValidateIrrigationUnit) { }
+    }
+
+    public class DlgIrrigationUnit : DlgObjectList<IrrigationUnit>
+    {
+        public DlgIrrigationUnit(ISessionScope scope, IList<IrrigationUnit> domainObjects)
+            : base(scope, domainObjects, x => new DlgIrrigationUnitDetails(scope, x)) { }
+    }
+
+    public class DlgCultivatedAreaDetails : DlgObjectDetails<CultivatedArea>
+    {
+        public DlgCultivatedAreaDetails(ISessionScope scope, CultivatedArea domainObject)
+            : base(scope, domainObject, new HydraulicStructuresDAL(scope).CultivatedArea.GetAll(), ObjectValidator.ValidateCultivatedArea) { }
+    }
+
+    public class DlgCultivatedArea : DlgObjectList<CultivatedArea>
+    {
+        public DlgCultivatedArea(ISessionScope scope, IList<CultivatedArea> domainObjects)
+            : base(scope, domainObjects, x => new DlgCultivatedAreaDetails(scope, x)) { }
+    }
+
+    public class DlgGenericWaterConsumer : DlgObjectList<GenericWaterConsumer>
+    {
+        public DlgGenericWaterConsumer(ISessionScope scope, IList<GenericWaterConsumer> domainObjects)
+            : base(scope, domainObjects, x => new DlgGenericWaterConsumerDetails(scope, x)) { }
+    }
+}

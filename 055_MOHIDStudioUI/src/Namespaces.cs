@@ -1,0 +1,33 @@
+// Namespaces that 055 and 036 import although the first commit calls no type of theirs; each holds a marker so
+// that the using directives resolve.
+namespace MOHID.Studio.UI.FileAssociation { internal static class Namespace { } }
+namespace MOHID.Studio.UI.Forms { internal static class Namespace { } }
+namespace MOHID.Studio.UI.Helpers { internal static class Namespace { } }
+namespace MOHID.Studio.UI.ProcessManagers { internal static class Namespace { } }
+namespace MOHID.Studio.UI.Repository { internal static class Namespace { } }
+namespace MOHID.Studio.UI.UserControls { internal static class Namespace { } }
+namespace MOHID.Studio.Common { internal static class Namespace { } }
+namespace MOHID.Studio.Common.UI { internal static class Namespace { } }
+namespace MOHID.Studio.API.Backgrounds { internal static class Namespace { } }
+namespace MOHID.Studio.API.BindingLists { internal static class Namespace { } }
+namespace MOHID.Studio.Business.Tools { internal static class Namespace { } }
+namespace MOHID.Shared.Business { internal static class Namespace { } }
+namespace MOHID.Shared.Domain { internal static class Namespace { } }
+namespace MOHID.UI.Studio.Managers { internal static class Namespace { } }
+namespace CalviNor.Generic.UI { internal static class Namespace { } }
+namespace CalviNor.UI.Controls { internal static class Namespace { } }
+namespace CalviNor.Studio.UI { internal static class Namespace { } }
+namespace CalviNor.Models.Base.Domain { internal static class Namespace { } }
+namespace CalviNor.Models.Base.UI { internal static class Namespace { } }
+namespace CalviNor.Models.Base.DataSource { internal static class Namespace { } }
+namespace CalviNor.Shared.UI.Core { internal static class Namespace { } }
+namespace CalviNor.Shared.UI.Forms { internal static class Namespace { } }
+namespace CalviNor.Shared.DAL.DataImporter { internal static class Namespace { } }
+namespace CalviNor.Shared.DAL.ProjectManagement { internal static class Namespace { } }
+namespace CalviNor.Shared.Domain.ProjectManagement.Project { internal static class Namespace { } }
+namespace CalviNor.Shared.Domain.ProjectManagement.Solution { internal static class Namespace { } }
+namespace Studio.API.Views { internal static class Namespace { } }
+namespace Studio.Business { internal static class Namespace { } }
+namespace Studio.UI.Presenter { internal static class Namespace { } }
+namespace Studio.UI.Tools.Base { internal static class Namespace { } }
+namespace Studio.UI.Tools.Panels.Properties { internal static class Namespace { } }

@@ -1,0 +1,134 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using CalviNor.BDManager;
+using CalviNor.HydraulicStructures.Business;
+using CalviNor.HydraulicStructures.DAL;
+using CalviNor.HydraulicStructures.Domain;
+using CalviNor.Utils;
+using NetTopologySuite.Geometries;
+using NetTopologySuite.IO;
+using Npgsql;
+using PT.FrameworkIntegration.DAL;
+using Xunit;
+
+namespace Hydraulic.Tests
+{
+    /// <summary>
+    /// A database for the tests, and a reference database reached as the named connection "Reference"
+    /// (Reference.bd.xml in the configuration folder); both are dropped at the end.
+    /// </summary>
+    public sealed class DatabaseFixture : IDisposable
+    {
+        public const string Server = "Host=localhost;Username=calvinor;Password=calvinor;Database=";
+        public const string Reference = "HydraulicTestsReference";
+        public readonly string ReferenceConnectionString = Server + "hydraulic_ref_" + Guid.NewGuid().ToString("N");
+        readonly string namedFile = Path.Combine(ConfigurationBase.ApplicationConfigurationFolder, Reference + ".bd.xml");
+
+        public DatabaseFixture()
+        {
+            BDManagerBaseClass.CompanyType = BDManagerBaseClass.CompanyTypes.calvinor;
+            BDManagerBaseClassNH.ConnectionString = ReferenceConnectionString;
+            BDManagerBaseClassNH.CreateDatabase();
+            BDManagerBaseClassNH.ConnectionString = Server + "hydraulic_tests_" + Guid.NewGuid().ToString("N");
+            BDManagerBaseClassNH.CreateDatabase();
+            File.WriteAllText(namedFile, "<hibernate-configuration xmlns=\"urn:nhibernate-configuration-2.2\"><session-factory><property name=\"connection.connection_string\">"
+                + ReferenceConnectionString + "</property></session-factory></hibernate-configuration>");
+        }
+
+        public static void Execute(string sql, params object[] values)
+        {
+            using (var connection = new NpgsqlConnection(BDManagerBaseClassNH.ConnectionString))
+            using (var command = new NpgsqlCommand(sql, connection))
+            {
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("p" + i, values[i]);
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
+        }
+
+        public void Dispose()
+        {
+            File.Delete(namedFile);
+            NpgsqlConnection.ClearAllPools();
+            foreach (var connectionString in new[] { BDManagerBaseClassNH.ConnectionString, ReferenceConnectionString })
+                using (var connection = new NpgsqlConnection(Server + "postgres"))
+                using (var command = new NpgsqlCommand("drop database if exists \"" + new NpgsqlConnectionStringBuilder(connectionString).Database + "\" with (force)", connection))
+                {
+                    connection.Open();
+                    command.ExecuteNonQuery();
+                }
+        }
+    }
+
+    [CollectionDefinition("Hydraulic database")]
+    public class DatabaseCollection : ICollectionFixture<DatabaseFixture> { }
+
+    [Collection("Hydraulic database")]
+    public class DatabaseTests
+    {
+        [Fact]
+        public void SynchronizationCopiesTheReservoirsOfTheNamedReferenceDatabase()
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewNamedISessionScope(DatabaseFixture.Reference))
+            {
+                var subSystem = new SubSystem("Reference", "");
+                scope.Save(subSystem);
+                var reservoir = ModelTests.Reservoir("Dam", 0);
+                reservoir.SubSystem = subSystem;
+                reservoir.FullStorgeLevel = 90;
+                scope.Save(reservoir);
+            }
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                scope.Save(new SubSystem("Local", ""));
+
+            for (int run = 0; run < 2; run++)
+                HydraulicStructuresHandler.SynchronizeDataBases(true, false, false, new Progress<Tuple<int, string>>(), CancellationToken.None, DatabaseFixture.Reference);
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var copy = new HydraulicStructuresDAL(scope).ValleyDamedReservoir.GetAll().Single(r => r.Name == "Dam");
+                Assert.Equal("Dam", copy.Name);
+                Assert.Equal(90, copy.FullStorgeLevel);
+                Assert.Equal("Local", copy.SubSystem.Name);
+                Assert.Equal(new[] { 0d, 1000 }, copy.LevelVolumeRelations.Select(r => r.Volume).OrderBy(v => v));
+            }
+        }
+
+        [Fact]
+        public void TorreniaIrrigationImportBuildsTheUnitTreeAndTheCultivatedAreas()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "torrenia_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllLines(Path.Combine(folder, "IrrigationMethod.dat"), new[] { "Gota a gota;90", "NENHUM;100" });
+            File.WriteAllLines(Path.Combine(folder, "CropGroup.dat"), new[] { "Cereais;Milho;Trigo;-" });
+            TorreniaHandler.importIrrigationMethods(Path.Combine(folder, "IrrigationMethod.dat"));
+            TorreniaHandler.importCropGroups(Path.Combine(folder, "CropGroup.dat"));
+            Directory.Delete(folder, true);
+            // The views of the TORRENIA database, with a 100 m square at the origin of its projection.
+            var square = new WKBWriter().Write(GeometryFactory.Default.CreatePolygon(new[] { new GeoAPI.Geometries.Coordinate(0, 0), new GeoAPI.Geometries.Coordinate(100, 0), new GeoAPI.Geometries.Coordinate(100, 100), new GeoAPI.Geometries.Coordinate(0, 100), new GeoAPI.Geometries.Coordinate(0, 0) }));
+            DatabaseFixture.Execute("create table areas_equipadas_view (area float8, perimetro text, bloco text, id text, geom bytea); insert into areas_equipadas_view values (1, 'P', 'B', 'E1', @p0);"
+                + "create table future_equipadas_view as select * from areas_equipadas_view where false;"
+                + "create table areas_inscritas_view (area float8, perimetro text, bloco text, cultura text, id_equip text, id_insc text, ano int, metodo text, geom bytea); insert into areas_inscritas_view values (0.5, 'P', 'B', 'milho', 'E1', 'I1', 2020, 'Gota a gota', @p0)", square);
+
+            TorreniaHandler.ImportEquipedAreas(null, null);
+            TorreniaHandler.ImportAreasInscritas(null);
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var area = new HydraulicStructuresDAL(scope).CultivatedArea.GetAll().Single();
+                Assert.Equal("Milho", area.Crop.Name);
+                Assert.Equal("Gota a gota", area.IrrigationMethod.Name);
+                Assert.Equal(5000, area.Area);
+                Assert.Equal(new[] { "E1", "B", "P" }, new[] { area.IrrigationUnit, area.IrrigationUnit.ParentUnit, area.IrrigationUnit.ParentUnit.ParentUnit }.Select(u => u.Name));
+                Assert.Equal(IrrigationUnit.IrrigationUnitTypes.SubBlock, area.IrrigationUnit.ParentUnit.IrrigationUnitType);
+                Assert.Equal(1, area.IrrigationUnit.TotalAreaInHa, 6);
+                // Stored in WGS84: the origin of the projection is at 8.13 W 39.67 N.
+                Assert.Equal(-8.133, area.Geometry.Coordinates[0].X, 3);
+                Assert.Equal(39.668, area.Geometry.Coordinates[0].Y, 3);
+            }
+        }
+    }
+}

@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using CalviNor.HydraulicStructures.Business.Modules;
+using CalviNor.HydraulicStructures.Business.Views;
+using CalviNor.HydraulicStructures.Domain;
+using CalviNor.LogicalTests.Domain;
+using CalviNor.Utils;
+using DocumentFormat.OpenXml;
+using DocumentFormat.OpenXml.Packaging;
+using DocumentFormat.OpenXml.Spreadsheet;
+using Xunit;
+using H = CalviNor.HydraulicStructures.Business.HydraulicStructuresHandler;
+
+namespace Hydraulic.Tests
+{
+    /// <summary>The model's data files (written by its modules, read back by the model run) and the report files.</summary>
+    public class FileTests : IDisposable
+    {
+        readonly string folder = Path.Combine(Path.GetTempPath(), "hydraulic_" + Guid.NewGuid().ToString("N"));
+        readonly string current = Environment.CurrentDirectory;
+
+        public FileTests()
+        {
+            Directory.CreateDirectory(folder);
+            Environment.CurrentDirectory = folder;
+        }
+
+        public void Dispose()
+        {
+            Environment.CurrentDirectory = current;
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void ModelRunBuildsItsSubSystemFromTheFilesTheModulesWrite()
+        {
+            var source = new SubSystem();
+            var reservoir = ModelTests.Reservoir("R", 0);
+            reservoir.Geometry = new NetTopologySuite.Geometries.Point(-8, 38);
+            reservoir.InitialWaterLevel = 40;
+            reservoir.MinimumExplorationLevel = 10;
+            reservoir.MaximumFloodLevel = 100;
+            H.AddWaterStructureToSubSystem(reservoir, source);
+            source.EnergyTariffSchedules.Add(new EnergyTariffSchedule { EnergyTariffScheduleType = EnergyTariffSchedule.EnergyTariffScheduleTypes.vazio, DayOfWeek = DayOfWeekTypes.Workday, TimeStart = new DateTime(1900, 1, 1), TimeEnd = new DateTime(1900, 1, 1, 23, 59, 59) });
+            ModuleModel.WriteModelDataFile(new ModuleModel(false) { ScenarioName = "S", StartInstant = new DateTime(2021, 1, 1), EndInstant = new DateTime(2021, 1, 2) }, "model.dat");
+            ModuleReservoir.WriteReservoirDataFile(source, "reservoirs.dat");
+            ModuleChannel.WriteChannelDataFile(source, "channels.dat");
+            ModuleFlowControlStructure.WriteFlowControlDataFile(source, "flow.dat");
+            ModuleAgriculture.WriteAgricultureDataFile(source, "agriculture.dat");
+            ModuleWaterConsumer.WriteWaterConsumersDataFile(source, "consumers.dat");
+            ModuleSchedule.WriteScheduleDataFile(source, "schedule.dat");
+            using (var fileList = new EnterData(ModelUtils.FileList, FileAccess.Write, true))
+            {
+                foreach (var file in new Dictionary<string, string> { { "IN_MODEL", "model.dat" }, { "RESERVOIR_DAT", "reservoirs.dat" }, { "CHANNEL_DAT", "channels.dat" }, { "FLOW_CONTROL_STRUCTURES_DAT", "flow.dat" }, { "AGRICULTURE_DAT", "agriculture.dat" }, { "WATERCONSUMER_DAT", "consumers.dat" }, { "SCHEDULE_DAT", "schedule.dat" } })
+                    fileList.WriteLine(file.Key, file.Value);
+                fileList.Save();
+            }
+
+            var model = new ModuleModel();
+            var subSystem = new SubSystem();
+            ModuleWaterConsumer moduleWaterConsumer;
+            H.CreateSubSystemForModel(subSystem, model, out moduleWaterConsumer);
+
+            var read = subSystem.ValleyDamedReservoirsInSubSystem.Single();
+            Assert.Equal(new DateTime(2021, 1, 2), model.EndInstant);
+            Assert.Equal(new[] { 0d, 100 }, read.LevelVolumeRelations.Select(r => r.WaterLevel));
+            // The run starts at the volume of the initial level and holds the level tests of the reservoir.
+            Assert.Equal(400, read.CurrentVolume, 6);
+            Assert.Equal(1000, read.MaximumVolume, 6);
+            Assert.Equal(12, subSystem.LogicalTests.OfType<WaterLevelInWaterContainer>().Count(t => t.WaterContainer == read));
+            Assert.Equal(EnergyTariffSchedule.EnergyTariffScheduleTypes.vazio, subSystem.EnergyTariffSchedules.Single().EnergyTariffScheduleType);
+        }
+
+        [Fact]
+        public void GlobalBalanceWorkbookHasOneRowPerDayInThousandsAndMWh()
+        {
+            // The view fills a copy of the template beside the program.
+            var template = Path.Combine(Path.GetDirectoryName(Environment.CommandLine.Replace("\"", "")), "ReportTemplates\\GlobalView-Template.xlsx");
+            Directory.CreateDirectory(Path.GetDirectoryName(template.Replace('\\', '/')));
+            using (var document = SpreadsheetDocument.Create(template, SpreadsheetDocumentType.Workbook))
+            {
+                var sheet = document.AddWorkbookPart().AddNewPart<WorksheetPart>();
+                sheet.Worksheet = new Worksheet(new SheetData(new Row(Enumerable.Range(0, 9).Select(i => new Cell { CellReference = (char)('A' + i) + "1" })) { RowIndex = 1 }));
+                document.WorkbookPart.Workbook = new Workbook(new Sheets(new Sheet { Name = "Dados Base", SheetId = 1, Id = document.WorkbookPart.GetIdOfPart(sheet) }));
+            }
+            var day = new DateTime(2021, 3, 10);
+            try
+            {
+                GlobalBalanceView.WriteViewToFile("global.xlsx", new List<GlobalBalanceView> { new GlobalBalanceView(day, 1000, 2000, 2500, 10, 0, 0, 0), new GlobalBalanceView(day, 500, 0, 500, 5, 0, 0, 0) });
+            }
+            finally
+            {
+                File.Delete(template);
+            }
+
+            using (var document = SpreadsheetDocument.Open("global.xlsx", false))
+            {
+                var rows = document.WorkbookPart.WorksheetParts.Single().Worksheet.Descendants<Row>().Where(r => r.RowIndex > 1).ToList();
+                var values = rows.Single().Elements<Cell>().Select(c => double.Parse(c.CellValue.Text, System.Globalization.CultureInfo.InvariantCulture)).ToList();
+                Assert.Equal(new[] { day.ToOADate(), 1.5, 2, 3, 15, 0, 0, 0, new DateTime(2021, 3, 1).ToOADate() }, values);
+            }
+        }
+
+        [Fact]
+        public void MassBalanceErrorIsWhatTheVolumesDoNotExplain()
+        {
+            var balance = new MassBalanceView(DateTime.Today, 100, 10);
+            balance.SetFinalValues(110, 10, 3, 5, 0, 1, 0, 20, 0, 0, 0, 0);
+            MassBalanceView.WriteViewToFile("mass.csv", new[] { balance });
+
+            // 100 + 10 + 20 in, 110 + 10 kept, 3 + 5 + 1 out: 1 m3 unexplained.
+            Assert.Equal(1, balance.MassError, 6);
+            Assert.EndsWith(";1", File.ReadAllLines("mass.csv")[1]);
+        }
+    }
+}

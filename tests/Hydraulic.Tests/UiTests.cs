@@ -1,0 +1,99 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using CalviNor.GIS.LayerManager;
+using CalviNor.HydraulicStructures.UI;
+using CalviNor.HydraulicStructures.UI.ProjectWizzard;
+using ComponentFactory.Krypton.Toolkit;
+using PT.FrameworkIntegration.DAL;
+using PT.FrameworkIntegration.UI.Forms;
+using PT.FrameworkIntegration.UI.Interfaces;
+using TSWizards;
+using Xunit;
+
+namespace Hydraulic.Tests
+{
+    /// <summary>The studio plug-in: its tools and the simulation wizard (run under xvfb-run).</summary>
+    [Collection("Hydraulic database")]
+    public class UiTests
+    {
+        public class TestMainForm : GenericMainForm
+        {
+            public IList<IPlugInTool> Tools { get { return toolList; } }
+
+            public void LoadTools()
+            {
+                LoadToolPlugins("Tests", null, null, new List<StudioPlugin>(), new List<string>());
+            }
+        }
+
+        public class TestWizard : DlgCreateProjectWizzard
+        {
+            public BaseStep Current { get { return (BaseStep)panelStep.Controls[0]; } }
+
+            public void Next()
+            {
+                next.PerformClick();
+                Application.DoEvents();
+            }
+        }
+
+        static IEnumerable<Control> All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        [Fact]
+        public void StudioFindsTheToolsAndTheSynchronizationOffersTheNamedDatabases()
+        {
+            using (var form = new TestMainForm())
+            {
+                form.LoadTools();
+                var tools = form.Tools.OfType<HydraulicStructuresTool>().ToList();
+                Assert.Equal(new[] { "Create Simulation", "Energy Tariff Schedules", "Setup TORRENIA", "Synchronize Database" }, tools.Select(t => t.ToolName).OrderBy(n => n));
+                Assert.All(tools, t => Assert.True(t.ToolLicensed));
+
+                var layerManager = new LayerManager();
+                tools.Single(t => t.ToolName == "Synchronize Database").InitializeTool(form, layerManager, null, null);
+                var dialog = Application.OpenForms.OfType<DlgSynchronizeBD>().Single();
+                Application.DoEvents();
+
+                Assert.Contains(DatabaseFixture.Reference, (IEnumerable<string>)All(dialog).OfType<KryptonComboBox>().Single().DataSource);
+                Assert.Contains("Reservoir", layerManager.AllLayersAvailable.Select(l => l.LayerName));
+                dialog.Close();
+            }
+        }
+
+        [Fact]
+        public void WizardStepsFromTheScenarioToTheSummary()
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var reservoir = ModelTests.Reservoir("Wizard Dam", 0);
+                reservoir.Geometry = new NetTopologySuite.Geometries.Point(-8, 38);
+                scope.Save(reservoir);
+            }
+            using (var wizard = new TestWizard())
+            {
+                wizard.Show();
+                Application.DoEvents();
+                var visited = new List<string> { wizard.Current.GetType().Name };
+                while (!(wizard.Current is Step8) && visited.Count < 20)
+                {
+                    if (wizard.Current is Step3)
+                        All(wizard.Current).OfType<TreeView>().First().Nodes.Cast<TreeNode>().Single(n => n.Text == "Wizard Dam").Checked = true;
+                    wizard.Next();
+                    visited.Add(wizard.Current.GetType().Name);
+                }
+
+                Assert.Equal(new[] { "Step1", "Step2", "Step3", "Step301", "Step302", "Step303", "Step4", "Step401", "Step403", "Step5", "Step501", "Step6", "Step7", "Step8" }, visited);
+                var reservoirs = ((Step3)wizard.GetStep("Step3")).SelectedReservoirs;
+                Assert.Equal("Wizard Dam", reservoirs.Single().Name);
+                // Step301 gave the reservoir the series of the hydrological scenario (none stored: zero monthly series).
+                Assert.Equal(12, reservoirs.Single().NaturalInflowSeries.Values.Count);
+                Assert.Equal(11, All(wizard.Current).OfType<TreeView>().Single(t => t.Name == "kryptonTreeView1").Nodes.Count);
+                wizard.Close();
+            }
+        }
+    }
+}

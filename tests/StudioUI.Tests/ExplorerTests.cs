@@ -1,0 +1,104 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using CalviNor.GIS.LayerManager;
+using MOHID.Studio.Business;
+using MOHID.Studio.DAL;
+using MOHID.Studio.Domain;
+using MOHID.Studio.UI;
+using MOHID.Studio.UI.ModuleProperties;
+using MOHID.UI.Studio;
+using PT.FrameworkIntegration.DAL;
+using WeifenLuo.WinFormsUI.Docking;
+using Xunit;
+
+namespace StudioUI.Tests
+{
+    [Collection("StudioUI")]
+    public class ExplorerTests
+    {
+        private readonly StudioUIFixture fixture;
+
+        public ExplorerTests(StudioUIFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        [Fact]
+        public void Explorer_CreatesADomainAndASimulationOfTheOpenSolution()
+        {
+            string root = Path.Combine(fixture.Folder, "Estuary");
+            Directory.CreateDirectory(root);
+            var layerManager = new LayerManager();
+            ModulePropertiesManager.Instance.DockPanel = new DockPanel();
+            using (var explorer = new ExplorerWindow())
+            {
+                var tree = (TreeView)typeof(ExplorerWindow).GetField("treeView1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(explorer);
+                Assert.NotEqual(System.IntPtr.Zero, tree.Handle);
+                WorkSpaceManager.Instance.CreateNewWorkSpace("Explorer", layerManager);
+                using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                    SolutionHandler.CreateNewSolution(scope, "Estuary");
+                WorkSpaceManager.Instance.SetActiveSolution("Estuary");
+                Assert.IsType<SolutionTreeNode>(explorer.CurrentNode);
+
+                StudioUIFixture.Answer(explorer.CreateNewProject, dlg =>
+                {
+                    ((Project)((DlgProjectAddOrEdit)dlg).DomainObject).RootDirectory = root;
+                    StudioUIFixture.Click(dlg, "OK");
+                });
+                int changes = 0;
+                explorer.CurrentNodeChanged += (s, e) => changes++;
+                tree.SelectedNode = tree.Nodes[0].Nodes.OfType<ProjectTreeNode>().Single();
+                Assert.Equal(1, changes);
+                Assert.Equal(root, explorer.CurrentProject.RootDirectory);
+                Assert.Contains(UserSettings.Projects, p => p.ID == explorer.CurrentProject.ID);
+
+                StudioUIFixture.Answer(explorer.CreateNewSimulation, dlg => StudioUIFixture.Click(dlg, "OK"));
+                Assert.Equal("Simulation 1", explorer.CurrentSimulation.Name);
+                Assert.True(File.Exists(Path.Combine(root, "data", "Model_1.dat")));
+                using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+                    Assert.Single(new StudioDAL(scope).Solution.GetByName("Estuary").Projects.Single().Simulations);
+
+                WorkSpaceManager.Instance.CloseWorkSpaceWithoutSaving(layerManager);
+                Assert.Empty(tree.Nodes);
+            }
+        }
+    
+        [Fact]
+        public void Explorer_RunsTheSelectedSimulationInsideTheStudio()
+        {
+            var layerManager = new LayerManager();
+            ModulePropertiesManager.Instance.DockPanel = new DockPanel();
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var solution = SolutionHandler.CreateNewSolution(scope, "Lagoon");
+                var project = new Project { Name = "Lagoon", RootDirectory = Path.Combine(fixture.Folder, "Lagoon"), Model = SolutionHandler.GetNumericalModelFromDB("Mohid Water") };
+                SolutionHandler.CreateProjectDirectories(project);
+                SolutionHandler.InsertProjectIntoSolution(scope, solution, project);
+                SolutionHandler.CreateSimulation_v2(scope, project, null);
+            }
+            SolutionHandler.GetModelByName("Mohid Water").DefaultExecutable = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "MohidEngine.exe");
+            using (var explorer = new ExplorerWindow())
+            {
+                Assert.NotEqual(System.IntPtr.Zero, explorer.Handle);
+                WorkSpaceManager.Instance.CreateNewWorkSpace("Run", layerManager);
+                WorkSpaceManager.Instance.SetActiveSolution("Lagoon");
+                var tree = (TreeView)typeof(ExplorerWindow).GetField("treeView1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(explorer);
+                tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes.OfType<SimulationTreeNode>().Single();
+                var worker = (System.ComponentModel.BackgroundWorker)typeof(ExplorerWindow).GetField("backgroundWorker1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(explorer);
+                string message = null;
+                StudioUIFixture.Answer(() =>
+                {
+                    explorer.ExecuteSimulation(null, false);
+                    while (worker.IsBusy) Application.DoEvents();
+                }, box => { message = box.Text; StudioUIFixture.Click(box, "OK"); });
+
+                Assert.Null(message);
+                Assert.True(File.Exists(Path.Combine(fixture.Folder, "Lagoon", "exe", "Error_and_Messages_1.log")));
+                Assert.True(File.Exists(Path.Combine(fixture.Folder, "Lagoon", "res", "Hydrodynamic_1.fin")));
+                WorkSpaceManager.Instance.CloseWorkSpaceWithoutSaving(layerManager);
+            }
+        }
+    }
+}
