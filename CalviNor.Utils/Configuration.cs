@@ -58,9 +58,7 @@ namespace CalviNor.Utils
 
         public void Save()
         {
-            var serializer = new XmlSerializer(typeof(Configuration));
-            using (StreamWriter writer = File.CreateText(DefaultConfigFile))
-                serializer.Serialize(writer, this);
+            ConfigurationBase.Save(this, DefaultConfigFile);
         }
 
         /// <summary>
@@ -69,22 +67,7 @@ namespace CalviNor.Utils
         /// </summary>
         public static Configuration CurrentConfiguration
         {
-            get
-            {
-                try
-                {
-                    if (config == null)
-                        using (StreamReader reader = File.OpenText(DefaultConfigFile))
-                            config = (Configuration)new XmlSerializer(typeof(Configuration)).Deserialize(reader);
-                    return config;
-                }
-                catch (Exception)
-                {
-                    var configuration = new Configuration();
-                    configuration.Save();
-                    return configuration;
-                }
-            }
+            get { return ConfigurationBase.Load(ref config, DefaultConfigFile); }
         }
 
         public static string Base64Encode(string text)

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Xml.Serialization;
 
 namespace CalviNor.Utils
 {
@@ -60,6 +61,37 @@ namespace CalviNor.Utils
             {
                 var product = EntryAssembly.GetCustomAttribute<AssemblyProductAttribute>();
                 return product != null && product.Product.Length > 0 ? product.Product : EntryAssembly.GetName().Name;
+            }
+        }
+
+        /// <summary>
+        /// Writes settings to a file as XML.
+        /// </summary>
+        public static void Save(object settings, string file)
+        {
+            var serializer = new XmlSerializer(settings.GetType());
+            using (StreamWriter writer = File.CreateText(file))
+                serializer.Serialize(writer, settings);
+        }
+
+        /// <summary>
+        /// The settings of a settings class: those kept in config, else read from the file and kept. A missing or
+        /// unreadable file gives the defaults, which are written to the file.
+        /// </summary>
+        public static T Load<T>(ref T config, string file) where T : class, new()
+        {
+            try
+            {
+                if (config == null)
+                    using (StreamReader reader = File.OpenText(file))
+                        config = (T)new XmlSerializer(typeof(T)).Deserialize(reader);
+                return config;
+            }
+            catch (Exception)
+            {
+                var configuration = new T();
+                Save(configuration, file);
+                return configuration;
             }
         }
 

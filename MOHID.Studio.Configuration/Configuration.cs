@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Xml.Serialization;
 using CalviNor.Utils;
 
 namespace MOHID.Studio.Configuration
@@ -57,9 +56,7 @@ namespace MOHID.Studio.Configuration
 
         public void Save()
         {
-            var serializer = new XmlSerializer(typeof(Configuration));
-            using (StreamWriter writer = File.CreateText(DefaultConfigFile))
-                serializer.Serialize(writer, this);
+            ConfigurationBase.Save(this, DefaultConfigFile);
         }
 
         /// <summary>
@@ -68,22 +65,7 @@ namespace MOHID.Studio.Configuration
         /// </summary>
         public static Configuration CurrentConfiguration
         {
-            get
-            {
-                try
-                {
-                    if (config == null)
-                        using (StreamReader reader = File.OpenText(DefaultConfigFile))
-                            config = (Configuration)new XmlSerializer(typeof(Configuration)).Deserialize(reader);
-                    return config;
-                }
-                catch (Exception)
-                {
-                    var configuration = new Configuration();
-                    configuration.Save();
-                    return configuration;
-                }
-            }
+            get { return ConfigurationBase.Load(ref config, DefaultConfigFile); }
         }
     }
 }

@@ -166,7 +166,7 @@ namespace MOHID.Studio.UI
                 {
                     // The parent folder must be writable before the root can be created there,
                     // e.g. "C:\Projects\Bay" checks "C:\Projects".
-                    if (!FileHandler.IsDirectoryWritable(domainObjectOV.BusinessObject.RootDirectory.Substring(0, domainObjectOV.BusinessObject.RootDirectory.LastIndexOf(@"\"))))
+                    if (!FileHandler.IsDirectoryWritable(Path.GetDirectoryName(domainObjectOV.BusinessObject.RootDirectory)))
                     {
                         MessageBox.Show(MOHID.Studio.UI.Properties.Resources.DlgProjectAddOrEdit_btnOK_Click_Root_Directory_is_not_writable, MOHID.Studio.UI.Properties.Resources.DlgProjectAddOrEdit_btnOK_Click_Invalid_Domain,
                                         MessageBoxButtons.OK, MessageBoxIcon.Error);

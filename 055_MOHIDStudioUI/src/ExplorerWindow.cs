@@ -105,7 +105,7 @@ namespace MOHID.Studio.UI
 
             using (var scope = BDManagerBaseClass.GetInstance().NewISessionScope())
             {
-                WorkSpaceManager.Instance.LoadSolutionIntoScope(scope);
+                WorkSpaceManager.Instance.SetActiveSolution(solutionName);
 
 
                 if (WorkSpaceManager.Instance.CurrentSolution == null)
@@ -115,6 +115,7 @@ namespace MOHID.Studio.UI
                     // the user cancels fixing a domain path.
                     return true;
                 }
+                WorkSpaceManager.Instance.LoadSolutionIntoScope(scope);
 
                 var invalidPath = SolutionHandler.SolutionCheckInvalidPath(WorkSpaceManager.Instance.CurrentSolution);
 

@@ -9,9 +9,9 @@ using CalviNor.CoastalRisk.Domain;
 using CalviNor.Shared.Domain;
 using CalviNor.Utils;
 using CalviNor.VehicleTracking.DAL;
-using CalviNor.VehicleTracking.Domain;
 using GeoAPI.Geometries;
 using PT.FrameworkIntegration.DAL;
+using Tests.Common;
 using Xunit;
 using Configuration = CalviNor.CoastalRisk.Business.Configuration;
 

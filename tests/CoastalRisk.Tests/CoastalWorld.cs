@@ -1,6 +1,4 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -15,8 +13,8 @@ using MOHID.Operational.Business;
 using MOHID.Operational.DAL;
 using MOHID.Operational.Domain;
 using NetTopologySuite.Geometries;
-using NetTopologySuite.IO;
 using PT.FrameworkIntegration.DAL;
+using Tests.Common;
 
 namespace CoastalRisk.Tests
 {
@@ -39,18 +37,7 @@ namespace CoastalRisk.Tests
         {
             var configuration = Configuration.CurrentConfiguration;
             if (zone == null)
-            {
-                string basePath = Path.Combine(Temp.Folder(), "zone");
-                var strip = GeometryFactory.Default.CreatePolygon(new[] { new Coordinate(-9.1, 37.5), new Coordinate(-9, 37.5), new Coordinate(-9, 39.5), new Coordinate(-9.1, 39.5), new Coordinate(-9.1, 37.5) });
-                new ShapefileWriter(GeometryFactory.Default).Write(basePath, GeometryFactory.Default.CreateGeometryCollection(new IGeometry[] { strip }));
-                var header = new DbaseFileHeader { NumRecords = 1 };
-                header.AddColumn("Name", 'C', 10, 0);
-                var dbf = new DbaseFileWriter(basePath + ".dbf");
-                dbf.Write(header);
-                dbf.Write(new ArrayList { "zone" });
-                dbf.Close();
-                zone = basePath + ".shp";
-            }
+                zone = Shapefile.Write(Path.Combine(Temp.Folder(), "zone"), "Name", new[] { "zone" }, Shapefile.Box(-9.1, 37.5, 0.1, 2));
             configuration.PathToShapeFileShallowWaterFile = zone;
             configuration.DetermineRiskUsingLagrangian = false;
             configuration.PathToFileKml = "";

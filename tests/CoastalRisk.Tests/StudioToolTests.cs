@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -12,31 +11,16 @@ using CalviNor.VehicleTracking.Domain;
 using ComponentFactory.Krypton.Toolkit;
 using PT.FrameworkIntegration.DAL;
 using CalviNor.VehicleTracking.UI;
-using PT.FrameworkIntegration.UI.Forms;
 using PT.FrameworkIntegration.UI.Interfaces;
+using Tests.Common;
 using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
 
 namespace CoastalRisk.Tests
 {
-    public class ToolHost : GenericMainForm
-    {
-        public IList<IPlugInTool> Tools { get { return toolList; } }
-
-        public void LoadTools()
-        {
-            LoadToolPlugins("Tests", null, null, new List<StudioPlugin>(), new List<string>());
-        }
-    }
-
     [Collection("Database")]
     public class StudioToolTests
     {
-        static IEnumerable<Control> All(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
-        }
-
         [Fact]
         public void StudioFindsTheVesselAndCoastalRiskToolsAndTheyOpen()
         {
@@ -58,7 +42,7 @@ namespace CoastalRisk.Tests
 
                 var vessels = Application.OpenForms.OfType<DlgVessel>().Single();
                 Assert.True(vessels.Visible);
-                Assert.Contains(All(vessels).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>(), r => r.Cells[0].Value as string == "LISTED");
+                Assert.Contains(Forms.Descendants(vessels).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>(), r => r.Cells[0].Value as string == "LISTED");
                 Assert.Equal(2, form.dockPanelMain.Contents.OfType<DlgAnalyzeRisk>().Count(w => w.DockState == DockState.DockLeft));
                 Assert.Single(form.dockPanelMain.Contents.OfType<DlgRiskOnDemand>(), w => w.DockState == DockState.DockLeft);
                 Assert.Equal(new[] { "Vessels", "Environmental Vulnerability Index", "Socio-Economic Vulnerability Index", "Ecological Vulnerability Index",
@@ -76,9 +60,9 @@ namespace CoastalRisk.Tests
             using (var dlg = new DlgVesselDetails(scope, new VehicleTrackingDAL(scope).Vessel.GetByID(vessel.ID)))
             {
                 dlg.Show();
-                All(dlg).OfType<KryptonTextBox>().First().Text = "AFTER";
-                All(dlg).OfType<KryptonComboBox>().Single().SelectedItem = Vessel.VesselTypes.Tanker;
-                All(dlg).OfType<KryptonButton>().Single(b => b.Text == "OK").PerformClick();
+                Forms.Descendants(dlg).OfType<KryptonTextBox>().First().Text = "AFTER";
+                Forms.Descendants(dlg).OfType<KryptonComboBox>().Single().SelectedItem = Vessel.VesselTypes.Tanker;
+                Forms.Descendants(dlg).OfType<KryptonButton>().Single(b => b.Text == "OK").PerformClick();
                 Assert.Equal(DialogResult.OK, dlg.DialogResult);
             }
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())

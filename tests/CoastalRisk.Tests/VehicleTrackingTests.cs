@@ -10,6 +10,7 @@ using CalviNor.VehicleTracking.DAL;
 using CalviNor.VehicleTracking.Domain;
 using ICSharpCode.SharpZipLib.Zip;
 using PT.FrameworkIntegration.DAL;
+using Tests.Common;
 using VehicleTracking.VehicleTracking.Business;
 using Xunit;
 using Status = CalviNor.VehicleTracking.Domain.VehiclePosition.VehicleStatusTypes;
@@ -34,7 +35,7 @@ namespace CoastalRisk.Tests
         [Fact]
         public void ExportedPositionsAreStoredForCargoTankerAndTugOnly()
         {
-            using (var server = new LocalServer())
+            using (var server = LocalServer.Http(Temp.Folder()))
             {
                 // The key and the rest of the service path follow the configured address, here as a query.
                 Configuration.CurrentConfiguration.MarineTrafficExportUrl = server.Url + "export.csv?";
@@ -84,7 +85,7 @@ namespace CoastalRisk.Tests
             configuration.DownloadRegionLatitudeNorth = 40;
             configuration.FilterVesselTypebyCargoFishingTanker = true;
             configuration.VesselPositionUpdateInterval = 10;
-            using (var server = new LocalServer())
+            using (var server = LocalServer.Http(Temp.Folder()))
             {
                 string kml = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><kml><Document>" +
                     Placemark("ANCHORED CARGO", "green_", -9.1, 38.1, "263200001") + Placemark("TANKER", "red", -9.2, 38.2, "263200002") +
@@ -126,7 +127,7 @@ namespace CoastalRisk.Tests
             configuration.VesselPropertiesUpdateInterval = 60;
             Db.Save(new Vessel("OLD NAME", "ES", "263300001", Types.Cargo) { NextVesselPropertiesUpdateDateTime = stamp.AddMinutes(-1) },
                 new Vessel("LATER", "ES", "263300002", Types.Cargo) { NextVesselPropertiesUpdateDateTime = stamp.AddDays(1) });
-            using (var server = new LocalServer())
+            using (var server = LocalServer.Http(Temp.Folder()))
             {
                 configuration.MarineTrafficShipDetailsUrl = server.Url + "ships/";
                 Directory.CreateDirectory(Path.Combine(server.Folder, "ships"));

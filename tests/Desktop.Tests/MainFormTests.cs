@@ -5,6 +5,7 @@ using System.Linq;
 using PT.FrameworkIntegration.UI.Forms;
 using PT.FrameworkIntegration.UI.Interfaces;
 using Qios.DevSuite.Components.Ribbon;
+using Tests.Common;
 using Xunit;
 
 namespace Desktop.Tests
@@ -27,23 +28,13 @@ namespace Desktop.Tests
     [Export(typeof(IPlugInTool))] public class DeselectedTool : TestTool { public DeselectedTool() : base(7) { } }
     [Export(typeof(IPlugInTool))] public class UnlicensedTool : TestTool { public UnlicensedTool() : base(8) { } }
 
-    public class TestMainForm : GenericMainForm
-    {
-        public IList<IPlugInTool> Tools { get { return toolList; } }
-
-        public void LoadTools(IList<StudioPlugin> studioPlugins, IList<string> licensedPlugins)
-        {
-            LoadToolPlugins("Tests", null, null, studioPlugins, licensedPlugins);
-        }
-    }
-
     public class MainFormTests
     {
         [Fact]
         public void LoadToolPluginsLicensesFreeToolsDropsDeselectedAndFlagsUnlicensed()
         {
             var studioPlugins = new List<StudioPlugin> { new StudioPlugin { PluginId = "7", LoadPlugin = false }, new StudioPlugin { PluginId = "8", LoadPlugin = true } };
-            using (var form = new TestMainForm())
+            using (var form = new ToolHost())
             {
                 form.LoadTools(studioPlugins, new List<string> { "9" });
 
@@ -57,7 +48,7 @@ namespace Desktop.Tests
         [Fact]
         public void GetPanelForToolCreatesEachPageAndPanelOnce()
         {
-            using (var form = new TestMainForm())
+            using (var form = new ToolHost())
             {
                 QRibbonPanel grid = form.GetPanelForTool("MOHID Files", "Grid");
                 QRibbonPanel again = form.GetPanelForTool("MOHID Files", "Grid");

@@ -6,35 +6,17 @@ using CalviNor.Shared.DAL;
 using CalviNor.Shared.Domain;
 using CalviNor.Shared.UI;
 using CalviNor.Generic.UI.Controls;
-using Npgsql;
 using PT.FrameworkIntegration.DAL;
+using Tests.Common;
 using Xunit;
 
 namespace Desktop.Tests
 {
-    /// <summary>Creates a database for the tests through the manager and drops it at the end.</summary>
     public sealed class DatabaseFixture : IDisposable
     {
-        const string Server = "Host=localhost;Username=calvinor;Password=calvinor;Database=";
+        public DatabaseFixture() { TestDatabase.Create("desktop_tests"); }
 
-        public DatabaseFixture()
-        {
-            BDManagerBaseClass.CompanyType = BDManagerBaseClass.CompanyTypes.calvinor;
-            BDManagerBaseClassNH.ConnectionString = Server + "desktop_tests_" + Guid.NewGuid().ToString("N");
-            BDManagerBaseClassNH.CreateDatabase();
-        }
-
-        public void Dispose()
-        {
-            NpgsqlConnection.ClearAllPools();
-            var database = new NpgsqlConnectionStringBuilder(BDManagerBaseClassNH.ConnectionString).Database;
-            using (var connection = new NpgsqlConnection(Server + "postgres"))
-            using (var command = new NpgsqlCommand("drop database if exists \"" + database + "\" with (force)", connection))
-            {
-                connection.Open();
-                command.ExecuteNonQuery();
-            }
-        }
+        public void Dispose() { TestDatabase.Drop(BDManagerBaseClassNH.ConnectionString); }
     }
 
     public class OkTimeSeriesDialog : DlgTimeSeriesAddOrEdit

@@ -29,7 +29,7 @@ namespace Domains.Tests
             {
                 var mapper = (BuildMapper)domain.CreateInstanceFromAndUnwrap(typeof(BuildMapper).Assembly.Location, typeof(BuildMapper).FullName);
                 var entities = mapper.MapAndCreateSchema(BDManagerBaseClassNH.ConnectionString);
-                foreach (var name in new[] { "MOHID.Studio.Domain.Project", "CalviNor.VehicleTracking.Domain.Vessel", "CalviNor.CoastalRisk.Domain.VesselRisk" })
+                foreach (var name in new[] { "MOHID.Studio.Domain.Project", "CalviNor.VehicleTracking.Domain.Vessel", "CalviNor.CoastalRisk.Domain.VesselRisk", "CalviNor.HydraulicStructures.Domain.ValleyDamedReservoir" })
                     Assert.Contains(name, entities);
             }
             finally

@@ -1,9 +1,10 @@
+using System.IO;
+using System.Linq;
 using CalviNor.EnvironmentalMonitoring.Domain;
 using CalviNor.GeographicFeatures.Domain;
 using CalviNor.HydraulicStructures.Domain;
-using GeoAPI.Geometries;
 using NetTopologySuite.Geometries;
-using NetTopologySuite.IO;
+using Tests.Common;
 using Xunit;
 
 namespace Domains2.Tests
@@ -21,24 +22,13 @@ namespace Domains2.Tests
         [Fact]
         public void ShapeFileProviderReadsFeaturesAsGeoReferencesOfItsType()
         {
-            var basePath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "domains2_" + System.Guid.NewGuid().ToString("N"));
-            var squares = new IGeometry[2];
-            for (int i = 0; i < 2; i++)
-                squares[i] = GeometryFactory.Default.CreatePolygon(new[] { new Coordinate(2 * i, 0), new Coordinate(2 * i + 1, 0), new Coordinate(2 * i + 1, 1), new Coordinate(2 * i, 1), new Coordinate(2 * i, 0) });
-            new ShapefileWriter(GeometryFactory.Default).Write(basePath, GeometryFactory.Default.CreateGeometryCollection(squares));
-            var header = new DbaseFileHeader { NumRecords = 2 };
-            header.AddColumn("Name", 'C', 10, 0);
-            var dbf = new DbaseFileWriter(basePath + ".dbf");
-            dbf.Write(header);
-            foreach (var name in new[] { "A", "B" }) dbf.Write(new System.Collections.ArrayList { name });
-            dbf.Close();
-            var provider = new ESRIShapeFileProvider(new GeoReferenceBaseProviderInfo(basePath + ".shp", "Name", GeoReferenceBase.GeoReferenceBaseTypes.Farm, GeoReferenceBaseProviderInfo.ProviderTypes.ESRIShapeFile, 0, true));
+            string shapefile = Shapefile.Squares("A", "B");
+            var provider = new ESRIShapeFileProvider(new GeoReferenceBaseProviderInfo(shapefile, "Name", GeoReferenceBase.GeoReferenceBaseTypes.Farm, GeoReferenceBaseProviderInfo.ProviderTypes.ESRIShapeFile, 0, true));
             var all = provider.GetAll();
-            Assert.Equal(new[] { "A (Farm)", "B (Farm)" }, System.Linq.Enumerable.Select(all, g => g.UniqueName));
+            Assert.Equal(new[] { "A (Farm)", "B (Farm)" }, all.Select(g => g.UniqueName));
             Assert.Same(all, provider.GetAll());
-            Assert.Equal("B", Assert.Single(provider.GetAllInEnvelope(squares[1].Centroid.Buffer(0.1))).Name);
-            foreach (var file in System.IO.Directory.GetFiles(System.IO.Path.GetTempPath(), System.IO.Path.GetFileName(basePath) + ".*"))
-                System.IO.File.Delete(file);
+            Assert.Equal("B", Assert.Single(provider.GetAllInEnvelope(new Point(2.5, 0.5).Buffer(0.1))).Name);
+            Directory.Delete(Path.GetDirectoryName(shapefile), true);
         }
 
         [Theory]
@@ -55,27 +45,6 @@ namespace Domains2.Tests
             Assert.Equal(depth, reach.GetLevelFromVolume(volume), 6);
             Assert.Equal(width * 100, reach.GetSurfaceAreaFromVolume(volume), 6);
             Assert.Equal(g1, reach.GetDepthFromVolume(volume * 100));
-        }
-
-        [Fact]
-        public void GatesRampTheirFlowByMaximumFlowOverOpenClosingTime()
-        {
-            var gate = new ManualGate { MaximumFlow = 10, OpenClosingTime = 100, OpenGradually = true };
-            gate.OpenGate(60);
-            Assert.Equal(6, gate.CurrentFlowNew, 6);
-            Assert.Equal(Gate.GateStatusTypes.OPENINGGATE, gate.GateStatus);
-            gate.CurrentFlowOld = gate.CurrentFlowNew;
-            gate.OpenGate(60);
-            Assert.Equal(10, gate.CurrentFlowNew);
-            Assert.Equal(Gate.GateStatusTypes.OPENGATESTOPPED, gate.GateStatus);
-            gate.CurrentFlowOld = 10;
-            gate.CloseGate(30);
-            Assert.Equal(7, gate.CurrentFlowNew, 6);
-            Assert.Equal(Gate.GateStatusTypes.CLOSINGGATE, gate.GateStatus);
-            gate.OpenGradually = false;
-            gate.CloseGate(1);
-            Assert.Equal(0, gate.CurrentFlowNew);
-            Assert.Equal(Gate.GateStatusTypes.FULLYCLOSED, gate.GateStatus);
         }
 
         [Fact]

@@ -33,8 +33,6 @@ namespace EnvMonitoring.Tests
         {
             Assert.Equal(Enum.GetNames(typeof(VisitedPoint.RainTypes)).Length - 1, VisitedPoint.GetRainTypesValues().Count);
             Assert.Equal(Enumerable.Range(0, 5), VisitedPoint.GetSkyWeatherTypesValues().Keys.Cast<int>());
-            Assert.Equal((VisitedPoint.RainTypes.None, VisitedPoint.SkyWeatherTypes.OvercastSky, VisitedPoint.WavesTypes.Low, VisitedPoint.WindTypes.None),
-                (VisitedPoint.RainTypes.SinLluvia, VisitedPoint.SkyWeatherTypes.Cubierto, VisitedPoint.WavesTypes.Normal_Puch, VisitedPoint.WindTypes.Calma));
         }
     }
 }

@@ -4,35 +4,16 @@ using CalviNor.BDManager;
 using CalviNor.Utils.OfficeXML;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
-using Npgsql;
-using PT.FrameworkIntegration.DAL;
+using Tests.Common;
 using Xunit;
 
 namespace EnvMonitoring.Tests
 {
-    /// <summary>Creates a database for the tests through the manager and drops it at the end.</summary>
     public sealed class DatabaseFixture : IDisposable
     {
-        const string Server = "Host=localhost;Username=calvinor;Password=calvinor;Database=";
+        public DatabaseFixture() { TestDatabase.Create("envmonitoring_tests"); }
 
-        public DatabaseFixture()
-        {
-            BDManagerBaseClass.CompanyType = BDManagerBaseClass.CompanyTypes.calvinor;
-            BDManagerBaseClassNH.ConnectionString = Server + "envmonitoring_tests_" + Guid.NewGuid().ToString("N");
-            BDManagerBaseClassNH.CreateDatabase();
-        }
-
-        public void Dispose()
-        {
-            NpgsqlConnection.ClearAllPools();
-            var database = new NpgsqlConnectionStringBuilder(BDManagerBaseClassNH.ConnectionString).Database;
-            using (var connection = new NpgsqlConnection(Server + "postgres"))
-            using (var command = new NpgsqlCommand("drop database if exists \"" + database + "\" with (force)", connection))
-            {
-                connection.Open();
-                command.ExecuteNonQuery();
-            }
-        }
+        public void Dispose() { TestDatabase.Drop(BDManagerBaseClassNH.ConnectionString); }
     }
 
     [CollectionDefinition("Database")]

@@ -1,13 +1,10 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using CalviNor.EnvironmentalMonitoring.Business;
 using CalviNor.EnvironmentalMonitoring.Domain;
 using CalviNor.Shared.Domain;
+using Tests.Common;
 using Xunit;
 
 namespace EnvMonitoring.Tests
@@ -17,39 +14,21 @@ namespace EnvMonitoring.Tests
         [Fact]
         public void DownloaderReadsTheSnirhTableFromTheConfiguredSite()
         {
-            string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            string root = Temp.Folder();
             Directory.CreateDirectory(Path.Combine(root, "snirh/_dadosbase/site"));
             File.WriteAllText(Path.Combine(root, "snirh/_dadosbase/site/janela_verdados.php"),
                 "<table><tr><td nowrap=\"nowrap\" align=\"center\" class=\"tbl_val\">07/03/2014 10:00</td><td align=\"right\" class=\"tbl_val\">2.5</td></tr>" +
                 "<tr><td nowrap=\"nowrap\" align=\"center\" class=\"tbl_val\">08/03/2014 10:00</td><td align=\"right\" class=\"tbl_val\">-</td></tr></table>");
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            using (var server = Process.Start(new ProcessStartInfo("python3", "-m http.server " + port + " --bind 127.0.0.1 --directory " + root) { UseShellExecute = false, RedirectStandardError = true }))
+            using (var server = LocalServer.Http(root))
             {
-                try
-                {
-                    for (int i = 0; i < 50 && !Connects(port); i++) Thread.Sleep(100);
-                    CalviNor.EnvironmentalMonitoring.Configuration.Configuration.CurrentConfiguration.SnirhUrl = "http://127.0.0.1:" + port + "/";
+                CalviNor.EnvironmentalMonitoring.Configuration.Configuration.CurrentConfiguration.SnirhUrl = server.Url;
 
-                    var series = INAGDownloader.DownloadTimeSeries(new InagMonitoringStation("Pisão", "25J/01H", 1627580, -7.9, 38.7, false, true),
-                        new InagParameter(1629555930, "Caudal", new Parameter("channel flow")), new DateTime(2014, 3, 7), new DateTime(2014, 3, 8), 1000, 10);
+                var series = INAGDownloader.DownloadTimeSeries(new InagMonitoringStation("Pisão", "25J/01H", 1627580, -7.9, 38.7, false, true),
+                    new InagParameter(1629555930, "Caudal", new Parameter("channel flow")), new DateTime(2014, 3, 7), new DateTime(2014, 3, 8), 1000, 10);
 
-                    Assert.Equal(new[] { (new DateTime(2014, 3, 7, 10, 0, 0), 2510.0), (new DateTime(2014, 3, 8, 10, 0, 0), 10.0) }, series.Values.Select(v => (v.Instant, v.Value)));
-                    Assert.Equal("channel flow", series.Parameter.Name);
-                }
-                finally
-                {
-                    server.Kill();
-                }
+                Assert.Equal(new[] { (new DateTime(2014, 3, 7, 10, 0, 0), 2510.0), (new DateTime(2014, 3, 8, 10, 0, 0), 10.0) }, series.Values.Select(v => (v.Instant, v.Value)));
+                Assert.Equal("channel flow", series.Parameter.Name);
             }
-        }
-
-        static bool Connects(int port)
-        {
-            try { using (new TcpClient("127.0.0.1", port)) return true; }
-            catch (SocketException) { return false; }
         }
 
         [Fact]

@@ -1,30 +1,18 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using CalviNor.EnvironmentalMonitoring.UI;
-using PT.FrameworkIntegration.UI.Forms;
-using PT.FrameworkIntegration.UI.Interfaces;
+using Tests.Common;
 using Xunit;
 
 namespace EnvMonitoring.Tests
 {
-    public class ToolHostForm : GenericMainForm
-    {
-        public IList<IPlugInTool> Tools { get { return toolList; } }
-
-        public void LoadTools()
-        {
-            LoadToolPlugins("Tests", null, null, new List<StudioPlugin>(), new List<string>());
-        }
-    }
-
     [Collection("Database")]
     public class ToolTests
     {
         [Fact]
         public void StudioFindsTheToolsAndEachOpensItsDialog()
         {
-            using (var host = new ToolHostForm())
+            using (var host = new ToolHost())
             {
                 host.LoadTools();
                 var tools = host.Tools.OfType<EnvironmentalMonitoringTool>().ToList();

@@ -31,9 +31,11 @@ namespace Evvenor.Tests
         }
 
         [Fact]
-        public void NcStreamHeaderAndDataRoundTrip()
+        public void NcStreamHeaderAndDataRoundTripKeepingUnknownFields()
         {
-            NcStreamProto.Data data = NcStreamProto.Data.parseFrom(Data().build().toByteArray());
+            byte[] bytes = Data().build().toByteArray().Concat(UnknownField).ToArray();
+            NcStreamProto.Data data = NcStreamProto.Data.parseFrom(bytes);
+            Assert.Equal(bytes, data.toByteArray());
             Assert.Equal("temp", data.getVarName());
             Assert.False(data.getBigend());
             Assert.Equal(-7, data.getCrc32());
@@ -59,16 +61,11 @@ namespace Evvenor.Tests
         }
 
         [Fact]
-        public void NcStreamDataKeepsUnknownField()
+        public void PointFeatureCollectionRoundTripKeepingUnknownFields()
         {
-            byte[] bytes = Data().build().toByteArray().Concat(UnknownField).ToArray();
-            Assert.Equal(bytes, NcStreamProto.Data.parseFrom(bytes).toByteArray());
-        }
-
-        [Fact]
-        public void PointFeatureCollectionRoundTrip()
-        {
-            PointStreamProto.PointFeatureCollection read = PointStreamProto.PointFeatureCollection.parseFrom(Collection().build().toByteArray());
+            byte[] bytes = Collection().build().toByteArray().Concat(UnknownField).ToArray();
+            PointStreamProto.PointFeatureCollection read = PointStreamProto.PointFeatureCollection.parseFrom(bytes);
+            Assert.Equal(bytes, read.toByteArray());
             Assert.Equal("obs", read.getName());
             Assert.Equal("s", read.getTimeUnit());
             Assert.Equal("K", read.getMembers(0).getUnits());
@@ -82,16 +79,11 @@ namespace Evvenor.Tests
         }
 
         [Fact]
-        public void PointFeatureCollectionKeepsUnknownField()
+        public void FileSystemEntryRoundTripKeepingUnknownFields()
         {
-            byte[] bytes = Collection().build().toByteArray().Concat(UnknownField).ToArray();
-            Assert.Equal(bytes, PointStreamProto.PointFeatureCollection.parseFrom(bytes).toByteArray());
-        }
-
-        [Fact]
-        public void FileSystemEntryRoundTrip()
-        {
-            FileSystemProto.File read = FileSystemProto.File.parseFrom(File().build().toByteArray());
+            byte[] bytes = File().build().toByteArray().Concat(UnknownField).ToArray();
+            FileSystemProto.File read = FileSystemProto.File.parseFrom(bytes);
+            Assert.Equal(bytes, read.toByteArray());
             Assert.Equal("a.nc", read.getName());
             Assert.Equal(1700000000000L, read.getLastModified());
             Assert.Same(FileSystemProto.Attribute.Type.INT, read.getAtts(0).getType());
@@ -102,13 +94,6 @@ namespace Evvenor.Tests
         {
             byte[] bytes = File().clearIsDirectory().buildPartial().toByteArray();
             Assert.Throws<InvalidProtocolBufferException>(() => FileSystemProto.File.parseFrom(bytes));
-        }
-
-        [Fact]
-        public void FileSystemEntryKeepsUnknownField()
-        {
-            byte[] bytes = File().build().toByteArray().Concat(UnknownField).ToArray();
-            Assert.Equal(bytes, FileSystemProto.File.parseFrom(bytes).toByteArray());
         }
     }
 }

@@ -6,8 +6,8 @@ using CalviNor.Generic.UI.Controls;
 using CalviNor.LicenseGenerator.Domain;
 using CalviNor.Utils;
 using NHibernate.Mapping.Attributes;
-using Npgsql;
 using PT.FrameworkIntegration.DAL;
+using Tests.Common;
 using Xunit;
 
 namespace Framework.Tests
@@ -33,34 +33,11 @@ namespace Framework.Tests
         public DAL(ISessionScope scope) : base(scope) { }
     }
 
-    /// <summary>Creates a database for the tests through the manager and drops it at the end.</summary>
     public sealed class DatabaseFixture : IDisposable
     {
-        public const string Server = "Host=localhost;Username=calvinor;Password=calvinor;Database=";
+        public DatabaseFixture() { TestDatabase.Create("framework_tests"); }
 
-        public DatabaseFixture()
-        {
-            BDManagerBaseClass.CompanyType = BDManagerBaseClass.CompanyTypes.calvinor;
-            BDManagerBaseClassNH.ConnectionString = Server + "framework_tests_" + Guid.NewGuid().ToString("N");
-            BDManagerBaseClassNH.CreateDatabase();
-        }
-
-        public void Dispose()
-        {
-            Drop(BDManagerBaseClassNH.ConnectionString);
-        }
-
-        public static void Drop(string connectionString)
-        {
-            NpgsqlConnection.ClearAllPools();
-            var database = new NpgsqlConnectionStringBuilder(connectionString).Database;
-            using (var connection = new NpgsqlConnection(Server + "postgres"))
-            using (var command = new NpgsqlCommand("drop database if exists \"" + database + "\" with (force)", connection))
-            {
-                connection.Open();
-                command.ExecuteNonQuery();
-            }
-        }
+        public void Dispose() { TestDatabase.Drop(BDManagerBaseClassNH.ConnectionString); }
     }
 
     public class DALManagerTests : IClassFixture<DatabaseFixture>
@@ -187,7 +164,7 @@ namespace Framework.Tests
         public void CheckDbCreatesAMissingDatabaseThroughTheSetupDialog()
         {
             var main = BDManagerBaseClassNH.ConnectionString;
-            BDManagerBaseClassNH.ConnectionString = DatabaseFixture.Server + "framework_checkdb_" + Guid.NewGuid().ToString("N");
+            BDManagerBaseClassNH.ConnectionString = TestDatabase.Server + "framework_checkdb_" + Guid.NewGuid().ToString("N");
             try
             {
                 var deployed = false;
@@ -207,7 +184,7 @@ namespace Framework.Tests
             }
             finally
             {
-                DatabaseFixture.Drop(BDManagerBaseClassNH.ConnectionString);
+                TestDatabase.Drop(BDManagerBaseClassNH.ConnectionString);
                 BDManagerBaseClassNH.ConnectionString = main;
             }
         }

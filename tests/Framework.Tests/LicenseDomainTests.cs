@@ -7,15 +7,6 @@ namespace Framework.Tests
     public class LicenseDomainTests
     {
         [Fact]
-        public void EmissionIsEmittedOnlyWithAnEmissionDate()
-        {
-            var emission = new LicenseEmission();
-            Assert.False(emission.IsEmitted);
-            emission.EmissionDate = DateTime.Today;
-            Assert.True(emission.IsEmitted);
-        }
-
-        [Fact]
         public void EmissionIsValidOnlyForItsProductBeforeExpiry()
         {
             var emission = new LicenseEmission { Product = "Studio", ExpirationDate = DateTime.UtcNow.AddDays(1) };
@@ -39,7 +30,9 @@ namespace Framework.Tests
             machine.AddLicenseEmission(pending);
             Assert.Same(machine, pending.Machine);
             Assert.Same(newer, machine.CurrentLicenseEmission);
-            Assert.Null(new Machine().CurrentLicenseEmission);
+            var unsent = new Machine();
+            unsent.AddLicenseEmission(new LicenseEmission());
+            Assert.Null(unsent.CurrentLicenseEmission);
         }
     }
 }

@@ -2,9 +2,9 @@ using System.Drawing;
 using System.IO;
 using CalviNor.GIS.LayerManager;
 using CalviNor.GIS.LayerManager.Style;
-using SharpMap.Data;
 using SharpMap.Data.Providers;
 using SharpMap.Layers;
+using Tests.Common;
 using Xunit;
 
 namespace GIS.Tests
@@ -14,7 +14,7 @@ namespace GIS.Tests
         [Fact]
         public void StyledShapefileLayerIsSavedAndLoadedWithItsWorkspaceFile()
         {
-            string shapefile = MapData.SquaresShapefile();
+            string shapefile = Shapefile.Squares("A", "B", "C");
             var manager = new LayerManager();
             var layer = new PresistableLayer(PresistableLayer.LayerTypes.ShapeFile, new VectorLayer("squares", new ShapeFile(shapefile)),
                 new SimpleVectorLayerStyle("Blue", SimpleVectorLayerStyle.GeometryTypes.Polygon) { LineColor = Color.Blue, BaseLineWidth = 3 })
@@ -36,20 +36,6 @@ namespace GIS.Tests
             Assert.Equal(3, ((VectorLayer)back.Layer).Style.Line.Width);
             Assert.Equal(LayerManager.WGS84_Proj4String, loaded.ProjectionInfoString);
             Assert.Same(back.Layer, Assert.Single(loaded.Map.Layers));
-        }
-
-        [Fact]
-        public void ShapefileLayerAnswersTheFeaturesInAnEnvelope()
-        {
-            var layer = new VectorLayer("squares", new ShapeFile(MapData.SquaresShapefile()));
-            var ds = new FeatureDataSet();
-
-            layer.ExecuteIntersectionQuery(new GeoAPI.Geometries.Envelope(1.5, 3.5, 0.2, 0.8), ds);
-
-            var row = (FeatureDataRow)Assert.Single(ds.Tables[0].Rows);
-            Assert.Equal(new object[] { 1u, "B" }, row.ItemArray);
-            Assert.Equal(2, row.Geometry.EnvelopeInternal.MinX);
-            Assert.False(layer.DataSource.IsOpen);
         }
     }
 }

@@ -6,6 +6,7 @@ using MOHID.Studio.UI.Tools;
 using PT.FrameworkIntegration.UI.Forms;
 using SharpMap.Data.Providers;
 using SharpMap.Layers;
+using Tests.Common;
 using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
 
@@ -22,7 +23,7 @@ namespace GIS.Tests
                 var layerManager = new LayerManager();
                 var mapWindow = new MapWindow2 { LayerManager = layerManager };
                 mapWindow.Show(form.dockPanelMain, DockState.Document);
-                layerManager.AddLayer(new PresistableLayer(PresistableLayer.LayerTypes.ShapeFile, new VectorLayer("squares", new ShapeFile(MapData.SquaresShapefile()))));
+                layerManager.AddLayer(new PresistableLayer(PresistableLayer.LayerTypes.ShapeFile, new VectorLayer("squares", new ShapeFile(Shapefile.Squares("A", "B", "C")))));
                 var tool = new GenericMapToolWindow();
 
                 GenericMapToolWindow.ShowToolWindow(tool, layerManager, mapWindow.MapControl, form.dockPanelMain, null);

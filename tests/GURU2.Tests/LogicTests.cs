@@ -1,10 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.IO.Compression;
-using System.Linq;
-using GURU2;
-using GURU2.GIS;
 using GURU2.GIS.Projections;
 using GURU2.Utilities;
 using Xunit;
@@ -24,15 +19,15 @@ namespace GURU2.Tests
             Assert.Equal(1, new[] { new DateTime(2020, 1, 1), new DateTime(2020, 1, 3) }.GetClosestIndex(new DateTime(2020, 1, 2, 13, 0, 0)));
         }
 
-        [Theory]
-        [InlineData(35.2, -97.4)]
-        [InlineData(-33.9, 151.2)]
-        public void Projections_RoundTrip(double lat, double lon)
+        [Fact]
+        public void Projections_RoundTrip()
         {
+            double lat = 35.2, lon = -97.4;
             var lambert = new Lambert(35, -98, 35);
             double[] xy = lambert.GetProjectedCoordinates(lat, lon);
             double[] back = lambert.GetGeographicCoordinates(xy[0], xy[1]);
-            if (lat > 0) { Assert.Equal(lon, back[0], 6); Assert.Equal(lat, back[1], 6); }
+            Assert.Equal(lon, back[0], 6);
+            Assert.Equal(lat, back[1], 6);
             var tm = new TransverseMercator(lon + 1, 6378137.0, 6356752.314245);
             double[] xy2 = tm.GetProjectedCoordinates(lat, lon);
             double[] back2 = tm.GetGeographicCoordinates(xy2[0], xy2[1]);

@@ -32,7 +32,7 @@ namespace GURU2.Tests
             Assert.True(m.isVolumeStart() && m.isSweepStart());
             Assert.Equal(5, NEXRADVolume.GetPRFNumber(m.NyquistVelocity));
         }
-    
+
         [Fact]
         public void HrdGrid_SniffedAndUnpacked()
         {
@@ -60,7 +60,8 @@ namespace GURU2.Tests
             Assert.Equal(35 + 10 / 60.0, ray.MandatoryHeader.Latitude, 6);
             Assert.Equal(new[] { 12.34f, float.NegativeInfinity, -2.5f }, ray.Data[0]);
         }
-            [Fact]
+
+        [Fact]
         public void Dorade_SniffedReadAndWrittenBack()
         {
             string path = TestFiles.Temp("swp.1220501123015.DOW7.0.0.5_PPI_v1");

@@ -93,7 +93,7 @@ namespace GURU2.Tests
                 w.Write(-block.Length); w.Write(block);
             }, true);
         }
-    
+
         /// <summary>
         /// An HRD (NOAA P-3 lower fuselage) 2 x 2 reflectivity grid of flight 220901I1: codes 84 and
         /// 104 on the first row, 1 (no data) and 74 on the second.

@@ -7,10 +7,10 @@ using CalviNor.HydraulicStructures.Business;
 using CalviNor.HydraulicStructures.DAL;
 using CalviNor.HydraulicStructures.Domain;
 using CalviNor.Utils;
-using NetTopologySuite.Geometries;
 using NetTopologySuite.IO;
 using Npgsql;
 using PT.FrameworkIntegration.DAL;
+using Tests.Common;
 using Xunit;
 
 namespace Hydraulic.Tests
@@ -21,20 +21,15 @@ namespace Hydraulic.Tests
     /// </summary>
     public sealed class DatabaseFixture : IDisposable
     {
-        public const string Server = "Host=localhost;Username=calvinor;Password=calvinor;Database=";
         public const string Reference = "HydraulicTestsReference";
-        public readonly string ReferenceConnectionString = Server + "hydraulic_ref_" + Guid.NewGuid().ToString("N");
+        readonly string referenceConnectionString = TestDatabase.Create("hydraulic_ref");
         readonly string namedFile = Path.Combine(ConfigurationBase.ApplicationConfigurationFolder, Reference + ".bd.xml");
 
         public DatabaseFixture()
         {
-            BDManagerBaseClass.CompanyType = BDManagerBaseClass.CompanyTypes.calvinor;
-            BDManagerBaseClassNH.ConnectionString = ReferenceConnectionString;
-            BDManagerBaseClassNH.CreateDatabase();
-            BDManagerBaseClassNH.ConnectionString = Server + "hydraulic_tests_" + Guid.NewGuid().ToString("N");
-            BDManagerBaseClassNH.CreateDatabase();
+            TestDatabase.Create("hydraulic_tests");
             File.WriteAllText(namedFile, "<hibernate-configuration xmlns=\"urn:nhibernate-configuration-2.2\"><session-factory><property name=\"connection.connection_string\">"
-                + ReferenceConnectionString + "</property></session-factory></hibernate-configuration>");
+                + referenceConnectionString + "</property></session-factory></hibernate-configuration>");
         }
 
         public static void Execute(string sql, params object[] values)
@@ -52,14 +47,8 @@ namespace Hydraulic.Tests
         public void Dispose()
         {
             File.Delete(namedFile);
-            NpgsqlConnection.ClearAllPools();
-            foreach (var connectionString in new[] { BDManagerBaseClassNH.ConnectionString, ReferenceConnectionString })
-                using (var connection = new NpgsqlConnection(Server + "postgres"))
-                using (var command = new NpgsqlCommand("drop database if exists \"" + new NpgsqlConnectionStringBuilder(connectionString).Database + "\" with (force)", connection))
-                {
-                    connection.Open();
-                    command.ExecuteNonQuery();
-                }
+            TestDatabase.Drop(BDManagerBaseClassNH.ConnectionString);
+            TestDatabase.Drop(referenceConnectionString);
         }
     }
 
@@ -100,15 +89,14 @@ namespace Hydraulic.Tests
         [Fact]
         public void TorreniaIrrigationImportBuildsTheUnitTreeAndTheCultivatedAreas()
         {
-            var folder = Path.Combine(Path.GetTempPath(), "torrenia_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
+            var folder = Temp.Folder();
             File.WriteAllLines(Path.Combine(folder, "IrrigationMethod.dat"), new[] { "Gota a gota;90", "NENHUM;100" });
             File.WriteAllLines(Path.Combine(folder, "CropGroup.dat"), new[] { "Cereais;Milho;Trigo;-" });
             TorreniaHandler.importIrrigationMethods(Path.Combine(folder, "IrrigationMethod.dat"));
             TorreniaHandler.importCropGroups(Path.Combine(folder, "CropGroup.dat"));
             Directory.Delete(folder, true);
             // The views of the TORRENIA database, with a 100 m square at the origin of its projection.
-            var square = new WKBWriter().Write(GeometryFactory.Default.CreatePolygon(new[] { new GeoAPI.Geometries.Coordinate(0, 0), new GeoAPI.Geometries.Coordinate(100, 0), new GeoAPI.Geometries.Coordinate(100, 100), new GeoAPI.Geometries.Coordinate(0, 100), new GeoAPI.Geometries.Coordinate(0, 0) }));
+            var square = new WKBWriter().Write(Shapefile.Box(0, 0, 100, 100));
             DatabaseFixture.Execute("create table areas_equipadas_view (area float8, perimetro text, bloco text, id text, geom bytea); insert into areas_equipadas_view values (1, 'P', 'B', 'E1', @p0);"
                 + "create table future_equipadas_view as select * from areas_equipadas_view where false;"
                 + "create table areas_inscritas_view (area float8, perimetro text, bloco text, cultura text, id_equip text, id_insc text, ano int, metodo text, geom bytea); insert into areas_inscritas_view values (0.5, 'P', 'B', 'milho', 'E1', 'I1', 2020, 'Gota a gota', @p0)", square);

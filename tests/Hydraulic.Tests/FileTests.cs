@@ -10,6 +10,7 @@ using CalviNor.Utils;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
+using Tests.Common;
 using Xunit;
 using H = CalviNor.HydraulicStructures.Business.HydraulicStructuresHandler;
 
@@ -18,12 +19,11 @@ namespace Hydraulic.Tests
     /// <summary>The model's data files (written by its modules, read back by the model run) and the report files.</summary>
     public class FileTests : IDisposable
     {
-        readonly string folder = Path.Combine(Path.GetTempPath(), "hydraulic_" + Guid.NewGuid().ToString("N"));
+        readonly string folder = Temp.Folder();
         readonly string current = Environment.CurrentDirectory;
 
         public FileTests()
         {
-            Directory.CreateDirectory(folder);
             Environment.CurrentDirectory = folder;
         }
 

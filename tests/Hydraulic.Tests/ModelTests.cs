@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using CalviNor.HydraulicStructures.Business;
 using CalviNor.HydraulicStructures.Domain;
 using CalviNor.LogicalTests.Domain;
 using CalviNor.Shared.Domain;
@@ -108,6 +107,10 @@ namespace Hydraulic.Tests
             H.ProcessManualGate(manual, 30);
             Assert.Equal(7, manual.CurrentFlowNew, 6);
             Assert.Equal(Gate.GateStatusTypes.CLOSINGGATE, manual.GateStatus);
+            manual.OpenGradually = false;
+            H.ProcessManualGate(manual, 1);
+            Assert.Equal(0, manual.CurrentFlowNew);
+            Assert.Equal(Gate.GateStatusTypes.FULLYCLOSED, manual.GateStatus);
 
             // The automatic gate feeds what leaves the reservoir below it: 3 downstream and 1 to a consumer, up to its maximum.
             var automatic = new AutomaticGate { MaximumFlow = 3.5 };

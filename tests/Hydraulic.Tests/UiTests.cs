@@ -6,8 +6,7 @@ using CalviNor.HydraulicStructures.UI;
 using CalviNor.HydraulicStructures.UI.ProjectWizzard;
 using ComponentFactory.Krypton.Toolkit;
 using PT.FrameworkIntegration.DAL;
-using PT.FrameworkIntegration.UI.Forms;
-using PT.FrameworkIntegration.UI.Interfaces;
+using Tests.Common;
 using TSWizards;
 using Xunit;
 
@@ -17,16 +16,6 @@ namespace Hydraulic.Tests
     [Collection("Hydraulic database")]
     public class UiTests
     {
-        public class TestMainForm : GenericMainForm
-        {
-            public IList<IPlugInTool> Tools { get { return toolList; } }
-
-            public void LoadTools()
-            {
-                LoadToolPlugins("Tests", null, null, new List<StudioPlugin>(), new List<string>());
-            }
-        }
-
         public class TestWizard : DlgCreateProjectWizzard
         {
             public BaseStep Current { get { return (BaseStep)panelStep.Controls[0]; } }
@@ -38,15 +27,10 @@ namespace Hydraulic.Tests
             }
         }
 
-        static IEnumerable<Control> All(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
-        }
-
         [Fact]
         public void StudioFindsTheToolsAndTheSynchronizationOffersTheNamedDatabases()
         {
-            using (var form = new TestMainForm())
+            using (var form = new ToolHost())
             {
                 form.LoadTools();
                 var tools = form.Tools.OfType<HydraulicStructuresTool>().ToList();
@@ -58,7 +42,7 @@ namespace Hydraulic.Tests
                 var dialog = Application.OpenForms.OfType<DlgSynchronizeBD>().Single();
                 Application.DoEvents();
 
-                Assert.Contains(DatabaseFixture.Reference, (IEnumerable<string>)All(dialog).OfType<KryptonComboBox>().Single().DataSource);
+                Assert.Contains(DatabaseFixture.Reference, (IEnumerable<string>)Forms.Descendants(dialog).OfType<KryptonComboBox>().Single().DataSource);
                 Assert.Contains("Reservoir", layerManager.AllLayersAvailable.Select(l => l.LayerName));
                 dialog.Close();
             }
@@ -81,7 +65,7 @@ namespace Hydraulic.Tests
                 while (!(wizard.Current is Step8) && visited.Count < 20)
                 {
                     if (wizard.Current is Step3)
-                        All(wizard.Current).OfType<TreeView>().First().Nodes.Cast<TreeNode>().Single(n => n.Text == "Wizard Dam").Checked = true;
+                        Forms.Descendants(wizard.Current).OfType<TreeView>().First().Nodes.Cast<TreeNode>().Single(n => n.Text == "Wizard Dam").Checked = true;
                     wizard.Next();
                     visited.Add(wizard.Current.GetType().Name);
                 }
@@ -91,7 +75,7 @@ namespace Hydraulic.Tests
                 Assert.Equal("Wizard Dam", reservoirs.Single().Name);
                 // Step301 gave the reservoir the series of the hydrological scenario (none stored: zero monthly series).
                 Assert.Equal(12, reservoirs.Single().NaturalInflowSeries.Values.Count);
-                Assert.Equal(11, All(wizard.Current).OfType<TreeView>().Single(t => t.Name == "kryptonTreeView1").Nodes.Count);
+                Assert.Equal(11, Forms.Descendants(wizard.Current).OfType<TreeView>().Single(t => t.Name == "kryptonTreeView1").Nodes.Count);
                 wizard.Close();
             }
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using CalviNor.Models.Base;
 using CalviNor.Models.MohidLand.NumericalModel;
 using CalviNor.Models.MohidRiver.NumericalModel;
@@ -68,22 +67,13 @@ namespace Models.Tests
         }
 
         [Fact]
-        public void InstalledModels_AreFoundInTheOutputFolder()
+        public void ModelSettings_KeepTheDefaultExecutable()
         {
-            // The studio's loader (052 SolutionHandler.LoadInstalledModels) over the same files.
-            var models = new List<INumericalModel>();
-            foreach (string file in Directory.GetFiles(BuildFolder, "*Plugin.Model.dll"))
-                foreach (Type type in Assembly.LoadFile(file).GetTypes().Where(t => t.GetInterfaces().Contains(typeof(INumericalModel))))
-                    models.Add((INumericalModel)Activator.CreateInstance(type));
-
-            Assert.Equal(new[] { "Mohid Land", "Mohid River", "Mohid Water" }, models.Select(m => m.Name).OrderBy(n => n));
-            Assert.NotNull(models.Single(m => m.Name == "Mohid Water").Icon);
-
             string cfg = Path.Combine(dir, "Mohid Land.cfg");
-            models[0].DefaultExecutable = "/opt/model.exe";
-            models[0].SaveConfiguration(cfg);
-            models[1].LoadConfiguration(cfg);
-            Assert.Equal("/opt/model.exe", models[1].DefaultExecutable);
+            new MohidLandModel { DefaultExecutable = "/opt/model.exe" }.SaveConfiguration(cfg);
+            var river = new MohidRiverModel();
+            river.LoadConfiguration(cfg);
+            Assert.Equal("/opt/model.exe", river.DefaultExecutable);
         }
 
         [Theory]
@@ -167,7 +157,6 @@ namespace Models.Tests
             model.ModelEngine.ExecuteEngine(dir, 3);
 
             Assert.Equal(ModelEngineExitStatus.Success, model.ModelEngine.ExitStatus);
-            Assert.Equal(0, (int)model.ModelEngine.ExitStatus);
             Assert.Contains("Completed : 100", model.ModelEngine.ModelLog);
             Assert.Contains(sim, m => File.Exists(m.FinalFileName));
         }

@@ -2,8 +2,7 @@ using System;
 using System.IO;
 using CalviNor.BDManager;
 using CalviNor.Utils;
-using Npgsql;
-using PT.FrameworkIntegration.DAL;
+using Tests.Common;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -15,14 +14,10 @@ namespace Operational.Tests
     /// </summary>
     public sealed class DatabaseFixture : IDisposable
     {
-        const string Server = "Host=localhost;Username=calvinor;Password=calvinor;Database=";
-
         public DatabaseFixture()
         {
             ConfigurationBase.ApplicationDataFolder = Temp();
-            BDManagerBaseClass.CompanyType = BDManagerBaseClass.CompanyTypes.calvinor;
-            BDManagerBaseClassNH.ConnectionString = Server + "operational_tests_" + Guid.NewGuid().ToString("N");
-            BDManagerBaseClassNH.CreateDatabase();
+            TestDatabase.Create("operational_tests");
         }
 
         static readonly string root = Path.Combine(Path.GetTempPath(), "operational_tests_" + Guid.NewGuid().ToString("N"));
@@ -36,19 +31,10 @@ namespace Operational.Tests
         public void Dispose()
         {
             Directory.Delete(root, true);
-            NpgsqlConnection.ClearAllPools();
-            var database = new NpgsqlConnectionStringBuilder(BDManagerBaseClassNH.ConnectionString).Database;
-            using (var connection = new NpgsqlConnection(Server + "postgres"))
-            using (var command = new NpgsqlCommand("drop database if exists \"" + database + "\" with (force)", connection))
-            {
-                connection.Open();
-                command.ExecuteNonQuery();
-            }
+            TestDatabase.Drop(BDManagerBaseClassNH.ConnectionString);
         }
     }
 
     [CollectionDefinition("Operational database")]
-    public class OperationalDatabaseCollection : ICollectionFixture<DatabaseFixture>
-    {
-    }
+    public class OperationalDatabaseCollection : ICollectionFixture<DatabaseFixture> { }
 }

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition.Hosting;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using CalviNor.Plugins.Server.OperationalModelling;
@@ -23,6 +20,7 @@ using MOHID.Studio.Domain;
 using NetTopologySuite.Geometries;
 using PT.FrameworkIntegration.DAL;
 using Quartz;
+using Tests.Common;
 using Xunit;
 using OperationalConfiguration = MOHID.Operational.Configuration.Configuration;
 
@@ -68,13 +66,6 @@ namespace Operational.Tests
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
                 scope.Save(entity);
             return entity;
-        }
-
-        class JobContext : IJobExecutionContext
-        {
-            public IJobDetail JobDetail { get; set; }
-            public DateTimeOffset? FireTimeUtc { get; set; }
-            public DateTimeOffset? NextFireTimeUtc { get; set; }
         }
 
         [Fact]
@@ -289,17 +280,10 @@ namespace Operational.Tests
             Directory.CreateDirectory(Path.Combine(site, "gfs." + cycle.ToString("yyyyMMddHH")));
             File.WriteAllText(Path.Combine(site, "gfs." + cycle.ToString("yyyyMMddHH"), name), "GRIB2 forecast");
 
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            Process server = Process.Start(new ProcessStartInfo("python3", "-m http.server " + port + " --bind 127.0.0.1 --directory " + site) { UseShellExecute = false, RedirectStandardError = true });
-            try
+            using (var server = LocalServer.Http(site))
             {
-                for (int i = 0; i < 50; i++)
-                    try { new TcpClient("127.0.0.1", port).Close(); break; } catch (SocketException) { Thread.Sleep(100); }
                 OperationalConfiguration configuration = OperationalConfiguration.CurrentConfiguration;
-                configuration.GfsServerUrl = "http://127.0.0.1:" + port;
+                configuration.GfsServerUrl = "http://127.0.0.1:" + server.Port;
                 configuration.Save();
 
                 string folder = GfsDownloadHandler.DownloadGfsFiles(DatabaseFixture.Temp(), 0, 2, false);
@@ -307,10 +291,6 @@ namespace Operational.Tests
                 Assert.Equal(cycle.ToString("yyyyMMddHH"), Path.GetFileName(folder));
                 Assert.Equal("GRIB2 forecast", File.ReadAllText(Path.Combine(folder, name)));
                 Assert.Equal("STATUS : OK", File.ReadAllText(Path.Combine(folder, "Status.log")));
-            }
-            finally
-            {
-                server.Kill();
             }
         }
 

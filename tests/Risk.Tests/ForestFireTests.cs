@@ -12,31 +12,26 @@ using CalviNor.RiskManagement.Domain;
 using NetTopologySuite.IO;
 using PT.FrameworkIntegration.DAL;
 using Quartz;
+using Tests.Common;
 using Xunit;
 
 namespace Risk.Tests
 {
-    /// <summary>A run of a job as the scheduler makes it, with a progress that does nothing.</summary>
-    public class JobRun : IJobExecutionContext
-    {
-        public JobRun()
-        {
-            JobDetail = JobBuilder.Create<ProcessIncomingMessageJob>().Build();
-            JobDetail.JobDataMap["Progress"] = new Progress<Tuple<int, string>>();
-        }
-
-        public IJobDetail JobDetail { get; }
-        public DateTimeOffset? FireTimeUtc { get { return DateTimeOffset.UtcNow; } }
-        public DateTimeOffset? NextFireTimeUtc { get { return null; } }
-    }
-
     [Collection("Database")]
     public class ForestFireTests
     {
+        /// <summary>A run of a job as the scheduler makes it, with a progress that does nothing.</summary>
+        static JobContext Run()
+        {
+            var job = JobBuilder.Create<ProcessIncomingMessageJob>().Build();
+            job.JobDataMap["Progress"] = new Progress<Tuple<int, string>>();
+            return new JobContext { JobDetail = job, FireTimeUtc = DateTimeOffset.UtcNow };
+        }
+
         [Fact]
         public void DownloadJobImportsTheNewFilesOfTheFtpServerOnceAndPointsTheOutdoorsAtTheirLevel()
         {
-            string served = Data.NewFolder();
+            string served = Temp.Folder();
             DateTime yesterday = DateTime.Today.AddDays(-1);
             var header = new DbaseFileHeader();
             header.AddColumn("CODE", 'C', 10, 0);
@@ -60,8 +55,8 @@ namespace Risk.Tests
                 settings.FTPHost = "localhost:" + ftp.Port;
                 settings.FTPUsername = "fire";
                 settings.FTPPassword = "secret";
-                new ForestFireRiskDownloadJob().Execute(new JobRun());
-                new ForestFireRiskDownloadJob().Execute(new JobRun());
+                new ForestFireRiskDownloadJob().Execute(Run());
+                new ForestFireRiskDownloadJob().Execute(Run());
             }
 
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
@@ -88,7 +83,7 @@ namespace Risk.Tests
                 scope.Save(new SMSMessage(SMSMessage.SMSMessageTypes.Incoming, SMSMessage.SMSPriorityTypes.Mid, "944444444", "BAT L1,LVL:3,TMP:180C,HUM:50,GPSID7 DELAY:0*", DateTime.Now));
             }
 
-            new ProcessIncomingMessageJob().Execute(new JobRun());
+            new ProcessIncomingMessageJob().Execute(Run());
 
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
             {
@@ -99,6 +94,7 @@ namespace Risk.Tests
                 Assert.All(new ComunicationDal(scope).SMSMessage.GetAll().Where(s => s.PhoneNumber == "944444444"), s => Assert.Equal(SMSMessage.SMSMessageTypes.Old, s.SMSMessageType));
             }
         }
+
         static bool Processed(SMSMessage message)
         {
             for (int i = 0; i < 100; i++)

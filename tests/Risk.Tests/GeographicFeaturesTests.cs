@@ -2,8 +2,8 @@ using System;
 using System.IO;
 using CalviNor.GeographicFeatures.Business;
 using CalviNor.GeographicFeatures.Domain;
-using GeoAPI.Geometries;
 using NetTopologySuite.Geometries;
+using Tests.Common;
 using Xunit;
 
 namespace Risk.Tests
@@ -13,7 +13,7 @@ namespace Risk.Tests
         [Fact]
         public void ManagerSavedAndLoadedReadsTheAreasOfItsShapefileProviders()
         {
-            string folder = Data.NewFolder();
+            string folder = Temp.Folder();
             string shapefile = Data.WriteShapefile(folder, Tuple.Create("Evora", Data.Square(0, 0)), Tuple.Create("Beja", Data.Square(20, 0)));
             var manager = new GeoReferenceBaseManager();
             manager.AddProvider(new GeoReferenceBaseProviderInfo(shapefile, "Name", GeoReferenceBase.GeoReferenceBaseTypes.CountyLimits, GeoReferenceBaseProviderInfo.ProviderTypes.ESRIShapeFile, 0, true));
@@ -31,7 +31,7 @@ namespace Risk.Tests
         [Fact]
         public void LoadOfAMissingFileGivesAnEmptyManager()
         {
-            Assert.Empty(GeoReferenceBaseManager.Load(Path.Combine(Data.NewFolder(), "none.config")).Providers);
+            Assert.Empty(GeoReferenceBaseManager.Load(Path.Combine(Temp.Folder(), "none.config")).Providers);
         }
 
         [Fact]

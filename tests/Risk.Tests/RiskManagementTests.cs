@@ -4,12 +4,12 @@ using System.Linq;
 using System.Text;
 using CalviNor.Comunication.DAL;
 using CalviNor.Comunication.Domain;
-using CalviNor.GeographicFeatures.DAL;
 using CalviNor.GeographicFeatures.Domain;
 using CalviNor.RiskManagement.Business;
 using CalviNor.RiskManagement.DAL;
 using CalviNor.RiskManagement.Domain;
 using PT.FrameworkIntegration.DAL;
+using Tests.Common;
 using Xunit;
 using RiskConfiguration = CalviNor.RiskManagement.Domain.Configuration;
 using UtilsConfiguration = CalviNor.Utils.Configuration;
@@ -76,10 +76,10 @@ namespace Risk.Tests
         [Fact]
         public void AreasComeFromAShapefileAndOutdoorsFromTheirFileWithTheAreasHoldingThem()
         {
-            string folder = Data.NewFolder();
+            string folder = Temp.Folder();
             Assert.True(RiskManagementDeploy.LoadAreasFromShapeFile(Data.WriteShapefile(folder, Tuple.Create("Alvito", Data.Square(200, 0)), Tuple.Create("Cuba", Data.Square(210, 0))),
                 GeoReferenceBase.GeoReferenceBaseTypes.CountyLimits));
-            Assert.True(RiskManagementDeploy.LoadAreasFromShapeFile(Data.WriteShapefile(Data.NewFolder(), Tuple.Create("Beja", Data.Square(205, 0))),
+            Assert.True(RiskManagementDeploy.LoadAreasFromShapeFile(Data.WriteShapefile(Temp.Folder(), Tuple.Create("Beja", Data.Square(205, 0))),
                 GeoReferenceBase.GeoReferenceBaseTypes.DistrictLimits));
             Assert.False(RiskManagementDeploy.LoadAreasFromShapeFile(Path.Combine(folder, "none.shp"), GeoReferenceBase.GeoReferenceBaseTypes.CountyLimits));
             File.WriteAllText(Path.Combine(RiskConfiguration.CurrentConfiguration.PathToMapData, "Outdoors.txt"),
@@ -98,7 +98,7 @@ namespace Risk.Tests
         [Fact]
         public void CheckOutdoorsInopJobMarksSilentOutdoorsAndReportsThemByMailAndSms()
         {
-            string maildir = Path.Combine(Data.NewFolder(), "mail");
+            string maildir = Path.Combine(Temp.Folder(), "mail");
             using (var smtp = new LocalServer("aiosmtpd", "-n -l localhost:{0} -c aiosmtpd.handlers.Mailbox " + maildir))
             {
                 var mail = UtilsConfiguration.CurrentConfiguration;

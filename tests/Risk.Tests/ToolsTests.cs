@@ -1,32 +1,21 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using CalviNor.GeographicFeatures.UI;
 using CalviNor.LogicalTests.UI;
 using CalviNor.RiskManagement.UI;
-using PT.FrameworkIntegration.UI.Forms;
 using PT.FrameworkIntegration.UI.Interfaces;
+using Tests.Common;
 using Xunit;
 
 namespace Risk.Tests
 {
-    public class StudioForm : GenericMainForm
-    {
-        public IList<IPlugInTool> Tools { get { return toolList; } }
-
-        public void LoadTools()
-        {
-            LoadToolPlugins("Tests", null, null, new List<StudioPlugin>(), new List<string>());
-        }
-    }
-
     [Collection("Database")]
     public class ToolsTests
     {
         [Fact]
         public void StudioFindsEachToolAndTheToolOpensItsForm()
         {
-            using (var studio = new StudioForm())
+            using (var studio = new ToolHost())
             {
                 studio.LoadTools();
                 var tools = new IPlugInTool[] { studio.Tools.OfType<LogicalTestsTool>().Single(), studio.Tools.OfType<GeoReferenceBaseImportTool>().Single(), studio.Tools.OfType<RiskNotificationTool>().Single() };

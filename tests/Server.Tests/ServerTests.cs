@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -15,6 +14,7 @@ using CalviNor.BDManager;
 using CalviNor.Generic.UI.Controls;
 using CalviNor.Server;
 using Newtonsoft.Json.Linq;
+using Tests.Common;
 using Xunit;
 
 namespace Server.Tests
@@ -30,11 +30,7 @@ namespace Server.Tests
 
         public ServerFixture()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-
+            int port = LocalServer.FreePort();
             string folder = AppDomain.CurrentDomain.BaseDirectory;
             string configFile = Path.Combine(folder, "CalviNor.Server.exe.config");
             XDocument config = XDocument.Load(configFile);
@@ -144,7 +140,7 @@ namespace Server.Tests
         public void CheckDbCreatesAMissingDatabaseThroughTheSetupDialog()
         {
             string saved = BDManagerBaseClassNH.ConnectionString;
-            BDManagerBaseClassNH.ConnectionString = DatabaseFixture.Server + "server_checkdb_" + Guid.NewGuid().ToString("N");
+            BDManagerBaseClassNH.ConnectionString = TestDatabase.Server + "server_checkdb_" + Guid.NewGuid().ToString("N");
             var timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
@@ -165,7 +161,7 @@ namespace Server.Tests
             finally
             {
                 timer.Dispose();
-                DatabaseFixture.Drop(BDManagerBaseClassNH.ConnectionString);
+                TestDatabase.Drop(BDManagerBaseClassNH.ConnectionString);
                 BDManagerBaseClassNH.ConnectionString = saved;
             }
         }

@@ -7,6 +7,7 @@ using CalviNor.Plugins.Server.SMSSendAndReceiver;
 using CalviNor.Utils;
 using PT.FrameworkIntegration.DAL;
 using Quartz;
+using Tests.Common;
 using Xunit;
 
 namespace Server.Tests
@@ -39,13 +40,6 @@ namespace Server.Tests
     public class SmsTests : IClassFixture<SmsFixture>
     {
         private readonly string modem;
-
-        private class Context : IJobExecutionContext
-        {
-            public IJobDetail JobDetail { get; set; }
-            public DateTimeOffset? FireTimeUtc { get; set; }
-            public DateTimeOffset? NextFireTimeUtc { get; set; }
-        }
 
         public SmsTests(SmsFixture fixture)
         {
@@ -98,9 +92,9 @@ namespace Server.Tests
             IJobDetail job = JobBuilder.Create<SMSSendAndReceiverJob>().Build();
             job.JobDataMap["Progress"] = new Progress<Tuple<int, string>>(p => { });
 
-            new SMSSendAndReceiverJob().Execute(new Context { JobDetail = job });
+            new SMSSendAndReceiverJob().Execute(new JobContext { JobDetail = job });
             Assert.Equal(SMSMessage.SMSMessageTypes.MessageToSend, Read("unsent").SMSMessageType);
-            new SMSSendAndReceiverJob().Execute(new Context { JobDetail = job });
+            new SMSSendAndReceiverJob().Execute(new JobContext { JobDetail = job });
             SMSMessage sms = Read("unsent");
             Assert.Equal(SMSMessage.SMSMessageTypes.MessageSendError, sms.SMSMessageType);
             Assert.Equal(2, sms.SMSSendTryNumber);

@@ -42,7 +42,7 @@ namespace Shared.Tests
             Assert.Equal(Values(ts), Values(read));
             var station = TimeSeriesHandler.GetStationFromASCIIFile(file);
             Assert.Equal(ts.ToString(), station.Name);
-            Assert.Equal(-9, station.Longitude);
+            Assert.Equal(new[] { -9.0, 38 }, new[] { station.Longitude, station.Latitude });
         }
 
         [Fact]
@@ -129,7 +129,9 @@ namespace Shared.Tests
             var xml = FileTests.Temp(".xml");
 
             Assert.True(GeometryConverter.ConvertPolyonToNamedGeometry(polygons, xml));
-            Assert.Equal(6, NamedGeometryCollection.Load(xml).NamedGeometries.Single().Geometry.Area);
+            var polygon = NamedGeometryCollection.Load(xml).NamedGeometries.Single();
+            Assert.Equal("Polygon_1", polygon.Name);
+            Assert.Equal(6, polygon.Geometry.Area);
             Assert.False(GeometryConverter.ConvertNamedGeometryToPoints(FileTests.Temp(".xml"), FileTests.Temp(".xyz")));
         }
 

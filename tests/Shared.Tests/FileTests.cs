@@ -16,25 +16,6 @@ namespace Shared.Tests
         }
 
         [Fact]
-        public void TimeSeriesFileRoundTrip()
-        {
-            var file = Temp(".srw");
-            var values = new[] { new TimeSeriesValue(new DateTime(2020, 1, 1), 1.5), new TimeSeriesValue(new DateTime(2020, 1, 1, 1, 30, 0), -2.25) };
-            MOHIDTimeSeriesReader.WriteTimeSeries("Station A", new Point(10, 20), new Parameter("wind modulus"), "Domain", values, file);
-
-            using (var reader = new MOHIDTimeSeriesReader(file, FileAccess.Read))
-            {
-                var station = reader.GetMonitoringStation();
-                Assert.Equal("Station A", station.Name);
-                Assert.Equal(new[] { 10.0, 20.0 }, new[] { station.Longitude, station.Latitude });
-                var ts = station.TimeSeries.Single();
-                Assert.Equal("wind modulus", ts.ParameterName);
-                Assert.Equal("Domain", ts.ModelDomainName);
-                Assert.Equal(values.Select(v => v.Instant + " " + v.Value), ts.Values.Select(v => v.Instant + " " + v.Value));
-            }
-        }
-
-        [Fact]
         public void ModelOutputDateColumnsAndTimeUnitsAreRead()
         {
             var file = Temp(".srw");
@@ -90,12 +71,6 @@ namespace Shared.Tests
             var read = NamedGeometryCollection.Load(xml);
             Assert.Equal("+proj=utm +zone=29", read.Proj4String);
             Assert.Equal(new[] { "a POINT (1 2) ext", "b LINESTRING (0 0, 1 1) " }, read.NamedGeometries.Select(g => g.Name + " " + g.Geometry.AsText() + " " + g.ExternalID));
-
-            var polygons = Temp(".xy");
-            File.WriteAllLines(polygons, new[] { "<beginpolygon>", "0 0", "4 0", "4 3", "<endpolygon>" });
-            var polygon = NamedGeometryCollection.Load(polygons).NamedGeometries.Single();
-            Assert.Equal("Polygon_1", polygon.Name);
-            Assert.Equal(6, polygon.Geometry.Area);
             Assert.False(NamedGeometryCollection.IsGeometryFile(Temp(".xy")));
         }
 

@@ -4,8 +4,8 @@ using CalviNor.BDManager;
 using CalviNor.Shared.DAL;
 using CalviNor.Shared.Domain;
 using NetTopologySuite.Geometries;
-using Npgsql;
 using PT.FrameworkIntegration.DAL;
+using Tests.Common;
 using Xunit;
 
 // The HDF5 library is not thread-safe: the tests of this assembly run one at a time.
@@ -13,29 +13,11 @@ using Xunit;
 
 namespace Shared.Tests
 {
-    /// <summary>Creates a database for the tests through the manager and drops it at the end.</summary>
     public sealed class DatabaseFixture : IDisposable
     {
-        const string Server = "Host=localhost;Username=calvinor;Password=calvinor;Database=";
+        public DatabaseFixture() { TestDatabase.Create("shared_tests"); }
 
-        public DatabaseFixture()
-        {
-            BDManagerBaseClass.CompanyType = BDManagerBaseClass.CompanyTypes.calvinor;
-            BDManagerBaseClassNH.ConnectionString = Server + "shared_tests_" + Guid.NewGuid().ToString("N");
-            BDManagerBaseClassNH.CreateDatabase();
-        }
-
-        public void Dispose()
-        {
-            NpgsqlConnection.ClearAllPools();
-            var database = new NpgsqlConnectionStringBuilder(BDManagerBaseClassNH.ConnectionString).Database;
-            using (var connection = new NpgsqlConnection(Server + "postgres"))
-            using (var command = new NpgsqlCommand("drop database if exists \"" + database + "\" with (force)", connection))
-            {
-                connection.Open();
-                command.ExecuteNonQuery();
-            }
-        }
+        public void Dispose() { TestDatabase.Drop(BDManagerBaseClassNH.ConnectionString); }
     }
 
     [Collection("Shared database")]

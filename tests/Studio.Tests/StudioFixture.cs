@@ -4,8 +4,7 @@ using System.IO;
 using CalviNor.BDManager;
 using CalviNor.Utils;
 using MOHID.Studio.Business;
-using Npgsql;
-using PT.FrameworkIntegration.DAL;
+using Tests.Common;
 using Xunit;
 
 namespace Studio.Tests
@@ -16,28 +15,18 @@ namespace Studio.Tests
     /// </summary>
     public sealed class StudioFixture : IDisposable
     {
-        public const string Server = "Host=localhost;Username=calvinor;Password=calvinor;Database=";
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "StudioTests_" + Guid.NewGuid().ToString("N"));
 
         public StudioFixture()
         {
             ConfigurationBase.ApplicationDataFolder = Folder;
-            BDManagerBaseClass.CompanyType = BDManagerBaseClass.CompanyTypes.calvinor;
-            BDManagerBaseClassNH.ConnectionString = Server + "studio_tests_" + Guid.NewGuid().ToString("N");
-            BDManagerBaseClassNH.CreateDatabase();
+            TestDatabase.Create("studio_tests");
             SolutionHandler.LoadInstalledModels(null, new List<string>());
         }
 
         public void Dispose()
         {
-            NpgsqlConnection.ClearAllPools();
-            var database = new NpgsqlConnectionStringBuilder(BDManagerBaseClassNH.ConnectionString).Database;
-            using (var connection = new NpgsqlConnection(Server + "postgres"))
-            using (var command = new NpgsqlCommand("drop database if exists \"" + database + "\" with (force)", connection))
-            {
-                connection.Open();
-                command.ExecuteNonQuery();
-            }
+            TestDatabase.Drop(BDManagerBaseClassNH.ConnectionString);
             Directory.Delete(Folder, true);
         }
     }

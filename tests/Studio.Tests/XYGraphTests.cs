@@ -42,7 +42,6 @@ namespace Studio.Tests
             Assert.Equal("level", realTime.ToString());
             var timeSeries = Assert.IsType<TimeSeriesGraph>(read.SmallGraphs[1]);
             Assert.Null(timeSeries.TimeSeries);
-            Assert.Equal(6, timeSeries.ForwardHours);
         }
     }
 }

@@ -1,6 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using CalviNor.GIS.LayerManager;
 using MOHID.Studio.Business;
@@ -8,6 +11,7 @@ using MOHID.Studio.DAL;
 using MOHID.Studio.Domain;
 using MOHID.Studio.UI;
 using MOHID.Studio.UI.ModuleProperties;
+using MOHID.Studio.UI.ProjectManagement;
 using MOHID.UI.Studio;
 using PT.FrameworkIntegration.DAL;
 using WeifenLuo.WinFormsUI.Docking;
@@ -29,7 +33,6 @@ namespace StudioUI.Tests
         public void Explorer_CreatesADomainAndASimulationOfTheOpenSolution()
         {
             string root = Path.Combine(fixture.Folder, "Estuary");
-            Directory.CreateDirectory(root);
             var layerManager = new LayerManager();
             ModulePropertiesManager.Instance.DockPanel = new DockPanel();
             using (var explorer = new ExplorerWindow())
@@ -64,7 +67,7 @@ namespace StudioUI.Tests
                 Assert.Empty(tree.Nodes);
             }
         }
-    
+
         [Fact]
         public void Explorer_RunsTheSelectedSimulationInsideTheStudio()
         {
@@ -99,6 +102,83 @@ namespace StudioUI.Tests
                 Assert.True(File.Exists(Path.Combine(fixture.Folder, "Lagoon", "res", "Hydrodynamic_1.fin")));
                 WorkSpaceManager.Instance.CloseWorkSpaceWithoutSaving(layerManager);
             }
+        }
+
+        [Fact]
+        public void Explorer_CopiesAModuleFileIntoAnotherSimulationAndComparesThemOnPaste()
+        {
+            var layerManager = new LayerManager();
+            ModulePropertiesManager.Instance.DockPanel = new DockPanel();
+            ModuleInSimulation source, target;
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var solution = SolutionHandler.CreateNewSolution(scope, "Ria");
+                var project = new Project { Name = "Ria", RootDirectory = Path.Combine(fixture.Folder, "Ria"), Model = SolutionHandler.GetNumericalModelFromDB("Mohid Water") };
+                SolutionHandler.CreateProjectDirectories(project);
+                SolutionHandler.InsertProjectIntoSolution(scope, solution, project);
+                source = SolutionHandler.CreateSimulation_v2(scope, project, null).Modules.First();
+                target = SolutionHandler.CreateSimulation_v2(scope, project, null).Modules.Single(m => m.ModuleName == source.ModuleName);
+            }
+            File.WriteAllText(source.DataFileName, "! Copied" + Environment.NewLine);
+            using (var explorer = new ExplorerWindow())
+            {
+                Assert.NotEqual(IntPtr.Zero, explorer.Handle);
+                WorkSpaceManager.Instance.CreateNewWorkSpace("Copy", layerManager);
+                WorkSpaceManager.Instance.SetActiveSolution("Ria");
+                var tree = Field<TreeView>(explorer, "treeView1");
+                var simulations = tree.Nodes[0].Nodes[0].Nodes.OfType<SimulationTreeNode>().ToList();
+                Assert.NotEqual(IntPtr.Zero, Field<DataGridView>(explorer, "fileViewKryptonDataGridView").Handle);
+                tree.SelectedNode = simulations[0];
+                StudioUIFixture.Answer(explorer.CopyCurrentDataFiles, dlg =>
+                {
+                    Field<TreeView>(dlg, "treeView2").Nodes[0].Nodes[0].Nodes[1].Checked = true;
+                    dlg.BeginInvoke((Action)(() => StudioUIFixture.Click(dlg, "Copy")));
+                }, copy => StudioUIFixture.Click(copy, "Yes"), close => StudioUIFixture.Click(close, "Yes"));
+                Assert.Equal("! Copied", File.ReadAllText(target.DataFileName).Trim('\uFEFF', '\r', '\n'));
+
+                tree.SelectedNode = simulations[1];
+                IList<CompareResults> results = null;
+                StudioUIFixture.Answer(explorer.PasteCurrentDataFiles, dlg =>
+                {
+                    var other = Field<TreeView>(dlg, "treeView2");
+                    other.SelectedNode = other.Nodes[0].Nodes[0].Nodes[0];
+                    StudioUIFixture.Click(dlg, "Compare");
+                    results = (IList<CompareResults>)Field<BindingSource>(dlg, "compareResultsBindingSource").DataSource;
+                    dlg.Close();
+                });
+                Assert.Equal("Files are equal", results.Single(r => r.ModuleName == source.ModuleName).ResultString);
+                WorkSpaceManager.Instance.CloseWorkSpaceWithoutSaving(layerManager);
+            }
+        }
+
+        [Fact]
+        public void Explorer_OpensTheSolutionOfALoadedWorkspace()
+        {
+            var layerManager = new LayerManager();
+            ModulePropertiesManager.Instance.DockPanel = new DockPanel();
+            var manager = WorkSpaceManager.Instance;
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                SolutionHandler.CreateNewSolution(scope, "Harbour");
+            manager.CreateNewWorkSpace("Harbour", layerManager);
+            manager.SetActiveSolution("Harbour");
+            manager.SaveCurrentWorkSpace(layerManager);
+            manager.CloseWorkSpaceWithoutSaving(layerManager);
+            WorkSpace workSpace;
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+                workSpace = new StudioDAL(scope).WorkSpace.GetByName("Harbour");
+            using (var explorer = new ExplorerWindow())
+            {
+                Assert.NotEqual(IntPtr.Zero, explorer.Handle);
+                Assert.Equal("", manager.LoadWorkSpace(workSpace, layerManager, explorer, new Progress<Tuple<int, string>>(), CancellationToken.None));
+                Assert.Equal("Harbour", manager.CurrentSolution.SolutionName);
+                Assert.IsType<SolutionTreeNode>(explorer.CurrentNode);
+                manager.CloseWorkSpaceWithoutSaving(layerManager);
+            }
+        }
+
+        private static T Field<T>(object form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
         }
     }
 }

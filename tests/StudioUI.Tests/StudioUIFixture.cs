@@ -6,8 +6,8 @@ using System.Windows.Forms;
 using CalviNor.BDManager;
 using CalviNor.Utils;
 using MOHID.Studio.Business;
-using Npgsql;
 using PT.FrameworkIntegration.DAL;
+using Tests.Common;
 using Xunit;
 
 namespace StudioUI.Tests
@@ -18,15 +18,12 @@ namespace StudioUI.Tests
     /// </summary>
     public sealed class StudioUIFixture : IDisposable
     {
-        public const string Server = "Host=localhost;Username=calvinor;Password=calvinor;Database=";
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "StudioUITests_" + Guid.NewGuid().ToString("N"));
 
         public StudioUIFixture()
         {
             ConfigurationBase.ApplicationDataFolder = Folder;
-            BDManagerBaseClass.CompanyType = BDManagerBaseClass.CompanyTypes.ActionTelnovio;
-            BDManagerBaseClassNH.ConnectionString = Server + "studioui_tests_" + Guid.NewGuid().ToString("N");
-            BDManagerBaseClassNH.CreateDatabase();
+            TestDatabase.Create("studioui_tests", BDManagerBaseClass.CompanyTypes.ActionTelnovio);
             if (SolutionHandler.InstalledModels.Count == 0)
                 SolutionHandler.LoadInstalledModels(null, new List<string>());
         }
@@ -53,24 +50,12 @@ namespace StudioUI.Tests
         /// <summary>Clicks the button of the form (or of its children) with this text.</summary>
         public static void Click(Control form, string text)
         {
-            Descendants(form).OfType<Button>().First(b => b.Text.Replace("&", "") == text && b.Visible).PerformClick();
-        }
-
-        public static IEnumerable<Control> Descendants(Control control)
-        {
-            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+            Forms.Descendants(form).OfType<Button>().First(b => b.Text.Replace("&", "") == text && b.Visible).PerformClick();
         }
 
         public void Dispose()
         {
-            NpgsqlConnection.ClearAllPools();
-            var database = new NpgsqlConnectionStringBuilder(BDManagerBaseClassNH.ConnectionString).Database;
-            using (var connection = new NpgsqlConnection(Server + "postgres"))
-            using (var command = new NpgsqlCommand("drop database if exists \"" + database + "\" with (force)", connection))
-            {
-                connection.Open();
-                command.ExecuteNonQuery();
-            }
+            TestDatabase.Drop(BDManagerBaseClassNH.ConnectionString);
             try { Directory.Delete(Folder, true); } catch (IOException) { }
         }
     }

@@ -9,6 +9,7 @@ using MOHID.Studio.UI.Tools;
 using PT.FrameworkIntegration.UI.Forms;
 using SharpMap.Data.Providers;
 using SharpMap.Layers;
+using Tests.Common;
 using Xunit;
 
 namespace StudioUI.Tests
@@ -53,7 +54,7 @@ namespace StudioUI.Tests
                 Assert.Equal(file, layerManager.GetLayerByName("Bay").FileName);
             }
         }
-    
+
         [Fact]
         public void SnirhTool_ShowsTheStationsOfTheCheckedTypesFromTheStationFiles()
         {
@@ -79,27 +80,19 @@ namespace StudioUI.Tests
                 Assert.Equal("Beja", stations.Single().Name);
             }
         }
-    
+
         [Fact]
         public void ShapeToGridData_GivesEachCellTheMappedValueOfTheFeatureAtItsCentre()
         {
             string basePath = Path.Combine(fixture.Folder, "LandUse"), gridDataFile = Path.Combine(fixture.Folder, "LandUse.dat");
-            var factory = NetTopologySuite.Geometries.GeometryFactory.Default;
-            var forest = factory.CreatePolygon(new[] { new GeoAPI.Geometries.Coordinate(0, 0), new GeoAPI.Geometries.Coordinate(2, 0), new GeoAPI.Geometries.Coordinate(2, 4), new GeoAPI.Geometries.Coordinate(0, 4), new GeoAPI.Geometries.Coordinate(0, 0) });
-            new NetTopologySuite.IO.ShapefileWriter(factory).Write(basePath, factory.CreateGeometryCollection(new GeoAPI.Geometries.IGeometry[] { forest }));
-            var header = new NetTopologySuite.IO.DbaseFileHeader { NumRecords = 1 };
-            header.AddColumn("Use", 'C', 10, 0);
-            var dbf = new NetTopologySuite.IO.DbaseFileWriter(basePath + ".dbf");
-            dbf.Write(header);
-            dbf.Write(new[] { "forest" });
-            dbf.Close();
+            string shapefile = Shapefile.Write(basePath, "Use", new[] { "forest" }, Shapefile.Box(0, 0, 2, 4));
             var depths = new GridData(Grid.BuildConstantGrid(0, 0, 0, 1, 1, 4, 4, 1, LayerManager.WGS84_Proj4String));
             for (int i = 0; i < 4; i++)
                 for (int j = 0; j < 4; j++)
                     depths.Mapping[i, j] = j < 3;
             depths.SaveAs(gridDataFile);
 
-            var result = MOHID.Studio.Business.ShapefileHandler.ShapeFileToGridData(gridDataFile, basePath + ".shp", 0,
+            var result = MOHID.Studio.Business.ShapefileHandler.ShapeFileToGridData(gridDataFile, shapefile, 0,
                 new[] { new MOHID.Studio.Domain.ShapeFileMapping("forest", 5) }, 1, new System.ComponentModel.BackgroundWorker { WorkerReportsProgress = true });
 
             Assert.Equal(new double[] { 5, 5, 1, depths.FillValue }, new[] { 0, 1, 2, 3 }.Select(j => result.Mapping[0, j] ? result.Values[0, j] : depths.FillValue));

@@ -1,9 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using CalviNor.Utils;
 using CalviNor.Utils.NetCDF;
-using HDF5DotNet;
 using Xunit;
 
 // The HDF5 library is not thread-safe: the tests of this assembly run one at a time.
@@ -46,15 +46,7 @@ namespace Utils.Tests
                 Assert.True(is3D);
                 Assert.Equal(4, layers);
 
-                H5GroupId time = H5G.open(reader.FileId, "/Time");
-                Assert.Equal(1, H5G.getNumObjects(time));
-                string name = H5L.getNameByIndex(time, "/Time", H5IndexType.NAME, H5IterationOrder.INCREASING, 0);
-                var values = new float[6];
-                H5DataSetId dataSet = H5D.open(time, name);
-                H5D.read(dataSet, new H5DataTypeId(H5T.H5Type.NATIVE_FLOAT), new H5Array<float>(values));
-                H5D.close(dataSet);
-                H5G.close(time);
-                Assert.Equal(instant, TimeFunctions.MohidToDotNetTime(values));
+                Assert.Equal(instant, TimeFunctions.MohidToDotNetTime(reader.ReadDataSet1D_D("/Time/Time_00001").Select(v => (float)v).ToArray()));
             }
             File.Delete(file);
         }

@@ -60,13 +60,22 @@ public abstract class DataGridLayer : DatasetLayer
 
     public abstract override string GetDescription();
 
-    public abstract long GetTotalMemoryUsageBytes();
+    public virtual long GetTotalMemoryUsageBytes()
+    {
+        return GetDataMemoryUsageBytes() + GetGeometryMemoryUsageBytes() + GetTextureMemoryUsageBytes();
+    }
 
     public abstract long GetTextureMemoryUsageBytes();
 
     public abstract long GetGeometryMemoryUsageBytes();
 
-    public abstract long GetDataMemoryUsageBytes();
+    /// <summary>
+    /// Four bytes per cell of every product grid.
+    /// </summary>
+    public virtual long GetDataMemoryUsageBytes()
+    {
+        return Data == null ? 0 : Data.Sum(x => (long)x.Length * sizeof(float));
+    }
 
     public abstract override void Dispose();
 }

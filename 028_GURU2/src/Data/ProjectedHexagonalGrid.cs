@@ -862,11 +862,6 @@ namespace GURU2.Data
             Dispose(false);
         }
         #endregion
-        public override long GetTotalMemoryUsageBytes()
-        {
-            return GetDataMemoryUsageBytes() + GetGeometryMemoryUsageBytes() + GetTextureMemoryUsageBytes();
-        }
-
         public override long GetGeometryMemoryUsageBytes()
         {
             return vbo == null ? 0 : vbo.GetMemoryUsageBytes();
@@ -878,14 +873,6 @@ namespace GURU2.Data
             foreach (TextureObject2D I in this.TextureData)
                 Value += I.GetMemoryUsageBytes();
             return Value;
-        }
-
-        /// <summary>
-        /// Four bytes per cell of every product grid.
-        /// </summary>
-        public override long GetDataMemoryUsageBytes()
-        {
-            return Data == null ? 0 : Data.Sum(x => (long)x.Length * sizeof(float));
         }
     }
 }
