@@ -449,7 +449,7 @@ namespace CalviNor.Shared.Business
             {
                 // SingleOrDefault throws if more than one dataset matches the same instant and
                 // parameter.
-                var _hdfDataset = hdfFile.HDFDataSets.SingleOrDefault(f => f.DataSetInstant == instant && f.Parameter == parameter);
+                var _hdfDataset = hdfFile.HDFDataSets.SingleOrDefault(f => f.DataSetInstant == instant && f.Parameter.Name == parameter.Name);
 
                 if (_hdfDataset != null)
                     _gridData = hdfFile.GetGridData(_hdfDataset.FullDataSetPath, hdfFile.MappingElements[0], hdfFile.NumberOfLayers);

@@ -87,6 +87,24 @@ namespace Shared.Tests
         }
 
         [Fact]
+        public void GridOfAnHDFFileIsFoundForTheStoredParameterAtTheInstant()
+        {
+            var instant = new DateTime(2023, 5, 1, 12, 0, 0);
+            var data = new GridData(Grid.BuildConstantGrid(0, 0, 0, 1, 1, 2, 2, 1, null)) { Instant = instant };
+            data.Values[1, 1] = 7;
+            string file = FileTests.Temp(".hdf5");
+            HDFFileHandler.WriteGridBasedHDFFile(file, new Parameter("salinity"), new[] { data }, data);
+
+            // The parameter is the stored one of another session, as the coastal-risk job passes it.
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var salinity = ParameterManager.Instance.CheckParameterExistenceInDb(scope, new Parameter("salinity"));
+                Assert.Equal(7, HDFFileHandler.GetGridDataFromHDFFile(file, salinity, instant).Values[1, 1]);
+                Assert.Null(HDFFileHandler.GetGridDataFromHDFFile(file, salinity, instant.AddHours(1)));
+            }
+        }
+
+        [Fact]
         public void RecentFilesAndEventsAreStored()
         {
             var manager = RecentFileManager.Instance;
