@@ -17,9 +17,6 @@ namespace CalviNor.Utils
 
         public SortableBindingList() { }
 
-        /// <summary>Binds to the list itself, so edits in the grid reach it.</summary>
-        public SortableBindingList(IList<T> list) : base(list) { }
-
         public SortableBindingList(IEnumerable<T> items) : base(items.ToList()) { }
 
         protected override bool SupportsSortingCore { get { return true; } }

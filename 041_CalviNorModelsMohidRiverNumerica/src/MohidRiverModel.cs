@@ -23,7 +23,7 @@ namespace CalviNor.Models.MohidRiver.NumericalModel
         {
             get
             {
-                return "Mohid River";
+                return "Mohid River Network";
             }
         }
 

@@ -54,7 +54,7 @@ namespace CalviNor.RiskManagement.DAL
             // Like with no MatchMode passes the string through unchanged. Callers must add any %
             // wildcards themselves, and without them this is equality.
             return base.Scope.Session.CreateCriteria(typeof(Outdoor))
-            .Add(Restrictions.Like("Descrition", description))
+            .Add(Restrictions.Like("Description", description))
             .List<Outdoor>();
         }
         /// <summary>

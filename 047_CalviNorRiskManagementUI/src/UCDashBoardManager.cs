@@ -117,10 +117,11 @@ namespace CalviNor.RiskManagement.UI
         {
             UCDashBoard dash = null;
 
-            // Only the first panel whose area matches by == is removed.
+            // Only the first panel whose area matches is removed; areas match by ID, because
+            // the panels hold copies loaded in other sessions.
             foreach (UCDashBoard ucd in ucDashBoards)
             {
-                if (ucd.AreaAtRisk == aar)
+                if (ucd.AreaAtRisk.Equals(aar))
                 {
                     dash = ucd; break;
                 }

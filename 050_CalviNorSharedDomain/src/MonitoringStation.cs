@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Serialization;
 using GeoAPI.Geometries;
 using NetTopologySuite.Geometries;
 using NHibernate.Mapping.Attributes;
@@ -45,6 +46,8 @@ namespace CalviNor.Shared.Domain
         [Property]
         public virtual MonitoringStationTypes StationType { get; set; }
 
+        // The REST answers carry Latitude and Longitude instead of the geometry.
+        [IgnoreDataMember]
         [Property(Type = "PT.FrameworkIntegration.DAL.GeometryWKTMapper, PT.FrameworkIntegration.DAL")]
         public virtual IGeometry Location { get; set; }
 
@@ -82,6 +85,7 @@ namespace CalviNor.Shared.Domain
             Location = location;
         }
 
+        [IgnoreDataMember]
         public virtual IGeometry Geometry
         {
             get { return Location; }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Serialization;
 using CalviNor.Shared.Domain.Properties;
 using GeoAPI.Geometries;
 using NHibernate.Mapping.Attributes;
@@ -42,6 +43,8 @@ namespace CalviNor.Shared.Domain
         [ManyToOne(Column = "PARAMETER_ID")]
         public virtual Parameter Parameter { get; set; }
 
+        // Left out of the REST answers, which carry MonitoringStationName: the station lists its series.
+        [IgnoreDataMember]
         [ManyToOne(Column = "MONITORINGSTATION_ID")]
         public virtual MonitoringStation MonitoringStation { get; set; }
 
@@ -57,6 +60,8 @@ namespace CalviNor.Shared.Domain
         [Property]
         public virtual string ModelDomainName { get; set; }
 
+        // The REST answers carry Latitude and Longitude instead of the geometry.
+        [IgnoreDataMember]
         [Property(Type = "PT.FrameworkIntegration.DAL.GeometryWKTMapper, PT.FrameworkIntegration.DAL")]
         public virtual IGeometry Location { get; set; }
 
@@ -145,11 +150,14 @@ namespace CalviNor.Shared.Domain
             get { return Location == null ? 0 : Location.Coordinate.X; }
         }
 
+        /// <summary>The first instant of the values; a query reads it from the stored values.</summary>
+        [Property(Formula = "(select min(v.Instant) from TimeSeriesValue v where v.TIMESERIES_ID = ID)", Access = "readonly")]
         public virtual DateTime? StartInstant
         {
             get { return Values.Count == 0 ? (DateTime?)null : Values.Min(v => v.Instant); }
         }
 
+        [Property(Formula = "(select max(v.Instant) from TimeSeriesValue v where v.TIMESERIES_ID = ID)", Access = "readonly")]
         public virtual DateTime? EndInstant
         {
             get { return Values.Count == 0 ? (DateTime?)null : Values.Max(v => v.Instant); }

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using NHibernate.Mapping.Attributes;
 
 namespace CalviNor.Shared.Domain
@@ -20,6 +21,8 @@ namespace CalviNor.Shared.Domain
         [Property]
         public virtual double Value { get; set; }
 
+        // Left out of the REST answers: the series lists its values.
+        [IgnoreDataMember]
         [ManyToOne(Column = "TIMESERIES_ID")]
         public virtual TimeSeries TimeSeries { get; set; }
 

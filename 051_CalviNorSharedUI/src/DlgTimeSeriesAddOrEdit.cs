@@ -267,7 +267,7 @@ namespace CalviNor.Shared.UI
             TimeSeriesValue timeSeriesValue = new TimeSeriesValue(DateTimeManager.Instance.PreviousFullMinute, 0);
             domainObjectOV.BusinessObject.AddSeriesValue(timeSeriesValue);
             // The value goes both into the domain list and into the current binding list, which
-            // wraps that domain list. Position then selects the last row, assuming the grid order
+            // is a copy of that domain list. Position then selects the last row, assuming the grid order
             // matches Values.
             timeSeriesValueBindingSource.Add(timeSeriesValue);
             timeSeriesValueBindingSource.Position = domainObjectOV.BusinessObject.Values.Count - 1;

@@ -894,13 +894,13 @@ namespace MOHID.Studio.Business
             // The modues must in the same order they apear in mohid studio
             var modules = new List<INumericalModule>();
             modules.Add(GetModuleByName(model, "Model"));
-            modules.Add(GetModuleByName(model, "DrainageNetwork"));
+            modules.Add(GetModuleByName(model, "Drainage Network"));
             modules.Add(GetModuleByName(model, "Atmosphere"));
             modules.Add(GetModuleByName(model, "Discharges"));
             modules.Add(GetModuleByName(model, "WaterQuality"));
             modules.Add(GetModuleByName(model, "Benthos"));
-            modules.Add(GetModuleByName(model, "BenthicCeQualW2"));
-            modules.Add(GetModuleByName(model, "CEQUALW2"));
+            modules.Add(GetModuleByName(model, "BenthicCEQUALW2"));
+            modules.Add(GetModuleByName(model, "CeQualW2"));
 
             {
                 var readingLimits = ed.GetReadingLimits();
@@ -1588,7 +1588,7 @@ namespace MOHID.Studio.Business
                         model.DefaultExecutable = MOHID.Studio.Configuration.Configuration.CurrentConfiguration.MohidWater;
                     else if (model.Name == "Mohid Land")
                         model.DefaultExecutable = MOHID.Studio.Configuration.Configuration.CurrentConfiguration.MohidLand;
-                    else if (model.Name == "Mohid River")
+                    else if (model.Name == "Mohid River Network")
                         model.DefaultExecutable = MOHID.Studio.Configuration.Configuration.CurrentConfiguration.MohidRiver;
                     model.SaveConfiguration(configPath);
                 }

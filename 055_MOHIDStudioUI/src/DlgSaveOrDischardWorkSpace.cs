@@ -41,6 +41,7 @@ namespace MOHID.Studio.UI
         {
             InitializeComponent();
             this.exitMode = exitMode;
+            WorkSpace = workspace;
         }
 
         private void DlgSaveOrDischardWorkSpace_Load(object sender, EventArgs e)

@@ -66,6 +66,8 @@ namespace NHibernate.Mapping.Attributes
         public int Length { get; set; }
         public bool NotNull { get; set; }
         public bool Unique { get; set; }
+        public string Formula { get; set; }
+        public string Access { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, AllowMultiple = false)]

@@ -124,6 +124,8 @@ namespace NHibernate.Mapping.Attributes
                 if (p.Length > 0) Attr(w, "length", p.Length);
                 if (p.NotNull) Attr(w, "not-null", true);
                 if (p.Unique) Attr(w, "unique", true);
+                Attr(w, "formula", p.Formula);
+                Attr(w, "access", p.Access);
                 w.WriteEndElement();
             }
             foreach (var m in members)

@@ -1,6 +1,7 @@
 // Stand-in for ASP.NET Web API SelfHost: HttpSelfHostServer listens with HttpListener on the port and path of the
 // configuration's base address (on every host name, as the real one does by default) and hands each request to the
 // Web API pipeline of its base class HttpServer (Microsoft.AspNet.WebApi.Core), then writes the answer back.
+using System;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -84,6 +85,14 @@ namespace System.Web.Http.SelfHost
 
                 using (HttpResponseMessage response = await SendAsync(request, CancellationToken.None))
                 {
+                    // The content is written out here, so an error in writing it answers 500.
+                    try { if (response.Content != null) await response.Content.LoadIntoBufferAsync(); }
+                    catch (Exception)
+                    {
+                        listenerResponse.StatusCode = 500;
+                        listenerResponse.Close();
+                        return;
+                    }
                     listenerResponse.StatusCode = (int)response.StatusCode;
                     listenerResponse.StatusDescription = response.ReasonPhrase;
                     foreach (var header in response.Headers)

@@ -125,8 +125,9 @@ namespace CoastalRisk.Tests
             var configuration = Configuration.CurrentConfiguration;
             configuration.ThreadSleepTimeAfterDownloadRequest = 0;
             configuration.VesselPropertiesUpdateInterval = 60;
-            Db.Save(new Vessel("OLD NAME", "ES", "263300001", Types.Cargo) { NextVesselPropertiesUpdateDateTime = stamp.AddMinutes(-1) },
-                new Vessel("LATER", "ES", "263300002", Types.Cargo) { NextVesselPropertiesUpdateDateTime = stamp.AddDays(1) });
+            var due = new Vessel("OLD NAME", "ES", "263300001", Types.Cargo) { NextVesselPropertiesUpdateDateTime = stamp.AddMinutes(-1) };
+            due.AddNewVoyage(new VehicleVoyage("SINES", null, 8, stamp.AddDays(-1)));
+            Db.Save(due, new Vessel("LATER", "ES", "263300002", Types.Cargo) { NextVesselPropertiesUpdateDateTime = stamp.AddDays(1) });
             using (var server = LocalServer.Http(Temp.Folder()))
             {
                 configuration.MarineTrafficShipDetailsUrl = server.Url + "ships/";
@@ -144,6 +145,8 @@ namespace CoastalRisk.Tests
             Assert.Equal(new[] { "NEW NAME", "PT", "9300001", "http://photos/1.jpg" }, new[] { vessel.Name, vessel.Flag, vessel.IMO, vessel.Photo });
             Assert.Equal(new[] { 2005.0, 200, 30, 50000 }, new[] { vessel.Year, vessel.Length, vessel.Breadth, vessel.DeadWeight });
             Assert.Equal(stamp.AddMinutes(60), vessel.NextVesselPropertiesUpdateDateTime);
+            // The page gives no draught, which differs from the last voyage's: a new voyage is added.
+            Assert.Equal(new[] { 8.0, 0 }, vessel.VehicleVoyages.Select(v => v.Draught));
             Assert.Equal("LATER", Stored("263300002").Name);
         }
 

@@ -24,12 +24,13 @@ namespace Desktop.Tests
         public OkTimeSeriesDialog(ISessionScope scope, TimeSeries series) : base(scope, series, false, false, CalviNorApplications.CalviNorSediments) { }
         public ComboBox Stations { get { return (ComboBox)typeof(DlgTimeSeriesAddOrEdit).GetField("monitoringStationKryptonComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this); } }
         public void Ok() { btnOK_Click(this, EventArgs.Empty); }
+        public void AddValue() { typeof(DlgTimeSeriesAddOrEdit).GetMethod("btnAdd_KryptonButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(this, new object[] { this, EventArgs.Empty }); }
     }
 
     public class TimeSeriesDialogTests : IClassFixture<DatabaseFixture>
     {
         [Fact]
-        public void OkSavesTheNewSeriesWithTheChosenStationAndCommits()
+        public void OkSavesTheNewSeriesWithTheChosenStationAndItsAddedValueOnce()
         {
             var series = new TimeSeries(new Parameter("Temperature", "Temperature"), TimeSeries.TimeSeriesTypes.Surface);
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
@@ -41,6 +42,7 @@ namespace Desktop.Tests
                 {
                     dialog.Show();
                     dialog.Stations.SelectedItem = station;
+                    dialog.AddValue();
                     dialog.Ok();
                     Assert.Equal(DialogResult.OK, dialog.DialogResult);
                 }
@@ -51,6 +53,7 @@ namespace Desktop.Tests
                 TimeSeries saved = new SharedDAL(scope).TimeSeries.GetByID(series.ID);
                 Assert.Equal("Buoy", saved.MonitoringStationName);
                 Assert.Equal("Temperature", saved.ParameterName);
+                Assert.Single(saved.Values);
             }
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using CalviNor.Comunication.DAL;
 using CalviNor.Comunication.Domain;
@@ -8,6 +9,7 @@ using CalviNor.GeographicFeatures.Domain;
 using CalviNor.RiskManagement.Business;
 using CalviNor.RiskManagement.DAL;
 using CalviNor.RiskManagement.Domain;
+using CalviNor.RiskManagement.UI;
 using PT.FrameworkIntegration.DAL;
 using Tests.Common;
 using Xunit;
@@ -70,6 +72,36 @@ namespace Risk.Tests
                 var levels = new RiskManagementDAL(scope).RiskType.GetByType(RiskType.RiskTypes.FloodRisk).RiskLevels;
                 Assert.Equal(new[] { 1, 2, 3, 4, 5 }, levels.Select(l => l.Level));
                 Assert.Equal(5, levels.Select(l => l.Name).Distinct().Count());
+            }
+        }
+
+        [Fact]
+        public void DashboardOfAnAreaIsRemovedByTheAreaLoadedInAnotherSession()
+        {
+            AreaAtRisk area;
+            RiskManagementDeploy.SetUpFloodRisk();
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                area = new AreaAtRisk(SaveArea(scope, "Moura", "0211", GeoReferenceBase.GeoReferenceBaseTypes.CountyLimits, 130), new RiskManagementDAL(scope).RiskType.GetByType(RiskType.RiskTypes.FloodRisk));
+                scope.Save(area);
+            }
+            var manager = new UCDashBoardManager(true);
+            ((System.Threading.Timer)typeof(UCDashBoardManager).GetField("refreshTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(manager)).Dispose();
+            manager.AddDashboardControl(new UCDashBoard(area, manager));
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                manager.RemoveDashboardControlByAreaAtRisk(new RiskManagementDAL(scope).AreaAtRisk.GetByID(area.ID));
+
+            Assert.Empty(manager.Dashboards);
+        }
+
+        [Fact]
+        public void OutdoorsAreFoundByTheirDescription()
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                scope.Save(new Outdoor("Moura 1", "Moura castle", Data.Square(0, 0).Centroid, "+351933333333", false));
+                Assert.Equal("Moura 1", new RiskManagementDAL(scope).Outdoor.GetByDescription("Moura castle").Single().Name);
             }
         }
 

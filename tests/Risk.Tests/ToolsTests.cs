@@ -18,7 +18,7 @@ namespace Risk.Tests
             using (var studio = new ToolHost())
             {
                 studio.LoadTools();
-                var tools = new IPlugInTool[] { studio.Tools.OfType<LogicalTestsTool>().Single(), studio.Tools.OfType<GeoReferenceBaseImportTool>().Single(), studio.Tools.OfType<RiskNotificationTool>().Single() };
+                var tools = new IPlugInTool[] { studio.Tools.OfType<LogicalTestsTool>().Single(), studio.Tools.OfType<GeoReferenceBaseImportTool>().Single(), studio.Tools.OfType<GeoReferenceBaseImportFromNamedGeometryCollectionTool>().Single(), studio.Tools.OfType<RiskNotificationTool>().Single() };
 
                 foreach (var tool in tools)
                 {
@@ -30,6 +30,7 @@ namespace Risk.Tests
                 var forms = Application.OpenForms.Cast<Form>().ToList();
                 Assert.Single(forms.OfType<DlgLogicalTest>(), f => f.Visible);
                 Assert.Single(forms.OfType<DlgGeoReferenceBaseImportFromShapeFile>(), f => f.Visible);
+                Assert.Single(forms.OfType<DlgGeoReferenceBaseImportFromNamedGeometryCollection>(), f => f.Visible);
                 Assert.Single(forms.OfType<DlgSendCustomNotification>(), f => f.Visible);
                 forms.ForEach(f => f.Close());
             }

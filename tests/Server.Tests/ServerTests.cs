@@ -13,6 +13,10 @@ using System.Xml.Linq;
 using CalviNor.BDManager;
 using CalviNor.Generic.UI.Controls;
 using CalviNor.Server;
+using CalviNor.Shared.Domain;
+using MOHID.Operational.Domain;
+using NetTopologySuite.Geometries;
+using PT.FrameworkIntegration.DAL;
 using Newtonsoft.Json.Linq;
 using Tests.Common;
 using Xunit;
@@ -25,6 +29,7 @@ namespace Server.Tests
     public sealed class ServerFixture : IDisposable
     {
         private readonly DatabaseFixture database = new DatabaseFixture();
+        public string ConnectionString { get { return database.ConnectionString; } }
         private readonly Process process;
         public readonly HttpClient Client = new HttpClient();
 
@@ -131,6 +136,28 @@ namespace Server.Tests
             JArray list = JArray.Parse(server.Get("Configuration/Get"));
             HttpResponseMessage response = await server.Client.PostAsync("Configuration/Base", new StringContent(""));
             Assert.Equal(list.Single().ToString(), JObject.Parse(await response.Content.ReadAsStringAsync()).ToString());
+        }
+
+        [Fact]
+        public void OperationalTimeSeriesOfADomainAndParameterAreFoundByTheirTimeWindow()
+        {
+            var domain = new ModelDomain("Tagus", ModelDomain.ModelTypes.MohidWater);
+            var level = new Parameter("water level", "Water level");
+            var series = new TimeSeries(level, new Point(-9, 38.7), "Tagus");
+            series.AddSeriesValue(new TimeSeriesValue(new DateTime(2024, 1, 1, 0, 0, 0), 1));
+            series.AddSeriesValue(new TimeSeriesValue(new DateTime(2024, 1, 1, 6, 0, 0), 2));
+            // A named manager on the server's database, so the other test classes keep their own.
+            BDManagerBaseClass.CreateNamedBDManager("server", server.ConnectionString);
+            using (var scope = BDManagerBaseClass.Instance.NewNamedISessionScope("server"))
+            {
+                scope.Save(domain);
+                scope.Save(level);
+                scope.Save(series);
+            }
+
+            string path = "TimeSeries/getByDomainAndParameter?modelDomainId=" + domain.ID + "&parameterId=" + level.ID;
+            Assert.Single(JArray.Parse(server.Get(path + "&start=2024-01-01T03:00:00&end=2024-01-02T00:00:00")));
+            Assert.Empty(JArray.Parse(server.Get(path + "&start=2024-01-01T06:00:00&end=2024-01-02T00:00:00")));
         }
     }
 

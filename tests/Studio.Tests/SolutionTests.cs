@@ -49,7 +49,7 @@ namespace Studio.Tests
                 var loader = (BuildFolderLoader)domain.CreateInstanceFromAndUnwrap(typeof(BuildFolderLoader).Assembly.Location, typeof(BuildFolderLoader).FullName);
                 string[] models = loader.LoadInstalledModels(BDManagerBaseClassNH.ConnectionString, data);
 
-                Assert.Equal(new[] { "Mohid Land", "Mohid River", "Mohid Water" }, models.Select(m => m.Split('|')[0]).OrderBy(n => n));
+                Assert.Equal(new[] { "Mohid Land", "Mohid River Network", "Mohid Water" }, models.Select(m => m.Split('|')[0]).OrderBy(n => n));
                 Assert.Contains("Mohid Water|" + Path.Combine(build, "MohidEngine.exe"), models);
                 Assert.Contains("Mohid Land|MohidLand.exe", models);
             }
@@ -57,7 +57,7 @@ namespace Studio.Tests
             {
                 AppDomain.Unload(domain);
             }
-            Assert.True(File.Exists(Path.Combine(data, "Configurations", "Mohid River.cfg")));
+            Assert.True(File.Exists(Path.Combine(data, "Configurations", "Mohid River Network.cfg")));
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
                 Assert.Equal(3, new StudioDAL(scope).NumericalModel.GetAll().Count(m => m.ModelName.StartsWith("Mohid ")));
         }

@@ -4,6 +4,8 @@ using System.Linq;
 using System.Threading;
 using CalviNor.GIS.LayerManager;
 using CalviNor.Shared.Domain;
+using MOHID.Studio.Domain;
+using MOHID.Studio.UI;
 using MOHID.UI.Studio;
 using Xunit;
 
@@ -45,6 +47,19 @@ namespace StudioUI.Tests
             Assert.NotEmpty(manager.CreateNewWorkSpace("Coast", loaded));
             Assert.Equal("Workspace does not exits.", manager.LoadWorkSpaceByName("Nowhere", loaded, new Progress<Tuple<int, string>>(), CancellationToken.None));
             manager.CloseWorkSpaceWithoutSaving(loaded);
+        }
+
+        [Fact]
+        public void SaveOrDiscardDialog_ProposesTheNameOfTheWorkspaceBeingClosed()
+        {
+            string proposed = null;
+            using (var dlg = new DlgSaveOrDischardWorkSpace(true, new WorkSpace("Estuary work")))
+                StudioUIFixture.Answer(() => dlg.ShowDialog(), form =>
+                {
+                    proposed = ((DlgSaveOrDischardWorkSpace)form).WorkSpaceName;
+                    StudioUIFixture.Click(form, "Cancel");
+                });
+            Assert.Equal("Estuary work", proposed);
         }
     }
 }

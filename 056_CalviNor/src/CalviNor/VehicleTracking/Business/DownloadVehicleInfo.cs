@@ -250,13 +250,12 @@ namespace CalviNor.VehicleTracking.Business
                                     updateVesselWithProperties.DeadWeight = vesselView.DeadWeight;
                                 }
 
-                                // The test reads the draught from the list-query copy (vessel),
-                                // not from the reloaded entity. A new voyage is only added when a
-                                // draught above zero was already recorded and the new one differs,
-                                // so the first voyage is never created here.
+                                // A new voyage is only added when a draught above zero was
+                                // already recorded and the new one differs, so the first voyage
+                                // is never created here.
                                 if (updateVesselWithProperties.LastVoyageReceived != null &&
-                                    vessel.LastVoyageReceived.Draught > 0 && //not a new voyage.
-                                    !vessel.LastVoyageReceived.Draught.Equals(vesselView.Draught))
+                                    updateVesselWithProperties.LastVoyageReceived.Draught > 0 && //not a new voyage.
+                                    !updateVesselWithProperties.LastVoyageReceived.Draught.Equals(vesselView.Draught))
                                 {
                                     //add new voyage if new Draught
                                     updateVesselWithProperties.AddNewVoyage(new VehicleVoyage(vesselView.PortDestination, vesselView.PortDestinationETA,

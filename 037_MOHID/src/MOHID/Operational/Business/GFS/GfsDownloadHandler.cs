@@ -182,13 +182,15 @@ namespace MOHID.Operational.Business.GFS
                     downloadRetryCount++;
                 }
 
+                var downloadIncomplete = downloadHelpers.Any(x => !x.DownloadCompleted);
                 downloadHelpers.Clear();
                 downloadHelpers = null;
                 downloadInProgress = false;
 
-                // This is reached only when the loop stopped on the round cap. The whole dated
-                // folder is deleted so the converter never sees a partial set.
-                if (downloadRetryCount == numberOfIterations)
+                // This is reached only when the loop stopped on the round cap with files still
+                // missing. The whole dated folder is deleted so the converter never sees a
+                // partial set.
+                if (downloadIncomplete)
                 {
                     if (Directory.Exists(directoryName))
                         Directory.Delete(directoryName, true);
