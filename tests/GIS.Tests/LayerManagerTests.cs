@@ -2,6 +2,7 @@ using System.Drawing;
 using System.IO;
 using CalviNor.GIS.LayerManager;
 using CalviNor.GIS.LayerManager.Style;
+using SharpMap.Data;
 using SharpMap.Data.Providers;
 using SharpMap.Layers;
 using Tests.Common;
@@ -36,6 +37,20 @@ namespace GIS.Tests
             Assert.Equal(3, ((VectorLayer)back.Layer).Style.Line.Width);
             Assert.Equal(LayerManager.WGS84_Proj4String, loaded.ProjectionInfoString);
             Assert.Same(back.Layer, Assert.Single(loaded.Map.Layers));
+        }
+
+        [Fact]
+        public void ShapefileLayerAnswersTheFeaturesInAnEnvelope()
+        {
+            var layer = new VectorLayer("squares", new ShapeFile(Shapefile.Squares("A", "B", "C")));
+            var ds = new FeatureDataSet();
+
+            layer.ExecuteIntersectionQuery(new GeoAPI.Geometries.Envelope(1.5, 3.5, 0.2, 0.8), ds);
+
+            var row = (FeatureDataRow)Assert.Single(ds.Tables[0].Rows);
+            Assert.Equal(new object[] { 1u, "B" }, row.ItemArray);
+            Assert.Equal(2, row.Geometry.EnvelopeInternal.MinX);
+            Assert.False(layer.DataSource.IsOpen);
         }
     }
 }
