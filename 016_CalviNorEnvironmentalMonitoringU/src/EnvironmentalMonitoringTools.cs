@@ -12,31 +12,10 @@ namespace CalviNor.EnvironmentalMonitoring.UI
     /// A studio tool of the environmental monitoring module (page "Data Base", panel "Environmental
     /// Monitoring"); GenericMainForm.LoadToolPlugins finds each one through MEF. It opens its dialog.
     /// </summary>
-    public abstract class EnvironmentalMonitoringTool : IPlugInTool
+    public abstract class EnvironmentalMonitoringTool : DialogPlugInTool
     {
-        private readonly Func<Form> createDialog;
-
         protected EnvironmentalMonitoringTool(string toolName, string toolDescription, Image icon, Func<Form> createDialog)
-        {
-            ToolName = toolName;
-            ToolDescription = toolDescription;
-            CustomToolIcon = icon;
-            this.createDialog = createDialog;
-        }
-
-        public Image CustomToolIcon { get; private set; }
-        public string ToolGroupName { get { return "Data Base"; } }
-        public string ToolSubGroupName { get { return "Environmental Monitoring"; } }
-        public string ToolName { get; private set; }
-        public string ToolDescription { get; private set; }
-        public bool ToolActive { get { return true; } }
-        public bool ToolLicensed { get; set; }
-        public long PluginLicenseKey { get { return 0; } }
-
-        public void InitializeTool(GenericMainForm mainWindow, object layerManager, object mapControl, object explorerWindow)
-        {
-            createDialog().Show(mainWindow);
-        }
+            : base("Data Base", "Environmental Monitoring", toolName, toolDescription, icon, createDialog) { }
     }
 
     [Export(typeof(IPlugInTool))]

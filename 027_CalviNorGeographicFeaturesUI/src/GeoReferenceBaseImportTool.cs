@@ -12,44 +12,24 @@ namespace CalviNor.GeographicFeatures.UI
     /// The studio tool that imports areas from a shapefile (GenericMainForm.LoadToolPlugins finds it through MEF).
     /// </summary>
     [Export(typeof(IPlugInTool))]
-    public class GeoReferenceBaseImportTool : IPlugInTool
+    public class GeoReferenceBaseImportTool : DialogPlugInTool
     {
-        public Image CustomToolIcon { get { return Resources.Import; } }
-        public string ToolGroupName { get { return "Data Base"; } }
-        public string ToolSubGroupName { get { return "Geographic Features"; } }
-        public string ToolName { get { return "Import Areas from Shapefile"; } }
-        public string ToolDescription { get { return "Imports the features of a shapefile as areas of a type."; } }
-        public bool ToolActive { get { return true; } }
-        public bool ToolLicensed { get; set; }
-        public long PluginLicenseKey { get { return 0; } }
-
         /// <summary>
-        /// Opens the import dialog, which opens its own session scope.
+        /// The import dialog opens its own session scope.
         /// </summary>
-        public void InitializeTool(GenericMainForm mainWindow, object layerManager, object mapControl, object explorerWindow)
-        {
-            new DlgGeoReferenceBaseImportFromShapeFile(null, new List<GeoReferenceBase>()).Show(mainWindow);
-        }
+        public GeoReferenceBaseImportTool()
+            : base("Data Base", "Geographic Features", "Import Areas from Shapefile", "Imports the features of a shapefile as areas of a type.",
+                   Resources.Import, () => new DlgGeoReferenceBaseImportFromShapeFile(null, new List<GeoReferenceBase>())) { }
     }
 
     /// <summary>
     /// The studio tool that imports areas from a named geometry collection file (found through MEF like the one above).
     /// </summary>
     [Export(typeof(IPlugInTool))]
-    public class GeoReferenceBaseImportFromNamedGeometryCollectionTool : IPlugInTool
+    public class GeoReferenceBaseImportFromNamedGeometryCollectionTool : DialogPlugInTool
     {
-        public Image CustomToolIcon { get { return Resources.Import1; } }
-        public string ToolGroupName { get { return "Data Base"; } }
-        public string ToolSubGroupName { get { return "Geographic Features"; } }
-        public string ToolName { get { return "Import Areas from Named Geometries"; } }
-        public string ToolDescription { get { return "Imports the geometries of a named geometry collection file as areas of a type."; } }
-        public bool ToolActive { get { return true; } }
-        public bool ToolLicensed { get; set; }
-        public long PluginLicenseKey { get { return 0; } }
-
-        public void InitializeTool(GenericMainForm mainWindow, object layerManager, object mapControl, object explorerWindow)
-        {
-            new DlgGeoReferenceBaseImportFromNamedGeometryCollection().Show(mainWindow);
-        }
+        public GeoReferenceBaseImportFromNamedGeometryCollectionTool()
+            : base("Data Base", "Geographic Features", "Import Areas from Named Geometries", "Imports the geometries of a named geometry collection file as areas of a type.",
+                   Resources.Import1, () => new DlgGeoReferenceBaseImportFromNamedGeometryCollection()) { }
     }
 }

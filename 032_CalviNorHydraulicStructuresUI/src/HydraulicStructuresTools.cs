@@ -16,33 +16,17 @@ namespace CalviNor.HydraulicStructures.UI
     /// GenericMainForm.LoadToolPlugins finds each one through MEF. It offers the module's map layers to the
     /// layer manager and opens its dialog.
     /// </summary>
-    public abstract class HydraulicStructuresTool : IPlugInTool
+    public abstract class HydraulicStructuresTool : DialogPlugInTool
     {
-        private readonly Func<Form> createDialog;
-
         protected HydraulicStructuresTool(string toolName, string toolDescription, Image icon, Func<Form> createDialog)
-        {
-            ToolName = toolName;
-            ToolDescription = toolDescription;
-            CustomToolIcon = icon;
-            this.createDialog = createDialog;
-        }
+            : base("Data Base", "Hydraulic Structures", toolName, toolDescription, icon, createDialog) { }
 
-        public Image CustomToolIcon { get; private set; }
-        public string ToolGroupName { get { return "Data Base"; } }
-        public string ToolSubGroupName { get { return "Hydraulic Structures"; } }
-        public string ToolName { get; private set; }
-        public string ToolDescription { get; private set; }
-        public bool ToolActive { get { return true; } }
-        public bool ToolLicensed { get; set; }
-        public long PluginLicenseKey { get { return 0; } }
-
-        public void InitializeTool(GenericMainForm mainWindow, object layerManager, object mapControl, object explorerWindow)
+        public override void InitializeTool(GenericMainForm mainWindow, object layerManager, object mapControl, object explorerWindow)
         {
             var lm = layerManager as LayerManager;
             if (lm != null && !lm.AllLayersAvailable.Any(l => l.LayerActions is ReservoirBOActions))
                 BusinessObjectInitializer.InitializeLayersList(lm);
-            createDialog().Show(mainWindow);
+            base.InitializeTool(mainWindow, layerManager, mapControl, explorerWindow);
         }
     }
 

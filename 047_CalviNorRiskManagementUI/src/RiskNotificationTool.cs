@@ -11,20 +11,10 @@ namespace CalviNor.RiskManagement.UI
     /// finds it through MEF).
     /// </summary>
     [Export(typeof(IPlugInTool))]
-    public class RiskNotificationTool : IPlugInTool
+    public class RiskNotificationTool : DialogPlugInTool
     {
-        public Image CustomToolIcon { get { return Resources.PropertiesMulti; } }
-        public string ToolGroupName { get { return Resources.RiskManagementModule_InitializeModule_Risk_Management; } }
-        public string ToolSubGroupName { get { return Resources.RiskManagementModule_InitializeModule_Administration.Trim(); } }
-        public string ToolName { get { return "Send Notification"; } }
-        public string ToolDescription { get { return "Sends a message by e-mail or SMS to a person or a group."; } }
-        public bool ToolActive { get { return true; } }
-        public bool ToolLicensed { get; set; }
-        public long PluginLicenseKey { get { return 0; } }
-
-        public void InitializeTool(GenericMainForm mainWindow, object layerManager, object mapControl, object explorerWindow)
-        {
-            new DlgSendCustomNotification().Show(mainWindow);
-        }
+        public RiskNotificationTool()
+            : base(Resources.RiskManagementModule_InitializeModule_Risk_Management, Resources.RiskManagementModule_InitializeModule_Administration.Trim(),
+                   "Send Notification", "Sends a message by e-mail or SMS to a person or a group.", Resources.PropertiesMulti, () => new DlgSendCustomNotification()) { }
     }
 }

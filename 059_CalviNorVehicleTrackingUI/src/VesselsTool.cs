@@ -13,23 +13,17 @@ namespace CalviNor.VehicleTracking.UI
     /// "Vessels" map layer to the layer manager and opens the list of vessels.
     /// </summary>
     [Export(typeof(IPlugInTool))]
-    public class VesselsTool : IPlugInTool
+    public class VesselsTool : DialogPlugInTool
     {
-        public Image CustomToolIcon { get { return Resources.Vessel20; } }
-        public string ToolGroupName { get { return "Data Base"; } }
-        public string ToolSubGroupName { get { return "Vehicle Tracking"; } }
-        public string ToolName { get { return "Vessels"; } }
-        public string ToolDescription { get { return "Lists, adds, edits and removes the vessels."; } }
-        public bool ToolActive { get { return true; } }
-        public bool ToolLicensed { get; set; }
-        public long PluginLicenseKey { get { return 0; } }
+        public VesselsTool()
+            : base("Data Base", "Vehicle Tracking", "Vessels", "Lists, adds, edits and removes the vessels.", Resources.Vessel20, () => new DlgVessel()) { }
 
-        public void InitializeTool(GenericMainForm mainWindow, object layerManager, object mapControl, object explorerWindow)
+        public override void InitializeTool(GenericMainForm mainWindow, object layerManager, object mapControl, object explorerWindow)
         {
             var lm = layerManager as LayerManager;
             if (lm != null && !lm.AllLayersAvailable.Any(l => l.LayerActions is VesselPositionBOActions))
                 BusinessObjectInitializer.InitializeLayersList(lm);
-            new DlgVessel().Show(mainWindow);
+            base.InitializeTool(mainWindow, layerManager, mapControl, explorerWindow);
         }
     }
 }
