@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Linq;
 using CalviNor.GIS.LayerManager;
@@ -62,7 +61,7 @@ namespace SharpMap.Data.Providers
     /// Provides the objects of a business object layer: object IDs are their positions and each feature row holds
     /// Oid, the object's label and the object itself ("Object").
     /// </summary>
-    public class BusinessObjectProvider<T> : IProvider
+    public class BusinessObjectProvider<T> : IndexedGeometryProvider
     {
         private readonly BusinessObjectLayer<T> layer;
 
@@ -72,9 +71,10 @@ namespace SharpMap.Data.Providers
         }
 
         public IList<T> BusinessObjects { get; private set; }
-        public string ConnectionID { get { return layer.LayerName; } }
-        public bool IsOpen { get { return BusinessObjects != null; } }
-        public int SRID { get; set; }
+        public override string ConnectionID { get { return layer.LayerName; } }
+        public override bool IsOpen { get { return BusinessObjects != null; } }
+
+        protected override int Count { get { return BusinessObjects.Count; } }
 
         internal static IGeometry GeometryOf(object obj)
         {
@@ -85,7 +85,7 @@ namespace SharpMap.Data.Providers
         /// <summary>
         /// Reads the objects from the layer's actions the first time, and every time for a variable layer.
         /// </summary>
-        public void Open()
+        public override void Open()
         {
             var actions = layer.LayerDataActions;
             if (actions != null && (BusinessObjects == null || actions.IsVariableLayer))
@@ -93,63 +93,12 @@ namespace SharpMap.Data.Providers
             if (BusinessObjects == null) BusinessObjects = new List<T>();
         }
 
-        public void Close() { }
-
-        public void Dispose() { }
-
-        public Collection<uint> GetObjectIDsInView(Envelope bbox)
-        {
-            Open();
-            return new Collection<uint>(Enumerable.Range(0, BusinessObjects.Count)
-                .Where(i => GeometryOf(BusinessObjects[i]) != null && bbox.Intersects(GeometryOf(BusinessObjects[i]).EnvelopeInternal)).Select(i => (uint)i).ToList());
-        }
-
-        public Collection<IGeometry> GetGeometriesInView(Envelope bbox)
-        {
-            return new Collection<IGeometry>(GetObjectIDsInView(bbox).Select(GetGeometryByID).ToList());
-        }
-
-        public IGeometry GetGeometryByID(uint oid)
+        public override IGeometry GetGeometryByID(uint oid)
         {
             return GeometryOf(BusinessObjects[(int)oid]);
         }
 
-        public void ExecuteIntersectionQuery(Envelope box, FeatureDataSet ds)
-        {
-            var table = newTable();
-            foreach (uint i in GetObjectIDsInView(box)) addRow(table, i);
-            ds.Tables.Add(table);
-        }
-
-        public void ExecuteIntersectionQuery(IGeometry geom, FeatureDataSet ds)
-        {
-            var table = newTable();
-            foreach (uint i in GetObjectIDsInView(geom.EnvelopeInternal).Where(i => GetGeometryByID(i).Intersects(geom))) addRow(table, i);
-            ds.Tables.Add(table);
-        }
-
-        public int GetFeatureCount()
-        {
-            Open();
-            return BusinessObjects.Count;
-        }
-
-        public FeatureDataRow GetFeature(uint RowID)
-        {
-            Open();
-            return addRow(newTable(), RowID);
-        }
-
-        public Envelope GetExtents()
-        {
-            Open();
-            var geometries = BusinessObjects.Select(o => GeometryOf(o)).Where(g => g != null).ToList();
-            if (geometries.Count == 0) return null;
-            return new Envelope(geometries.Min(g => g.EnvelopeInternal.MinX), geometries.Max(g => g.EnvelopeInternal.MaxX),
-                geometries.Min(g => g.EnvelopeInternal.MinY), geometries.Max(g => g.EnvelopeInternal.MaxY));
-        }
-
-        private static FeatureDataTable newTable()
+        protected override FeatureDataTable NewTable()
         {
             var table = new FeatureDataTable();
             table.Columns.Add("Oid", typeof(uint));
@@ -158,7 +107,7 @@ namespace SharpMap.Data.Providers
             return table;
         }
 
-        private FeatureDataRow addRow(FeatureDataTable table, uint oid)
+        protected override FeatureDataRow AddRow(FeatureDataTable table, uint oid)
         {
             object obj = BusinessObjects[(int)oid];
             var label = obj.GetType().GetProperty("LabelProperty");

@@ -1,6 +1,3 @@
-using System;
-using System.Collections.ObjectModel;
-using System.Linq;
 using CalviNor.Shared.Domain;
 using GeoAPI.Geometries;
 using SharpMap.Data;
@@ -11,7 +8,7 @@ namespace SharpMap.Data.Providers
     /// Provides the named geometries of a collection (read from a geometry file or built in memory); object IDs are
     /// the positions in the collection and each feature row holds Oid, Name and ID (the external ID).
     /// </summary>
-    public class NamedGeometryProvider : IProvider
+    public class NamedGeometryProvider : IndexedGeometryProvider
     {
         public NamedGeometryProvider(NamedGeometryCollection namedGeometryCollection)
         {
@@ -25,71 +22,22 @@ namespace SharpMap.Data.Providers
 
         public NamedGeometryCollection NamedGeometryCollection { get; set; }
         public string Filename { get; set; }
-        public string ConnectionID { get { return Filename ?? ""; } }
-        public bool IsOpen { get { return true; } }
-        public int SRID { get; set; }
+        public override string ConnectionID { get { return Filename ?? ""; } }
+        public override bool IsOpen { get { return true; } }
+
+        protected override int Count { get { return NamedGeometryCollection.NamedGeometries.Count; } }
 
         public void AddNamedGeometry(NamedGeometry namedGeometry)
         {
             NamedGeometryCollection.AddNamedGeometry(namedGeometry);
         }
 
-        public Collection<uint> GetObjectIDsInView(Envelope bbox)
-        {
-            var list = NamedGeometryCollection.NamedGeometries;
-            return new Collection<uint>(Enumerable.Range(0, list.Count)
-                .Where(i => list[i].Geometry != null && bbox.Intersects(list[i].Geometry.EnvelopeInternal)).Select(i => (uint)i).ToList());
-        }
-
-        public Collection<IGeometry> GetGeometriesInView(Envelope bbox)
-        {
-            return new Collection<IGeometry>(GetObjectIDsInView(bbox).Select(GetGeometryByID).ToList());
-        }
-
-        public IGeometry GetGeometryByID(uint oid)
+        public override IGeometry GetGeometryByID(uint oid)
         {
             return NamedGeometryCollection.NamedGeometries[(int)oid].Geometry;
         }
 
-        public void ExecuteIntersectionQuery(Envelope box, FeatureDataSet ds)
-        {
-            var table = newTable();
-            foreach (uint i in GetObjectIDsInView(box)) addRow(table, i);
-            ds.Tables.Add(table);
-        }
-
-        public void ExecuteIntersectionQuery(IGeometry geom, FeatureDataSet ds)
-        {
-            var table = newTable();
-            foreach (uint i in GetObjectIDsInView(geom.EnvelopeInternal).Where(i => GetGeometryByID(i).Intersects(geom))) addRow(table, i);
-            ds.Tables.Add(table);
-        }
-
-        public int GetFeatureCount()
-        {
-            return NamedGeometryCollection.NamedGeometries.Count;
-        }
-
-        public FeatureDataRow GetFeature(uint RowID)
-        {
-            return addRow(newTable(), RowID);
-        }
-
-        public Envelope GetExtents()
-        {
-            Envelope e = null;
-            foreach (var g in NamedGeometryCollection.NamedGeometries.Where(n => n.Geometry != null).Select(n => n.Geometry.EnvelopeInternal))
-                e = e == null ? g.Clone() : new Envelope(Math.Min(e.MinX, g.MinX), Math.Max(e.MaxX, g.MaxX), Math.Min(e.MinY, g.MinY), Math.Max(e.MaxY, g.MaxY));
-            return e;
-        }
-
-        public void Open() { }
-
-        public void Close() { }
-
-        public void Dispose() { }
-
-        private static FeatureDataTable newTable()
+        protected override FeatureDataTable NewTable()
         {
             var table = new FeatureDataTable();
             table.Columns.Add("Oid", typeof(uint));
@@ -98,7 +46,7 @@ namespace SharpMap.Data.Providers
             return table;
         }
 
-        private FeatureDataRow addRow(FeatureDataTable table, uint oid)
+        protected override FeatureDataRow AddRow(FeatureDataTable table, uint oid)
         {
             var namedGeometry = NamedGeometryCollection.NamedGeometries[(int)oid];
             var row = table.NewRow();
