@@ -89,7 +89,7 @@ namespace MOHID.UI.Studio
                 //Load Ninject
                 logger.Debug("Creating Kernel");
                 var kernel = new StandardKernel();
-                kernel.Load("Studio.UI.dll");
+                kernel.Load("MOHID.Studio.UI.dll");
 
                 logger.Debug("Getting Process Info");
                 if (Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName).Count() > 1)

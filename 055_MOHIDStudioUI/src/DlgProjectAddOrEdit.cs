@@ -113,7 +113,11 @@ namespace MOHID.Studio.UI
                     this.numericalModelKryptonComboBox.Enabled = false;
                 }
 
+                // Binding the project moves the model list (its SelectedItem binding finds no item on Mono), so
+                // the list is then put back on the domain's own model, which CurrentChanged keeps.
+                NumericalModel model = domainObjectOV.BusinessObject.Model;
                 this.projectBindingSource.DataSource = domainObjectOV.BusinessObject;
+                numericalModelBindingSource.Position = source.IndexOf(source.FirstOrDefault(m => m.ID == model.ID));
 
                 // Applies the bound UseSpecificExecutable state once, so the executable controls
                 // match it from the start.

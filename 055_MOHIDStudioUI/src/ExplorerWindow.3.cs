@@ -200,7 +200,7 @@ namespace MOHID.Studio.UI
                         // node is removed only if the delete succeeds, so the tree does not drop a
                         // folder that still exists.
                         System.IO.Directory.Delete(node.Directory, true);
-                        treeView1.Nodes.Remove(node);
+                        node.Remove();
                     }
                     catch (Exception)
                     {

@@ -87,6 +87,7 @@ namespace MOHID.Studio.UI
             contextMenuStripTreeView.Items.Add(menuItem("Rename Folder", (s, e) => { if (treeView1.SelectedNode is GeneralDataFolderTreeNode) { treeView1.LabelEdit = true; treeView1.SelectedNode.BeginEdit(); } }));
             contextMenuStripTreeView.Items.Add(menuItem("Delete Folder", (s, e) => deleteFolder()));
             ucModelController1.KillRequested += ucModelController1_KillRequested;
+            ucModelController1.OutputRequested += ucModelController1_OutputRequested;
             ucModelController1.CollapsingChanged += ucModelController1_CollapsingChanged;
             backgroundWorker1.DoWork += backgroundWorker1_DoWork;
             backgroundWorker1.RunWorkerCompleted += backgroundWorker1_RunWorkerCompleted;

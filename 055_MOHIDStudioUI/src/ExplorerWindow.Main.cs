@@ -145,6 +145,15 @@ namespace MOHID.Studio.UI
             e.Result = errors.ToString();
         }
 
+        /// <summary>
+        /// Shows the log of the running engine (its ModelLog_&lt;simulation&gt; file).
+        /// </summary>
+        private void ucModelController1_OutputRequested(object sender, EventArgs e)
+        {
+            var engine = currentRunningEngine;
+            if (engine != null) MessageBoxHandler.ShowInfoMessage(engine.ModelLog, "Model Output");
+        }
+
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             ucModelController1.ProgressStatus = null;

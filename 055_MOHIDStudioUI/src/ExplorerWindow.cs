@@ -433,7 +433,7 @@ namespace MOHID.Studio.UI
 
                         // The tree node is removed only after the domain was removed from the
                         // solution, so the tree does not lose a node for a removal that failed.
-                        treeView1.Nodes.Remove(treeView1.SelectedNode);
+                        treeView1.SelectedNode.Remove();
                         removeProjectFileWatchers(p);
                     }
                 }
@@ -545,7 +545,7 @@ namespace MOHID.Studio.UI
                             // The true argument deletes everything inside the simulation along
                             // with it.
                             SolutionHandler.DeleteSimulation(((SimulationTreeNode)treeView1.SelectedNode).Simulation, true); // Delete everything inside
-                            treeView1.Nodes.Remove(treeView1.SelectedNode);
+                            treeView1.SelectedNode.Remove();
                             break;
                     }
 

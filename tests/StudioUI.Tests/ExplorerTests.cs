@@ -100,6 +100,12 @@ namespace StudioUI.Tests
                 Assert.Null(message);
                 Assert.True(File.Exists(Path.Combine(fixture.Folder, "Lagoon", "exe", "Error_and_Messages_1.log")));
                 Assert.True(File.Exists(Path.Combine(fixture.Folder, "Lagoon", "res", "Hydrodynamic_1.fin")));
+
+                // The Model Run panel's Output shows the log of the running engine.
+                typeof(ExplorerWindow).GetField("currentRunningEngine", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(explorer, SolutionHandler.GetModelByName("Mohid Water").ModelEngine);
+                var output = typeof(UCModelController).GetMethod("kryptonButtonSeeModelOutput_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+                StudioUIFixture.Answer(() => output.Invoke(Field<UCModelController>(explorer, "ucModelController1"), new object[] { null, EventArgs.Empty }), box => { message = box.Text; StudioUIFixture.Click(box, "OK"); });
+                Assert.Equal("Model Output", message);
                 WorkSpaceManager.Instance.CloseWorkSpaceWithoutSaving(layerManager);
             }
         }
@@ -173,6 +179,50 @@ namespace StudioUI.Tests
                 Assert.Equal("Harbour", manager.CurrentSolution.SolutionName);
                 Assert.IsType<SolutionTreeNode>(explorer.CurrentNode);
                 manager.CloseWorkSpaceWithoutSaving(layerManager);
+            }
+        }
+
+        [Fact]
+        public void Explorer_DomainPropertiesKeepTheDomainsModelAndRemovedItemsLeaveTheTree()
+        {
+            var layerManager = new LayerManager();
+            ModulePropertiesManager.Instance.DockPanel = new DockPanel();
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var solution = SolutionHandler.CreateNewSolution(scope, "Sado");
+                foreach (var name in new[] { "Sado", "Mira" })
+                {
+                    var project = new Project { Name = name, RootDirectory = Path.Combine(fixture.Folder, name), Model = SolutionHandler.GetNumericalModelFromDB("Mohid Water") };
+                    SolutionHandler.CreateProjectDirectories(project);
+                    SolutionHandler.InsertProjectIntoSolution(scope, solution, project);
+                    SolutionHandler.CreateSimulation_v2(scope, project, null);
+                }
+            }
+            using (var explorer = new ExplorerWindow())
+            {
+                Assert.NotEqual(IntPtr.Zero, explorer.Handle);
+                WorkSpaceManager.Instance.CreateNewWorkSpace("Sado", layerManager);
+                WorkSpaceManager.Instance.SetActiveSolution("Sado");
+                var tree = Field<TreeView>(explorer, "treeView1");
+                var domains = tree.Nodes[0].Nodes.OfType<ProjectTreeNode>().ToList();
+                tree.SelectedNode = domains[0];
+                string shown = null;
+                StudioUIFixture.Answer(explorer.ShowProjectProperties, dlg =>
+                {
+                    shown = global::Tests.Common.Forms.Descendants(dlg).Single(c => c.Name == "numericalModelKryptonComboBox").Text;
+                    StudioUIFixture.Click(dlg, "OK");
+                });
+                Assert.Equal("Mohid Water", shown);
+                using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+                    Assert.Equal("Mohid Water", new StudioDAL(scope).Project.GetByID(domains[0].Project.ID).NumericalModelName);
+
+                tree.SelectedNode = domains[0].Nodes.OfType<SimulationTreeNode>().Single();
+                StudioUIFixture.Answer(explorer.DeleteSimulation, box => StudioUIFixture.Click(box, "Yes"));
+                Assert.Empty(domains[0].Nodes.OfType<SimulationTreeNode>());
+                tree.SelectedNode = domains[1];
+                StudioUIFixture.Answer(explorer.RemoveProject, box => StudioUIFixture.Click(box, "Yes"));
+                Assert.Single(tree.Nodes[0].Nodes.OfType<ProjectTreeNode>());
+                WorkSpaceManager.Instance.CloseWorkSpaceWithoutSaving(layerManager);
             }
         }
 
