@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Text;
 using GURU.Core.IO;
 
@@ -291,6 +292,58 @@ namespace GURU2.Tests
                 foreach (byte[] e in entries) w.Write(e);
                 w.Write(0); w.Write(extra.ToArray());
             });
+        }
+
+        [DllImport("libhdf5_serial.so.103")] static extern long H5Fcreate(string name, uint flags, long fcpl, long fapl);
+        [DllImport("libhdf5_serial.so.103")] static extern int H5Fclose(long file);
+        [DllImport("libhdf5_serial.so.103")] static extern long H5Gcreate2(long loc, string name, long lcpl, long gcpl, long gapl);
+        [DllImport("libhdf5_serial.so.103")] static extern int H5Gclose(long group);
+        [DllImport("libhdf5_serial_hl.so.100")] static extern int H5LTmake_dataset_float(long loc, string name, int rank, ulong[] dims, float[] data);
+        [DllImport("libhdf5_serial_hl.so.100")] static extern int H5LTset_attribute_string(long loc, string obj, string attr, string value);
+        [DllImport("libhdf5_serial_hl.so.100")] static extern int H5LTset_attribute_double(long loc, string obj, string attr, double[] value, ulong size);
+        [DllImport("libhdf5_serial_hl.so.100")] static extern int H5LTset_attribute_long(long loc, string obj, string attr, long[] value, ulong size);
+
+        /// <summary>
+        /// An ODIM HDF5 polar volume of radar SE50 (C band, 5.3 cm) at 59.5 N 17.9 E: two scans
+        /// (0.5 and 1.5 degrees) of 4 rays by 3 bins (1 km from 0.5 km), each with DBZH (gain 0.5,
+        /// offset -32, raw 64 + ray + bin) and VRADH (gain 0.5, offset -10, raw 20); raw 0 is
+        /// undetect and 255 nodata (set on ray 1, bin 2 of DBZH).
+        /// </summary>
+        public static void OdimVolume(string path)
+        {
+            long f = H5Fcreate(path, 2, 0, 0);
+            foreach (string g in new[] { "what", "where", "how" }) H5Gclose(H5Gcreate2(f, g, 0, 0, 0));
+            H5LTset_attribute_string(f, "what", "object", "PVOL");
+            H5LTset_attribute_string(f, "what", "source", "WMO:02600,RAD:SE50,NOD:sella");
+            H5LTset_attribute_double(f, "where", "lat", new[] { 59.5 }, 1);
+            H5LTset_attribute_double(f, "where", "lon", new[] { 17.9 }, 1);
+            H5LTset_attribute_double(f, "where", "height", new[] { 40.0 }, 1);
+            H5LTset_attribute_double(f, "how", "wavelength", new[] { 5.3 }, 1);
+            for (int s = 1; s <= 2; s++)
+            {
+                string d = "dataset" + s;
+                H5Gclose(H5Gcreate2(f, d, 0, 0, 0));
+                foreach (string g in new[] { "/what", "/where", "/data1", "/data1/what", "/data2", "/data2/what" }) H5Gclose(H5Gcreate2(f, d + g, 0, 0, 0));
+                foreach (var a in new[] { new[] { "product", "SCAN" }, new[] { "startdate", "20240601" }, new[] { "starttime", "120000" }, new[] { "enddate", "20240601" }, new[] { "endtime", "120020" } })
+                    H5LTset_attribute_string(f, d + "/what", a[0], a[1]);
+                H5LTset_attribute_double(f, d + "/where", "elangle", new[] { s - 0.5 }, 1);
+                H5LTset_attribute_double(f, d + "/where", "rstart", new[] { 0.5 }, 1);
+                H5LTset_attribute_double(f, d + "/where", "rscale", new[] { 1000.0 }, 1);
+                foreach (var a in new[] { ("nrays", 4L), ("nbins", 3L), ("a1gate", 2L) })
+                    H5LTset_attribute_long(f, d + "/where", a.Item1, new[] { a.Item2 }, 1);
+                for (int m = 1; m <= 2; m++)
+                {
+                    string w = d + "/data" + m + "/what";
+                    H5LTset_attribute_string(f, w, "quantity", m == 1 ? "DBZH" : "VRADH");
+                    H5LTset_attribute_double(f, w, "gain", new[] { 0.5 }, 1);
+                    H5LTset_attribute_double(f, w, "offset", new[] { m == 1 ? -32.0 : -10.0 }, 1);
+                    H5LTset_attribute_double(f, w, "nodata", new[] { 255.0 }, 1);
+                    H5LTset_attribute_double(f, w, "undetect", new[] { 0.0 }, 1);
+                    float[] raw = Enumerable.Range(0, 12).Select(i => m == 2 ? 20f : i == 5 ? 255f : 64 + i / 3 + i % 3).ToArray();
+                    H5LTmake_dataset_float(f, d + "/data" + m + "/data", 2, new ulong[] { 4, 3 }, raw);
+                }
+            }
+            H5Fclose(f);
         }
     }
 }

@@ -243,7 +243,6 @@ namespace GURU2.Data
                             {
                                 Program.Print(Color.Red, "NEXRAD", ex.Message + "\n\n" + ex.StackTrace);
                             }
-                            rv = null;
                         }
                         else if (ds.Type == DataSeriesType.Live)
                         {

@@ -390,6 +390,18 @@ namespace GURU2.Data
         }
 
         /// <summary>
+        /// Initialize the new georeferenced PPI sweep object from a scan of an ODIM volume.
+        /// </summary>
+        /// <param name="swp">The ODIM volume from which the georeferenced PPI has its data derived from.</param>
+        /// <param name="df">A handle to the ODIM data file.</param>
+        public GeoreferencedPPI(ODIM swp, DataSources.DataFile df, int SweepIndex) : base(swp, df, SweepIndex)
+        {
+            this.Type = DatasetLayerType.GeoPPI;
+            GenerateGeometry(Renderer.device, this.Rays.Count, this.Rays[0].GateCount, this.Minima.Count);
+            this.Name = GetStartTime().ToString("yyyyMMdd'_'HHmmss") + "_" + this.FixedTiltAngle.ToString("0.0") + "_" + this.RadarInfo.Name;
+        }
+
+        /// <summary>
         /// Initialize the new georeferenced PPI sweep object from CF/Radial files.
         /// </summary>
         /// <param name="swp">The CF/Radial volume from which the georeferenced PPI has its data derived from.</param>

@@ -3,17 +3,42 @@ using PureHDF;
 using PureHDF.VOL.Native;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 
 namespace GURU2.Data
 {
     /// <summary>
-    /// Opens an ODIM HDF5 volume held in memory. It reads the root what/how/where attribute names
-    /// and the product name of each datasetN group.
+    /// Opens an ODIM HDF5 volume held in memory. It reads the root what/how/where attribute names,
+    /// the product name of each datasetN group, the radar's place and wavelength, and its scans.
     /// </summary>
     public class ODIM
     {
+        /// <summary>
+        /// One polar scan (a datasetN of product SCAN): its geometry, times, and each moment
+        /// scaled to physical values, by ray. Gates without a value (nodata, undetect) are
+        /// negative infinity.
+        /// </summary>
+        public class Scan
+        {
+            public double Elevation, RangeStart, RangeScale;
+            public int Rays, Bins, FirstRay;
+            public DateTime StartTime, EndTime;
+            public List<string> Quantities = new List<string>();
+            public List<float[][]> Data = new List<float[][]>();
+
+            /// <summary>Rays are collected from FirstRay (a1gate) on, evenly over the scan's time.</summary>
+            public DateTime RayTime(int ray)
+            {
+                return StartTime.AddTicks((EndTime - StartTime).Ticks * ((ray - FirstRay + Rays) % Rays) / Rays);
+            }
+        }
+
+        public string RadarName;
+        public double Latitude, Longitude, Height, Wavelength;
+        public List<Scan> Scans = new List<Scan>();
+
         public ODIM(MemoryStream m)
         {
             m.Position = 0;
@@ -41,6 +66,47 @@ namespace GURU2.Data
                 List<string> What2Contents = What2.Attributes().Select(x => x.Name).ToList();
                 DataSetProducts.Add((What2.Attribute("product")).Read<string>());
             }
+
+            RadarName = What.Attribute("source").Read<string>().Split(',').Select(x => x.Split(':')).First(x => x[0] == "RAD")[1];
+            Latitude = Where.Attribute("lat").Read<double>();
+            Longitude = Where.Attribute("lon").Read<double>();
+            Height = Where.Attribute("height").Read<double>();
+            Wavelength = How.Attribute("wavelength").Read<double>();
+            for (int i = 0; i < DataSets.Count; i++)
+            {
+                if (DataSetProducts[i] != "SCAN") continue;
+                IH5Group What2 = DataSets[i].Group("what"), Where2 = DataSets[i].Group("where");
+                Scan scan = new Scan();
+                scan.Elevation = Where2.Attribute("elangle").Read<double>();
+                scan.Rays = Where2.Attribute("nrays").Read<int>();
+                scan.Bins = Where2.Attribute("nbins").Read<int>();
+                scan.RangeStart = Where2.Attribute("rstart").Read<double>() * 1000;
+                scan.RangeScale = Where2.Attribute("rscale").Read<double>();
+                scan.FirstRay = Where2.Attribute("a1gate").Read<int>();
+                scan.StartTime = DateTime.ParseExact(What2.Attribute("startdate").Read<string>() + What2.Attribute("starttime").Read<string>(), "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+                scan.EndTime = DateTime.ParseExact(What2.Attribute("enddate").Read<string>() + What2.Attribute("endtime").Read<string>(), "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+                foreach (string name in DataSets[i].Children().Select(x => x.Name).Where(x => x.StartsWith("data")))
+                {
+                    IH5Group Moment = DataSets[i].Group(name), What3 = Moment.Group("what");
+                    double gain = What3.Attribute("gain").Read<double>(), offset = What3.Attribute("offset").Read<double>();
+                    double nodata = What3.Attribute("nodata").Read<double>(), undetect = What3.Attribute("undetect").Read<double>();
+                    float[] raw = Moment.Dataset("data").Read<float[]>();
+                    float[][] rays = new float[scan.Rays][];
+                    for (int r = 0; r < scan.Rays; r++)
+                    {
+                        rays[r] = new float[scan.Bins];
+                        for (int b = 0; b < scan.Bins; b++)
+                        {
+                            float v = raw[r * scan.Bins + b];
+                            rays[r][b] = (v == nodata || v == undetect) ? float.NegativeInfinity : (float)(v * gain + offset);
+                        }
+                    }
+                    scan.Quantities.Add(What3.Attribute("quantity").Read<string>());
+                    scan.Data.Add(rays);
+                }
+                Scans.Add(scan);
+            }
+            file.Dispose();
 
         }
 

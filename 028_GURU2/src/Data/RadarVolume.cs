@@ -1407,7 +1407,24 @@ namespace GURU2.Data {
         public static List<RadarVolume> FromODIM(DataSeries ds, DataSources.DataFile df, ref int CurrentOperation) {
             ODIM s1 = new ODIM(df.DecompressedStream);
 
-            return null;
+            List<RadarVolume> sAll = new List<RadarVolume>();
+            List<Cut> Vol = new List<Cut>();
+
+            CurrentOperation = s1.Scans.Count;
+
+            // Every scan of a polar volume is a PPI.
+            for (var s = 0; s < s1.Scans.Count; s++) {
+                Sweep swp = new GeoreferencedPPI(s1, df, s);
+                Vol.Add(new Cut(swp, -1));
+                GURU2.Events.Dispatcher.SendEvent(new CutLoadedEvent(ds, Vol.Last()));
+                CurrentOperation = CurrentOperation - 1;
+            }
+            if (Vol.Count > 0) {
+                var rv = RadarVolume.FromCuts(Vol, Vol.Select(x => (int)(x.FixedAngle * 10 + 0.5) / 10d).ToList());
+                sAll.Add(rv);
+                Dispatcher.SendEvent(new RadarVolumeLoadedEvent(ds, rv));
+            }
+            return sAll.Count == 0 ? null : sAll;
         }
 
         public static List<RadarVolume> FromSigmetRAW(DataSeries ds, DataSources.DataFile df, ref int CurrentOperation) {

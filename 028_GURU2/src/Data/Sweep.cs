@@ -618,6 +618,69 @@ namespace GURU2.Data
             FinishImport(QCLevel);
         }
 
+        protected Sweep(ODIM odim, DataFile df, int SweepIndex)
+        {
+            /* Radar */
+            RadarInfo = new Radar(300000000.0 / (odim.Wavelength / 100.0));
+            RadarInfo.AltitudeMSL = odim.Height;
+            RadarInfo.AntennaHeightAGL = 0;
+            RadarInfo.AntennaHeading = 0;
+            RadarInfo.AntennaSpeed = 0;
+            RadarInfo.BeamWidth = 1f;
+            RadarInfo.Latitude = odim.Latitude;
+            RadarInfo.Longitude = odim.Longitude;
+            RadarInfo.Name = odim.RadarName;
+
+            BoundGeography();
+            BoundMetadata();
+
+            /* Sweep */
+            ODIM.Scan scan = odim.Scans[SweepIndex];
+            FixedTiltAngle = scan.Elevation;
+
+            Units = new Dictionary<string, string>();
+            foreach (string s in scan.Quantities)
+            {
+                // ODIM quantity names carry their polarisation (H or V) at the end.
+                if (s.StartsWith("DBZ") || s.StartsWith("TH") || s.StartsWith("TV")) Units.Add(s, "dBZ");
+                else if (s.StartsWith("VRAD") || s.StartsWith("WRAD")) Units.Add(s, "m/s");
+                else if (s == "ZDR") Units.Add(s, "dB");
+                else if (s == "PHIDP") Units.Add(s, "deg");
+                else if (s == "KDP") Units.Add(s, "deg/km");
+                else Units.Add(s, "");
+                Products.Add(s);
+            }
+
+            /* Ray setup */
+            for (int RayNumber = 0; RayNumber < scan.Rays; RayNumber++)
+            {
+                // Ray n spans n to n + 1 times 360 / nrays degrees from north; its centre is kept.
+                Ray r = new Ray((RayNumber + 0.5) * 360.0 / scan.Rays,
+                                scan.Elevation,
+                                scan.RayTime(RayNumber),
+                                scan.RangeStart,
+                                scan.RangeScale,
+                                scan.Data.Select(x => x[RayNumber]).ToList());
+
+                r.SourceRay = RayNumber;
+                r.RotationAngle = r.Azimuth;
+                r.ActualTiltAngle = r.Elevation;
+
+                for (int ProductIndex = 0; ProductIndex < scan.Quantities.Count; ProductIndex++)
+                {
+                    r.NyquistVelocity.Add(float.NaN);
+                    r.UnambiguousRange.Add(float.NaN);
+                }
+
+                r.GateCount = scan.Bins;
+                r.MaxGates = scan.Bins;
+
+                AddRay(r);
+            }
+
+            FinishImport(RayQC.None);
+        }
+
         protected Sweep(CFRadialVolume cf, DataFile df, int SweepIndex)
         {
             /* Radar */

@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using System.Linq;
+using GURU2.Data;
+using GURU2.Data.DataSources;
+using GURU2.Rendering;
+using SlimDX.Direct3D11;
+using Xunit;
+
+namespace GURU2.Tests
+{
+    /// <summary>
+    /// Radar files loaded as the viewer loads a dropped file: the start-up steps of MainWindow
+    /// (device, font, effect, radar index beside the executable), then the analysis series' ingestor.
+    /// </summary>
+    public class IngestorTests
+    {
+        static IngestorTests()
+        {
+            WpfMetadata.Enable();
+            Renderer.LoadAssets();
+            Renderer.Initialize(new Device(DriverType.Hardware, DeviceCreationFlags.BgraSupport, new[] { FeatureLevel.Level_11_0 }));
+            GURU2.Data.Metadata.RadarIndex.Ingest(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", "known_radars.gis"));
+        }
+
+        static RadarVolume Ingest(string path, string sensor)
+        {
+            var df = new DataFile(path);
+            Assert.Equal(sensor, df.SensorName);
+            var series = new AnalysisDataSeries(sensor + " / Analysis - 1", sensor);
+            df.CompleteDecompress();
+            return (RadarVolume)Assert.Single(series.Ingestor.ProcessFile(df));
+        }
+
+        [Fact]
+        public void Nexrad_VolumeIsKeptWithTheIndexedSite()
+        {
+            string path = TestFiles.Temp("KTLX20220101_010000_V06");
+            File.WriteAllBytes(path, TestFiles.NexradLevel2());
+            Sweep sweep = Ingest(path, "KTLX").Sweeps.First(x => x.Products.Contains("REF"));
+            Assert.Equal(35.3331, sweep.RadarInfo.Latitude, 4);
+            Assert.Equal(45.0, sweep.Rays.Single().Azimuth, 2);
+            Assert.Equal(17f, sweep.Rays[0].Moments[sweep.GetProductCode("REF")][0]);
+        }
+
+        [Fact]
+        public void Odim_ScansBecomeTheVolumesSweeps()
+        {
+            string path = TestFiles.Temp("se50_20240601T1200.pvol.h5");
+            TestFiles.OdimVolume(path);
+            RadarVolume rv = Ingest(path, "SE50 (C)");
+            Assert.Equal(new[] { 0.5, 1.5 }, rv.Sweeps.Select(x => x.Rays[0].RawElevation));
+            Sweep sweep = rv.Sweeps[0];
+            Assert.Equal("SE50", sweep.RadarInfo.Name);
+            Assert.Equal(59.5, sweep.RadarInfo.Latitude);
+            // Ordered by time: a1gate 2 makes the ray centred on 225 degrees the first.
+            Assert.Equal(new[] { 225.0, 315.0, 45.0, 135.0 }, sweep.Rays.Select(x => x.Azimuth));
+            Assert.Equal(new DateTime(2024, 6, 1, 12, 0, 5), sweep.Rays[1].Time);
+            float[] dbzh = sweep.Rays.Single(x => x.Azimuth == 135).Moments[sweep.GetProductCode("DBZH")];
+            Assert.Equal(new[] { 0.5f, 1f, float.NegativeInfinity }, dbzh);
+            Assert.Equal(0f, sweep.Rays[0].Moments[sweep.GetProductCode("VRADH")][0]);
+            Assert.Equal(500.0, sweep.Rays[0].RangeToFirstGate);
+        }
+    }
+}
