@@ -54,6 +54,19 @@ namespace Evvenor.Tests
         }
 
         [Fact]
+        public void NcStreamDataOfEachTypeAndTypedAttributesRoundTrip()
+        {
+            foreach (var type in new[] { NcStreamProto.DataType.BYTE, NcStreamProto.DataType.INT, NcStreamProto.DataType.DOUBLE, NcStreamProto.DataType.STRING, NcStreamProto.DataType.OPAQUE })
+                Assert.Same(type, NcStreamProto.Data.parseFrom(Data().setDataType(type).build().toByteArray()).getDataType());
+
+            NcStreamProto.Attribute att = NcStreamProto.Attribute.newBuilder().setName("scale").setType(NcStreamProto.Attribute.Type.DOUBLE).setLen(1).build();
+            NcStreamProto.Variable read = NcStreamProto.Variable.parseFrom(NcStreamProto.Variable.newBuilder().setName("t").setDataType(NcStreamProto.DataType.FLOAT).addAtts(att).build().toByteArray());
+            Assert.Same(NcStreamProto.DataType.FLOAT, read.getDataType());
+            Assert.Same(NcStreamProto.Attribute.Type.DOUBLE, read.getAtts(0).getType());
+            Assert.Equal(7, ((Descriptors.EnumDescriptor)NcStreamProto.Attribute.getDescriptor().getEnumTypes().get(0)).getValues().size());
+        }
+
+        [Fact]
         public void NcStreamDataMissingRequiredFieldFailsToParse()
         {
             byte[] bytes = NcStreamProto.Data.newBuilder().setVersion(1).buildPartial().toByteArray();

@@ -32,13 +32,13 @@ namespace evvenor.nc2.stream
 			// Serialized FileDescriptorProto of ncStream.proto, one char per byte.
 			string[] descriptorData = new string[]
 			{
-				"\n!evvenor/nc2/stream/ncStream.proto\u0012\u0008ncstream\"\u007F\n\u0009Attribute\u0012\u000C\n\u0004name\u0018\u0001 \u0002(\u0009\u0012&\n\u0004type\u0018\u0002 \u0002(\u000E2\u0018.ncstream.Attribute.Type\u0012\u000B\n\u0003len\u0018\u0003 \u0002(\u000D\u0012\u000C\n\u0004data\u0018\u0004 \u0001(\u000C\u0012\u000D\n\u0005sdata\u0018\u0005 \u0003(\u0009\"\u0012\n\u0004Type\u0012\n\n\u0006STRING",
-				"\u0010\u0000\"a\n\u0009Dimension\u0012\u000C\n\u0004name\u0018\u0001 \u0001(\u0009\u0012\u000E\n\u0006length\u0018\u0002 \u0001(\u0004\u0012\u0013\n\u000BisUnlimited\u0018\u0003 \u0001(\u0008\u0012\u000E\n\u0006isVlen\u0018\u0004 \u0001(\u0008\u0012\u0011\n\u0009isPrivate\u0018\u0005 \u0001(\u0008\"\u00C9\u0001\n\u0008Variable\u0012\u000C\n\u0004name\u0018\u0001 \u0002(\u0009\u0012$\n\u0008dataTyp",
-				"e\u0018\u0002 \u0002(\u000E2\u0012.ncstream.DataType\u0012\"\n\u0005shape\u0018\u0003 \u0003(\u000B2\u0013.ncstream.Dimension\u0012!\n\u0004atts\u0018\u0004 \u0003(\u000B2\u0013.ncstream.Attribute\u0012\u0010\n\u0008unsigned\u0018\u0005 \u0001(\u0008\u0012\u000C\n\u0004data\u0018\u0006 \u0001(\u000C\u0012\u0010\n\u0008enumType\u0018\u0007 \u0001(\u0009\u0012\u0010\n\u0008dimIndex\u0018\u0008 ",
-				"\u0003(\u000D\"v\n\u0009Structure\u0012!\n\u0004atts\u0018\u0004 \u0003(\u000B2\u0013.ncstream.Attribute\u0012 \n\u0004vars\u0018\u0005 \u0003(\u000B2\u0012.ncstream.Variable\u0012$\n\u0007structs\u0018\u0006 \u0003(\u000B2\u0013.ncstream.Structure\"\u000D\n\u000BEnumTypedef\"\u00EE\u0001\n\u0005Group\u0012\u000C\n\u0004name\u0018\u0001 \u0001(\u0009\u0012!\n\u0004dims\u0018\u0002 \u0003(\u000B2",
-				"\u0013.ncstream.Dimension\u0012 \n\u0004vars\u0018\u0003 \u0003(\u000B2\u0012.ncstream.Variable\u0012$\n\u0007structs\u0018\u0004 \u0003(\u000B2\u0013.ncstream.Structure\u0012!\n\u0004atts\u0018\u0005 \u0003(\u000B2\u0013.ncstream.Attribute\u0012\u001F\n\u0006groups\u0018\u0006 \u0003(\u000B2\u000F.ncstream.Group\u0012(\n\u0009enumTypes\u0018\u0007 \u0003(\u000B2\u0015.ncstream.EnumTypedef\"\u0018",
-				"\n\u0005Error\u0012\u000F\n\u0007message\u0018\u0001 \u0002(\u0009\"\u00BD\u0001\n\u0004Data\u0012\u000F\n\u0007varName\u0018\u0001 \u0002(\u0009\u0012$\n\u0008dataType\u0018\u0002 \u0002(\u000E2\u0012.ncstream.DataType\u0012\"\n\u0007section\u0018\u0003 \u0001(\u000B2\u0011.ncstream.Section\u0012\u0014\n\u0006bigend\u0018\u0004 \u0001(\u0008:\u0004true\u0012\u000F\n\u0007version\u0018\u0005 ",
-				"\u0001(\u000D\u0012$\n\u0008compress\u0018\u0006 \u0001(\u000E2\u0012.ncstream.Compress\u0012\u000D\n\u0005crc32\u0018\u0007 \u0001(\u0007\"\u0009\n\u0007Section*\u0014\n\u0008DataType\u0012\u0008\n\u0004CHAR\u0010\u0000*\u0014\n\u0008Compress\u0012\u0008\n\u0004NONE\u0010\u0000"
+				"\n!evvenor/nc2/stream/ncStream.proto\u0012\u0008ncstream\"\u00BE\u0001\n\u0009Attribute\u0012\u000C\n\u0004name\u0018\u0001 \u0002(\u0009\u0012&\n\u0004type\u0018\u0002 \u0002(\u000E2\u0018.ncstream.Attribute.Type\u0012\u000B\n\u0003len\u0018\u0003 \u0002(\u000D\u0012\u000C\n\u0004data\u0018\u0004 \u0001(\u000C\u0012\u000D\n\u0005sdata\u0018\u0005 \u0003(\u0009\"Q\n\u0004Type\u0012\n\n\u0006STRIN",
+				"G\u0010\u0000\u0012\u0008\n\u0004BYTE\u0010\u0001\u0012\u0009\n\u0005SHORT\u0010\u0002\u0012\u0007\n\u0003INT\u0010\u0003\u0012\u0008\n\u0004LONG\u0010\u0004\u0012\u0009\n\u0005FLOAT\u0010\u0005\u0012\n\n\u0006DOUBLE\u0010\u0006\"a\n\u0009Dimension\u0012\u000C\n\u0004name\u0018\u0001 \u0001(\u0009\u0012\u000E\n\u0006length\u0018\u0002 \u0001(\u0004\u0012\u0013\n\u000BisUnlimited\u0018\u0003 \u0001(\u0008\u0012\u000E\n\u0006isVle",
+				"n\u0018\u0004 \u0001(\u0008\u0012\u0011\n\u0009isPrivate\u0018\u0005 \u0001(\u0008\"\u00C9\u0001\n\u0008Variable\u0012\u000C\n\u0004name\u0018\u0001 \u0002(\u0009\u0012$\n\u0008dataType\u0018\u0002 \u0002(\u000E2\u0012.ncstream.DataType\u0012\"\n\u0005shape\u0018\u0003 \u0003(\u000B2\u0013.ncstream.Dimension\u0012!\n\u0004atts\u0018\u0004 \u0003(\u000B2\u0013.ncstream.Attribute\u0012",
+				"\u0010\n\u0008unsigned\u0018\u0005 \u0001(\u0008\u0012\u000C\n\u0004data\u0018\u0006 \u0001(\u000C\u0012\u0010\n\u0008enumType\u0018\u0007 \u0001(\u0009\u0012\u0010\n\u0008dimIndex\u0018\u0008 \u0003(\u000D\"v\n\u0009Structure\u0012!\n\u0004atts\u0018\u0004 \u0003(\u000B2\u0013.ncstream.Attribute\u0012 \n\u0004vars\u0018\u0005 \u0003(\u000B2\u0012.ncstream.Variable\u0012$\n\u0007structs\u0018\u0006 \u0003(\u000B2\u0013.ncstream",
+				".Structure\"\u000D\n\u000BEnumTypedef\"\u00EE\u0001\n\u0005Group\u0012\u000C\n\u0004name\u0018\u0001 \u0001(\u0009\u0012!\n\u0004dims\u0018\u0002 \u0003(\u000B2\u0013.ncstream.Dimension\u0012 \n\u0004vars\u0018\u0003 \u0003(\u000B2\u0012.ncstream.Variable\u0012$\n\u0007structs\u0018\u0004 \u0003(\u000B2\u0013.ncstream.Structure\u0012!\n\u0004atts\u0018\u0005 \u0003(\u000B2\u0013.ncstream.Attribute\u0012\u001F\n\u0006groups\u0018\u0006 ",
+				"\u0003(\u000B2\u000F.ncstream.Group\u0012(\n\u0009enumTypes\u0018\u0007 \u0003(\u000B2\u0015.ncstream.EnumTypedef\"\u0018\n\u0005Error\u0012\u000F\n\u0007message\u0018\u0001 \u0002(\u0009\"\u00BD\u0001\n\u0004Data\u0012\u000F\n\u0007varName\u0018\u0001 \u0002(\u0009\u0012$\n\u0008dataType\u0018\u0002 \u0002(\u000E2\u0012.ncstream.DataType\u0012\"\n\u0007sect",
+				"ion\u0018\u0003 \u0001(\u000B2\u0011.ncstream.Section\u0012\u0014\n\u0006bigend\u0018\u0004 \u0001(\u0008:\u0004true\u0012\u000F\n\u0007version\u0018\u0005 \u0001(\u000D\u0012$\n\u0008compress\u0018\u0006 \u0001(\u000E2\u0012.ncstream.Compress\u0012\u000D\n\u0005crc32\u0018\u0007 \u0001(\u0007\"\u0009\n\u0007Section*\u00A9\u0001\n\u0008DataType\u0012\u0008\n\u0004CHAR\u0010\u0000\u0012\u0008\n\u0004BYTE\u0010\u0001\u0012\u0009\n\u0005SHORT\u0010\u0002\u0012\u0007\n\u0003INT\u0010\u0003\u0012\u0008\n\u0004LONG\u0010\u0004\u0012\u0009\n\u0005FLOAT\u0010\u0005\u0012\n\n\u0006DOUBLE\u0010\u0006\u0012\n\n\u0006STRING\u0010\u0007\u0012\u000D\n\u0009STRUCTURE\u0010\u0008\u0012\u000C\n\u0008SEQUENCE\u0010\u0009\u0012\u0009\n\u0005ENUM1\u0010\n\u0012\u0009\n\u0005ENUM2\u0010\u000B\u0012\u0009\n\u0005ENUM4\u0010\u000C\u0012\n\n\u0006OPAQUE\u0010\u000D*\u0014\n\u0008Compress\u0012\u0008\n\u0004NONE\u0010\u0000"
 			};
 			Descriptors.FileDescriptor.internalBuildGeneratedFileFrom(descriptorData, new Descriptors.FileDescriptor[0], new hl());
 		}
@@ -64,10 +64,24 @@ namespace evvenor.nc2.stream
 		public interface DataOrBuilder : MessageOrBuilder, MessageLiteOrBuilder { }
 		public interface SectionOrBuilder : MessageOrBuilder, MessageLiteOrBuilder { }
 
-		/// <summary>Data type of a variable or of data; only the default constant is named by the other halves.</summary>
+		/// <summary>Data type of a variable or of data, as the ncStream format numbers them.</summary>
 		public sealed class DataType : java.lang.Enum, Internal.EnumLite
 		{
 			public static readonly DataType CHAR = new DataType("CHAR", 0, 0);
+			public static readonly DataType BYTE = new DataType("BYTE", 1, 1);
+			public static readonly DataType SHORT = new DataType("SHORT", 2, 2);
+			public static readonly DataType INT = new DataType("INT", 3, 3);
+			public static readonly DataType LONG = new DataType("LONG", 4, 4);
+			public static readonly DataType FLOAT = new DataType("FLOAT", 5, 5);
+			public static readonly DataType DOUBLE = new DataType("DOUBLE", 6, 6);
+			public static readonly DataType STRING = new DataType("STRING", 7, 7);
+			public static readonly DataType STRUCTURE = new DataType("STRUCTURE", 8, 8);
+			public static readonly DataType SEQUENCE = new DataType("SEQUENCE", 9, 9);
+			public static readonly DataType ENUM1 = new DataType("ENUM1", 10, 10);
+			public static readonly DataType ENUM2 = new DataType("ENUM2", 11, 11);
+			public static readonly DataType ENUM4 = new DataType("ENUM4", 12, 12);
+			public static readonly DataType OPAQUE = new DataType("OPAQUE", 13, 13);
+			private static readonly DataType[] enumValues = { CHAR, BYTE, SHORT, INT, LONG, FLOAT, DOUBLE, STRING, STRUCTURE, SEQUENCE, ENUM1, ENUM2, ENUM4, OPAQUE };
 			private readonly int value;
 
 			private DataType(string name, int ordinal, int value) : base(name, ordinal) { this.value = value; }
@@ -75,7 +89,7 @@ namespace evvenor.nc2.stream
 			public int getNumber() { return value; }
 
 			/// <summary>The constant with this wire number, or null for a number the enum does not name.</summary>
-			public static DataType valueOf(int value) { return value == CHAR.value ? CHAR : null; }
+			public static DataType valueOf(int value) { return value >= 0 && value < enumValues.Length ? enumValues[value] : null; }
 		}
 
 		/// <summary>Compression of data; only the default constant is named by the other halves.</summary>
@@ -151,17 +165,24 @@ namespace evvenor.nc2.stream
 				return memoizedSerializedSize = size;
 			}
 
-			/// <summary>Type of an attribute's values; only the default constant is named by the other halves.</summary>
+			/// <summary>Type of an attribute's values, as the ncStream format numbers them.</summary>
 			public sealed class Type : java.lang.Enum, Internal.EnumLite
 			{
 				public static readonly Type STRING = new Type("STRING", 0, 0);
+				public static readonly Type BYTE = new Type("BYTE", 1, 1);
+				public static readonly Type SHORT = new Type("SHORT", 2, 2);
+				public static readonly Type INT = new Type("INT", 3, 3);
+				public static readonly Type LONG = new Type("LONG", 4, 4);
+				public static readonly Type FLOAT = new Type("FLOAT", 5, 5);
+				public static readonly Type DOUBLE = new Type("DOUBLE", 6, 6);
+				private static readonly Type[] enumValues = { STRING, BYTE, SHORT, INT, LONG, FLOAT, DOUBLE };
 				private readonly int value;
 
 				private Type(string name, int ordinal, int value) : base(name, ordinal) { this.value = value; }
 
 				public int getNumber() { return value; }
 
-				public static Type valueOf(int value) { return value == STRING.value ? STRING : null; }
+				public static Type valueOf(int value) { return value >= 0 && value < enumValues.Length ? enumValues[value] : null; }
 			}
 
 			public sealed partial class Builder
