@@ -648,6 +648,8 @@ namespace GURU2
             DataBindingOptions = new MenuItem();
             DataBindingOptions.Header = "Binding Options";
             PanelContextMenu.Items.Add(DataBindingOptions);
+            // Clicks on the binding options bubble here and select the clicked panel's binding.
+            DataBindingOptions.Click += DataBindingSelector_Click;
 
             ProductContextMenu = new MenuItem();
             ProductContextMenu.Header = "Product";
@@ -766,6 +768,14 @@ namespace GURU2
                 createdRS.MouseLeave += new System.Windows.Input.MouseEventHandler(RenderSurface_MouseLeave);
                 createdRS.ContextMenuOpening += new System.Windows.Controls.ContextMenuEventHandler(RenderSurface_ContextMenuOpening);
                 createdRS.ContextMenuClosing += new System.Windows.Controls.ContextMenuEventHandler(RenderSurface_ContextMenuClosing);
+                createdRS.PreviewMouseRightButtonUp += Panel_PreviewMouseUp;
+                // Touch: one finger drags (TouchMove), two pinch and pan through manipulations.
+                createdRS.IsManipulationEnabled = true;
+                createdRS.TouchDown += RenderSurface_TouchDown;
+                createdRS.TouchMove += RenderSurface_TouchMove;
+                createdRS.TouchUp += RenderSurface_TouchUp;
+                createdRS.ManipulationDelta += RenderSurface_ManipulationDelta;
+                createdRS.ManipulationInertiaStarting += RenderSurface_ManipulationInertiaStarting;
 
                 // Rectangle control
                 Rectangle createdEllipse = new Rectangle();

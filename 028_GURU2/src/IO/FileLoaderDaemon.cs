@@ -11,7 +11,7 @@ namespace GURU2.IO
 {
     /// <summary>
     /// Loads files opened by the user: each is sniffed (DataFile), and the ingestible ones are
-    /// grouped by sensor into a new analysis data series per sensor.
+    /// handed to the main window by sensor, which makes a new analysis series or offers the open ones.
     /// </summary>
     public class FileLoaderDaemon
     {
@@ -50,8 +50,7 @@ namespace GURU2.IO
                 else if (ShowOutput) Program.Print(System.Drawing.Color.Red, "Loader", "Unknown file type: " + path);
             }
             isLoading = false;
-            foreach (var sensor in files.GroupBy(x => x.SensorName))
-                Parent.Dispatcher.Invoke(new Action(() => DataManager.CreateAnalysisDataSeries(sensor.Key, sensor.ToList(), Parent)));
+            Parent.DataFilesLoaded(files.GroupBy(x => x.SensorName).ToDictionary(x => x.Key, x => x.ToList()));
         }
     }
 }
