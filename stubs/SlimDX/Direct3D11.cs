@@ -7,7 +7,7 @@ using SlimDX.DXGI;
 
 namespace SlimDX.DXGI
 {
-    public enum Format { Unknown = 0, R32G32B32A32_Float = 2, R32G32_SInt = 18, D32_Float_S8X24_UInt = 20, R32_Typeless = 39, D32_Float = 40, R32_Float = 41, R32_UInt = 42, R8G8B8A8_UNorm = 28, R16_UInt = 57, R16_SInt = 59, R8_UInt = 62, R8_SInt = 64, B8G8R8A8_UNorm = 87 }
+    public enum Format { Unknown = 0, R32G32B32A32_Float = 2, R32G32_Float = 16, R32G32_SInt = 18, D32_Float_S8X24_UInt = 20, R32_Typeless = 39, D32_Float = 40, R32_Float = 41, R32_UInt = 42, R32_SInt = 43, R8G8B8A8_UNorm = 28, R16_UInt = 57, R16_SInt = 59, R8_UInt = 62, R8_SInt = 64, B8G8R8A8_UNorm = 87 }
 
     public struct SampleDescription
     {
@@ -316,6 +316,7 @@ namespace SlimDX.Direct3D11
     /// <summary>An effect as a set of named techniques and variables; applying a pass changes nothing.</summary>
     public class Effect : ComObject
     {
+        public Effect(Device device, D3DCompiler.ShaderBytecode data) { }
         public EffectTechnique GetTechniqueByName(string name) { return new EffectTechnique(name); }
         public EffectVariable GetVariableByName(string name) { return new EffectVariable(name); }
     }
@@ -388,6 +389,18 @@ namespace SlimDX.Direct3D11
 namespace SlimDX.D3DCompiler
 {
     public class ShaderSignature : ComObject { }
+
+    public enum ShaderFlags { None = 0 }
+
+    public enum EffectFlags { None = 0 }
+
+    /// <summary>Compiled shader code: here the effect file's bytes as read, since nothing is compiled or drawn.</summary>
+    public class ShaderBytecode : ComObject
+    {
+        ShaderBytecode(byte[] data) { Data = data; }
+        public byte[] Data { get; private set; }
+        public static ShaderBytecode CompileFromFile(string fileName, string profile, ShaderFlags shaderFlags, EffectFlags effectFlags) { return new ShaderBytecode(System.IO.File.ReadAllBytes(fileName)); }
+    }
 }
 
 namespace SlimDX.Direct3D11

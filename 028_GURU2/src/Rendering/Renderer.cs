@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
+using SlimDX.D3DCompiler;
+using SlimDX.DXGI;
 using SlimDX.Direct3D11;
 using GURU2.Utilities;
 using Buffer = SlimDX.Direct3D11.Buffer;
@@ -69,22 +72,53 @@ namespace GURU2.Rendering
             OpenSans = new VectorFont(ApplicationData.Folders["Executable"] + @"Resources\OpenSans.sdf");
         }
 
+        static InputElement E(string name, Format format, int offset) { return new InputElement(name, 0, format, offset, 0); }
+
         /// <summary>
-        /// Binds every technique, variable and input layout above to the effect's member of the same
-        /// name, and creates the shared buffers and legend geometry.
+        /// Compiles the effect (Resources\GURU2.fx beside the executable) and binds every technique and
+        /// variable above to the effect's member of the same name; each input layout describes the
+        /// vertices of the buffers drawn with it, for the first pass of a technique that draws them.
+        /// Then creates the shared buffers and legend geometry.
         /// </summary>
         public static void Initialize(Device d)
         {
             device = d;
-            Effect effect = new Effect();
+            Effect effect = new Effect(d, ShaderBytecode.CompileFromFile(ApplicationData.Folders["Executable"] + @"Resources\GURU2.fx", "fx_5_0", ShaderFlags.None, EffectFlags.None));
             foreach (FieldInfo f in typeof(Renderer).GetFields(BindingFlags.Public | BindingFlags.Static))
             {
                 if (f.FieldType == typeof(EffectTechnique)) f.SetValue(null, effect.GetTechniqueByName(f.Name));
                 else if (f.FieldType == typeof(EffectScalarVariable)) f.SetValue(null, effect.GetVariableByName(f.Name).AsScalar());
                 else if (f.FieldType == typeof(EffectVectorVariable)) f.SetValue(null, effect.GetVariableByName(f.Name).AsVector());
                 else if (f.FieldType == typeof(EffectResourceVariable)) f.SetValue(null, effect.GetVariableByName(f.Name).AsResource());
-                else if (f.FieldType == typeof(InputLayout)) f.SetValue(null, new InputLayout(d, TXT_RenderStaticText.GetPassByIndex(0).Description.Signature, new InputElement[0]));
             }
+            // Positions are fixed-point latitude and longitude (Int32); times are Unix seconds.
+            InputElement[] place = { E("POSITION", Format.R32G32_SInt, 0), E("OFFSET", Format.R32G32_Float, 8), E("SCALE", Format.R16_SInt, 16), E("ORDER", Format.R16_SInt, 18), E("GLYPH", Format.R32_SInt, 20), E("WEIGHT", Format.R32_Float, 24), E("LABEL", Format.R32_SInt, 28) };
+            InputElement[] rect = { E("ORIGIN", Format.R32G32_Float, 0), E("OFFSET", Format.R32G32_Float, 8), E("SIZE", Format.R32G32_Float, 16), E("SIZEOFFSET", Format.R32G32_Float, 24), E("COLOR", Format.R32G32B32A32_Float, 32) };
+            InputElement[] temporal3D = { E("POSITION", Format.R32G32_SInt, 0), E("ALTITUDE", Format.R32_Float, 8), E("ID", Format.R32_UInt, 12), E("TIME", Format.R32_UInt, 16), E("DURATION", Format.R32_UInt, 20) };
+            var layouts = new Dictionary<string, Tuple<EffectTechnique, InputElement[]>>
+            {
+                { "DAT_InputLayout", Tuple.Create(DAT_RenderGeographicalMeshPalette, new[] { E("POSITION", Format.R32G32_SInt, 0), E("RAY", Format.R16_SInt, 8), E("GATE", Format.R16_SInt, 10), E("VERT_ID", Format.R8_SInt, 12) }) },
+                { "DAT_InputLayout_Textured", Tuple.Create(DAT_RenderGeographicalMeshPalette_Textured, new[] { E("POSITION", Format.R32G32_SInt, 0), E("TEXCOORD", Format.R32G32_Float, 8) }) },
+                { "DAT_RectInputLayout", Tuple.Create(DAT_RenderPaletteLegend, rect) },
+                { "PLT_PulseInputLayout", Tuple.Create(PLT_RenderLinesOscilloscope, new[] { E("SEQUENCE", Format.R32_SInt, 0), E("PULSE", Format.R32_SInt, 4), E("SAMPLE", Format.R32_SInt, 8), E("VALUE", Format.R32_Float, 12) }) },
+                { "PLT_SolarInputLayout", Tuple.Create(PLT_RenderLinesSolar, new[] { E("FLAG", Format.R32_SInt, 0), E("FREQUENCY", Format.R32_SInt, 4), E("AZIMUTH", Format.R32_Float, 8), E("POWER", Format.R32_Float, 12) }) },
+                { "SHP_InputLayout", Tuple.Create(SHP_RenderLines, new[] { E("POSITION", Format.R32G32_SInt, 0), E("ID", Format.R32_UInt, 8) }) },
+                { "SHP_InputLayoutStyled", Tuple.Create(SHP_RenderLinesStyled, new[] { E("POSITION", Format.R32G32_SInt, 0), E("ID", Format.R32_UInt, 8), E("STYLE", Format.R8_UInt, 12) }) },
+                { "SHP_InputLayoutTemporal", Tuple.Create(SHP_RenderPoints2DT, new[] { E("POSITION", Format.R32G32_SInt, 0), E("ID", Format.R32_UInt, 8), E("TIME", Format.R32_UInt, 12), E("DURATION", Format.R32_UInt, 16) }) },
+                { "SHP_InputLayout3DTemporal", Tuple.Create(SHP_RenderPoints3DT, temporal3D) },
+                { "SHP_InputLayout3DTemporalFlash", Tuple.Create(SHP_RenderPoints3DTFlash, temporal3D.Concat(new[] { E("SUBID", Format.R32_UInt, 24), E("FLASH", Format.R32_Float, 28) }).ToArray()) },
+                { "TXT_GeographicalInputLayout", Tuple.Create(TXT_RenderGeographicalText, place) },
+                { "TXT_GeographicalTemporalInputLayout", Tuple.Create(TXT_RenderGeographicalTextTemporal, place.Concat(new[] { E("TIME", Format.R32_UInt, 32), E("DURATION", Format.R32_UInt, 36) }).ToArray()) },
+                { "TXT_StaticInputLayout", Tuple.Create(TXT_RenderStaticText, new[] { E("ORIGIN", Format.R32G32_Float, 0) }.Concat(place.Skip(1)).ToArray()) },
+                { "TXT_StaticRectInputLayout", Tuple.Create(TXT_RenderStaticRect, rect) },
+                { "TXT_GeographicalEllipseInputLayout", Tuple.Create(TXT_RenderGeographicalEllipseSB, new[] { E("POSITION", Format.R32G32_SInt, 0), E("SIZE", Format.R32G32_Float, 8), E("RADII", Format.R32G32_Float, 16),
+                    E("ANGLE", Format.R32_Float, 24), E("STEPS", Format.R32_SInt, 28), E("STEPSIZE", Format.R32_Float, 32), E("ROTATE", Format.R32_Float, 36), E("TIME", Format.R32_SInt, 40), E("DURATION", Format.R32_SInt, 44), E("COLOR", Format.R32G32B32A32_Float, 48) }) },
+                // The ellipse pass streams out 32-byte line vertices into TXT_StreamBuffer.
+                { "TXT_LinePrimitiveInputLayout", Tuple.Create(TXT_ExpandLinePrimitives, new[] { E("POSITION", Format.R32G32B32A32_Float, 0), E("COLOR", Format.R32G32B32A32_Float, 16) }) },
+                { "TXT_TickLayout", Tuple.Create(TXT_RenderTicks, new[] { E("POSITION", Format.R32G32_Float, 0) }) },
+            };
+            foreach (var l in layouts)
+                typeof(Renderer).GetField(l.Key).SetValue(null, new InputLayout(d, l.Value.Item1.GetPassByIndex(0).Description.Signature, l.Value.Item2));
             TXT_StreamBuffer = new Buffer(d, new BufferDescription(1 << 20, ResourceUsage.Default, BindFlags.VertexBuffer | BindFlags.StreamOutput, CpuAccessFlags.None, ResourceOptionFlags.None, 0));
             TIX_Vertices = new Buffer(d, new BufferDescription(16, ResourceUsage.Default, BindFlags.VertexBuffer, CpuAccessFlags.None, ResourceOptionFlags.None, 0));
             ColorBarGeometry = new OverlayPrimitiveGeometry(new float[] { 1f, -1f }, new float[] { -60f, 40f }, new float[] { 20f, 200f }, new float[2], new float[] { 1f, 1f, 1f, 1f });
