@@ -17,7 +17,6 @@ namespace GURU2.Tests
     {
         static IngestorTests()
         {
-            WpfMetadata.Enable();
             Renderer.LoadAssets();
             Renderer.Initialize(new Device(DriverType.Hardware, DeviceCreationFlags.BgraSupport, new[] { FeatureLevel.Level_11_0 }));
             GURU2.Data.Metadata.RadarIndex.Ingest(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", "known_radars.gis"));

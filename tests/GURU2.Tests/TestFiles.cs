@@ -46,6 +46,44 @@ namespace GURU2.Tests
             });
         }
 
+        /// <summary>A polygon shapefile (.shp), one single-part record per ring of (x, y).</summary>
+        public static byte[] PolygonShapefile(params double[][][] rings)
+        {
+            var records = rings.Select(r => Build(w =>
+            {
+                w.Write(5); foreach (double v in new[] { r.Min(p => p[0]), r.Min(p => p[1]), r.Max(p => p[0]), r.Max(p => p[1]) }) w.Write(v);
+                w.Write(1); w.Write(r.Length); w.Write(0);
+                foreach (var p in r) { w.Write(p[0]); w.Write(p[1]); }
+            })).ToArray();
+            return Build(w =>
+            {
+                var be = new BinaryWriterBE(w.BaseStream);
+                be.Write(9994); for (int i = 0; i < 5; i++) be.Write(0);
+                be.Write((100 + records.Sum(r => r.Length + 8)) / 2);
+                w.Write(1000); w.Write(5);
+                for (int i = 0; i < 8; i++) w.Write(0.0);
+                for (int i = 0; i < records.Length; i++) { be.Write(i + 1); be.Write(records[i].Length / 2); w.Write(records[i]); }
+            });
+        }
+
+        /// <summary>A dBASE table of character columns, each as wide as its longest value.</summary>
+        public static byte[] TextTable(string[] columns, params string[][] rows)
+        {
+            int[] widths = columns.Select((c, i) => rows.Max(r => r[i].Length)).ToArray();
+            return Build(w =>
+            {
+                w.Write((byte)3); w.Write((byte)124); w.Write((byte)1); w.Write((byte)2);
+                w.Write((uint)rows.Length); w.Write((ushort)(32 + 32 * columns.Length + 1)); w.Write((ushort)(1 + widths.Sum())); w.Write(new byte[20]);
+                for (int i = 0; i < columns.Length; i++)
+                {
+                    w.Write(Encoding.ASCII.GetBytes(columns[i].PadRight(11, '\0'))); w.Write((byte)'C'); w.Write(0); w.Write((byte)widths[i]); w.Write((byte)0); w.Write(new byte[14]);
+                }
+                w.Write((byte)'\r');
+                foreach (var r in rows) w.Write(Encoding.ASCII.GetBytes(" " + string.Concat(r.Select((v, i) => v.PadRight(widths[i])))));
+                w.Write((byte)26);
+            });
+        }
+
         /// <summary>A dBASE table: a character column NAME (8) and a numeric column VAL (6).</summary>
         public static byte[] Dbf(params object[][] rows)
         {

@@ -17,7 +17,9 @@ namespace GURU2.Tests
     {
         const string Prefix = "Wpf.";
 
-        public static void Enable()
+        /// <summary>Runs when the test assembly loads, before any test touches the viewer's types.</summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Enable()
         {
             AppDomain.CurrentDomain.AssemblyResolve += (s, e) =>
             {
@@ -35,4 +37,11 @@ namespace GURU2.Tests
             };
         }
     }
+}
+
+namespace System.Runtime.CompilerServices
+{
+    /// <summary>The compiler's marker for a module initializer, which .NET Framework does not declare.</summary>
+    [AttributeUsage(AttributeTargets.Method, Inherited = false)]
+    sealed class ModuleInitializerAttribute : Attribute { }
 }

@@ -77,12 +77,22 @@ namespace GURU2.GIS
         /// </summary>
         public override void Draw(float WindowWidth, float WindowHeight, int UnixTime, RenderSurface rs)
         {
+            DrawMarkers(WindowWidth, WindowHeight, UnixTime, rs, Radius, 0);
+        }
+
+        /// <summary>
+        /// The markers at a radius; TemporalFilterMode 0 shows each position for its duration, 1
+        /// every position up to UnixTime (the track so far).
+        /// </summary>
+        public void DrawMarkers(float WindowWidth, float WindowHeight, int UnixTime, RenderSurface rs, float Radius, int TemporalFilterMode)
+        {
             DatasetLayerType type = rs.GetSelectedDatasetType();
             if (PointGeometry == null || (type != DatasetLayerType.GeoPPI && type != DatasetLayerType.GeoGrid)) return;
             Renderer.SHP_DisableMembership.Set(1f);
             Renderer.SHP_FilterVisibility.Set(0f);
             Renderer.SHP_SelectedIndex.Set(-1);
             Renderer.SHP_CurrentTime.Set(UnixTime);
+            Renderer.SHP_TemporalFilterMode.Set(TemporalFilterMode);
             Renderer.device.ImmediateContext.InputAssembler.InputLayout = Renderer.SHP_InputLayout3DTemporal;
             Renderer.device.ImmediateContext.InputAssembler.PrimitiveTopology = SlimDX.Direct3D11.PrimitiveTopology.TriangleList;
             Renderer.device.ImmediateContext.InputAssembler.SetVertexBuffers(0, new SlimDX.Direct3D11.VertexBufferBinding(PointGeometry.VertexBuffer, PointGeometry.VertexSize, 0));
@@ -140,8 +150,30 @@ namespace GURU2.GIS
             this.Times = Times; this.PrimaryClasses = PrimaryClasses; this.SecondaryClasses = SecondaryClasses; this.Types = Types;
         }
 
-        /// <summary>Reports have no position, so nothing is drawn on the map.</summary>
-        public override void Draw(float WindowWidth, float WindowHeight, int UnixTime, RenderSurface rs) { }
+        private int ShownReport = -1;
+        private StaticLabelGeometry Label;
+
+        /// <summary>
+        /// Reports have no position: the latest report at UnixTime is written in the panel's upper
+        /// left corner.
+        /// </summary>
+        public override void Draw(float WindowWidth, float WindowHeight, int UnixTime, RenderSurface rs)
+        {
+            // The arrays may be longer than the reports read; unread entries have no type.
+            int report = -1;
+            for (int i = 0; i < Times.Length; i++) if (Types[i] != null && Times[i] <= UnixTime) report = i;
+            if (report < 0) return;
+            if (report != ShownReport)
+            {
+                Label = Renderer.OpenSans.labelFactory.GenerateStaticLabelVBO(new float[] { -1, 1 }, new float[] { 8, -24 },
+                    Types[report] + " (" + PrimaryClasses[report].ToString("0.0") + " / " + SecondaryClasses[report].ToString("0.0") + ")", Renderer.BaseDatasetLabelFontSize, LabelAnchorPoint.TopLeft);
+                ShownReport = report;
+            }
+            Renderer.device.ImmediateContext.InputAssembler.PrimitiveTopology = SlimDX.Direct3D11.PrimitiveTopology.PointList;
+            Renderer.device.ImmediateContext.InputAssembler.InputLayout = Renderer.TXT_StaticInputLayout;
+            Renderer.device.ImmediateContext.InputAssembler.SetVertexBuffers(0, new SlimDX.Direct3D11.VertexBufferBinding(Label.VertexBuffer, Label.VertexSize, 0));
+            Renderer.ExecuteTechnique(Renderer.TXT_RenderStaticText, Label.VertexCount);
+        }
     }
 }
 
