@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Text;
 using GURU.Core.IO;
 
@@ -42,6 +43,44 @@ namespace GURU2.Tests
                 w.Write(points.Min(p => p[0])); w.Write(points.Min(p => p[1])); w.Write(points.Max(p => p[0])); w.Write(points.Max(p => p[1]));
                 for (int i = 0; i < 4; i++) w.Write(0.0);
                 for (int i = 0; i < records.Length; i++) { be.Write(i + 1); be.Write(records[i].Length / 2); w.Write(records[i]); }
+            });
+        }
+
+        /// <summary>A polygon shapefile (.shp), one single-part record per ring of (x, y).</summary>
+        public static byte[] PolygonShapefile(params double[][][] rings)
+        {
+            var records = rings.Select(r => Build(w =>
+            {
+                w.Write(5); foreach (double v in new[] { r.Min(p => p[0]), r.Min(p => p[1]), r.Max(p => p[0]), r.Max(p => p[1]) }) w.Write(v);
+                w.Write(1); w.Write(r.Length); w.Write(0);
+                foreach (var p in r) { w.Write(p[0]); w.Write(p[1]); }
+            })).ToArray();
+            return Build(w =>
+            {
+                var be = new BinaryWriterBE(w.BaseStream);
+                be.Write(9994); for (int i = 0; i < 5; i++) be.Write(0);
+                be.Write((100 + records.Sum(r => r.Length + 8)) / 2);
+                w.Write(1000); w.Write(5);
+                for (int i = 0; i < 8; i++) w.Write(0.0);
+                for (int i = 0; i < records.Length; i++) { be.Write(i + 1); be.Write(records[i].Length / 2); w.Write(records[i]); }
+            });
+        }
+
+        /// <summary>A dBASE table of character columns, each as wide as its longest value.</summary>
+        public static byte[] TextTable(string[] columns, params string[][] rows)
+        {
+            int[] widths = columns.Select((c, i) => rows.Max(r => r[i].Length)).ToArray();
+            return Build(w =>
+            {
+                w.Write((byte)3); w.Write((byte)124); w.Write((byte)1); w.Write((byte)2);
+                w.Write((uint)rows.Length); w.Write((ushort)(32 + 32 * columns.Length + 1)); w.Write((ushort)(1 + widths.Sum())); w.Write(new byte[20]);
+                for (int i = 0; i < columns.Length; i++)
+                {
+                    w.Write(Encoding.ASCII.GetBytes(columns[i].PadRight(11, '\0'))); w.Write((byte)'C'); w.Write(0); w.Write((byte)widths[i]); w.Write((byte)0); w.Write(new byte[14]);
+                }
+                w.Write((byte)'\r');
+                foreach (var r in rows) w.Write(Encoding.ASCII.GetBytes(" " + string.Concat(r.Select((v, i) => v.PadRight(widths[i])))));
+                w.Write((byte)26);
             });
         }
 
@@ -291,6 +330,58 @@ namespace GURU2.Tests
                 foreach (byte[] e in entries) w.Write(e);
                 w.Write(0); w.Write(extra.ToArray());
             });
+        }
+
+        [DllImport("libhdf5_serial.so.103")] static extern long H5Fcreate(string name, uint flags, long fcpl, long fapl);
+        [DllImport("libhdf5_serial.so.103")] static extern int H5Fclose(long file);
+        [DllImport("libhdf5_serial.so.103")] static extern long H5Gcreate2(long loc, string name, long lcpl, long gcpl, long gapl);
+        [DllImport("libhdf5_serial.so.103")] static extern int H5Gclose(long group);
+        [DllImport("libhdf5_serial_hl.so.100")] static extern int H5LTmake_dataset_float(long loc, string name, int rank, ulong[] dims, float[] data);
+        [DllImport("libhdf5_serial_hl.so.100")] static extern int H5LTset_attribute_string(long loc, string obj, string attr, string value);
+        [DllImport("libhdf5_serial_hl.so.100")] static extern int H5LTset_attribute_double(long loc, string obj, string attr, double[] value, ulong size);
+        [DllImport("libhdf5_serial_hl.so.100")] static extern int H5LTset_attribute_long(long loc, string obj, string attr, long[] value, ulong size);
+
+        /// <summary>
+        /// An ODIM HDF5 polar volume of radar SE50 (C band, 5.3 cm) at 59.5 N 17.9 E: two scans
+        /// (0.5 and 1.5 degrees) of 4 rays by 3 bins (1 km from 0.5 km), each with DBZH (gain 0.5,
+        /// offset -32, raw 64 + ray + bin) and VRADH (gain 0.5, offset -10, raw 20); raw 0 is
+        /// undetect and 255 nodata (set on ray 1, bin 2 of DBZH).
+        /// </summary>
+        public static void OdimVolume(string path)
+        {
+            long f = H5Fcreate(path, 2, 0, 0);
+            foreach (string g in new[] { "what", "where", "how" }) H5Gclose(H5Gcreate2(f, g, 0, 0, 0));
+            H5LTset_attribute_string(f, "what", "object", "PVOL");
+            H5LTset_attribute_string(f, "what", "source", "WMO:02600,RAD:SE50,NOD:sella");
+            H5LTset_attribute_double(f, "where", "lat", new[] { 59.5 }, 1);
+            H5LTset_attribute_double(f, "where", "lon", new[] { 17.9 }, 1);
+            H5LTset_attribute_double(f, "where", "height", new[] { 40.0 }, 1);
+            H5LTset_attribute_double(f, "how", "wavelength", new[] { 5.3 }, 1);
+            for (int s = 1; s <= 2; s++)
+            {
+                string d = "dataset" + s;
+                H5Gclose(H5Gcreate2(f, d, 0, 0, 0));
+                foreach (string g in new[] { "/what", "/where", "/data1", "/data1/what", "/data2", "/data2/what" }) H5Gclose(H5Gcreate2(f, d + g, 0, 0, 0));
+                foreach (var a in new[] { new[] { "product", "SCAN" }, new[] { "startdate", "20240601" }, new[] { "starttime", "120000" }, new[] { "enddate", "20240601" }, new[] { "endtime", "120020" } })
+                    H5LTset_attribute_string(f, d + "/what", a[0], a[1]);
+                H5LTset_attribute_double(f, d + "/where", "elangle", new[] { s - 0.5 }, 1);
+                H5LTset_attribute_double(f, d + "/where", "rstart", new[] { 0.5 }, 1);
+                H5LTset_attribute_double(f, d + "/where", "rscale", new[] { 1000.0 }, 1);
+                foreach (var a in new[] { ("nrays", 4L), ("nbins", 3L), ("a1gate", 2L) })
+                    H5LTset_attribute_long(f, d + "/where", a.Item1, new[] { a.Item2 }, 1);
+                for (int m = 1; m <= 2; m++)
+                {
+                    string w = d + "/data" + m + "/what";
+                    H5LTset_attribute_string(f, w, "quantity", m == 1 ? "DBZH" : "VRADH");
+                    H5LTset_attribute_double(f, w, "gain", new[] { 0.5 }, 1);
+                    H5LTset_attribute_double(f, w, "offset", new[] { m == 1 ? -32.0 : -10.0 }, 1);
+                    H5LTset_attribute_double(f, w, "nodata", new[] { 255.0 }, 1);
+                    H5LTset_attribute_double(f, w, "undetect", new[] { 0.0 }, 1);
+                    float[] raw = Enumerable.Range(0, 12).Select(i => m == 2 ? 20f : i == 5 ? 255f : 64 + i / 3 + i % 3).ToArray();
+                    H5LTmake_dataset_float(f, d + "/data" + m + "/data", 2, new ulong[] { 4, 3 }, raw);
+                }
+            }
+            H5Fclose(f);
         }
     }
 }
