@@ -7,9 +7,10 @@ namespace CalviNor.Utils
 {
     /// <summary>
     /// A BindingList that a grid can sort by clicking a column header: the items are ordered by the value of
-    /// the column's property (IComparable values, nulls first).
+    /// the column's property (IComparable values, nulls first). The grid reads the properties of T, so rows of
+    /// several subclasses of T show in the same columns.
     /// </summary>
-    public class SortableBindingList<T> : BindingList<T>
+    public class SortableBindingList<T> : BindingList<T>, ITypedList
     {
         private bool isSorted;
         private PropertyDescriptor sortProperty;
@@ -41,6 +42,16 @@ namespace CalviNor.Utils
         {
             isSorted = false;
             sortProperty = null;
+        }
+
+        public PropertyDescriptorCollection GetItemProperties(PropertyDescriptor[] listAccessors)
+        {
+            return TypeDescriptor.GetProperties(typeof(T));
+        }
+
+        public string GetListName(PropertyDescriptor[] listAccessors)
+        {
+            return typeof(T).Name;
         }
 
         private class Comparer : IComparer<object>

@@ -1,7 +1,10 @@
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Drawing;
+using System.Linq;
+using CalviNor.HydraulicStructures.DAL;
 using CalviNor.LogicalTests.UI.Properties;
+using PT.FrameworkIntegration.DAL;
 using PT.FrameworkIntegration.UI.Forms;
 using PT.FrameworkIntegration.UI.Interfaces;
 
@@ -14,9 +17,15 @@ namespace CalviNor.LogicalTests.UI
     public class LogicalTestsTool : DialogPlugInTool
     {
         /// <summary>
-        /// Opens the list; no reservoir names are known here.
+        /// Opens the list; the water-level tests choose among the names of the water containers.
         /// </summary>
         public LogicalTestsTool()
-            : base("Data Base", "Logical Tests", "Logical Tests", "Lists, adds, edits and removes the logical tests.", Resources.Edit, () => new DlgLogicalTest(new List<string>())) { }
+            : base("Data Base", "Logical Tests", "Logical Tests", "Lists, adds, edits and removes the logical tests.", Resources.Edit, () => new DlgLogicalTest(WaterContainerNames())) { }
+
+        private static IList<string> WaterContainerNames()
+        {
+            using (ISessionScope scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+                return new HydraulicStructuresDAL(scope).WaterContainer.GetAll().Select(w => w.Name).ToList();
+        }
     }
 }
