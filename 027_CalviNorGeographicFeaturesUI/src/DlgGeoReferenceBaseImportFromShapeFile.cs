@@ -47,7 +47,7 @@ namespace CalviNor.GeographicFeatures.UI
                 // The file is read again on every column change, and the names are listed in
                 // alphabetical order.
                 namedGeometryBindingSource.DataSource =
-                    ShapefileHandler.ExtractNamedGeometryListFromShapeFileColumn(openFileDialogBrowse.FileName, itemSelected.Name).OrderBy(a => a.Name);
+                    ShapefileHandler.ExtractNamedGeometryListFromShapeFileColumn(openFileDialogBrowse.FileName, itemSelected.Name).OrderBy(a => a.Name).ToList();
             }
         }
 
