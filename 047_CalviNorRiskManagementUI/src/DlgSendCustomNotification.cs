@@ -27,15 +27,14 @@ namespace CalviNor.RiskManagement.UI
         public DlgSendCustomNotification()
         {
             InitializeComponent();
-            // One session scope serves both the data loaded here and every message saved from this
-            // dialog.
-            scope = BDManagerBaseClass.Instance.NewISessionScope();
-
+            // One session scope, opened by the form when it loads, serves both the data loaded here
+            // and every message saved from this dialog; closing the dialog commits it.
         }
 
         private void DlgRiskLevelAddOrEdit_Load(object sender, EventArgs e)
         {
             ShowBtnOkCancel = false;
+            ShowBtnCloseAsOkBtn = true;
 
             IRiskManagementDAL RiskManagementDAL = new RiskManagementDAL(scope);
             groups = RiskManagementDAL.RiskInformationRecipient.GetAllGroups();

@@ -178,6 +178,13 @@ namespace ComponentFactory.Krypton.Toolkit
         }
 
         public PaletteState StateNormal { get; }
+
+        /// <summary>Takes the keyboard focus when clicked, as Krypton's box does (Mono's rich text box does not in an owned form).</summary>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            if (!Focused) Focus();
+            base.OnMouseDown(e);
+        }
     }
 
     public class KryptonSeparator : Splitter, ISupportInitialize
