@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CalviNor.Shared.Domain;
 using NHibernate.Mapping.Attributes;
+using System.Runtime.Serialization;
 
 namespace MOHID.Operational.Domain
 {
@@ -27,6 +28,7 @@ namespace MOHID.Operational.Domain
         [Property]
         public virtual BoundaryConditionTypes BcType { get; set; }
 
+        [IgnoreDataMember]
         [ManyToOne(Column = "MODELDOMAIN_ID")]
         public virtual ModelDomain Domain { get; set; }
 

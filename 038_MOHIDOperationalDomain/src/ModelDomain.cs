@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using NHibernate.Mapping.Attributes;
+using System.Runtime.Serialization;
 
 namespace MOHID.Operational.Domain
 {
@@ -63,6 +64,7 @@ namespace MOHID.Operational.Domain
             get { return FatherDomain == null; }
         }
 
+        [IgnoreDataMember]
         [ManyToOne(Column = "FATHERDOMAIN_ID")]
         public virtual ModelDomain FatherDomain { get; set; }
 

@@ -5,6 +5,7 @@ using CalviNor.Shared.Domain;
 using NHibernate.Mapping.Attributes;
 using CalviNor.Utils.HDF;
 using System.Collections;
+using System.Runtime.Serialization;
 
 
 namespace MOHID.Operational.Domain
@@ -16,6 +17,7 @@ namespace MOHID.Operational.Domain
         [Generator(1, Class = "native")]
         public virtual long ID { get; set; }
 
+        [IgnoreDataMember]
         [ManyToOne(Column = "MODELRUN_ID", Lazy = Laziness.Proxy)]
         public virtual ModelRun ModelRun { get; set; }
 
@@ -73,6 +75,7 @@ namespace MOHID.Operational.Domain
         [Property]
         private double spinUpHours { get; set; }
 
+        [IgnoreDataMember]
         [ManyToOne(Column = "MODELDOMAIN_ID")]
         public virtual ModelDomain ModelDomain { get; set; }
 

@@ -1,5 +1,6 @@
 using System;
 using NHibernate.Mapping.Attributes;
+using System.Runtime.Serialization;
 
 namespace MOHID.Operational.Domain
 {
@@ -22,6 +23,7 @@ namespace MOHID.Operational.Domain
         [Property]
         public virtual string Module { get; set; }
 
+        [IgnoreDataMember]
         [ManyToOne(Column = "MODELDOMAIN_ID")]
         public virtual ModelDomain ModelDomain { get; set; }
 

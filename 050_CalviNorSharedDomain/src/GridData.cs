@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using CalviNor.Utils;
 using GeoAPI.Geometries;
 
@@ -117,6 +118,7 @@ namespace CalviNor.Shared.Domain
         /// <summary>
         /// Every cell, built on first read and kept until ResetDerivateProperties.
         /// </summary>
+        [IgnoreDataMember]
         public IList<GridDataPoint> GridDataPoints
         {
             get
@@ -132,6 +134,7 @@ namespace CalviNor.Shared.Domain
             }
         }
 
+        [IgnoreDataMember]
         public IList<GridDataPoint> MappedGridDataPoints
         {
             get { return GridDataPoints.Where(p => Mapping[p.I, p.J]).ToList(); }
@@ -140,11 +143,13 @@ namespace CalviNor.Shared.Domain
         /// <summary>
         /// Mapped cells whose value is not the fill value.
         /// </summary>
+        [IgnoreDataMember]
         public IList<GridDataPoint> DefinedGridDataPoints
         {
             get { return GridDataPoints.Where(p => Mapping[p.I, p.J] && p.Value != FillValue).ToList(); }
         }
 
+        [IgnoreDataMember]
         public IList<GridDataPoint> UndefinedGridDataPoints
         {
             get { return GridDataPoints.Where(p => !Mapping[p.I, p.J]).ToList(); }

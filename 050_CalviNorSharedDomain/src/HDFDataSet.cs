@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Runtime.Serialization;
 using NHibernate.Mapping.Attributes;
 
 namespace CalviNor.Shared.Domain
@@ -33,6 +34,7 @@ namespace CalviNor.Shared.Domain
         [Property]
         public virtual DateTime DataSetInstant { get; set; }
 
+        [IgnoreDataMember]
         [ManyToOne(Column = "HDFFILE_ID")]
         public virtual HDFFile HDFFile { get; set; }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Serialization;
 using CalviNor.Utils;
 using HDF5DotNet;
 using NHibernate.Mapping.Attributes;
@@ -53,11 +54,13 @@ namespace CalviNor.Shared.Domain
         /// <summary>
         /// Names of the 2D mapping data sets of /Grid (WaterPoints2D, ...).
         /// </summary>
+        [IgnoreDataMember]
         public virtual IList<string> MappingElements { get; set; }
 
         /// <summary>
         /// The 3D mapping data sets matching MappingElements (WaterPoints3D, ...).
         /// </summary>
+        [IgnoreDataMember]
         public virtual IList<string> MappingElements3D
         {
             get { return MappingElements.Select(m => m.Replace("2D", "3D")).ToList(); }
@@ -66,11 +69,13 @@ namespace CalviNor.Shared.Domain
         /// <summary>
         /// The parameters of the data sets, each once.
         /// </summary>
+        [IgnoreDataMember]
         public virtual IList<Parameter> ParameterInFile
         {
             get { return HDFDataSets.Select(d => d.Parameter).Distinct().ToList(); }
         }
 
+        [IgnoreDataMember]
         public virtual IList<Parameter> VectorParameterInFile
         {
             get { return vectorParameterInFile; }
@@ -113,21 +118,25 @@ namespace CalviNor.Shared.Domain
             return instants;
         }
 
+        [IgnoreDataMember]
         public virtual IList<DateTime> Instants
         {
             get { return GetInstantsInFileInstant(); }
         }
 
+        [IgnoreDataMember]
         public virtual int NumberOfInstants
         {
             get { return Instants.Count; }
         }
 
+        [IgnoreDataMember]
         public virtual DateTime StartInstant
         {
             get { return Instants.First(); }
         }
 
+        [IgnoreDataMember]
         public virtual DateTime FinalInstant
         {
             get { return Instants.Last(); }

@@ -20,6 +20,7 @@ namespace GeoAPI.Geometries
         public double X { get { return C.X; } set { C.X = value; } }
         public double Y { get { return C.Y; } set { C.Y = value; } }
         public double Z { get { return C.Z; } set { C.Z = value; } }
+        [System.Runtime.Serialization.IgnoreDataMember]
         public Coordinate CoordinateValue { get { return this; } set { X = value.X; Y = value.Y; Z = value.Z; } }
 
         public double Distance(Coordinate c) { return C.Distance(c.C); }

@@ -1,6 +1,7 @@
 // Stand-in for ASP.NET Web API SelfHost: HttpSelfHostServer listens with HttpListener on the port and path of the
 // configuration's base address (on every host name, as the real one does by default) and hands each request to the
 // Web API pipeline of its base class HttpServer (Microsoft.AspNet.WebApi.Core), then writes the answer back.
+// An answer that can't be written is logged and answers 500.
 using System;
 using System.Linq;
 using System.Net;
@@ -87,8 +88,9 @@ namespace System.Web.Http.SelfHost
                 {
                     // The content is written out here, so an error in writing it answers 500.
                     try { if (response.Content != null) await response.Content.LoadIntoBufferAsync(); }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        Common.Logging.LogManager.GetLogger(typeof(HttpSelfHostServer)).Error("Error writing the answer to " + listenerRequest.Url, ex);
                         listenerResponse.StatusCode = 500;
                         listenerResponse.Close();
                         return;

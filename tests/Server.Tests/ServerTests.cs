@@ -159,6 +159,29 @@ namespace Server.Tests
             Assert.Single(JArray.Parse(server.Get(path + "&start=2024-01-01T03:00:00&end=2024-01-02T00:00:00")));
             Assert.Empty(JArray.Parse(server.Get(path + "&start=2024-01-01T06:00:00&end=2024-01-02T00:00:00")));
         }
+
+        [Fact]
+        public void OperationalDomainsAndFilesAreListedWithTheirRunsAndDataSets()
+        {
+            var temperature = new Parameter("air temperature", "Air temperature");
+            var domain = new ModelDomain("Sado", ModelDomain.ModelTypes.MohidWater);
+            var run = new ModelRun { StartInstant = new DateTime(2024, 1, 1), EndInstant = new DateTime(2024, 1, 2) };
+            domain.AddModelRun(run);
+            var file = new HDFFile { Path = "/results/Sado.hdf5" };
+            file.AddHDFDataSet(new HDFDataSet(temperature, "air temperature_00001", "/Results/air temperature", 1, 2) { DataSetInstant = run.StartInstant });
+            run.AddHDFFileToModelRun(new HDFFileInModelRun(run, file));
+            BDManagerBaseClass.CreateNamedBDManager("server", server.ConnectionString);
+            using (var scope = BDManagerBaseClass.Instance.NewNamedISessionScope("server"))
+            {
+                scope.Save(temperature);
+                scope.Save(domain);
+            }
+
+            JToken listedDomain = JArray.Parse(server.Get("ModelDomain/list")).Single(d => (string)d["Name"] == "Sado");
+            Assert.Equal(run.ID, (long)listedDomain["ModelRuns"].Single()["ID"]);
+            JToken listedFile = JArray.Parse(server.Get("HDFFile/list")).Single(f => (string)f["Path"] == file.Path);
+            Assert.Equal("air temperature_00001", (string)listedFile["HDFDataSets"].Single()["DataSetName"]);
+        }
     }
 
     public class CheckDbTests
