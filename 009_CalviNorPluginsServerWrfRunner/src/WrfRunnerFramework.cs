@@ -119,6 +119,8 @@ namespace CalviNor.Plugins.Server.WrfRunner
                     string resultOutputFileName = Path.Combine(WrfRunnerConfiguration.CurrentConfiguration.WorkingDirectory, "wrfout_d01_" + startDate.ToString("yyyy-MM-dd_HH_mm_ss"));
                     // The result must be copied before the cleanup at the end, because that
                     // cleanup deletes wrfout*.
+                    if (!Directory.Exists(WrfRunnerConfiguration.CurrentConfiguration.StorageDirectory))
+                        Directory.CreateDirectory(WrfRunnerConfiguration.CurrentConfiguration.StorageDirectory);
                     File.Copy(resultOutputFileName, destinationFile, true);
 
                     if (WrfRunnerConfiguration.CurrentConfiguration.ConvertToHDF5)
