@@ -21,6 +21,7 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
 
         public string FileDownloadCronExpression { get; set; }
         public string IncomingMessageCronExpression { get; set; }
+        public string CheckOutdoorsInopCronExpression { get; set; }
         //FileDownload
         [DataMember]
         public string FTPHost { get; set; }
@@ -43,6 +44,7 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
         {
             FileDownloadCronExpression = "0 10 7 * * ?";
             IncomingMessageCronExpression = "0 0/1 * * * ?";
+            CheckOutdoorsInopCronExpression = "0 0 9 * * ?";
             FTPHost = "ftpserver.meteo.pt";
             FTPUsername = "<FTP_USERNAME>";
             FTPPassword = "<FTP_PASSWORD>";

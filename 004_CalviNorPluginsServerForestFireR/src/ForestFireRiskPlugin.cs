@@ -1,3 +1,4 @@
+using CalviNor.RiskManagement.Business;
 using CalviNor.Server;
 using Common.Logging;
 using Quartz;
@@ -19,6 +20,7 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
         private IScheduler scheduler;
         private IJobDetail _fileDownloadJobDetail;
         private IJobDetail _processIncomingMessageJobDetail;
+        private IJobDetail _checkOutdoorsInopJobDetail;
 
         public ForestFireRiskPlugin()
         {
@@ -58,6 +60,18 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
             }
         }
 
+        public IJobDetail CheckOutdoorsInopJobDetail
+        {
+            get
+            {
+                if (_checkOutdoorsInopJobDetail == null)
+                    _checkOutdoorsInopJobDetail = JobBuilder.Create<CheckOutdoorsInopJob>()
+                        .WithIdentity(Name + " Inoperational Outdoors Job", "Group 1")
+                        .Build();
+                return _checkOutdoorsInopJobDetail;
+            }
+        }
+
         public ServerPluginStatus GetStatus()
         {
             return status;
@@ -91,6 +105,12 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
                         .WithCronSchedule(ForestFireRiskDownloadConfiguration.CurrentConfiguration.IncomingMessageCronExpression)
                         .Build();
                         scheduler.ScheduleJob(ProcessIncomingMessageJobDetail, trigger2);
+
+                        ITrigger trigger3 = TriggerBuilder.Create()
+                        .WithIdentity("Trigger of " + Name + " - Inoperational Outdoors", "Trigger Group")
+                        .WithCronSchedule(ForestFireRiskDownloadConfiguration.CurrentConfiguration.CheckOutdoorsInopCronExpression)
+                        .Build();
+                        scheduler.ScheduleJob(CheckOutdoorsInopJobDetail, trigger3);
                     }
                     else
                     {

@@ -118,9 +118,19 @@ namespace Risk.Tests
         public void PluginRunsTheIncomingMessageJobOnItsScheduleAgainAfterAStop()
         {
             ForestFireRiskDownloadConfiguration.CurrentConfiguration.IncomingMessageCronExpression = "0/1 * * * * ?";
+            ForestFireRiskDownloadConfiguration.CurrentConfiguration.CheckOutdoorsInopCronExpression = "0/1 * * * * ?";
+            Outdoor silent = new Outdoor("Never reported", "", Data.Square(0, 0).Centroid, "+351933333333", false);
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                scope.Save(silent);
             var plugin = new ForestFireRiskPlugin();
             Assert.True(plugin.Start());
             Assert.True(Processed(SaveIncoming()));
+            // The check of the outdoors runs on its own schedule: the outdoor that never reported is inoperational.
+            bool inoperational = false;
+            for (int i = 0; i < 100 && !inoperational; i++, Thread.Sleep(100))
+                using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+                    inoperational = new RiskManagementDAL(scope).Outdoor.GetByID(silent.ID).Inoperational;
+            Assert.True(inoperational);
             Assert.True(plugin.Stop());
             Assert.False(plugin.Stop());
 
