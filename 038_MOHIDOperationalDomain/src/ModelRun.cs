@@ -81,7 +81,9 @@ namespace MOHID.Operational.Domain
 
         private string dataPreparationError;
 
-        [Property(Length = 4000, NotNull = false)]
+        // NHibernate reads and writes the field, since the setter appends (a save that wraps the
+        // run's collections sets every property again).
+        [Property(Length = 4000, NotNull = false, Access = "nosetter.camelcase")]
         public virtual string DataPreparationError
         {
             get { return dataPreparationError; }
@@ -101,7 +103,7 @@ namespace MOHID.Operational.Domain
 
         private string modelExecutionError;
 
-        [Property(Length = 4000, NotNull = false)]
+        [Property(Length = 4000, NotNull = false, Access = "nosetter.camelcase")]
         public virtual string ModelExecutionError
         {
             get { return modelExecutionError; }
@@ -118,7 +120,7 @@ namespace MOHID.Operational.Domain
 
         private string dataStorageError;
 
-        [Property(Length = 4000, NotNull = false)]
+        [Property(Length = 4000, NotNull = false, Access = "nosetter.camelcase")]
         public virtual string DataStorageError
         {
             get { return dataStorageError; }

@@ -11,18 +11,21 @@ namespace MOHID.Studio.UI
 {
     /// <summary>
     /// Creates a simulation of Project (continuing PreviousSimulation when set) or, when Simulation is given, edits
-    /// its name and description. OK stores it; Simulation is then the stored simulation.
+    /// its name, description and whether it is a template (the operational model runs copy a project's cold-start
+    /// template and its hot-start child). OK stores it; Simulation is then the stored simulation.
     /// </summary>
     public class DlgSimulation : GenericForm
     {
         private readonly KryptonTextBox nameTextBox = new KryptonTextBox { Dock = DockStyle.Top };
         private readonly KryptonTextBox descriptionTextBox = new KryptonTextBox { Dock = DockStyle.Fill, Multiline = true };
+        private readonly KryptonCheckBox templateCheckBox = new KryptonCheckBox { Text = "Template simulation", Dock = DockStyle.Bottom };
 
         public DlgSimulation()
         {
             Text = HeaderText = "Simulation";
             ClientSize = new Size(400, 240);
             panel1.Controls.Add(descriptionTextBox);
+            panel1.Controls.Add(templateCheckBox);
             panel1.Controls.Add(new KryptonLabel { Text = "Description", Dock = DockStyle.Top });
             panel1.Controls.Add(nameTextBox);
             panel1.Controls.Add(new KryptonLabel { Text = "Name", Dock = DockStyle.Top });
@@ -30,6 +33,7 @@ namespace MOHID.Studio.UI
             {
                 nameTextBox.Text = Simulation != null ? Simulation.Name : "Simulation " + new StudioDAL(scope).Project.GetByID(Project.ID).NextSimID;
                 descriptionTextBox.Text = Simulation != null ? Simulation.Description : "";
+                templateCheckBox.Checked = Simulation != null && Simulation.IsTemplateSimulation;
             };
         }
 
@@ -44,6 +48,7 @@ namespace MOHID.Studio.UI
                 : SolutionHandler.CreateSimulation_v2(scope, dal.Project.GetByID(Project.ID), PreviousSimulation == null ? null : dal.Simulation.GetByID(PreviousSimulation.ID));
             simulation.Name = nameTextBox.Text;
             simulation.Description = descriptionTextBox.Text;
+            simulation.IsTemplateSimulation = templateCheckBox.Checked;
             scope.SaveOrUpdate(simulation);
             scope.Flush();
             Simulation = simulation;

@@ -14,6 +14,7 @@ using MOHID.Studio.UI.ModuleProperties;
 using MOHID.Studio.UI.ProjectManagement;
 using MOHID.UI.Studio;
 using PT.FrameworkIntegration.DAL;
+using Tests.Common;
 using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
 
@@ -62,6 +63,18 @@ namespace StudioUI.Tests
                 Assert.True(File.Exists(Path.Combine(root, "data", "Model_1.dat")));
                 using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
                     Assert.Single(new StudioDAL(scope).Solution.GetByName("Estuary").Projects.Single().Simulations);
+
+                // A template simulation (as the operational runs copy) that follows the selected one.
+                StudioUIFixture.Answer(explorer.CreateNewSimulation, dlg =>
+                {
+                    Forms.Descendants(dlg).OfType<CheckBox>().Single(c => c.Text == "Template simulation").Checked = true;
+                    StudioUIFixture.Click(dlg, "OK");
+                });
+                using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+                {
+                    Simulation template = new StudioDAL(scope).Solution.GetByName("Estuary").Projects.Single().Simulations.Single(s => s.IsTemplateSimulation);
+                    Assert.Equal("Simulation 1", template.PreviousSimulation.Name);
+                }
 
                 WorkSpaceManager.Instance.CloseWorkSpaceWithoutSaving(layerManager);
                 Assert.Empty(tree.Nodes);
