@@ -5,6 +5,7 @@ using CalviNor.Shared.Domain;
 using NHibernate.Mapping.Attributes;
 using CalviNor.Utils.HDF;
 using System.Collections;
+using System.Runtime.Serialization;
 
 
 namespace MOHID.Operational.Domain
@@ -16,6 +17,7 @@ namespace MOHID.Operational.Domain
         [Generator(1, Class = "native")]
         public virtual long ID { get; set; }
 
+        [IgnoreDataMember]
         [ManyToOne(Column = "MODELRUN_ID", Lazy = Laziness.Proxy)]
         public virtual ModelRun ModelRun { get; set; }
 
@@ -73,12 +75,15 @@ namespace MOHID.Operational.Domain
         [Property]
         private double spinUpHours { get; set; }
 
+        [IgnoreDataMember]
         [ManyToOne(Column = "MODELDOMAIN_ID")]
         public virtual ModelDomain ModelDomain { get; set; }
 
         private string dataPreparationError;
 
-        [Property(Length = 4000, NotNull = false)]
+        // NHibernate reads and writes the field, since the setter appends (a save that wraps the
+        // run's collections sets every property again).
+        [Property(Length = 4000, NotNull = false, Access = "nosetter.camelcase")]
         public virtual string DataPreparationError
         {
             get { return dataPreparationError; }
@@ -98,7 +103,7 @@ namespace MOHID.Operational.Domain
 
         private string modelExecutionError;
 
-        [Property(Length = 4000, NotNull = false)]
+        [Property(Length = 4000, NotNull = false, Access = "nosetter.camelcase")]
         public virtual string ModelExecutionError
         {
             get { return modelExecutionError; }
@@ -115,7 +120,7 @@ namespace MOHID.Operational.Domain
 
         private string dataStorageError;
 
-        [Property(Length = 4000, NotNull = false)]
+        [Property(Length = 4000, NotNull = false, Access = "nosetter.camelcase")]
         public virtual string DataStorageError
         {
             get { return dataStorageError; }
