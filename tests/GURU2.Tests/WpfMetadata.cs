@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -16,6 +17,8 @@ namespace GURU2.Tests
     static class WpfMetadata
     {
         const string Prefix = "Wpf.";
+        /// <summary>Each assembly is made once, also when tests running side by side ask for it together.</summary>
+        static readonly Dictionary<string, Assembly> made = new Dictionary<string, Assembly>();
 
         /// <summary>Runs when the test assembly loads, before any test touches the viewer's types.</summary>
         [System.Runtime.CompilerServices.ModuleInitializer]
@@ -27,14 +30,23 @@ namespace GURU2.Tests
                 if (name.StartsWith(Prefix)) name = name.Substring(Prefix.Length);
                 string file = Path.Combine(Path.GetDirectoryName(new Uri(typeof(WpfMetadata).Assembly.CodeBase).LocalPath), "wpf", name + ".dll");
                 if (!File.Exists(file)) return null;
-                var asm = AssemblyDefinition.ReadAssembly(file);
-                asm.CustomAttributes.Remove(asm.CustomAttributes.First(a => a.AttributeType.Name == "ReferenceAssemblyAttribute"));
-                if (name == "WindowsBase" || name == "System.Xaml") asm.Name.Name = Prefix + name;
-                foreach (var r in asm.MainModule.AssemblyReferences.Where(r => r.Name == "WindowsBase" || r.Name == "System.Xaml")) r.Name = Prefix + r.Name;
-                var ms = new MemoryStream();
-                asm.Write(ms);
-                return Assembly.Load(ms.ToArray());
+                lock (made)
+                {
+                    if (!made.ContainsKey(name)) made[name] = Make(name, file);
+                    return made[name];
+                }
             };
+        }
+
+        static Assembly Make(string name, string file)
+        {
+            var asm = AssemblyDefinition.ReadAssembly(file);
+            asm.CustomAttributes.Remove(asm.CustomAttributes.First(a => a.AttributeType.Name == "ReferenceAssemblyAttribute"));
+            if (name == "WindowsBase" || name == "System.Xaml") asm.Name.Name = Prefix + name;
+            foreach (var r in asm.MainModule.AssemblyReferences.Where(r => r.Name == "WindowsBase" || r.Name == "System.Xaml")) r.Name = Prefix + r.Name;
+            var ms = new MemoryStream();
+            asm.Write(ms);
+            return Assembly.Load(ms.ToArray());
         }
     }
 }
