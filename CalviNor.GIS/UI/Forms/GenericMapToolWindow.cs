@@ -44,7 +44,9 @@ namespace MOHID.Studio.UI.Tools
         public GenericMapToolWindow()
         {
             kryptonPanelToolDescription = new KryptonPanel { Dock = DockStyle.Top, Height = 40 };
-            kryptonSplitContainerBasePanel = new KryptonSplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal };
+            // The tools lay their groups out on Panel1 alone; it scrolls where the dock is shorter than the groups.
+            kryptonSplitContainerBasePanel = new KryptonSplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, Panel2Collapsed = true };
+            kryptonSplitContainerBasePanel.Panel1.AutoScroll = true;
             progressBarForTools = new ProgressBar { Dock = DockStyle.Bottom, Visible = false };
             kryptonPanelMain.Controls.Add(kryptonSplitContainerBasePanel);
             kryptonPanelMain.Controls.Add(kryptonPanelToolDescription);
