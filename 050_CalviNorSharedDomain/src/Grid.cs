@@ -1616,11 +1616,15 @@ namespace CalviNor.Shared.Domain
             Regular = Generic
         }
 
+        /// <summary>
+        /// The coordinate systems the grid tools offer, numbered as the COORD_TIP codes that Coord_tip takes (1
+        /// geographic WGS84, 2 UTM, 5 the map's projection).
+        /// </summary>
         public enum HeightComputation
         {
-            CONSTANT,
-            UTM,
-            PROJ4
+            CONSTANT = 1,
+            UTM = 2,
+            PROJ4 = 5
         }
     }
 }
