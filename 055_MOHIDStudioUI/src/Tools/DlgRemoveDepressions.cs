@@ -268,7 +268,7 @@ namespace MOHID.Studio.UI.Tools {
 
             dTMDepressionBindingSource.Clear();
             // Largest depressions, by number of points, are listed first.
-            dTMDepressionBindingSource.DataSource = new SortableBindingList<DTMDepression>(depressions).OrderByDescending(a => a.NumberPoints);
+            dTMDepressionBindingSource.DataSource = new SortableBindingList<DTMDepression>(depressions).OrderByDescending(a => a.NumberPoints).ToList();
             dTMDepressionBindingSource.ResetBindings(false);
             LayerManager.ForceRefresh();
             progressBarForTools.Visible = false;
