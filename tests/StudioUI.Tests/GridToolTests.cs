@@ -79,6 +79,33 @@ namespace StudioUI.Tests
         }
 
         [Fact]
+        public void ConstructFromPoints_AveragesThePointsOfEachCellIntoTheGridData()
+        {
+            string gridFile = Path.Combine(fixture.Folder, "Cove.grd"), xyzFile = Path.Combine(fixture.Folder, "Soundings.xyz"), output = Path.Combine(fixture.Folder, "CoveDepth.dat");
+            var grid = Grid.BuildConstantGrid(0, 0, 0, 0.1, 0.1, 2, 2, (int)Grid.HeightComputation.CONSTANT, LayerManager.WGS84_Proj4String);
+            grid.FileName = gridFile;
+            grid.Save();
+            File.WriteAllLines(xyzFile, new[] { "<begin_xyz>", "0.02 0.05 4", "0.04 0.05 6", "0.15 0.05 10", "0.05 0.15 20", "0.15 0.15 30", "<end_xyz>" });
+            using (var main = new GenericMainForm())
+            {
+                main.Show();
+                var layerManager = new LayerManager();
+                layerManager.InsertTopLayer(LayerFactory.GridLayer(gridFile, CalviNor.GIS.LayerManager.StyleFactory.GetDefaultPolygonStyle()));
+                layerManager.InsertTopLayer(LayerFactory.XYZLayer(xyzFile, LayerManager.WGS84_Proj4String));
+                var tool = Open<DlgConstructGridDataFromGridAndXYZ>(main, layerManager, new ConstructGridDataFromGridTool());
+                Field<TextBox>(tool, "fileNameTextBox").Text = output;
+                StudioUIFixture.Answer(() =>
+                {
+                    StudioUIFixture.Click(tool, "Process");
+                    WaitFor(() => !Field<ProgressBar>(tool, "progressBarForTools").Visible);
+                }, box => StudioUIFixture.Click(box, "OK"));
+            }
+            var result = new GridData(output);
+            // The cell's average plus the tool's default XYZ offset of 10.
+            Assert.Equal(new double[] { 15, 20, 30, 40 }, new[] { result.Values[0, 0], result.Values[0, 1], result.Values[1, 0], result.Values[1, 1] });
+        }
+
+        [Fact]
         public void VariableSpacedGrid_AddsGradedCellsToTheWidthsAndSavesTheGrid()
         {
             string file = Path.Combine(fixture.Folder, "Estuary.grd");
