@@ -106,6 +106,67 @@ namespace StudioUI.Tests
         }
 
         [Fact]
+        public void SoilData_WritesTheSlopeSoilDepthBottomAndWaterLevelOfTheTerrain()
+        {
+            string file = Path.Combine(fixture.Folder, "Valley.dat");
+            var terrain = new GridData(Grid.BuildConstantGrid(0, 0, 0, 0.01, 0.01, 4, 4, (int)Grid.HeightComputation.CONSTANT, LayerManager.WGS84_Proj4String));
+            for (int i = 0; i < 4; i++)
+                for (int j = 0; j < 4; j++)
+                {
+                    terrain.Mapping[i, j] = true;
+                    terrain.Values[i, j] = 100 + 20 * j;
+                }
+            terrain.SaveAs(file);
+            using (var main = new GenericMainForm())
+            {
+                main.Show();
+                var layerManager = new LayerManager();
+                layerManager.InsertTopLayer(LayerFactory.GridDataLayer(file));
+                var tool = Open<DlgConstructSoilData>(main, layerManager, new WatershedPorousMediaTool());
+                StudioUIFixture.Answer(() => StudioUIFixture.Click(tool, "Save And Close"), box => StudioUIFixture.Click(box, "OK"));
+            }
+            var depth = new GridData(Path.Combine(fixture.Folder, "Valley_SoilDepth.dat"));
+            var bottom = new GridData(Path.Combine(fixture.Folder, "Valley_Bottom.dat"));
+            Assert.InRange(depth.Values[1, 1], 0.5, 3);
+            Assert.Equal(terrain.Values[1, 1] - depth.Values[1, 1], bottom.Values[1, 1], 6);
+            Assert.True(File.Exists(Path.Combine(fixture.Folder, "Valley_Slope.dat")) && File.Exists(Path.Combine(fixture.Folder, "Valley_WaterLevel.dat")));
+        }
+
+        [Fact]
+        public void Smooth_LowersAPeakOnceTheFilterFactorIsBetweenZeroAndOne()
+        {
+            string file = Path.Combine(fixture.Folder, "Peak.dat"), output = Path.Combine(fixture.Folder, "Peak_Smoothed.dat");
+            var terrain = new GridData(Grid.BuildConstantGrid(0, 0, 0, 0.01, 0.01, 5, 5, (int)Grid.HeightComputation.CONSTANT, LayerManager.WGS84_Proj4String));
+            for (int i = 0; i < 5; i++)
+                for (int j = 0; j < 5; j++)
+                {
+                    terrain.Mapping[i, j] = true;
+                    terrain.Values[i, j] = 10;
+                }
+            terrain.Values[2, 2] = 50;
+            terrain.SaveAs(file);
+            using (var main = new GenericMainForm())
+            {
+                main.Show();
+                var layerManager = new LayerManager();
+                layerManager.InsertTopLayer(LayerFactory.GridDataLayer(file));
+                var tool = Open<DlgSmoothGridData>(main, layerManager, new SmoothGridData());
+                var progress = Field<ProgressBar>(tool, "progressBarForTools");
+                Field<TextBox>(tool, "kryptonTextBox1").Text = "2";
+                StudioUIFixture.Answer(() => StudioUIFixture.Click(tool, "Run"), box => StudioUIFixture.Click(box, "OK"));
+                Assert.False(File.Exists(output));
+
+                Field<TextBox>(tool, "kryptonTextBox1").Text = (0.5).ToString();
+                StudioUIFixture.Answer(() =>
+                {
+                    StudioUIFixture.Click(tool, "Run");
+                    WaitFor(() => !progress.Visible);
+                }, box => StudioUIFixture.Click(box, "OK"));
+            }
+            Assert.InRange(new GridData(output).Values[2, 2], 10.001, 49.999);
+        }
+
+        [Fact]
         public void VariableSpacedGrid_AddsGradedCellsToTheWidthsAndSavesTheGrid()
         {
             string file = Path.Combine(fixture.Folder, "Estuary.grd");
