@@ -167,6 +167,33 @@ namespace StudioUI.Tests
         }
 
         [Fact]
+        public void NestedGrid_SplitsTheChosenCellsOfTheBaseGridAndSavesTheNestedGrid()
+        {
+            string folder = Path.Combine(fixture.Folder, "Nested"), file = Path.Combine(folder, "Harbour.grd");
+            Directory.CreateDirectory(folder);
+            var grid = Grid.BuildConstantGrid(0, 0, 0, 0.1, 0.1, 4, 4, (int)Grid.HeightComputation.CONSTANT, LayerManager.WGS84_Proj4String);
+            grid.FileName = file;
+            grid.Save();
+            using (var main = new GenericMainForm())
+            {
+                main.Show();
+                var layerManager = new LayerManager();
+                layerManager.InsertTopLayer(LayerFactory.GridLayer(file, CalviNor.GIS.LayerManager.StyleFactory.GetDefaultPolygonStyle()));
+                var tool = Open<DlgConstructNestedGrid>(main, layerManager, new ConstructNestedGridTool());
+                // The window starts as 3..3 on both axes: widening one axis alone still leaves no rows, which is refused.
+                StudioUIFixture.Answer(() => Field<NumericUpDown>(tool, "xMin").Value = 2, box => StudioUIFixture.Click(box, "OK"));
+                Assert.Null(Field<Grid>(tool, "grd"));
+                Field<NumericUpDown>(tool, "yMin").Value = 2;
+                Field<NumericUpDown>(tool, "dxSplit").Value = 3;
+                Field<NumericUpDown>(tool, "dySplit").Value = 2;
+                StudioUIFixture.Answer(() => StudioUIFixture.Click(tool, "Save And Close"), save => StudioUIFixture.Click(save, "Save"), box => StudioUIFixture.Click(box, "No"));
+            }
+            var nested = new Grid(Directory.GetFiles(folder, "Nested_Grid_*").Single());
+            Assert.Equal(new[] { 4, 6 }, new[] { nested.IUB, nested.JUB });
+            Assert.Equal(0.1, nested.ConnectionX[0, 0], 6);
+        }
+
+        [Fact]
         public void VariableSpacedGrid_AddsGradedCellsToTheWidthsAndSavesTheGrid()
         {
             string file = Path.Combine(fixture.Folder, "Estuary.grd");
