@@ -1,5 +1,5 @@
 // Stand-in for Qios DevSuite's ribbon: a QRibbon is a TabControl of ribbon pages, each page lays its
-// panels out left to right, each panel is a titled group holding its items on a ToolStrip, and the
+// panels out left to right (scrolling sideways when wider than the window), each panel is a titled group holding its items on a ToolStrip, and the
 // caption's application button drops down the QRibbonMenuWindow given as its CustomChildWindow.
 using System;
 using System.Collections.ObjectModel;
@@ -50,7 +50,10 @@ namespace Qios.DevSuite.Components.Ribbon
         public void EndInit() { }
     }
 
-    /// <summary>A ribbon tab; its Items are its panels, shown left to right in the order added.</summary>
+    /// <summary>
+    /// A ribbon tab; its Items are its panels, shown left to right in the order added. A page wider than the
+    /// window scrolls sideways.
+    /// </summary>
     public class QRibbonPage : QTabPage, ISupportInitialize
     {
         private int buttonOrder;
@@ -58,6 +61,20 @@ namespace Qios.DevSuite.Components.Ribbon
         public QRibbonPage()
         {
             Items = new QRibbonPanelCollection(this);
+            AutoScroll = true;
+        }
+
+        /// <summary>The panels side by side, as high as the page less the scroll bar that a wider row needs.</summary>
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            int x = AutoScrollPosition.X;
+            int height = Height - (Items.Sum(p => p.Width) > Width ? SystemInformation.HorizontalScrollBarHeight : 0);
+            foreach (QRibbonPanel panel in Items)
+            {
+                panel.SetBounds(x, 0, panel.Width, height);
+                x += panel.Width;
+            }
+            base.OnLayout(levent);
         }
 
         public Guid PersistGuid { get; set; }
@@ -91,7 +108,6 @@ namespace Qios.DevSuite.Components.Ribbon
         {
             base.InsertItem(index, item);
             page.Controls.Add(item);
-            page.Controls.SetChildIndex(item, 0);
         }
     }
 
@@ -102,7 +118,6 @@ namespace Qios.DevSuite.Components.Ribbon
 
         public QRibbonPanel()
         {
-            Dock = DockStyle.Left;
             Controls.Add(strip);
             Items = new QCompositeItemCollection(item =>
             {
