@@ -1,6 +1,7 @@
 // Stand-in for Qios DevSuite's ribbon: a QRibbon is a TabControl of ribbon pages, each page lays its
-// panels out left to right (scrolling sideways when wider than the window), each panel is a titled group holding its items on a ToolStrip, and the
-// caption's application button drops down the QRibbonMenuWindow given as its CustomChildWindow.
+// panels out left to right (scrolling sideways when wider than the window), each panel is a titled group
+// holding its items on a ToolStrip, and the caption's application button drops down the QRibbonMenuWindow
+// given as its CustomChildWindow.
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
