@@ -118,6 +118,7 @@ namespace CalviNor.RiskManagement.UI
             // setup above does not overwrite the edited object's area mid-load.
             this.geoReferenceBaseBindingSourceArea.CurrentChanged += new EventHandler(geoReferenceBaseBindingSourceArea_CurrentChanged);
             this.geoReferenceBase_GeoReferenceBaseTypesBindingSource.CurrentChanged += new EventHandler(geoReferenceBase_GeoReferenceBaseTypesBindingSource_CurrentChanged);
+            this.riskType_RiskTypesBindingSource.CurrentChanged += new EventHandler(riskType_RiskTypesBindingSource_CurrentChanged);
         }
 
         private void riskType_RiskTypesBindingSource_CurrentChanged(object sender, EventArgs e)

@@ -1,0 +1,174 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using CalviNor.GeographicFeatures.Domain;
+using CalviNor.LogicalTests.Domain;
+using CalviNor.RiskManagement.Business;
+using CalviNor.RiskManagement.DAL;
+using CalviNor.RiskManagement.Domain;
+using CalviNor.RiskManagement.UI;
+using CalviNor.Shared.Domain;
+using PT.FrameworkIntegration.DAL;
+using PT.FrameworkIntegration.UI.Interfaces;
+using Tests.Common;
+using WeifenLuo.WinFormsUI.Docking;
+using Xunit;
+using RiskConfiguration = CalviNor.RiskManagement.Domain.Configuration;
+
+namespace Risk.Tests
+{
+    /// <summary>The risk management tools of the studio's ribbon, each run on rows of its own.</summary>
+    [Collection("Database")]
+    public class RiskManagementToolsTests
+    {
+        static TForm Open<TTool, TForm>(ToolHost studio) where TForm : Form
+        {
+            studio.LoadTools();
+            studio.Tools.OfType<TTool>().Cast<IPlugInTool>().Single().InitializeTool(studio, null, null, null);
+            Application.DoEvents();
+            return Application.OpenForms.OfType<TForm>().Single();
+        }
+
+        static ComboBox Combo(Control form, string name)
+        {
+            return Forms.Descendants(form).OfType<ComboBox>().Single(c => c.Name == name);
+        }
+
+        /// <summary>Clicks the button after the form's bindings took what was typed (as leaving a text box does).</summary>
+        static void Click(Form form, string text)
+        {
+            form.ValidateChildren();
+            Forms.Descendants(form).OfType<Button>().First(b => b.Text == text && b.Visible).PerformClick();
+        }
+
+        static T Stored<T>(Func<IRiskManagementDAL, T> query)
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                return query(new RiskManagementDAL(scope));
+        }
+
+        [Fact]
+        public void FloodRiskLevelShowsTheLevelOfTheLogicalTestsOfEachAreaAddedAndKeepsItInItsLayout()
+        {
+            RiskManagementDeploy.SetUpFloodRisk();
+            AreaAtRisk area;
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                area = new AreaAtRisk(RiskManagementTests.SaveArea(scope, "Tomar", "1418", GeoReferenceBase.GeoReferenceBaseTypes.CountyLimits, 300), new RiskManagementDAL(scope).RiskType.GetByType(RiskType.RiskTypes.FloodRisk));
+                scope.Save(area);
+                var series = new TimeSeries();
+                for (int hour = -3; hour <= 1; hour++) series.AddSeriesValue(new TimeSeriesValue(DateTime.Now.AddHours(hour), 20));
+                scope.Save(series);
+                var above = new LogicalTimeSeriesTest { Name = "Nabao above 10", TimeSeries = series, BackwardStepTimeSpan = TimeSpan.FromHours(3), Duration = LogicalTimeSeriesTest.RefDate.AddHours(1), ThresholdValue = 10 };
+                scope.Save(above);
+                foreach (RiskLevel level in area.RiskType.RiskLevels)
+                    scope.Save(new RiskLevelAtAreaAtRisk(area) { RiskLevel = level, LogicalTest = above });
+            }
+            using (var studio = new ToolHost())
+            {
+                studio.Show();
+                studio.LoadTools();
+                studio.Tools.OfType<FloodRiskLevelTool>().Single().InitializeTool(studio, null, null, null);
+                var dialog = Application.OpenForms.OfType<DlgDashBoardWindowAdd>().Single();
+                ((System.Threading.Timer)typeof(UCDashBoardManager).GetField("refreshTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog.UCManager)).Dispose();
+                Application.DoEvents();
+                Combo(dialog, "areaAtRiskKryptonComboBox").SelectedItem = Combo(dialog, "areaAtRiskKryptonComboBox").Items.Cast<AreaAtRisk>().Single(a => a.ID == area.ID);
+
+                Click(dialog, "Add");
+                Application.DoEvents();
+                dialog.UCManager.ForceRefresh();
+
+                var window = studio.dockPanelMain.Contents.OfType<DockContent>().Single(w => w.Text == "Flood Risk Level");
+                Assert.Equal(90, Assert.Single(window.Controls.OfType<UCDashBoard>()).DashBoard.Value);
+                Assert.Contains("<DashBoardAreaAtRiskIDs>" + area.ID + "</DashBoardAreaAtRiskIDs>", File.ReadAllText(FloodRiskLevelTool.LayoutFile));
+                dialog.Close();
+            }
+        }
+
+        [Fact]
+        public void AreaAtRiskSavesTheAreaChosenForTheRiskTypeChosen()
+        {
+            RiskManagementDeploy.SetUpFloodRisk();
+            RiskManagementDeploy.SetUpMeteorologicRisk();
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                RiskManagementTests.SaveArea(scope, "Castelo de Bode", "CB", GeoReferenceBase.GeoReferenceBaseTypes.WaterBodies, 400);
+            using (var studio = new ToolHost())
+            {
+                var dialog = Open<AreaAtRiskAddTool, DlgAreaAtRiskAddOrEdit>(studio);
+                Combo(dialog, "riskType_RiskTypesKryptonComboBox").SelectedIndex = (int)RiskType.RiskTypes.MeteorologicalRisk;
+                Combo(dialog, "geoReferenceBase_GeoReferenceBaseTypesKryptonComboBox").SelectedIndex = (int)GeoReferenceBase.GeoReferenceBaseTypes.WaterBodies;
+
+                Click(dialog, "OK");
+            }
+
+            var saved = Stored(dal => dal.AreaAtRisk.GetAllSortByName(RiskType.RiskTypes.MeteorologicalRisk).Select(a => a.GeoReferenceBase.Name).ToList());
+            Assert.Equal(new[] { "Castelo de Bode" }, saved);
+        }
+
+        [Fact]
+        public void GroupSavesItsNameAndThePersonsMovedIntoIt()
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                scope.Save(new Person("Rui", "Costa", "+351930000001", "rui@localhost"));
+                scope.Save(new Person("Eva", "Lima", "+351930000002", "eva@localhost"));
+            }
+            using (var studio = new ToolHost())
+            {
+                var dialog = Open<PersonGroupAddTool, DlgPersonGroupAddOrEdit>(studio);
+                Forms.Descendants(dialog).OfType<TextBox>().First(t => t.Name == "nameKryptonTextBox").Text = "Firemen";
+                var available = Forms.Descendants(dialog).OfType<DataGridView>().Single(g => g.Name == "personsOutGroupKryptonDataGridView");
+                available.ClearSelection();
+                available.Rows.Cast<DataGridViewRow>().Single(r => ((Person)r.DataBoundItem).FirstName == "Eva").Selected = true;
+
+                Click(dialog, "Add");
+                Click(dialog, "OK");
+            }
+
+            Assert.Equal(new[] { "Eva" }, Stored(dal => dal.PersonGroup.GetAll().Single(g => g.Name == "Firemen").Persons.Select(p => p.FirstName).ToList()));
+        }
+
+        [Fact]
+        public void RiskInformationSavesTheRuleOfAnAreaLevelAndRecipient()
+        {
+            RiskManagementDeploy.SetUpFloodRisk();
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                scope.Save(new AreaAtRisk(RiskManagementTests.SaveArea(scope, "Abrantes", "1401", GeoReferenceBase.GeoReferenceBaseTypes.CountyLimits, 500), new RiskManagementDAL(scope).RiskType.GetByType(RiskType.RiskTypes.FloodRisk)));
+                scope.Save(new Person("Ana", "Reis", "+351930000003", "ana@localhost"));
+            }
+            using (var studio = new ToolHost())
+            {
+                var dialog = Open<RiskInfoAddTool, DlgRiskInfoAddOrEdit>(studio);
+                Forms.Descendants(dialog).OfType<TextBox>().First(t => t.Name == "nameKryptonTextBox").Text = "Abrantes alert";
+                var areas = Combo(dialog, "areaAtRiskKryptonComboBox");
+                areas.SelectedItem = areas.Items.Cast<AreaAtRisk>().Single(a => a.GeoReferenceBase.Name == "Abrantes");
+                Combo(dialog, "riskLevelKryptonComboBox").SelectedIndex = 3;
+                var recipients = Combo(dialog, "riskInformationRecipientKryptonComboBox");
+                recipients.SelectedItem = recipients.Items.OfType<Person>().Single(p => p.FirstName == "Ana");
+
+                Click(dialog, "OK");
+            }
+
+            var rule = Stored(dal => dal.RiskInformation.GetAll().Where(r => r.Name == "Abrantes alert")
+                .Select(r => new object[] { r.AreaAtRisk.GeoReferenceBase.Name, r.RiskLevel.Level, ((Person)r.RiskInformationRecipient).FirstName }).Single());
+            Assert.Equal(new object[] { "Abrantes", 3, "Ana" }, rule);
+        }
+
+        [Fact]
+        public void ConfigurationsAreSavedWhenTheDialogIsClosed()
+        {
+            using (var studio = new ToolHost())
+            {
+                var dialog = Open<ConfigurationsTool, DlgConfigurations>(studio);
+                Forms.Descendants(dialog).OfType<TextBox>().First(t => t.Name == "reportMailKryptonTextBox").Text = "duty@localhost";
+
+                Click(dialog, "Close");
+            }
+
+            Assert.Contains("<ReportMail>duty@localhost</ReportMail>", File.ReadAllText(RiskConfiguration.DefaultConfigFile));
+        }
+    }
+}
