@@ -26,6 +26,13 @@ namespace CalviNor.Shared.Domain
         [ManyToOne(Column = "TIMESERIES_ID")]
         public virtual TimeSeries TimeSeries { get; set; }
 
+        /// <summary>The value as the value grids show and edit it (051 DlgTimeSeriesAddOrEdit).</summary>
+        public virtual double ValueFilter
+        {
+            get { return Value; }
+            set { Value = value; }
+        }
+
         public virtual double ModulusValue
         {
             get { return Math.Abs(Value); }
