@@ -53,6 +53,22 @@ namespace CalviNor.CoastalRisk.UI
             this.geoLocations = geos;
             this.selectedVulnerabilityIndex = vulnerabilityIndex;
             this.showGeoRisk = showGeoRisk;
+            if (showGeoRisk)
+                kryptonDataGridViewGeoLocationRisk.CellDoubleClick += kryptonDataGridViewGeoLocationRisk_CellDoubleClick;
+        }
+
+        /// <summary>
+        /// Shows the risk values recorded for the geo location of the row.
+        /// </summary>
+        private void kryptonDataGridViewGeoLocationRisk_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
+        {
+            GeoLocationView view = geoLocationViewBindingSource.Current as GeoLocationView;
+            if (e.RowIndex < 0 || view == null)
+                return;
+            using (Form dlg = new DlgGeoLocationRiskDetails(scope, new CoastalRiskDAL(scope).GeoLocation.GetByID(view.ID)))
+            {
+                dlg.ShowDialog(this);
+            }
         }
 
         private void DlgGeoLocationRisk_Load(object sender, EventArgs e)
