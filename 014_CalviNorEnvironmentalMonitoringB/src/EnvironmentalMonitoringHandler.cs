@@ -45,7 +45,7 @@ namespace CalviNor.EnvironmentalMonitoring.Business
 
         public static void SaveImportedValuesFromXLS(ISessionScope scope, IList<TimeSeriesImportedFromXLSView> values, Parameter parameter, MonitoringStation station)
         {
-            SaveMovingTimeSeries(scope, station, parameter, values.Select(v => new MovingTimeSeriesValue { DateTime = v.Date, Value = v.Value, Depth = v.Depth }));
+            SaveMovingTimeSeries(scope, station, parameter, values.Select(v => new MovingTimeSeriesValue { DateTime = v.Date, Value = v.Value, Depth = v.Depth, Latitude = v.Latitude, Longitude = v.Longitude }));
             scope.CommitWithoutClose();
         }
 

@@ -4,7 +4,8 @@ using NHibernate.Mapping.Attributes;
 namespace CalviNor.Shared.Domain
 {
     /// <summary>
-    /// One value of a moving (profile) series: the value measured at a depth at a given time.
+    /// One value of a moving (profile) series: the value measured at a depth at a given time, with
+    /// the position where a boat cruise measured it.
     /// </summary>
     [Class(DynamicUpdate = true)]
     public class MovingTimeSeriesValue
@@ -21,6 +22,12 @@ namespace CalviNor.Shared.Domain
 
         [Property]
         public virtual double Depth { get; set; }
+
+        [Property]
+        public virtual double Latitude { get; set; }
+
+        [Property]
+        public virtual double Longitude { get; set; }
 
         [ManyToOne(Column = "MOVINGTIMESERIES_ID")]
         public virtual MovingTimeSeries MovingTimeSeries { get; set; }
