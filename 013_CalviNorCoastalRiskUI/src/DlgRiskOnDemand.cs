@@ -152,6 +152,10 @@ namespace CalviNor.CoastalRisk.UI
                     }
 
 
+                    // Each instant gets a new temporary working directory, which is deleted
+                    // after the instant finishes and on every cancel or error path.
+                    localCurrentConfiguration.WorkingModelRootDirectory = FileHandler.GetTempDirectory();
+
                     //tasks to be executed in the background..
                     if (kryptonCheckBoxLagrangianModel.Checked)
                     {
@@ -173,9 +177,6 @@ namespace CalviNor.CoastalRisk.UI
                             return;
                         }
 
-                        // Each instant gets a new temporary working directory, which is deleted
-                        // after the instant finishes and on every cancel or error path.
-                        localCurrentConfiguration.WorkingModelRootDirectory = FileHandler.GetTempDirectory();
                         if(localCurrentConfiguration.DetermineRiskUsingLagrangian)
                         {
                             string outputFromLagrangian = "";
