@@ -1977,7 +1977,7 @@ namespace CalviNor.CoastalRisk.Business
                     statusError = error;
                     return;
                 }
-                hdfFilesToExtract.Add(configuration.ModelDomainNameForMeteorological, Path.Combine(configuration.WorkingModelRootDirectory, @"GeneralData\ImposedSolution\METEO-IST_MM5\meteo.hdf5"));
+                hdfFilesToExtract.Add(configuration.ModelDomainNameForMeteorological, Path.Combine(configuration.WorkingModelRootDirectory, "GeneralData", "ImposedSolution", "METEO-IST_MM5", "meteo.hdf5"));
             }
             else
             {
@@ -2042,7 +2042,7 @@ namespace CalviNor.CoastalRisk.Business
                     statusError = error;
                     return;
                 }
-                hdfFilesToExtract.Add(configuration.ModelDomainNameForHydrodynamic, Path.Combine(configuration.WorkingModelRootDirectory, @"GeneralData\ImposedSolution\PCOMS_MOHID\hydro.hdf5"));
+                hdfFilesToExtract.Add(configuration.ModelDomainNameForHydrodynamic, Path.Combine(configuration.WorkingModelRootDirectory, "GeneralData", "ImposedSolution", "PCOMS_MOHID", "hydro.hdf5"));
             }
             else
             {
@@ -2105,7 +2105,7 @@ namespace CalviNor.CoastalRisk.Business
                     statusError = error;
                     return;
                 }
-                hdfFilesToExtract.Add(configuration.ModelDomainNameForWaves, Path.Combine(configuration.WorkingModelRootDirectory, @"GeneralData\ImposedSolution\IST_WW3\waves.hdf5"));
+                hdfFilesToExtract.Add(configuration.ModelDomainNameForWaves, Path.Combine(configuration.WorkingModelRootDirectory, "GeneralData", "ImposedSolution", "IST_WW3", "waves.hdf5"));
             }
             else
             {
@@ -2258,8 +2258,8 @@ namespace CalviNor.CoastalRisk.Business
         }
 
         /// <summary>
-        /// Returns true only when stored data for the domain and parameter starts no earlier than
-        /// startDate and ends no later than endDate. This relies on the results being in time
+        /// Returns true only when stored data for the domain and parameter starts no later than
+        /// startDate and ends no earlier than endDate. This relies on the results being in time
         /// order, so a non-empty result is checked only at its first and last items.
         /// </summary>
         private static bool validateHdfFiles(Parameter parameter, ModelDomain modelDomain,
@@ -2285,13 +2285,13 @@ namespace CalviNor.CoastalRisk.Business
                 log.Debug("Coastal Risk Calculation: Validate HDF - No data set values found for the period defined (" + startDate.ToString("yyyy-MM-dd HH:mm") + " -> " + endDate.ToString("yyyy-MM-dd HH:mm") + ")\n");
                 return false;
             }
-            if (DateTime.Compare(hdfValues[0].DataSetInstant, startDate) < 0)
+            if (DateTime.Compare(hdfValues[0].DataSetInstant, startDate) > 0)
             {
                 log.Debug("Coastal Risk Calculation: Validate HDF - There are no values for the initial period!\nFirst instant found " + hdfValues[0].DataSetInstant.ToString("yyyy-MM-dd HH:mm") + " the start instant was: " + startDate.ToString("yyyy-MM-dd HH:mm") + "\n");
                 return false;
             }
 
-            if (DateTime.Compare(endDate, hdfValues[hdfValues.Count - 1].DataSetInstant) < 0)
+            if (DateTime.Compare(endDate, hdfValues[hdfValues.Count - 1].DataSetInstant) > 0)
             {
                 log.Debug("Coastal Risk Calculation: Validate HDF - There are no values for the end period!\nLast instant found " + hdfValues[hdfValues.Count - 1].DataSetInstant.ToString("yyyy-MM-dd HH:mm") + " the start instant was: " + startDate.ToString("yyyy-MM-dd HH:mm") + "\n");
                 return false;
