@@ -1,6 +1,7 @@
 using System.ComponentModel.Composition;
 using System.Drawing;
 using System.Linq;
+using CalviNor.CoastalRisk.Business;
 using CalviNor.CoastalRisk.UI.Properties;
 using CalviNor.GIS.LayerManager;
 using CalviNor.GIS.UI;
@@ -28,11 +29,16 @@ namespace CalviNor.CoastalRisk.UI
 
         protected abstract GenericMapToolWindow CreateWindow();
 
+        /// <summary>Puts on the map the offered layers that the window works on (none by default).</summary>
+        protected virtual void ShowLayers(LayerManager lm) { }
+
         public void InitializeTool(GenericMainForm mainWindow, object layerManager, object mapControl, object explorerWindow)
         {
             var lm = layerManager as LayerManager;
             if (lm != null && !lm.AllLayersAvailable.Any(l => l.LayerActions is RiskSpillAccidentBOActions))
                 BusinessObjectInitializer.InitializeLayersList(lm);
+            if (lm != null)
+                ShowLayers(lm);
             GenericMapToolWindow.ShowToolWindow(CreateWindow(), lm, mapControl as MapControl, mainWindow.dockPanelMain, explorerWindow as IExplorerWindowAPI);
         }
     }
@@ -44,6 +50,25 @@ namespace CalviNor.CoastalRisk.UI
         public override string ToolName { get { return "Analyze Risk"; } }
         public override string ToolDescription { get { return "Shows the shorelines a vessel puts at risk, or the vessels that put a shoreline at risk."; } }
         protected override GenericMapToolWindow CreateWindow() { return new DlgAnalyzeRisk(); }
+
+        /// <summary>
+        /// The window offers the shoreline and vessel risk layers that are on the map: those not there yet are put
+        /// on top of it and marked as selected in the layer list, and the map shows all its layers.
+        /// </summary>
+        protected override void ShowLayers(LayerManager lm)
+        {
+            foreach (LayerHelper helper in lm.AllLayersAvailable.Where(h => lm.GetLayerByName(h.LayerName) == null).ToList())
+            {
+                if (helper.LayerActions is RiskSpillAccidentBOActions)
+                    lm.InsertTopLayer(LayerFactory.CreateBusinessObjectLayer<VesselRiskView>(helper.LayerName, helper.LayerActions, null, LayerManager.WGS84_Proj4String));
+                else if (helper.LayerActions is CoastalRiskCalculationModelledBOActions || helper.LayerActions is CoastalRiskCalculationNonModelledBOActions)
+                    lm.InsertTopLayer(LayerFactory.CreateBusinessObjectLayer<GeoLocationView>(helper.LayerName, helper.LayerActions, null, LayerManager.WGS84_Proj4String));
+                else
+                    continue;
+                helper.LayerSelected = true;
+            }
+            lm.ForceRefresh(true, true);
+        }
     }
 
     [Export(typeof(IPlugInTool))]

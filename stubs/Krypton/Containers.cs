@@ -210,6 +210,20 @@ namespace ComponentFactory.Krypton.Toolkit
 
         public void BeginInit() { }
         public void EndInit() { }
+
+        /// <summary>
+        /// The Panel takes the group's new size at once, less the headers shown: while the designer code holds the
+        /// layout, the docked Panel would keep its first size, and its anchored children would be placed from it.
+        /// </summary>
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            Size size = ClientSize;
+            foreach (var bar in new[] { headerVisiblePrimary ? primary : null, headerVisibleSecondary && !collapsed ? secondary : null })
+                if (bar != null)
+                    size = bar.Dock == DockStyle.Top || bar.Dock == DockStyle.Bottom ? new Size(size.Width, size.Height - bar.Height) : new Size(size.Width - bar.Width, size.Height);
+            Panel.Size = size;
+            base.OnSizeChanged(e);
+        }
     }
 
     /// <summary>The buttons of a header group, shown on its primary header.</summary>
