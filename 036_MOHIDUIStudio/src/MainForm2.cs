@@ -32,7 +32,7 @@ namespace MOHID.UI.Studio
         private readonly ILog logger = LogManager.GetLogger(typeof(MainForm2));
         private readonly LayerManager layerManager = new LayerManager();
         private readonly MapWindow2 mapWindow = new MapWindow2 { Text = "Map", TabText = "Map", CloseButtonVisible = false, HideOnClose = true };
-        private readonly ExplorerWindow explorer = new ExplorerWindow();
+        private readonly ExplorerWindow explorer = new ExplorerWindow { CloseButtonVisible = false };
         private readonly StudioModule studioModule = new StudioModule();
 
         public MainForm2()

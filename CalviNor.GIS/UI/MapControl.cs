@@ -26,20 +26,45 @@ namespace CalviNor.GIS.UI
     }
 
     /// <summary>
-    /// The map of a layer manager in a MapBox. A query on a business object layer hands the objects hit to the
-    /// layer's actions, unless AllowDlgQueryResults is off.
+    /// The map of a layer manager in a MapBox, under a tool strip to pan, zoom, zoom to all layers and identify.
+    /// A query on a business object layer hands the objects hit to the layer's actions, and an identify shows the
+    /// rows of the top layer hit in a dialog, unless AllowDlgQueryResults is off.
     /// </summary>
     public class MapControl : UserControl
     {
         public MapBox mapBox;
         private LayerManager.LayerManager layerManager;
+        private readonly ToolStrip toolStrip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden };
+        private bool identifying;
 
         public MapControl()
         {
             mapBox = new MapBox { Dock = DockStyle.Fill, BackColor = System.Drawing.Color.White };
             Controls.Add(mapBox);
+            Controls.Add(toolStrip);
             AllowDlgQueryResults = true;
             mapBox.MapQueried += mapBox_MapQueried;
+            foreach (var tool in new[] { MapBox.Tools.Pan, MapBox.Tools.ZoomIn, MapBox.Tools.ZoomOut })
+            {
+                var item = new ToolStripButton(tool == MapBox.Tools.Pan ? "Pan" : tool == MapBox.Tools.ZoomIn ? "Zoom In" : "Zoom Out") { Tag = tool };
+                item.Click += (s, e) => mapBox.ActiveTool = (MapBox.Tools)item.Tag;
+                toolStrip.Items.Add(item);
+            }
+            toolStrip.Items.Add("Zoom to All", null, (s, e) => { mapBox.Map.ZoomToExtents(); mapBox.Refresh(); });
+            var identify = new ToolStripButton("Identify");
+            identify.Click += (s, e) =>
+            {
+                mapBox.QueryLayerIndex = -1;
+                mapBox.ActiveTool = MapBox.Tools.Query;
+                identify.Checked = identifying = true;
+            };
+            toolStrip.Items.Add(identify);
+            mapBox.ActiveToolChanged += tool =>
+            {
+                identifying = false;
+                foreach (var item in toolStrip.Items.OfType<ToolStripButton>())
+                    item.Checked = Equals(item.Tag, tool);
+            };
         }
 
         public event EventHandler<GeometryEditionConcludedEventArgs> GeometryEditionConcluded;
@@ -100,7 +125,16 @@ namespace CalviNor.GIS.UI
 
         private void mapBox_MapQueried(FeatureDataTable data)
         {
-            if (!AllowDlgQueryResults || data.Rows.Count == 0 || !data.Columns.Contains("Object")) return;
+            if (identifying && AllowDlgQueryResults)
+            {
+                using (var dlg = new Form { Text = "Identify", Size = new System.Drawing.Size(400, 250), StartPosition = FormStartPosition.CenterParent })
+                {
+                    dlg.Controls.Add(new DataGridView { Dock = DockStyle.Fill, DataSource = data, ReadOnly = true, AllowUserToAddRows = false });
+                    dlg.ShowDialog(this);
+                }
+                return;
+            }
+            if (!AllowDlgQueryResults || data.Rows.Count == 0 || !data.Columns.Contains("Object") || mapBox.QueryLayerIndex < 0) return;
             var layer = mapBox.Map.Layers[mapBox.QueryLayerIndex];
             var actions = layer.GetType().GetProperty("LayerDataActions").GetValue(layer, null) as IBusinessObjectLayerDataActions;
             if (actions != null)

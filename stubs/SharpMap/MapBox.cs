@@ -1,8 +1,12 @@
-// Stand-in for SharpMap.Forms.MapBox: a Windows Forms control that draws its Map, pans with the mouse, and
-// turns clicks into tool results: a query of the query layer around the point (MapQueried) for the query and
-// select tools, or a point geometry (GeometryDefined) for the drawing tools.
+// Stand-in for SharpMap.Forms.MapBox: a Windows Forms control that draws its Map, pans (the pan tool, or the
+// middle button), zooms (the wheel, the zoom tools), and turns clicks into tool results: a query around the point
+// (MapQueried) of the query layer, or of the top layer that answers when none is set; a point geometry
+// (GeometryDefined) for the point tools; a polygon (GeometrySelect) or a line (Select) drawn click by click and
+// finished by a double click or a right click.
 using System;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using GeoAPI.Geometries;
 using SharpMap.Data;
@@ -28,6 +32,8 @@ namespace SharpMap.Forms
 
         private Tools activeTool;
         private Point? dragStart;
+        private readonly List<Coordinate> sketch = new List<Coordinate>();
+        private bool skipMouseUp;
 
         public MapBox()
         {
@@ -50,6 +56,7 @@ namespace SharpMap.Forms
             {
                 bool changed = activeTool != value;
                 activeTool = value;
+                sketch.Clear();
                 if (changed && ActiveToolChanged != null) ActiveToolChanged(value);
             }
         }
@@ -69,18 +76,39 @@ namespace SharpMap.Forms
         protected override void OnPaint(PaintEventArgs e)
         {
             Map.Render(e.Graphics);
+            if (sketch.Count > 1) e.Graphics.DrawLines(Pens.Red, sketch.Select(Map.WorldToImage).ToArray());
+            foreach (var p in sketch.Select(Map.WorldToImage)) e.Graphics.FillRectangle(Brushes.Red, p.X - 2, p.Y - 2, 5, 5);
             base.OnPaint(e);
         }
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            if (e.Button == MouseButtons.Left && activeTool == Tools.Pan) dragStart = e.Location;
+            Focus();
+            if ((e.Button == MouseButtons.Left && activeTool == Tools.Pan) || e.Button == MouseButtons.Middle) dragStart = e.Location;
             base.OnMouseDown(e);
+        }
+
+        protected override void OnMouseWheel(MouseEventArgs e)
+        {
+            ZoomAt(e.Location, e.Delta > 0 ? 0.5 : 2);
+            base.OnMouseWheel(e);
+        }
+
+        protected override void OnMouseDoubleClick(MouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Left && sketch.Count > 0)
+            {
+                FinishSketch();
+                skipMouseUp = true;
+            }
+            base.OnMouseDoubleClick(e);
         }
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
-            if (dragStart != null)
+            if (skipMouseUp)
+                skipMouseUp = false;
+            else if (dragStart != null)
             {
                 var from = Map.ImageToWorld(dragStart.Value);
                 var to = Map.ImageToWorld(e.Location);
@@ -90,7 +118,32 @@ namespace SharpMap.Forms
             }
             else if (e.Button == MouseButtons.Left)
                 ToolClick(e.Location);
+            else if (e.Button == MouseButtons.Right)
+                FinishSketch();
             base.OnMouseUp(e);
+        }
+
+        /// <summary>Zooms by a factor (below 1 zooms in) keeping the world point under the image point in place.</summary>
+        public void ZoomAt(PointF location, double factor)
+        {
+            var world = Map.ImageToWorld(location);
+            Map.Zoom *= factor;
+            Map.Center = new Coordinate(world.X + Map.Zoom / 2 - location.X * Map.PixelWidth, world.Y - Map.Size.Height * Map.PixelWidth / 2 + location.Y * Map.PixelWidth);
+            Invalidate();
+        }
+
+        /// <summary>Ends the polygon or line being drawn, raising GeometryDefined when it has enough vertices.</summary>
+        public void FinishSketch()
+        {
+            var points = sketch.Where((c, i) => i == 0 || c.Distance(sketch[i - 1]) > 0).ToList();
+            sketch.Clear();
+            Invalidate();
+            IGeometry geometry = null;
+            if (activeTool == Tools.GeometrySelect && points.Count > 2)
+                geometry = new NetTopologySuite.Geometries.Polygon(new NetTopologySuite.Geometries.LinearRing(points.Concat(new[] { points[0] }).ToArray()));
+            else if (activeTool == Tools.Select && points.Count > 1)
+                geometry = new NetTopologySuite.Geometries.LineString(points.ToArray());
+            if (geometry != null && GeometryDefined != null) GeometryDefined(geometry);
         }
 
         /// <summary>Does what the active tool does with a click at an image point.</summary>
@@ -99,6 +152,16 @@ namespace SharpMap.Forms
             var world = Map.ImageToWorld(location);
             switch (activeTool)
             {
+                case Tools.ZoomIn:
+                case Tools.ZoomOut:
+                    ZoomAt(location, activeTool == Tools.ZoomIn ? 0.5 : 2);
+                    break;
+                case Tools.GeometrySelect:
+                case Tools.Select:
+                    sketch.Add(world);
+                    Invalidate();
+                    break;
+                case Tools.ShowCoordinates:
                 case Tools.DrawPoint:
                 case Tools.ConstructNamedPoints:
                 case Tools.SingleGeometry:
@@ -106,16 +169,20 @@ namespace SharpMap.Forms
                     break;
                 case Tools.Query:
                 case Tools.QueryFeatures:
-                case Tools.Select:
                 case Tools.PointSelect:
-                case Tools.GeometrySelect:
                 case Tools.BoxIdentify:
-                    var layer = QueryLayerIndex >= 0 && QueryLayerIndex < Map.Layers.Count ? Map.Layers[QueryLayerIndex] as ICanQueryLayer : null;
-                    if (layer == null) break;
                     double grow = QueryGrowFactor * Map.PixelWidth;
-                    var ds = new FeatureDataSet();
-                    layer.ExecuteIntersectionQuery(new Envelope(world.X - grow, world.X + grow, world.Y - grow, world.Y + grow), ds);
-                    if (ds.Tables.Count > 0 && MapQueried != null) MapQueried((FeatureDataTable)ds.Tables[0]);
+                    var box = new Envelope(world.X - grow, world.X + grow, world.Y - grow, world.Y + grow);
+                    var layers = QueryLayerIndex >= 0 && QueryLayerIndex < Map.Layers.Count ? new[] { Map.Layers[QueryLayerIndex] }
+                        : QueryLayerIndex < 0 ? Map.Layers.Reverse().Where(l => l.Enabled).ToArray() : new Layer[0];
+                    foreach (var layer in layers.OfType<ICanQueryLayer>())
+                    {
+                        var ds = new FeatureDataSet();
+                        layer.ExecuteIntersectionQuery(box, ds);
+                        if (ds.Tables.Count == 0 || (QueryLayerIndex < 0 && ds.Tables[0].Rows.Count == 0)) continue;
+                        if (MapQueried != null) MapQueried((FeatureDataTable)ds.Tables[0]);
+                        break;
+                    }
                     break;
             }
         }
