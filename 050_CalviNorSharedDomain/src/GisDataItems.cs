@@ -17,6 +17,7 @@ namespace CalviNor.Shared.Domain
         HDFGridData,
         ShapeFile,
         NamedGeometryLayer,
+        Raster,
         XMLGeometry = NamedGeometryLayer
     }
 

@@ -55,6 +55,9 @@ namespace MOHID.Studio.UI
                 case GisDataItemTypes.XYZPoints:
                     layer = LayerFactory.XYZLayer(FileName, LayerManager.GetProjInfoForNewLayers());
                     break;
+                case GisDataItemTypes.Raster:
+                    layer = LayerFactory.RasterLayer(FileName);
+                    break;
                 case GisDataItemTypes.ShapeFile:
                     layer = new PresistableLayer(PresistableLayer.LayerTypes.ShapeFile, new VectorLayer(nameTextBox.Text, new ShapeFile(FileName)), StyleManager.GetDefaultSimpleVectorStyle());
                     break;

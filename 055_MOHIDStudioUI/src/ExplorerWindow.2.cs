@@ -182,6 +182,12 @@ namespace MOHID.Studio.UI
                         error = openShapeFile(file.FullFileName);
                         break;
 
+                    case ".TIF":
+                    case ".TIFF":
+                        showDlgAddGisDataItem(GisDataItemTypes.Raster, file.FullFileName);
+                        error = true;
+                        break;
+
                     default:
                         MessageBox.Show(Resources.ExplorerWindow_toolStripMenuItemAddToMap_Click_1,
                             Resources.ExplorerWindow_toolStripMenuItemShowTopology_Click_Information, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);

@@ -69,7 +69,19 @@ namespace CalviNor.GIS.LayerManager
                 style.MinValue = points.Geometries.Min(p => ((GeoAPI.Geometries.IPoint)p).Z);
                 style.MaxValue = points.Geometries.Max(p => ((GeoAPI.Geometries.IPoint)p).Z);
             }
-            return new PresistableLayer(PresistableLayer.LayerTypes.XYZ, layer, style) { FileName = fileName };
+            return new PresistableLayer(PresistableLayer.LayerTypes.XYZPoints, layer, style) { FileName = fileName };
+        }
+
+        /// <summary>
+        /// A raster file that GDAL reads (GeoTIFF, ASCII grid...), as a group holding its raster layer, in the
+        /// raster's projection.
+        /// </summary>
+        public static PresistableLayer RasterLayer(string fileName)
+        {
+            var raster = new GdalRasterLayerCachingProxy(Path.GetFileNameWithoutExtension(fileName), fileName);
+            var group = new LayerGroup(raster.LayerName) { Proj4Projection = raster.Proj4Projection };
+            group.Layers.Add(raster);
+            return new PresistableLayer(PresistableLayer.LayerTypes.Raster, group) { FileName = fileName };
         }
 
         public static PresistableLayer DrainageNetworkLayer(string fileName, LayerStyle layerStyle)
@@ -141,7 +153,9 @@ namespace CalviNor.GIS.LayerManager
                     return gridData;
                 case PresistableLayer.LayerTypes.Geometry:
                     return GeometryLayer(fileName, style);
-                case PresistableLayer.LayerTypes.XYZ:
+                case PresistableLayer.LayerTypes.Raster:
+                    return RasterLayer(fileName);
+                case PresistableLayer.LayerTypes.XYZPoints:
                     var xyz = XYZLayer(fileName, proj4String);
                     if (style != null) xyz.LayerStyle = style;
                     return xyz;

@@ -12,6 +12,8 @@ namespace CalviNor.GIS.LayerManager
     {
         /// <summary>
         /// The kinds of layer. Some kinds are known to the tools under several names; those names share one value.
+        /// A raster (a group of GDAL raster layers) is known as XYZ to the tool that reads rasters; the points of an
+        /// XYZ file are XYZPoints.
         /// </summary>
         public enum LayerTypes
         {
@@ -28,6 +30,8 @@ namespace CalviNor.GIS.LayerManager
             ParticleHDF5Animation,
             GeneralNetCDF,
             BusinessObjectLayer,
+            XYZPoints,
+            Raster = XYZ,
             Shapefile = ShapeFile,
             GIS_Shape = ShapeFile,
             Fields = ShapeFile,

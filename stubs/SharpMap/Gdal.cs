@@ -1,9 +1,11 @@
 // Stand-in for the GDAL raster layers of SharpMap: the first band of a raster file is read through Debian's GDAL
 // command-line tools (gdal_translate to an ESRI ASCII grid, gdalsrsinfo for the projection), and a point query
 // answers the value of the cell under the point as a row (X, Y, Value); no row for a point outside or on no-data.
+// It draws its cells in grey, from black at the lowest value to white at the highest.
 using System;
 using System.Data;
 using System.Diagnostics;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -26,7 +28,7 @@ namespace SharpMap.Layers
             {
                 Run("gdal_translate", "-q -b 1 -of AAIGrid \"" + imageFilename + "\" \"" + asc + "\"");
                 var lines = File.ReadAllLines(asc);
-                var header = lines.Take(6).Select(l => l.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))
+                var header = lines.TakeWhile(l => char.IsLetter(l.TrimStart()[0])).Select(l => l.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))
                     .ToDictionary(p => p[0].ToLowerInvariant(), p => double.Parse(p[1], CultureInfo.InvariantCulture));
                 int ncols = (int)header["ncols"], nrows = (int)header["nrows"];
                 GSD = header.ContainsKey("cellsize") ? header["cellsize"] : header["dx"];
@@ -51,6 +53,23 @@ namespace SharpMap.Layers
         public double GSD { get; private set; }
 
         public override Envelope Envelope { get { return envelope; } }
+
+        public override void Render(Graphics g, Map map)
+        {
+            var valid = values.Cast<double>().Where(v => v != noData).ToList();
+            if (valid.Count == 0) return;
+            double min = valid.Min(), range = Math.Max(valid.Max() - min, double.Epsilon);
+            for (int r = 0; r < values.GetLength(0); r++)
+                for (int c = 0; c < values.GetLength(1); c++)
+                {
+                    if (values[r, c] == noData) continue;
+                    var p1 = map.WorldToImage(new Coordinate(envelope.MinX + c * GSD, envelope.MaxY - r * GSD));
+                    var p2 = map.WorldToImage(new Coordinate(envelope.MinX + (c + 1) * GSD, envelope.MaxY - (r + 1) * GSD));
+                    int grey = (int)(255 * (values[r, c] - min) / range);
+                    using (var brush = new SolidBrush(Color.FromArgb(grey, grey, grey)))
+                        g.FillRectangle(brush, p1.X, p1.Y, Math.Max(p2.X - p1.X, 1), Math.Max(p2.Y - p1.Y, 1));
+                }
+        }
 
         public void ExecuteIntersectionQuery(IGeometry geometry, FeatureDataSet ds)
         {
@@ -100,5 +119,6 @@ namespace SharpMap.Layers
         public GdalRasterLayer InnerLayer { get; private set; }
         public double GSD { get { return InnerLayer.GSD; } }
         public override Envelope Envelope { get { return InnerLayer.Envelope; } }
+        public override void Render(Graphics g, Map map) { InnerLayer.Render(g, map); }
     }
 }

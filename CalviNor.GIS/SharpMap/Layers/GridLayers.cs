@@ -69,8 +69,8 @@ namespace SharpMap.Layers
 
     /// <summary>
     /// Draws the mapped cells of a grid data filled with the colour of their value in the layer style (and the
-    /// unmapped cells in the style's non-compute colour when it draws them); queries give Value, I and J of the
-    /// mapped cells hit.
+    /// unmapped cells in the style's non-compute colour when it draws them); queries give Value, I and J (from 1, as
+    /// the grid data files number them) of the mapped cells hit.
     /// </summary>
     public class FastGridDataLayer : Layer, IStyledLayer, ICanQueryLayer, IDisposable
     {
@@ -114,7 +114,7 @@ namespace SharpMap.Layers
         {
             var table = GridCells.NewTable("Value", "I", "J");
             foreach (var cell in GridCells.InView(GridData.Grid, box).Where(c => GridData.Mapping[c.Item1, c.Item2]))
-                GridCells.AddRow(table, GridData.Grid.GetPolygon(cell.Item1, cell.Item2), GridData.Values[cell.Item1, cell.Item2], cell.Item1, cell.Item2);
+                GridCells.AddRow(table, GridData.Grid.GetPolygon(cell.Item1, cell.Item2), GridData.Values[cell.Item1, cell.Item2], cell.Item1 + 1, cell.Item2 + 1);
             ds.Tables.Add(table);
         }
 

@@ -1,0 +1,210 @@
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using CalviNor.GIS.LayerManager;
+using CalviNor.GIS.UI;
+using CalviNor.Shared.Domain;
+using GeoAPI.Geometries;
+using MOHID.Studio.Business.Views;
+using MOHID.Studio.UI.Tools;
+using PT.FrameworkIntegration.UI.Forms;
+using SharpMap.Data.Providers;
+using SharpMap.Forms;
+using SharpMap.Layers;
+using Tests.Common;
+using Xunit;
+
+namespace StudioUI.Tests
+{
+    /// <summary>
+    /// The studio tools that work by clicking on the map, and the map's own navigation, each opened as the ribbon
+    /// opens it on a map of layers made for the test.
+    /// </summary>
+    [Collection("StudioUI")]
+    public class MapToolTests
+    {
+        private readonly StudioUIFixture fixture;
+
+        public MapToolTests(StudioUIFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        private static T Field<T>(object form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        /// <summary>Clicks a check button as the mouse does: it toggles and raises Click.</summary>
+        private static void Toggle(CheckBox button)
+        {
+            typeof(CheckBox).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, new object[] { System.EventArgs.Empty });
+        }
+
+        private static void ClickAt(MapControl map, double x, double y)
+        {
+            map.mapBox.ToolClick(map.mapBox.Map.WorldToImage(new Coordinate(x, y)));
+        }
+
+        /// <summary>A columns x rows grid data of 1 x 1 cells from (x, y), every cell mapped with the value 10 i + j.</summary>
+        private string GridDataFile(string name, double x, double y, int columns, int rows)
+        {
+            var gridData = new GridData(Grid.BuildConstantGrid(x, y, 0, 1, 1, columns, rows, 1, LayerManager.WGS84_Proj4String));
+            for (int i = 0; i < rows; i++)
+                for (int j = 0; j < columns; j++)
+                {
+                    gridData.Mapping[i, j] = true;
+                    gridData.Values[i, j] = 10 * i + j;
+                }
+            string file = Path.Combine(fixture.Folder, name + ".dat");
+            gridData.SaveAs(file);
+            return file;
+        }
+
+        private static T OpenTool<T>(PT.FrameworkIntegration.UI.Interfaces.IPlugInTool tool, GenericMainForm main, LayerManager layerManager, MapControl map) where T : Form
+        {
+            tool.InitializeTool(main, layerManager, map, null);
+            Application.DoEvents();
+            return main.dockPanelMain.Contents.OfType<T>().Single();
+        }
+
+        [Fact]
+        public void NamedPolygons_DigitisesAPolygonClickByClickAndLetsGoOfTheMapWhenClosed()
+        {
+            using (var main = new GenericMainForm())
+            {
+                main.Show();
+                var layerManager = new LayerManager();
+                var map = new MapControl { LayerManager = layerManager };
+                map.mapBox.Map.ZoomToBox(new Envelope(0, 10, 0, 10));
+                var tool = OpenTool<DlgConstructNamedPolygons>(new ConstructNamedPoligonsTool(), main, layerManager, map);
+
+                Toggle(Field<CheckBox>(tool, "kryptonCheckButtonSelectOnMap"));
+                ClickAt(map, 1, 1);
+                ClickAt(map, 5, 1);
+                ClickAt(map, 5, 4);
+                map.mapBox.FinishSketch();
+                Assert.Equal(6, Field<IList<NamedPolygon>>(tool, "polygons").Single().Polygon.Area, 3);
+
+                tool.Close();
+                map.mapBox.ActiveTool = MapBox.Tools.ShowCoordinates;
+                ClickAt(map, 2, 2);
+                Assert.Single(Field<IList<NamedPolygon>>(tool, "polygons"));
+            }
+        }
+
+        [Fact]
+        public void EditGridData_PicksTheClickedCellAndSavesItsNewValue()
+        {
+            string output = Path.Combine(fixture.Folder, "Edited.dat");
+            using (var main = new GenericMainForm())
+            {
+                main.Show();
+                var layerManager = new LayerManager();
+                var map = new MapControl { LayerManager = layerManager };
+                layerManager.AddLayer(LayerFactory.GridDataLayer(GridDataFile("Depths", 0, 0, 4, 3)));
+                var tool = OpenTool<DlgEditGridData>(new EditGridDataTool(), main, layerManager, map);
+
+                ClickAt(map, 2.5, 1.5);
+                Field<TextBox>(tool, "valueTextBox").Text = "7";
+                StudioUIFixture.Click(tool, "Set");
+                Field<TextBox>(tool, "outputTextBox").Text = output;
+                StudioUIFixture.Click(tool, "Save");
+
+                var saved = new GridData(output);
+                Assert.Equal(new double[] { 7, 11, 0 }, new[] { saved.Values[1, 2], saved.Values[1, 1], saved.Values[0, 0] });
+            }
+        }
+
+        [Fact]
+        public void Map_ZoomsToAllItsLayersAndIdentifiesTheCellUnderAClick()
+        {
+            var layerManager = new LayerManager();
+            using (var map = new MapControl { LayerManager = layerManager })
+            {
+                layerManager.AddLayer(LayerFactory.GridDataLayer(GridDataFile("West", 0, 0, 4, 3)));
+                layerManager.AddLayer(LayerFactory.GridDataLayer(GridDataFile("East", 10, 0, 2, 2)));
+                var buttons = map.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().ToDictionary(b => b.Text);
+                Assert.False(map.mapBox.Map.Envelope.Contains(11.5, 0.5));
+
+                buttons["Zoom to All"].PerformClick();
+                Assert.True(map.mapBox.Map.Envelope.Contains(11.5, 0.5) && map.mapBox.Map.Envelope.Contains(0.5, 2.5));
+
+                buttons["Identify"].PerformClick();
+                object[] row = null;
+                StudioUIFixture.Answer(() => ClickAt(map, 11.5, 1.5), dlg =>
+                {
+                    row = ((DataTable)Forms.Descendants(dlg).OfType<DataGridView>().Single().DataSource).Rows[0].ItemArray;
+                    dlg.Close();
+                });
+                Assert.Equal(new object[] { 11.0, 2, 2 }, row.Select(v => (object)System.Convert.ToDouble(v)).Take(1).Concat(row.Skip(1).Select(v => (object)System.Convert.ToInt32(v))));
+            }
+        }
+
+        [Fact]
+        public void GridLocation_NumbersThePickedCellAsTheGridDataFileDoesAndMarksItsCentre()
+        {
+            using (var main = new GenericMainForm())
+            {
+                main.Show();
+                var layerManager = new LayerManager();
+                var map = new MapControl { LayerManager = layerManager };
+                layerManager.AddLayer(LayerFactory.GridDataLayer(GridDataFile("Stations", 0, 0, 4, 3)));
+                var tool = OpenTool<DlgConstructGridDataTimeSeriesLocation>(new ConstructGridDataTimeSeriesLocation(), main, layerManager, map);
+
+                Toggle(Field<CheckBox>(tool, "kryptonCheckButtonSelectOnMap"));
+                ClickAt(map, 2.4, 1.6);
+
+                var point = Field<IList<GridDataPoint>>(tool, "timeSeriesPoints").Single();
+                Assert.Equal(new[] { 2, 3 }, new[] { point.I, point.J });
+                Assert.Equal(12, point.Value);
+                var marker = (IPoint)((NamedGeometryProvider)((VectorLayer)layerManager.Layers[0].Layer).DataSource).NamedGeometryCollection.NamedGeometries.Single().Geometry;
+                Assert.Equal(new[] { 2.5, 1.5 }, new[] { marker.X, marker.Y });
+            }
+        }
+
+        [Fact]
+        public void ConstructFromRaster_ListsOnlyRastersAndFillsTheGridDataWithTheirValuesAtTheCellCentres()
+        {
+            string grid = Path.Combine(fixture.Folder, "Coarse.grd"), raster = Path.Combine(fixture.Folder, "Relief.asc"), output = Path.Combine(fixture.Folder, "FromRaster.dat");
+            var coarse = Grid.BuildConstantGrid(0, 0, 0, 1, 1, 3, 2, 1, LayerManager.WGS84_Proj4String);
+            coarse.FileName = grid;
+            coarse.Save();
+            File.WriteAllLines(raster, new[] { "ncols 6", "nrows 4", "xllcorner 0", "yllcorner 0", "cellsize 0.5" }
+                .Concat(Enumerable.Range(0, 4).Select(r => string.Join(" ", Enumerable.Range(0, 6).Select(c => 10 * r + c)))));
+            File.WriteAllText(Path.ChangeExtension(raster, ".prj"), "GEOGCS[\"GCS_WGS_1984\",DATUM[\"D_WGS_1984\",SPHEROID[\"WGS_1984\",6378137,298.257223563]],PRIMEM[\"Greenwich\",0],UNIT[\"Degree\",0.0174532925199433]]");
+            using (var main = new GenericMainForm())
+            {
+                main.Show();
+                var layerManager = new LayerManager();
+                var map = new MapControl { LayerManager = layerManager };
+                layerManager.AddLayer(LayerFactory.GridLayer(grid, StyleFactory.GetDefaultLineStyle()));
+                layerManager.AddLayer(LayerFactory.RasterLayer(raster));
+                layerManager.AddLayer(LayerFactory.XYZLayer(XYZFile(), LayerManager.WGS84_Proj4String));
+                var tool = OpenTool<DlgConstructGridDataFromGridAndRaster>(new ConstructGridDataFromRasterTool(), main, layerManager, map);
+                Assert.Equal(new[] { "Relief" }, Field<BindingSource>(tool, "presistableLayerBindingSourceXYZ").List.Cast<PresistableLayer>().Select(l => l.LayerName));
+
+                Field<TextBox>(tool, "fileNameTextBox").Text = output;
+                bool done = false;
+                StudioUIFixture.Answer(() =>
+                {
+                    Field<Button>(tool, "kryptonButtonbtnProcess").PerformClick();
+                    while (!done) Application.DoEvents();
+                }, box => { done = true; StudioUIFixture.Click(box, "OK"); });
+
+                var gridData = new GridData(output);
+                Assert.Equal(new double[] { 31, 35, 13 }, new[] { gridData.Values[0, 0], gridData.Values[0, 2], gridData.Values[1, 1] });
+            }
+        }
+
+        private string XYZFile()
+        {
+            string file = Path.Combine(fixture.Folder, "Soundings.xyz");
+            File.WriteAllLines(file, new[] { "<begin_xyz>", "0.5 0.5 3", "<end_xyz>" });
+            return file;
+        }
+    }
+}
