@@ -49,7 +49,8 @@ namespace MOHID.Studio.Configuration
             MohidWater = "MohidWater.exe";
             MohidLand = "MohidLand.exe";
             MohidRiver = "MohidRiver.exe";
-            BasinDelineator = "BasinDelineator.exe";
+            // Started with the temporary folder as working directory, so it is named by its full path.
+            BasinDelineator = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BasinDelineator.exe");
             LayerManagerFolder = Path.Combine(ConfigurationBase.ApplicationDataFolder, "LayerManager");
             StudioProjectsFolder = Path.Combine(ConfigurationBase.ApplicationDataFolder, "Projects");
         }

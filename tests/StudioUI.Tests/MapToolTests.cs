@@ -20,8 +20,8 @@ using Xunit;
 namespace StudioUI.Tests
 {
     /// <summary>
-    /// The studio tools that work by clicking on the map, and the map's own navigation, each opened as the ribbon
-    /// opens it on a map of layers made for the test.
+    /// The studio tools that work by clicking on the map or on layers that other tools make, and the map's own
+    /// navigation, each opened as the ribbon opens it on a map of layers made for the test.
     /// </summary>
     [Collection("StudioUI")]
     public class MapToolTests
@@ -197,6 +197,40 @@ namespace StudioUI.Tests
 
                 var gridData = new GridData(output);
                 Assert.Equal(new double[] { 31, 35, 13 }, new[] { gridData.Values[0, 0], gridData.Values[0, 2], gridData.Values[1, 1] });
+            }
+        }
+
+        [Fact]
+        public void DelineateWatershed_RunsTheDelineatorAndPutsTheNetworkAndTheBasinOfTheOutletOnTheMap()
+        {
+            // 1 km cells rising by 1 m a cell away from the cell (0, 0), to which all the others drain.
+            var terrain = new GridData(Grid.BuildConstantGrid(0, 0, 0, 1000, 1000, 4, 3, 2, "+proj=utm +zone=29 +datum=WGS84 +units=m +no_defs", 29));
+            for (int i = 0; i < 3; i++)
+                for (int j = 0; j < 4; j++)
+                {
+                    terrain.Mapping[i, j] = true;
+                    terrain.Values[i, j] = i + j;
+                }
+            terrain.SaveAs(Path.Combine(fixture.Folder, "Hills.dat"));
+            using (var main = new GenericMainForm())
+            {
+                main.Show();
+                var layerManager = new LayerManager();
+                var map = new MapControl { LayerManager = layerManager };
+                layerManager.AddLayer(LayerFactory.GridDataLayer(terrain.FileName));
+                var tool = OpenTool<DlgDelineateBasin>(new DelineateWatershedTool(), main, layerManager, map);
+
+                Field<TextBox>(tool, "kryptonTextBoxTresholdArea").Text = "2";
+                Field<CheckBox>(tool, "kryptonCheckBoxDelineateBasin").Checked = true;
+                Toggle(Field<CheckBox>(tool, "kryptonCheckButton1"));
+                ClickAt(map, 500, 500);
+                Field<Button>(tool, "kryptonButton5").PerformClick();
+
+                var network = ((FastNetworkLayer)layerManager.GetLayerByName("Drainage Network").Layer).Network;
+                Assert.Equal(new[] { 6, 5 }, new[] { network.Nodes.Count, network.Reaches.Count });
+                Assert.Equal(12, network.Nodes.Max(n => n.DrainedArea), 6);
+                var basin = ((NamedGeometryProvider)((VectorLayer)layerManager.GetLayerByName("Delineation").Layer).DataSource).NamedGeometryCollection.NamedGeometries.Single();
+                Assert.Equal(12e6, basin.Geometry.Area, 0);
             }
         }
 
