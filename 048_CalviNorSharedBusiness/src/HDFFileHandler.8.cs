@@ -42,7 +42,9 @@ namespace CalviNor.Shared.Business
         /// in GetLineTopAndBottomValues; config gives the depth range and the layers), one per instant:
         /// parameterName from colorFileName and, from arrowsFileName, the arrows of arrowParameter as its
         /// X component (the horizontal velocity along the line) and its Y component (the vertical
-        /// velocity: W for a U component, else Z). An empty file name is left out.
+        /// velocity: W for a U component, else Z). An empty file name is left out. Without a line the sections are
+        /// cut along the grid axis of config (cells StartI..EndI or StartJ..EndJ, layers StartK..EndK), the arrows
+        /// being the velocity along that axis.
         /// </summary>
         public static void CreateVerticalFile(string fileName, VerticalCutConfiguration config, string colorFileName, string parameterName,
             string arrowsFileName, string arrowParameter, IGeometry line, IProgress<Tuple<int, string>> progress, CancellationToken ct)
@@ -56,19 +58,22 @@ namespace CalviNor.Shared.Business
                 string nameX, nameY;
                 ParameterManager.Instance.TranslateXYNames(arrowParameter, out nameX, out nameY);
                 string nameZ = nameX.Substring(0, nameX.Length - 1) + (nameX.EndsWith("U") ? "W" : "Z");
-                IList<GridData> u = verticalSections(arrowsFileName, config, line, nameX, progress, ct);
-                IList<GridData> v = verticalSections(arrowsFileName, config, line, nameY, progress, ct);
-                IList<Coordinate> c;
-                using (var hdfFile = LoadGridBasedHDFFile(arrowsFileName, "/Results", config.Geographic))
-                    c = densifyLine(hdfFile.Grid, line, config.DensifyFactor).Coordinates;
-                for (int n = 0; n < u.Count; n++)
-                    for (int col = 0; col < u[n].Grid.JUB; col++)
-                    {
-                        double dx = c[col + 1].X - c[col].X, dy = c[col + 1].Y - c[col].Y, length = Math.Sqrt(dx * dx + dy * dy);
-                        for (int row = 0; row < u[n].Grid.IUB; row++)
-                            if (u[n].Mapping[row, col])
-                                u[n].Values[row, col] = (u[n].Values[row, col] * dx + v[n].Values[row, col] * dy) / length;
-                    }
+                IList<GridData> u = verticalSections(arrowsFileName, config, line, line == null && config.CutDirection == VerticalCutConfiguration.VerticalCutDirections.AxisY ? nameY : nameX, progress, ct);
+                if (line != null)
+                {
+                    IList<GridData> v = verticalSections(arrowsFileName, config, line, nameY, progress, ct);
+                    IList<Coordinate> c;
+                    using (var hdfFile = LoadGridBasedHDFFile(arrowsFileName, "/Results", config.Geographic))
+                        c = densifyLine(hdfFile.Grid, line, config.DensifyFactor).Coordinates;
+                    for (int n = 0; n < u.Count; n++)
+                        for (int col = 0; col < u[n].Grid.JUB; col++)
+                        {
+                            double dx = c[col + 1].X - c[col].X, dy = c[col + 1].Y - c[col].Y, length = Math.Sqrt(dx * dx + dy * dy);
+                            for (int row = 0; row < u[n].Grid.IUB; row++)
+                                if (u[n].Mapping[row, col])
+                                    u[n].Values[row, col] = (u[n].Values[row, col] * dx + v[n].Values[row, col] * dy) / length;
+                        }
+                }
                 sections.Add(ParameterManager.Instance.GetByName(nameX), u);
                 sections.Add(ParameterManager.Instance.GetByName(nameY), verticalSections(arrowsFileName, config, line, nameZ, progress, ct));
             }
@@ -83,13 +88,15 @@ namespace CalviNor.Shared.Business
             using (var hdfFile = LoadGridBasedHDFFile(hdfFileName, "/Results", config.Geographic))
             {
                 GridData dtm = hdfFile.GetGridData("/Grid/Bathymetry", "WaterPoints3D");
-                IGeometry cut = densifyLine(hdfFile.Grid, line, config.DensifyFactor);
+                IGeometry cut = line == null ? null : densifyLine(hdfFile.Grid, line, config.DensifyFactor);
                 var dataSets = hdfFile.HDFDataSets.Where(x => x.Parameter.Name == parameterName && x.Rank == 3).ToList();
                 foreach (HDFDataSet dataSet in dataSets)
                 {
                     if (ct.IsCancellationRequested) break;
                     GridData3D verticalZ = hdfFile.GetGridData3D("/Grid/VerticalZ/Vertical_" + dataSet.DataSetIndex.ToString("00000"), "WaterPoints3D");
-                    GridData section = GridDataFactory.ExtractVerticalGridDataAlongLine(cut, config, dtm, verticalZ, hdfFile.GetGridData3D(dataSet.FullDataSetPath, "WaterPoints3D"));
+                    GridData3D data = hdfFile.GetGridData3D(dataSet.FullDataSetPath, "WaterPoints3D");
+                    GridData section = cut == null ? GridDataFactory.ExtractVerticalGridDataAlongGridAxis(config, dtm, verticalZ, data)
+                        : GridDataFactory.ExtractVerticalGridDataAlongLine(cut, config, dtm, verticalZ, data);
                     section.Instant = dataSet.DataSetInstant;
                     sections.Add(section);
                     progress.Report(new Tuple<int, string>(100 * sections.Count / dataSets.Count, "Vertical cut of " + parameterName));

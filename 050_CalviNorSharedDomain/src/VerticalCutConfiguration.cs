@@ -6,12 +6,16 @@ namespace CalviNor.Shared.Domain
     /// </summary>
     public class VerticalCutConfiguration
     {
+        /// <summary>
+        /// A cut along a grid axis: along X (J varies, I fixed) or along Y; the axis cut tool names them
+        /// HorizontalCut and VerticalCut.
+        /// </summary>
         public enum VerticalCutDirections
         {
             AxisX,
             AxisY,
-            VerticalCut,
-            HorizontalCut
+            VerticalCut = AxisY,
+            HorizontalCut = AxisX
         }
 
         public int StartI { get; set; }

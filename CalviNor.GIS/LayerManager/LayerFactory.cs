@@ -110,22 +110,18 @@ namespace CalviNor.GIS.LayerManager
         }
 
         /// <summary>
-        /// Puts on the manager (of a vertical cut window) the section along the grid cells from (StartI, StartJ) to
-        /// (EndI, EndJ) of the configuration: the colour parameter and the arrows (the horizontal velocity along the
-        /// cut and the vertical one), written first to a temporary results file. An empty file name is left out; the
+        /// Puts on the manager (of a vertical cut window) the section along the grid axis of the configuration (cells
+        /// StartI..EndI or StartJ..EndJ, layers StartK..EndK): the colour parameter and the arrows (the velocity along
+        /// the axis and the vertical one), written first to a temporary results file. An empty file name is left out; the
         /// particles are not drawn in the section.
         /// </summary>
         public static void CreateVerticalCutLayers(LayerManager layerManager, StyleManager styleManager, VerticalCutConfiguration config,
             string colorFileName, string parameterName, LayerStyle colorStyle, string arrowsFileName, string arrowParameter, LayerStyle arrowStyle,
             string particleFileName, string particleParameterName, LayerStyle particleStyle, IProgress<Tuple<int, string>> progress, CancellationToken ct)
         {
-            string source = string.IsNullOrEmpty(colorFileName) ? arrowsFileName : colorFileName;
-            if (string.IsNullOrEmpty(source)) return;
-            GeoAPI.Geometries.IGeometry line;
-            using (var file = HDFFileHandler.LoadGridBasedHDFFile(source, "/Results", config.Geographic))
-                line = new NetTopologySuite.Geometries.LineString(new[] { file.Grid.GetCenter(config.StartI - 1, config.StartJ - 1), file.Grid.GetCenter(config.EndI - 1, config.EndJ - 1) });
+            if (string.IsNullOrEmpty(colorFileName) && string.IsNullOrEmpty(arrowsFileName)) return;
             string cutFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".hdf5");
-            HDFFileHandler.CreateVerticalFile(cutFile, config, colorFileName, parameterName, arrowsFileName, arrowParameter, line, progress, ct);
+            HDFFileHandler.CreateVerticalFile(cutFile, config, colorFileName, parameterName, arrowsFileName, arrowParameter, null, progress, ct);
             if (ct.IsCancellationRequested) return;
             if (!string.IsNullOrEmpty(colorFileName))
                 layerManager.AddLayer(new PresistableLayer(PresistableLayer.LayerTypes.GridDataHDF5Animation,

@@ -53,6 +53,9 @@ namespace CalviNor.GIS.LayerManager
             Layer = layer;
             var shapeFile = layer is VectorLayer ? ((VectorLayer)layer).DataSource as ShapeFile : null;
             if (shapeFile != null) FileName = shapeFile.ConnectionID;
+            // A layer that draws with a style of its own is kept with that style.
+            var styled = layer as IStyledLayer;
+            if (styled != null) layerStyle = styled.LayerStyle;
         }
 
         public PresistableLayer(LayerTypes layerType, Layer layer, LayerStyle layerStyle) : this(layerType, layer)

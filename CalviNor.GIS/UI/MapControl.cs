@@ -119,6 +119,8 @@ namespace CalviNor.GIS.UI
 
         private void layerManager_RefreshRequested(object sender, EventArgs e)
         {
+            // A map not yet shown draws when it is; refreshing it from a worker thread would create its window there.
+            if (!mapBox.IsHandleCreated) return;
             if (InvokeRequired) BeginInvoke((Action)mapBox.Refresh);
             else mapBox.Refresh();
         }

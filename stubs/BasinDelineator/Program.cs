@@ -9,9 +9,9 @@
 // geographic grid (PROJ4_STRING longlat, or COORD_TIP 4) are taken in metres at the cell's latitude.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
+using MohidFiles;
 
 namespace BasinDelineator
 {
@@ -23,19 +23,13 @@ namespace BasinDelineator
         {
             try
             {
-                var options = Keywords(File.ReadAllLines("Basin.dat"));
-                string[] terrain = File.ReadAllLines(options["TOPOGRAPHIC_FILE"]);
-                var header = Keywords(terrain);
-                int iub = Ints(header["ILB_IUB"])[1], jub = Ints(header["JLB_JUB"])[1];
-                double[] origin = Numbers(header["ORIGIN"]);
-                double[] xx = Vector(terrain, "XX", header, "DX", jub), yy = Vector(terrain, "YY", header, "DY", iub);
-                double fill = header.ContainsKey("FILL_VALUE") ? Number(header["FILL_VALUE"]) : -99;
-                var values = Block(terrain, "GridData2D").Select(Number).ToArray();
-                var z = new double[iub, jub];
-                for (int i = 0; i < iub; i++)
-                    for (int j = 0; j < jub; j++)
-                        z[i, j] = values[i * jub + j];
-                bool geographic = (header.ContainsKey("PROJ4_STRING") && header["PROJ4_STRING"].Contains("longlat")) || (header.ContainsKey("COORD_TIP") && header["COORD_TIP"] == "4");
+                var options = GridDataFile.Keywords(File.ReadAllLines("Basin.dat"));
+                var terrain = new GridDataFile(options["TOPOGRAPHIC_FILE"]);
+                int iub = terrain.IUB, jub = terrain.JUB;
+                double[] origin = terrain.Origin, xx = terrain.XX, yy = terrain.YY;
+                double fill = terrain.Fill;
+                var z = terrain.Values;
+                bool geographic = terrain.Geographic;
                 Func<int, int, double> x = (i, j) => origin[0] + (xx[j] + xx[j + 1]) / 2, y = (i, j) => origin[1] + (yy[i] + yy[i + 1]) / 2;
                 Func<int, int, int, int, double> distance = (i1, j1, i2, j2) =>
                 {
@@ -43,7 +37,7 @@ namespace BasinDelineator
                     if (geographic) { ex *= 111320 * Math.Cos(y(i1, j1) * Math.PI / 180); ey *= 110540; }
                     return Math.Sqrt(ex * ex + ey * ey);
                 };
-                Func<int, int, bool> inside = (i, j) => i >= 0 && j >= 0 && i < iub && j < jub && z[i, j] != fill;
+                Func<int, int, bool> inside = terrain.Mapped;
 
                 Console.WriteLine("Computing drainage directions of " + iub + " x " + jub + " cells");
                 var direction = new int[iub, jub];
@@ -73,13 +67,13 @@ namespace BasinDelineator
                     if (d != null) area[d.Item1, d.Item2] += area[c.Item1, c.Item2];
                 }
 
-                if (Flag(options, "DRAINAGE_DIRECTION")) WriteGridData(options["DRAINAGE_DIRECTION_FILE"], terrain, iub, jub, (i, j) => inside(i, j) ? direction[i, j] : fill);
-                if (Flag(options, "CELL_SLOPE")) WriteGridData(options["CELL_SLOPE_FILE"], terrain, iub, jub, (i, j) => inside(i, j) ? slope[i, j] : fill);
-                if (Flag(options, "DRAINED_AREA")) WriteGridData(options["DRAINED_AREA_FILE"], terrain, iub, jub, (i, j) => inside(i, j) ? area[i, j] : fill);
+                if (Flag(options, "DRAINAGE_DIRECTION")) terrain.Write(options["DRAINAGE_DIRECTION_FILE"], (i, j) => inside(i, j) ? direction[i, j] : fill);
+                if (Flag(options, "CELL_SLOPE")) terrain.Write(options["CELL_SLOPE_FILE"], (i, j) => inside(i, j) ? slope[i, j] : fill);
+                if (Flag(options, "DRAINED_AREA")) terrain.Write(options["DRAINED_AREA_FILE"], (i, j) => inside(i, j) ? area[i, j] : fill);
 
                 if (Flag(options, "WRITE_REACHES"))
                 {
-                    double threshold = Number(options["TRESHOLD_AREA"]);
+                    double threshold = GridDataFile.Number(options["TRESHOLD_AREA"]);
                     var river = cells.Where(c => area[c.Item1, c.Item2] >= threshold).ToList();
                     var ids = river.Select((c, n) => new { c, n }).ToDictionary(p => p.c, p => p.n + 1);
                     var order = new Dictionary<Tuple<int, int>, int>();
@@ -158,50 +152,12 @@ namespace BasinDelineator
             }
         }
 
-        /// <summary>The "KEYWORD : value" lines of a file outside its blocks.</summary>
-        private static Dictionary<string, string> Keywords(IEnumerable<string> lines)
-        {
-            var keywords = new Dictionary<string, string>();
-            foreach (string line in lines.TakeWhile(l => !l.TrimStart().StartsWith("<")))
-            {
-                int colon = line.IndexOf(':');
-                if (colon > 0) keywords[line.Substring(0, colon).Trim().TrimStart('\uFEFF')] = line.Substring(colon + 1).Trim();
-            }
-            return keywords;
-        }
-
         private static bool Flag(Dictionary<string, string> options, string key)
         {
             string value;
             return options.TryGetValue(key, out value) && (value == "1" || value.Equals("True", StringComparison.OrdinalIgnoreCase));
         }
 
-        private static IEnumerable<string> Block(string[] lines, string name)
-        {
-            return lines.SkipWhile(l => l.Trim() != "<Begin" + name + ">").Skip(1).TakeWhile(l => l.Trim() != "<End" + name + ">").Where(l => l.Trim().Length > 0);
-        }
-
-        /// <summary>The cell side offsets from the origin: the XX or YY block, else the constant spacing.</summary>
-        private static double[] Vector(string[] lines, string block, Dictionary<string, string> header, string spacing, int cells)
-        {
-            var vector = Block(lines, block).Select(Number).ToArray();
-            return vector.Length > cells ? vector : Enumerable.Range(0, cells + 1).Select(n => n * Number(header[spacing])).ToArray();
-        }
-
-        private static void WriteGridData(string fileName, string[] terrain, int iub, int jub, Func<int, int, double> value)
-        {
-            var lines = terrain.TakeWhile(l => l.Trim() != "<BeginGridData2D>").ToList();
-            lines.Add("<BeginGridData2D>");
-            for (int i = 0; i < iub; i++)
-                for (int j = 0; j < jub; j++)
-                    lines.Add(Text(value(i, j)));
-            lines.Add("<EndGridData2D>");
-            File.WriteAllLines(fileName, lines);
-        }
-
-        private static double Number(string text) { return double.Parse(text.Trim(), CultureInfo.InvariantCulture); }
-        private static double[] Numbers(string text) { return text.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries).Select(Number).ToArray(); }
-        private static int[] Ints(string text) { return Numbers(text).Select(v => (int)v).ToArray(); }
-        private static string Text(double value) { return value.ToString("R", CultureInfo.InvariantCulture); }
+        private static string Text(double value) { return GridDataFile.Text(value); }
     }
 }

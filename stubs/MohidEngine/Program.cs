@@ -2,7 +2,8 @@
 // simulation's working directory. It reads the file list Nomfich.dat and the module data files it names, checks
 // that every .dat file exists and that the Model file (IN_MODEL) holds a START before its END, prints the progress
 // lines the engines parse, writes each final file (keywords ending in FIN) and the message log
-// Error_and_Messages_1.log with SUCCESSFUL : 1 or 0, which the engines read. It computes nothing.
+// Error_and_Messages_1.log with SUCCESSFUL : 1 or 0, which the engines read. It computes nothing: the result files it
+// writes hold the initial state (Results.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -39,6 +40,7 @@ namespace MohidEngine
                 Console.WriteLine("Completed : 50");
                 foreach (KeyValuePair<string, string> final in nomfich.Where(k => k.Key.EndsWith("FIN")))
                     File.WriteAllText(final.Value, "FINAL_INSTANT : " + end.ToString("yyyy MM dd HH mm ss") + Environment.NewLine);
+                Results.Write(nomfich, start, end);
                 Console.WriteLine("Completed : 100");
             }
             Console.WriteLine("Shuting down");

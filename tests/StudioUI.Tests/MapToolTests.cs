@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using CalviNor.GIS.LayerManager;
 using CalviNor.GIS.UI;
+using CalviNor.Shared.Business;
 using CalviNor.Shared.Domain;
 using GeoAPI.Geometries;
 using MOHID.Studio.Business.Views;
@@ -231,6 +232,41 @@ namespace StudioUI.Tests
                 Assert.Equal(12, network.Nodes.Max(n => n.DrainedArea), 6);
                 var basin = ((NamedGeometryProvider)((VectorLayer)layerManager.GetLayerByName("Delineation").Layer).DataSource).NamedGeometryCollection.NamedGeometries.Single();
                 Assert.Equal(12e6, basin.Geometry.Area, 0);
+            }
+        }
+
+        [Fact]
+        public void VerticalCut_OpensAWindowWithTheSectionOfTheThreeDimensionalResults()
+        {
+            string file = Path.Combine(fixture.Folder, "Currents.hdf5");
+            var grid = Grid.BuildConstantGrid(0, 0, 0, 10, 10, 4, 3, 5, null);
+            var salinity = new GridData3D(grid, 2) { Instant = new System.DateTime(2020, 1, 1) };
+            var verticalZ = new GridData3D(grid, 3);
+            for (int i = 0; i < 3; i++)
+                for (int j = 0; j < 4; j++)
+                    for (int k = 0; k < 3; k++)
+                    {
+                        verticalZ.Values[i, j, k] = 10 - 5 * k;
+                        if (k == 2) continue;
+                        salinity.Values[i, j, k] = 30 + k;
+                        salinity.Mapping[i, j, k] = true;
+                    }
+            var bathymetry = new GridData(grid);
+            HDFFileHandler.WriteGridBasedHDFFile(file, new Dictionary<Parameter, IList<GridData>>(), new Dictionary<Parameter, IList<GridData3D>> { { new Parameter("salinity"), new[] { salinity } } }, bathymetry, new[] { verticalZ });
+            using (var main = new GenericMainForm())
+            {
+                main.Show();
+                var layerManager = new LayerManager();
+                var map = new MapControl { LayerManager = layerManager };
+                layerManager.AddLayer(new PresistableLayer(PresistableLayer.LayerTypes.GridDataHDF5Animation,
+                    new HDFGridDataAnimation("Currents", file, "salinity", "WaterPoints3D", 0, false, "/Results", false)) { FileName = file });
+                var tool = OpenTool<DlgVerticalCut_v2>(new HDFFilesVerticalCutToolAxis(), main, layerManager, map);
+
+                Field<Button>(tool, "kryptonButtonDoCut").PerformClick();
+                for (int n = 0; n < 100 && main.dockPanelMain.Contents.OfType<MapWindow2>().Count() == 0; n++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+
+                var section = main.dockPanelMain.Contents.OfType<MapWindow2>().Single().LayerManager.Layers.Single();
+                Assert.Equal(new[] { 30.0, 31.0 }, ((FastGridDataLayer)section.Layer).GridData.MappedGridDataPoints.Select(p => p.Value).Distinct().OrderBy(v => v));
             }
         }
 
