@@ -1,8 +1,8 @@
 // Part of the MohidEngine stand-in: the result files of a run, holding the initial state the module files give, since
 // the stand-in computes nothing. Each HDF output named in Nomfich.dat (a value ending in .hdf; the engine adds the 5)
-// is written on the grid of IN_BATIM (none without it): the corners, the bathymetry, the water points (cells deeper
-// than the initial level) in 2D and in the layers of the DOMAIN file, the vertical faces of equal layers from the
-// bottom to the surface, the START and END instants, and the results: the water level at INITIAL_ELEVATION_VALUE of
+// is written on the grid of IN_BATIM (none without a grid there): the corners, the bathymetry, the water points
+// (cells deeper than the initial level) in 2D and in the layers of the DOMAIN file, the vertical faces of equal layers
+// from the bottom to the surface, the START and END instants, and the results: the water level at INITIAL_ELEVATION_VALUE of
 // IN_DAD3D and velocities of 0 for the hydrodynamic output (OUT_DESF), each property at its DEFAULTVALUE of DISPQUAL
 // for the water properties output (EUL_HDF). A MOHID Land run (RUNOFF_DATA) writes in ROOT_SRT MaxWaterColumn.dat,
 // the largest water column of the run: INITIAL_WATER_COLUMN of the RunOff file (0 when missing) on the mapped cells.
@@ -20,13 +20,20 @@ namespace MohidEngine
         public static void Write(Dictionary<string, string> nomfich, DateTime start, DateTime end)
         {
             string bathymetryFile;
-            if (!nomfich.TryGetValue("IN_BATIM", out bathymetryFile) || !File.Exists(bathymetryFile)) return;
+            if (!nomfich.TryGetValue("IN_BATIM", out bathymetryFile) || !File.Exists(bathymetryFile) || !File.ReadAllText(bathymetryFile).Contains("ILB_IUB")) return;
             var grid = new GridDataFile(bathymetryFile);
             if (nomfich.ContainsKey("RUNOFF_DATA") && nomfich.ContainsKey("ROOT_SRT"))
             {
                 double column = Value(nomfich["RUNOFF_DATA"], "INITIAL_WATER_COLUMN", 0);
                 grid.Write(Path.Combine(nomfich["ROOT_SRT"].TrimEnd('\\', '/'), "MaxWaterColumn.dat"), (i, j) => grid.Mapped(i, j) ? column : grid.Fill);
             }
+            if (nomfich.Values.Any(v => v.EndsWith(".hdf", StringComparison.OrdinalIgnoreCase)))
+                WriteHdf(nomfich, grid, start, end);
+        }
+
+        /// <summary>Apart from Write, so that the HDF5 library is loaded only for a run with HDF outputs.</summary>
+        private static void WriteHdf(Dictionary<string, string> nomfich, GridDataFile grid, DateTime start, DateTime end)
+        {
 
             string domain;
             int layers = nomfich.TryGetValue("DOMAIN", out domain) && File.Exists(domain)
