@@ -126,7 +126,7 @@ namespace CalviNor.Shared.Business
         /// <param name="interpolationMethod">The normal method is InverseWeightedDistance</param>
         /// <param name="progress">The progress reporter</param>
         /// <param name="cts">Cancellation token</param>
-        /// <param name="parameters">The list of parameters(datasetnames) of the hflFile</param>
+        /// <param name="parameters">The display names of the parameters to interpolate (all when null)</param>
         /// <param name="interpolateVerticalZ">To interpolate the verticalZ - False if the HDF file does not have the vertical Z - True if it has </param>
         public static void InterpolateHDFFileToNewGrid(string hdfFileNameIn, GridData destinationGrid, string hdfFileNameOut, GridDataFactory.GridInterpolationMethods interpolationMethod, IProgress<Tuple<int, string>> progress,
                                                             CancellationToken cts, IList<String> parameters = null, bool interpolateVerticalZ = true)
@@ -162,7 +162,7 @@ namespace CalviNor.Shared.Business
                 {
                     var datasetPaths = hdfFile.HDFDataSets;
 
-                    if (parameters != null) datasetPaths = datasetPaths.Where(x => parameters.Contains(x.DataSetName)).ToList();
+                    if (parameters != null) datasetPaths = datasetPaths.Where(x => parameters.Contains(x.Parameter.DisplayName)).ToList();
 
 
                     double progressCounter = 0;

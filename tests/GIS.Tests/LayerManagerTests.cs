@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using CalviNor.GIS.LayerManager;
 using CalviNor.GIS.LayerManager.Style;
 using SharpMap.Data;
@@ -51,6 +52,31 @@ namespace GIS.Tests
             Assert.Equal(new object[] { 1u, "B" }, row.ItemArray);
             Assert.Equal(2, row.Geometry.EnvelopeInternal.MinX);
             Assert.False(layer.DataSource.IsOpen);
+        }
+        [Fact]
+        public void FloodRiskKeepsTheFloodedCellsOfGroupsLargeEnoughAsShapes()
+        {
+            string dir = Temp.Folder(), dtm = Path.Combine(dir, "Terrain.dat"), column = Path.Combine(dir, "MaxWaterColumn.dat"), shapes = Path.Combine(dir, "FloodAnalysis.shp");
+            var terrain = new CalviNor.Shared.Domain.GridData(CalviNor.Shared.Domain.Grid.BuildConstantGrid(0, 0, 0, 1, 1, 4, 1, 5, null));
+            var water = new CalviNor.Shared.Domain.GridData(terrain.Grid);
+            double[] depths = { 1, 0.5, 0.01, 2 };
+            for (int j = 0; j < 4; j++)
+            {
+                terrain.Mapping[0, j] = water.Mapping[0, j] = true;
+                terrain.Values[0, j] = 10;
+                water.Values[0, j] = depths[j];
+            }
+            terrain.SaveAs(dtm);
+            water.SaveAs(column);
+
+            ShapefileHandler.ProcessFloodRisk(dtm, shapes, column, "", "", 0.05, 2, 0, Path.Combine(dir, "Column.dat"), Path.Combine(dir, "Level.dat"), "", "", null, false, true,
+                new System.Progress<System.Tuple<int, string>>());
+
+            var layer = new VectorLayer("flood", new ShapeFile(shapes));
+            var ds = new FeatureDataSet();
+            layer.ExecuteIntersectionQuery(layer.Envelope, ds);
+            Assert.Equal(new[] { 1.0, 0.5 }, ds.Tables[0].Rows.Cast<System.Data.DataRow>().Select(r => System.Convert.ToDouble(r["WaterCol"])));
+            Assert.Equal(11, new CalviNor.Shared.Domain.GridData(Path.Combine(dir, "Level.dat")).Values[0, 0], 6);
         }
     }
 }

@@ -270,6 +270,176 @@ namespace StudioUI.Tests
             }
         }
 
+        /// <summary>A drainage network of three nodes along y = 0.5 draining west, with one reach of Strahler order 2.</summary>
+        private string NetworkFile()
+        {
+            string file = Path.Combine(fixture.Folder, "River.dnt");
+            File.WriteAllLines(file, new[] { 1, 2, 3 }.SelectMany(n => new[] { "<BeginNode>", "ID : " + n, "COORDINATES : " + (n - 0.5) + " 0.5", "<EndNode>" })
+                .Concat(new[] { "<BeginReach>", "ID : 1", "UPSTREAM_NODE : 3", "DOWNSTREAM_NODE : 2", "STRAHLER_ORDER : 1", "<EndReach>",
+                    "<BeginReach>", "ID : 2", "UPSTREAM_NODE : 2", "DOWNSTREAM_NODE : 1", "STRAHLER_ORDER : 2", "<EndReach>" }));
+            return file;
+        }
+
+        [Fact]
+        public void NodeLocation_WritesTheNodesPickedOnTheNetwork()
+        {
+            string output = Path.Combine(fixture.Folder, "NodeLocations.dat");
+            using (var main = new GenericMainForm())
+            {
+                main.Show();
+                var layerManager = new LayerManager();
+                var map = new MapControl { LayerManager = layerManager };
+                layerManager.AddLayer(LayerFactory.DrainageNetworkLayer(NetworkFile(), StyleFactory.GetDefaultNetworkStyle()));
+                var tool = OpenTool<DlgConstructNodeTimeSeriesLocation>(new NetworkLocationTimeseriesTool(), main, layerManager, map);
+
+                foreach (double x in new[] { 0.5, 2.5 })
+                {
+                    Toggle(Field<CheckBox>(tool, "kryptonCheckButtonSelectOnMap"));
+                    ClickAt(map, x, 0.5);
+                }
+                Field<TextBox>(tool, "kryptonTextBox3").Text = "900";
+                Field<SaveFileDialog>(tool, "saveFileDialog1").FileName = output;
+                StudioUIFixture.Answer(() => Field<Button>(tool, "kryptonButtonGenerate").PerformClick(), save => StudioUIFixture.Click(save, "Save"), box => StudioUIFixture.Click(box, "No"));
+
+                var lines = File.ReadAllLines(output).Select(l => l.Replace(" ", "")).ToList();
+                Assert.Contains("DT_OUTPUT_TIME:900", lines);
+                Assert.Equal(new[] { "NODE_ID:1", "NODE_ID:3" }, lines.Where(l => l.StartsWith("NODE_ID")));
+            }
+        }
+
+        [Fact]
+        public void DefaultCrossSections_GiveEachNodeTheSectionOfItsStrahlerOrder()
+        {
+            string file = NetworkFile();
+            using (var main = new GenericMainForm())
+            {
+                main.Show();
+                var layerManager = new LayerManager();
+                var map = new MapControl { LayerManager = layerManager };
+                layerManager.AddLayer(LayerFactory.DrainageNetworkLayer(file, StyleFactory.GetDefaultNetworkStyle()));
+                var tool = OpenTool<DlgDefaultCrossSections>(new WatershedCrossSectionTool(), main, layerManager, map);
+
+                foreach (int order in new[] { 1, 2 })
+                {
+                    Field<TextBox>(tool, "topWidthKryptonTextBox").Text = (10 * order).ToString();
+                    Field<TextBox>(tool, "bottomWidthKryptonTextBox").Text = (5 * order).ToString();
+                    Field<TextBox>(tool, "heightKryptonTextBox").Text = "2";
+                    Field<NumericUpDown>(tool, "kryptonNumericUpDown1").Value = order;
+                    Field<Button>(tool, "kryptonButtonAdd").PerformClick();
+                }
+                StudioUIFixture.Answer(() => Field<Button>(tool, "kryptonButton1").PerformClick(), box => StudioUIFixture.Click(box, "OK"));
+
+                Assert.Equal(new double[] { 20, 20, 10 }, new Network(file).Nodes.OrderBy(n => n.ID).Select(n => n.CrossSection.TopWidth));
+            }
+        }
+
+        [Fact]
+        public void Boxes_WriteThePolygonsAsTheCellsOfTheirCorners()
+        {
+            string polygons = Path.Combine(fixture.Folder, "Zones.xy"), output = Path.Combine(fixture.Folder, "Boxes.dat");
+            File.WriteAllLines(polygons, new[] { "<beginpolygon>", "0.5 0.5", "2.5 0.5", "2.5 1.5", "0.5 1.5", "<endpolygon>" });
+            using (var main = new GenericMainForm())
+            {
+                main.Show();
+                var layerManager = new LayerManager();
+                var map = new MapControl { LayerManager = layerManager };
+                layerManager.AddLayer(LayerFactory.GridDataLayer(GridDataFile("Basin", 0, 0, 4, 3)));
+                layerManager.AddLayer(LayerFactory.GeometryLayer(polygons, StyleFactory.GetDefaultPolygonStyle()));
+                var tool = OpenTool<DlgConstructBoxes>(new GridDataCreateBoxesTool(), main, layerManager, map);
+
+                Field<TextBox>(tool, "kryptonTextBox1").Text = "3600";
+                Field<TextBox>(tool, "fileNameTextBox").Text = output;
+                bool done = false;
+                StudioUIFixture.Answer(() =>
+                {
+                    Field<Button>(tool, "kryptonButtonbtnProcess").PerformClick();
+                    while (!done) Application.DoEvents();
+                }, box => { done = true; StudioUIFixture.Click(box, "No"); });
+
+                var lines = File.ReadAllLines(output).Select(l => l.Trim()).ToList();
+                Assert.Equal(new[] { "1 1", "3 1", "3 2", "1 2", "1 1" }, lines.SkipWhile(l => l != "<<beginvertix>>").Skip(1).TakeWhile(l => l != "<<endvertix>>"));
+            }
+        }
+
+        [Fact]
+        public void HdfResults_AddedToTheMapAreInterpolatedToAGridData()
+        {
+            string results = Path.Combine(fixture.Folder, "Levels.hdf5"), output = Path.Combine(fixture.Folder, "FineLevels.hdf5");
+            var level = new GridData(new GridData(GridDataFile("Coarse", 0, 0, 4, 3)).Grid) { Instant = new System.DateTime(2020, 1, 1) };
+            for (int i = 0; i < 3; i++)
+                for (int j = 0; j < 4; j++)
+                {
+                    level.Mapping[i, j] = true;
+                    level.Values[i, j] = 2;
+                }
+            HDFFileHandler.WriteGridBasedHDFFile(results, new Parameter("water level"), new[] { level }, level);
+            using (var main = new GenericMainForm())
+            {
+                main.Show();
+                var layerManager = new LayerManager();
+                var map = new MapControl { LayerManager = layerManager };
+                layerManager.AddLayer(LayerFactory.GridDataLayer(GridDataFile("Fine", 1, 1, 2, 2)));
+                using (var dlg = new MOHID.Studio.UI.DlgAddHDFPolygonLayer(layerManager, new StyleManager(), MOHID.Studio.UI.DlgAddHDFPolygonLayer.LayerTypes.POLYGON) { FileName = results })
+                    StudioUIFixture.Answer(() => dlg.ShowDialog(), form => StudioUIFixture.Click(form, "OK"));
+                Assert.IsType<HDFGridDataAnimation>(layerManager.Layers[0].Layer);
+                var tool = OpenTool<DlgInterpolateHDF>(new InterpolateHDFFilesTool(), main, layerManager, map);
+
+                var targets = Field<BindingSource>(tool, "presistableLayerBindingSourceDTM");
+                targets.Position = targets.List.Cast<PresistableLayer>().ToList().FindIndex(l => l.LayerName == "Fine");
+                Field<CheckedListBox>(tool, "kryptonCheckedListBox1").SetItemChecked(0, true);
+                Field<TextBox>(tool, "fileNameTextBox").Text = output;
+                bool done = false;
+                StudioUIFixture.Answer(() =>
+                {
+                    Field<Button>(tool, "kryptonButton5").PerformClick();
+                    while (!done) Application.DoEvents();
+                }, box => { done = true; StudioUIFixture.Click(box, "No"); });
+
+                using (var hdf = HDFFileHandler.LoadGridBasedHDFFile(output, "/Results", true))
+                {
+                    var interpolated = hdf.GetGridData(hdf.HDFDataSets.Single(d => d.Parameter.Name == "water level").FullDataSetPath, "WaterPoints2D");
+                    Assert.Equal(new[] { 2, 2 }, new[] { interpolated.Grid.JUB, interpolated.Grid.IUB });
+                    Assert.All(interpolated.MappedGridDataPoints, p => Assert.Equal(2, p.Value, 6));
+                }
+            }
+        }
+
+        [Fact]
+        public void TimeSeriesFromDb_WritesTheValuesOfTheChosenPeriodOfAStationSeries()
+        {
+            var day = new System.DateTime(2021, 3, 1);
+            var level = new Parameter("tide level", "Tide level");
+            Directory.CreateDirectory(MOHID.Studio.Configuration.Configuration.CurrentConfiguration.StudioProjectsFolder);
+            using (var scope = PT.FrameworkIntegration.DAL.BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                scope.Save(level);
+                var station = new MonitoringStation("Cascais", MonitoringStation.MonitoringStationTypes.Hydrometric, new NetTopologySuite.Geometries.Point(-9.4, 38.7));
+                var series = new TimeSeries(level, station.Location, TimeSeries.TimeSeriesTypes.Hourly);
+                for (int h = 0; h < 48; h++)
+                    series.AddSeriesValue(new TimeSeriesValue(day.AddHours(h), h));
+                station.AddTimeSeries(series);
+                scope.Save(station);
+            }
+            using (var main = new GenericMainForm())
+            {
+                main.Show();
+                var layerManager = new LayerManager();
+                var tool = OpenTool<DlgCreateTimeSeriesFromDB>(new ConstructTimeSeriesFromDbTool(), main, layerManager, new MapControl { LayerManager = layerManager });
+
+                Field<DateTimePicker>(tool, "kryptonDateTimePickerStart").Value = day.AddHours(10);
+                Field<DateTimePicker>(tool, "kryptonDateTimePickerEnd").Value = day.AddHours(20);
+                string output = Path.Combine(fixture.Folder, "Cascais.srh");
+                StudioUIFixture.Answer(() => Field<Button>(tool, "kryptonButton2").PerformClick(), save =>
+                {
+                    Forms.Descendants(save).OfType<ComboBox>().First(c => c.Text.StartsWith("Cascais")).Text = output;
+                    StudioUIFixture.Click(save, "Save");
+                }, box => StudioUIFixture.Click(box, "No"));
+
+                using (var written = new MOHIDTimeSeriesReader(output, FileAccess.Read))
+                    Assert.Equal(Enumerable.Range(10, 11).Select(v => (double)v), written.GetTimeSeries().Single().Values.Select(v => v.Value));
+            }
+        }
+
         private string XYZFile()
         {
             string file = Path.Combine(fixture.Folder, "Soundings.xyz");
