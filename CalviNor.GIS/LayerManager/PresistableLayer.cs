@@ -12,6 +12,8 @@ namespace CalviNor.GIS.LayerManager
     {
         /// <summary>
         /// The kinds of layer. Some kinds are known to the tools under several names; those names share one value.
+        /// A raster (a group of GDAL raster layers) is known as XYZ to the tool that reads rasters; the points of an
+        /// XYZ file are XYZPoints.
         /// </summary>
         public enum LayerTypes
         {
@@ -28,6 +30,8 @@ namespace CalviNor.GIS.LayerManager
             ParticleHDF5Animation,
             GeneralNetCDF,
             BusinessObjectLayer,
+            XYZPoints,
+            Raster = XYZ,
             Shapefile = ShapeFile,
             GIS_Shape = ShapeFile,
             Fields = ShapeFile,
@@ -49,6 +53,9 @@ namespace CalviNor.GIS.LayerManager
             Layer = layer;
             var shapeFile = layer is VectorLayer ? ((VectorLayer)layer).DataSource as ShapeFile : null;
             if (shapeFile != null) FileName = shapeFile.ConnectionID;
+            // A layer that draws with a style of its own is kept with that style.
+            var styled = layer as IStyledLayer;
+            if (styled != null) layerStyle = styled.LayerStyle;
         }
 
         public PresistableLayer(LayerTypes layerType, Layer layer, LayerStyle layerStyle) : this(layerType, layer)
