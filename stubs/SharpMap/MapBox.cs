@@ -163,13 +163,13 @@ namespace SharpMap.Forms
                     break;
                 case Tools.ShowCoordinates:
                 case Tools.DrawPoint:
+                case Tools.PointSelect:
                 case Tools.ConstructNamedPoints:
                 case Tools.SingleGeometry:
                     if (GeometryDefined != null) GeometryDefined(new NetTopologySuite.Geometries.Point(world));
                     break;
                 case Tools.Query:
                 case Tools.QueryFeatures:
-                case Tools.PointSelect:
                 case Tools.BoxIdentify:
                     double grow = QueryGrowFactor * Map.PixelWidth;
                     var box = new Envelope(world.X - grow, world.X + grow, world.Y - grow, world.Y + grow);
