@@ -25,6 +25,11 @@ namespace CalviNor.EnvironmentalMonitoring.Domain
         [Property]
         virtual public bool IsActive { get; set; }
 
+        /// <summary>
+        /// The station type as the SNIRH tool's station list shows it.
+        /// </summary>
+        virtual public string StationTypeName { get { return StationType.ToString(); } }
+
         public InagMonitoringStation()
         {
         }

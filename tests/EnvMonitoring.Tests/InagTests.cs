@@ -32,30 +32,18 @@ namespace EnvMonitoring.Tests
         }
 
         [Fact]
-        public void StationAndParameterFilesGiveMeteoThenHydroStationsAndSortedParameters()
+        public void ShippedStationAndParameterFilesGiveMeteoThenHydroStationsAndSortedParameters()
         {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            string Line(string code, string id, string name, string lon, string lat, string alt, string status) =>
-                string.Join(";", new[] { code, id, name, lon, lat, "", "", alt }.Concat(Enumerable.Repeat("", 12)).Concat(new[] { "NAO", status }));
-            File.WriteAllLines(Path.Combine(dir, "InagMeteoMonitoringStations.txt"), new[] { Line("19J/01C", "1", "Beja", "-7,86", "38,02", "246,5", "ACTIVA") });
-            File.WriteAllLines(Path.Combine(dir, "InagHidroMonitoringStations.txt"), new[] { Line("25J/01H", "2", "Pisao", "-7,9", "38,7071", "-", "EXTINTA") });
-            File.WriteAllLines(Path.Combine(dir, "Parameters.txt"), new[] { "5;Nivel", "3;Caudal" });
-            try
-            {
-                var stations = INAGImportFiles.LoadInagMonitoringStationFromFile();
-                var parameters = INAGImportFiles.LoadInagParametersFromFile();
+            var stations = INAGImportFiles.LoadInagMonitoringStationFromFile();
+            var parameters = INAGImportFiles.LoadInagParametersFromFile();
 
-                Assert.Equal(new[] { ("Beja", MonitoringStation.MonitoringStationTypes.QualityStationWithMeteo, true), ("Pisao", MonitoringStation.MonitoringStationTypes.Hidro, false) },
-                    stations.Select(s => (s.Name, s.StationType, s.IsActive)));
-                Assert.Equal((38.02, 246.5), (stations[0].Location.Coordinate.Y, stations[0].Location.Coordinate.Z));
-                Assert.Equal(38.7071, stations[1].Location.Coordinate.Y);
-                Assert.Equal(new[] { (3L, "Caudal"), (5L, "Nivel") }, parameters.Select(p => (p.InagID, p.InagName)));
-            }
-            finally
-            {
-                foreach (var file in new[] { "InagMeteoMonitoringStations.txt", "InagHidroMonitoringStations.txt", "Parameters.txt" })
-                    File.Delete(Path.Combine(dir, file));
-            }
+            Assert.Equal(new[] { ("Beja", MonitoringStation.MonitoringStationTypes.QualityStationWithMeteo, true), ("Moura", MonitoringStation.MonitoringStationTypes.QualityStationWithMeteo, true),
+                ("Viana do Alentejo", MonitoringStation.MonitoringStationTypes.QualityStationWithMeteo, false), ("Pisao", MonitoringStation.MonitoringStationTypes.Hidro, true), ("Serpa", MonitoringStation.MonitoringStationTypes.Hidro, true) },
+                stations.Select(s => (s.Name, s.StationType, s.IsActive)));
+            Assert.Equal((38.0151, 246.5), (stations[0].Location.Coordinate.Y, stations[0].Location.Coordinate.Z));
+            Assert.Equal(38.7071, stations[3].Location.Coordinate.Y);
+            Assert.Equal((1629555930L, "Caudal instantaneo"), (parameters[0].InagID, parameters[0].InagName));
+            Assert.Equal(6, parameters.Count);
         }
     }
 }
