@@ -10,6 +10,8 @@ using System.Threading;
 using CalviNor.BDManager;
 using CalviNor.Generic.UI.Controls;
 using CalviNor.Utils;
+using CalviNor.EnvironmentalMonitoring.Business;
+using CalviNor.RiskManagement.Business;
 using CalviNor.Server.Service;
 using Common.Logging;
 using PT.FrameworkIntegration.DAL;
@@ -27,7 +29,13 @@ namespace CalviNor.Server
     {
         private static void DeployActionServer()
         {
-
+            ActionEnvironmentalDeploy.SetUpActionEnvironmental();
+            ActionEnvironmentalDeploy.SetupINAGParameter();
+            RiskManagementDeploy.SetUpForestFireRisk();
+            RiskManagementDeploy.SetUpMeteorologicRisk();
+            RiskManagementDeploy.SetUpFloodRisk();
+            RiskManagementDeploy.CheckForWaterQualityRisk();
+            RiskManagementDeploy.SetupVesselTrafficRisk();
         }
 
         public static void CheckDb()

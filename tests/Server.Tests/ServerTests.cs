@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -14,6 +15,9 @@ using CalviNor.BDManager;
 using CalviNor.Generic.UI.Controls;
 using CalviNor.Server;
 using CalviNor.Shared.Domain;
+using CalviNor.Shared.DAL;
+using CalviNor.EnvironmentalMonitoring.DAL;
+using CalviNor.RiskManagement.DAL;
 using MOHID.Operational.Domain;
 using NetTopologySuite.Geometries;
 using PT.FrameworkIntegration.DAL;
@@ -178,15 +182,24 @@ namespace Server.Tests
                     ((Button)dialog.Controls.Find("btnCreate", true)[0]).PerformClick();
                 }
             };
+            // The deploy of the new database opens the manager's own sessions: they must reach this database, and the
+            // other classes' afterwards.
+            BDManagerBaseClass.CompanyType = BDManagerBaseClass.CompanyTypes.calvinor;
+            var sessionFactory = typeof(BDManagerBaseClassNH).GetField("sessionFactory", BindingFlags.NonPublic | BindingFlags.Instance);
+            sessionFactory.SetValue(BDManagerBaseClass.Instance, null);
             try
             {
                 Assert.False(BDManagerBaseClassNH.ValidateDatabaseExistence());
                 timer.Start();
                 typeof(PluginManager).Assembly.GetType("CalviNor.Server.Program").GetMethod("CheckDb").Invoke(null, null);
                 Assert.True(BDManagerBaseClassNH.ValidateDatabaseExistence());
+                using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                    Assert.Equal((34, 6, 5), (new SharedDAL(scope).MonitoringStation.GetAll().Count, new EnvironmentalMonitoringDAL(scope).InagParameter.GetAll().Count,
+                        new RiskManagementDAL(scope).RiskType.GetAll().Count));
             }
             finally
             {
+                sessionFactory.SetValue(BDManagerBaseClass.Instance, null);
                 timer.Dispose();
                 TestDatabase.Drop(BDManagerBaseClassNH.ConnectionString);
                 BDManagerBaseClassNH.ConnectionString = saved;
