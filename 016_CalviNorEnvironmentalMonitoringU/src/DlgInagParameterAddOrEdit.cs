@@ -129,6 +129,8 @@ namespace CalviNor.EnvironmentalMonitoring.UI
                 InagParameter param = (InagParameter) inagParameterListBindingSource.Current;
                 domainObjectOV.BusinessObject.InagID = param.InagID;
                 domainObjectOV.BusinessObject.InagName = param.InagName;
+                // The typed fields show the copied ID and name, so that closing, which validates them, writes the same back.
+                inagParameterBindingSource.ResetBindings(false);
             }
 
 

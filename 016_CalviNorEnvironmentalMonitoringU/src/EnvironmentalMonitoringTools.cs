@@ -2,7 +2,9 @@ using System;
 using System.ComponentModel.Composition;
 using System.Drawing;
 using System.Windows.Forms;
+using CalviNor.EnvironmentalMonitoring.Domain;
 using CalviNor.EnvironmentalMonitoring.UI.Properties;
+using PT.FrameworkIntegration.DAL;
 using PT.FrameworkIntegration.UI.Forms;
 using PT.FrameworkIntegration.UI.Interfaces;
 
@@ -16,6 +18,16 @@ namespace CalviNor.EnvironmentalMonitoring.UI
     {
         protected EnvironmentalMonitoringTool(string toolName, string toolDescription, Image icon, Func<Form> createDialog)
             : base("Data Base", "Environmental Monitoring", toolName, toolDescription, icon, createDialog) { }
+
+        /// <summary>A tool whose add/edit dialog works in a session scope of its own, closed with the dialog.</summary>
+        protected EnvironmentalMonitoringTool(string toolName, string toolDescription, Image icon, Func<ISessionScope, Form> createDialog)
+            : this(toolName, toolDescription, icon, () =>
+            {
+                ISessionScope scope = BDManagerBaseClass.Instance.NewISessionScope();
+                Form dialog = createDialog(scope);
+                dialog.FormClosed += (s, e) => scope.Dispose();
+                return dialog;
+            }) { }
     }
 
     [Export(typeof(IPlugInTool))]
@@ -58,5 +70,17 @@ namespace CalviNor.EnvironmentalMonitoring.UI
     public class TorreniaImportXlsProfileTool : EnvironmentalMonitoringTool
     {
         public TorreniaImportXlsProfileTool() : base("Import Campaign Profile", "Imports the profile sheet of a station in a field campaign.", Resources.Import, () => new DlgTorreniaImportXlsProfile()) { }
+    }
+
+    [Export(typeof(IPlugInTool))]
+    public class InagParameterAddTool : EnvironmentalMonitoringTool
+    {
+        public InagParameterAddTool() : base("Add INAG Parameter", "Links an INAG (SNIRH) parameter to a parameter of the database.", Resources.Add, scope => new DlgInagParameterAddOrEdit(scope, new InagParameter(0, string.Empty))) { }
+    }
+
+    [Export(typeof(IPlugInTool))]
+    public class VisitedPointAddTool : EnvironmentalMonitoringTool
+    {
+        public VisitedPointAddTool() : base("Add Visited Point", "Records a visit to a station in a field campaign, with its weather and files.", Resources.Add, scope => new DlgVisitedPointAddOrEdit(scope, new VisitedPoint(DateTime.Today))) { }
     }
 }

@@ -134,6 +134,13 @@ namespace ComponentFactory.Krypton.Toolkit
     {
         public void BeginInit() { }
         public void EndInit() { }
+
+        /// <summary>With no ValueMember the value is the selected item, as .NET reads it (Mono's ListControl throws).</summary>
+        public new object SelectedValue
+        {
+            get { return string.IsNullOrEmpty(ValueMember) ? SelectedItem : base.SelectedValue; }
+            set { if (string.IsNullOrEmpty(ValueMember)) SelectedItem = value; else base.SelectedValue = value; }
+        }
     }
 
     public class KryptonNumericUpDown : NumericUpDown

@@ -1,6 +1,8 @@
 using System.Linq;
 using System.Windows.Forms;
 using CalviNor.EnvironmentalMonitoring.UI;
+using CalviNor.Shared.Domain;
+using PT.FrameworkIntegration.DAL;
 using Tests.Common;
 using Xunit;
 
@@ -12,12 +14,15 @@ namespace EnvMonitoring.Tests
         [Fact]
         public void StudioFindsTheToolsAndEachOpensItsDialog()
         {
+            // The INAG parameter dialog links to a stored parameter: a new database needs one.
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                scope.Save(new Parameter("water temperature"));
             using (var host = new ToolHost())
             {
                 host.LoadTools();
                 var tools = host.Tools.OfType<EnvironmentalMonitoringTool>().ToList();
 
-                Assert.Equal(7, tools.Count);
+                Assert.Equal(9, tools.Count);
                 Assert.All(tools, t => Assert.True(t.ToolLicensed && t.ToolGroupName == "Data Base"));
                 foreach (var tool in tools)
                 {
