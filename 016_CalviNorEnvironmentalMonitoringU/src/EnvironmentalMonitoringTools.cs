@@ -21,13 +21,7 @@ namespace CalviNor.EnvironmentalMonitoring.UI
 
         /// <summary>A tool whose add/edit dialog works in a session scope of its own, closed with the dialog.</summary>
         protected EnvironmentalMonitoringTool(string toolName, string toolDescription, Image icon, Func<ISessionScope, Form> createDialog)
-            : this(toolName, toolDescription, icon, () =>
-            {
-                ISessionScope scope = BDManagerBaseClass.Instance.NewISessionScope();
-                Form dialog = createDialog(scope);
-                dialog.FormClosed += (s, e) => scope.Dispose();
-                return dialog;
-            }) { }
+            : base("Data Base", "Environmental Monitoring", toolName, toolDescription, icon, createDialog) { }
     }
 
     [Export(typeof(IPlugInTool))]

@@ -24,5 +24,20 @@ namespace Tests.Common
         {
             return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
         }
+
+        /// <summary>Runs the tool as its ribbon button does and returns the dialog it opened.</summary>
+        public static Form Open(IPlugInTool tool, GenericMainForm host)
+        {
+            tool.InitializeTool(host, null, null, null);
+            Application.DoEvents();
+            return Application.OpenForms.Cast<Form>().Last();
+        }
+
+        /// <summary>Clicks the OK button of a dialog of the project's base form.</summary>
+        public static void ClickOk(Form dialog)
+        {
+            ((Button)typeof(CalviNor.Generic.UI.Controls.GenericForm).GetField("btnOK", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog)).PerformClick();
+            Application.DoEvents();
+        }
     }
 }

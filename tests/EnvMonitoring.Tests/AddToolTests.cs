@@ -1,11 +1,9 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using CalviNor.EnvironmentalMonitoring.DAL;
 using CalviNor.EnvironmentalMonitoring.Domain;
 using CalviNor.EnvironmentalMonitoring.UI;
-using CalviNor.Generic.UI.Controls;
 using CalviNor.Shared.Domain;
 using PT.FrameworkIntegration.DAL;
 using Tests.Common;
@@ -16,19 +14,6 @@ namespace EnvMonitoring.Tests
     [Collection("Database")]
     public class AddToolTests
     {
-        static Form Open<T>(ToolHost host) where T : EnvironmentalMonitoringTool
-        {
-            host.Tools.OfType<T>().Single().InitializeTool(host, null, null, null);
-            Application.DoEvents();
-            return Application.OpenForms.Cast<Form>().Last();
-        }
-
-        static void Ok(Form dialog)
-        {
-            ((Button)typeof(GenericForm).GetField("btnOK", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
-            Application.DoEvents();
-        }
-
         static void Select(Form dialog, string comboName, Func<object, bool> match)
         {
             var combo = (ComboBox)dialog.Controls.Find(comboName, true).Single();
@@ -47,13 +32,13 @@ namespace EnvMonitoring.Tests
             using (var host = new ToolHost())
             {
                 host.LoadTools();
-                Ok(Open<InagParameterAddTool>(host));
+                Forms.ClickOk(Forms.Open(host.Tools.OfType<InagParameterAddTool>().Single(), host));
 
-                Form visit = Open<VisitedPointAddTool>(host);
+                Form visit = Forms.Open(host.Tools.OfType<VisitedPointAddTool>().Single(), host);
                 Select(visit, "fieldCampaignKryptonComboBox", item => ((FieldCampaign)item).Description == "December visit");
                 Select(visit, "monitoringPointKryptonComboBox", item => ((MonitoringStation)item).Name == "Amoreira");
                 visit.ValidateChildren();
-                Ok(visit);
+                Forms.ClickOk(visit);
             }
 
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using PT.FrameworkIntegration.DAL;
 using PT.FrameworkIntegration.UI.Forms;
 
 namespace PT.FrameworkIntegration.UI.Interfaces
@@ -22,6 +23,16 @@ namespace PT.FrameworkIntegration.UI.Interfaces
             CustomToolIcon = icon;
             this.createDialog = createDialog;
         }
+
+        /// <summary>A tool whose add/edit dialog works in a session scope of its own, closed with the dialog.</summary>
+        protected DialogPlugInTool(string groupName, string subGroupName, string toolName, string toolDescription, Image icon, Func<ISessionScope, Form> createDialog)
+            : this(groupName, subGroupName, toolName, toolDescription, icon, () =>
+            {
+                ISessionScope scope = BDManagerBaseClass.Instance.NewISessionScope();
+                Form dialog = createDialog(scope);
+                dialog.FormClosed += (s, e) => scope.Dispose();
+                return dialog;
+            }) { }
 
         public Image CustomToolIcon { get; private set; }
         public string ToolGroupName { get; private set; }

@@ -1,0 +1,54 @@
+using System.Linq;
+using System.Windows.Forms;
+using MOHID.Operational.DAL;
+using MOHID.Operational.Domain;
+using MOHID.Operational.UI;
+using PT.FrameworkIntegration.DAL;
+using Tests.Common;
+using Xunit;
+
+namespace Operational.Tests
+{
+    [Collection("Operational database")]
+    public class OperationalToolTests
+    {
+        /// <summary>Types into a bound field and hands the value to the object, as leaving the field does.</summary>
+        static void Type(Form dialog, string controlName, string text)
+        {
+            Control control = dialog.Controls.Find(controlName, true).Single();
+            control.Text = text;
+            control.DataBindings[0].WriteValue();
+        }
+
+        [Fact]
+        public void ToolsSaveALocalDomainAndATimeSeriesFolderAsThePluginReadsThem()
+        {
+            using (var host = new ToolHost())
+            {
+                host.LoadTools();
+                Form domain = Forms.Open(host.Tools.OfType<ModelDomainLocalAddTool>().Single(), host);
+                ((ComboBox)domain.Controls.Find("kryptonComboBoxModelType", true).Single()).SelectedItem = ModelDomain.ModelTypes.SWAT;
+                Type(domain, "modelDomainNameTextBox", "tool domain");
+                Type(domain, "workingDirectoryTextBox", "/tool/work");
+                Type(domain, "cronExpressionTextBox", "0 0/5 * * * ?");
+                ((CheckBox)domain.Controls.Find("enableSchedulingKryptonCheckBox", true).Single()).Checked = true;
+                Forms.ClickOk(domain);
+
+                Form folder = Forms.Open(host.Tools.OfType<ImportTimeSeriesFolderAddTool>().Single(), host);
+                Type(folder, "directoryKryptonTextBox", "/tool/ts");
+                Type(folder, "fileFilterKryptonTextBox", "*.srh");
+                ((RadioButton)folder.Controls.Find("deleteFileAfterImportKryptonRadioButton", true).Single()).Checked = true;
+                Forms.ClickOk(folder);
+            }
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+            {
+                var dal = new OperationalDAL(scope);
+                ModelDomain saved = dal.ModelDomain.GetLocal().Single(d => d.Name == "tool domain");
+                Assert.Equal((ModelDomain.ModelTypes.SWAT, "/tool/work", true, true, "0 0/5 * * * ?"), (saved.ModelType, saved.WorkingDirectory, saved.IsRootDomain, saved.EnableScheduling, saved.CronExpression));
+                ImportFileFromDrive watched = dal.ImportFileFromLocalDrive.GetAllTimeSeries().Single(f => f.Directory == "/tool/ts");
+                Assert.Equal(("*.srh", true), (watched.FileFilter, watched.DeleteFileAfterImport));
+            }
+        }
+    }
+}
