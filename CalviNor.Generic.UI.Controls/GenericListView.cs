@@ -18,7 +18,7 @@ namespace CalviNor.Generic.UI.Controls
 
         public GenericListView()
         {
-            kryptonSplitContainer1 = new KryptonSplitContainer { Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel2 };
+            kryptonSplitContainer1 = new KryptonSplitContainer { Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel2, Panel2MinSize = 110 };
             kryptonHeaderGroup1 = new KryptonHeaderGroup { Dock = DockStyle.Fill, HeaderVisibleSecondary = false };
             kryptonHeaderGroup2 = new KryptonHeaderGroup { Dock = DockStyle.Fill, HeaderVisibleSecondary = false };
             btnAdd = new KryptonButton { Dock = DockStyle.Top, Text = "Add..." };

@@ -1,12 +1,14 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Windows.Forms;
 using PT.FrameworkIntegration.DAL;
 using CalviNor.VehicleTracking.DAL;
 using CalviNor.VehicleTracking.Domain;
 using CalviNor.Utils;
 using CalviNor.VehicleTracking.Business;
+using CalviNor.VehicleTracking.Business.MarineTraffic;
 using CalviNor.Generic.UI.Controls;
 using ComponentFactory.Krypton.Toolkit;
 using CalviNor.VehicleTracking.UI.Properties;
@@ -22,13 +24,54 @@ namespace CalviNor.VehicleTracking.UI
         public DlgVessel()
         {
             InitializeComponent();
+            addDownloadButtons();
         }
 
         public DlgVessel(IList<Vessel> vessels)
         {
             InitializeComponent();
+            addDownloadButtons();
 
             this.vessels = vessels;
+        }
+
+        /// <summary>
+        /// The MarineTraffic downloads, below Add, Edit and Remove: the vessel list, the details of the vessels due
+        /// and the positions of the KMZ file. Each runs off the window's thread (the list download waits for its own
+        /// completion event) and the vessels are read again when it ends.
+        /// </summary>
+        private void addDownloadButtons()
+        {
+            addDownloadButton("Download Vessels", MarineTrafficDownloader.DownloadXml);
+            addDownloadButton("Update Details", () => DownloadVehicleInfo.UpdateVesselsPropertiesFromMarineTraffic(DateTime.Now));
+            addDownloadButton("Download KMZ", () =>
+            {
+                string kmlFile = DownloadVehicleInfo.DownloadAndExtractVesselFileFromMarineTraffic(Business.Configuration.CurrentConfiguration.MarineTrafficKmzUrl);
+                if (kmlFile != string.Empty)
+                    DownloadVehicleInfo.UpdateVesselsPositionFromMarineTraffic(kmlFile, DateTime.Now);
+            });
+        }
+
+        private void addDownloadButton(string text, Action download)
+        {
+            var button = new KryptonButton { Dock = DockStyle.Top, Text = text };
+            button.Click += (s, e) =>
+            {
+                button.Enabled = false;
+                var worker = new BackgroundWorker();
+                worker.DoWork += (ws, we) => download();
+                worker.RunWorkerCompleted += (ws, we) =>
+                {
+                    button.Enabled = true;
+                    scope.Clear();
+                    vessels = new VehicleTrackingDAL(scope).Vessel.GetAll();
+                    vesselsOV.BusinessObjects = new SortableBindingList<Vessel>(vessels);
+                    vesselBindingSource.DataSource = vesselsOV.BusinessObjects;
+                };
+                worker.RunWorkerAsync();
+            };
+            kryptonHeaderGroup2.Panel.Controls.Add(button);
+            kryptonHeaderGroup2.Panel.Controls.SetChildIndex(button, 0);
         }
 
         private void DlgVessel_Load(object sender, EventArgs e)

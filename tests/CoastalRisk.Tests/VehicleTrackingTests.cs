@@ -67,12 +67,23 @@ namespace CoastalRisk.Tests
             }
         }
 
-        static string Placemark(string name, string colour, double lon, double lat, string mmsi)
+        internal static string Placemark(string name, string colour, double lon, double lat, string mmsi)
         {
             return "<Placemark><name>" + name + "</name><styleUrl>#" + new string('x', 45) + colour + "</styleUrl>" +
                 "<description>&lt;b&gt;Flag:&lt;/b&gt;&amp;nbsp;Portugal&amp;nbsp;&lt;img src='f.png'/&gt;&lt;b&gt;Speed/Course:&lt;/b&gt;&amp;nbsp;12 knots/90&amp;deg;" +
                 "&lt;a href=\"http://www.marinetraffic.com/ais/shipdetails.aspx?mmsi=" + mmsi + "\"&gt;&lt;/a&gt;</description>" +
                 "<Point><coordinates>" + lon.ToString(CultureInfo.InvariantCulture) + "," + lat.ToString(CultureInfo.InvariantCulture) + ",0</coordinates></Point></Placemark>";
+        }
+
+        internal static void WriteKmz(string path, string kml)
+        {
+            using (var zip = new ZipOutputStream(File.Create(path)))
+            {
+                zip.SetLevel(0);
+                zip.PutNextEntry(new ZipEntry("doc.kml"));
+                var bytes = Encoding.UTF8.GetBytes(kml);
+                zip.Write(bytes, 0, bytes.Length);
+            }
         }
 
         [Fact]
@@ -91,13 +102,7 @@ namespace CoastalRisk.Tests
                     Placemark("ANCHORED CARGO", "green_", -9.1, 38.1, "263200001") + Placemark("TANKER", "red", -9.2, 38.2, "263200002") +
                     Placemark("BLUE", "blue", -9.3, 38.3, "263200003") + Placemark("FAR CARGO", "green", -20, 38.4, "263200004") +
                     "<!--" + new string(' ', 30000) + "--></Document></kml>";
-                using (var zip = new ZipOutputStream(File.Create(Path.Combine(server.Folder, "ships.kmz"))))
-                {
-                    zip.SetLevel(0);
-                    zip.PutNextEntry(new ZipEntry("doc.kml"));
-                    var bytes = Encoding.UTF8.GetBytes(kml);
-                    zip.Write(bytes, 0, bytes.Length);
-                }
+                WriteKmz(Path.Combine(server.Folder, "ships.kmz"), kml);
 
                 string kmlFile = DownloadVehicleInfo.DownloadAndExtractVesselFileFromMarineTraffic(server.Url + "ships.kmz");
                 var stamp = new DateTime(2021, 5, 2, 10, 0, 0);

@@ -58,6 +58,8 @@ namespace CalviNor.VehicleTracking.Business
         public string MarineTrafficExportUrl { get; set; }
         /// <summary>The ship details page; the MMSI follows it.</summary>
         public string MarineTrafficShipDetailsUrl { get; set; }
+        /// <summary>The KMZ file of the vessel positions that DownloadAndExtractVesselFileFromMarineTraffic reads.</summary>
+        public string MarineTrafficKmzUrl { get; set; }
         #endregion Properties
 
         public void ConfigurationInitialize()
@@ -75,6 +77,7 @@ namespace CalviNor.VehicleTracking.Business
             MarineTrafficKey = "";
             MarineTrafficExportUrl = "http://services.marinetraffic.com/api/exportvessels/";
             MarineTrafficShipDetailsUrl = "http://new.marinetraffic.com/en/ais/details/ships/";
+            MarineTrafficKmzUrl = "";
         }
 
         public static void Serialize(String file, Configuration configuration)
