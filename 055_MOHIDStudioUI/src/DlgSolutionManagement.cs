@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using CalviNor.Generic.UI.Controls;
@@ -12,8 +13,8 @@ using MOHID.UI.Studio;
 namespace MOHID.Studio.UI
 {
     /// <summary>
-    /// The stored solutions: open one in the explorer, export one to a zip package or import a package as a new
-    /// solution.
+    /// The stored solutions: open one in the explorer, export one to a zip package or import a package or an older
+    /// MOHID GUI project as a new solution.
     /// </summary>
     public class DlgSolutionManagement : GenericForm
     {
@@ -65,16 +66,28 @@ namespace MOHID.Studio.UI
                     MessageBox.Show(SolutionHandler.ExportSolution(solution, dlg.FileName, false) ?? "", Text);
         }
 
+        /// <summary>
+        /// Imports a solution package or an older MOHID GUI project into an empty folder, in the background.
+        /// </summary>
         private void import()
         {
-            string name;
-            using (var file = new OpenFileDialog { Filter = "Solution package|*.zip" })
+            using (var file = new OpenFileDialog { Filter = "Solution package|*.msln;*.zip|MOHID GUI project|*.mgproj" })
             using (var folder = new FolderBrowserDialog())
                 if (file.ShowDialog() == DialogResult.OK && folder.ShowDialog() == DialogResult.OK)
                 {
-                    string message = SolutionHandler.ImportSolution(file.FileName, folder.SelectedPath, out name);
-                    if (!string.IsNullOrEmpty(message)) MessageBox.Show(message, Text);
-                    refresh();
+                    var importer = new SolutionImporter(file.FileName, folder.SelectedPath, Path.GetExtension(file.FileName).ToLower() == ".mgproj");
+                    string message = importer.ImportSolutionValidatePath();
+                    if (message != string.Empty)
+                    {
+                        MessageBox.Show(message, Text);
+                        return;
+                    }
+                    importer.BackgroundWorker.RunWorkerCompleted += (s, e) =>
+                    {
+                        if (!string.IsNullOrEmpty(importer.WorkCompleteMessage)) MessageBox.Show(importer.WorkCompleteMessage, Text);
+                        refresh();
+                    };
+                    importer.Execute();
                 }
         }
     }

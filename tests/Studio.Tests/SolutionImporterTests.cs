@@ -1,0 +1,61 @@
+using System.IO;
+using System.Linq;
+using System.Threading;
+using MOHID.Studio.Business;
+using MOHID.Studio.DAL;
+using PT.FrameworkIntegration.DAL;
+using Xunit;
+
+namespace Studio.Tests
+{
+    [Collection("Studio")]
+    public class SolutionImporterTests
+    {
+        private readonly StudioFixture fixture;
+
+        public SolutionImporterTests(StudioFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        /// <summary>The use line, file line and two more lines of one module in a run of the older project file.</summary>
+        static string[] Module(string name, string file)
+        {
+            return new[] { name + "_USE : " + (file == null ? 0 : 1), name + "_FILE : " + file, name + "_OUT : 0", name + "_RES : 0" };
+        }
+
+        [Fact]
+        public void MohidGuiProjectIsImportedInTheBackgroundIntoAnEmptyFolderWithTheFilesOfTheModulesItUses()
+        {
+            string old = Path.Combine(fixture.Folder, "OldGui");
+            Directory.CreateDirectory(Path.Combine(old, "Basin", "data"));
+            File.WriteAllText(Path.Combine(old, "Basin", "data", "Model_1.dat"), "START : 2024 1 1 0 0 0");
+            File.WriteAllText(Path.Combine(old, "Basin", "data", "Geometry_1.dat"), "GRID : basin.grd");
+            string project = Path.Combine(old, "Old.mgproj");
+            File.WriteAllLines(project, new[] { "PROJECT_NAME : Old Basin", "<BeginSimulation>", "SIMULATION_NAME : Basin", "SIMULATION_ID : 1", "SIMULATION_DIR : Basin",
+                "SIMULATION_TYPE : 1", "FATHER_ID : 0", "<BeginRun>", "RUN_ID : 1", "RUN_NAME : First run", "FATHER_RUN_ID : 0", "<BeginDescription>", "<EndDescription>" }
+                .Concat(Module("MODEL", "Basin/data/Model_1.dat")).Concat(Module("ATMOSPHERE", null)).Concat(Module("GEOMETRY", "Basin/data/Geometry_1.dat"))
+                .Concat(new[] { "<EndRun>", "<EndSimulation>" }));
+
+            Assert.Contains("not empty", new SolutionImporter(project, old, true).ImportSolutionValidatePath());
+
+            string target = Path.Combine(fixture.Folder, "FromOldGui");
+            var importer = new SolutionImporter(project, target, true);
+            Assert.Equal("", importer.ImportSolutionValidatePath());
+            var done = new ManualResetEvent(false);
+            importer.BackgroundWorker.RunWorkerCompleted += (s, e) => done.Set();
+            importer.Execute();
+            Assert.True(done.WaitOne(60000));
+
+            Assert.StartsWith("Import of Old Basin completed", importer.WorkCompleteMessage);
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var simulation = new StudioDAL(scope).Solution.GetByName("Old Basin").Projects.Single().Simulations.Single();
+                Assert.Equal("First run", simulation.Name);
+                Assert.Equal(new[] { "Geometry", "Model" }, simulation.Modules.Select(m => m.ModuleName).OrderBy(n => n));
+                Assert.Equal("GRID : basin.grd", File.ReadAllText(simulation.Modules.Single(m => m.ModuleName == "Geometry").DataFileName));
+                Assert.StartsWith(target, simulation.Modules[0].DataFileName);
+            }
+        }
+    }
+}
