@@ -34,19 +34,17 @@ namespace CalviNor.RiskManagement.UI
         /// </summary>
         protected static Func<Form> AddDialog<T>(Func<ISessionScope, T> createObject, Func<ISessionScope, T, Form> createDialog)
         {
-            return () =>
+            return InOwnScope(scope =>
             {
-                ISessionScope scope = BDManagerBaseClass.Instance.NewISessionScope();
                 T domainObject = createObject(scope);
                 Form dialog = createDialog(scope, domainObject);
                 dialog.FormClosed += (s, e) =>
                 {
                     if (dialog.DialogResult == DialogResult.OK)
                         scope.SaveOrUpdate(domainObject);
-                    scope.Dispose();
                 };
                 return dialog;
-            };
+            });
         }
     }
 

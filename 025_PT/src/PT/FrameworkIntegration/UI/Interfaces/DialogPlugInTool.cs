@@ -26,13 +26,19 @@ namespace PT.FrameworkIntegration.UI.Interfaces
 
         /// <summary>A tool whose add/edit dialog works in a session scope of its own, closed with the dialog.</summary>
         protected DialogPlugInTool(string groupName, string subGroupName, string toolName, string toolDescription, Image icon, Func<ISessionScope, Form> createDialog)
-            : this(groupName, subGroupName, toolName, toolDescription, icon, () =>
+            : this(groupName, subGroupName, toolName, toolDescription, icon, InOwnScope(createDialog)) { }
+
+        /// <summary>The dialog in a session scope of its own, closed with the dialog.</summary>
+        protected static Func<Form> InOwnScope(Func<ISessionScope, Form> createDialog)
+        {
+            return () =>
             {
                 ISessionScope scope = BDManagerBaseClass.Instance.NewISessionScope();
                 Form dialog = createDialog(scope);
                 dialog.FormClosed += (s, e) => scope.Dispose();
                 return dialog;
-            }) { }
+            };
+        }
 
         public Image CustomToolIcon { get; private set; }
         public string ToolGroupName { get; private set; }
