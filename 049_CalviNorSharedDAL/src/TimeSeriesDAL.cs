@@ -19,7 +19,7 @@ namespace CalviNor.Shared.DAL
         public IList<TimeSeries> GetByParameter(Parameter Parameter)
         {
             return Scope.Session.CreateQuery("from TimeSeries TS where TS.Parameter = :Parameter")
-                .SetEntity("Parameter", Parameter).List<TimeSeries>();
+                .SetParameter("Parameter", Parameter).List<TimeSeries>();
         }
 
         /// <summary>

@@ -74,7 +74,7 @@ namespace Hydraulic.Tests
                 scope.Save(new SubSystem("Local", ""));
 
             for (int run = 0; run < 2; run++)
-                HydraulicStructuresHandler.SynchronizeDataBases(true, false, false, new Progress<Tuple<int, string>>(), CancellationToken.None, DatabaseFixture.Reference);
+                HydraulicStructuresHandler.SynchronizeDataBases(true, false, true, new Progress<Tuple<int, string>>(), CancellationToken.None, DatabaseFixture.Reference);
 
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
             {
