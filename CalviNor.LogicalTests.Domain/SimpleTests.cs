@@ -4,9 +4,9 @@ using NHibernate.Mapping.Attributes;
 namespace CalviNor.LogicalTests.Domain
 {
     /// <summary>
-    /// Monday stands for the working days.
+    /// Monday stands for the working days (Workday).
     /// </summary>
-    public enum DayOfWeekTypes { Sunday, Saturday, Workday, Monday = Workday }
+    public enum DayOfWeekTypes { Sunday, Saturday, Monday }
 
     /// <summary>
     /// Passes when the level of a water container is at or above (Max, MoreThan) or at or below (Min,

@@ -642,8 +642,8 @@ namespace CalviNor.HydraulicStructures.Business
 
             if (bestDayScheduleList.Count == 0)
             {
-                EnergyTariffSchedule.EnergyTariffScheduleTypes minSchedule = EnergyTariffSchedule.EnergyTariffScheduleTypes.Peak;
-                EnergyTariffSchedule.EnergyTariffScheduleTypes maxSchedule = EnergyTariffSchedule.EnergyTariffScheduleTypes.OffPeak;
+                EnergyTariffSchedule.EnergyTariffScheduleTypes minSchedule = EnergyTariffSchedule.EnergyTariffScheduleTypes.ponta;
+                EnergyTariffSchedule.EnergyTariffScheduleTypes maxSchedule = EnergyTariffSchedule.EnergyTariffScheduleTypes.superVazio;
 
                 bestDayScheduleList =
                     (from cycle in powerPlant.EnergyTariffScheduleList

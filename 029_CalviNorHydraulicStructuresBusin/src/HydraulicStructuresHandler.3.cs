@@ -19,7 +19,7 @@ namespace CalviNor.HydraulicStructures.Business
             // The matching key depends on the unit type. Sub blocks match on SubIrrigationUnitKey
             // and plots match on IrrigationUnitKey. Every other type compares the area's
             // IrrigationUnitId with the unit's SubIrrigationUnitKey.
-            if (irrigationUnit.IrrigationUnitType == IrrigationUnit.IrrigationUnitTypes.SubIrrigationBlock)
+            if (irrigationUnit.IrrigationUnitType == IrrigationUnit.IrrigationUnitTypes.SubBlock)
                 return allAreas.Where(ca => ca.SubIrrigationUnitKey == irrigationUnit.Key).ToList();
             else if (irrigationUnit.IrrigationUnitType == IrrigationUnit.IrrigationUnitTypes.Plot)
                 return allAreas.Where(ca => ca.IrrigationUnitKey == irrigationUnit.Key).ToList();

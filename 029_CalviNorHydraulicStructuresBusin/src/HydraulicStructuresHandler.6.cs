@@ -21,7 +21,7 @@ namespace CalviNor.HydraulicStructures.Business
         {
             EnergyTariffSchedule ebtEneryTariffSchedule;
             // normalize acording to daseoactie saving time and weekEND
-            var daylightSavingTime = currentInstant.IsDaylightSavingTime() ? EnergyTariffSchedule.DaylightSavingTimePeriodTypes.IsDaylightSavingTime : EnergyTariffSchedule.DaylightSavingTimePeriodTypes.IsNotDaylightSavingTime;
+            var daylightSavingTime = currentInstant.IsDaylightSavingTime() ? EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Summertime : EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Wintertime;
             // Sunday is enum value 0; Saturday maps to Saturday and every weekday collapses to
             // Monday, so schedules are only ever keyed as Monday, Saturday or Sunday.
             var dayOfWeek = ((int)currentInstant.DayOfWeek) == 0 ? LogicalTests.Domain.DayOfWeekTypes.Sunday : currentInstant.DayOfWeek == DayOfWeek.Saturday ? LogicalTests.Domain.DayOfWeekTypes.Saturday : LogicalTests.Domain.DayOfWeekTypes.Monday;
@@ -47,7 +47,7 @@ namespace CalviNor.HydraulicStructures.Business
             TimeSpan res;
             DateTime timeStart, timeEnd;
             // normalize acording to daseoactie saving time and weekEND
-            var daylightSavingTime = day.IsDaylightSavingTime() ? EnergyTariffSchedule.DaylightSavingTimePeriodTypes.IsDaylightSavingTime : EnergyTariffSchedule.DaylightSavingTimePeriodTypes.IsNotDaylightSavingTime;
+            var daylightSavingTime = day.IsDaylightSavingTime() ? EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Summertime : EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Wintertime;
             var dayOfWeek = ((int)day.DayOfWeek) == 0 ? LogicalTests.Domain.DayOfWeekTypes.Sunday : day.DayOfWeek == DayOfWeek.Saturday ? LogicalTests.Domain.DayOfWeekTypes.Saturday : LogicalTests.Domain.DayOfWeekTypes.Monday;
             // get EnergyTariffSchedule at current instant
             ebtEneryTariffSchedule = (from r in subSystem.EnergyTariffSchedules
@@ -112,7 +112,7 @@ namespace CalviNor.HydraulicStructures.Business
         public static EnergyTariffPrice GetEnergyTariffPriceByDateTime(SubSystem subSystem, WaterObjectConnector station, string tariffName, DateTime date)
         {
             // normalize acording to daseoactie saving time and weekEND
-            var daylightSavingTime = date.IsDaylightSavingTime() ? EnergyTariffSchedule.DaylightSavingTimePeriodTypes.IsDaylightSavingTime : EnergyTariffSchedule.DaylightSavingTimePeriodTypes.IsNotDaylightSavingTime;
+            var daylightSavingTime = date.IsDaylightSavingTime() ? EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Summertime : EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Wintertime;
             var dayOfWeek = ((int)date.DayOfWeek) == 0 ? LogicalTests.Domain.DayOfWeekTypes.Sunday : date.DayOfWeek == DayOfWeek.Saturday ? LogicalTests.Domain.DayOfWeekTypes.Saturday : LogicalTests.Domain.DayOfWeekTypes.Monday;
             // filter EnergyTariffSchedule acording to day of week
             EnergyTariffSchedule energyCycle = subSystem.EnergyTariffSchedules.Where(r => r.DaylightSavingTimePeriod == daylightSavingTime && r.DayOfWeek == dayOfWeek && ((date.TimeOfDay >= r.TimeStart.TimeOfDay) && (date.TimeOfDay < r.TimeEnd.TimeOfDay))).FirstOrDefault();

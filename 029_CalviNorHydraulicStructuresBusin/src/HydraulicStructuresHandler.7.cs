@@ -164,7 +164,7 @@ namespace CalviNor.HydraulicStructures.Business
 
                     // Only irrigation units of the IrrigationBlock type are removed; other
                     // irrigation unit types are kept.
-                    IList<IrrigationUnit> irrigationUnits = hSTDAL.IrrigationUnit.GetByType(IrrigationUnit.IrrigationUnitTypes.IrrigationBlock);
+                    IList<IrrigationUnit> irrigationUnits = hSTDAL.IrrigationUnit.GetByType(IrrigationUnit.IrrigationUnitTypes.Block);
                     logger.Info("Deleting Irrigation Blocks: " + irrigationUnits.Count);
                     for (int i = 0; i < irrigationUnits.Count; i++)
                     {

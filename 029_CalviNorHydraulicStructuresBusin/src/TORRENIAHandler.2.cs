@@ -60,7 +60,7 @@ namespace CalviNor.HydraulicStructures.Business
                     equipedArea.AreaInHa = equipedArea.Geometry.Area / 10000;
 
                     var perimeter = units.SingleOrDefault(u => u.ParentUnit == null && u.Name == equipedArea.Perimeter)
-                                    ?? newIrrigationUnit(scope, units, null, equipedArea.Perimeter, IrrigationUnit.IrrigationUnitTypes.Block);
+                                    ?? newIrrigationUnit(scope, units, null, equipedArea.Perimeter, IrrigationUnit.IrrigationUnitTypes.Group);
                     var block = units.SingleOrDefault(u => u.ParentUnit == perimeter && u.Name == equipedArea.Block)
                                 ?? newIrrigationUnit(scope, units, perimeter, equipedArea.Block, IrrigationUnit.IrrigationUnitTypes.SubBlock);
                     if (units.Any(u => u.ParentUnit == block && u.Name == equipedArea.Name))

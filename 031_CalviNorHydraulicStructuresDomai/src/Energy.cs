@@ -117,14 +117,14 @@ namespace CalviNor.HydraulicStructures.Domain
     public class EnergyTariffSchedule
     {
         /// <summary>
-        /// From the most to the least expensive; Peak and OffPeak are the two ends.
+        /// From the most to the least expensive (peak to off-peak).
         /// </summary>
-        public enum EnergyTariffScheduleTypes { ponta, cheias, vazio, superVazio, Peak = ponta, OffPeak = superVazio }
+        public enum EnergyTariffScheduleTypes { ponta, cheias, vazio, superVazio }
 
         /// <summary>
-        /// Summertime and Wintertime are other names of IsDaylightSavingTime and IsNotDaylightSavingTime.
+        /// Summertime is daylight saving time.
         /// </summary>
-        public enum DaylightSavingTimePeriodTypes { IsDaylightSavingTime, IsNotDaylightSavingTime, Summertime = IsDaylightSavingTime, Wintertime = IsNotDaylightSavingTime }
+        public enum DaylightSavingTimePeriodTypes { Summertime, Wintertime }
 
         /// <summary>
         /// The name of the schedule type ("Ponta", "Cheias", "Vazio Normal", "Super Vazio").
@@ -142,7 +142,7 @@ namespace CalviNor.HydraulicStructures.Domain
 
         public static string GetDaylightSavingTimePeriodTypeDescription(DaylightSavingTimePeriodTypes type)
         {
-            return type == DaylightSavingTimePeriodTypes.IsDaylightSavingTime ? "Summertime" : "Wintertime";
+            return type == DaylightSavingTimePeriodTypes.Summertime ? "Summertime" : "Wintertime";
         }
 
         public static string GetDayOfWeekTypeDescription(DayOfWeekTypes type)
@@ -177,5 +177,15 @@ namespace CalviNor.HydraulicStructures.Domain
 
         [Property]
         public virtual int ScheduleAnnualRepetitions { get; set; }
+
+        public virtual string EnergyTariffScheduleTypeDescription { get { return GetEnergyTariffScheduleTypeTypeDescription(EnergyTariffScheduleType); } }
+
+        public virtual string DaylightSavingTimePeriodDescription { get { return GetDaylightSavingTimePeriodTypeDescription(DaylightSavingTimePeriod); } }
+
+        public virtual string DayOfWeekDescription { get { return GetDayOfWeekTypeDescription(DayOfWeek); } }
+
+        public virtual string TimeStartFormated { get { return TimeStart.ToString("HH:mm"); } }
+
+        public virtual string TimeEndFormated { get { return TimeEnd.ToString("HH:mm"); } }
     }
 }

@@ -168,10 +168,7 @@ namespace CalviNor.HydraulicStructures.Domain
     [Key(Column = "ID")]
     public class IrrigationUnit : WaterConsumer
     {
-        /// <summary>
-        /// IrrigationBlock, IrrigationSubBlock and SubIrrigationBlock are other names of Block and SubBlock.
-        /// </summary>
-        public enum IrrigationUnitTypes { Group, Block, SubBlock, IrrigationPortion, IrrigationSection, WaterSupply, Local, Plot, DISTRIBUTION_NETWORK, IrrigationUnit, IrrigationBlock = Block, IrrigationSubBlock = SubBlock, SubIrrigationBlock = SubBlock }
+        public enum IrrigationUnitTypes { Group, Block, SubBlock, IrrigationPortion, IrrigationSection, WaterSupply, Local, Plot, DISTRIBUTION_NETWORK, IrrigationUnit }
 
         [Property]
         public virtual IrrigationUnitTypes IrrigationUnitType { get; set; }

@@ -36,7 +36,7 @@ namespace CalviNor.HydraulicStructures.UI
                 var shDAL = new HydraulicStructuresDAL(sessionScope);
                 // The type filter is applied through the queryable, and ToList runs it while the
                 // session is still open.
-                var outputList = shDAL.IrrigationUnit.GetAllQueryable().Where(x => x.IrrigationUnitType == Domain.IrrigationUnit.IrrigationUnitTypes.IrrigationSubBlock).ToList();
+                var outputList = shDAL.IrrigationUnit.GetAllQueryable().Where(x => x.IrrigationUnitType == Domain.IrrigationUnit.IrrigationUnitTypes.SubBlock).ToList();
                 return outputList as IList;
             }
         }

@@ -37,7 +37,7 @@ namespace CalviNor.HydraulicStructures.UI
             using (ISessionScope sessionScope = BDManagerBaseClass.Instance.NewISessionScope())
             {
                 var shDAL = new HydraulicStructuresDAL(sessionScope);
-                var listIrrigationSubBlocks = shDAL.IrrigationUnit.GetAllQueryable().Where(x => x.IrrigationUnitType == Domain.IrrigationUnit.IrrigationUnitTypes.IrrigationSubBlock).ToList();
+                var listIrrigationSubBlocks = shDAL.IrrigationUnit.GetAllQueryable().Where(x => x.IrrigationUnitType == Domain.IrrigationUnit.IrrigationUnitTypes.SubBlock).ToList();
 
                 var outputList = new List<IrrigationSubBlocksSourcesView>();
                 // Every sub-block gets a view, even one with no source; its geometry then stays

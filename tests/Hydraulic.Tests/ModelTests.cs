@@ -210,8 +210,8 @@ namespace Hydraulic.Tests
             return new EnergyTariffSchedule
             {
                 EnergyTariffScheduleType = type,
-                DaylightSavingTimePeriod = EnergyTariffSchedule.DaylightSavingTimePeriodTypes.IsNotDaylightSavingTime,
-                DayOfWeek = DayOfWeekTypes.Workday,
+                DaylightSavingTimePeriod = EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Wintertime,
+                DayOfWeek = DayOfWeekTypes.Monday,
                 TimeStart = new DateTime(1900, 1, 1).AddHours(fromHour),
                 TimeEnd = new DateTime(1900, 1, 1).AddHours(toHour).AddSeconds(toHour == 24 ? -1 : 0)
             };
