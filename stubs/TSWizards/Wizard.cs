@@ -31,6 +31,8 @@ namespace TSWizards
 
         public BaseStep()
         {
+            // Its own colour: a step doesn't take the wizard's step panel colour.
+            BackColor = SystemColors.Control;
             Controls.Add(Description);
             Controls.Add(SideBar);
         }
