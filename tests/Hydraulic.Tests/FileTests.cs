@@ -6,6 +6,8 @@ using CalviNor.HydraulicStructures.Business.Modules;
 using CalviNor.HydraulicStructures.Business.Views;
 using CalviNor.HydraulicStructures.Domain;
 using CalviNor.LogicalTests.Domain;
+using CalviNor.Models.Base;
+using CalviNor.Models.HydraulicStructures.NumericalModel;
 using CalviNor.Utils;
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
@@ -43,7 +45,7 @@ namespace Hydraulic.Tests
             reservoir.MinimumExplorationLevel = 10;
             reservoir.MaximumFloodLevel = 100;
             H.AddWaterStructureToSubSystem(reservoir, source);
-            source.EnergyTariffSchedules.Add(new EnergyTariffSchedule { EnergyTariffScheduleType = EnergyTariffSchedule.EnergyTariffScheduleTypes.vazio, DayOfWeek = DayOfWeekTypes.Workday, TimeStart = new DateTime(1900, 1, 1), TimeEnd = new DateTime(1900, 1, 1, 23, 59, 59) });
+            source.EnergyTariffSchedules.Add(new EnergyTariffSchedule { EnergyTariffScheduleType = EnergyTariffSchedule.EnergyTariffScheduleTypes.vazio, DayOfWeek = DayOfWeekTypes.Monday, TimeStart = new DateTime(1900, 1, 1), TimeEnd = new DateTime(1900, 1, 1, 23, 59, 59) });
             ModuleModel.WriteModelDataFile(new ModuleModel(false) { ScenarioName = "S", StartInstant = new DateTime(2021, 1, 1), EndInstant = new DateTime(2021, 1, 2) }, "model.dat");
             ModuleReservoir.WriteReservoirDataFile(source, "reservoirs.dat");
             ModuleChannel.WriteChannelDataFile(source, "channels.dat");
@@ -71,6 +73,54 @@ namespace Hydraulic.Tests
             Assert.Equal(1000, read.MaximumVolume, 6);
             Assert.Equal(12, subSystem.LogicalTests.OfType<WaterLevelInWaterContainer>().Count(t => t.WaterContainer == read));
             Assert.Equal(EnergyTariffSchedule.EnergyTariffScheduleTypes.vazio, subSystem.EnergyTariffSchedules.Single().EnergyTariffScheduleType);
+        }
+
+        [Fact]
+        public void ModelProgramRunsTheFilesOfTheStudiosModelAndOptimises()
+        {
+            var model = new HydraulicStructuresModel();
+            var files = model.DefaultModules.Select(m => new ModuleFile(m, folder)).ToList<IModuleInSimulation>();
+            var subSystem = new SubSystem();
+            foreach (var name in new[] { "North", "South" })
+            {
+                var reservoir = ModelTests.Reservoir(name, 0);
+                reservoir.Geometry = new NetTopologySuite.Geometries.Point(-8, 38);
+                reservoir.InitialWaterLevel = 40;
+                H.AddWaterStructureToSubSystem(reservoir, subSystem);
+            }
+            foreach (DayOfWeekTypes day in Enum.GetValues(typeof(DayOfWeekTypes)))
+                subSystem.EnergyTariffSchedules.Add(new EnergyTariffSchedule { EnergyTariffScheduleType = EnergyTariffSchedule.EnergyTariffScheduleTypes.vazio, DaylightSavingTimePeriod = EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Wintertime, DayOfWeek = day, TimeStart = new DateTime(1900, 1, 1), TimeEnd = new DateTime(1900, 1, 1, 23, 59, 59) });
+            var objects = new Dictionary<string, object> { { "Model", new ModuleModel(false) { StartInstant = new DateTime(2021, 1, 1), EndInstant = new DateTime(2021, 1, 2) } }, { "Optimization", new ModuleOptimization() } };
+            foreach (var file in files)
+                file.NumericalModule.WriteObjectToFile(objects.ContainsKey(file.NumericalModule.Name) ? objects[file.NumericalModule.Name] : subSystem, file.DataFileName);
+            model.PrepareProjectExecution(files, folder, folder, folder, 1, null, false, false, null);
+            model.ModelEngine.Executable = model.DefaultExecutable;
+
+            model.ModelEngine.ExecuteEngine(folder, 1);
+
+            Assert.True(model.ModelEngine.ExitStatus == ModelEngineExitStatus.Success, model.ModelEngine.ModelLog);
+            // The model asks for the optimisation, which takes the reservoirs in turn.
+            Assert.Contains("Optimizing: North", model.ModelEngine.ModelLog);
+            // Two reservoirs of one name: the program stops with an error.
+            subSystem.ValleyDamedReservoirsInSubSystem.Last().Name = "North";
+            files.Single(f => f.NumericalModule.Name == "Reservoirs").NumericalModule.WriteObjectToFile(subSystem, Path.Combine(folder, "Reservoirs.dat"));
+            model.ModelEngine.ExecuteEngine(folder, 1);
+            Assert.Equal(ModelEngineExitStatus.ModelError, model.ModelEngine.ExitStatus);
+            Assert.Contains("Water Containers with the same name: North", model.ModelEngine.ModelLog);
+        }
+
+        class ModuleFile : IModuleInSimulation
+        {
+            public ModuleFile(INumericalModule module, string folder)
+            {
+                NumericalModule = module;
+                DataFileName = Path.Combine(folder, module.Name + ".dat");
+            }
+
+            public INumericalModule NumericalModule { get; private set; }
+            public string DataFileName { get; private set; }
+            public string HDFFileName { get { return null; } }
+            public string FinalFileName { get { return null; } }
         }
 
         [Fact]
