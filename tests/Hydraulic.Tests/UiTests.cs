@@ -1,8 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using CalviNor.GIS.LayerManager;
+using CalviNor.HydraulicStructures.Domain;
 using CalviNor.HydraulicStructures.UI;
+using CalviNor.LogicalTests.Domain;
 using CalviNor.HydraulicStructures.UI.ProjectWizzard;
 using ComponentFactory.Krypton.Toolkit;
 using PT.FrameworkIntegration.DAL;
@@ -44,6 +47,26 @@ namespace Hydraulic.Tests
 
                 Assert.Contains(DatabaseFixture.Reference, (IEnumerable<string>)Forms.Descendants(dialog).OfType<KryptonComboBox>().Single().DataSource);
                 Assert.Contains("Reservoir", layerManager.AllLayersAvailable.Select(l => l.LayerName));
+                dialog.Close();
+            }
+        }
+
+        [Fact]
+        public void ScheduleListShowsTheDescriptionsOfTheSchedules()
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                scope.Save(new EnergyTariffSchedule { EnergyTariffScheduleType = EnergyTariffSchedule.EnergyTariffScheduleTypes.superVazio, DaylightSavingTimePeriod = EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Wintertime, DayOfWeek = DayOfWeekTypes.Saturday, TimeStart = new DateTime(1900, 1, 1, 2, 0, 0), TimeEnd = new DateTime(1900, 1, 1, 6, 0, 0) });
+                scope.Save(new EnergyTariffSchedule { EnergyTariffScheduleType = EnergyTariffSchedule.EnergyTariffScheduleTypes.ponta, DaylightSavingTimePeriod = EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Summertime, DayOfWeek = DayOfWeekTypes.Monday, TimeStart = new DateTime(1900, 1, 1, 9, 30, 0), TimeEnd = new DateTime(1900, 1, 1, 12, 0, 0) });
+            }
+            using (var dialog = new DlgEnergyTariffSchedule())
+            {
+                dialog.Show();
+                Application.DoEvents();
+                var rows = Forms.Descendants(dialog).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>()
+                    .Select(r => string.Join(" ", r.Cells.Cast<DataGridViewCell>().Where(c => c.OwningColumn.Visible).Select(c => c.FormattedValue))).ToList();
+                Assert.Contains("Wintertime Saturday Super Vazio 02:00 06:00", rows);
+                Assert.Contains("Summertime Workday Ponta 09:30 12:00", rows);
                 dialog.Close();
             }
         }
