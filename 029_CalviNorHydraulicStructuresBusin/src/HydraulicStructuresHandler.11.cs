@@ -62,6 +62,7 @@ namespace CalviNor.HydraulicStructures.Business
                 // Committing here gives new irrigation methods their IDs before cultivated areas
                 // are linked to them further down.
                 clientScope.CommitWithoutClose();
+                clientIrriagtionMethods = clientHydraulicDAL.IrrigationMethod.GetAll();
 
                 //syncronize CropGroups 
                 logger.Info("Synchronizing Crop Groups");

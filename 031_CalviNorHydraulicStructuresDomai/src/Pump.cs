@@ -154,11 +154,14 @@ namespace CalviNor.HydraulicStructures.Domain
         }
 
 
+        private long powerPlantId;
+
         /// <summary>
-        /// Identifies the pump when databases are synchronized.
+        /// Identifies the pump when databases are synchronized: its ID in the database where it was created
+        /// (kept by its copies).
         /// </summary>
         [PropertyAttribute]
-        public virtual long PowerPlantId { get; set; }
+        public virtual long PowerPlantId { get { return powerPlantId != 0 ? powerPlantId : ID; } set { powerPlantId = value; } }
 
         [PropertyAttribute]
         public virtual double HeadLoss

@@ -36,11 +36,14 @@ namespace CalviNor.HydraulicStructures.Domain
         [Property]
         public virtual double MaximumFlow { get; set; }
 
+        private long waterStructureId;
+
         /// <summary>
-        /// Identifies the structure when databases are synchronized.
+        /// Identifies the structure when databases are synchronized: its ID in the database where it was
+        /// created (kept by its copies).
         /// </summary>
         [Property]
-        public virtual long WaterStructureId { get; set; }
+        public virtual long WaterStructureId { get { return waterStructureId != 0 ? waterStructureId : ID; } set { waterStructureId = value; } }
 
         public virtual bool WriteTimeSeries { get; set; }
 
@@ -214,6 +217,20 @@ namespace CalviNor.HydraulicStructures.Domain
 
         [ManyToOne(Column = "POWERPLANT_ID", ClassType = typeof(PowerPlant), Fetch = FetchMode.Select)]
         public virtual PowerPlant PowerPlant { get; set; }
+
+        private long turbineId;
+
+        /// <summary>
+        /// Identifies the turbine when databases are synchronized: its ID in the database where it was created
+        /// (kept by its copies).
+        /// </summary>
+        [Property]
+        public virtual long TurbineId { get { return turbineId != 0 ? turbineId : ID; } set { turbineId = value; } }
+
+        /// <summary>
+        /// The turbine's identity across databases (TurbineId).
+        /// </summary>
+        public override long Id { get { return TurbineId; } }
 
         [Property]
         public virtual double NominalFlow { get; set; }

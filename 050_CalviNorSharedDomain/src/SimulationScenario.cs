@@ -1,4 +1,6 @@
 using System;
+using System.Security.Cryptography;
+using System.Text;
 using NHibernate.Mapping.Attributes;
 
 namespace CalviNor.Shared.Domain
@@ -54,6 +56,9 @@ namespace CalviNor.Shared.Domain
         {
             Description = description;
             Type = type;
+            // A scenario of a given name and type has the same GUID in every database, so the databases
+            // synchronized with each other find it by its GUID.
+            GUID = new Guid(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(type + "/" + name)));
         }
     }
 }

@@ -6,6 +6,7 @@ using CalviNor.BDManager;
 using CalviNor.HydraulicStructures.Business;
 using CalviNor.HydraulicStructures.DAL;
 using CalviNor.HydraulicStructures.Domain;
+using CalviNor.Shared.Domain;
 using CalviNor.Utils;
 using NetTopologySuite.IO;
 using Npgsql;
@@ -61,28 +62,61 @@ namespace Hydraulic.Tests
         [Fact]
         public void SynchronizationCopiesTheReservoirsOfTheNamedReferenceDatabase()
         {
+            var wet = new SimulationScenario("Wet", "", SimulationScenario.SimulationScenarioTypes.WaterNeeds);
             using (var scope = BDManagerBaseClass.Instance.NewNamedISessionScope(DatabaseFixture.Reference))
             {
                 var subSystem = new SubSystem("Reference", "");
                 scope.Save(subSystem);
                 var reservoir = ModelTests.Reservoir("Dam", 0);
-                reservoir.SubSystem = subSystem;
                 reservoir.FullStorgeLevel = 90;
-                scope.Save(reservoir);
+                var low = ModelTests.Reservoir("Low", 0);
+                var station = new PumpingStation("Station");
+                var plant = new PowerPlant { Name = "Plant" };
+                HydraulicStructuresHandler.CreateConnectionBetweenWaterContainer(low, reservoir, station);
+                HydraulicStructuresHandler.CreateConnectionBetweenWaterContainer(reservoir, low, plant);
+                foreach (var name in new[] { "1", "2" })
+                {
+                    station.AddPump(new Pump { Name = "Pump " + name });
+                    plant.AddTurbine(new Turbine { Name = "Turbine " + name });
+                }
+                foreach (WaterStructure structure in new WaterStructure[] { reservoir, low, station, plant }.Concat(station.Pumps).Concat(plant.Turbines))
+                {
+                    structure.SubSystem = subSystem;
+                    scope.Save(structure);
+                }
+                scope.Save(wet);
+                var method = new IrrigationMethod("Drip", 90);
+                var group = new CropGroup("Cereals", "Maize");
+                group.AddCrop(new Crop("Maize"));
+                group.AddWaterNeeds(new WaterNeeds(group, wet) { WaterNeedsValues = HydraulicStructuresHandler.InitializeMontlhyTimeSeries() });
+                scope.Save(method);
+                scope.Save(group);
+                scope.Save(new CultivatedArea("A1", "Area") { Crop = group.Crops.Single(), IrrigationMethod = method });
             }
+            // A database with its own copy of the base parameters (other GUIDs but the scenario's), whose areas are cleared first.
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
                 scope.Save(new SubSystem("Local", ""));
+                scope.Save(new SimulationScenario("Wet", "", SimulationScenario.SimulationScenarioTypes.WaterNeeds));
+                scope.Save(new IrrigationMethod("Drip", 90));
+                scope.Save(new MonitoringStation("TORRENIA", MonitoringStation.MonitoringStationTypes.WaterStructure));
+            }
 
             for (int run = 0; run < 2; run++)
-                HydraulicStructuresHandler.SynchronizeDataBases(true, false, true, new Progress<Tuple<int, string>>(), CancellationToken.None, DatabaseFixture.Reference);
+                HydraulicStructuresHandler.SynchronizeDataBases(true, true, true, new Progress<Tuple<int, string>>(), CancellationToken.None, DatabaseFixture.Reference);
 
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
             {
-                var copy = new HydraulicStructuresDAL(scope).ValleyDamedReservoir.GetAll().Single(r => r.Name == "Dam");
-                Assert.Equal("Dam", copy.Name);
+                var dal = new HydraulicStructuresDAL(scope);
+                var copy = dal.ValleyDamedReservoir.GetAll().Single(r => r.Name == "Dam");
                 Assert.Equal(90, copy.FullStorgeLevel);
                 Assert.Equal("Local", copy.SubSystem.Name);
                 Assert.Equal(new[] { 0d, 1000 }, copy.LevelVolumeRelations.Select(r => r.Volume).OrderBy(v => v));
+                Assert.Equal(new[] { "Pump 1", "Pump 2" }, dal.PumpingStation.GetAll().Single().Pumps.Select(p => p.Name).OrderBy(n => n));
+                Assert.Equal(new[] { "Turbine 1", "Turbine 2" }, dal.PowerPlant.GetAll().Single().Turbines.Select(t => t.Name).OrderBy(n => n));
+                var area = dal.CultivatedArea.GetAll().Single();
+                Assert.Equal("Maize", area.Crop.Name);
+                Assert.Equal(wet.GUID, area.Crop.CropGroup.WaterNeeds.Single().SimulationScenario.GUID);
             }
         }
 
