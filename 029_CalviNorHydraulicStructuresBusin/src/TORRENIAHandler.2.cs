@@ -70,6 +70,8 @@ namespace CalviNor.HydraulicStructures.Business
                     unit.ExternalID = equipedArea.Name;
                     unit.TotalAreaInHa = equipedArea.AreaInHa;
                     unit.Geometry = GeometryTransform.TransformGeometry(equipedArea.Geometry, FromETRS89ToWGS84.Source, FromETRS89ToWGS84.Target, GeometryFactory.Default);
+                    // The block covers its equipped areas.
+                    block.Geometry = block.Geometry == null ? unit.Geometry : block.Geometry.Union(unit.Geometry);
                 }
 
                 scope.Flush();

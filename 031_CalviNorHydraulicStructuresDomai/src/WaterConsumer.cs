@@ -15,9 +15,10 @@ namespace CalviNor.HydraulicStructures.Domain
     public class WaterConsumer : WaterStructure
     {
         /// <summary>
-        /// IRRIGATION and Reservoir_Reforce are other names of Irrigation and ReservoirReforce.
+        /// IRRIGATION, Reservoir_Reforce and Other are other names of Irrigation, ReservoirReforce and Generic
+        /// (the domestic, industrial and other consumers).
         /// </summary>
-        public enum WaterConsumerTypes { Generic, Irrigation, ReservoirReforce, ExternalReforce, Other, IRRIGATION = Irrigation, Reservoir_Reforce = ReservoirReforce }
+        public enum WaterConsumerTypes { Generic, Irrigation, ReservoirReforce, ExternalReforce, IRRIGATION = Irrigation, Reservoir_Reforce = ReservoirReforce, Other = Generic }
 
         public enum ResidualFlowMethods { None, AccumulateVolumeByHour }
 

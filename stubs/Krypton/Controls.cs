@@ -134,6 +134,14 @@ namespace ComponentFactory.Krypton.Toolkit
     {
         public void BeginInit() { }
         public void EndInit() { }
+
+        /// <summary>Takes the items of a data source whose list was replaced before showing them by the new member.</summary>
+        protected override void OnDisplayMemberChanged(EventArgs e)
+        {
+            if (DataManager != null && Items.Count != DataManager.Count)
+                SetItemsCore(DataManager.List);
+            base.OnDisplayMemberChanged(e);
+        }
     }
 
     public class KryptonNumericUpDown : NumericUpDown

@@ -65,7 +65,7 @@ namespace TSWizards
 
         protected internal virtual void OnPrevious()
         {
-            Wizard.MoveTo(PreviousStep, BaseWizard.StepDirection.Previous);
+            Wizard.MoveTo(PreviousStep, BaseWizard.StepDirection.Back);
         }
 
         protected internal virtual void OnFinish()
@@ -82,7 +82,8 @@ namespace TSWizards
 
     public class BaseWizard : Form
     {
-        public enum StepDirection { Forward, Next = Forward, Previous }
+        /// <summary>Forward, Next and Previous (shown from its previous step) mean the step is shown going forward; Back, going back.</summary>
+        public enum StepDirection { Forward, Next = Forward, Previous = Forward, Back }
 
         private readonly Dictionary<string, BaseStep> steps = new Dictionary<string, BaseStep>();
         private readonly PictureBox logoBox = new PictureBox { Dock = DockStyle.Right, Width = 64, SizeMode = PictureBoxSizeMode.Zoom };

@@ -146,6 +146,7 @@ namespace Hydraulic.Tests
                 Assert.Equal(5000, area.Area);
                 Assert.Equal(new[] { "E1", "B", "P" }, new[] { area.IrrigationUnit, area.IrrigationUnit.ParentUnit, area.IrrigationUnit.ParentUnit.ParentUnit }.Select(u => u.Name));
                 Assert.Equal(IrrigationUnit.IrrigationUnitTypes.SubBlock, area.IrrigationUnit.ParentUnit.IrrigationUnitType);
+                Assert.Equal(area.IrrigationUnit.Geometry.Area, area.IrrigationUnit.ParentUnit.Geometry.Area, 9);
                 Assert.Equal(1, area.IrrigationUnit.TotalAreaInHa, 6);
                 // Stored in WGS84: the origin of the projection is at 8.13 W 39.67 N.
                 Assert.Equal(-8.133, area.Geometry.Coordinates[0].X, 3);

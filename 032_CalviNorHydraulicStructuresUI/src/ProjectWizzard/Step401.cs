@@ -91,8 +91,8 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
 
             // Crop and method lists are loaded once, sorted by name, through the scope given to
             // the constructor.
-            cropBindingSource.DataSource = dalFactory.Crop.GetAll().OrderBy(x=>x.Name);
-            irrigationMethodBindingSource.DataSource = dalFactory.IrrigationMethod.GetAll().OrderBy(x => x.Name);
+            cropBindingSource.DataSource = dalFactory.Crop.GetAll().OrderBy(x=>x.Name).ToList();
+            irrigationMethodBindingSource.DataSource = dalFactory.IrrigationMethod.GetAll().OrderBy(x => x.Name).ToList();
         }
         
         protected override void OnLoad(EventArgs e)

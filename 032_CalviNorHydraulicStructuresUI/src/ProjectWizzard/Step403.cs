@@ -224,11 +224,11 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
             if (kryptonRadioButton1.Checked)
             {
                 // The first radio button shows theoretical rows and the other shows "Real" rows.
-                monthlyCiclicTimeSeriesHelperBindingSource.DataSource = monthlyCiclicConsumptionSeries.Where(x=>!x.BaseTimeSeries.SimulationScenario.Name.Contains("Real"));
+                monthlyCiclicTimeSeriesHelperBindingSource.DataSource = monthlyCiclicConsumptionSeries.Where(x=>!x.BaseTimeSeries.SimulationScenario.Name.Contains("Real")).ToList();
             }
             else
             {
-                monthlyCiclicTimeSeriesHelperBindingSource.DataSource = monthlyCiclicConsumptionSeries.Where(x => x.BaseTimeSeries.SimulationScenario.Name.Contains("Real"));
+                monthlyCiclicTimeSeriesHelperBindingSource.DataSource = monthlyCiclicConsumptionSeries.Where(x => x.BaseTimeSeries.SimulationScenario.Name.Contains("Real")).ToList();
             }
             monthlyCiclicTimeSeriesHelperBindingSource.ResetBindings(false);         
         }
