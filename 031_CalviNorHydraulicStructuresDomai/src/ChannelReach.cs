@@ -15,7 +15,7 @@ namespace CalviNor.HydraulicStructures.Domain
         [ManyToOne(Column = "CHANNEL_ID", ClassType = typeof(Channel), Fetch = FetchMode.Select)]
         public virtual Channel Channel { get; set; }
 
-        [ManyToOne(Column = "CROSSSECTION_ID", ClassType = typeof(CrossSection), Cascade = "all")]
+        [ManyToOne(Column = "CROSSSECTION_ID", ClassType = typeof(CrossSection), Cascade = "all", Lazy = Laziness.False)]
         public virtual CrossSection CrossSection { get; set; }
 
         [Property]

@@ -40,6 +40,11 @@ namespace CalviNor.HydraulicStructures.Domain
         [Property]
         public virtual string ExternalID { get; set; }
 
+        /// <summary>
+        /// Another name of ExternalID.
+        /// </summary>
+        public virtual string ExternalName { get { return ExternalID; } set { ExternalID = value; } }
+
         [Property]
         public virtual string Key { get; set; }
 

@@ -26,6 +26,7 @@ namespace CalviNor.HydraulicStructures.UI
         {
             this.scope = scope;
             HeaderText = typeof(T).Name;
+            ClientSize = new System.Drawing.Size(600, 400);
             foreach (var name in new[] { "Name", "Description" }.Where(n => typeof(T).GetProperty(n) != null))
                 domainKryptonDataGridView.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = name, HeaderText = name, AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill });
             domainBindingSource.DataSource = domainObjects;
@@ -52,6 +53,18 @@ namespace CalviNor.HydraulicStructures.UI
                     domainBindingSource.Remove(current);
                 btnEdit.Enabled = btnRemove.Enabled = domainBindingSource.Count > 0;
             };
+        }
+    }
+
+    public static class ObjectDialogs
+    {
+        /// <summary>The list of all the objects of a type, in a session scope of its own, whose Edit opens the object's details.</summary>
+        public static Form ListOfAll<T>(Func<HydraulicStructuresDAL, IList<T>> all, Func<ISessionScope, T, Form> createDetails) where T : class
+        {
+            var scope = BDManagerBaseClass.Instance.NewISessionScope();
+            var form = new DlgObjectList<T>(scope, all(new HydraulicStructuresDAL(scope)), x => createDetails(scope, x));
+            form.FormClosed += (s, e) => scope.Dispose();
+            return form;
         }
     }
 

@@ -126,14 +126,33 @@ namespace ComponentFactory.Krypton.Toolkit
         }
     }
 
+    /// <summary>A text box whose bindings are checked once it is shown: while a form is being built its binding sources are still initialising.</summary>
     public class KryptonTextBox : TextBox
     {
+        public override BindingContext BindingContext
+        {
+            get { return IsHandleCreated ? base.BindingContext : null; }
+            set { base.BindingContext = value; }
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            OnBindingContextChanged(EventArgs.Empty);
+        }
     }
 
     public class KryptonComboBox : ComboBox, ISupportInitialize
     {
         public void BeginInit() { }
         public void EndInit() { }
+
+        /// <summary>Selects the item of the value by the ValueMember; without a ValueMember (a binding to the list's items) it selects nothing, as a failed binding does.</summary>
+        public new object SelectedValue
+        {
+            get { return base.SelectedValue; }
+            set { if (!string.IsNullOrEmpty(ValueMember)) base.SelectedValue = value; }
+        }
 
         /// <summary>Takes the items of a data source whose list was replaced before showing them by the new member.</summary>
         protected override void OnDisplayMemberChanged(EventArgs e)

@@ -37,7 +37,7 @@ namespace Hydraulic.Tests
             {
                 form.LoadTools();
                 var tools = form.Tools.OfType<HydraulicStructuresTool>().ToList();
-                Assert.Equal(new[] { "Create Simulation", "Energy Tariff Schedules", "Setup TORRENIA", "Synchronize Database" }, tools.Select(t => t.ToolName).OrderBy(n => n));
+                Assert.Equal(new[] { "Channels", "Create Simulation", "Crop Groups", "Cultivated Areas Shapefile", "Energy Tariff Schedules", "Irrigation Consumption", "Pumps", "Setup TORRENIA", "Synchronize Database" }, tools.Select(t => t.ToolName).OrderBy(n => n));
                 Assert.All(tools, t => Assert.True(t.ToolLicensed));
 
                 var layerManager = new LayerManager();
@@ -49,6 +49,31 @@ namespace Hydraulic.Tests
                 Assert.Contains("Reservoir", layerManager.AllLayersAvailable.Select(l => l.LayerName));
                 dialog.Close();
             }
+        }
+
+        [Fact]
+        public void AStructureQueriedOnItsMapLayerIsEditedInItsDetailsAndSaved()
+        {
+            var reservoir = ModelTests.Reservoir("Queried Dam", 0);
+            reservoir.Geometry = new NetTopologySuite.Geometries.Point(-8, 38);
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                scope.Save(reservoir);
+            EventHandler edit = null;
+            edit = (s, e) =>
+            {
+                var details = Application.OpenForms.OfType<DlgValleyDamedReservoirDetails>().FirstOrDefault();
+                if (details == null) return;
+                Application.Idle -= edit;
+                ((ValleyDamedReservoir)details.DomainObject).FullStorgeLevel = 95;
+                Forms.Descendants(details).OfType<KryptonButton>().First(b => b.Text == "OK").PerformClick();
+            };
+            Application.Idle += edit;
+
+            var actions = new ReservoirBOActions();
+            actions.DoQueryLayerAction(actions.GetDataAction().Cast<Reservoir>().Where(r => r.Name == "Queried Dam").ToList());
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                Assert.Equal(95, new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope).ValleyDamedReservoir.GetAll().Single(r => r.Name == "Queried Dam").FullStorgeLevel);
         }
 
         [Fact]
