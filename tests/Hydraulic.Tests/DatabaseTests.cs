@@ -151,6 +151,14 @@ namespace Hydraulic.Tests
                 // Stored in WGS84: the origin of the projection is at 8.13 W 39.67 N.
                 Assert.Equal(-8.133, area.Geometry.Coordinates[0].X, 3);
                 Assert.Equal(39.668, area.Geometry.Coordinates[0].Y, 3);
+
+                // The cultivated-area shapefile export writes the area with its crop.
+                var file = Path.Combine(Temp.Folder(), "areas.shp");
+                HydraulicStructuresHandler.CreateCultivatedAreaShapeFile(scope, new HydraulicStructuresDAL(scope).IrrigationUnit.GetAll(), new DateTime(2021, 1, 1), file, false, true);
+                var shape = new SharpMap.Data.Providers.ShapeFile(file);
+                shape.Open();
+                Assert.Equal("Milho", shape.GetFeature(0)["Crop"]);
+                shape.Close();
             }
         }
     }
