@@ -17,9 +17,10 @@ namespace CalviNor.HydraulicStructures.Domain
     public abstract class WaterObjectConnector : WaterStructure
     {
         /// <summary>
-        /// The names with an underscore or in lower case are other names of the same types.
+        /// The names with an underscore or in lower case are other names of the same types; Pump and Turbine name the
+        /// connectors with energy (pumping stations and power plants).
         /// </summary>
-        public enum ConnectorTypes { AutomaticGate, ManualGate, PumpingStation, PowerPlant, FreeFlowConnector, Gates, Pump, Turbine, Automatic_Gate = AutomaticGate, Manual_Gate = ManualGate, Pumping_Station = PumpingStation, pumping_station = PumpingStation, power_plant = PowerPlant }
+        public enum ConnectorTypes { AutomaticGate, ManualGate, PumpingStation, PowerPlant, FreeFlowConnector, Gates, Pump = PumpingStation, Turbine = PowerPlant, Automatic_Gate = AutomaticGate, Manual_Gate = ManualGate, Pumping_Station = PumpingStation, pumping_station = PumpingStation, power_plant = PowerPlant }
 
         [Property]
         public virtual ConnectorTypes ConnectorType { get; set; }
