@@ -60,7 +60,7 @@ namespace CalviNor.HydraulicStructures.Business
                     equipedArea.AreaInHa = equipedArea.Geometry.Area / 10000;
 
                     var perimeter = units.SingleOrDefault(u => u.ParentUnit == null && u.Name == equipedArea.Perimeter)
-                                    ?? newIrrigationUnit(scope, units, null, equipedArea.Perimeter, IrrigationUnit.IrrigationUnitTypes.Block);
+                                    ?? newIrrigationUnit(scope, units, null, equipedArea.Perimeter, IrrigationUnit.IrrigationUnitTypes.Group);
                     var block = units.SingleOrDefault(u => u.ParentUnit == perimeter && u.Name == equipedArea.Block)
                                 ?? newIrrigationUnit(scope, units, perimeter, equipedArea.Block, IrrigationUnit.IrrigationUnitTypes.SubBlock);
                     if (units.Any(u => u.ParentUnit == block && u.Name == equipedArea.Name))
@@ -70,6 +70,8 @@ namespace CalviNor.HydraulicStructures.Business
                     unit.ExternalID = equipedArea.Name;
                     unit.TotalAreaInHa = equipedArea.AreaInHa;
                     unit.Geometry = GeometryTransform.TransformGeometry(equipedArea.Geometry, FromETRS89ToWGS84.Source, FromETRS89ToWGS84.Target, GeometryFactory.Default);
+                    // The block covers its equipped areas.
+                    block.Geometry = block.Geometry == null ? unit.Geometry : block.Geometry.Union(unit.Geometry);
                 }
 
                 scope.Flush();

@@ -15,9 +15,10 @@ namespace CalviNor.HydraulicStructures.Domain
     public class WaterConsumer : WaterStructure
     {
         /// <summary>
-        /// IRRIGATION and Reservoir_Reforce are other names of Irrigation and ReservoirReforce.
+        /// IRRIGATION, Reservoir_Reforce and Other are other names of Irrigation, ReservoirReforce and Generic
+        /// (the domestic, industrial and other consumers).
         /// </summary>
-        public enum WaterConsumerTypes { Generic, Irrigation, ReservoirReforce, ExternalReforce, Other, IRRIGATION = Irrigation, Reservoir_Reforce = ReservoirReforce }
+        public enum WaterConsumerTypes { Generic, Irrigation, ReservoirReforce, ExternalReforce, IRRIGATION = Irrigation, Reservoir_Reforce = ReservoirReforce, Other = Generic }
 
         public enum ResidualFlowMethods { None, AccumulateVolumeByHour }
 
@@ -168,10 +169,7 @@ namespace CalviNor.HydraulicStructures.Domain
     [Key(Column = "ID")]
     public class IrrigationUnit : WaterConsumer
     {
-        /// <summary>
-        /// IrrigationBlock, IrrigationSubBlock and SubIrrigationBlock are other names of Block and SubBlock.
-        /// </summary>
-        public enum IrrigationUnitTypes { Group, Block, SubBlock, IrrigationPortion, IrrigationSection, WaterSupply, Local, Plot, DISTRIBUTION_NETWORK, IrrigationUnit, IrrigationBlock = Block, IrrigationSubBlock = SubBlock, SubIrrigationBlock = SubBlock }
+        public enum IrrigationUnitTypes { Group, Block, SubBlock, IrrigationPortion, IrrigationSection, WaterSupply, Local, Plot, DISTRIBUTION_NETWORK, IrrigationUnit }
 
         [Property]
         public virtual IrrigationUnitTypes IrrigationUnitType { get; set; }

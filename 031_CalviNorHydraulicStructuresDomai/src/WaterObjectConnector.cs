@@ -17,9 +17,10 @@ namespace CalviNor.HydraulicStructures.Domain
     public abstract class WaterObjectConnector : WaterStructure
     {
         /// <summary>
-        /// The names with an underscore or in lower case are other names of the same types.
+        /// The names with an underscore or in lower case are other names of the same types; Pump and Turbine name the
+        /// connectors with energy (pumping stations and power plants).
         /// </summary>
-        public enum ConnectorTypes { AutomaticGate, ManualGate, PumpingStation, PowerPlant, FreeFlowConnector, Gates, Pump, Turbine, Automatic_Gate = AutomaticGate, Manual_Gate = ManualGate, Pumping_Station = PumpingStation, pumping_station = PumpingStation, power_plant = PowerPlant }
+        public enum ConnectorTypes { AutomaticGate, ManualGate, PumpingStation, PowerPlant, FreeFlowConnector, Gates, Pump = PumpingStation, Turbine = PowerPlant, Automatic_Gate = AutomaticGate, Manual_Gate = ManualGate, Pumping_Station = PumpingStation, pumping_station = PumpingStation, power_plant = PowerPlant }
 
         [Property]
         public virtual ConnectorTypes ConnectorType { get; set; }
@@ -36,11 +37,14 @@ namespace CalviNor.HydraulicStructures.Domain
         [Property]
         public virtual double MaximumFlow { get; set; }
 
+        private long waterStructureId;
+
         /// <summary>
-        /// Identifies the structure when databases are synchronized.
+        /// Identifies the structure when databases are synchronized: its ID in the database where it was
+        /// created (kept by its copies).
         /// </summary>
         [Property]
-        public virtual long WaterStructureId { get; set; }
+        public virtual long WaterStructureId { get { return waterStructureId != 0 ? waterStructureId : ID; } set { waterStructureId = value; } }
 
         public virtual bool WriteTimeSeries { get; set; }
 
@@ -214,6 +218,20 @@ namespace CalviNor.HydraulicStructures.Domain
 
         [ManyToOne(Column = "POWERPLANT_ID", ClassType = typeof(PowerPlant), Fetch = FetchMode.Select)]
         public virtual PowerPlant PowerPlant { get; set; }
+
+        private long turbineId;
+
+        /// <summary>
+        /// Identifies the turbine when databases are synchronized: its ID in the database where it was created
+        /// (kept by its copies).
+        /// </summary>
+        [Property]
+        public virtual long TurbineId { get { return turbineId != 0 ? turbineId : ID; } set { turbineId = value; } }
+
+        /// <summary>
+        /// The turbine's identity across databases (TurbineId).
+        /// </summary>
+        public override long Id { get { return TurbineId; } }
 
         [Property]
         public virtual double NominalFlow { get; set; }

@@ -126,8 +126,20 @@ namespace ComponentFactory.Krypton.Toolkit
         }
     }
 
+    /// <summary>A text box whose bindings are checked once it is shown: while a form is being built its binding sources are still initialising.</summary>
     public class KryptonTextBox : TextBox
     {
+        public override BindingContext BindingContext
+        {
+            get { return IsHandleCreated ? base.BindingContext : null; }
+            set { base.BindingContext = value; }
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            OnBindingContextChanged(EventArgs.Empty);
+        }
     }
 
     public class KryptonComboBox : ComboBox, ISupportInitialize
@@ -135,11 +147,20 @@ namespace ComponentFactory.Krypton.Toolkit
         public void BeginInit() { }
         public void EndInit() { }
 
-        /// <summary>With no ValueMember the value is the selected item, as .NET reads it (Mono's ListControl throws).</summary>
+        /// <summary>As .NET reads and sets it: with no ValueMember the value is the selected item (Mono's ListControl throws),
+        /// and setting it selects nothing, as a failed binding does.</summary>
         public new object SelectedValue
         {
             get { return string.IsNullOrEmpty(ValueMember) ? SelectedItem : base.SelectedValue; }
-            set { if (string.IsNullOrEmpty(ValueMember)) SelectedItem = value; else base.SelectedValue = value; }
+            set { if (!string.IsNullOrEmpty(ValueMember)) base.SelectedValue = value; }
+        }
+
+        /// <summary>Takes the items of a data source whose list was replaced before showing them by the new member.</summary>
+        protected override void OnDisplayMemberChanged(EventArgs e)
+        {
+            if (DataManager != null && Items.Count != DataManager.Count)
+                SetItemsCore(DataManager.List);
+            base.OnDisplayMemberChanged(e);
         }
     }
 

@@ -1,8 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using CalviNor.GIS.LayerManager;
+using CalviNor.HydraulicStructures.Domain;
 using CalviNor.HydraulicStructures.UI;
+using CalviNor.LogicalTests.Domain;
 using CalviNor.HydraulicStructures.UI.ProjectWizzard;
 using ComponentFactory.Krypton.Toolkit;
 using PT.FrameworkIntegration.DAL;
@@ -34,7 +37,7 @@ namespace Hydraulic.Tests
             {
                 form.LoadTools();
                 var tools = form.Tools.OfType<HydraulicStructuresTool>().ToList();
-                Assert.Equal(new[] { "Create Simulation", "Energy Tariff Schedules", "Setup TORRENIA", "Synchronize Database" }, tools.Select(t => t.ToolName).OrderBy(n => n));
+                Assert.Equal(new[] { "Channels", "Create Simulation", "Crop Groups", "Cultivated Areas Shapefile", "Energy Tariff Schedules", "Irrigation Consumption", "Pumps", "Setup TORRENIA", "Synchronize Database" }, tools.Select(t => t.ToolName).OrderBy(n => n));
                 Assert.All(tools, t => Assert.True(t.ToolLicensed));
 
                 var layerManager = new LayerManager();
@@ -44,6 +47,51 @@ namespace Hydraulic.Tests
 
                 Assert.Contains(DatabaseFixture.Reference, (IEnumerable<string>)Forms.Descendants(dialog).OfType<KryptonComboBox>().Single().DataSource);
                 Assert.Contains("Reservoir", layerManager.AllLayersAvailable.Select(l => l.LayerName));
+                dialog.Close();
+            }
+        }
+
+        [Fact]
+        public void AStructureQueriedOnItsMapLayerIsEditedInItsDetailsAndSaved()
+        {
+            var reservoir = ModelTests.Reservoir("Queried Dam", 0);
+            reservoir.Geometry = new NetTopologySuite.Geometries.Point(-8, 38);
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                scope.Save(reservoir);
+            EventHandler edit = null;
+            edit = (s, e) =>
+            {
+                var details = Application.OpenForms.OfType<DlgValleyDamedReservoirDetails>().FirstOrDefault();
+                if (details == null) return;
+                Application.Idle -= edit;
+                ((ValleyDamedReservoir)details.DomainObject).FullStorgeLevel = 95;
+                Forms.Descendants(details).OfType<KryptonButton>().First(b => b.Text == "OK").PerformClick();
+            };
+            Application.Idle += edit;
+
+            var actions = new ReservoirBOActions();
+            actions.DoQueryLayerAction(actions.GetDataAction().Cast<Reservoir>().Where(r => r.Name == "Queried Dam").ToList());
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                Assert.Equal(95, new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope).ValleyDamedReservoir.GetAll().Single(r => r.Name == "Queried Dam").FullStorgeLevel);
+        }
+
+        [Fact]
+        public void ScheduleListShowsTheDescriptionsOfTheSchedules()
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                scope.Save(new EnergyTariffSchedule { EnergyTariffScheduleType = EnergyTariffSchedule.EnergyTariffScheduleTypes.superVazio, DaylightSavingTimePeriod = EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Wintertime, DayOfWeek = DayOfWeekTypes.Saturday, TimeStart = new DateTime(1900, 1, 1, 2, 0, 0), TimeEnd = new DateTime(1900, 1, 1, 6, 0, 0) });
+                scope.Save(new EnergyTariffSchedule { EnergyTariffScheduleType = EnergyTariffSchedule.EnergyTariffScheduleTypes.ponta, DaylightSavingTimePeriod = EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Summertime, DayOfWeek = DayOfWeekTypes.Monday, TimeStart = new DateTime(1900, 1, 1, 9, 30, 0), TimeEnd = new DateTime(1900, 1, 1, 12, 0, 0) });
+            }
+            using (var dialog = new DlgEnergyTariffSchedule())
+            {
+                dialog.Show();
+                Application.DoEvents();
+                var rows = Forms.Descendants(dialog).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>()
+                    .Select(r => string.Join(" ", r.Cells.Cast<DataGridViewCell>().Where(c => c.OwningColumn.Visible).Select(c => c.FormattedValue))).ToList();
+                Assert.Contains("Wintertime Saturday Super Vazio 02:00 06:00", rows);
+                Assert.Contains("Summertime Workday Ponta 09:30 12:00", rows);
                 dialog.Close();
             }
         }
