@@ -89,7 +89,7 @@ namespace CalviNor.HydraulicStructures.UI
     public class HydraulicLayerTool : DialogPlugInTool
     {
         public HydraulicLayerTool(string layerName, Image icon)
-            : base("Data Base", "Hydraulic Layers", layerName, "Shows the layer on the map; a click on a structure opens its details.", icon, null) { }
+            : base("Data Base", "Hydraulic Layers", layerName, "Shows the layer on the map; a click on a structure opens its details.", icon, (Func<Form>)null) { }
 
         public override void InitializeTool(GenericMainForm mainWindow, object layerManager, object mapControl, object explorerWindow)
         {

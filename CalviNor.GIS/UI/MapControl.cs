@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using CalviNor.GIS.LayerManager;
@@ -27,8 +28,8 @@ namespace CalviNor.GIS.UI
 
     /// <summary>
     /// The map of a layer manager in a MapBox, under a tool strip to pan, zoom, zoom to all layers and identify.
-    /// A query on a business object layer hands the objects hit to the layer's actions, and an identify shows the
-    /// rows of the top layer hit in a dialog, unless AllowDlgQueryResults is off.
+    /// A query on a business object layer hands the objects hit to the layer's actions; an identify does the same on the
+    /// top layer hit, or shows its rows in a dialog when it has no actions, unless AllowDlgQueryResults is off.
     /// </summary>
     public class MapControl : UserControl
     {
@@ -129,6 +130,16 @@ namespace CalviNor.GIS.UI
         {
             if (identifying && AllowDlgQueryResults)
             {
+                // Objects of a business-object layer are handed to its actions (their details), as its query layer's are.
+                var objects = data.Columns.Contains("Object") ? data.Rows.Cast<System.Data.DataRow>().Select(r => r["Object"]).ToList() : new List<object>();
+                var owner = mapBox.Map.Layers.FirstOrDefault(l => objects.Count > 0 && l.GetType().GetProperty("BusinessObjects") != null
+                    && ((IList)l.GetType().GetProperty("BusinessObjects").GetValue(l, null)).Contains(objects[0]));
+                var ownerActions = owner == null ? null : owner.GetType().GetProperty("LayerDataActions").GetValue(owner, null) as IBusinessObjectLayerDataActions;
+                if (ownerActions != null)
+                {
+                    ownerActions.DoQueryLayerAction(objects);
+                    return;
+                }
                 using (var dlg = new Form { Text = "Identify", Size = new System.Drawing.Size(400, 250), StartPosition = FormStartPosition.CenterParent })
                 {
                     dlg.Controls.Add(new DataGridView { Dock = DockStyle.Fill, DataSource = data, ReadOnly = true, AllowUserToAddRows = false });

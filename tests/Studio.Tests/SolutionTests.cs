@@ -36,7 +36,7 @@ namespace Studio.Tests
         }
 
         [Fact]
-        public void LoadInstalledModels_FindsTheThreeModelsInTheBuildFolder()
+        public void LoadInstalledModels_FindsTheModelsInTheBuildFolder()
         {
             string build = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "build"));
             string data = Path.Combine(fixture.Folder, "BuildDomain");
@@ -49,7 +49,7 @@ namespace Studio.Tests
                 var loader = (BuildFolderLoader)domain.CreateInstanceFromAndUnwrap(typeof(BuildFolderLoader).Assembly.Location, typeof(BuildFolderLoader).FullName);
                 string[] models = loader.LoadInstalledModels(BDManagerBaseClassNH.ConnectionString, data);
 
-                Assert.Equal(new[] { "Mohid Land", "Mohid River Network", "Mohid Water" }, models.Select(m => m.Split('|')[0]).OrderBy(n => n));
+                Assert.Equal(new[] { "Hydraulic Structures", "Mohid Land", "Mohid River Network", "Mohid Water" }, models.Select(m => m.Split('|')[0]).OrderBy(n => n));
                 Assert.Contains("Mohid Water|" + Path.Combine(build, "MohidEngine.exe"), models);
                 Assert.Contains("Mohid Land|MohidLand.exe", models);
             }
