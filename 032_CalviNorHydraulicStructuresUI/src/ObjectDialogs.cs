@@ -14,7 +14,7 @@ using PT.FrameworkIntegration.DAL;
 namespace CalviNor.HydraulicStructures.UI
 {
     /// <summary>
-    /// The objects picked on the map (name and description): Edit, or a double click, opens the detail
+    /// The objects picked on the map (name and description, or a crop group's group and culture): Edit, or a double click, opens the detail
     /// dialog of the current one; Remove is offered where the type has a removal rule.
     /// </summary>
     public class DlgObjectList<T> : GenericListView where T : class
@@ -27,7 +27,7 @@ namespace CalviNor.HydraulicStructures.UI
             this.scope = scope;
             HeaderText = typeof(T).Name;
             ClientSize = new System.Drawing.Size(600, 400);
-            foreach (var name in new[] { "Name", "Description" }.Where(n => typeof(T).GetProperty(n) != null))
+            foreach (var name in new[] { "Name", "Description", "CultureGroup", "RepresentativeCulture" }.Where(n => typeof(T).GetProperty(n) != null))
                 domainKryptonDataGridView.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = name, HeaderText = name, AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill });
             domainBindingSource.DataSource = domainObjects;
             domainKryptonDataGridView.DataSource = domainBindingSource;

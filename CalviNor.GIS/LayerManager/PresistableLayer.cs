@@ -76,6 +76,14 @@ namespace CalviNor.GIS.LayerManager
             set { Layer.LayerName = value; }
         }
 
+        /// <summary>
+        /// The name the tools' layer lists show.
+        /// </summary>
+        public string LayerDisplayName
+        {
+            get { return LayerName; }
+        }
+
         public string ProjectionInfoString
         {
             get { return Layer.Proj4Projection; }

@@ -132,8 +132,8 @@ namespace CalviNor.GIS.UI
             {
                 // Objects of a business-object layer are handed to its actions (their details), as its query layer's are.
                 var objects = data.Columns.Contains("Object") ? data.Rows.Cast<System.Data.DataRow>().Select(r => r["Object"]).ToList() : new List<object>();
-                var owner = mapBox.Map.Layers.FirstOrDefault(l => objects.Count > 0 && l.GetType().GetProperty("BusinessObjects") != null
-                    && ((IList)l.GetType().GetProperty("BusinessObjects").GetValue(l, null)).Contains(objects[0]));
+                var owner = mapBox.Map.Layers.OfType<VectorLayer>().FirstOrDefault(l => objects.Count > 0 && l.DataSource != null && l.DataSource.GetType().GetProperty("BusinessObjects") != null
+                    && ((IList)l.DataSource.GetType().GetProperty("BusinessObjects").GetValue(l.DataSource, null)).Contains(objects[0]));
                 var ownerActions = owner == null ? null : owner.GetType().GetProperty("LayerDataActions").GetValue(owner, null) as IBusinessObjectLayerDataActions;
                 if (ownerActions != null)
                 {

@@ -144,6 +144,17 @@ namespace ComponentFactory.Krypton.Toolkit
 
     public class KryptonComboBox : ComboBox, ISupportInitialize
     {
+        /// <summary>An empty selection reaches a bound SelectedItem as null, as on .NET (Mono hands it DBNull, which an object property
+        /// refuses, so the combo failed its validation and kept the focus and the mouse of its dialog).</summary>
+        public KryptonComboBox()
+        {
+            DataBindings.CollectionChanged += (s, e) =>
+            {
+                var binding = e.Element as Binding;
+                if (binding != null && binding.PropertyName == "SelectedItem") binding.DataSourceNullValue = null;
+            };
+        }
+
         public void BeginInit() { }
         public void EndInit() { }
 
@@ -161,6 +172,14 @@ namespace ComponentFactory.Krypton.Toolkit
             if (DataManager != null && Items.Count != DataManager.Count)
                 SetItemsCore(DataManager.List);
             base.OnDisplayMemberChanged(e);
+        }
+
+        /// <summary>Selects the current item of a new list, as .NET does (Mono shows its text and selects nothing).</summary>
+        protected override void SetItemsCore(System.Collections.IList value)
+        {
+            base.SetItemsCore(value);
+            if (SelectedIndex < 0 && DataManager != null && DataManager.Position >= 0 && DataManager.Position < Items.Count)
+                SelectedIndex = DataManager.Position;
         }
     }
 

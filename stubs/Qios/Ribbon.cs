@@ -65,9 +65,11 @@ namespace Qios.DevSuite.Components.Ribbon
             AutoScroll = true;
         }
 
-        /// <summary>The panels side by side, as high as the page less the scroll bar that a wider row needs.</summary>
+        /// <summary>The panels side by side, as high as the page less the scroll bar that a wider row needs; the
+        /// scroll range is the whole row (Mono measures it from the panels, of which those scrolled off count less).</summary>
         protected override void OnLayout(LayoutEventArgs levent)
         {
+            AutoScrollMinSize = new Size(Items.Sum(p => p.Width), 0);
             int x = AutoScrollPosition.X;
             int height = Height - (Items.Sum(p => p.Width) > Width ? SystemInformation.HorizontalScrollBarHeight : 0);
             foreach (QRibbonPanel panel in Items)
@@ -76,6 +78,15 @@ namespace Qios.DevSuite.Components.Ribbon
                 x += panel.Width;
             }
             base.OnLayout(levent);
+        }
+
+        /// <summary>A page left scrolled comes back at its start: Mono, showing it again, would size the scroll bar from the
+        /// scrolled panels and lose the panels left of the window.</summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            if (!Visible)
+                AutoScrollPosition = Point.Empty;
+            base.OnVisibleChanged(e);
         }
 
         public Guid PersistGuid { get; set; }

@@ -1,6 +1,6 @@
 // Stand-in for SharpMap.Forms.MapBox: a Windows Forms control that draws its Map, pans (the pan tool, or the
-// middle button), zooms (the wheel, the zoom tools), and turns clicks into tool results: a query around the point
-// (MapQueried) of the query layer, or of the top layer that answers when none is set; a point geometry
+// middle button), zooms (the wheel, the zoom tools), and turns clicks into tool results: a query around the point or
+// over the box dragged (MapQueried) of the query layer, or of the top layer that answers when none is set; a point geometry
 // (GeometryDefined) for the point tools; a polygon (GeometrySelect) or a line (Select) drawn click by click and
 // finished by a double click or a right click.
 using System;
@@ -32,6 +32,7 @@ namespace SharpMap.Forms
 
         private Tools activeTool;
         private Point? dragStart;
+        private Point? pressAt;
         private readonly List<Coordinate> sketch = new List<Coordinate>();
         private bool skipMouseUp;
 
@@ -85,6 +86,7 @@ namespace SharpMap.Forms
         {
             Focus();
             if ((e.Button == MouseButtons.Left && activeTool == Tools.Pan) || e.Button == MouseButtons.Middle) dragStart = e.Location;
+            else if (e.Button == MouseButtons.Left) pressAt = e.Location;
             base.OnMouseDown(e);
         }
 
@@ -120,6 +122,7 @@ namespace SharpMap.Forms
                 ToolClick(e.Location);
             else if (e.Button == MouseButtons.Right)
                 FinishSketch();
+            pressAt = null;
             base.OnMouseUp(e);
         }
 
@@ -172,7 +175,10 @@ namespace SharpMap.Forms
                 case Tools.QueryFeatures:
                 case Tools.BoxIdentify:
                     double grow = QueryGrowFactor * Map.PixelWidth;
-                    var box = new Envelope(world.X - grow, world.X + grow, world.Y - grow, world.Y + grow);
+                    // A drag queries the box it spans, a click the box around the point.
+                    var corner = pressAt.HasValue ? Map.ImageToWorld(pressAt.Value) : world;
+                    var box = new Envelope(world.X, corner.X, world.Y, corner.Y);
+                    box.ExpandBy(grow, grow);
                     var layers = QueryLayerIndex >= 0 && QueryLayerIndex < Map.Layers.Count ? new[] { Map.Layers[QueryLayerIndex] }
                         : QueryLayerIndex < 0 ? Map.Layers.Reverse().Where(l => l.Enabled).ToArray() : new Layer[0];
                     foreach (var layer in layers.OfType<ICanQueryLayer>())

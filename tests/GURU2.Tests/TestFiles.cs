@@ -7,6 +7,9 @@ using System.Runtime.InteropServices;
 using System.Text;
 using GURU.Core.IO;
 
+// The test classes run one after another: Debian's serial HDF5 library, which the files are written and read with, is not thread-safe.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace GURU2.Tests
 {
     /// <summary>

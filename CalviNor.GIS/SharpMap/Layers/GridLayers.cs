@@ -24,8 +24,8 @@ namespace SharpMap.Base
 namespace SharpMap.Layers
 {
     /// <summary>
-    /// Draws the cells of a grid (outlines in the style's line colour) and answers queries with the I and J of the
-    /// cells hit.
+    /// Draws the cells of a grid (outlines in the style's line colour) and answers queries with the I and J (from 1, as
+    /// the grid files number them) of the cells hit.
     /// </summary>
     public class FastGridLayer : Layer, IStyledLayer, ICanQueryLayer
     {
@@ -57,7 +57,7 @@ namespace SharpMap.Layers
         {
             var table = GridCells.NewTable("I", "J");
             foreach (var cell in GridCells.InView(Grid, box))
-                GridCells.AddRow(table, Grid.GetPolygon(cell.Item1, cell.Item2), cell.Item1, cell.Item2);
+                GridCells.AddRow(table, Grid.GetPolygon(cell.Item1, cell.Item2), cell.Item1 + 1, cell.Item2 + 1);
             ds.Tables.Add(table);
         }
 
