@@ -85,14 +85,14 @@ namespace CalviNor.HydraulicStructures.UI
             kryptonComboBoxIrrigationUnitTypes.DataSource=Enum.GetValues(typeof(IrrigationUnit.IrrigationUnitTypes));
             kryptonComboBoxIrrigationUnitTypes.SelectedItem = domainObjectOV.BusinessObject.IrrigationUnitType;
 
+            var watercontainer = hydraulicStructuresDAL.WaterContainer.GetAllQueryable().OrderBy(x=>x.Name).ToList();
+            // Insert at index 0 so the "No Source" choice is listed first, ahead of the
+            // name-sorted containers. Every unit's source is listed, so OK keeps it (it reads the combo's choice).
+            watercontainer.Insert(0, dummyReservoir);
+            kryptonComboBoxWaterSource.DataSource = watercontainer;
             // The water-source and distribution-loss fields are shown only for Block units.
             if (domainObjectOV.BusinessObject.IrrigationUnitType == IrrigationUnit.IrrigationUnitTypes.Block)
             {
-                var watercontainer = hydraulicStructuresDAL.WaterContainer.GetAllQueryable().OrderBy(x=>x.Name).ToList();
-                // Insert at index 0 so the "No Source" choice is listed first, ahead of the
-                // name-sorted containers.
-                watercontainer.Insert(0, dummyReservoir);
-                kryptonComboBoxWaterSource.DataSource = watercontainer;
                 kryptonComboBoxWaterSource.Visible = true;
                 kryptonLabel2.Visible = true;
 

@@ -77,6 +77,41 @@ namespace Hydraulic.Tests
         }
 
         [Fact]
+        public void ASubBlockQueriedOnItsLayerIsSavedWithItsWaterSource()
+        {
+            var reservoir = ModelTests.Reservoir("Sub-block Dam", 0);
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                scope.Save(reservoir);
+                scope.Save(new IrrigationUnit { Name = "Queried Sub-block", IrrigationUnitType = IrrigationUnit.IrrigationUnitTypes.SubBlock, Source = reservoir, DistributionLoss = 10 });
+            }
+            var actions = new IrrigationSubBlocks();
+            var subBlock = actions.GetDataAction().Cast<IrrigationUnit>().Single(u => u.Name == "Queried Sub-block");
+            Exception onOk = null;
+            EventHandler edit = null;
+            edit = (s, e) =>
+            {
+                var details = Application.OpenForms.OfType<DlgIrrigationUnitDetails>().FirstOrDefault();
+                if (details == null) return;
+                Application.Idle -= edit;
+                subBlock.DistributionLoss = 12;
+                try { Forms.ClickOk(details); }
+                catch (Exception ex) { onOk = ex; details.Close(); }
+            };
+            Application.Idle += edit;
+
+            actions.DoQueryLayerAction(new List<IrrigationUnit> { subBlock });
+
+            Assert.Null(onOk);
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var saved = new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope).IrrigationUnit.GetAll().Single(u => u.Name == "Queried Sub-block");
+                Assert.Equal(12, saved.DistributionLoss);
+                Assert.Equal("Sub-block Dam", saved.Source.Name);
+            }
+        }
+
+        [Fact]
         public void ScheduleListShowsTheDescriptionsOfTheSchedules()
         {
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
