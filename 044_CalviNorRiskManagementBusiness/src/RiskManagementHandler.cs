@@ -47,13 +47,15 @@ namespace CalviNor.RiskManagement.Business
         }
 
         /// <summary>
-        /// The areas of the risk type that have a logical test on each of their levels above 1.
+        /// The areas of the risk type that have risk levels, with a logical test on each of their levels above 1
+        /// (the risk providers walk the tests down from the highest level, so an area with none can't be evaluated).
         /// </summary>
         public static IList<AreaAtRisk> ShowOnlyAreasAtRiskWithAllLogicalTestsDefined(ISessionScope scope, RiskType riskType)
         {
             IRiskManagementDAL dal = new RiskManagementDAL(scope);
             return dal.AreaAtRisk.GetAllByRiskType(riskType)
-                .Where(a => dal.RiskLevelAtAreaAtRisk.GetAllAreasWithAllLoggicalTestsDefined(riskType, a).Count == 0).ToList();
+                .Where(a => dal.RiskLevelAtAreaAtRisk.GetAllRiskByArea(a).Count > 0
+                            && dal.RiskLevelAtAreaAtRisk.GetAllAreasWithAllLoggicalTestsDefined(riskType, a).Count == 0).ToList();
         }
 
         /// <summary>

@@ -45,6 +45,8 @@ namespace Risk.Tests
                 undefined = new AreaAtRisk(SaveArea(scope, "Serpa", "0213", GeoReferenceBase.GeoReferenceBaseTypes.CountyLimits, 110), fire);
                 scope.Save(area);
                 scope.Save(undefined);
+                // An area with no risk levels: the risk provider can't walk its tests, so the dashboard never offers it.
+                scope.Save(new AreaAtRisk(SaveArea(scope, "Moura", "0210", GeoReferenceBase.GeoReferenceBaseTypes.CountyLimits, 120), fire));
                 foreach (RiskLevel level in fire.RiskLevels.Where(l => l.Level > 0))
                 {
                     // Above 10 for 1.5 hours of 00:00-03:00; the level 5 test needs them all, the others less.
