@@ -292,8 +292,11 @@ namespace MOHID.Operational.UI
                 _domainObjectOV.BusinessObject.FatherDomain = null;
             }
             // Must run after FatherDomain is set, because resolving a relative DTM path depends on
-            // whether the domain has a parent.
+            // whether the domain has a parent. A refused project sets DialogResult None: nothing is saved.
+            DialogResult = DialogResult.OK;
             CheckAndAssociateUserOptions();
+            if (DialogResult == DialogResult.None)
+                return;
             string result = _domainObjectOV.ValidateAndSaveObject();
 
             if (result != string.Empty)
