@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using MOHID.Operational.DAL;
 using MOHID.Operational.Domain;
 using MOHID.Operational.UI;
+using MOHID.Studio.Domain;
 using PT.FrameworkIntegration.DAL;
 using Tests.Common;
 using Xunit;
@@ -49,6 +50,32 @@ namespace Operational.Tests
                 ImportFileFromDrive watched = dal.ImportFileFromLocalDrive.GetAllTimeSeries().Single(f => f.Directory == "/tool/ts");
                 Assert.Equal(("*.srh", true), (watched.FileFilter, watched.DeleteFileAfterImport));
             }
+        }
+
+        [Fact]
+        public void ALocalMohidDomainWhoseProjectHasNoTemplateSimulationsIsNotSaved()
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var model = new NumericalModel(NumericalModel.ModelTypes.MohidWater);
+                scope.Save(model);
+                scope.Save(new Project(model) { Name = "no templates", RootDirectory = DatabaseFixture.Temp() });
+            }
+            using (var host = new ToolHost())
+            using (var closeMessage = new Timer { Interval = 200 })
+            {
+                host.LoadTools();
+                Form domain = Forms.Open(host.Tools.OfType<ModelDomainLocalAddTool>().Single(), host);
+                Type(domain, "modelDomainNameTextBox", "refused domain");
+                // The refusal's message box is closed as the user closes it.
+                closeMessage.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Text == "Error").ToList().ForEach(f => f.Close());
+                closeMessage.Start();
+                Forms.ClickOk(domain);
+                Assert.True(domain.Visible);
+            }
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+                Assert.DoesNotContain(new OperationalDAL(scope).ModelDomain.GetLocal(), d => d.Name == "refused domain");
         }
     }
 }
