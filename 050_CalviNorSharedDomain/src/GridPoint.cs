@@ -42,6 +42,12 @@ namespace CalviNor.Shared.Domain
         {
             return I * 397 ^ J;
         }
+
+        /// <summary>The cell as the grid files number it, from 1 (the Exit point column of Remove Depressions shows it).</summary>
+        public override string ToString()
+        {
+            return (I + 1) + ", " + (J + 1);
+        }
     }
 
     /// <summary>

@@ -428,6 +428,7 @@ namespace StudioUI.Tests
 
                 Field<DateTimePicker>(tool, "kryptonDateTimePickerStart").Value = day.AddHours(10);
                 Field<DateTimePicker>(tool, "kryptonDateTimePickerEnd").Value = day.AddHours(20);
+                Assert.Equal("01-03-21 10:00", Field<DateTimePicker>(tool, "kryptonDateTimePickerStart").Text);
                 string output = Path.Combine(fixture.Folder, "Cascais.srh");
                 StudioUIFixture.Answer(() => Field<Button>(tool, "kryptonButton2").PerformClick(), save =>
                 {
