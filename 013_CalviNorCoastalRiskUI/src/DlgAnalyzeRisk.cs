@@ -270,6 +270,8 @@ namespace CalviNor.CoastalRisk.UI
         /// </summary>
         void Instance_DisplayTimeChanged(object sender, EventArgs e)
         {
+            // The clock raises the event on its timer thread; the handler runs again on the window's thread.
+            if (InvokeRequired) { BeginInvoke((MethodInvoker)(() => Instance_DisplayTimeChanged(sender, e))); return; }
             // The old layer list is detached first so the combobox rebinds to the freshly loaded
             // layers for the new display time.
             presistableLayerBindingSource.DataSource = null;
