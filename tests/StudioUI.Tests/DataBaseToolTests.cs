@@ -159,6 +159,8 @@ namespace StudioUI.Tests
                 Assert.Equal(new[] { " - water level", " - temperature" }, window.Series.Select(s => s.Name));
                 Assert.All(window.Series, s => Assert.Equal(49, s.Points.Count));
                 Assert.Equal(new DateTime(2026, 12, 12), DateTime.FromOADate(window.Series[0].Points.Last().XValue));
+                var split = Field<ComponentFactory.Krypton.Toolkit.KryptonSplitContainer>(window, "kryptonSplitContainer1");
+                Assert.True(split.Panel2.Width > split.Panel1.Width, "the chart gets the wider side of the window");
             }
         }
 
