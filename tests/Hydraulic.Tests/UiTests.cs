@@ -77,6 +77,34 @@ namespace Hydraulic.Tests
         }
 
         [Fact]
+        public void CropGroupDetailsChartTheWaterNeedsOfTheCurrentScenario()
+        {
+            var group = new CropGroup { CultureGroup = "Cereals" };
+            var values = new CalviNor.Shared.Domain.TimeSeries { IsCyclic = true };
+            for (int i = 0; i < 12; i++)
+                values.AddSeriesValue(new CalviNor.Shared.Domain.TimeSeriesValue(new DateTime(1900, 1, 15).AddMonths(i), (20 + 10 * i) / 2592000000.0));
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                scope.Save(group);
+                scope.Save(values);
+                var needs = new WaterNeeds(group, null) { WaterNeedsValues = values };
+                scope.Save(needs);
+                group.AddWaterNeeds(needs);
+            }
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            using (var dialog = new DlgCropGroupDetails(scope, new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope).CropGroup.GetByID(group.ID)))
+            {
+                dialog.Show();
+                Application.DoEvents();
+                var chart = Forms.Descendants(dialog).OfType<System.Windows.Forms.DataVisualization.Charting.Chart>().Single();
+                Assert.Equal(12, chart.Series.Single().Points.Count);
+                // The chart draws its plot beside the legend only when it has room for both.
+                Assert.True(chart.Width > dialog.ClientSize.Width / 2, "chart " + chart.Width + " px wide");
+                dialog.Close();
+            }
+        }
+
+        [Fact]
         public void ScheduleListShowsTheDescriptionsOfTheSchedules()
         {
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
