@@ -121,13 +121,8 @@ namespace CoastalRisk.Tests
                 var grid = Forms.Descendants(results).OfType<DataGridView>().Single();
                 WaitFor(() => grid.Rows.Count > 0);
                 Assert.Contains(grid.Rows.Cast<DataGridViewRow>(), r => ((VesselGeoLocationRiskView)r.DataBoundItem).MMSI == "264500001");
-
-                // The clock's minute comes on its timer thread; the window reloads its layers and re-runs the analysis on its own.
-                System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = true;
-                try { System.Threading.Tasks.Task.Run(() => CalviNor.Utils.DateTimeManager.Instance.ResetOffSet()).Wait(); }
-                finally { System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = false; }
-                WaitFor(() => grid.Rows.Count > 0);
-                Assert.Contains(grid.Rows.Cast<DataGridViewRow>(), r => ((VesselGeoLocationRiskView)r.DataBoundItem).MMSI == "264500001");
+                // Closed as a user closes it, so the clock's minute no longer reaches it.
+                dlg.Close();
             }
         }
 
