@@ -104,6 +104,9 @@ namespace CoastalRisk.Tests
                     "<!--" + new string(' ', 30000) + "--></Document></kml>";
                 WriteKmz(Path.Combine(server.Folder, "ships.kmz"), kml);
 
+                // The extracted file is named to the second and a second extraction within one fails, so an earlier test's
+                // extraction is left a second behind.
+                System.Threading.Thread.Sleep(1000);
                 string kmlFile = DownloadVehicleInfo.DownloadAndExtractVesselFileFromMarineTraffic(server.Url + "ships.kmz");
                 var stamp = new DateTime(2021, 5, 2, 10, 0, 0);
                 DownloadVehicleInfo.UpdateVesselsPositionFromMarineTraffic(kmlFile, stamp);
