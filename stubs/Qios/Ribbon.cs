@@ -69,9 +69,10 @@ namespace Qios.DevSuite.Components.Ribbon
         /// scroll range is the whole row (Mono measures it from the panels, of which those scrolled off count less).</summary>
         protected override void OnLayout(LayoutEventArgs levent)
         {
-            AutoScrollMinSize = new Size(Items.Sum(p => p.Width), 0);
+            int rowWidth = Items.Sum(p => p.Width);
+            AutoScrollMinSize = new Size(rowWidth, 0);
             int x = AutoScrollPosition.X;
-            int height = Height - (Items.Sum(p => p.Width) > Width ? SystemInformation.HorizontalScrollBarHeight : 0);
+            int height = Height - (rowWidth > Width ? SystemInformation.HorizontalScrollBarHeight : 0);
             foreach (QRibbonPanel panel in Items)
             {
                 panel.SetBounds(x, 0, panel.Width, height);
