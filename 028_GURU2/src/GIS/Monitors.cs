@@ -124,13 +124,12 @@ namespace GURU2.GIS
     }
 
     /// <summary>
-    /// Polls the IEM current watches and warnings (current_ww.zip) every two minutes while enabled
-    /// and draws the warnings' polygons; the watches are polled with them (WatchMonitor).
+    /// Polls the IEM current watches and warnings (current_ww.zip, from the URL of the setting WatchURL)
+    /// every two minutes while enabled and draws the warnings' polygons; the watches are polled with them (WatchMonitor).
     /// </summary>
     public static class WarningMonitor
     {
-        private static string URL = "https://mesonet.agron.iastate.edu/data/gis/shape/4326/us/current_ww.zip";
-        private static PolygonMonitor Warnings = new PolygonMonitor("WW Monitor", "W", () => URL);
+        private static PolygonMonitor Warnings = new PolygonMonitor("WW Monitor", "W", () => ConfigurationManager.AppSettings["WatchURL"]);
         public static List<Feature> Features { get { return Warnings.Features; } }
 
         public static void SetStatus(bool NewStatus)
@@ -151,8 +150,8 @@ namespace GURU2.GIS
     }
 
     /// <summary>
-    /// The watches, polled while the warnings are from the URL of the setting WatchURL (the
-    /// program's .config); those shown are the ones valid at the time set (all until one is set).
+    /// The watches, polled with the warnings from the URL of the setting WatchURL (the program's
+    /// .config); those shown are the ones valid at the time set (all until one is set).
     /// </summary>
     public static class WatchMonitor
     {
