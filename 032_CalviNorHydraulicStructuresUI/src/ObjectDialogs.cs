@@ -13,49 +13,6 @@ using PT.FrameworkIntegration.DAL;
 
 namespace CalviNor.HydraulicStructures.UI
 {
-    /// <summary>
-    /// The objects picked on the map (name and description, or a crop group's group and culture): Edit, or a double click, opens the detail
-    /// dialog of the current one; Remove is offered where the type has a removal rule.
-    /// </summary>
-    public class DlgObjectList<T> : GenericListView where T : class
-    {
-        private readonly BindingSource domainBindingSource = new BindingSource();
-        private readonly KryptonDataGridView domainKryptonDataGridView = new KryptonDataGridView { Dock = DockStyle.Fill, AutoGenerateColumns = false, ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect };
-
-        public DlgObjectList(ISessionScope scope, IList<T> domainObjects, Func<T, Form> createDetails, Func<T, bool> remove = null)
-        {
-            this.scope = scope;
-            HeaderText = typeof(T).Name;
-            ClientSize = new System.Drawing.Size(600, 400);
-            foreach (var name in new[] { "Name", "Description", "CultureGroup", "RepresentativeCulture" }.Where(n => typeof(T).GetProperty(n) != null))
-                domainKryptonDataGridView.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = name, HeaderText = name, AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill });
-            domainBindingSource.DataSource = domainObjects;
-            domainKryptonDataGridView.DataSource = domainBindingSource;
-            kryptonHeaderGroup1.Panel.Controls.Add(domainKryptonDataGridView);
-            btnAdd.Visible = false;
-            btnRemove.Visible = remove != null;
-            btnEdit.Enabled = btnRemove.Enabled = domainObjects.Count > 0;
-
-            EventHandler edit = (s, e) =>
-            {
-                var current = domainBindingSource.Current as T;
-                if (current == null) return;
-                using (var dlg = createDetails(current))
-                    dlg.ShowDialog(this);
-                domainBindingSource.ResetCurrentItem();
-            };
-            btnEdit.Click += edit;
-            domainKryptonDataGridView.CellDoubleClick += (s, e) => edit(s, e);
-            btnRemove.Click += (s, e) =>
-            {
-                var current = domainBindingSource.Current as T;
-                if (current != null && remove(current))
-                    domainBindingSource.Remove(current);
-                btnEdit.Enabled = btnRemove.Enabled = domainBindingSource.Count > 0;
-            };
-        }
-    }
-
     public static class ObjectDialogs
     {
         /// <summary>The list of all the objects of a type, in a session scope of its own, whose Edit opens the object's details.</summary>

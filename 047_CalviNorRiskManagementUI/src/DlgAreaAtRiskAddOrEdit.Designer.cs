@@ -81,7 +81,6 @@ namespace CalviNor.RiskManagement.UI
             // 
             // riskType_RiskTypesKryptonComboBox
             // 
-            this.riskType_RiskTypesKryptonComboBox.DataBindings.Add(new System.Windows.Forms.Binding("SelectedItem", this.areaAtRiskBindingSource, "RiskType", true));
             this.riskType_RiskTypesKryptonComboBox.DataSource = this.riskType_RiskTypesBindingSource;
             this.riskType_RiskTypesKryptonComboBox.DropDownWidth = 242;
             resources.ApplyResources(this.riskType_RiskTypesKryptonComboBox, "riskType_RiskTypesKryptonComboBox");

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Drawing;
 using System.IO;
@@ -46,6 +47,12 @@ namespace CalviNor.RiskManagement.UI
                 return dialog;
             });
         }
+
+        /// <summary>The list of the stored objects, in a session scope of its own, whose Edit opens the object's detail dialog.</summary>
+        protected static Func<Form> ListDialog<T>(Func<IRiskManagementDAL, IList<T>> all, Func<ISessionScope, T, Form> createDialog) where T : class
+        {
+            return InOwnScope(scope => new DlgObjectList<T>(scope, all(new RiskManagementDAL(scope)), x => createDialog(scope, x)));
+        }
     }
 
     [Export(typeof(IPlugInTool))]
@@ -70,6 +77,30 @@ namespace CalviNor.RiskManagement.UI
         public PersonGroupAddTool()
             : base("Group", "Adds a group of persons to notify.", Resources.Add,
                    AddDialog(scope => new PersonGroup(), (scope, group) => new DlgPersonGroupAddOrEdit(scope, group))) { }
+    }
+
+    [Export(typeof(IPlugInTool))]
+    public class AreasAtRiskTool : RiskManagementTool
+    {
+        public AreasAtRiskTool()
+            : base("Areas at Risk", "Lists the areas at risk; Edit opens an area.", Resources.Edit,
+                   ListDialog(dal => dal.AreaAtRisk.GetAll(), (scope, area) => new DlgAreaAtRiskAddOrEdit(scope, area))) { }
+    }
+
+    [Export(typeof(IPlugInTool))]
+    public class NotificationRulesTool : RiskManagementTool
+    {
+        public NotificationRulesTool()
+            : base("Notification Rules", "Lists the notification rules; Edit opens a rule.", Resources.Edit,
+                   ListDialog(dal => dal.RiskInformation.GetAll(), (scope, info) => new DlgRiskInfoAddOrEdit(scope, info, info.RiskType))) { }
+    }
+
+    [Export(typeof(IPlugInTool))]
+    public class PersonGroupsTool : RiskManagementTool
+    {
+        public PersonGroupsTool()
+            : base("Groups", "Lists the groups of persons to notify; Edit opens a group.", Resources.Edit,
+                   ListDialog(dal => dal.PersonGroup.GetAll(), (scope, group) => new DlgPersonGroupAddOrEdit(scope, group))) { }
     }
 
     [Export(typeof(IPlugInTool))]

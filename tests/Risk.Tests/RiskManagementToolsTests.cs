@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using CalviNor.Generic.UI.Controls;
 using CalviNor.GeographicFeatures.Domain;
 using CalviNor.LogicalTests.Domain;
 using CalviNor.RiskManagement.Business;
@@ -155,6 +156,78 @@ namespace Risk.Tests
             var rule = Stored(dal => dal.RiskInformation.GetAll().Where(r => r.Name == "Abrantes alert")
                 .Select(r => new object[] { r.AreaAtRisk.GeoReferenceBase.Name, r.RiskLevel.Level, ((Person)r.RiskInformationRecipient).FirstName }).Single());
             Assert.Equal(new object[] { "Abrantes", 3, "Ana" }, rule);
+        }
+
+        /// <summary>Opens the tool's list, selects the object's row and clicks Edit; its dialog gets the change and OK.</summary>
+        static void EditInList<TTool, T, TDialog>(ToolHost studio, Func<T, bool> which, Action<TDialog> change) where T : class where TDialog : Form
+        {
+            var list = Open<TTool, DlgObjectList<T>>(studio);
+            var grid = Forms.Descendants(list).OfType<DataGridView>().Single();
+            grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => which((T)r.DataBoundItem)).Cells[0];
+            // A refused OK's message box is closed, and then its dialog, so that a refusal fails the test instead of waiting.
+            EventHandler edit = null, refused = (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.GetType().DeclaringType == typeof(MessageBox)).ToList().ForEach(f => f.Close());
+            edit = (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<TDialog>().FirstOrDefault();
+                if (dialog == null) return;
+                Application.Idle -= edit;
+                change(dialog);
+                Click(dialog, "OK");
+                if (dialog.Visible) dialog.Close();
+            };
+            Application.Idle += edit;
+            Application.Idle += refused;
+            Click(list, "Edit");
+            Application.Idle -= refused;
+            list.Close();
+        }
+
+        [Fact]
+        public void AreasRulesAndGroupsAreEditedThroughTheirLists()
+        {
+            RiskManagementDeploy.SetUpFloodRisk();
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                RiskType flood = new RiskManagementDAL(scope).RiskType.GetByType(RiskType.RiskTypes.FloodRisk);
+                var areas = new[] { "Ourem", "Alcanena" }.Select((name, i) => new AreaAtRisk(RiskManagementTests.SaveArea(scope, name, "14" + i, GeoReferenceBase.GeoReferenceBaseTypes.CountyLimits, 600 + 10 * i), flood)).ToList();
+                areas.ForEach(a => scope.Save(a));
+                RiskManagementTests.SaveArea(scope, "Ferreira do Zezere", "1409", GeoReferenceBase.GeoReferenceBaseTypes.CountyLimits, 650);
+                var persons = new[] { new Person("Rita", "Sousa", "+351930000011", "rita@localhost"), new Person("Luis", "Mota", "+351930000012", "luis@localhost") };
+                var groups = new[] { new PersonGroup("Ourem duty"), new PersonGroup("Alcanena duty") };
+                foreach (var x in persons.Cast<object>().Concat(groups)) scope.Save(x);
+                groups[0].Persons.Add(persons[0]);
+                var levels = flood.RiskLevels.OrderBy(l => l.Level).ToList();
+                for (int i = 0; i < 2; i++)
+                    scope.Save(new RiskInformation { Name = "Rule " + areas[i], AreaAtRisk = areas[i], RiskLevel = levels[2], RiskInformationRecipient = persons[i] });
+            }
+
+            using (var studio = new ToolHost())
+            {
+                EditInList<AreasAtRiskTool, AreaAtRisk, DlgAreaAtRiskAddOrEdit>(studio, a => a.ToString() == "Alcanena", dialog =>
+                {
+                    var area = Combo(dialog, "kryptonComboBox1");
+                    area.SelectedItem = area.Items.Cast<GeoReferenceBase>().Single(g => g.Name == "Ferreira do Zezere");
+                });
+                EditInList<NotificationRulesTool, RiskInformation, DlgRiskInfoAddOrEdit>(studio, r => r.Name == "Rule Ourem", dialog =>
+                {
+                    Forms.Descendants(dialog).OfType<TextBox>().First(t => t.Name == "nameKryptonTextBox").Text = "Ourem duty call";
+                    var recipients = Combo(dialog, "riskInformationRecipientKryptonComboBox");
+                    recipients.SelectedItem = recipients.Items.OfType<PersonGroup>().Single(g => g.Name == "Ourem duty");
+                });
+                EditInList<PersonGroupsTool, PersonGroup, DlgPersonGroupAddOrEdit>(studio, g => g.Name == "Ourem duty", dialog =>
+                {
+                    var available = Forms.Descendants(dialog).OfType<DataGridView>().Single(g => g.Name == "personsOutGroupKryptonDataGridView");
+                    available.ClearSelection();
+                    available.Rows.Cast<DataGridViewRow>().Single(r => ((Person)r.DataBoundItem).FirstName == "Luis").Selected = true;
+                    Click(dialog, "Add");
+                });
+            }
+
+            var areaNames = Stored(dal => dal.AreaAtRisk.GetAll().Select(a => a.ToString()).ToList());
+            Assert.Contains("Ferreira do Zezere", areaNames);
+            Assert.DoesNotContain("Alcanena", areaNames);
+            Assert.Equal("Ourem duty", Stored(dal => dal.RiskInformation.GetAll().Single(r => r.Name == "Ourem duty call").RiskInformationRecipient.ToString()));
+            Assert.Equal(new[] { "Luis", "Rita" }, Stored(dal => dal.PersonGroup.GetAll().Single(g => g.Name == "Ourem duty").Persons.Select(p => p.FirstName).OrderBy(n => n).ToList()));
         }
 
         [Fact]
