@@ -122,10 +122,17 @@ namespace CalviNor.HydraulicStructures.UI
             }) { }
     }
 
+    /// <summary>A pumping station's details; its energy tariff is chosen from the database's tariffs, as a power plant's is.</summary>
     public class DlgPumpingStationDetails : DlgObjectDetails<PumpingStation>
     {
         public DlgPumpingStationDetails(ISessionScope scope, PumpingStation domainObject, bool readOnly)
-            : base(scope, domainObject, new HydraulicStructuresDAL(scope).PumpingStation.GetAll(), ObjectValidator.ValidatePumpingStation, readOnly) { }
+            : base(scope, domainObject, new HydraulicStructuresDAL(scope).PumpingStation.GetAll(), ObjectValidator.ValidatePumpingStation, readOnly)
+        {
+            var energyTariffs = new KryptonComboBox { Dock = DockStyle.Top, DropDownStyle = ComboBoxStyle.DropDownList, Enabled = !readOnly, DataSource = new HydraulicStructuresDAL(scope).EnergyTariff.GetAll() };
+            energyTariffs.DataBindings.Add(new Binding("SelectedItem", domainObject, "EnergyTariff", true));
+            panel1.Controls.Add(energyTariffs);
+            panel1.Controls.Add(new KryptonLabel { Dock = DockStyle.Top, Text = "Energy Tariff" });
+        }
     }
 
     public class DlgPumpingStation : DlgObjectList<PumpingStation>

@@ -77,6 +77,36 @@ namespace Hydraulic.Tests
         }
 
         [Fact]
+        public void APumpingStationQueriedOnItsLayerIsGivenAnEnergyTariffInItsDetails()
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                scope.Save(new EnergyTariff { Name = "Tri-hourly" });
+                scope.Save(new EnergyTariff { Name = "Tetra-hourly" });
+                scope.Save(new PumpingStation("Tariff Station") { ConnectorType = WaterObjectConnector.ConnectorTypes.PumpingStation });
+            }
+            EventHandler edit = null;
+            edit = (s, e) =>
+            {
+                var details = Application.OpenForms.OfType<DlgPumpingStationDetails>().FirstOrDefault();
+                if (details == null) return;
+                Application.Idle -= edit;
+                var tariffs = Forms.Descendants(details).OfType<KryptonComboBox>().Single();
+                tariffs.SelectedItem = tariffs.Items.Cast<EnergyTariff>().Single(t => t.Name == "Tetra-hourly");
+                // What the combo's validation writes when a click on OK takes the focus.
+                tariffs.DataBindings["SelectedItem"].WriteValue();
+                Forms.ClickOk(details);
+            };
+            Application.Idle += edit;
+
+            var actions = new PumpingStationActions();
+            actions.DoQueryLayerAction(actions.GetDataAction().Cast<PumpingStation>().Where(p => p.Name == "Tariff Station").ToList());
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                Assert.Equal("Tetra-hourly", new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope).PumpingStation.GetAll().Single(p => p.Name == "Tariff Station").EnergyTariff.Name);
+        }
+
+        [Fact]
         public void ASubBlockQueriedOnItsLayerIsSavedWithItsWaterSource()
         {
             var reservoir = ModelTests.Reservoir("Sub-block Dam", 0);
