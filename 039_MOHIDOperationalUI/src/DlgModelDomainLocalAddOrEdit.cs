@@ -229,7 +229,7 @@ namespace MOHID.Operational.UI
 
         /// <summary>
         /// Opens the folder browser at the configured operational root. After a selection,
-        /// ResetCurrentItem pushes the new WorkingDirectory value back into the bound textbox.
+        /// ResetBindings pushes the new WorkingDirectory value back into the bound textbox.
         /// </summary>
         private void kryptonButton3_Click(object sender, System.EventArgs e)
         {
@@ -237,7 +237,7 @@ namespace MOHID.Operational.UI
             if (folderBrowserDialogWorkingDir.ShowDialog() == DialogResult.OK)
             {
                 _domainObjectOV.BusinessObject.WorkingDirectory = folderBrowserDialogWorkingDir.SelectedPath;
-                modelDomainBindingSource.ResetCurrentItem();
+                modelDomainBindingSource.ResetBindings(false);
             }
         }
 
@@ -250,7 +250,7 @@ namespace MOHID.Operational.UI
             if (folderBrowserDialogStorageDir.ShowDialog() == DialogResult.OK)
             {
                 _domainObjectOV.BusinessObject.StorageDirectory = folderBrowserDialogStorageDir.SelectedPath;
-                modelDomainBindingSource.ResetCurrentItem();
+                modelDomainBindingSource.ResetBindings(false);
             }
         }
 
@@ -436,6 +436,8 @@ namespace MOHID.Operational.UI
                         // For project-based domains, the working directory always follows the
                         // project's exe directory.
                         _domainObjectOV.BusinessObject.WorkingDirectory = project.ExeDirectory;
+                        // The bound boxes show the derived values, so closing (which on Mono validates every box) writes them back unchanged.
+                        modelDomainBindingSource.ResetBindings(false);
                     }
                 }
             }

@@ -1,8 +1,11 @@
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using MOHID.Operational.DAL;
 using MOHID.Operational.Domain;
 using MOHID.Operational.UI;
+using MOHID.Studio.Business;
 using MOHID.Studio.Domain;
 using PT.FrameworkIntegration.DAL;
 using Tests.Common;
@@ -49,6 +52,43 @@ namespace Operational.Tests
                 Assert.Equal((ModelDomain.ModelTypes.SWAT, "/tool/work", true, true, "0 0/5 * * * ?"), (saved.ModelType, saved.WorkingDirectory, saved.IsRootDomain, saved.EnableScheduling, saved.CronExpression));
                 ImportFileFromDrive watched = dal.ImportFileFromLocalDrive.GetAllTimeSeries().Single(f => f.Directory == "/tool/ts");
                 Assert.Equal(("*.srh", true), (watched.FileFilter, watched.DeleteFileAfterImport));
+            }
+        }
+
+        [Fact]
+        public void ALocalMohidDomainIsSavedWithItsProjectsFolderAndGridAndWhatWasTyped()
+        {
+            if (SolutionHandler.InstalledModelsCount == 0)
+                SolutionHandler.LoadInstalledModels(null, new List<string>());
+            string root = DatabaseFixture.Temp(), storage = DatabaseFixture.Temp();
+            var project = new Project(SolutionHandler.GetNumericalModelFromDB("Mohid Water")) { Name = "tool project", RootDirectory = root, DTMFile = Path.Combine(root, "grid.dat") };
+            File.WriteAllText(project.DTMFile, "");
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                SolutionHandler.CreateProjectDirectories(project);
+                scope.Save(project);
+                SolutionHandler.CreateSimulation_v2(scope, project, SolutionHandler.CreateSimulation_v2(scope, project, null));
+                foreach (Simulation template in project.Simulations)
+                    template.IsTemplateSimulation = true;
+            }
+            using (var host = new ToolHost())
+            {
+                host.LoadTools();
+                Form domain = Forms.Open(host.Tools.OfType<ModelDomainLocalAddTool>().Single(), host);
+                ((ComboBox)domain.Controls.Find("kryptonComboBoxModelType", true).Single()).SelectedItem = ModelDomain.ModelTypes.MohidWater;
+                ((ComboBox)domain.Controls.Find("kryptonComboBoxProject", true).Single()).SelectedItem = project;
+                Type(domain, "modelDomainNameTextBox", "tool mohid domain");
+                ((CheckBox)domain.Controls.Find("cleanUpkryptonCheckBox", true).Single()).Checked = true;
+                Type(domain, "storageTextBox", storage);
+                ((CheckBox)domain.Controls.Find("enableSchedulingKryptonCheckBox", true).Single()).Checked = true;
+                Type(domain, "cronExpressionTextBox", "0 0 2 * * ?");
+                Forms.ClickOk(domain);
+            }
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+            {
+                ModelDomain saved = new OperationalDAL(scope).ModelDomain.GetLocal().Single(d => d.Name == "tool mohid domain");
+                Assert.Equal((project.ID, project.ExeDirectory, project.DTMFile, storage, "0 0 2 * * ?"), (saved.LocalProjectID, saved.WorkingDirectory, saved.GridFile, saved.StorageDirectory, saved.CronExpression));
             }
         }
 
