@@ -146,12 +146,13 @@ namespace MOHID.Studio.UI
         }
 
         /// <summary>
-        /// Shows the log of the running engine (its ModelLog_&lt;simulation&gt; file).
+        /// Shows the log of the running engine (its ModelLog_&lt;simulation&gt; file) in a scrolling read-only window.
         /// </summary>
         private void ucModelController1_OutputRequested(object sender, EventArgs e)
         {
             var engine = currentRunningEngine;
-            if (engine != null) MessageBoxHandler.ShowInfoMessage(engine.ModelLog, "Model Output");
+            if (engine != null)
+                new Form { Text = "Model Output", Size = new System.Drawing.Size(800, 600), StartPosition = FormStartPosition.CenterParent, Controls = { new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, WordWrap = false, TabStop = false, Dock = DockStyle.Fill, Text = engine.ModelLog } } }.Show(this);
         }
 
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)

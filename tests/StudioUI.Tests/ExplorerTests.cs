@@ -114,11 +114,12 @@ namespace StudioUI.Tests
                 Assert.True(File.Exists(Path.Combine(fixture.Folder, "Lagoon", "exe", "Error_and_Messages_1.log")));
                 Assert.True(File.Exists(Path.Combine(fixture.Folder, "Lagoon", "res", "Hydrodynamic_1.fin")));
 
-                // The Model Run panel's Output shows the log of the running engine.
+                // The Model Run panel's Output shows the log of the running engine in a scrolling window.
                 typeof(ExplorerWindow).GetField("currentRunningEngine", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(explorer, SolutionHandler.GetModelByName("Mohid Water").ModelEngine);
                 var output = typeof(UCModelController).GetMethod("kryptonButtonSeeModelOutput_Click", BindingFlags.NonPublic | BindingFlags.Instance);
-                StudioUIFixture.Answer(() => output.Invoke(Field<UCModelController>(explorer, "ucModelController1"), new object[] { null, EventArgs.Empty }), box => { message = box.Text; StudioUIFixture.Click(box, "OK"); });
-                Assert.Equal("Model Output", message);
+                StudioUIFixture.Answer(() => output.Invoke(Field<UCModelController>(explorer, "ucModelController1"), new object[] { null, EventArgs.Empty }), box => StudioUIFixture.Click(box, "OK"));
+                using (Form log = Application.OpenForms.Cast<Form>().Single(f => f.Text == "Model Output"))
+                    Assert.Contains("Shuting down", Forms.Descendants(log).OfType<TextBox>().Single(t => t.ScrollBars == ScrollBars.Both).Text);
                 WorkSpaceManager.Instance.CloseWorkSpaceWithoutSaving(layerManager);
             }
         }
