@@ -127,7 +127,7 @@ namespace CalviNor.Models.MohidRiver.NumericalModel
             this.fileStream = new FileStream(this.LogFile, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
             this.streamWriter = new StreamWriter(this.fileStream, Encoding.Default);
             Process process = new Process();
-            process.StartInfo.FileName = this.Executable;
+            process.StartInfo.FileName = Path.GetFullPath(this.Executable);
             process.StartInfo.WorkingDirectory = workingDir;
             process.StartInfo.RedirectStandardOutput = true;
             process.StartInfo.RedirectStandardError = true;

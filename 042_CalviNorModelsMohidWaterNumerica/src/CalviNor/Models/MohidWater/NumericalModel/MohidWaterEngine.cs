@@ -146,7 +146,8 @@ namespace CalviNor.Models.MohidWater.NumericalModel
             streamWriter = new StreamWriter(fileStream, Encoding.Default);
 
             Process pMohidLand = new Process();
-            pMohidLand.StartInfo.FileName = Executable;
+            // By its full path: Mono starts a relative name from the WorkingDirectory, not from where File.Exists looked.
+            pMohidLand.StartInfo.FileName = Path.GetFullPath(Executable);
             pMohidLand.StartInfo.WorkingDirectory = workingDir;
             pMohidLand.StartInfo.RedirectStandardOutput = true;
             pMohidLand.StartInfo.RedirectStandardError = true;
