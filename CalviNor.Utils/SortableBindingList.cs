@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -8,7 +9,9 @@ namespace CalviNor.Utils
     /// <summary>
     /// A BindingList that a grid can sort by clicking a column header: the items are ordered by the value of
     /// the column's property (IComparable values, nulls first). The grid reads the properties of T, so rows of
-    /// several subclasses of T show in the same columns.
+    /// several subclasses of T show in the same columns; only its browsable ones, as for a binding source typed T, whose
+    /// property indexes a grid keeps when the list is replaced by this one (with hidden properties among them, the
+    /// columns read their neighbours).
     /// </summary>
     public class SortableBindingList<T> : BindingList<T>, ITypedList
     {
@@ -46,7 +49,7 @@ namespace CalviNor.Utils
 
         public PropertyDescriptorCollection GetItemProperties(PropertyDescriptor[] listAccessors)
         {
-            return TypeDescriptor.GetProperties(typeof(T));
+            return TypeDescriptor.GetProperties(typeof(T), new Attribute[] { BrowsableAttribute.Yes });
         }
 
         public string GetListName(PropertyDescriptor[] listAccessors)

@@ -60,5 +60,11 @@ namespace CalviNor.Shared.Domain
             // synchronized with each other find it by its GUID.
             GUID = new Guid(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(type + "/" + name)));
         }
+
+        /// <summary>The name, as lists and grids that show a scenario (the crop group's water needs) read it.</summary>
+        public override string ToString()
+        {
+            return Name;
+        }
     }
 }

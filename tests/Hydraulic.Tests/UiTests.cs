@@ -140,6 +140,30 @@ namespace Hydraulic.Tests
         }
 
         [Fact]
+        public void ChannelDetailsListTheReachesByNameAndDescription()
+        {
+            var channel = new Channel { Name = "Listed Canal" };
+            foreach (var n in new[] { "1", "2" })
+                channel.AddChannelReach(new ChannelReach { Name = "Reach " + n, Description = "Stretch " + n });
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                scope.Save(channel);
+                foreach (var reach in channel.Reaches)
+                    scope.Save(reach);
+            }
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            using (var dialog = new DlgChannelDetails(scope, new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope).Channel.GetByID(channel.ID)))
+            {
+                dialog.Show();
+                Application.DoEvents();
+                var grid = Forms.Descendants(dialog).OfType<DataGridView>().Single(g => g.Name == "subDomainKryptonDataGridView");
+                var rows = grid.Rows.Cast<DataGridViewRow>().Select(r => string.Join(" / ", r.Cells.Cast<DataGridViewCell>().Select(c => c.FormattedValue))).ToList();
+                Assert.Equal(new[] { "Reach 1 / Stretch 1", "Reach 2 / Stretch 2" }, rows);
+                dialog.Close();
+            }
+        }
+
+        [Fact]
         public void ScheduleListShowsTheDescriptionsOfTheSchedules()
         {
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
