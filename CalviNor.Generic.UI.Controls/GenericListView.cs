@@ -21,6 +21,8 @@ namespace CalviNor.Generic.UI.Controls
             kryptonSplitContainer1 = new KryptonSplitContainer { Dock = DockStyle.Fill, FixedPanel = FixedPanel.Panel2, Panel2MinSize = 110 };
             kryptonHeaderGroup1 = new KryptonHeaderGroup { Dock = DockStyle.Fill, HeaderVisibleSecondary = false };
             kryptonHeaderGroup2 = new KryptonHeaderGroup { Dock = DockStyle.Fill, HeaderVisibleSecondary = false };
+            kryptonHeaderGroup1.ValuesPrimary.Heading = "List";
+            kryptonHeaderGroup2.ValuesPrimary.Heading = "Options";
             btnAdd = new KryptonButton { Dock = DockStyle.Top, Text = "Add..." };
             btnEdit = new KryptonButton { Dock = DockStyle.Top, Text = "Edit", Enabled = false };
             btnRemove = new KryptonButton { Dock = DockStyle.Top, Text = "Remove", Enabled = false };

@@ -78,6 +78,8 @@ namespace ComponentFactory.Krypton.Toolkit
     /// <summary>A split container whose Panel1 and Panel2 are Krypton panels filling the splitter panels.</summary>
     public class KryptonSplitContainer : SplitContainer
     {
+        private int designedDistance = -1;
+
         public KryptonSplitContainer()
         {
             Panel1 = new KryptonSplitterPanel { Dock = DockStyle.Fill };
@@ -88,6 +90,31 @@ namespace ComponentFactory.Krypton.Toolkit
 
         public new KryptonSplitterPanel Panel1 { get; }
         public new KryptonSplitterPanel Panel2 { get; }
+
+        /// <summary>
+        /// A distance set before the container has the room for it (the designer sets it before the container is docked
+        /// at its size) is kept until the container is that large: Mono's split container clamped it to the default
+        /// 150 px and kept that ratio, so Panel2 shrank to a strip.
+        /// </summary>
+        public new int SplitterDistance
+        {
+            get { return base.SplitterDistance; }
+            set
+            {
+                designedDistance = value + SplitterWidth + Panel2MinSize > (Orientation == Orientation.Vertical ? Width : Height) ? value : -1;
+                base.SplitterDistance = value;
+            }
+        }
+
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            if (designedDistance >= 0 && designedDistance + SplitterWidth + Panel2MinSize <= (Orientation == Orientation.Vertical ? Width : Height))
+            {
+                base.SplitterDistance = designedDistance;
+                designedDistance = -1;
+            }
+        }
     }
 
     /// <summary>A header bar: heading with image, description and the header's buttons.</summary>
