@@ -168,6 +168,30 @@ namespace StudioUI.Tests
         }
 
         [Fact]
+        public void GridLocation_GetsThePicksWhileAnotherToolWindowIsOpen()
+        {
+            var grid = Grid.BuildConstantGrid(0, 0, 0, 1, 1, 4, 4, (int)Grid.HeightComputation.CONSTANT, LayerManager.WGS84_Proj4String);
+            grid.FileName = Path.Combine(fixture.Folder, "Bay.grd");
+            grid.Save();
+            using (var main = new GenericMainForm())
+            {
+                main.Show();
+                var layerManager = new LayerManager();
+                var map = new MapControl { LayerManager = layerManager };
+                layerManager.AddLayer(LayerFactory.GridDataLayer(GridDataFile("Gauges", 0, 0, 4, 3)));
+                layerManager.InsertTopLayer(LayerFactory.GridLayer(grid.FileName, StyleFactory.GetDefaultPolygonStyle()));
+                OpenTool<DlgConstructNestedGrid>(new ConstructNestedGridTool(), main, layerManager, map);
+                var tool = OpenTool<DlgConstructGridDataTimeSeriesLocation>(new ConstructGridDataTimeSeriesLocation(), main, layerManager, map);
+
+                Toggle(Field<CheckBox>(tool, "kryptonCheckButtonSelectOnMap"));
+                ClickAt(map, 1.5, 0.5);
+
+                var point = Field<IList<GridDataPoint>>(tool, "timeSeriesPoints").Single();
+                Assert.Equal(new[] { 1, 2 }, new[] { point.I, point.J });
+            }
+        }
+
+        [Fact]
         public void ConstructFromRaster_ListsOnlyRastersAndFillsTheGridDataWithTheirValuesAtTheCellCentres()
         {
             string grid = Path.Combine(fixture.Folder, "Coarse.grd"), raster = Path.Combine(fixture.Folder, "Relief.asc"), output = Path.Combine(fixture.Folder, "FromRaster.dat");

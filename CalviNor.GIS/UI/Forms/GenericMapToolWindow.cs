@@ -23,7 +23,7 @@ namespace MOHID.Studio.UI.Tools
 {
     /// <summary>
     /// A tool window docked beside the map: it works on the layer manager and map control of the main window. The
-    /// tool gets the map's clicks through MapBox_GeometryDefined / MapBox_MapQueried and the end of geometry
+    /// tool in use gets the map's clicks through MapBox_GeometryDefined / MapBox_MapQueried and the end of geometry
     /// editions through MapControl_GeometryEditionConcluded; geoTempLayer is a temporary geometry layer the tool
     /// may put on the map. A long task shows its progress in progressBarForTools (StartProgress ... EndProgress)
     /// and can be cancelled through cts.
@@ -40,6 +40,7 @@ namespace MOHID.Studio.UI.Tools
         protected bool runningBackgroundTask;
         protected CancellationTokenSource cts = new CancellationTokenSource();
         protected Progress<Tuple<int, string>> progressIndicator;
+        private static GenericMapToolWindow toolInUse;
 
         public GenericMapToolWindow()
         {
@@ -90,10 +91,29 @@ namespace MOHID.Studio.UI.Tools
             }
 
             dlg.previousTool = mapControl.mapBox.ActiveTool;
-            mapControl.mapBox.GeometryDefined += dlg.MapBox_GeometryDefined;
-            mapControl.mapBox.MapQueried += dlg.MapBox_MapQueried;
-            mapControl.GeometryEditionConcluded += dlg.MapControl_GeometryEditionConcluded;
+            // The map's picks go to the tool in use: the one shown, whose tab is chosen or that is clicked in last.
+            dlg.VisibleChanged += (s, e) => { if (dlg.Visible) dlg.TakeMapPicks(); };
+            dlg.Enter += (s, e) => dlg.TakeMapPicks();
             dlg.Show(dockPanel, DockState.DockLeft);
+        }
+
+        /// <summary>Gives the map's clicks and geometry editions to this tool window alone, from the one in use before.</summary>
+        private void TakeMapPicks()
+        {
+            if (toolInUse == this) return;
+            if (toolInUse != null) toolInUse.ReleaseMapPicks();
+            toolInUse = this;
+            MapBox.GeometryDefined += MapBox_GeometryDefined;
+            MapBox.MapQueried += MapBox_MapQueried;
+            MapControl.GeometryEditionConcluded += MapControl_GeometryEditionConcluded;
+        }
+
+        private void ReleaseMapPicks()
+        {
+            MapBox.GeometryDefined -= MapBox_GeometryDefined;
+            MapBox.MapQueried -= MapBox_MapQueried;
+            MapControl.GeometryEditionConcluded -= MapControl_GeometryEditionConcluded;
+            if (toolInUse == this) toolInUse = null;
         }
 
         /// <summary>
@@ -117,9 +137,7 @@ namespace MOHID.Studio.UI.Tools
         {
             cts.Cancel();
             if (MapControl == null) return;
-            MapBox.GeometryDefined -= MapBox_GeometryDefined;
-            MapBox.MapQueried -= MapBox_MapQueried;
-            MapControl.GeometryEditionConcluded -= MapControl_GeometryEditionConcluded;
+            ReleaseMapPicks();
             MapBox.ActiveTool = previousTool;
         }
 
