@@ -4,8 +4,10 @@
 // (cells deeper than the initial level) in 2D and in the layers of the DOMAIN file, the vertical faces of equal layers
 // from the bottom to the surface, the START and END instants, and the results: the water level at INITIAL_ELEVATION_VALUE of
 // IN_DAD3D and velocities of 0 for the hydrodynamic output (OUT_DESF), each property at its DEFAULTVALUE of DISPQUAL
-// for the water properties output (EUL_HDF). A MOHID Land run (RUNOFF_DATA) writes in ROOT_SRT MaxWaterColumn.dat,
-// the largest water column of the run: INITIAL_WATER_COLUMN of the RunOff file (0 when missing) on the mapped cells.
+// for the water properties output (EUL_HDF). A MOHID Land run (RUNOFF_DATA) writes in ROOT_SRT, on the mapped cells,
+// MaxWaterColumn.dat, the largest water column of the run: INITIAL_WATER_COLUMN of the RunOff file (0 when missing),
+// VelocityAtMaxWaterColumn.dat, the velocity of the water held at rest (0), and MaxFloodRisk.dat, the largest flood
+// risk of the run: the water column times its velocity.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,8 +26,11 @@ namespace MohidEngine
             var grid = new GridDataFile(bathymetryFile);
             if (nomfich.ContainsKey("RUNOFF_DATA") && nomfich.ContainsKey("ROOT_SRT"))
             {
-                double column = Value(nomfich["RUNOFF_DATA"], "INITIAL_WATER_COLUMN", 0);
-                grid.Write(Path.Combine(nomfich["ROOT_SRT"].TrimEnd('\\', '/'), "MaxWaterColumn.dat"), (i, j) => grid.Mapped(i, j) ? column : grid.Fill);
+                double column = Value(nomfich["RUNOFF_DATA"], "INITIAL_WATER_COLUMN", 0), velocity = 0;
+                string folder = nomfich["ROOT_SRT"].TrimEnd('\\', '/');
+                grid.Write(Path.Combine(folder, "MaxWaterColumn.dat"), (i, j) => grid.Mapped(i, j) ? column : grid.Fill);
+                grid.Write(Path.Combine(folder, "VelocityAtMaxWaterColumn.dat"), (i, j) => grid.Mapped(i, j) ? velocity : grid.Fill);
+                grid.Write(Path.Combine(folder, "MaxFloodRisk.dat"), (i, j) => grid.Mapped(i, j) ? column * velocity : grid.Fill);
             }
             if (nomfich.Values.Any(v => v.EndsWith(".hdf", StringComparison.OrdinalIgnoreCase)))
                 WriteHdf(nomfich, grid, start, end);

@@ -5,9 +5,18 @@ using System.Windows.Forms;
 using CalviNor.GIS.LayerManager;
 using CalviNor.GIS.UI;
 using CalviNor.Shared.Domain;
+using MOHID.Studio.Business;
+using MOHID.Studio.Domain;
+using MOHID.Studio.UI;
+using MOHID.Studio.UI.ModuleProperties;
 using MOHID.Studio.UI.Tools;
+using MOHID.UI.Studio;
+using PT.FrameworkIntegration.DAL;
 using PT.FrameworkIntegration.UI.Forms;
 using PT.FrameworkIntegration.UI.Interfaces;
+using SharpMap.Data;
+using SharpMap.Data.Providers;
+using SharpMap.Layers;
 using Xunit;
 
 namespace StudioUI.Tests
@@ -191,6 +200,60 @@ namespace StudioUI.Tests
             var nested = new Grid(Directory.GetFiles(folder, "Nested_Grid_*").Single());
             Assert.Equal(new[] { 4, 6 }, new[] { nested.IUB, nested.JUB });
             Assert.Equal(0.1, nested.ConnectionX[0, 0], 6);
+        }
+
+        [Fact]
+        public void ProcessFloodRisk_WithItsDefaultResultsWritesTheFloodedCellsOfAStandInLandRun()
+        {
+            string root = Path.Combine(fixture.Folder, "Catchment"), terrain = Path.Combine(fixture.Folder, "Catchment.dat");
+            var dtm = new GridData(Grid.BuildConstantGrid(0, 0, 0, 1, 1, 3, 2, (int)Grid.HeightComputation.CONSTANT, LayerManager.WGS84_Proj4String));
+            for (int i = 0; i < 2; i++)
+                for (int j = 0; j < 3; j++)
+                {
+                    dtm.Mapping[i, j] = i + j > 0;
+                    dtm.Values[i, j] = 20 - j;
+                }
+            dtm.SaveAs(terrain);
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var project = new Project { Name = "Catchment", RootDirectory = root, DTMFile = terrain, Model = SolutionHandler.GetNumericalModelFromDB("Mohid Land"),
+                    UseSpecificExecutable = true, Executable = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "MohidEngine.exe") };
+                SolutionHandler.CreateProjectDirectories(project);
+                SolutionHandler.InsertProjectIntoSolution(scope, SolutionHandler.CreateNewSolution(scope, "Catchment"), project);
+                SolutionHandler.CreateSimulation_v2(scope, project, null);
+            }
+            File.AppendAllText(Directory.GetFiles(Path.Combine(root, "data"), "RunOff_*.dat").Single(), "INITIAL_WATER_COLUMN : 0.4\r\n");
+            var layerManager = new LayerManager();
+            ModulePropertiesManager.Instance.DockPanel = new WeifenLuo.WinFormsUI.Docking.DockPanel();
+            using (var main = new GenericMainForm())
+            using (var explorer = new ExplorerWindow())
+            {
+                main.Show();
+                explorer.Show(main.dockPanelMain);
+                WorkSpaceManager.Instance.CreateNewWorkSpace("Flood", layerManager);
+                WorkSpaceManager.Instance.SetActiveSolution("Catchment");
+                var tree = Field<TreeView>(explorer, "treeView1");
+                tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes.OfType<SimulationTreeNode>().Single();
+                var worker = Field<System.ComponentModel.BackgroundWorker>(explorer, "backgroundWorker1");
+                explorer.ExecuteSimulation(null, false);
+                WaitFor(() => !worker.IsBusy);
+                new ProcessFloodRisk().InitializeTool(main, layerManager, new MapControl { LayerManager = layerManager }, explorer);
+                Application.DoEvents();
+                var tool = main.dockPanelMain.Contents.OfType<DlgProcessFloodRisk>().Single();
+                Field<TextBox>(tool, "kryptonTextBox4").Text = "2";
+                Field<TextBox>(tool, "kryptonTextBox5").Text = "0";
+
+                string error = null;
+                StudioUIFixture.Answer(() => StudioUIFixture.Click(tool, "Process"), box => { error = box.Text; box.Close(); });
+                Assert.Null(error);
+                WaitFor(() => Field<Label>(tool, "kryptonLabelStatus").Text == "Done");
+                WorkSpaceManager.Instance.CloseWorkSpaceWithoutSaving(layerManager);
+            }
+            var flooded = new VectorLayer("flood", new ShapeFile(Directory.GetFiles(root, "FloodAnalysis.shp", SearchOption.AllDirectories).Single()));
+            var ds = new FeatureDataSet();
+            flooded.ExecuteIntersectionQuery(flooded.Envelope, ds);
+            var rows = ds.Tables[0].Rows.Cast<System.Data.DataRow>().Select(r => string.Join(" ", new[] { "WaterCol", "WaterLev", "Velocity", "FloodRisk" }.Select(c => System.Convert.ToDouble(r[c])))).ToList();
+            Assert.Equal(new[] { "0.4 20.4 0 0", "0.4 19.4 0 0", "0.4 19.4 0 0", "0.4 18.4 0 0", "0.4 18.4 0 0" }, rows);
         }
 
         [Fact]
