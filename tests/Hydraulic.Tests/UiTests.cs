@@ -103,7 +103,12 @@ namespace Hydraulic.Tests
             actions.DoQueryLayerAction(actions.GetDataAction().Cast<PumpingStation>().Where(p => p.Name == "Tariff Station").ToList());
 
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
-                Assert.Equal("Tetra-hourly", new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope).PumpingStation.GetAll().Single(p => p.Name == "Tariff Station").EnergyTariff.Name);
+            {
+                var station = new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope).PumpingStation.GetAll().Single(p => p.Name == "Tariff Station");
+                Assert.Equal("Tetra-hourly", station.EnergyTariff.Name);
+                // A local connector the reference database doesn't hold stops a later synchronisation (first-commit rule).
+                scope.Delete(station);
+            }
         }
 
         [Fact]
@@ -190,6 +195,13 @@ namespace Hydraulic.Tests
                 var rows = grid.Rows.Cast<DataGridViewRow>().Select(r => string.Join(" / ", r.Cells.Cast<DataGridViewCell>().Select(c => c.FormattedValue))).ToList();
                 Assert.Equal(new[] { "Reach 1 / Stretch 1", "Reach 2 / Stretch 2" }, rows);
                 dialog.Close();
+            }
+            // A local channel the reference database doesn't hold stops a later synchronisation (first-commit rule).
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                foreach (var reach in channel.Reaches)
+                    scope.Delete(reach);
+                scope.Delete(channel);
             }
         }
 
