@@ -54,6 +54,17 @@ namespace TSWizards
             SideBar.Visible = SideBar.Image != null || SideBar.BackgroundImage != null;
         }
 
+        /// <summary>
+        /// Docks the side bar, then the description, first (at the step's left and top edges) whatever order the step's
+        /// designer left them in: Step3 brings its description to the front after its panels, so it was docked last, over
+        /// the top of the map's Fill panel (its "Map" header and half its toolbar).
+        /// </summary>
+        internal void DockEdgesFirst()
+        {
+            Controls.SetChildIndex(Description, Controls.Count - 1);
+            Controls.SetChildIndex(SideBar, Controls.Count - 1);
+        }
+
         protected internal virtual void OnShowStep(ShowStepEventArgs e)
         {
         }
@@ -159,6 +170,7 @@ namespace TSWizards
                 return;
             panelStep.Controls.Clear();
             step.Dock = DockStyle.Fill;
+            step.DockEdgesFirst();
             panelStep.Controls.Add(step);
             current = step;
             var exterior = step as BaseExteriorStep;
