@@ -45,6 +45,9 @@ namespace CalviNor.Generic.UI.Controls
             Controls.Add(labelHeader);
             Controls.Add(bar);
             StartPosition = FormStartPosition.CenterParent;
+            // Escape clicks Cancel; its handler, not the button, gives the result (a dialog may ask and stay open).
+            CancelButton = btnCancel;
+            btnCancel.DialogResult = DialogResult.None;
         }
 
         public string HeaderText

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using CalviNor.GIS.LayerManager;
 using CalviNor.HydraulicStructures.Domain;
@@ -104,6 +105,55 @@ namespace Hydraulic.Tests
 
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
                 Assert.Equal("Tetra-hourly", new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope).PumpingStation.GetAll().Single(p => p.Name == "Tariff Station").EnergyTariff.Name);
+        }
+
+        [Fact]
+        public void TextTypedIntoTheChannelsOutletLetsTheFocusGoAndKeepsTheOutlet()
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var head = ModelTests.Reservoir("Canal Head", 0);
+                var tail = ModelTests.Reservoir("Canal Tail", 0);
+                scope.Save(head);
+                scope.Save(tail);
+                scope.Save(new Channel { Name = "Typed Canal", InletContainer = head, OutletContainer = tail });
+            }
+            bool left = false;
+            string shown = null;
+            EventHandler edit = null;
+            edit = (s, e) =>
+            {
+                var details = Application.OpenForms.OfType<DlgChannelDetails>().FirstOrDefault();
+                if (details == null) return;
+                Application.Idle -= edit;
+                var outlet = Forms.Descendants(details).OfType<KryptonComboBox>().Single(c => c.Name == "kryptonComboBoxTo");
+                var name = Forms.Descendants(details).OfType<KryptonTextBox>().Single(t => t.Name == "kryptonTextBoxName");
+                outlet.Focus();
+                // A key typed into the combo's box (Mono clears the selection), giving a text that names no container.
+                var box = (TextBox)typeof(ComboBox).GetField("textbox_ctrl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(outlet);
+                typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyPressEventArgs('Z') });
+                box.AppendText("Z");
+                name.Focus();
+                left = name.Focused;
+                shown = outlet.Text;
+                Forms.ClickOk(details);
+                if (details.Visible) details.DialogResult = DialogResult.Cancel;
+            };
+            Application.Idle += edit;
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            using (var details = new DlgChannelDetails(scope, new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope).Channel.GetAll().Single(c => c.Name == "Typed Canal")))
+                details.ShowDialog();
+
+            Assert.True(left, "the Outlet combo held the focus");
+            Assert.Equal("Canal Tail", shown);
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var saved = new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope).Channel.GetAll().Single(c => c.Name == "Typed Canal");
+                Assert.Equal("Canal Tail", saved.OutletContainer.Name);
+                // A local channel the reference database lacks stops the synchronisation.
+                scope.Delete(saved);
+            }
         }
 
         [Fact]
