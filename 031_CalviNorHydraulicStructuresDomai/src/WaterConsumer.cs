@@ -147,6 +147,9 @@ namespace CalviNor.HydraulicStructures.Domain
         [Property]
         public virtual double TotalVolume { get; set; }
 
+        /// <summary>TotalVolume in cubic hectometres (the simulation wizard's reforce step shows both).</summary>
+        public virtual double TotalVolumeHm3 { get { return TotalVolume / 1000000; } set { TotalVolume = value * 1000000; } }
+
         public virtual double AccumulatedVolume { get; set; }
 
         public ReservoirReforce()
