@@ -101,15 +101,20 @@ namespace ComponentFactory.Krypton.Toolkit
             get { return base.SplitterDistance; }
             set
             {
-                designedDistance = value + SplitterWidth + Panel2MinSize > (Orientation == Orientation.Vertical ? Width : Height) ? value : -1;
+                designedDistance = HasRoomFor(value) ? -1 : value;
                 base.SplitterDistance = value;
             }
+        }
+
+        private bool HasRoomFor(int distance)
+        {
+            return distance + SplitterWidth + Panel2MinSize <= (Orientation == Orientation.Vertical ? Width : Height);
         }
 
         protected override void OnSizeChanged(EventArgs e)
         {
             base.OnSizeChanged(e);
-            if (designedDistance >= 0 && designedDistance + SplitterWidth + Panel2MinSize <= (Orientation == Orientation.Vertical ? Width : Height))
+            if (designedDistance >= 0 && HasRoomFor(designedDistance))
             {
                 base.SplitterDistance = designedDistance;
                 designedDistance = -1;
