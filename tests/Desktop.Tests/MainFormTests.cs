@@ -6,6 +6,7 @@ using PT.FrameworkIntegration.UI.Forms;
 using PT.FrameworkIntegration.UI.Interfaces;
 using Qios.DevSuite.Components.Ribbon;
 using Tests.Common;
+using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
 
 namespace Desktop.Tests
@@ -57,6 +58,24 @@ namespace Desktop.Tests
                 Assert.Same(grid, again);
                 Assert.Equal(new[] { grid, other }, ((QRibbonPage)grid.Parent).Items);
                 Assert.Single(form.qRibbonMain.Controls.Cast<QRibbonPage>(), p => p.Text == "MOHID Files");
+            }
+        }
+
+        [Fact]
+        public void ToolWindowTabsShareANarrowPaneSoEachShows()
+        {
+            using (var form = new GenericMainForm())
+            {
+                form.Show();
+                form.dockPanelMain.DockLeftPortion = 316;
+                foreach (string text in new[] { "Solution Explorer", "Grid Data Time Series Location", "Nested Grid" })
+                    new DockContent { Text = text }.Show(form.dockPanelMain, DockState.DockLeft);
+                System.Windows.Forms.Application.DoEvents();
+
+                var strip = form.dockPanelMain.Panes.Single().Controls.OfType<DockPaneStripBase>().Single();
+                var tabs = Enumerable.Range(0, 3).Select(i => strip.RectangleToClient(Rectangle.Round(strip.GetOutline(i).GetBounds()))).ToList();
+                Assert.All(tabs, tab => Assert.True(tab.Width > 0 && strip.ClientRectangle.Contains(tab), tab + " lies outside the strip " + strip.ClientRectangle));
+                Assert.True(tabs[0].Right <= tabs[1].Left && tabs[1].Right <= tabs[2].Left);
             }
         }
     }

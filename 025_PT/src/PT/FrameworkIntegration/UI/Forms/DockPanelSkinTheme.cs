@@ -110,12 +110,15 @@ namespace PT.FrameworkIntegration.UI.Forms
                 return path;
             }
 
+            /// <summary>A tab is as wide as its text; when the texts don't fit the strip (less a document's close button), the tabs share it.</summary>
             protected override Rectangle GetTabBounds(Tab tab)
             {
+                var widths = Tabs.Select(t => TextRenderer.MeasureText(t.Content.DockHandler.TabText ?? "", Font).Width + 12).ToArray();
+                int room = IsDocument ? Width - Height : Width, total = widths.Sum();
                 int x = 0;
                 for (int i = 0; i < Tabs.Count; i++)
                 {
-                    int width = TextRenderer.MeasureText(Tabs[i].Content.DockHandler.TabText ?? "", Font).Width + 12;
+                    int width = total > room ? widths[i] * room / total : widths[i];
                     if (Tabs[i] == tab) return new Rectangle(x, 0, width, Height);
                     x += width;
                 }
@@ -130,7 +133,7 @@ namespace PT.FrameworkIntegration.UI.Forms
                     var bounds = GetTabBounds(Tabs[i]);
                     if (Tabs[i].Content == DockPane.ActiveContent) e.Graphics.FillRectangle(SystemBrushes.Window, bounds);
                     e.Graphics.DrawRectangle(SystemPens.ControlDark, bounds.X, bounds.Y, bounds.Width - 1, bounds.Height - 1);
-                    TextRenderer.DrawText(e.Graphics, Tabs[i].Content.DockHandler.TabText, Font, bounds, SystemColors.ControlText, TextFormatFlags.VerticalCenter | TextFormatFlags.HorizontalCenter);
+                    TextRenderer.DrawText(e.Graphics, Tabs[i].Content.DockHandler.TabText, Font, bounds, SystemColors.ControlText, TextFormatFlags.VerticalCenter | TextFormatFlags.HorizontalCenter | TextFormatFlags.EndEllipsis);
                 }
                 if (IsDocument && CanClose(DockPane))
                     TextRenderer.DrawText(e.Graphics, "X", Font, CloseBounds, SystemColors.ControlText, TextFormatFlags.VerticalCenter | TextFormatFlags.HorizontalCenter);
