@@ -1,16 +1,20 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using CalviNor.GIS.LayerManager;
 using CalviNor.GIS.UI;
+using CalviNor.HydraulicStructures.Domain;
+using CalviNor.HydraulicStructures.UI;
 using CalviNor.Shared.Business;
 using CalviNor.Shared.Domain;
 using GeoAPI.Geometries;
 using MOHID.Studio.Business.Views;
 using MOHID.Studio.UI.Tools;
+using PT.FrameworkIntegration.DAL;
 using PT.FrameworkIntegration.UI.Forms;
 using SharpMap.Data.Providers;
 using SharpMap.Forms;
@@ -142,6 +146,40 @@ namespace StudioUI.Tests
                     dlg.Close();
                 });
                 Assert.Equal(new object[] { 11.0, 2, 2 }, row.Select(v => (object)System.Convert.ToDouble(v)).Take(1).Concat(row.Skip(1).Select(v => (object)System.Convert.ToInt32(v))));
+            }
+        }
+
+        [Fact]
+        public void PumpingStations_DrawsTheStationsSymbolWhereAClickOpensItsDetails()
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                scope.Save(new PumpingStation("Lift North") { ConnectorType = WaterObjectConnector.ConnectorTypes.PumpingStation, Geometry = new NetTopologySuite.Geometries.Point(-7.8, 38.25) });
+                scope.Save(new PumpingStation("Lift South") { ConnectorType = WaterObjectConnector.ConnectorTypes.PumpingStation, Geometry = new NetTopologySuite.Geometries.Point(-7.6, 38.1) });
+            }
+            var layerManager = new LayerManager();
+            using (var map = new MapControl { LayerManager = layerManager, Size = new Size(400, 300) })
+            {
+                new HydraulicLayerTools().PumpingStations.InitializeTool(null, layerManager, map, null);
+                map.mapBox.Map.ZoomToBox(new Envelope(-8, -7.4, 38, 38.4));
+
+                var south = map.mapBox.Map.WorldToImage(new Coordinate(-7.6, 38.1));
+                using (var image = new Bitmap(map.mapBox.Map.Size.Width, map.mapBox.Map.Size.Height))
+                {
+                    using (var g = Graphics.FromImage(image))
+                    {
+                        g.Clear(Color.White);
+                        map.mapBox.Map.Render(g);
+                    }
+                    Assert.NotEqual(Color.White.ToArgb(), image.GetPixel((int)south.X, (int)south.Y).ToArgb());
+                }
+                string title = null;
+                StudioUIFixture.Answer(() => ClickAt(map, -7.6, 38.1), details =>
+                {
+                    title = details.Text;
+                    details.Close();
+                });
+                Assert.Contains("Lift South", title);
             }
         }
 
