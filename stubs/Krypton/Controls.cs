@@ -129,16 +129,27 @@ namespace ComponentFactory.Krypton.Toolkit
     /// <summary>A text box whose bindings are checked once it is shown: while a form is being built its binding sources are still initialising.</summary>
     public class KryptonTextBox : TextBox
     {
+        private bool contextReached;
+
         public override BindingContext BindingContext
         {
             get { return IsHandleCreated ? base.BindingContext : null; }
             set { base.BindingContext = value; }
         }
 
+        protected override void OnParentBindingContextChanged(EventArgs e)
+        {
+            contextReached = true;
+            base.OnParentBindingContextChanged(e);
+        }
+
+        /// <summary>Checks the bindings again only where the parent's context already reached the box: before that, Mono's getter
+        /// would store the context in the parents without telling their other children, so the step's own pass stopped there
+        /// and a combo or date picker beside the box never bound (Step501's water source listed nothing, its dates stayed at now).</summary>
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
-            OnBindingContextChanged(EventArgs.Empty);
+            if (contextReached) OnBindingContextChanged(EventArgs.Empty);
         }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -7,8 +8,12 @@ using CalviNor.GIS.LayerManager;
 using CalviNor.HydraulicStructures.Domain;
 using CalviNor.HydraulicStructures.UI;
 using CalviNor.LogicalTests.Domain;
+using CalviNor.Models.HydraulicStructures.NumericalModel;
 using CalviNor.HydraulicStructures.UI.ProjectWizzard;
 using ComponentFactory.Krypton.Toolkit;
+using MOHID.Studio.Business;
+using MOHID.Studio.Domain;
+using MOHID.UI.Studio;
 using PT.FrameworkIntegration.DAL;
 using Tests.Common;
 using TSWizards;
@@ -304,6 +309,76 @@ namespace Hydraulic.Tests
                 Assert.Equal(12, reservoirs.Single().NaturalInflowSeries.Values.Count);
                 Assert.Equal(11, Forms.Descendants(wizard.Current).OfType<TreeView>().Single(t => t.Name == "kryptonTreeView1").Nodes.Count);
                 wizard.Close();
+            }
+        }
+
+        [Fact]
+        public void AReforceGivenTheSecondSourceReservoirInItsComboIsWrittenWithThatSource()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "HydraulicReforce_" + Guid.NewGuid().ToString("N")), directory = Environment.CurrentDirectory;
+            if (SolutionHandler.GetModelByName("Hydraulic Structures") == null)
+                SolutionHandler.InstalledModels.Add(new HydraulicStructuresModel());
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                foreach (var name in new[] { "Reforce Source A", "Reforce Source B" })
+                {
+                    var reservoir = ModelTests.Reservoir(name, 0);
+                    reservoir.CalculateLevel = false;
+                    reservoir.IsExternalReforce = true;
+                    reservoir.Geometry = new NetTopologySuite.Geometries.Point(-8, 38);
+                    scope.Save(reservoir);
+                }
+                scope.Save(new CalviNor.Shared.Domain.SimulationScenario("Reforce Weather", "", CalviNor.Shared.Domain.SimulationScenario.SimulationScenarioTypes.WeatherConditions));
+                var project = new Project { Name = "Reforce", RootDirectory = folder, Model = SolutionHandler.GetNumericalModelFromDB("Hydraulic Structures") };
+                SolutionHandler.CreateProjectDirectories(project);
+                SolutionHandler.InsertProjectIntoSolution(scope, SolutionHandler.CreateNewSolution(scope, "Reforce"), project);
+                scope.Flush();
+                WorkSpaceManager.Instance.CurrentProjectId = project.ID;
+            }
+            try
+            {
+                using (var wizard = new TestWizard())
+                {
+                    wizard.Show();
+                    Application.DoEvents();
+                    while (!(wizard.Current is Step501))
+                    {
+                        if (wizard.Current is Step3)
+                            foreach (var node in Forms.Descendants(wizard.Current).OfType<TreeView>().First().Nodes.Cast<TreeNode>().Where(n => n.Text.StartsWith("Reforce Source")))
+                                node.Checked = true;
+                        wizard.Next();
+                    }
+                    var step = wizard.Current;
+                    var tree = Forms.Descendants(step).OfType<TreeView>().Single(t => t.Name == "kryptonTreeView1");
+                    // The list's header buttons are Remove and Add.
+                    tree.Parent.Parent.Controls.OfType<ToolStrip>().SelectMany(h => h.Items.OfType<ToolStripButton>()).Last().PerformClick();
+                    tree.SelectedNode = tree.Nodes[0];
+                    var reforce = (ReservoirReforce)tree.Nodes[0].Tag;
+                    var source = Forms.Descendants(step).OfType<KryptonComboBox>().Single(c => c.Name == "kryptonComboBoxWaterSource");
+                    Assert.Equal(new[] { "Reforce Source A", "Reforce Source B" }, source.Items.Cast<WaterContainer>().Select(c => c.Name));
+                    Assert.Equal(reforce.StartDate, Forms.Descendants(step).OfType<DateTimePicker>().Single(d => d.Name == "kryptonDateTimePickerStart").Value);
+                    Assert.Equal(reforce.EndDate, Forms.Descendants(step).OfType<DateTimePicker>().Single(d => d.Name == "kryptonDateTimePickerEnd").Value);
+
+                    // What the combo does when the second item is picked in its list.
+                    source.SelectedIndex = 1;
+                    typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(source, new object[] { EventArgs.Empty });
+                    // Step501 lets no reforce without a volume on.
+                    reforce.TotalVolume = 1000;
+                    while (!(wizard.Current is Step8))
+                        wizard.Next();
+                    wizard.Next();
+                    for (var end = DateTime.Now.AddMinutes(2); wizard.Visible && DateTime.Now < end; )
+                        Application.DoEvents();
+                    Assert.Equal(DialogResult.OK, wizard.DialogResult);
+                }
+                string consumers = Directory.GetFiles(folder, "*.dat", SearchOption.AllDirectories).Select(File.ReadAllText).Single(t => t.Contains("SOURCE_NAME"));
+                Assert.Matches(@"SOURCE_NAME\s*:\s*Reforce Source B", consumers);
+            }
+            finally
+            {
+                // The wizard's finish works in the project's data folder.
+                Environment.CurrentDirectory = directory;
+                Directory.Delete(folder, true);
             }
         }
     }
