@@ -137,6 +137,17 @@ namespace ComponentFactory.Krypton.Toolkit
             Items.Add(Description);
         }
 
+        /// <summary>
+        /// No item leaves the bar for an overflow menu (it has none): Mono moved the items that didn't fit a still narrow
+        /// header into the overflow drop-down, whose layout then put them back at its own left-hand places once the header
+        /// was wide, after the bar had laid them out at its right; Step3's header buttons were drawn over its heading.
+        /// </summary>
+        protected override void OnItemAdded(ToolStripItemEventArgs e)
+        {
+            e.Item.Overflow = ToolStripItemOverflow.Never;
+            base.OnItemAdded(e);
+        }
+
         internal void SetStyle(HeaderStyle style)
         {
             Heading.Font = new Font(Font, style == HeaderStyle.Primary || style == HeaderStyle.Form ? FontStyle.Bold : FontStyle.Regular);

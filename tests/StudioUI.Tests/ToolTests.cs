@@ -4,8 +4,10 @@ using System.Reflection;
 using System.Windows.Forms;
 using CalviNor.GIS.LayerManager;
 using CalviNor.GIS.UI;
+using CalviNor.HydraulicStructures.Domain;
 using CalviNor.Shared.Domain;
 using MOHID.Studio.UI.Tools;
+using PT.FrameworkIntegration.DAL;
 using PT.FrameworkIntegration.UI.Forms;
 using SharpMap.Data.Providers;
 using SharpMap.Layers;
@@ -96,6 +98,45 @@ namespace StudioUI.Tests
                 new[] { new MOHID.Studio.Domain.ShapeFileMapping("forest", 5) }, 1, new System.ComponentModel.BackgroundWorker { WorkerReportsProgress = true });
 
             Assert.Equal(new double[] { 5, 5, 1, depths.FillValue }, new[] { 0, 1, 2, 3 }.Select(j => result.Mapping[0, j] ? result.Values[0, j] : depths.FillValue));
+        }
+
+        private class Wizard : CalviNor.HydraulicStructures.UI.ProjectWizzard.DlgCreateProjectWizzard
+        {
+            public Control Step { get { return panelStep.Controls[0]; } }
+            public void Next() { next.PerformClick(); Application.DoEvents(); }
+        }
+
+        [Fact]
+        public void SimulationWizard_Step3HeaderButtonsAtTheHeadersRightTickAndClearEveryReservoirAndChannel()
+        {
+            var upper = new ValleyDamedReservoir { Name = "Upper" };
+            var lower = new ValleyDamedReservoir { Name = "Lower" };
+            var canal = new Channel { Name = "Canal", InletContainer = upper, OutletContainer = lower };
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                foreach (var item in new object[] { upper, lower, canal })
+                    scope.Save(item);
+            using (var wizard = new Wizard())
+            {
+                wizard.Show();
+                Application.DoEvents();
+                wizard.Next();
+                wizard.Next();
+                var header = Forms.Descendants(wizard.Step).OfType<ToolStrip>().Single(s => s.Items[0].Text == "Reservoirs and Channels");
+                var tree = Forms.Descendants(wizard.Step).OfType<TreeView>().Single();
+                ToolStripItem uncheck = header.GetItemAt(header.Width - 12, header.Height / 2), checkAll = header.GetItemAt(header.Width - 35, header.Height / 2);
+                Assert.All(new[] { uncheck, checkAll }, b => Assert.IsType<ToolStripButton>(b));
+
+                checkAll.PerformClick();
+                Assert.All(tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>().Concat(new[] { n })), n => Assert.True(n.Checked));
+                Assert.Equal(new[] { "Canal", "Canal" }, tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Select(n => n.Text));
+                uncheck.PerformClick();
+                Assert.DoesNotContain(tree.Nodes.Cast<TreeNode>(), n => n.Checked);
+                wizard.Close();
+            }
+            // The other tests of the database list its reservoirs.
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                foreach (var item in new object[] { canal, upper, lower })
+                    scope.Delete(item);
         }
     }
 }
