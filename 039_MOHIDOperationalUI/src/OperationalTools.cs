@@ -1,4 +1,6 @@
 using System.ComponentModel.Composition;
+using System.Windows.Forms;
+using CalviNor.Generic.UI.Controls;
 using MOHID.Operational.DAL;
 using MOHID.Operational.Domain;
 using MOHID.Operational.UI.Properties;
@@ -8,7 +10,7 @@ namespace MOHID.Operational.UI
 {
     /// <summary>
     /// The studio tools of the operational models (page "Data Base", panel "Operational Models"): each adds a
-    /// model domain or a folder import that the server's operational plug-in runs.
+    /// model domain or a folder import that the server's operational plug-in runs, or lists the stored domains.
     /// </summary>
     [Export(typeof(IPlugInTool))]
     public class ModelDomainLocalAddTool : DialogPlugInTool
@@ -24,6 +26,16 @@ namespace MOHID.Operational.UI
         public ModelDomainRemoteAddTool()
             : base("Data Base", "Operational Models", "Add Remote Domain", "Adds a model domain whose results are fetched from an FTP site.", Resources.Add,
                 scope => new DlgModelDomainRemoteAddOrEdit(scope, new ModelDomain { FTPConnectionInfo = new FTPConnectionInfo() })) { }
+    }
+
+    /// <summary>The stored model domains: Edit opens a local domain's dialog in its editing mode, or a remote domain's dialog.</summary>
+    [Export(typeof(IPlugInTool))]
+    public class ModelDomainsTool : DialogPlugInTool
+    {
+        public ModelDomainsTool()
+            : base("Data Base", "Operational Models", "Model Domains", "Lists the model domains; Edit opens a domain.", Resources.Edit,
+                scope => new DlgObjectList<ModelDomain>(scope, new OperationalDAL(scope).ModelDomain.GetAll(),
+                    domain => domain.IsLocalDomain ? new DlgModelDomainLocalAddOrEdit(scope, domain) { EditingExistingModelDomain = true } : (Form)new DlgModelDomainRemoteAddOrEdit(scope, domain))) { }
     }
 
     [Export(typeof(IPlugInTool))]

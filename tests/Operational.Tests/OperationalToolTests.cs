@@ -55,13 +55,13 @@ namespace Operational.Tests
             }
         }
 
-        [Fact]
-        public void ALocalMohidDomainIsSavedWithItsProjectsFolderAndGridAndWhatWasTyped()
+        /// <summary>A Mohid Water project with its DTM and the cold and hot start template simulations, as README's step 1 makes it.</summary>
+        static Project SaveTemplateProject(string name)
         {
             if (SolutionHandler.InstalledModelsCount == 0)
                 SolutionHandler.LoadInstalledModels(null, new List<string>());
-            string root = DatabaseFixture.Temp(), storage = DatabaseFixture.Temp();
-            var project = new Project(SolutionHandler.GetNumericalModelFromDB("Mohid Water")) { Name = "tool project", RootDirectory = root, DTMFile = Path.Combine(root, "grid.dat") };
+            string root = DatabaseFixture.Temp();
+            var project = new Project(SolutionHandler.GetNumericalModelFromDB("Mohid Water")) { Name = name, RootDirectory = root, DTMFile = Path.Combine(root, "grid.dat") };
             File.WriteAllText(project.DTMFile, "");
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
             {
@@ -71,6 +71,14 @@ namespace Operational.Tests
                 foreach (Simulation template in project.Simulations)
                     template.IsTemplateSimulation = true;
             }
+            return project;
+        }
+
+        [Fact]
+        public void ALocalMohidDomainIsSavedWithItsProjectsFolderAndGridAndWhatWasTyped()
+        {
+            string storage = DatabaseFixture.Temp();
+            Project project = SaveTemplateProject("tool project");
             using (var host = new ToolHost())
             {
                 host.LoadTools();
@@ -89,6 +97,44 @@ namespace Operational.Tests
             {
                 ModelDomain saved = new OperationalDAL(scope).ModelDomain.GetLocal().Single(d => d.Name == "tool mohid domain");
                 Assert.Equal((project.ID, project.ExeDirectory, project.DTMFile, storage, "0 0 2 * * ?"), (saved.LocalProjectID, saved.WorkingDirectory, saved.GridFile, saved.StorageDirectory, saved.CronExpression));
+            }
+        }
+
+        [Fact]
+        public void AStoredLocalDomainIsEditedThroughTheListAndKeepsItsGridAndFolder()
+        {
+            // Another project comes first in the dialog's list: the domain's own is the one preselected for editing.
+            SaveTemplateProject("a listed project");
+            Project project = SaveTemplateProject("listed project");
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                scope.Save(new ModelDomain { Name = "listed domain", IsLocalDomain = true, ModelType = ModelDomain.ModelTypes.MohidWater, LocalProjectID = project.ID,
+                    WorkingDirectory = project.ExeDirectory, GridFile = project.DTMFile, EnableScheduling = true, CronExpression = "0 0 2 * * ?" });
+            using (var host = new ToolHost())
+            using (var edit = new Timer { Interval = 200 })
+            {
+                host.LoadTools();
+                Form list = Forms.Open(host.Tools.OfType<ModelDomainsTool>().Single(), host);
+                var grid = Forms.Descendants(list).OfType<DataGridView>().Single();
+                grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => ((ModelDomain)r.DataBoundItem).Name == "listed domain").Cells[0];
+                // The domain's dialog opens modal on Edit: once it is shown it gets the new cron expression and OK.
+                edit.Tick += (s, e) =>
+                {
+                    var dialog = Application.OpenForms.OfType<DlgModelDomainLocalAddOrEdit>().FirstOrDefault(f => f.Modal);
+                    if (dialog == null) return;
+                    edit.Stop();
+                    Type(dialog, "cronExpressionTextBox", "0 0/2 * * * ?");
+                    Forms.ClickOk(dialog);
+                    if (dialog.Visible) dialog.Close();
+                };
+                edit.Start();
+                Forms.Descendants(list).OfType<Button>().Single(b => b.Text == "Edit").PerformClick();
+                list.Close();
+            }
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+            {
+                ModelDomain saved = new OperationalDAL(scope).ModelDomain.GetByName("listed domain");
+                Assert.Equal((project.ID, project.ExeDirectory, project.DTMFile, "0 0/2 * * * ?"), (saved.LocalProjectID, saved.WorkingDirectory, saved.GridFile, saved.CronExpression));
             }
         }
 
