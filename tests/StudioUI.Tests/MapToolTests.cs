@@ -125,6 +125,26 @@ namespace StudioUI.Tests
         }
 
         [Fact]
+        public void EditGridData_PicksCellsAgainWhenChosenAfterGridLocationAndThePanTool()
+        {
+            using (var main = new GenericMainForm())
+            {
+                main.Show();
+                var layerManager = new LayerManager();
+                var map = new MapControl { LayerManager = layerManager };
+                layerManager.AddLayer(LayerFactory.GridDataLayer(GridDataFile("Shoals", 0, 0, 4, 3)));
+                var tool = OpenTool<DlgEditGridData>(new EditGridDataTool(), main, layerManager, map);
+                var location = OpenTool<DlgConstructGridDataTimeSeriesLocation>(new ConstructGridDataTimeSeriesLocation(), main, layerManager, map);
+                Toggle(Field<CheckBox>(location, "kryptonCheckButtonSelectOnMap"));
+                map.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().Single(b => b.Text == "Pan").PerformClick();
+
+                tool.Activate();
+                ClickAt(map, 2.5, 1.5);
+                Assert.Equal("12", Field<TextBox>(tool, "valueTextBox").Text);
+            }
+        }
+
+        [Fact]
         public void Map_ZoomsToAllItsLayersAndIdentifiesTheCellUnderAClick()
         {
             var layerManager = new LayerManager();

@@ -27,7 +27,9 @@ namespace MOHID.Studio.UI.Tools
             inputs.Controls.Add(set);
             AddProcessButton("Save", () => { if (gridData != null) SaveAndShow(gridData); });
             gridDataComboBox.SelectedIndexChanged += (s, e) => gridData = GridDataLayer == null ? null : new GridData(((FastGridDataLayer)GridDataLayer.Layer).GridData.FileName);
-            Load += (s, e) => MapBox.ActiveTool = MapBox.Tools.ShowCoordinates;
+            // The pick tool is set again whenever the window is chosen (its tab or a click into it): others change it.
+            VisibleChanged += (s, e) => { if (Visible) MapBox.ActiveTool = MapBox.Tools.ShowCoordinates; };
+            Enter += (s, e) => MapBox.ActiveTool = MapBox.Tools.ShowCoordinates;
         }
 
         protected override void MapBox_GeometryDefined(IGeometry geometry)
