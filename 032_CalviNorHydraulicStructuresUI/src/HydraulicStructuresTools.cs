@@ -9,6 +9,9 @@ using CalviNor.HydraulicStructures.DAL;
 using CalviNor.GIS.UI;
 using CalviNor.HydraulicStructures.UI.ProjectWizzard;
 using CalviNor.HydraulicStructures.UI.Properties;
+using MOHID.Studio.DAL;
+using MOHID.Studio.Domain;
+using MOHID.UI.Studio;
 using PT.FrameworkIntegration.DAL;
 using PT.FrameworkIntegration.UI.Forms;
 using PT.FrameworkIntegration.UI.Interfaces;
@@ -136,6 +139,21 @@ namespace CalviNor.HydraulicStructures.UI
     public class CreateSimulationTool : HydraulicStructuresTool
     {
         public CreateSimulationTool() : base("Create Simulation", "Creates a simulation of the hydraulic network in the current project.", Resources.Workflow, () => new DlgCreateProjectWizzard()) { }
+
+        /// <summary>The wizard's finish creates the simulation in the current project (Step8), so it opens only for a Hydraulic Structures domain.</summary>
+        public override void InitializeTool(GenericMainForm mainWindow, object layerManager, object mapControl, object explorerWindow)
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+            {
+                Project project = new StudioDAL(scope).Project.GetByID(WorkSpaceManager.Instance.CurrentProjectId);
+                if (project == null || project.NumericalModelName != "Hydraulic Structures")
+                {
+                    MessageBox.Show("Select a Hydraulic Structures domain in the Solution Explorer.", ToolName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+            }
+            base.InitializeTool(mainWindow, layerManager, mapControl, explorerWindow);
+        }
     }
 
     [Export(typeof(IPlugInTool))]

@@ -58,6 +58,24 @@ namespace Hydraulic.Tests
         }
 
         [Fact]
+        public void CreateSimulationWithNoHydraulicDomainCurrentSaysWhatItNeedsAndOpensNoWizard()
+        {
+            // The solution node selected: no domain is current.
+            WorkSpaceManager.Instance.CurrentProjectId = -1;
+            using (var form = new ToolHost())
+            {
+                form.LoadTools();
+                var said = new List<string>();
+                EventHandler answer = (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.GetType().DeclaringType == typeof(MessageBox)).ToList().ForEach(f => { said.Add(f.Text); f.Close(); });
+                Application.Idle += answer;
+                form.Tools.OfType<CreateSimulationTool>().Single().InitializeTool(form, new LayerManager(), null, null);
+                Application.Idle -= answer;
+                Assert.Empty(Application.OpenForms.OfType<DlgCreateProjectWizzard>());
+                Assert.Equal(new[] { "Create Simulation" }, said);
+            }
+        }
+
+        [Fact]
         public void AStructureQueriedOnItsMapLayerIsEditedInItsDetailsAndSaved()
         {
             var reservoir = ModelTests.Reservoir("Queried Dam", 0);
