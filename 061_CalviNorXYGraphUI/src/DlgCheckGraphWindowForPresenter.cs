@@ -47,13 +47,13 @@ namespace CalviNor.XYGraph.UI
                 PresenterContent content;
                 if (dynamic)
                 {
-                    content = new RealTimeMiniGraphContent(graph);
+                    content = new RealTimeMiniGraphContent(graph.Chart);
                     DateTimeManager.Instance.DisplayTimeChanged += (s, a) => content.Invalidate();
                 }
                 else
                 {
                     var image = new Bitmap(graph.Width, graph.Height);
-                    graph.DrawToBitmap(image, new Rectangle(Point.Empty, graph.Size));
+                    graph.Chart.DrawToBitmap(image, new Rectangle(Point.Empty, graph.Size));
                     content = new PresenterContent { BackgroundImage = image, BackgroundImageLayout = ImageLayout.Zoom };
                 }
                 content.Name = Text;

@@ -3,7 +3,7 @@ using WeifenLuo.WinFormsUI.Docking;
 
 namespace CalviNor.Utils.Presenter.UI
 {
-    /// <summary>A dockable presenter window: its root container fills it; ContentScaleFactor is the scale of the content placed in it.</summary>
+    /// <summary>A dockable presenter window: its root container fills it and holds one user area, where content is placed; ContentScaleFactor is the scale of the content placed in it.</summary>
     public class PresenterLayoutWindow : DockContent
     {
         public PresenterLayoutWindow()
@@ -11,6 +11,9 @@ namespace CalviNor.Utils.Presenter.UI
             Text = "Presenter";
             RootContainer = new ContentContainer { Dock = DockStyle.Fill };
             Controls.Add(RootContainer);
+            var area = new ContentContainer { Dock = DockStyle.Fill, UserContainer = true };
+            RootContainer.ChildContainer.Add(area);
+            RootContainer.Controls.Add(area);
         }
 
         public ContentContainer RootContainer { get; }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -13,6 +14,8 @@ using CalviNor.LogicalTests.Domain;
 using CalviNor.LogicalTests.UI;
 using CalviNor.RiskManagement.Domain;
 using CalviNor.RiskManagement.UI;
+using CalviNor.Utils.Presenter;
+using CalviNor.Utils.Presenter.UI;
 using CalviNor.XYGraph.UI;
 using PT.FrameworkIntegration.DAL;
 using PT.FrameworkIntegration.UI.Forms;
@@ -161,6 +164,32 @@ namespace StudioUI.Tests
                 Assert.Equal(new DateTime(2026, 12, 12), DateTime.FromOADate(window.Series[0].Points.Last().XValue));
                 var split = Field<ComponentFactory.Krypton.Toolkit.KryptonSplitContainer>(window, "kryptonSplitContainer1");
                 Assert.True(split.Panel2.Width > split.Panel1.Width, "the chart gets the wider side of the window");
+            }
+        }
+
+        [Fact]
+        public void GraphExport_PlacesTheGraphsImageInThePresentersArea()
+        {
+            string file = Path.Combine(fixture.Folder, "Cascais_Tide.srh");
+            File.WriteAllLines(file, new[] { "SERIE_INITIAL_DATA : 2026 12 10 0 0 0", "TIME_UNITS : HOURS", "Hours water_level temperature", "<BeginTimeSerie>", "0 2 14", "1 3 15", "<EndTimeSerie>" });
+            using (var main = new GenericMainForm())
+            {
+                main.Show();
+                new XYGraphModuleStudio(main.dockPanelMain).NewWindowFromFile(file);
+                var window = main.dockPanelMain.Contents.OfType<GraphWindow>().Single();
+                Application.DoEvents();
+                var export = typeof(GraphWindow).GetMethod("buttonSpecHeaderGroupExport_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+
+                StudioUIFixture.Answer(() => export.Invoke(window, new object[] { window, EventArgs.Empty }), dialog =>
+                {
+                    var areas = Forms.Descendants(dialog).OfType<CheckedListBox>().Single();
+                    for (int i = 0; i < areas.Items.Count; i++) areas.SetItemChecked(i, true);
+                    StudioUIFixture.Click(dialog, "OK");
+                });
+
+                var presenter = main.dockPanelMain.Contents.OfType<PresenterLayoutWindow>().Single();
+                var image = (Bitmap)Assert.IsType<PresenterContent>(presenter.RootContainer.ChildContainer.Single().Controls.Cast<Control>().Single()).BackgroundImage;
+                Assert.Contains(Color.SteelBlue.ToArgb(), Enumerable.Range(0, image.Height).Select(y => image.GetPixel(image.Width / 2, y).ToArgb()));
             }
         }
 
