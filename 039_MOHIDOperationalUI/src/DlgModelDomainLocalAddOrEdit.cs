@@ -292,10 +292,8 @@ namespace MOHID.Operational.UI
                 _domainObjectOV.BusinessObject.FatherDomain = null;
             }
             // Must run after FatherDomain is set, because resolving a relative DTM path depends on
-            // whether the domain has a parent. A refused project sets DialogResult None: nothing is saved.
-            DialogResult = DialogResult.OK;
-            CheckAndAssociateUserOptions();
-            if (DialogResult == DialogResult.None)
+            // whether the domain has a parent. A refused project saves nothing and keeps the dialog open.
+            if (!CheckAndAssociateUserOptions())
                 return;
             string result = _domainObjectOV.ValidateAndSaveObject();
 
@@ -315,9 +313,9 @@ namespace MOHID.Operational.UI
         /// <summary>
         /// For MohidLand and MohidWater domains, this checks the chosen project and copies its grid
         /// file, ID and exe directory onto the domain. Each failed check shows a message, sets
-        /// DialogResult to None and returns without changing the domain.
+        /// DialogResult to None and returns false without changing the domain.
         /// </summary>
-        private void CheckAndAssociateUserOptions()
+        private bool CheckAndAssociateUserOptions()
         {
             if (modelDomain_ModelTypesBindingSource.Current != null)            
             {
@@ -352,7 +350,7 @@ namespace MOHID.Operational.UI
                         {
                             MessageBox.Show("MOHID project needs to have exactly 2 template simulations (father - cold start and son - hot start)", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             DialogResult = DialogResult.None;
-                            return;
+                            return false;
                         }
 
                         string dtmFile = "";
@@ -366,7 +364,7 @@ namespace MOHID.Operational.UI
                             {
                                 MessageBox.Show("MOHID project needs to have the 2 template simulations with same specific DTM. Correct it before continuing.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 DialogResult = DialogResult.None;
-                                return;
+                                return false;
                             }
                             else
                             {
@@ -404,7 +402,7 @@ namespace MOHID.Operational.UI
                                 MessageBoxButtons.OK,
                                 MessageBoxIcon.Error);
                             DialogResult = DialogResult.None;
-                            return;
+                            return false;
                         }
 
                         // An existing domain cannot change its grid. Choosing a project whose
@@ -421,7 +419,7 @@ namespace MOHID.Operational.UI
                                     MessageBoxButtons.OK,
                                     MessageBoxIcon.Error);
                                 DialogResult = DialogResult.None;
-                                return;
+                                return false;
 
                             }
                         }
@@ -441,6 +439,7 @@ namespace MOHID.Operational.UI
                     }
                 }
             }
+            return true;
         }
 
         /// <summary>

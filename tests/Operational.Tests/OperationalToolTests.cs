@@ -139,6 +139,51 @@ namespace Operational.Tests
         }
 
         [Fact]
+        public void AnEditThroughTheListWithNoNameKeepsTheDialogOpenWithWhatWasTyped()
+        {
+            Project project = SaveTemplateProject("unnamed edit project");
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                scope.Save(new ModelDomain { Name = "unnamed edit domain", IsLocalDomain = true, ModelType = ModelDomain.ModelTypes.MohidWater, LocalProjectID = project.ID,
+                    WorkingDirectory = project.ExeDirectory, GridFile = project.DTMFile, EnableScheduling = true, CronExpression = "0 0 2 * * ?" });
+            (string, string) kept = (null, null);
+            using (var host = new ToolHost())
+            using (var edit = new Timer { Interval = 200 })
+            using (var closeMessage = new Timer { Interval = 200 })
+            {
+                host.LoadTools();
+                Form list = Forms.Open(host.Tools.OfType<ModelDomainsTool>().Single(), host);
+                var grid = Forms.Descendants(list).OfType<DataGridView>().Single();
+                grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => ((ModelDomain)r.DataBoundItem).Name == "unnamed edit domain").Cells[0];
+                // The refusal's message is closed as the user closes it.
+                closeMessage.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Text == "Invalid Model Domain").ToList().ForEach(f => f.Close());
+                closeMessage.Start();
+                // First tick: the name is emptied, the cron changed and OK clicked; the next reads the dialog that stayed open and cancels it.
+                bool clicked = false;
+                edit.Tick += (s, e) =>
+                {
+                    var dialog = Application.OpenForms.OfType<DlgModelDomainLocalAddOrEdit>().FirstOrDefault(f => f.Modal);
+                    if (dialog == null) return;
+                    if (!clicked)
+                    {
+                        clicked = true;
+                        Type(dialog, "modelDomainNameTextBox", "");
+                        Type(dialog, "cronExpressionTextBox", "0 0/2 * * * ?");
+                        Forms.ClickOk(dialog);
+                        return;
+                    }
+                    edit.Stop();
+                    kept = (dialog.Controls.Find("modelDomainNameTextBox", true).Single().Text, dialog.Controls.Find("cronExpressionTextBox", true).Single().Text);
+                    dialog.Close();
+                };
+                edit.Start();
+                Forms.Descendants(list).OfType<Button>().Single(b => b.Text == "Edit").PerformClick();
+                list.Close();
+            }
+
+            Assert.Equal(("", "0 0/2 * * * ?"), kept);
+        }
+
+        [Fact]
         public void ALocalMohidDomainWhoseProjectHasNoTemplateSimulationsIsNotSaved()
         {
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
