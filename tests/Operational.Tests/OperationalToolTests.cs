@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using MOHID.Operational.DAL;
 using MOHID.Operational.Domain;
@@ -53,6 +54,28 @@ namespace Operational.Tests
                 ImportFileFromDrive watched = dal.ImportFileFromLocalDrive.GetAllTimeSeries().Single(f => f.Directory == "/tool/ts");
                 Assert.Equal(("*.srh", true), (watched.FileFilter, watched.DeleteFileAfterImport));
             }
+        }
+
+        [Fact]
+        public void TextTypedIntoTheRemoteDomainsFtpTypeLetsOkSaveTheDomain()
+        {
+            using (var host = new ToolHost())
+            {
+                host.LoadTools();
+                Form domain = Forms.Open(host.Tools.OfType<ModelDomainRemoteAddTool>().Single(), host);
+                Type(domain, "modelDomainNameTextBox", "typed remote domain");
+                Control combo = domain.Controls.Find("fTPConnectionInfo_FTPConnectionTypesKryptonComboBox", true).Single();
+                combo.Focus();
+                // A key typed into the combo's box (Mono clears the selection), giving a text that names no connection type.
+                var box = (TextBox)typeof(ComboBox).GetField("textbox_ctrl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(combo);
+                typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyPressEventArgs('Z') });
+                box.AppendText("Z");
+                Forms.ClickOk(domain);
+                Assert.False(domain.Visible, "the FTP Type combo held the dialog");
+            }
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+                Assert.Equal(FTPConnectionInfo.FTPConnectionTypes.Mercator, new OperationalDAL(scope).ModelDomain.GetByName("typed remote domain").FTPConnectionInfo.FTPConnectionType);
         }
 
         /// <summary>A Mohid Water project with its DTM and the cold and hot start template simulations, as README's step 1 makes it.</summary>
