@@ -18,6 +18,7 @@ namespace MOHID.Operational.UI
         {
             InitializeComponent();
             this.scope = scope;
+            this.modelTypeComboBox.DataBindings["Text"].Parse += new ConvertEventHandler(modelTypeComboBox_TextParse);
 
             // All existing domains are loaded and passed to the object view together with the
             // validator.
@@ -79,6 +80,15 @@ namespace MOHID.Operational.UI
 
 
 
+
+        /// <summary>Typed text that names no model type gives way to the bound value, as a failed parse leaves it on .NET: Mono's
+        /// Binding keeps the text and fails the combo's validation, so the combo held the focus and OK and Cancel did nothing.</summary>
+        private void modelTypeComboBox_TextParse(object sender, ConvertEventArgs e)
+        {
+            if (modelTypeComboBox.FindStringExact((string)e.Value) >= 0) return;
+            ((Binding)sender).ReadValue();
+            e.Value = modelTypeComboBox.SelectedItem;
+        }
 
         private void enableSchedulingKryptonCheckBox_CheckedChanged(object sender, EventArgs e)
         {

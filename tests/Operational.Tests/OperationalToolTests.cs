@@ -57,25 +57,31 @@ namespace Operational.Tests
         }
 
         [Fact]
-        public void TextTypedIntoTheRemoteDomainsFtpTypeLetsOkSaveTheDomain()
+        public void TextTypedIntoTheRemoteDomainsModelAndFtpTypesLetsOkSaveTheDomain()
         {
             using (var host = new ToolHost())
             {
                 host.LoadTools();
                 Form domain = Forms.Open(host.Tools.OfType<ModelDomainRemoteAddTool>().Single(), host);
                 Type(domain, "modelDomainNameTextBox", "typed remote domain");
-                Control combo = domain.Controls.Find("fTPConnectionInfo_FTPConnectionTypesKryptonComboBox", true).Single();
-                combo.Focus();
-                // A key typed into the combo's box (Mono clears the selection), giving a text that names no connection type.
-                var box = (TextBox)typeof(ComboBox).GetField("textbox_ctrl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(combo);
-                typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyPressEventArgs('Z') });
-                box.AppendText("Z");
+                foreach (string name in new[] { "modelTypeComboBox", "fTPConnectionInfo_FTPConnectionTypesKryptonComboBox" })
+                {
+                    Control combo = domain.Controls.Find(name, true).Single();
+                    combo.Focus();
+                    // A key typed into the combo's box (Mono clears the selection), giving a text that names no type.
+                    var box = (TextBox)typeof(ComboBox).GetField("textbox_ctrl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(combo);
+                    typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyPressEventArgs('Z') });
+                    box.AppendText("Z");
+                }
                 Forms.ClickOk(domain);
-                Assert.False(domain.Visible, "the FTP Type combo held the dialog");
+                Assert.False(domain.Visible, "a type combo held the dialog");
             }
 
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
-                Assert.Equal(FTPConnectionInfo.FTPConnectionTypes.Mercator, new OperationalDAL(scope).ModelDomain.GetByName("typed remote domain").FTPConnectionInfo.FTPConnectionType);
+            {
+                ModelDomain saved = new OperationalDAL(scope).ModelDomain.GetByName("typed remote domain");
+                Assert.Equal((ModelDomain.ModelTypes.MohidWater, FTPConnectionInfo.FTPConnectionTypes.Mercator), (saved.ModelType, saved.FTPConnectionInfo.FTPConnectionType));
+            }
         }
 
         /// <summary>A Mohid Water project with its DTM and the cold and hot start template simulations, as README's step 1 makes it.</summary>
