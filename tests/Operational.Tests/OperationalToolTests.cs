@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using MOHID.Operational.DAL;
 using MOHID.Operational.Domain;
@@ -52,6 +53,34 @@ namespace Operational.Tests
                 Assert.Equal((ModelDomain.ModelTypes.SWAT, "/tool/work", true, true, "0 0/5 * * * ?"), (saved.ModelType, saved.WorkingDirectory, saved.IsRootDomain, saved.EnableScheduling, saved.CronExpression));
                 ImportFileFromDrive watched = dal.ImportFileFromLocalDrive.GetAllTimeSeries().Single(f => f.Directory == "/tool/ts");
                 Assert.Equal(("*.srh", true), (watched.FileFilter, watched.DeleteFileAfterImport));
+            }
+        }
+
+        [Fact]
+        public void TextTypedIntoTheRemoteDomainsModelAndFtpTypesLetsOkSaveTheDomain()
+        {
+            using (var host = new ToolHost())
+            {
+                host.LoadTools();
+                Form domain = Forms.Open(host.Tools.OfType<ModelDomainRemoteAddTool>().Single(), host);
+                Type(domain, "modelDomainNameTextBox", "typed remote domain");
+                foreach (string name in new[] { "modelTypeComboBox", "fTPConnectionInfo_FTPConnectionTypesKryptonComboBox" })
+                {
+                    Control combo = domain.Controls.Find(name, true).Single();
+                    combo.Focus();
+                    // A key typed into the combo's box (Mono clears the selection), giving a text that names no type.
+                    var box = (TextBox)typeof(ComboBox).GetField("textbox_ctrl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(combo);
+                    typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyPressEventArgs('Z') });
+                    box.AppendText("Z");
+                }
+                Forms.ClickOk(domain);
+                Assert.False(domain.Visible, "a type combo held the dialog");
+            }
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+            {
+                ModelDomain saved = new OperationalDAL(scope).ModelDomain.GetByName("typed remote domain");
+                Assert.Equal((ModelDomain.ModelTypes.MohidWater, FTPConnectionInfo.FTPConnectionTypes.Mercator), (saved.ModelType, saved.FTPConnectionInfo.FTPConnectionType));
             }
         }
 
