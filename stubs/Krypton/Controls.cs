@@ -168,11 +168,13 @@ namespace ComponentFactory.Krypton.Toolkit
         }
 
         /// <summary>A Text bound to an item or an enum (beside SelectedValue or SelectedItem) hands on the selected item: Mono turns no
-        /// text into one, so the combo failed its validation and held the focus of its dialog. Typed text, which clears the selection,
-        /// selects the item it names; other text gives way to the bound item again, as a failed parse leaves the value.</summary>
+        /// text into an item, nor text that names no enum value, so the combo failed its validation and held the focus of its dialog.
+        /// An enum value's own name is left to Mono, listed or not. Typed text, which clears the selection, selects the item it names;
+        /// other text gives way to the bound item again, as a failed parse leaves the value.</summary>
         private void ParseTextAsItem(object sender, ConvertEventArgs e)
         {
             if (!(e.Value is string) || e.DesiredType.IsInstanceOfType(e.Value) || e.DesiredType.IsValueType && !e.DesiredType.IsEnum) return;
+            if (e.DesiredType.IsEnum && Enum.IsDefined(e.DesiredType, e.Value)) return;
             int index = FindStringExact((string)e.Value);
             if (index >= 0) SelectedIndex = index;
             else ((Binding)sender).ReadValue();
