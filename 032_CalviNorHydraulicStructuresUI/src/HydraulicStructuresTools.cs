@@ -11,6 +11,7 @@ using CalviNor.HydraulicStructures.UI.ProjectWizzard;
 using CalviNor.HydraulicStructures.UI.Properties;
 using MOHID.Studio.DAL;
 using MOHID.Studio.Domain;
+using MOHID.Studio.UI;
 using MOHID.UI.Studio;
 using PT.FrameworkIntegration.DAL;
 using PT.FrameworkIntegration.UI.Forms;
@@ -138,9 +139,12 @@ namespace CalviNor.HydraulicStructures.UI
     [Export(typeof(IPlugInTool))]
     public class CreateSimulationTool : HydraulicStructuresTool
     {
-        public CreateSimulationTool() : base("Create Simulation", "Creates a simulation of the hydraulic network in the current project.", Resources.Workflow, () => new DlgCreateProjectWizzard()) { }
+        public CreateSimulationTool() : base("Create Simulation", "Creates a simulation of the hydraulic network in the current project.", Resources.Workflow, null) { }
 
-        /// <summary>The wizard's finish creates the simulation in the current project (Step8), so it opens only for a Hydraulic Structures domain.</summary>
+        /// <summary>
+        /// The wizard's finish creates the simulation in the current project (Step8), so it opens only for a Hydraulic Structures domain;
+        /// the simulation it made goes under the domain in the Solution Explorer, as Project -> Simulation -> New does.
+        /// </summary>
         public override void InitializeTool(GenericMainForm mainWindow, object layerManager, object mapControl, object explorerWindow)
         {
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
@@ -152,7 +156,9 @@ namespace CalviNor.HydraulicStructures.UI
                     return;
                 }
             }
-            base.InitializeTool(mainWindow, layerManager, mapControl, explorerWindow);
+            using (var wizard = new DlgCreateProjectWizzard())
+                if (wizard.ShowDialog(mainWindow) == DialogResult.OK)
+                    ((ExplorerWindow)explorerWindow).AddSimulationToExplorer(wizard.Simulation);
         }
     }
 

@@ -36,6 +36,18 @@ namespace Hydraulic.Tests
             }
         }
 
+        /// <summary>A Hydraulic Structures domain named name in folder, in a new solution of that name, and a weather scenario.</summary>
+        private static Project HydraulicDomainWithAWeatherScenario(ISessionScope scope, string name, string folder)
+        {
+            if (SolutionHandler.GetModelByName("Hydraulic Structures") == null)
+                SolutionHandler.InstalledModels.Add(new HydraulicStructuresModel());
+            scope.Save(new CalviNor.Shared.Domain.SimulationScenario(name + " Weather", "", CalviNor.Shared.Domain.SimulationScenario.SimulationScenarioTypes.WeatherConditions));
+            var project = new Project { Name = name, RootDirectory = folder, Model = SolutionHandler.GetNumericalModelFromDB("Hydraulic Structures") };
+            SolutionHandler.CreateProjectDirectories(project);
+            SolutionHandler.InsertProjectIntoSolution(scope, SolutionHandler.CreateNewSolution(scope, name), project);
+            return project;
+        }
+
         [Fact]
         public void StudioFindsTheToolsAndTheSynchronizationOffersTheNamedDatabases()
         {
@@ -72,6 +84,61 @@ namespace Hydraulic.Tests
                 Application.Idle -= answer;
                 Assert.Empty(Application.OpenForms.OfType<DlgCreateProjectWizzard>());
                 Assert.Equal(new[] { "Create Simulation" }, said);
+            }
+        }
+
+        [Fact]
+        public void CreateSimulationPutsTheSimulationItMadeUnderTheSelectedDomainInTheSolutionExplorer()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "HydraulicExplorer_" + Guid.NewGuid().ToString("N")), directory = Environment.CurrentDirectory;
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var reservoir = ModelTests.Reservoir("Explorer Dam", 0);
+                reservoir.Geometry = new NetTopologySuite.Geometries.Point(-8, 38);
+                scope.Save(reservoir);
+                HydraulicDomainWithAWeatherScenario(scope, "Explorer", folder);
+            }
+            var layerManager = new LayerManager();
+            MOHID.Studio.UI.ModuleProperties.ModulePropertiesManager.Instance.DockPanel = new WeifenLuo.WinFormsUI.Docking.DockPanel();
+            try
+            {
+                using (var form = new ToolHost())
+                using (var explorer = new MOHID.Studio.UI.ExplorerWindow())
+                {
+                    form.LoadTools();
+                    var tree = (TreeView)typeof(MOHID.Studio.UI.ExplorerWindow).GetField("treeView1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(explorer);
+                    Assert.NotEqual(IntPtr.Zero, tree.Handle);
+                    WorkSpaceManager.Instance.CreateNewWorkSpace("Explorer", layerManager);
+                    WorkSpaceManager.Instance.SetActiveSolution("Explorer");
+                    var domain = tree.Nodes[0].Nodes.OfType<MOHID.Studio.UI.ProjectTreeNode>().Single();
+                    tree.SelectedNode = domain;
+                    // The wizard is walked to its finish with the reservoir ticked on Step3.
+                    var walk = new Timer { Interval = 100, Enabled = true };
+                    walk.Tick += (s, e) =>
+                    {
+                        var wizard = Application.OpenForms.OfType<DlgCreateProjectWizzard>().SingleOrDefault();
+                        if (wizard == null) return;
+                        foreach (var node in Forms.Descendants(wizard.GetStep("Step3")).OfType<TreeView>().First().Nodes.Cast<TreeNode>().Where(n => n.Text == "Explorer Dam"))
+                            node.Checked = true;
+                        ((KryptonButton)typeof(BaseWizard).GetField("next", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wizard)).PerformClick();
+                    };
+                    form.Tools.OfType<CreateSimulationTool>().Single().InitializeTool(form, layerManager, null, explorer);
+                    // Until the wizard is gone, should the tool have returned with it still open.
+                    for (var end = DateTime.Now.AddMinutes(2); Application.OpenForms.OfType<DlgCreateProjectWizzard>().Any() && DateTime.Now < end; )
+                        Application.DoEvents();
+                    walk.Dispose();
+
+                    var simulation = domain.Nodes.OfType<MOHID.Studio.UI.SimulationTreeNode>().Single();
+                    Assert.Same(simulation, tree.SelectedNode);
+                    Assert.Equal(simulation.Simulation.ID, WorkSpaceManager.Instance.CurrentSimulationId);
+                    WorkSpaceManager.Instance.CloseWorkSpaceWithoutSaving(layerManager);
+                }
+            }
+            finally
+            {
+                // The wizard's finish works in the project's data folder.
+                Environment.CurrentDirectory = directory;
+                Directory.Delete(folder, true);
             }
         }
 
@@ -334,8 +401,6 @@ namespace Hydraulic.Tests
         public void AReforceGivenTheSecondSourceReservoirInItsComboIsWrittenWithThatSource()
         {
             string folder = Path.Combine(Path.GetTempPath(), "HydraulicReforce_" + Guid.NewGuid().ToString("N")), directory = Environment.CurrentDirectory;
-            if (SolutionHandler.GetModelByName("Hydraulic Structures") == null)
-                SolutionHandler.InstalledModels.Add(new HydraulicStructuresModel());
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
             {
                 foreach (var name in new[] { "Reforce Source A", "Reforce Source B" })
@@ -346,10 +411,7 @@ namespace Hydraulic.Tests
                     reservoir.Geometry = new NetTopologySuite.Geometries.Point(-8, 38);
                     scope.Save(reservoir);
                 }
-                scope.Save(new CalviNor.Shared.Domain.SimulationScenario("Reforce Weather", "", CalviNor.Shared.Domain.SimulationScenario.SimulationScenarioTypes.WeatherConditions));
-                var project = new Project { Name = "Reforce", RootDirectory = folder, Model = SolutionHandler.GetNumericalModelFromDB("Hydraulic Structures") };
-                SolutionHandler.CreateProjectDirectories(project);
-                SolutionHandler.InsertProjectIntoSolution(scope, SolutionHandler.CreateNewSolution(scope, "Reforce"), project);
+                var project = HydraulicDomainWithAWeatherScenario(scope, "Reforce", folder);
                 scope.Flush();
                 WorkSpaceManager.Instance.CurrentProjectId = project.ID;
             }
