@@ -142,15 +142,16 @@ namespace CalviNor.HydraulicStructures.UI
         public CreateSimulationTool() : base("Create Simulation", "Creates a simulation of the hydraulic network in the current project.", Resources.Workflow, null) { }
 
         /// <summary>
-        /// The wizard's finish creates the simulation in the current project (Step8), so it opens only for a Hydraulic Structures domain;
-        /// the simulation it made goes under the domain in the Solution Explorer, as Project -> Simulation -> New does.
+        /// The wizard's finish creates the simulation in the current project (Step8), so it opens only for a selected Hydraulic Structures
+        /// domain; the simulation it made goes under the domain in the Solution Explorer, as Project -> Simulation -> New does (a selected
+        /// simulation would take it as a child, and the wizard's PreviousSimulation is one it regenerates, not a parent).
         /// </summary>
         public override void InitializeTool(GenericMainForm mainWindow, object layerManager, object mapControl, object explorerWindow)
         {
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
             {
                 Project project = new StudioDAL(scope).Project.GetByID(WorkSpaceManager.Instance.CurrentProjectId);
-                if (project == null || project.NumericalModelName != "Hydraulic Structures")
+                if (project == null || project.NumericalModelName != "Hydraulic Structures" || ((ExplorerWindow)explorerWindow).CurrentSimulation != null)
                 {
                     MessageBox.Show("Select a Hydraulic Structures domain in the Solution Explorer.", ToolName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return;
