@@ -83,7 +83,7 @@ namespace CalviNor.Plugins.Server.RestAPI.Operational.Controllers
                 {
                     // If the domain name is unknown, this falls back to series with no model
                     // domain. It does not return an empty result.
-                    return dalSM.TimeSeriesValue.GetAllQueryable().Where(x => String.IsNullOrEmpty(x.TimeSeries.ModelDomainName) && x.TimeSeries.Parameter.ID == parameter.ID && x.TimeSeries.MonitoringStation.ID == station.ID);
+                    return dalSM.TimeSeriesValue.GetAllQueryable().Where(x => (x.TimeSeries.ModelDomainName == null || x.TimeSeries.ModelDomainName == "") && x.TimeSeries.Parameter.ID == parameter.ID && x.TimeSeries.MonitoringStation.ID == station.ID);
                 }
             }
 

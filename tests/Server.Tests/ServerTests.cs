@@ -165,6 +165,26 @@ namespace Server.Tests
         }
 
         [Fact]
+        public void ValuesOfAStationWithAnUnknownDomainAreThoseOfItsSeriesWithoutDomain()
+        {
+            var salinity = new Parameter("salinity", "Salinity");
+            var station = new MonitoringStation("Cascais buoy", MonitoringStation.MonitoringStationTypes.Seawater, new Point(-9.4, 38.7));
+            var measured = new TimeSeries(salinity, station.Location);
+            measured.AddSeriesValue(new TimeSeriesValue(new DateTime(2024, 1, 1), 35.5));
+            station.AddTimeSeries(measured);
+            BDManagerBaseClass.CreateNamedBDManager("server", server.ConnectionString);
+            using (var scope = BDManagerBaseClass.Instance.NewNamedISessionScope("server"))
+            {
+                scope.Save(salinity);
+                scope.Save(station);
+            }
+
+            JArray values = JArray.Parse(server.Get("TimeSeriesValue/GetByMonitoringStationParameterAndModelDomain?monitoringStationName=Cascais%20buoy&monitoringStationType="
+                + (int)MonitoringStation.MonitoringStationTypes.Seawater + "&parameterName=salinity&modelDomainName=unknown"));
+            Assert.Equal(35.5, (double)values.Single()["Value"]);
+        }
+
+        [Fact]
         public void OperationalDomainsAndFilesAreListedWithTheirRunsAndDataSets()
         {
             var temperature = new Parameter("air temperature", "Air temperature");
