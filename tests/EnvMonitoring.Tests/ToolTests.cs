@@ -1,5 +1,8 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
+using CalviNor.EnvironmentalMonitoring.DAL;
+using CalviNor.EnvironmentalMonitoring.Domain;
 using CalviNor.EnvironmentalMonitoring.UI;
 using CalviNor.Shared.Domain;
 using PT.FrameworkIntegration.DAL;
@@ -33,6 +36,44 @@ namespace EnvMonitoring.Tests
                     Assert.True(dialog.Visible);
                     dialog.Close();
                 }
+            }
+        }
+
+        [Fact]
+        public void InsertCampaignValuesShowsItsAddButtonAndSavesTheAddedValues()
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                scope.Save(new FieldCampaign(DateTime.Today.AddDays(-1), DateTime.Today.AddDays(1), "Insert visit"));
+                scope.Save(new Parameter("dissolved oxygen"));
+                scope.Save(new MonitoringStation("Alvito", MonitoringStation.MonitoringStationTypes.Hydrometric, new NetTopologySuite.Geometries.Point(1, 2)));
+            }
+            using (var host = new ToolHost())
+            {
+                host.LoadTools();
+                Form dialog = Forms.Open(host.Tools.OfType<TimeSeriesValuesInsertTool>().Single(), host);
+                var campaign = (ComboBox)dialog.Controls.Find("fieldCampaignKryptonComboBox", true).Single();
+                campaign.SelectedItem = campaign.Items.Cast<FieldCampaign>().Single(c => c.Description == "Insert visit");
+                var add = (Button)dialog.Controls.Find("btnAdd", true).Single();
+                var time = (DateTimePicker)dialog.Controls.Find("kryptonDateTimePickerTime", true).Single();
+
+                // The fields above it fill the panel: the button must still lie inside it to be clicked.
+                Assert.True(add.Parent.ClientRectangle.Contains(add.Bounds), add.Bounds + " lies outside " + add.Parent.ClientRectangle);
+                foreach (string value in new[] { "4.5", "< 0.5 LQ" })
+                {
+                    dialog.Controls.Find("kryptonTextBoxValue", true).Single().Text = value;
+                    time.Value = DateTime.Today.AddHours(value.Length);
+                    add.PerformClick();
+                }
+                Assert.Equal("08:00", time.Text);
+                ((Button)dialog.Controls.Find("kryptonButtonSave", true).Single()).PerformClick();
+                dialog.Close();
+            }
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var campaign = new EnvironmentalMonitoringDAL(scope).FieldCampaign.GetAll().Single(c => c.Description == "Insert visit");
+                Assert.Single(new EnvironmentalMonitoringDAL(scope).VisitedPoint.GetByFieldCampaign(campaign));
             }
         }
     }
