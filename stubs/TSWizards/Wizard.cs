@@ -124,7 +124,7 @@ namespace TSWizards
             back.Click += (s, e) => current?.OnPrevious();
             cancel.Click += (s, e) =>
             {
-                if (string.IsNullOrEmpty(AskExitMessage) || MessageBox.Show(AskExitMessage, AskMessage, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                if (string.IsNullOrEmpty(AskExitMessage) || MessageBox.Show(AskMessage, AskExitMessage, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     Close(DialogResult.Cancel);
             };
         }
