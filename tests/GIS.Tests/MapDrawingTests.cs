@@ -31,5 +31,21 @@ namespace GIS.Tests
                 Assert.Equal(Color.White.ToArgb(), image.GetPixel(25, 5).ToArgb());
             }
         }
+
+        [Fact]
+        public void GridLayerWithAFaceStyleDrawsTheOutlinesOfItsCells()
+        {
+            var grid = Grid.BuildConstantGrid(0, 0, 0, 10, 10, 3, 1, 4, null);
+            var style = new SimpleVectorLayerStyle("Default Simple Style", SimpleVectorLayerStyle.GeometryTypes.Face);
+            var map = new Map(new Size(30, 10));
+            map.Layers.Add(new FastGridLayer("New Grid", grid) { LayerStyle = style });
+            map.ZoomToExtents();
+
+            using (var image = new Bitmap(30, 10))
+            {
+                using (var g = Graphics.FromImage(image)) map.Render(g);
+                Assert.Equal(Color.Black.ToArgb(), image.GetPixel(10, 5).ToArgb());
+            }
+        }
     }
 }

@@ -49,6 +49,7 @@ namespace SharpMap.Layers
         {
             var style = LayerStyle.GetVectorStyle(0);
             style.Fill = null;
+            style.EnableOutline = true;
             foreach (var cell in GridCells.InView(Grid, map.Envelope))
                 DrawGeometry(g, map, Grid.GetPolygon(cell.Item1, cell.Item2), style);
         }
