@@ -49,6 +49,12 @@ namespace StudioUI.Tests
             typeof(CheckBox).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(button, new object[] { System.EventArgs.Empty });
         }
 
+        /// <summary>Raises a mouse event of a control (OnMouseDown, OnMouseUp) as the left button does.</summary>
+        private static void Mouse(Control control, string onEvent)
+        {
+            typeof(Control).GetMethod(onEvent, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+        }
+
         private static void ClickAt(MapControl map, double x, double y)
         {
             map.mapBox.ToolClick(map.mapBox.Map.WorldToImage(new Coordinate(x, y)));
@@ -136,11 +142,22 @@ namespace StudioUI.Tests
                 var tool = OpenTool<DlgEditGridData>(new EditGridDataTool(), main, layerManager, map);
                 var location = OpenTool<DlgConstructGridDataTimeSeriesLocation>(new ConstructGridDataTimeSeriesLocation(), main, layerManager, map);
                 Toggle(Field<CheckBox>(location, "kryptonCheckButtonSelectOnMap"));
-                map.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().Single(b => b.Text == "Pan").PerformClick();
+                var pan = map.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().Single(b => b.Text == "Pan");
+                pan.PerformClick();
 
                 tool.Activate();
                 ClickAt(map, 2.5, 1.5);
                 Assert.Equal("12", Field<TextBox>(tool, "valueTextBox").Text);
+
+                // Chosen all along: Pan, then a click into its value box or on its own tab.
+                pan.PerformClick();
+                Mouse(Field<TextBox>(tool, "valueTextBox"), "OnMouseDown");
+                ClickAt(map, 1.5, 0.5);
+                Assert.Equal("1", Field<TextBox>(tool, "valueTextBox").Text);
+                pan.PerformClick();
+                Mouse(tool.Pane.TabStripControl, "OnMouseUp");
+                ClickAt(map, 3.5, 2.5);
+                Assert.Equal("23", Field<TextBox>(tool, "valueTextBox").Text);
             }
         }
 

@@ -30,6 +30,11 @@ namespace MOHID.Studio.UI.Tools
             // The pick tool is set again whenever the window is chosen (its tab or a click into it): others change it.
             VisibleChanged += (s, e) => { if (Visible) MapBox.ActiveTool = MapBox.Tools.ShowCoordinates; };
             Enter += (s, e) => MapBox.ActiveTool = MapBox.Tools.ShowCoordinates;
+            // A click where the focus already is raises no Enter: a click on its controls or on its own tab sets it too.
+            MouseEventHandler pick = (s, e) => MapBox.ActiveTool = MapBox.Tools.ShowCoordinates;
+            foreach (Control control in inputs.Controls) control.MouseDown += pick;
+            inputs.MouseDown += pick;
+            Load += (s, e) => { var pane = Pane; pane.TabStripControl.MouseUp += (o, a) => { if (pane.ActiveContent == this) pick(o, a); }; };
         }
 
         protected override void MapBox_GeometryDefined(IGeometry geometry)
