@@ -177,27 +177,30 @@ namespace CalviNor.RiskManagement.UI
                 }
             UCDashBoardManager manager = UCDashBoardManager.Load(LayoutFile);
             var window = new DockContent { Text = ToolName, AutoScroll = true };
-            // The manager raises the change on its timer's thread; the window lays the gauges out on its own.
+            var dialog = new DlgDashBoardWindowAdd(RiskType.RiskTypes.FloodRisk, manager);
+            // The manager raises the change on its timer's thread; the window lays the gauges out on its own, and the
+            // add dialog offers again an area whose gauge was removed.
             EventHandler<EventArgs> listChanged = (s, e) =>
             {
                 if (!window.IsDisposed)
-                    window.BeginInvoke((Action)(() => ShowDashBoards(window, manager)));
+                    window.BeginInvoke((Action)(() => { if (ShowDashBoards(window, manager) && !dialog.IsDisposed) dialog.UpdateAreasAtRiskComboBox(); }));
             };
             window.FormClosed += (s, e) => manager.UCDashboardListChanged -= listChanged;
             window.Show(mainWindow.dockPanelMain, DockState.DockRight);
             ShowDashBoards(window, manager);
             manager.UCDashboardListChanged += listChanged;
-            new DlgDashBoardWindowAdd(RiskType.RiskTypes.FloodRisk, manager).Show(mainWindow);
+            dialog.Show(mainWindow);
         }
 
-        /// <summary>The manager's gauges, first on top (each is docked at the top); a changed layout is saved.</summary>
-        private static void ShowDashBoards(Control window, UCDashBoardManager manager)
+        /// <summary>The manager's gauges, first on top (each is docked at the top); a changed layout is saved. True when it changed.</summary>
+        private static bool ShowDashBoards(Control window, UCDashBoardManager manager)
         {
             if (window.IsDisposed || window.Controls.Cast<Control>().Reverse().SequenceEqual(manager.ucDashBoards))
-                return;
+                return false;
             window.Controls.Clear();
             window.Controls.AddRange(manager.ucDashBoards.Reverse().ToArray<Control>());
             manager.Save(LayoutFile);
+            return true;
         }
     }
 }

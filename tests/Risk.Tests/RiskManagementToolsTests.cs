@@ -82,8 +82,16 @@ namespace Risk.Tests
                 dialog.UCManager.ForceRefresh();
 
                 var window = studio.dockPanelMain.Contents.OfType<DockContent>().Single(w => w.Text == "Flood Risk Level");
-                Assert.Equal(90, Assert.Single(window.Controls.OfType<UCDashBoard>()).DashBoard.Value);
+                var gauge = Assert.Single(window.Controls.OfType<UCDashBoard>());
+                Assert.Equal(90, gauge.DashBoard.Value);
                 Assert.Contains("<DashBoardAreaAtRiskIDs>" + area.ID + "</DashBoardAreaAtRiskIDs>", File.ReadAllText(FloodRiskLevelTool.LayoutFile));
+                Assert.DoesNotContain(area, Combo(dialog, "areaAtRiskKryptonComboBox").Items.Cast<AreaAtRisk>());
+
+                // The gauge's remove button (the header button beside the collapse arrow) offers the area again.
+                Forms.Descendants(gauge).OfType<ToolStrip>().SelectMany(t => t.Items.OfType<ToolStripButton>()).Single(b => b.Image != null).PerformClick();
+                Application.DoEvents();
+                Assert.Empty(window.Controls.OfType<UCDashBoard>());
+                Assert.Contains(area, Combo(dialog, "areaAtRiskKryptonComboBox").Items.Cast<AreaAtRisk>());
                 dialog.Close();
             }
         }
