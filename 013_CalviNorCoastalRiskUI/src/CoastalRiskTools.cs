@@ -1,6 +1,8 @@
+using System;
 using System.ComponentModel.Composition;
 using System.Drawing;
 using System.Linq;
+using System.Windows.Forms;
 using CalviNor.CoastalRisk.Business;
 using CalviNor.CoastalRisk.UI.Properties;
 using CalviNor.GIS.LayerManager;
@@ -9,6 +11,7 @@ using CalviNor.Studio.API;
 using MOHID.Studio.UI.Tools;
 using PT.FrameworkIntegration.UI.Forms;
 using PT.FrameworkIntegration.UI.Interfaces;
+using SharpMap.Forms;
 
 namespace CalviNor.CoastalRisk.UI
 {
@@ -78,5 +81,39 @@ namespace CalviNor.CoastalRisk.UI
         public override string ToolName { get { return "Risk on Demand"; } }
         public override string ToolDescription { get { return "Determines the vessel and shoreline risks over a period and shows them as layers."; } }
         protected override GenericMapToolWindow CreateWindow() { return new DlgRiskOnDemand(); }
+    }
+
+    /// <summary>
+    /// A vulnerability index layer as a studio tool (nothing else puts these layers on the map): puts the layer on top
+    /// of the map, unless it is there, and makes it the layer the map queries, so a click on a shoreline lists its index.
+    /// </summary>
+    public class VulnerabilityIndexLayerTool : DialogPlugInTool
+    {
+        public VulnerabilityIndexLayerTool(string layerName, Image icon)
+            : base("Tools", "Coastal Risk Layers", layerName, "Shows the layer on the map; a click on a shoreline lists its index.", icon, (Func<Form>)null) { }
+
+        public override void InitializeTool(GenericMainForm mainWindow, object layerManager, object mapControl, object explorerWindow)
+        {
+            var lm = (LayerManager)layerManager;
+            if (!lm.AllLayersAvailable.Any(l => l.LayerActions is RiskSpillAccidentBOActions))
+                BusinessObjectInitializer.InitializeLayersList(lm);
+            var layer = lm.GetLayerByName(ToolName);
+            if (layer == null)
+            {
+                var helper = lm.AllLayersAvailable.First(h => h.LayerName == ToolName);
+                helper.LayerSelected = true;
+                lm.InsertTopLayer(layer = LayerFactory.CreateBusinessObjectLayer<GeoLocationView>(ToolName, helper.LayerActions, null, LayerManager.WGS84_Proj4String));
+            }
+            ((MapControl)mapControl).SetQueryLayer(layer);
+            ((MapControl)mapControl).ChangeActiveTool(MapBox.Tools.Query);
+        }
+    }
+
+    /// <summary>The vulnerability index layers as studio tools (BusinessObjectInitializer's names and icons).</summary>
+    public class VulnerabilityIndexLayerTools
+    {
+        [Export(typeof(IPlugInTool))] public IPlugInTool Environmental { get { return new VulnerabilityIndexLayerTool("Environmental Vulnerability Index", Resources.EnviromentRisk20); } }
+        [Export(typeof(IPlugInTool))] public IPlugInTool SocioEconomic { get { return new VulnerabilityIndexLayerTool("Socio-Economic Vulnerability Index", Resources.EconomicRisk20); } }
+        [Export(typeof(IPlugInTool))] public IPlugInTool Ecological { get { return new VulnerabilityIndexLayerTool("Ecological Vulnerability Index", Resources.EcologicRisk); } }
     }
 }

@@ -126,6 +126,32 @@ namespace CoastalRisk.Tests
             }
         }
 
+        [Fact]
+        public void VulnerabilityIndexToolPutsItsLayerOnTheMapAndAClickListsTheShorelineIndex()
+        {
+            CoastalWorld.Coast("Indexed Coast", 3, 4);
+            using (var form = Studio(out LayerManager layerManager, out MapWindow2 map))
+            {
+                Assert.Equal(3, form.Tools.OfType<VulnerabilityIndexLayerTool>().Count());
+                form.Tools.Single(t => t.ToolName == "Socio-Economic Vulnerability Index").InitializeTool(form, layerManager, map.MapControl, null);
+                string shown = null;
+                var closer = new System.Windows.Forms.Timer { Interval = 100 };
+                closer.Tick += (s, e) =>
+                {
+                    closer.Stop();
+                    var dlg = Application.OpenForms.OfType<DlgGeoLocationRiskView>().Single();
+                    var row = Forms.Descendants(dlg).OfType<DataGridView>().Single().Rows[0];
+                    shown = dlg.Text + ": " + row.Cells[0].Value + " " + row.Cells[1].Value;
+                    dlg.Close();
+                };
+                closer.Start();
+                map.MapControl.mapBox.ToolClick(layerManager.Map.WorldToImage(new Coordinate(-9, 38.5)));
+                closer.Dispose();
+
+                Assert.Equal("Socio-Economic Vulnerability Indexes: Indexed Coast 4", shown);
+            }
+        }
+
         static ToolHost Studio(out LayerManager layerManager, out MapWindow2 map)
         {
             var form = new ToolHost { Size = new Size(1000, 700) };
