@@ -182,7 +182,7 @@ namespace CalviNor.CoastalRisk.Business
                     // The shapefile decides which formula applies: positions inside feature 0 are
                     // rated with the three shallow-water accident types, and all others with the
                     // four deep-water types.
-                    if (VesselInThreeMileZone(position.Geometry))
+                    if (VesselInThreeMileZone(position.Geometry, currentConfiguration))
                     {
                         //Determine Risk for shallow waters using Eurocean Calculation Type:
                         vesselRisk = determineVesselRiskForShallowWaters(position,
@@ -1063,16 +1063,17 @@ namespace CalviNor.CoastalRisk.Business
         }
 
         /// <summary>
-        /// Opens the shallow-water shapefile on every call and tests the position against its first
-        /// feature only. Any error, including failing to open the file, gives false, so the vessel
-        /// is then rated as deep water.
+        /// Opens the shallow-water shapefile of the configuration (the current one when none is given) on every
+        /// call and tests the position against its first feature only. Any error, including failing to open the
+        /// file, gives false, so the vessel is then rated as deep water.
         /// </summary>
-        public static bool VesselInThreeMileZone(IGeometry boatPosGeoApi)
+        public static bool VesselInThreeMileZone(IGeometry boatPosGeoApi, Configuration configuration = null)
         {
+            string shapeFile = (configuration ?? Configuration.CurrentConfiguration).PathToShapeFileShallowWaterFile;
             try
             {
                 FeatureDataRow subareas;
-                using (ShapeFile shp = new ShapeFile(Configuration.CurrentConfiguration.PathToShapeFileShallowWaterFile))
+                using (ShapeFile shp = new ShapeFile(shapeFile))
                 {
                     try
                     {
@@ -1081,7 +1082,7 @@ namespace CalviNor.CoastalRisk.Business
                     catch (Exception exception)
                     {
                         ILog logger = LogManager.GetLogger(typeof(CoastalRiskHandler));
-                        logger.Error("Coastal Risk: Error opening shapefile: " + Configuration.CurrentConfiguration.PathToShapeFileShallowWaterFile, exception);
+                        logger.Error("Coastal Risk: Error opening shapefile: " + shapeFile, exception);
                         return false;
                     }
                     subareas = shp.GetFeature(0);

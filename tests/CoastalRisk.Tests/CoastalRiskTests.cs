@@ -50,6 +50,25 @@ namespace CoastalRisk.Tests
         }
 
         [Fact]
+        public void VesselRiskTakesTheWaterZoneOfTheConfigurationItIsGiven()
+        {
+            var instant = new DateTime(2021, 6, 5, 12, 0, 0);
+            CoastalWorld.Settings();
+            CoastalWorld.Coast("Coast", 3, 4);
+            CoastalWorld.Forcing(instant);
+            CoastalWorld.Cargo("263510001", -9.3, 38.0, instant.AddMinutes(-5));
+            // A configuration loaded from a file, as Risk on Demand loads one, whose shallow-water zone reaches the vessel.
+            string file = Path.Combine(Temp.Folder(), "CoastalRisk.xml");
+            Configuration.Serialize(file, Configuration.CurrentConfiguration);
+            var loaded = Configuration.Deserialize(file);
+            loaded.PathToShapeFileShallowWaterFile = Shapefile.Write(Path.Combine(Temp.Folder(), "wide"), "Name", new[] { "wide" }, Shapefile.Box(-9.5, 37.5, 0.5, 2));
+
+            CoastalRiskHandler.DetermineVesselRisk(instant, false, loaded, progress, CancellationToken.None, out IList<VesselRisk> risks);
+
+            Assert.Equal(VesselRisk.VesselPositionTypes.ShallowWater, risks.Single(r => r.Vessel.UniqueIdentification == "263510001").VesselPositionType);
+        }
+
+        [Fact]
         public void ScheduledJobStoresVesselRisksAndTheRiskOfTheMapShorelines()
         {
             var now = DateTime.Now;
