@@ -47,6 +47,7 @@ namespace CoastalRisk.Tests
                 Assert.Single(form.dockPanelMain.Contents.OfType<DlgRiskOnDemand>(), w => w.DockState == DockState.DockLeft);
                 Assert.Equal(new[] { "Vessels", "Environmental Vulnerability Index", "Socio-Economic Vulnerability Index", "Ecological Vulnerability Index",
                     "Shoreline Contamination Risk (non-modelled)", "Shoreline Contamination Risk (modelled)", "Vessel Accident Risk" }, layerManager.AllLayersAvailable.Select(l => l.LayerName));
+                Assert.NotNull(layerManager.GetLayerByName("Vessels"));
                 vessels.Close();
             }
         }
