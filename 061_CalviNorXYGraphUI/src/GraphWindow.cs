@@ -63,6 +63,9 @@ namespace CalviNor.XYGraph.UI
             // Removes the series set up in the designer, so the chart starts empty and every
             // series comes in through AddSeries or the configuration files.
             this.graphControl1.Chart.Series.Clear();
+            // Mono raises no CurrentCellDirtyStateChanged when a check box is clicked, so the click on the
+            // Visible box commits the toggle to Series.Enabled itself.
+            this.kryptonDataGridView1.CellContentClick += (s, e) => this.kryptonDataGridView1.CommitEdit(DataGridViewDataErrorContexts.Commit);
         }
 
         #endregion Public Constructors

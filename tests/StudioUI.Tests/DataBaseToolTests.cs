@@ -164,6 +164,12 @@ namespace StudioUI.Tests
                 Assert.Equal(new DateTime(2026, 12, 12), DateTime.FromOADate(window.Series[0].Points.Last().XValue));
                 var split = Field<ComponentFactory.Krypton.Toolkit.KryptonSplitContainer>(window, "kryptonSplitContainer1");
                 Assert.True(split.Panel2.Width > split.Panel1.Width, "the chart gets the wider side of the window");
+
+                // A click on a series' Visible box (the grid's content click, as the mouse gives it) hides the series.
+                var grid = Field<DataGridView>(window, "kryptonDataGridView1");
+                grid.CurrentCell = grid.Rows[1].Cells[0];
+                typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 1) });
+                Assert.Equal(new[] { true, false }, window.Series.Select(s => s.Enabled));
             }
         }
 
