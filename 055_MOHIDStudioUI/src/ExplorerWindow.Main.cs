@@ -316,6 +316,9 @@ namespace MOHID.Studio.UI
                 foreach (var file in Directory.GetFiles(((GeneralDataFolderTreeNode)node).Directory))
                     (Path.GetExtension(file).ToLower() == ".hdf5" ? hdfFiles : dataFiles).Add(new FileView(file));
             }
+            // Mono's binding source raises no CurrentChanged when its list is refilled, so the time series buttons
+            // are set here for the first file (or none).
+            fileViewBindingSourceDataTS_CurrentChanged(this, EventArgs.Empty);
         }
 
         private void treeView1_AfterSelect(object sender, TreeViewEventArgs e)

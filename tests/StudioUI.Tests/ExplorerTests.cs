@@ -101,7 +101,11 @@ namespace StudioUI.Tests
                 WorkSpaceManager.Instance.CreateNewWorkSpace("Run", layerManager);
                 WorkSpaceManager.Instance.SetActiveSolution("Lagoon");
                 var tree = (TreeView)typeof(ExplorerWindow).GetField("treeView1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(explorer);
+                // A time series of the simulation's Run folder is listed with Load to Graph offered once the simulation is chosen.
+                Directory.CreateDirectory(Path.Combine(fixture.Folder, "Lagoon", "res", "Run1"));
+                File.WriteAllText(Path.Combine(fixture.Folder, "Lagoon", "res", "Run1", "Gauge.srh"), "");
                 tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes.OfType<SimulationTreeNode>().Single();
+                Assert.Equal(ComponentFactory.Krypton.Toolkit.ButtonEnabled.True, Field<ComponentFactory.Krypton.Toolkit.ButtonSpecHeaderGroup>(explorer, "buttonSpecHeaderGroupLoadTSToGraph").Enabled);
                 var worker = (System.ComponentModel.BackgroundWorker)typeof(ExplorerWindow).GetField("backgroundWorker1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(explorer);
                 string message = null;
                 StudioUIFixture.Answer(() =>
