@@ -278,6 +278,7 @@ namespace CalviNor.HydraulicStructures.Business
                             var reach = new ChannelReach();
                             reach.SubSystem = subsystem;
                             reach.CopyMappedObjectProperties(serverReach);
+                            reach.CrossSection.CopyMappedObjectProperties(serverReach.CrossSection);
                             channel.AddChannelReach(reach);
                         }
                         session.Save(channel);
@@ -296,6 +297,7 @@ namespace CalviNor.HydraulicStructures.Business
                             // that name.
                             ChannelReach reach = channel.Reaches.Single(x => x.Name == serverReach.Name);
                             reach.CopyMappedObjectProperties(serverReach);
+                            reach.CrossSection.CopyMappedObjectProperties(serverReach.CrossSection);
                         }
                         session.SaveOrUpdate(channel);
                     }
@@ -305,11 +307,11 @@ namespace CalviNor.HydraulicStructures.Business
                 scope.Clear();
                 session.Flush();
 
-                // The second pass runs over allChannels, the list of client channels loaded before
-                // the loop. Each one is linked to its inlet and outlet containers by the names
-                // used on the server.
+                // The second pass runs over every client channel, those created above included.
+                // Each one is linked to its inlet and outlet containers by the names used on the
+                // server.
                 var allWaterContainers = clientDAL.WaterContainer.GetAll();
-                foreach (var clientChannel in allChannels)
+                foreach (var clientChannel in clientDAL.Channel.GetAll())
                 {
                     // Single throws if a local channel has no server channel with the same name.
                     var serverChannel = allServerChannels.Single(x => x.Name == clientChannel.Name);

@@ -94,6 +94,13 @@ namespace CalviNor.HydraulicStructures.UI
             if (domainObjectOV.BusinessObject.CrossSection != null)
             {
                 CrossSection cs = domainObjectOV.BusinessObject.CrossSection;
+                // Mono binds no path through a property ("CrossSection.Geometry1") of a binding source: the section's boxes bind to the section.
+                foreach (var box in new[] { kryptonTextBoxCSType, kryptonTextBoxGeometry1, kryptonTextBoxGeometry2, kryptonTextBoxGeometry3 })
+                {
+                    var member = box.DataBindings[0].BindingMemberInfo.BindingField;
+                    box.DataBindings.Clear();
+                    box.DataBindings.Add("Text", cs, member, true);
+                }
                 // The type and geometry controls are enabled only when a cross-section exists.
                 // Otherwise they stay as the designer left them.
                 kryptonLabelCSType.Enabled = true;

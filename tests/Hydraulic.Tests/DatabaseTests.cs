@@ -84,6 +84,12 @@ namespace Hydraulic.Tests
                     structure.SubSystem = subSystem;
                     scope.Save(structure);
                 }
+                var canal = new Channel { Name = "Canal", InletContainer = low, OutletContainer = reservoir, SubSystem = subSystem };
+                canal.AddChannelReach(new ChannelReach { Name = "Reach", SubSystem = subSystem });
+                canal.Reaches.Single().CrossSection.CrossSectionType = CalviNor.HydraulicStructures.Domain.CrossSection.CrossSectionTypes.Circular;
+                canal.Reaches.Single().CrossSection.Geometry1 = 2;
+                scope.Save(canal);
+                scope.Save(canal.Reaches.Single());
                 scope.Save(wet);
                 var method = new IrrigationMethod("Drip", 90);
                 var group = new CropGroup("Cereals", "Maize");
@@ -103,7 +109,17 @@ namespace Hydraulic.Tests
             }
 
             for (int run = 0; run < 2; run++)
+            {
                 HydraulicStructuresHandler.SynchronizeDataBases(true, true, true, new Progress<Tuple<int, string>>(), CancellationToken.None, DatabaseFixture.Reference);
+                // From the first run on, the channel joins its containers and its reach has the reference's cross section.
+                using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                {
+                    var canal = new HydraulicStructuresDAL(scope).Channel.GetAll().Single(c => c.Name == "Canal");
+                    Assert.Equal(new[] { "Low", "Dam" }, new[] { canal.InletContainer.Name, canal.OutletContainer.Name });
+                    Assert.Equal(CalviNor.HydraulicStructures.Domain.CrossSection.CrossSectionTypes.Circular, canal.Reaches.Single().CrossSection.CrossSectionType);
+                    Assert.Equal(2, canal.Reaches.Single().CrossSection.Geometry1);
+                }
+            }
 
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
             {

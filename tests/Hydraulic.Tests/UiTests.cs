@@ -346,6 +346,40 @@ namespace Hydraulic.Tests
         }
 
         [Fact]
+        public void ReachDetailsShowTheCrossSectionOfTheReach()
+        {
+            var channel = new Channel { Name = "Sectioned Canal" };
+            channel.AddChannelReach(new ChannelReach { Name = "Sectioned Reach" });
+            var reach = channel.Reaches.Single();
+            reach.CrossSection.CrossSectionType = CrossSection.CrossSectionTypes.Circular;
+            reach.CrossSection.Geometry1 = 2;
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                scope.Save(channel);
+                scope.Save(reach);
+            }
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            using (var dialog = new DlgChannelReachDetails(scope, new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope).ChannelReach.GetByID(reach.ID)))
+            {
+                dialog.Show();
+                Application.DoEvents();
+                var boxes = Forms.Descendants(dialog).OfType<KryptonTextBox>().ToList();
+                Assert.Equal("Circular", boxes.Single(b => b.Name == "kryptonTextBoxCSType").Text);
+                var diameter = boxes.Single(b => b.Name == "kryptonTextBoxGeometry1");
+                Assert.Equal("2", diameter.Text);
+                // On the row of its label (Diameter).
+                Assert.InRange(diameter.Top - Forms.Descendants(dialog).OfType<KryptonLabel>().Single(l => l.Name == "kryptonLabelGeometry1").Top, -5, 5);
+                dialog.Close();
+            }
+            // A local channel the reference database doesn't hold stops a later synchronisation (first-commit rule).
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                scope.Delete(reach);
+                scope.Delete(channel);
+            }
+        }
+
+        [Fact]
         public void ScheduleListShowsTheDescriptionsOfTheSchedules()
         {
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
