@@ -213,8 +213,9 @@ namespace MOHID.Studio.UI
             if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
             {
                 domainObjectOV.BusinessObject.RootDirectory = folderBrowserDialog1.SelectedPath;
-                // The object was changed outside the binding, so the bound controls are refreshed.
-                this.projectBindingSource.ResetCurrentItem();
+                // The object was changed outside the binding, so the bound box is refreshed (Mono's ResetCurrentItem
+                // leaves it empty, and leaving the empty box then clears the root).
+                this.rootDirectoryKryptonTextBox.DataBindings["Text"].ReadValue();
             }
         }
 
@@ -233,7 +234,7 @@ namespace MOHID.Studio.UI
             if (openFileDialog1.ShowDialog() == DialogResult.OK)
             {
                 domainObjectOV.BusinessObject.DTMFile = openFileDialog1.FileName;
-                this.projectBindingSource.ResetCurrentItem();
+                this.dTMFileKryptonTextBox.DataBindings["Text"].ReadValue();
             }
         }
 
@@ -250,7 +251,7 @@ namespace MOHID.Studio.UI
             if (openFileDialog1.ShowDialog() == DialogResult.OK)
             {
                 domainObjectOV.BusinessObject.Executable = openFileDialog1.FileName;
-                this.projectBindingSource.ResetCurrentItem();
+                this.executableKryptonTextBox.DataBindings["Text"].ReadValue();
             }
         }
 

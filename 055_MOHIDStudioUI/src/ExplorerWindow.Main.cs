@@ -316,8 +316,10 @@ namespace MOHID.Studio.UI
                 foreach (var file in Directory.GetFiles(((GeneralDataFolderTreeNode)node).Directory))
                     (Path.GetExtension(file).ToLower() == ".hdf5" ? hdfFiles : dataFiles).Add(new FileView(file));
             }
-            // Mono's binding source raises no CurrentChanged when its list is refilled, so the time series buttons
-            // are set here for the first file (or none).
+            // Mono's binding source raises no CurrentChanged when its list is refilled, so the buttons of the three
+            // file lists are set here for the first file (or none).
+            fileViewBindingSourceData_CurrentChanged(this, EventArgs.Empty);
+            fileViewBindingSourceDataHDF_CurrentChanged(this, EventArgs.Empty);
             fileViewBindingSourceDataTS_CurrentChanged(this, EventArgs.Empty);
         }
 

@@ -46,11 +46,17 @@ namespace StudioUI.Tests
                 WorkSpaceManager.Instance.SetActiveSolution("Estuary");
                 Assert.IsType<SolutionTreeNode>(explorer.CurrentNode);
 
+                // The root directory is browsed for and shown in its box, which keeps it when left.
+                Directory.CreateDirectory(root);
+                string shown = null;
                 StudioUIFixture.Answer(explorer.CreateNewProject, dlg =>
                 {
-                    ((Project)((DlgProjectAddOrEdit)dlg).DomainObject).RootDirectory = root;
+                    Field<FolderBrowserDialog>(dlg, "folderBrowserDialog1").SelectedPath = root;
+                    StudioUIFixture.Answer(() => typeof(DlgProjectAddOrEdit).GetMethod("kryptonButton1_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dlg, new object[] { null, EventArgs.Empty }), browser => StudioUIFixture.Click(browser, "OK"));
+                    shown = Forms.Descendants(dlg).Single(c => c.Name == "rootDirectoryKryptonTextBox").Text;
                     StudioUIFixture.Click(dlg, "OK");
                 });
+                Assert.Equal(root, shown);
                 int changes = 0;
                 explorer.CurrentNodeChanged += (s, e) => changes++;
                 tree.SelectedNode = tree.Nodes[0].Nodes.OfType<ProjectTreeNode>().Single();
@@ -102,6 +108,12 @@ namespace StudioUI.Tests
                 WorkSpaceManager.Instance.SetActiveSolution("Lagoon");
                 var tree = (TreeView)typeof(ExplorerWindow).GetField("treeView1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(explorer);
                 // A time series of the simulation's Run folder is listed with Load to Graph offered once the simulation is chosen.
+                // A general data folder's data and HDF files are offered for editing and as layers.
+                File.WriteAllText(Path.Combine(fixture.Folder, "Lagoon", "General Data", "Bathymetry.dat"), "");
+                File.WriteAllText(Path.Combine(fixture.Folder, "Lagoon", "General Data", "Result.hdf5"), "");
+                tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes.OfType<GeneralDataFolderTreeNode>().First();
+                Assert.Equal(ComponentFactory.Krypton.Toolkit.ButtonEnabled.True, Field<ComponentFactory.Krypton.Toolkit.ButtonSpecHeaderGroup>(explorer, "buttonSpecHeaderGroupEditFile").Enabled);
+                Assert.Equal(ComponentFactory.Krypton.Toolkit.ButtonEnabled.True, Field<ComponentFactory.Krypton.Toolkit.ButtonSpecHeaderGroup>(explorer, "buttonSpecHeaderGroupAddHDFPoly").Enabled);
                 Directory.CreateDirectory(Path.Combine(fixture.Folder, "Lagoon", "res", "Run1"));
                 File.WriteAllText(Path.Combine(fixture.Folder, "Lagoon", "res", "Run1", "Gauge.srh"), "");
                 tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes.OfType<SimulationTreeNode>().Single();
