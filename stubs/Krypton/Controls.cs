@@ -211,6 +211,16 @@ namespace ComponentFactory.Krypton.Toolkit
 
     public class KryptonNumericUpDown : NumericUpDown
     {
+        /// <summary>
+        /// The typed text is taken before the field is validated (and its binding written). Mono's up-down keeps the
+        /// ChangingText flag of a value set that left the text as it was (a bound 0 read back over the shown 0), so the
+        /// first key typed afterwards does not count as the user's edit and, typed alone, was never parsed into Value.
+        /// </summary>
+        protected override void OnValidating(CancelEventArgs e)
+        {
+            ValidateEditText();
+            base.OnValidating(e);
+        }
     }
 
     public class KryptonDomainUpDown : DomainUpDown

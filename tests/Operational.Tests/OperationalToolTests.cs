@@ -237,5 +237,29 @@ namespace Operational.Tests
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
                 Assert.DoesNotContain(new OperationalDAL(scope).ModelDomain.GetLocal(), d => d.Name == "refused domain");
         }
+    
+
+        [Fact]
+        public void AnHdfFolderKeepsTheSpinUpHoursTypedInOneKeystroke()
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                scope.Save(new ModelDomain { Name = "hdf folder domain" });
+            using (var host = new ToolHost())
+            {
+                host.LoadTools();
+                Form folder = Forms.Open(host.Tools.OfType<ImportHdfFolderAddTool>().Single(), host);
+                Type(folder, "directoryKryptonTextBox", "/tool/hdf");
+                Type(folder, "fileFilterKryptonTextBox", "*.hdf5");
+                ((ComboBox)folder.Controls.Find("modelDomainKryptonComboBox", true).Single()).SelectedItem = new OperationalDAL(BDManagerBaseClass.Instance.NewISessionScope(false)).ModelDomain.GetAll().Single(d => d.Name == "hdf folder domain");
+                // The one key typed over the shown 0 changes the up-down's text box once; leaving the field validates it.
+                Control spinUp = folder.Controls.Find("spinUpHoursKryptonNumericUpDown", true).Single();
+                spinUp.Controls.OfType<TextBox>().Single().Text = "6";
+                folder.ValidateChildren();
+                Forms.ClickOk(folder);
+            }
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+                Assert.Equal(6, new OperationalDAL(scope).ImportFileFromLocalDrive.GetAllHDF().Single(f => f.Directory == "/tool/hdf").SpinUpHours);
+        }
     }
 }
