@@ -39,9 +39,9 @@ namespace MOHID.Operational.UI
             ClientSize = new System.Drawing.Size(620, 420);
 
             var typeComboBox = new KryptonComboBox { DropDownStyle = ComboBoxStyle.DropDownList, DataSource = Enum.GetValues(typeof(BoundaryCondition.BoundaryConditionTypes)), Width = 250 };
-            typeComboBox.DataBindings.Add("SelectedItem", boundaryCondition, "BcType", true, DataSourceUpdateMode.OnPropertyChanged);
+            typeComboBox.DataBindings.Add("SelectedValue", boundaryCondition, "BcType", true, DataSourceUpdateMode.OnPropertyChanged);
             var parameterComboBox = new KryptonComboBox { DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "Name", DataSource = new SharedDAL(scope).Parameter.GetAll().OrderBy(p => p.Name).ToList(), Width = 250 };
-            parameterComboBox.DataBindings.Add("SelectedItem", boundaryCondition, "Parameter", true, DataSourceUpdateMode.OnPropertyChanged);
+            parameterComboBox.DataBindings.Add("SelectedValue", boundaryCondition, "Parameter", true, DataSourceUpdateMode.OnPropertyChanged);
             var targetFileTextBox = new KryptonTextBox { Width = 400 };
             targetFileTextBox.DataBindings.Add("Text", boundaryCondition, "TargetFile", true, DataSourceUpdateMode.OnPropertyChanged);
             var browseButton = new KryptonButton { Text = "...", Width = 30 };
@@ -52,10 +52,12 @@ namespace MOHID.Operational.UI
                         targetFileTextBox.Text = dialog.FileName;
             };
 
-            providersBindingSource.DataSource = boundaryCondition.OrderedProviders;
             var providersGridView = new KryptonDataGridView { DataSource = providersBindingSource, AutoGenerateColumns = false, ReadOnly = true, AllowUserToAddRows = false, Dock = DockStyle.Fill, SelectionMode = DataGridViewSelectionMode.FullRowSelect };
             providersGridView.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = "PriorityNumber", HeaderText = "Priority", Width = 60 });
             providersGridView.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = "Description", HeaderText = "Provider", AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill });
+            // Mono maps the columns to the properties of the first provider's type when the grid is bound: bind it again with each list.
+            providersBindingSource.DataSourceChanged += (s, e) => { providersGridView.DataSource = null; providersGridView.DataSource = providersBindingSource; };
+            providersBindingSource.DataSource = boundaryCondition.OrderedProviders;
 
             providerKindComboBox.Items.AddRange(new object[] { "Time series", "Model domain fields", "Constant field", "Hold last field (hours)" });
             providerKindComboBox.SelectedIndexChanged += providerKindComboBox_SelectedIndexChanged;

@@ -261,5 +261,33 @@ namespace Operational.Tests
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
                 Assert.Equal(6, new OperationalDAL(scope).ImportFileFromLocalDrive.GetAllHDF().Single(f => f.Directory == "/tool/hdf").SpinUpHours);
         }
+    
+
+        [Fact]
+        public void ABoundaryConditionKeepsThePickedTypeAndParameterAndListsItsProviders()
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                scope.Save(new CalviNor.Shared.Domain.Parameter("bc air temperature"));
+                scope.Save(new CalviNor.Shared.Domain.Parameter("bc wind"));
+            }
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+            {
+                var condition = new BoundaryCondition(BoundaryCondition.BoundaryConditionTypes.None, new ModelDomain { Name = "bc domain" });
+                var dialog = new DlgBoundaryConditionAddOrEdit(scope, condition);
+                dialog.Show();
+                Application.DoEvents();
+                List<ComboBox> combos = Forms.Descendants(dialog).OfType<ComboBox>().ToList();
+                combos[0].SelectedItem = BoundaryCondition.BoundaryConditionTypes.SpatialTemporal;
+                combos[1].SelectedItem = combos[1].Items.Cast<CalviNor.Shared.Domain.Parameter>().Single(p => p.Name == "bc wind");
+                combos[2].SelectedIndex = 2;
+                Forms.Descendants(dialog).OfType<NumericUpDown>().Single().Value = 3.5m;
+                Forms.Descendants(dialog).OfType<Button>().Single(b => b.Text == "Add").PerformClick();
+                DataGridViewRow row = Forms.Descendants(dialog).OfType<DataGridView>().Single().Rows[0];
+                Assert.Equal((BoundaryCondition.BoundaryConditionTypes.SpatialTemporal, "bc wind", "1", "Constant value 3.5"),
+                    (condition.BcType, condition.Parameter?.Name, row.Cells[0].FormattedValue, row.Cells[1].FormattedValue));
+                dialog.Close();
+            }
+        }
     }
 }
