@@ -103,7 +103,7 @@ namespace CalviNor.Models.MohidLand.NumericalModel
 
         /// <summary>
         /// Copies each module file from the parent simulation: modules with an initial state are set
-        /// CONTINUOUS, and the Model file starts at the parent's END and lasts one day.
+        /// CONTINUOUS, the Model file starts at the parent's END and lasts one day, the others stay as copied.
         /// </summary>
         public void CreateContinousSimulation(IList<IModuleInSimulation> modulesInParentSimulations, IList<IModuleInSimulation> moduleInSimulations)
         {
@@ -112,6 +112,7 @@ namespace CalviNor.Models.MohidLand.NumericalModel
                 IModuleInSimulation parent = modulesInParentSimulations.FirstOrDefault(m => m.NumericalModule.Name == mis.NumericalModule.Name);
                 if (parent == null) continue;
                 File.Copy(parent.DataFileName, mis.DataFileName, true);
+                if (string.IsNullOrEmpty(((MohidLandModule)mis.NumericalModule).InitialKeyWord) && mis.NumericalModule.Name != "Model") continue;
                 using (EnterData ed = new EnterData(mis.DataFileName, FileAccess.ReadWrite, true))
                 {
                     if (!string.IsNullOrEmpty(((MohidLandModule)mis.NumericalModule).InitialKeyWord))

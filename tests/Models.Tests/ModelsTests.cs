@@ -94,6 +94,19 @@ namespace Models.Tests
         }
 
         [Fact]
+        public void LandContinuousSimulation_KeepsTheCopiedFilesOfModulesWithoutState()
+        {
+            var model = new MohidLandModel();
+            IList<IModuleInSimulation> parent = Simulation(model, 1), sim = Simulation(model, 2);
+            model.CreateDefaultSimulation(parent);
+
+            model.CreateContinousSimulation(parent, sim);
+
+            Assert.Equal(File.ReadAllBytes(parent.Single(m => m.NumericalModule.Name == "Atmosphere").DataFileName), File.ReadAllBytes(sim.Single(m => m.NumericalModule.Name == "Atmosphere").DataFileName));
+            Assert.Contains("CONTINUOUS", File.ReadAllText(sim.Single(m => m.NumericalModule.Name == "Basin").DataFileName));
+        }
+
+        [Fact]
         public void WaterModuleFiles_RoundTripThroughEnterData()
         {
             string file = Path.Combine(dir, "Lagrangian_1.dat");
