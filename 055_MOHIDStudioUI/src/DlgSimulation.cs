@@ -12,7 +12,7 @@ namespace MOHID.Studio.UI
     /// <summary>
     /// Creates a simulation of Project (continuing PreviousSimulation when set) or, when Simulation is given, edits
     /// its name, description and whether it is a template (the operational model runs copy a project's cold-start
-    /// template and its hot-start child). OK stores it; Simulation is then the stored simulation.
+    /// template and its hot-start child). OK stores it; Simulation is then the stored simulation, or the given one with the stored values.
     /// </summary>
     public class DlgSimulation : GenericForm
     {
@@ -51,7 +51,8 @@ namespace MOHID.Studio.UI
             simulation.IsTemplateSimulation = templateCheckBox.Checked;
             scope.SaveOrUpdate(simulation);
             scope.Flush();
-            Simulation = simulation;
+            if (Simulation != null) { Simulation.Name = simulation.Name; Simulation.Description = simulation.Description; Simulation.IsTemplateSimulation = simulation.IsTemplateSimulation; }
+            else Simulation = simulation;
             base.btnOK_Click(sender, e);
         }
     }

@@ -76,6 +76,17 @@ namespace StudioUI.Tests
                     Assert.Equal("Simulation 1", template.PreviousSimulation.Name);
                 }
 
+                // Properties makes Simulation 1 a template too: Delete then refuses it.
+                tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes.OfType<SimulationTreeNode>().Single(n => n.Text == "Simulation 1");
+                StudioUIFixture.Answer(explorer.ShowSimulationProperties, dlg =>
+                {
+                    Forms.Descendants(dlg).OfType<CheckBox>().Single(c => c.Text == "Template simulation").Checked = true;
+                    StudioUIFixture.Click(dlg, "OK");
+                });
+                string caption = null;
+                StudioUIFixture.Answer(explorer.DeleteSimulation, box => { caption = box.Text; Forms.Descendants(box).OfType<Button>().Last(b => b.Visible).PerformClick(); });
+                Assert.Equal("Warning", caption);
+
                 WorkSpaceManager.Instance.CloseWorkSpaceWithoutSaving(layerManager);
                 Assert.Empty(tree.Nodes);
             }
