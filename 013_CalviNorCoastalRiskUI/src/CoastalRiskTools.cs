@@ -38,11 +38,17 @@ namespace CalviNor.CoastalRisk.UI
         public void InitializeTool(GenericMainForm mainWindow, object layerManager, object mapControl, object explorerWindow)
         {
             var lm = layerManager as LayerManager;
-            if (lm != null && !lm.AllLayersAvailable.Any(l => l.LayerActions is RiskSpillAccidentBOActions))
-                BusinessObjectInitializer.InitializeLayersList(lm);
+            OfferLayers(lm);
             if (lm != null)
                 ShowLayers(lm);
             GenericMapToolWindow.ShowToolWindow(CreateWindow(), lm, mapControl as MapControl, mainWindow.dockPanelMain, explorerWindow as IExplorerWindowAPI);
+        }
+
+        /// <summary>Offers the coastal risk layers to the layer manager, once.</summary>
+        public static void OfferLayers(LayerManager lm)
+        {
+            if (lm != null && !lm.AllLayersAvailable.Any(l => l.LayerActions is RiskSpillAccidentBOActions))
+                BusinessObjectInitializer.InitializeLayersList(lm);
         }
     }
 
@@ -95,8 +101,7 @@ namespace CalviNor.CoastalRisk.UI
         public override void InitializeTool(GenericMainForm mainWindow, object layerManager, object mapControl, object explorerWindow)
         {
             var lm = (LayerManager)layerManager;
-            if (!lm.AllLayersAvailable.Any(l => l.LayerActions is RiskSpillAccidentBOActions))
-                BusinessObjectInitializer.InitializeLayersList(lm);
+            CoastalRiskTool.OfferLayers(lm);
             var layer = lm.GetLayerByName(ToolName);
             if (layer == null)
             {
