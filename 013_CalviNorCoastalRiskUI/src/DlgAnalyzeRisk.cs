@@ -125,9 +125,8 @@ namespace CalviNor.CoastalRisk.UI
             // Leaving selection mode first restores the layer data actions and the previous map
             // tool before the analysis runs.
             if(this.selectObjectKryptonCheckButton.Checked) this.selectObjectKryptonCheckButton.Checked = false;
-            // The button image doubles as run state. While the Cancel image is shown a run is in
-            // progress, so a click cancels it instead of starting another.
-            if (executeKryptonButton.Values.Image == Resources.Cancel)
+            // While a run is in progress a click cancels it instead of starting another.
+            if (this.runningBackgroundTask)
             {
                 this.cts.Cancel();
                 this.executeKryptonButton.Values.Image = Resources.Execute;
@@ -159,8 +158,7 @@ namespace CalviNor.CoastalRisk.UI
                         // if the geolocation analysis failed.
                         await Task.Factory.StartNew(() => determineRiskForSelectedLayer(out displayVesselGeoLocationRisk, progressIndicator, cts.Token));
 
-                        // A cancelled run leaves the results panel as it was and does not end the
-                        // progress display here.
+                        // A cancelled run leaves the results panel as it was.
                         if (cts.IsCancellationRequested == false)
                         {
 
@@ -175,9 +173,9 @@ namespace CalviNor.CoastalRisk.UI
                             }
 
                             this.executeKryptonButton.Values.Image = Resources.Execute;
-
-                            this.EndProgress();
                         }
+
+                        this.EndProgress();
                     }
                 }
             }
@@ -282,7 +280,7 @@ namespace CalviNor.CoastalRisk.UI
             if(selectedQueryGeoLocation != null || selectedQueryVessel != null)
             {
                 // The analysis is rerun through the click handler. If a run is still in progress,
-                // the Cancel image makes this call cancel it rather than start a new one.
+                // this call cancels it rather than start a new one.
                 this.executeKryptonButton_Click(sender, e);
                 this.MapBox.Refresh();
                 executeKryptonButton.Enabled = true;

@@ -94,27 +94,9 @@ namespace CoastalRisk.Tests
         [Fact]
         public void AnalyzeRiskListsTheVesselsThatPutThePickedShorelineAtRisk()
         {
-            // Risks stored by the service 20 minutes ago, so within the half hour the layers show; the position is
-            // older than the half hour other tests take vessels from.
-            var stored = DateTime.Now.AddMinutes(-20);
-            CoastalWorld.Settings();
-            CoastalWorld.Coast("Analyzed Coast", 3, 4);
-            CoastalWorld.Forcing(stored);
-            CoastalWorld.Cargo("264500001", -9.05, 38.5, stored.AddMinutes(-15));
-            CoastalRiskHandler.DetermineVesselRiskService(stored);
-            CoastalRiskHandler.DetermineRiskForGeoLocationWithService(stored, false);
-
             using (var form = Studio(out LayerManager layerManager, out MapWindow2 map))
             {
-                form.Tools.OfType<AnalyzeRiskTool>().Single().InitializeTool(form, layerManager, map.MapControl, null);
-                var dlg = form.dockPanelMain.Contents.OfType<DlgAnalyzeRisk>().Single();
-                Application.DoEvents();
-                var layers = Forms.Descendants(dlg).OfType<KryptonComboBox>().Single();
-                Assert.True(layers.Right <= layers.Parent.ClientSize.Width);
-                layers.SelectedItem = layers.Items.Cast<PresistableLayer>().Single(l => l.LayerName == "Shoreline Contamination Risk (non-modelled)");
-                Forms.Descendants(dlg).OfType<KryptonCheckButton>().Single().Checked = true;
-                map.MapControl.mapBox.ToolClick(layerManager.Map.WorldToImage(new Coordinate(-9, 38.5)));
-                Assert.Equal("Analyzed Coast", Forms.Descendants(dlg).OfType<DataGridView>().Single().Rows[0].Cells["LabelProperty"].Value);
+                var dlg = AnalyzeRisk("264500001", form, layerManager, map);
                 Control<KryptonButton>(dlg, "executeKryptonButton").PerformClick();
 
                 var results = form.dockPanelMain.Contents.OfType<VesselGeoLocationRiskImpactCollapsableWindow>().Single();
@@ -122,6 +104,30 @@ namespace CoastalRisk.Tests
                 WaitFor(() => grid.Rows.Count > 0);
                 Assert.Contains(grid.Rows.Cast<DataGridViewRow>(), r => ((VesselGeoLocationRiskView)r.DataBoundItem).MMSI == "264500001");
                 // Closed as a user closes it, so the clock's minute no longer reaches it.
+                dlg.Close();
+            }
+        }
+
+        [Fact]
+        public void AnalyzeRiskClickDuringARunCancelsItAndTheNextClickRunsAgain()
+        {
+            using (var form = Studio(out LayerManager layerManager, out MapWindow2 map))
+            {
+                var dlg = AnalyzeRisk("264500002", form, layerManager, map);
+                var determine = Control<KryptonButton>(dlg, "executeKryptonButton");
+                var bar = Forms.Descendants(dlg).OfType<ProgressBar>().Single();
+                var grid = Forms.Descendants(form.dockPanelMain.Contents.OfType<VesselGeoLocationRiskImpactCollapsableWindow>().Single()).OfType<DataGridView>().Single();
+
+                // The second click comes before the end of the run is handled on the window's thread.
+                determine.PerformClick();
+                determine.PerformClick();
+                WaitFor(() => !bar.Visible);
+                Assert.Equal(0, grid.Rows.Count);
+
+                determine.PerformClick();
+                WaitFor(() => grid.Rows.Count > 0);
+                Assert.Contains(grid.Rows.Cast<DataGridViewRow>(), r => ((VesselGeoLocationRiskView)r.DataBoundItem).MMSI == "264500002");
+                Assert.False(bar.Visible);
                 dlg.Close();
             }
         }
@@ -161,6 +167,33 @@ namespace CoastalRisk.Tests
             map = new MapWindow2 { LayerManager = layerManager };
             map.Show(form.dockPanelMain, DockState.Document);
             return form;
+        }
+
+        /// <summary>
+        /// Risks stored by the service 20 minutes ago, so within the half hour the layers show (the position is
+        /// older than the half hour other tests take vessels from), and the Analyze Risk window with the coast picked
+        /// (a coast of an earlier call, inactive, keeps the same name).
+        /// </summary>
+        static DlgAnalyzeRisk AnalyzeRisk(string mmsi, ToolHost form, LayerManager layerManager, MapWindow2 map)
+        {
+            var stored = DateTime.Now.AddMinutes(-20);
+            CoastalWorld.Settings();
+            CoastalWorld.Coast("Analyzed Coast", 3, 4);
+            CoastalWorld.Forcing(stored);
+            CoastalWorld.Cargo(mmsi, -9.05, 38.5, stored.AddMinutes(-15));
+            CoastalRiskHandler.DetermineVesselRiskService(stored);
+            CoastalRiskHandler.DetermineRiskForGeoLocationWithService(stored, false);
+
+            form.Tools.OfType<AnalyzeRiskTool>().Single().InitializeTool(form, layerManager, map.MapControl, null);
+            var dlg = form.dockPanelMain.Contents.OfType<DlgAnalyzeRisk>().Single();
+            Application.DoEvents();
+            var layers = Forms.Descendants(dlg).OfType<KryptonComboBox>().Single();
+            Assert.True(layers.Right <= layers.Parent.ClientSize.Width);
+            layers.SelectedItem = layers.Items.Cast<PresistableLayer>().Single(l => l.LayerName == "Shoreline Contamination Risk (non-modelled)");
+            Forms.Descendants(dlg).OfType<KryptonCheckButton>().Single().Checked = true;
+            map.MapControl.mapBox.ToolClick(layerManager.Map.WorldToImage(new Coordinate(-9, 38.5)));
+            Assert.Equal("Analyzed Coast", Forms.Descendants(dlg).OfType<DataGridView>().Single().Rows[0].Cells["LabelProperty"].Value);
+            return dlg;
         }
 
         static T Control<T>(Control parent, string name) where T : Control
