@@ -38,9 +38,12 @@ namespace MOHID.Operational.UI
             Text = "Boundary Condition";
             ClientSize = new System.Drawing.Size(620, 420);
 
-            var typeComboBox = new KryptonComboBox { DropDownStyle = ComboBoxStyle.DropDownList, DataSource = Enum.GetValues(typeof(BoundaryCondition.BoundaryConditionTypes)), Width = 250 };
+            // Mono gives a combo its binding context as the dialog is shown, selects the first item then and the binding writes it into
+            // the condition: each combo has its own context at once and shows the stored value (the parameter by name) before it is bound.
+            var typeComboBox = new KryptonComboBox { BindingContext = new BindingContext(), DropDownStyle = ComboBoxStyle.DropDownList, DataSource = Enum.GetValues(typeof(BoundaryCondition.BoundaryConditionTypes)), SelectedItem = boundaryCondition.BcType, Width = 250 };
             typeComboBox.DataBindings.Add("SelectedValue", boundaryCondition, "BcType", true, DataSourceUpdateMode.OnPropertyChanged);
-            var parameterComboBox = new KryptonComboBox { DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "Name", DataSource = new SharedDAL(scope).Parameter.GetAll().OrderBy(p => p.Name).ToList(), Width = 250 };
+            var parameterComboBox = new KryptonComboBox { BindingContext = new BindingContext(), DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "Name", DataSource = new SharedDAL(scope).Parameter.GetAll().OrderBy(p => p.Name).ToList(), Width = 250 };
+            parameterComboBox.SelectedItem = parameterComboBox.Items.Cast<Parameter>().FirstOrDefault(p => p.Name == boundaryCondition.ParameterName);
             parameterComboBox.DataBindings.Add("SelectedValue", boundaryCondition, "Parameter", true, DataSourceUpdateMode.OnPropertyChanged);
             var targetFileTextBox = new KryptonTextBox { Width = 400 };
             targetFileTextBox.DataBindings.Add("Text", boundaryCondition, "TargetFile", true, DataSourceUpdateMode.OnPropertyChanged);

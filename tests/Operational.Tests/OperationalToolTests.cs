@@ -287,7 +287,22 @@ namespace Operational.Tests
                 Assert.Equal((BoundaryCondition.BoundaryConditionTypes.SpatialTemporal, "bc wind", "1", "Constant value 3.5"),
                     (condition.BcType, condition.Parameter?.Name, row.Cells[0].FormattedValue, row.Cells[1].FormattedValue));
                 dialog.Close();
+                condition.Domain.AddBoundaryCondition(condition);
+                scope.Save(condition.Domain);
+                scope.CommitWithoutClose();
             }
+            // Edit of the stored condition shows its type and parameter, and OK without a change keeps them (the second Edit reads them back).
+            for (int edit = 0; edit < 2; edit++)
+                using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+                {
+                    BoundaryCondition stored = new OperationalDAL(scope).ModelDomain.GetAll().Single(d => d.Name == "bc domain").BoundaryConditions.Single();
+                    var dialog = new DlgBoundaryConditionAddOrEdit(scope, stored) { Editing = true };
+                    dialog.Show();
+                    Application.DoEvents();
+                    List<ComboBox> combos = Forms.Descendants(dialog).OfType<ComboBox>().ToList();
+                    Assert.Equal(("SpatialTemporal", "bc wind"), (combos[0].Text, combos[1].Text));
+                    Forms.ClickOk(dialog);
+                }
         }
     }
 }
