@@ -115,9 +115,7 @@ namespace CalviNor.HydraulicStructures.UI
             {
                 await Task.Factory.StartNew(() =>
                 {
-                    // The second argument follows the dialog mode, not
-                    // kryptonCheckBoxBaseParameters.
-                    TorreniaHandler.DeployTorreniaDatabase(kryptonTextBox1.Text, !_showAsSync,
+                    TorreniaHandler.DeployTorreniaDatabase(kryptonTextBox1.Text, kryptonCheckBoxBaseParameters.Checked,
                         kryptonCheckBoxFiles.Checked,
                         checkBoxIrrigationUnits.Checked,
                         kryptonCheckBoxDeleteExiting.Checked,

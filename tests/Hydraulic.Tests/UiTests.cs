@@ -380,6 +380,35 @@ namespace Hydraulic.Tests
         }
 
         [Fact]
+        public void SetupTorreniaWithoutBaseParametersImportsNone()
+        {
+            string folder = Temp.Folder(), zip = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".zip");
+            File.WriteAllText(Path.Combine(folder, "LigacaoBlocoRegaWaterConsumer.dat"), "");
+            new ICSharpCode.SharpZipLib.Zip.FastZip().CreateZip(zip, folder, false, null);
+            Func<int> subSystems = () => { using (var scope = BDManagerBaseClass.Instance.NewISessionScope()) return new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope).SubSystem.GetAll().Count; };
+            int before = subSystems();
+            using (var dialog = new DlgSetupTorrenia())
+            {
+                dialog.Show();
+                Application.DoEvents();
+                var controls = Forms.Descendants(dialog).ToList();
+                controls.Single(c => c.Name == "kryptonTextBox1").Text = zip;
+                ((CheckBox)controls.Single(c => c.Name == "kryptonCheckBoxBaseParameters")).Checked = false;
+                ((CheckBox)controls.Single(c => c.Name == "kryptonCheckBoxFiles")).Checked = false;
+                var start = (Button)controls.Single(c => c.Name == "kryptonButton1");
+                start.PerformClick();
+                for (var end = DateTime.Now.AddMinutes(1); !start.Enabled && DateTime.Now < end; )
+                    Application.DoEvents();
+                // Only the irrigation units are imported: no subsystem, scenario or tariff is added.
+                Assert.DoesNotContain("Creating Parameters", controls.Single(c => c.Name == "kryptonRichTextBox1").Text);
+                Assert.Equal(before, subSystems());
+                dialog.Close();
+            }
+            Directory.Delete(folder, true);
+            File.Delete(zip);
+        }
+
+        [Fact]
         public void ScheduleListShowsTheDescriptionsOfTheSchedules()
         {
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
