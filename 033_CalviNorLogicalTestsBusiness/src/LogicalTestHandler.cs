@@ -22,6 +22,14 @@ namespace CalviNor.LogicalTests.Business
             {
                 PerformTimeSeriesThresholdTest((LogicalTimeSeriesTest)LT, Instant);
             }
+            else if (LT is TimeOfDayTest)
+            {
+                PerformTimeOfDayTest((TimeOfDayTest)LT, Instant);
+            }
+            else if (LT is DayOfWeekTest)
+            {
+                PerformDayOfWeekTest((DayOfWeekTest)LT, Instant);
+            }
 
             // Combined RTs: Evaluate both subRTs and then call PerformCombinationTest
             else if (LT is LogicalCombination)

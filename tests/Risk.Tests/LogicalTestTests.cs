@@ -50,6 +50,17 @@ namespace Risk.Tests
         }
 
         [Fact]
+        public void TimeOfDayAndDayOfWeekTestsAreDecidedAtTheInstant()
+        {
+            // T0 is a Wednesday, a workday.
+            var workday = new DayOfWeekTest { Name = "workday", DayOfWeek = DayOfWeekTypes.Monday };
+            var morning = new TimeOfDayTest { Name = "morning", StartInstant = T0.AddHours(6), EndInstant = T0.AddHours(12), InsidePeriod = true };
+
+            Assert.Equal(LogicalTest.Results.Pass, Perform(new LogicalCombination(LogicalCombination.LogicalOperators.AND, workday, morning), 8));
+            Assert.Equal(LogicalTest.Results.Fail, Perform(morning, 13));
+        }
+
+        [Fact]
         public void CombinationWithAnUndecidedTestIsUnknown()
         {
             var undecided = new LogicalItemsInAreaTest { Name = "items" };
