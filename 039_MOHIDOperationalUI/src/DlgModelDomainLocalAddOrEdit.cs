@@ -59,7 +59,7 @@ namespace MOHID.Operational.UI
 
         /// <summary>
         /// Order matters here: data sources are set first, then each handler is called once by hand
-        /// to sync the controls, and only then are the CurrentChanged and DataSourceChanged
+        /// to sync the controls, and only then are the CurrentChanged and ListChanged
         /// handlers attached, so they do not fire while the bindings are still being filled.
         /// </summary>
         private void DlgModelDomainLocalAddOrEdit_Load(object sender, EventArgs e)
@@ -108,7 +108,7 @@ namespace MOHID.Operational.UI
             // Attached only after the manual calls above, so the initial sync does not run twice.
             modelDomain_ModelTypesBindingSource.CurrentChanged += modelDomain_ModelTypesBindingSource_CurrentChanged;
             studioProjectsBindingSource.CurrentChanged += studioProjectsBindingSource_CurrentChanged;
-            boundaryConditionBindingSource.DataSourceChanged += boundaryConditionBindingSource_DataSourceChanged;
+            boundaryConditionBindingSource.ListChanged += boundaryConditionBindingSource_DataSourceChanged;
         }
 
         /// <summary>

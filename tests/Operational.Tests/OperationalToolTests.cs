@@ -264,6 +264,32 @@ namespace Operational.Tests
     
 
         [Fact]
+        public void AConditionAddedInTheDomainDialogCanBeEditedAndRemovedAtOnce()
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                scope.Save(new ModelDomain { Name = "bc list domain", IsLocalDomain = true, ModelType = ModelDomain.ModelTypes.SWAT, WorkingDirectory = "/bc/work" });
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+            using (var answer = new Timer { Interval = 200 })
+            {
+                var dialog = new DlgModelDomainLocalAddOrEdit(scope, new OperationalDAL(scope).ModelDomain.GetByName("bc list domain")) { EditingExistingModelDomain = true };
+                dialog.Show();
+                Application.DoEvents();
+                // The condition dialog opens modal on Add and is answered with OK.
+                answer.Tick += (s, e) =>
+                {
+                    var condition = Application.OpenForms.OfType<DlgBoundaryConditionAddOrEdit>().FirstOrDefault(f => f.Modal);
+                    if (condition == null) return;
+                    answer.Stop();
+                    Forms.ClickOk(condition);
+                };
+                answer.Start();
+                ((Button)dialog.Controls.Find("btnAdd", true).Single()).PerformClick();
+                Assert.Equal((true, true), (dialog.Controls.Find("btnEdit", true).Single().Enabled, dialog.Controls.Find("btnRemove", true).Single().Enabled));
+                dialog.Close();
+            }
+        }
+
+        [Fact]
         public void ABoundaryConditionKeepsThePickedTypeAndParameterAndListsItsProviders()
         {
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
