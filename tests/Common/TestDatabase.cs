@@ -27,7 +27,12 @@ namespace Tests.Common
             using (var command = new NpgsqlCommand("drop database if exists \"" + database + "\" with (force)", connection))
             {
                 connection.Open();
-                command.ExecuteNonQuery();
+                // An autovacuum worker on the new database cannot be ended by this role (42501): it is tried again.
+                for (int attempt = 1; ; attempt++)
+                {
+                    try { command.ExecuteNonQuery(); return; }
+                    catch (PostgresException e) when (e.SqlState == "42501" && attempt < 10) { System.Threading.Thread.Sleep(1000); }
+                }
             }
         }
     }
