@@ -59,12 +59,13 @@ namespace System.Web.Http.OData.Query
             int skip = options.TryGetValue("$skip", out value) ? int.Parse(value) : 0;
             if (skip > 0)
                 query = Call(query, "Skip", new[] { query.ElementType }, Expression.Constant(skip));
-            if (options.TryGetValue("$top", out value))
-                query = Call(query, "Take", new[] { query.ElementType }, Expression.Constant(int.Parse(value)));
+            int? top = options.TryGetValue("$top", out value) ? int.Parse(value) : (int?)null;
+            if (top.HasValue && !querySettings.PageSize.HasValue)
+                query = Call(query, "Take", new[] { query.ElementType }, Expression.Constant(top.Value));
             if (querySettings.PageSize.HasValue)
             {
                 int pageSize = querySettings.PageSize.Value;
-                List<object> page = query.Cast<object>().Take(pageSize + 1).ToList();
+                List<object> page = query.Cast<object>().Take(Math.Min(top ?? int.MaxValue, pageSize + 1)).ToList();
                 if (page.Count > pageSize)
                 {
                     page.RemoveAt(pageSize);

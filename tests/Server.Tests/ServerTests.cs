@@ -185,6 +185,23 @@ namespace Server.Tests
         }
 
         [Fact]
+        public void ATopBelowThePageSizeLimitsTheListedValues()
+        {
+            var series = new TimeSeries(new Parameter("discharge", "Discharge"), new Point(-8.6, 41.1));
+            for (int hour = 0; hour < 6; hour++)
+                series.AddSeriesValue(new TimeSeriesValue(new DateTime(2024, 2, 1, hour, 0, 0), hour));
+            BDManagerBaseClass.CreateNamedBDManager("server", server.ConnectionString);
+            using (var scope = BDManagerBaseClass.Instance.NewNamedISessionScope("server"))
+            {
+                scope.Save(series.Parameter);
+                scope.Save(series);
+            }
+
+            Assert.Equal(2, JArray.Parse(server.Get("TimeSeriesValue/list?$top=2")).Count);
+            Assert.Single(JObject.Parse(server.Get("TimeSeriesValue/list2?$top=1&$skip=4"))["Items"]);
+        }
+
+        [Fact]
         public void OperationalDomainsAndFilesAreListedWithTheirRunsAndDataSets()
         {
             var temperature = new Parameter("air temperature", "Air temperature");
