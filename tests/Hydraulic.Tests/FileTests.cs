@@ -76,6 +76,20 @@ namespace Hydraulic.Tests
         }
 
         [Fact]
+        public void ScheduleFileKeepsTheEndsOfTheSchedules()
+        {
+            var source = new SubSystem();
+            foreach (var end in new[] { new DateTime(1900, 1, 1, 5, 59, 59), new DateTime(1900, 1, 1, 23, 59, 59) })
+                source.EnergyTariffSchedules.Add(new EnergyTariffSchedule { TimeStart = new DateTime(1900, 1, 1), TimeEnd = end });
+            ModuleSchedule.WriteScheduleDataFile(source, "schedule.dat");
+
+            var read = new SubSystem();
+            ModuleSchedule.ReadScheduleDataFile(read, "schedule.dat");
+
+            Assert.Equal(source.EnergyTariffSchedules.Select(s => s.TimeEnd), read.EnergyTariffSchedules.Select(s => s.TimeEnd));
+        }
+
+        [Fact]
         public void ModelProgramRunsTheFilesOfTheStudiosModelAndOptimises()
         {
             var model = new HydraulicStructuresModel();

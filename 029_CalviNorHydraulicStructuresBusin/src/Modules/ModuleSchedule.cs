@@ -63,10 +63,9 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                     // Only the time of day is written; the reader rebuilds the date on 1900-01-01,
                     // so any date part of TimeStart or TimeEnd is lost on a round trip.
                     enterData.WriteLine("START_INSTANT", scheduler.TimeStart.TimeOfDay);
-                    // The stored end is written as it stands, without adding back the second the
-                    // reader removed, so reading this file again shifts the end one more second
-                    // earlier.
-                    enterData.WriteLine("END_INSTANT", scheduler.TimeEnd.TimeOfDay);
+                    // The stored end is inclusive; the file holds the exclusive end, so the second
+                    // the reader removes is added back (23:59:59 is written as 00:00:00).
+                    enterData.WriteLine("END_INSTANT", scheduler.TimeEnd.AddSeconds(1).TimeOfDay);
                     enterData.WriteLine("<EndSchedule>");
 
                 }
