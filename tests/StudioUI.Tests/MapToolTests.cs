@@ -360,12 +360,18 @@ namespace StudioUI.Tests
                 layerManager.AddLayer(new PresistableLayer(PresistableLayer.LayerTypes.GridDataHDF5Animation,
                     new HDFGridDataAnimation("Currents", file, "salinity", "WaterPoints3D", 0, false, "/Results", false)) { FileName = file });
                 var tool = OpenTool<DlgVerticalCut_v2>(new HDFFilesVerticalCutToolAxis(), main, layerManager, map);
+                var distortion = Field<TextBox>(tool, "kryptonTextBox3");
+                Assert.Equal("1", distortion.Text);
+                distortion.Focus();
+                distortion.Text = "2";
+                Field<Button>(tool, "kryptonButtonDoCut").Focus();
 
                 Field<Button>(tool, "kryptonButtonDoCut").PerformClick();
                 for (int n = 0; n < 100 && main.dockPanelMain.Contents.OfType<MapWindow2>().Count() == 0; n++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
 
                 var section = main.dockPanelMain.Contents.OfType<MapWindow2>().Single().LayerManager.Layers.Single();
                 Assert.Equal(new[] { 30.0, 31.0 }, ((FastGridDataLayer)section.Layer).GridData.MappedGridDataPoints.Select(p => p.Value).Distinct().OrderBy(v => v));
+                Assert.Equal(20, ((FastGridDataLayer)section.Layer).GridData.Grid.Envelope.Height);
             }
         }
 

@@ -175,6 +175,9 @@ namespace MOHID.Studio.UI.Tools
         private void DlgVerticalCut_Load(object sender, EventArgs e)
         {
             verticalCutConfigurationBindingSource.DataSource = config;
+            // Under Mono the distortion box's binding is never checked once the window is shown (its parents took their context
+            // from a getter, which tells no child), so it showed nothing and kept no typed value; its own context binds it.
+            kryptonTextBox3.BindingContext = new BindingContext();
 
             presistableLayerBindingSourceColor.DataSource = hdfColorFilesCutable;
             if (presistableLayerBindingSourceColor.Count == 0)
