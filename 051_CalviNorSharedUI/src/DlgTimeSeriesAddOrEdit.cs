@@ -271,6 +271,8 @@ namespace CalviNor.Shared.UI
             // matches Values.
             timeSeriesValueBindingSource.Add(timeSeriesValue);
             timeSeriesValueBindingSource.Position = domainObjectOV.BusinessObject.Values.Count - 1;
+            // Mono's binding source raises no CurrentChanged for the first value added, so Edit and Remove are set here.
+            timeSeriesValueBindingSource_CurrentChanged(this, EventArgs.Empty);
         }
 
         private void btnEdit_KryptonButton_Click(object sender, EventArgs e)

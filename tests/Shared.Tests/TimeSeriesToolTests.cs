@@ -34,6 +34,7 @@ namespace Shared.Tests
                 dialog.ValidateChildren();
 
                 buttons.Single(b => b.Text == "Add").PerformClick();
+                Assert.True(buttons.Single(b => b.Text == "Remove").Enabled);
                 Forms.Descendants(dialog).OfType<DataGridView>().Single().Rows[0].Cells[1].Value = 20.0;
                 buttons.Single(b => b.Text == "OK").PerformClick();
             }
