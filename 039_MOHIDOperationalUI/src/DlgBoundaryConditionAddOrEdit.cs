@@ -64,6 +64,7 @@ namespace MOHID.Operational.UI
 
             providerKindComboBox.Items.AddRange(new object[] { "Time series", "Model domain fields", "Constant field", "Hold last field (hours)" });
             providerKindComboBox.SelectedIndexChanged += providerKindComboBox_SelectedIndexChanged;
+            parameterComboBox.SelectedValueChanged += providerKindComboBox_SelectedIndexChanged;
             var addButton = new KryptonButton { Text = "Add" };
             addButton.Click += btnAddProvider_Click;
             var removeButton = new KryptonButton { Text = "Remove" };

@@ -330,5 +330,31 @@ namespace Operational.Tests
                     Forms.ClickOk(dialog);
                 }
         }
+
+        [Fact]
+        public void ABoundaryConditionOffersTheTimeSeriesOfThePickedParameterOnly()
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var station = new CalviNor.Shared.Domain.MonitoringStation("bc station");
+                scope.Save(station);
+                foreach (string name in new[] { "bc series wind", "bc series humidity" })
+                {
+                    var parameter = new CalviNor.Shared.Domain.Parameter(name);
+                    scope.Save(parameter);
+                    scope.Save(new CalviNor.Shared.Domain.TimeSeries(station) { Parameter = parameter });
+                }
+            }
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+            {
+                var dialog = new DlgBoundaryConditionAddOrEdit(scope, new BoundaryCondition(BoundaryCondition.BoundaryConditionTypes.TimeSeries, new ModelDomain { Name = "bc series domain" }));
+                dialog.Show();
+                Application.DoEvents();
+                List<ComboBox> combos = Forms.Descendants(dialog).OfType<ComboBox>().ToList();
+                combos[1].SelectedItem = combos[1].Items.Cast<CalviNor.Shared.Domain.Parameter>().Single(p => p.Name == "bc series wind");
+                Assert.Equal(new[] { "bc station - bc series wind" }, combos[3].Items.Cast<CalviNor.Shared.Domain.TimeSeries>().Select(ts => ts.Name));
+                dialog.Close();
+            }
+        }
     }
 }
