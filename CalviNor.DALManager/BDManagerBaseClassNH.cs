@@ -187,6 +187,10 @@ namespace CalviNor.BDManager
             if (update.Exceptions.Count > 0)
                 throw update.Exceptions[0];
             Execute(cfg.GetProperty(NHibernate.Cfg.Environment.ConnectionString), "create table if not exists dbversion (major int, minor int, revision int)");
+            // TORRENIA's equipped, future and inscribed areas, read by position (geometry last, as WKB) by Setup TORRENIA's irrigation units.
+            Execute(cfg.GetProperty(NHibernate.Cfg.Environment.ConnectionString), "create table if not exists areas_equipadas_view (area float8, perimetro text, bloco text, id text, geom bytea);"
+                + " create table if not exists future_equipadas_view (area float8, perimetro text, bloco text, id text, geom bytea);"
+                + " create table if not exists areas_inscritas_view (area float8, perimetro text, bloco text, cultura text, id_equip text, id_insc text, ano int, metodo text, geom bytea)");
         }
 
         static Configuration BuildConfiguration(string connectionString)

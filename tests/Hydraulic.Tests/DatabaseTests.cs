@@ -145,11 +145,10 @@ namespace Hydraulic.Tests
             TorreniaHandler.importIrrigationMethods(Path.Combine(folder, "IrrigationMethod.dat"));
             TorreniaHandler.importCropGroups(Path.Combine(folder, "CropGroup.dat"));
             Directory.Delete(folder, true);
-            // The views of the TORRENIA database, with a 100 m square at the origin of its projection.
+            // TORRENIA's areas, loaded into the tables the database setup makes, with a 100 m square at the origin of its projection.
             var square = new WKBWriter().Write(Shapefile.Box(0, 0, 100, 100));
-            DatabaseFixture.Execute("create table areas_equipadas_view (area float8, perimetro text, bloco text, id text, geom bytea); insert into areas_equipadas_view values (1, 'P', 'B', 'E1', @p0);"
-                + "create table future_equipadas_view as select * from areas_equipadas_view where false;"
-                + "create table areas_inscritas_view (area float8, perimetro text, bloco text, cultura text, id_equip text, id_insc text, ano int, metodo text, geom bytea); insert into areas_inscritas_view values (0.5, 'P', 'B', 'milho', 'E1', 'I1', 2020, 'Gota a gota', @p0)", square);
+            DatabaseFixture.Execute("insert into areas_equipadas_view values (1, 'P', 'B', 'E1', @p0);"
+                + "insert into areas_inscritas_view values (0.5, 'P', 'B', 'milho', 'E1', 'I1', 2020, 'Gota a gota', @p0)", square);
 
             TorreniaHandler.ImportEquipedAreas(null, null);
             TorreniaHandler.ImportAreasInscritas(null);
