@@ -168,6 +168,30 @@ namespace Hydraulic.Tests
         }
 
         [Fact]
+        public void CancelInTheDetailsOfAStructureQueriedOnItsMapLayerLeavesItsRowAsItWas()
+        {
+            var reservoir = ModelTests.Reservoir("Cancelled Dam", 0);
+            reservoir.InitialWaterLevel = 80;
+            reservoir.Geometry = new NetTopologySuite.Geometries.Point(-8, 38);
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                scope.Save(reservoir);
+            EventHandler cancel = null;
+            cancel = (s, e) => Application.OpenForms.OfType<DlgValleyDamedReservoirDetails>().ToList().ForEach(details =>
+            {
+                Application.Idle -= cancel;
+                ((ValleyDamedReservoir)details.DomainObject).InitialWaterLevel = 81.5;
+                Forms.Descendants(details).OfType<KryptonButton>().Single(b => b.Text == "Cancel").PerformClick();
+            });
+            Application.Idle += cancel;
+
+            var layer = new ReservoirBOActions();
+            layer.DoQueryLayerAction(layer.GetDataAction().Cast<Reservoir>().Where(r => r.ID == reservoir.ID).ToList());
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                Assert.Equal(80, new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope).ValleyDamedReservoir.GetByID(reservoir.ID).InitialWaterLevel);
+        }
+
+        [Fact]
         public void APumpingStationQueriedOnItsLayerIsGivenAnEnergyTariffInItsDetails()
         {
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
