@@ -13,18 +13,18 @@ namespace CalviNor.HydraulicStructures.Business
 {
     public static partial class HydraulicStructuresHandler
     {
-        // Cultivated areas must be calculated by sub irrigation unit key
+        // A unit's cultivated areas are those of the unit itself and of the units below it
         private static IList<CultivatedArea> GetCultivatedAreas(IrrigationUnit irrigationUnit, IList<CultivatedArea> allAreas)
         {
-            // The matching key depends on the unit type. Sub blocks match on SubIrrigationUnitKey
-            // and plots match on IrrigationUnitKey. Every other type compares the area's
-            // IrrigationUnitId with the unit's SubIrrigationUnitKey.
-            if (irrigationUnit.IrrigationUnitType == IrrigationUnit.IrrigationUnitTypes.SubBlock)
-                return allAreas.Where(ca => ca.SubIrrigationUnitKey == irrigationUnit.Key).ToList();
-            else if (irrigationUnit.IrrigationUnitType == IrrigationUnit.IrrigationUnitTypes.Plot)
-                return allAreas.Where(ca => ca.IrrigationUnitKey == irrigationUnit.Key).ToList();
-            else
-                return allAreas.Where(ca => ca.IrrigationUnitId == irrigationUnit.SubIrrigationUnitKey).ToList();
+            // An area is linked to its unit (IrrigationUnit) and that unit to the ones above it
+            // (ParentUnit), so the area belongs to every unit on that chain.
+            return allAreas.Where(ca =>
+            {
+                for (var unit = ca.IrrigationUnit; unit != null; unit = unit.ParentUnit)
+                    if (unit.ID == irrigationUnit.ID)
+                        return true;
+                return false;
+            }).ToList();
         }
 
         /// <summary>

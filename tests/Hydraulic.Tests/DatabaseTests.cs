@@ -137,6 +137,34 @@ namespace Hydraulic.Tests
         }
 
         [Fact]
+        public void ASubBlockGetsOnlyTheCultivatedAreasOfItsEquippedAreas()
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var method = new IrrigationMethod("Drip", 90);
+                var group = new CropGroup("Cereals", "Maize");
+                group.AddCrop(new Crop("Maize"));
+                scope.Save(method);
+                scope.Save(group);
+                // Two sub-blocks with an equipped area and its inscription each, linked as the TORRENIA import links them.
+                var perimeter = new IrrigationUnit { Name = "P", IrrigationUnitType = IrrigationUnit.IrrigationUnitTypes.Group };
+                foreach (var name in new[] { "X", "Y" })
+                {
+                    var subBlock = new IrrigationUnit { Name = name, IrrigationUnitType = IrrigationUnit.IrrigationUnitTypes.SubBlock };
+                    perimeter.AddSubUnit(subBlock);
+                    subBlock.AddSubUnit(new IrrigationUnit { Name = "E" + name, IrrigationUnitType = IrrigationUnit.IrrigationUnitTypes.Block });
+                }
+                scope.Save(perimeter);
+                foreach (var subBlock in perimeter.SubUnits)
+                    scope.Save(new CultivatedArea("I" + subBlock.Name, "I" + subBlock.Name) { Crop = group.Crops.Single(), IrrigationMethod = method, PlantationYear = 2020, Area = 10000, IrrigationUnit = subBlock.SubUnits.Single() });
+                scope.Flush();
+
+                Assert.Equal(new[] { "IX" }, HydraulicStructuresHandler.GetAreasForYearAndIrrigationUnits(scope, 2020, new[] { perimeter.SubUnits[0] }).Select(a => a.Name));
+                scope.RollbackAndClose();
+            }
+        }
+
+        [Fact]
         public void TorreniaIrrigationImportBuildsTheUnitTreeAndTheCultivatedAreas()
         {
             var folder = Temp.Folder();
