@@ -4,9 +4,9 @@ using NHibernate.Mapping.Attributes;
 namespace CalviNor.LogicalTests.Domain
 {
     /// <summary>
-    /// Monday stands for the working days (Workday).
+    /// Workday stands for the working days, Monday to Friday.
     /// </summary>
-    public enum DayOfWeekTypes { Sunday, Saturday, Monday }
+    public enum DayOfWeekTypes { Sunday, Saturday, Workday }
 
     /// <summary>
     /// Passes when the level of a water container is at or above (Max, MoreThan) or at or below (Min,

@@ -86,7 +86,7 @@ namespace CalviNor.HydraulicStructures.Business
             AddConditionToSubSystem(sundayDay, subSystem);
             DayOfWeekTest saterdayDay = new DayOfWeekTest { Name = "Saturday Day", DayOfWeek = DayOfWeekTypes.Saturday };
             AddConditionToSubSystem(saterdayDay, subSystem);
-            DayOfWeekTest weekDay = new DayOfWeekTest { Name = "Week Day", DayOfWeek = DayOfWeekTypes.Monday };
+            DayOfWeekTest weekDay = new DayOfWeekTest { Name = "Week Day", DayOfWeek = DayOfWeekTypes.Workday };
             AddConditionToSubSystem(weekDay, subSystem);
 
             // One inside/outside pair is created per distinct tariff schedule type. If there are

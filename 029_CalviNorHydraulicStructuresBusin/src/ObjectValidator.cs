@@ -179,7 +179,7 @@ namespace CalviNor.HydraulicStructures.Business {
 
         /// <summary>
         /// This checks six period and day combinations in a fixed order: summertime Sunday,
-        /// Saturday and Monday, then the same three days in wintertime. Only the first failing
+        /// Saturday and Workday, then the same three days in wintertime. Only the first failing
         /// combination is reported.
         /// </summary>
         public static string CheckEnergySchedulesTimes(IList<EnergyTariffSchedule> domainObjects) {
@@ -189,7 +189,7 @@ namespace CalviNor.HydraulicStructures.Business {
             returnValue = checkEnergySchedulesTimes(domainObjects, EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Summertime, DayOfWeekTypes.Saturday);
             if (returnValue != "")
                 return returnValue;
-            returnValue = checkEnergySchedulesTimes(domainObjects, EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Summertime, DayOfWeekTypes.Monday);
+            returnValue = checkEnergySchedulesTimes(domainObjects, EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Summertime, DayOfWeekTypes.Workday);
             if (returnValue != "")
                 return returnValue;
             returnValue = checkEnergySchedulesTimes(domainObjects, EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Wintertime, DayOfWeekTypes.Sunday);
@@ -198,7 +198,7 @@ namespace CalviNor.HydraulicStructures.Business {
             returnValue = checkEnergySchedulesTimes(domainObjects, EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Wintertime, DayOfWeekTypes.Saturday);
             if (returnValue != "")
                 return returnValue;
-            returnValue = checkEnergySchedulesTimes(domainObjects, EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Wintertime, DayOfWeekTypes.Monday);
+            returnValue = checkEnergySchedulesTimes(domainObjects, EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Wintertime, DayOfWeekTypes.Workday);
             if (returnValue != "")
                 return returnValue;
             return string.Empty;

@@ -249,7 +249,7 @@ namespace CalviNor.LogicalTests.Business
                     break;
                 // Workday means Monday to Friday. A DayOfWeek value not matched by any case leaves
                 // CurrentResult unchanged.
-                case DayOfWeekTypes.Monday:
+                case DayOfWeekTypes.Workday:
                     if ((currentInstant.DayOfWeek == DayOfWeek.Monday) ||
                         (currentInstant.DayOfWeek == DayOfWeek.Tuesday) ||
                         (currentInstant.DayOfWeek == DayOfWeek.Wednesday) ||

@@ -199,6 +199,8 @@ namespace CalviNor.RiskManagement.UI
                 return false;
             window.Controls.Clear();
             window.Controls.AddRange(manager.ucDashBoards.Reverse().ToArray<Control>());
+            // Mono sizes the scrolled area before it docks the gauges, so a second layout lets it hold them all.
+            window.PerformLayout();
             manager.Save(LayoutFile);
             return true;
         }

@@ -45,7 +45,7 @@ namespace Hydraulic.Tests
             reservoir.MinimumExplorationLevel = 10;
             reservoir.MaximumFloodLevel = 100;
             H.AddWaterStructureToSubSystem(reservoir, source);
-            source.EnergyTariffSchedules.Add(new EnergyTariffSchedule { EnergyTariffScheduleType = EnergyTariffSchedule.EnergyTariffScheduleTypes.vazio, DayOfWeek = DayOfWeekTypes.Monday, TimeStart = new DateTime(1900, 1, 1), TimeEnd = new DateTime(1900, 1, 1, 23, 59, 59) });
+            source.EnergyTariffSchedules.Add(new EnergyTariffSchedule { EnergyTariffScheduleType = EnergyTariffSchedule.EnergyTariffScheduleTypes.vazio, DayOfWeek = DayOfWeekTypes.Workday, TimeStart = new DateTime(1900, 1, 1), TimeEnd = new DateTime(1900, 1, 1, 23, 59, 59) });
             ModuleModel.WriteModelDataFile(new ModuleModel(false) { ScenarioName = "S", StartInstant = new DateTime(2021, 1, 1), EndInstant = new DateTime(2021, 1, 2) }, "model.dat");
             ModuleReservoir.WriteReservoirDataFile(source, "reservoirs.dat");
             ModuleChannel.WriteChannelDataFile(source, "channels.dat");

@@ -211,7 +211,7 @@ namespace Hydraulic.Tests
             {
                 EnergyTariffScheduleType = type,
                 DaylightSavingTimePeriod = EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Wintertime,
-                DayOfWeek = DayOfWeekTypes.Monday,
+                DayOfWeek = DayOfWeekTypes.Workday,
                 TimeStart = new DateTime(1900, 1, 1).AddHours(fromHour),
                 TimeEnd = new DateTime(1900, 1, 1).AddHours(toHour).AddSeconds(toHour == 24 ? -1 : 0)
             };

@@ -414,7 +414,7 @@ namespace Hydraulic.Tests
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
             {
                 scope.Save(new EnergyTariffSchedule { EnergyTariffScheduleType = EnergyTariffSchedule.EnergyTariffScheduleTypes.superVazio, DaylightSavingTimePeriod = EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Wintertime, DayOfWeek = DayOfWeekTypes.Saturday, TimeStart = new DateTime(1900, 1, 1, 2, 0, 0), TimeEnd = new DateTime(1900, 1, 1, 6, 0, 0) });
-                scope.Save(new EnergyTariffSchedule { EnergyTariffScheduleType = EnergyTariffSchedule.EnergyTariffScheduleTypes.ponta, DaylightSavingTimePeriod = EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Summertime, DayOfWeek = DayOfWeekTypes.Monday, TimeStart = new DateTime(1900, 1, 1, 9, 30, 0), TimeEnd = new DateTime(1900, 1, 1, 12, 0, 0) });
+                scope.Save(new EnergyTariffSchedule { EnergyTariffScheduleType = EnergyTariffSchedule.EnergyTariffScheduleTypes.ponta, DaylightSavingTimePeriod = EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Summertime, DayOfWeek = DayOfWeekTypes.Workday, TimeStart = new DateTime(1900, 1, 1, 9, 30, 0), TimeEnd = new DateTime(1900, 1, 1, 12, 0, 0) });
             }
             using (var dialog = new DlgEnergyTariffSchedule())
             {

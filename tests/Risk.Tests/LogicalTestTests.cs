@@ -53,7 +53,7 @@ namespace Risk.Tests
         public void TimeOfDayAndDayOfWeekTestsAreDecidedAtTheInstant()
         {
             // T0 is a Wednesday, a workday.
-            var workday = new DayOfWeekTest { Name = "workday", DayOfWeek = DayOfWeekTypes.Monday };
+            var workday = new DayOfWeekTest { Name = "workday", DayOfWeek = DayOfWeekTypes.Workday };
             var morning = new TimeOfDayTest { Name = "morning", StartInstant = T0.AddHours(6), EndInstant = T0.AddHours(12), InsidePeriod = true };
 
             Assert.Equal(LogicalTest.Results.Pass, Perform(new LogicalCombination(LogicalCombination.LogicalOperators.AND, workday, morning), 8));

@@ -97,6 +97,49 @@ namespace Risk.Tests
         }
 
         [Fact]
+        public void FloodRiskLevelScrollsToTheFifthGaugeAt1280By1000()
+        {
+            RiskManagementDeploy.SetUpFloodRisk();
+            var areas = new System.Collections.Generic.List<AreaAtRisk>();
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var wholeDay = new TimeOfDayTest { Name = "whole day", StartInstant = DateTime.Today, EndInstant = DateTime.Today.AddDays(1).AddSeconds(-1), InsidePeriod = true };
+                scope.Save(wholeDay);
+                foreach (string name in new[] { "Abrantes", "Constancia", "Santarem", "Coimbra", "Leiria" })
+                {
+                    var area = new AreaAtRisk(RiskManagementTests.SaveArea(scope, name, name, GeoReferenceBase.GeoReferenceBaseTypes.CountyLimits, 400 + 20 * areas.Count), new RiskManagementDAL(scope).RiskType.GetByType(RiskType.RiskTypes.FloodRisk));
+                    scope.Save(area);
+                    foreach (RiskLevel level in area.RiskType.RiskLevels)
+                        scope.Save(new RiskLevelAtAreaAtRisk(area) { RiskLevel = level, LogicalTest = wholeDay });
+                    areas.Add(area);
+                }
+            }
+            using (var studio = new ToolHost { Size = new System.Drawing.Size(1280, 1000) })
+            {
+                studio.Show();
+                studio.LoadTools();
+                studio.Tools.OfType<FloodRiskLevelTool>().Single().InitializeTool(studio, null, null, null);
+                var dialog = Application.OpenForms.OfType<DlgDashBoardWindowAdd>().Single();
+                ((System.Threading.Timer)typeof(UCDashBoardManager).GetField("refreshTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog.UCManager)).Dispose();
+                foreach (AreaAtRisk area in areas)
+                {
+                    Combo(dialog, "areaAtRiskKryptonComboBox").SelectedItem = Combo(dialog, "areaAtRiskKryptonComboBox").Items.Cast<AreaAtRisk>().Single(a => a.ID == area.ID);
+                    Click(dialog, "Add");
+                    Application.DoEvents();
+                }
+
+                var window = studio.dockPanelMain.Contents.OfType<DockContent>().Single(w => w.Text == "Flood Risk Level");
+                var fifth = window.Controls.OfType<UCDashBoard>().Single(g => g.AreaAtRisk.ID == areas[4].ID);
+                // Scrolled down, the fifth gauge (below the window's 809 px) is seen whole.
+                window.ScrollControlIntoView(fifth);
+                Application.DoEvents();
+                Assert.InRange(fifth.Bottom, fifth.Height, window.ClientSize.Height);
+                dialog.Close();
+            }
+            File.Delete(FloodRiskLevelTool.LayoutFile);
+        }
+
+        [Fact]
         public void AreaAtRiskSavesTheAreaChosenForTheRiskTypeChosen()
         {
             RiskManagementDeploy.SetUpFloodRisk();

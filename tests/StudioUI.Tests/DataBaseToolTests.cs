@@ -91,6 +91,25 @@ namespace StudioUI.Tests
         }
 
         [Fact]
+        public void LogicalTests_DayOfWeekTestNamesTheWorkingDaysWorkday()
+        {
+            // As Add other > Day of Week opens it.
+            var pumpingDays = new DayOfWeekTest { Name = "Alqueva pumping days" };
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            using (var dialog = new DlgLogicalDayOfWeekAddOrEdit(scope, pumpingDays))
+            {
+                dialog.Show();
+                var days = Forms.Descendants(dialog).OfType<ComboBox>().First();
+                Assert.Equal(new[] { "Sunday", "Saturday", "Workday" }, days.Items.Cast<object>().Select(d => d.ToString()));
+                days.SelectedIndex = 2;
+                StudioUIFixture.Click(dialog, "OK");
+            }
+            // The working days chosen, the test passes on a Tuesday.
+            CalviNor.LogicalTests.Business.LogicalTestHandler.PerformLogicalTest(pumpingDays, null, new DateTime(2020, 1, 7));
+            Assert.Equal(LogicalTest.Results.Pass, pumpingDays.CurrentResult);
+        }
+
+        [Fact]
         public void SendNotification_QueuesAnSmsForEachPersonOfTheGroupWhenTheDialogCloses()
         {
             var group = new PersonGroup("Wardens");
