@@ -31,12 +31,14 @@ namespace CalviNor.Utils
         public bool CheckIfGroupExists(string path) { return ObjectType(path) == H5GType.GROUP; }
 
         /// <summary>
-        /// Names of the 2-D mapping datasets in /Grid (WaterPoints2D, OpenPoints2D, BasinPoints...). The file is
-        /// 3-D when /Grid also holds a 3-D mapping; its last dimension is then the number of layers (1 for 2-D).
+        /// Names of the 2-D mapping datasets in /Grid (WaterPoints2D, OpenPoints2D, BasinPoints...), or of the 3-D ones
+        /// (WaterPoints3D...) when it holds no 2-D one. The file is 3-D when /Grid also holds a 3-D mapping; its last
+        /// dimension is then the number of layers (1 for 2-D).
         /// </summary>
         public IList<string> GetMappingElements(out bool is3D, out int numLayers)
         {
             var names = new List<string>();
+            var names3D = new List<string>();
             is3D = false;
             numLayers = 1;
             if (!CheckIfGroupExists("/Grid")) return names;
@@ -50,7 +52,8 @@ namespace CalviNor.Utils
                     if (!name.Contains("Points") || H5G.getObjectInfo(grid, name, false).objectType != H5GType.DATASET) continue;
                     long[] dims = Dimensions(grid, name);
                     if (dims.Length == 2) names.Add(name);
-                    else if (dims.Length == 3 && !is3D)
+                    else if (dims.Length == 3) names3D.Add(name);
+                    if (dims.Length == 3 && !is3D)
                     {
                         is3D = true;
                         numLayers = (int)dims[2];
@@ -58,7 +61,7 @@ namespace CalviNor.Utils
                 }
                 H5G.close(grid);
             }
-            return names;
+            return names.Count > 0 ? names : names3D;
         }
 
         public void Dispose()

@@ -52,7 +52,7 @@ namespace CalviNor.Shared.Domain
         private IList<Parameter> vectorParameterInFile = new List<Parameter>();
 
         /// <summary>
-        /// Names of the 2D mapping data sets of /Grid (WaterPoints2D, ...).
+        /// Names of the 2D mapping data sets of /Grid (WaterPoints2D, ...), or of the 3D ones when it holds no 2D one.
         /// </summary>
         [IgnoreDataMember]
         public virtual IList<string> MappingElements { get; set; }

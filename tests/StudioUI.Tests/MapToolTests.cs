@@ -375,6 +375,50 @@ namespace StudioUI.Tests
             }
         }
 
+        /// <summary>
+        /// Salinity 30, 32 and 34 (surface) in 3 layers on 4 x 3 cells of 10 m, column j 10 + 4j m deep, VerticalZ as
+        /// depths; /Grid holds only WaterPoints3D.
+        /// </summary>
+        private string Salinity3DFile(string name)
+        {
+            string file = Path.Combine(fixture.Folder, name + ".hdf5");
+            var grid = Grid.BuildConstantGrid(0, 0, 0, 10, 10, 4, 3, 5, null);
+            var salinity = new GridData3D(grid, 3) { Instant = new System.DateTime(2020, 1, 1) };
+            var verticalZ = new GridData3D(grid, 4);
+            foreach (int n in Enumerable.Range(0, 48))
+            {
+                int i = n / 16, j = n / 4 % 4, k = n % 4;
+                verticalZ.Values[i, j, k] = (10 + 4 * j) * (3 - k) / 3.0;
+                if (k == 3) continue;
+                salinity.Values[i, j, k] = 30 + 2 * k;
+                salinity.Mapping[i, j, k] = true;
+            }
+            HDFFileHandler.WriteGridBasedHDFFile(file, new Dictionary<Parameter, IList<GridData>>(), new Dictionary<Parameter, IList<GridData3D>> { { new Parameter("salinity"), new[] { salinity } } }, new GridData(grid), new[] { verticalZ });
+            return file;
+        }
+
+        [Fact]
+        public void AxisVerticalCut_OfDepthsShowsTheSurfaceOnTopAndDeeperColumnsLower()
+        {
+            string file = Salinity3DFile("Depths");
+            using (var main = new GenericMainForm())
+            {
+                main.Show();
+                var layerManager = new LayerManager();
+                var map = new MapControl { LayerManager = layerManager };
+                using (var dlg = new MOHID.Studio.UI.DlgAddHDFPolygonLayer(layerManager, new StyleManager(), MOHID.Studio.UI.DlgAddHDFPolygonLayer.LayerTypes.POLYGON) { FileName = file })
+                    StudioUIFixture.Answer(() => dlg.ShowDialog(), form => StudioUIFixture.Click(form, "OK"));
+                Field<Button>(OpenTool<DlgVerticalCut_v2>(new HDFFilesVerticalCutToolAxis(), main, layerManager, map), "kryptonButtonDoCut").PerformClick();
+                for (int n = 0; n < 100 && main.dockPanelMain.Contents.OfType<MapWindow2>().Count() == 0; n++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+
+                var section = ((FastGridDataLayer)main.dockPanelMain.Contents.OfType<MapWindow2>().Single().LayerManager.Layers.Single().Layer).GridData;
+                var first = section.MappedGridDataPoints.Where(p => p.J == 0).OrderBy(p => section.Grid.GetCenter(p.I, p.J).Y);
+                Assert.Equal(new[] { 30.0, 32, 34 }, first.Select(p => p.Value));
+                var bottoms = section.MappedGridDataPoints.Where(p => p.Value == 30).OrderBy(p => p.J).Select(p => section.Grid.GetCenter(p.I, p.J).Y).ToList();
+                Assert.Equal(bottoms.OrderByDescending(y => y), bottoms);
+            }
+        }
+
         /// <summary>A drainage network of three nodes along y = 0.5 draining west, with one reach of Strahler order 2.</summary>
         private string NetworkFile()
         {
@@ -507,6 +551,16 @@ namespace StudioUI.Tests
                     Assert.All(interpolated.MappedGridDataPoints, p => Assert.Equal(2, p.Value, 6));
                 }
             }
+        }
+
+        [Fact]
+        public void HdfResults_OfOnlyThreeDimensionsGoOnTheMapWithTheirSurface()
+        {
+            string results = Salinity3DFile("Salinity3D");
+            var layerManager = new LayerManager();
+            using (var dlg = new MOHID.Studio.UI.DlgAddHDFPolygonLayer(layerManager, new StyleManager(), MOHID.Studio.UI.DlgAddHDFPolygonLayer.LayerTypes.POLYGON) { FileName = results })
+                StudioUIFixture.Answer(() => dlg.ShowDialog(), form => StudioUIFixture.Click(form, "OK"));
+            Assert.Equal(new[] { 34.0 }, ((FastGridDataLayer)layerManager.Layers.Single().Layer).GridData.MappedGridDataPoints.Select(p => p.Value).Distinct());
         }
 
         [Fact]

@@ -429,6 +429,13 @@ namespace MOHID.Studio.UI.Tools
                     kryptonNumericUpDownEndZ.Maximum = hdfFile.NumberOfLayers;
                 }
 
+                // As the line cut: depths (the bottom deeper than the top, here across the grid) are inverted, but
+                // not for Porous Media files.
+                double top, bottom;
+                HDFFileHandler.GetLineTopAndBottomValues(fileName, geographicProj, NetTopologySuite.Geometries.GeometryFactory.Default.CreateLineString(new[] { _currentGrid.GetCenter(0, 0),
+                    _currentGrid.GetCenter(_currentGrid.IUB - 1, _currentGrid.JUB - 1) }), config.DensifyFactor, out top, out bottom);
+                config.Inverted = bottom > top && !System.IO.Path.GetFileName(fileName).StartsWith("Porous Media");
+
                 enableUpdateEvents();
                 // Always returns to the horizontal mode and re-applies its defaults whenever the
                 // source file changes. The explicit call covers the case where the radio button
