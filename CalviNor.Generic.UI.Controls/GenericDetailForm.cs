@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Forms;
 
 namespace CalviNor.Generic.UI.Controls
 {
@@ -15,6 +16,14 @@ namespace CalviNor.Generic.UI.Controls
         {
             scope.CommitWithoutClose();
             base.btnOK_Click(sender, e);
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            // Closed without OK, the stored object is read back, so the scope's commit keeps nothing of what was edited in place.
+            if (DialogResult != DialogResult.OK && DomainObject != null && scope.Contains(DomainObject))
+                scope.Refresh(DomainObject);
+            base.OnFormClosed(e);
         }
     }
 }

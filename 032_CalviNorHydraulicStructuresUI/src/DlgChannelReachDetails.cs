@@ -66,6 +66,7 @@ namespace CalviNor.HydraulicStructures.UI
             // The scope is kept for Load and for the connector dialogs, which open in the same
             // session.
             this.scope = scope;
+            DomainObject = domainObject;
             IHydraulicStructuresDAL dal = new HydraulicStructuresDAL(scope);
             // The view is built before InitializeComponent. It wraps the reach together with all
             // stored reaches and the reach validator, which ValidateAndSaveObject uses on OK.

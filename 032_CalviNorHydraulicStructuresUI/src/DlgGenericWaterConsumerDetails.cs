@@ -52,6 +52,7 @@ namespace CalviNor.HydraulicStructures.UI
         {
             InitializeComponent();
             this.scope = scope;
+            DomainObject = domainObject;
             hydraulicStructuresDAL = new HydraulicStructuresDAL(scope);
             domainObjectOV = new GenericObjectView<GenericWaterConsumer>(scope, domainObject, 
                 hydraulicStructuresDAL.GenericWaterConsume.GetAll(),

@@ -64,6 +64,7 @@ namespace CalviNor.HydraulicStructures.UI
         {
             InitializeComponent();
             this.scope = scope;
+            DomainObject = domainObject;
             hydraulicStructuresDAL = new HydraulicStructuresDAL(scope);
             // Loads SubUnits through the scope now, because Load reads the collection to fill the
             // grid.

@@ -34,6 +34,7 @@ namespace CalviNor.HydraulicStructures.UI
 
             //salvare scope
             this.scope = scope;
+            DomainObject = domainObject;
 
             //creare DAL layer
             IHydraulicStructuresDAL dal = new HydraulicStructuresDAL(scope);

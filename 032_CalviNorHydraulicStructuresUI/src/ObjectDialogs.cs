@@ -54,14 +54,6 @@ namespace CalviNor.HydraulicStructures.UI
             else
                 base.btnOK_Click(sender, e);
         }
-
-        protected override void OnFormClosed(FormClosedEventArgs e)
-        {
-            // Closed without OK, the stored object is read back, so the scope's commit keeps nothing of what was edited in place.
-            if (DialogResult != DialogResult.OK && scope.Contains(DomainObject))
-                scope.Refresh(DomainObject);
-            base.OnFormClosed(e);
-        }
     }
 
     public class DlgValleyDamedReservoirDetails : DlgObjectDetails<ValleyDamedReservoir>

@@ -192,6 +192,35 @@ namespace Hydraulic.Tests
         }
 
         [Fact]
+        public void ClosingTheDetailsOfAPowerStationQueriedOnItsMapLayerLeavesItsRowAsItWas()
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                scope.Save(new PowerPlant { Name = "Closed Plant", Description = "as stored", ConnectorType = WaterObjectConnector.ConnectorTypes.PowerPlant, Geometry = new NetTopologySuite.Geometries.Point(-8, 38) });
+            var layer = new PowerPlantActions();
+            var plants = layer.GetDataAction().Cast<PowerPlant>().Where(p => p.Name == "Closed Plant").ToList();
+            EventHandler close = null;
+            close = (s, e) => Application.OpenForms.OfType<DlgPowerPlantDetails>().ToList().ForEach(details =>
+            {
+                Application.Idle -= close;
+                var description = Forms.Descendants(details).OfType<KryptonRichTextBox>().Single();
+                description.Text = "edited";
+                description.DataBindings["Text"].WriteValue();
+                details.Close();
+            });
+            Application.Idle += close;
+
+            layer.DoQueryLayerAction(plants);
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var plant = new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope).PowerPlant.GetByID(plants[0].ID);
+                Assert.Equal("as stored", plant.Description);
+                // A local connector the reference database doesn't hold stops a later synchronisation (first-commit rule).
+                scope.Delete(plant);
+            }
+        }
+
+        [Fact]
         public void APumpingStationQueriedOnItsLayerIsGivenAnEnergyTariffInItsDetails()
         {
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
