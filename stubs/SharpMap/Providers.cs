@@ -1,7 +1,8 @@
 // Stand-in for SharpMap.Data.Providers: the provider contract of the layers and an ESRI shapefile provider.
 // ShapeFile reads the .shp/.dbf through NetTopologySuite.IO.Esri.Shapefile on Open and answers the queries
 // from memory; object IDs are the record numbers from 0, and each feature row has the column "Oid" first,
-// then the dBase fields.
+// then the dBase fields. A polygon or line shape of one part is read as that polygon or line, as the
+// library gives it.
 extern alias NTS2;
 using System;
 using System.Collections.Generic;
@@ -67,7 +68,8 @@ namespace SharpMap.Data.Providers
                     for (int i = 0; i < reader.Fields.Count; i++)
                         values[i + 1] = reader.Fields[i].Value ?? DBNull.Value;
                     t.Rows.Add(values);
-                    g.Add(reader.Geometry == null || reader.Geometry.IsEmpty ? null : wkb.Read(reader.Geometry.AsBinary()));
+                    var geometry = reader.Geometry == null || reader.Geometry.IsEmpty ? null : wkb.Read(reader.Geometry.AsBinary());
+                    g.Add((geometry is IMultiPolygon || geometry is IMultiLineString) && geometry.NumGeometries == 1 ? geometry.GetGeometryN(0) : geometry);
                 }
             }
             for (int i = 0; i < g.Count; i++) ((FeatureDataRow)t.Rows[i]).Geometry = g[i];

@@ -176,6 +176,39 @@ namespace StudioUI.Tests
         }
 
         [Fact]
+        public void Smooth_InsideTheTickedShapefilePolygonsLeavesTheCellsOutside()
+        {
+            string file = Path.Combine(fixture.Folder, "Peaks.dat"), output = Path.Combine(fixture.Folder, "Peaks_Smoothed.dat");
+            string shapefile = global::Tests.Common.Shapefile.Write(Path.Combine(fixture.Folder, "Reef"), "Name", new[] { "reef" }, global::Tests.Common.Shapefile.Box(0, 0, 0.025, 0.025));
+            var terrain = new GridData(Grid.BuildConstantGrid(0, 0, 0, 0.01, 0.01, 5, 5, (int)Grid.HeightComputation.CONSTANT, LayerManager.WGS84_Proj4String));
+            for (int i = 0; i < 5; i++)
+                for (int j = 0; j < 5; j++)
+                {
+                    terrain.Mapping[i, j] = true;
+                    terrain.Values[i, j] = i == j && i % 2 == 1 ? 50 : 10;
+                }
+            terrain.SaveAs(file);
+            using (var main = new GenericMainForm())
+            {
+                main.Show();
+                var layerManager = new LayerManager();
+                layerManager.InsertTopLayer(LayerFactory.GridDataLayer(file));
+                layerManager.InsertTopLayer(new PresistableLayer(PresistableLayer.LayerTypes.ShapeFile, new VectorLayer("Reef", new ShapeFile(shapefile)), StyleFactory.GetDefaultPolygonStyle()));
+                var tool = Open<DlgSmoothGridData>(main, layerManager, new SmoothGridData());
+                Field<RadioButton>(tool, "kryptonRadioButton2").Checked = true;
+                Field<DataGridView>(tool, "kryptonDataGridView1").Rows[0].Cells[0].Value = true;
+                StudioUIFixture.Answer(() =>
+                {
+                    StudioUIFixture.Click(tool, "Run");
+                    WaitFor(() => !Field<ProgressBar>(tool, "progressBarForTools").Visible);
+                }, box => StudioUIFixture.Click(box, "OK"));
+            }
+            var result = new GridData(output);
+            Assert.InRange(result.Values[1, 1], 10.001, 49.999);
+            Assert.Equal(50, result.Values[3, 3]);
+        }
+
+        [Fact]
         public void NestedGrid_SplitsTheChosenCellsOfTheBaseGridAndSavesTheNestedGrid()
         {
             string folder = Path.Combine(fixture.Folder, "Nested"), file = Path.Combine(folder, "Harbour.grd");
