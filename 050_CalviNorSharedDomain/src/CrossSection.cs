@@ -26,6 +26,7 @@ namespace CalviNor.Shared.Domain
 
         public CrossSectionOrigin SectionOrigin { get; set; }
         public CrossSectionTypes SectionType { get; set; }
+        [System.Xml.Serialization.XmlIgnore]
         public IList<IPoint> SectionValues { get; set; }
         public double BottomWidth { get; set; }
         public double TopWidth { get; set; }

@@ -8,6 +8,10 @@ namespace CalviNor.Shared.Domain
         public double DrainageArea { get; set; }
         public CrossSection CrossSection { get; set; }
 
+        public DrainageAreaCrossSection()
+        {
+        }
+
         public DrainageAreaCrossSection(double drainageArea, CrossSection crossSection)
         {
             DrainageArea = drainageArea;

@@ -4,9 +4,9 @@
 // its steepest lower neighbour of eight (D8); DRAINAGE_DIRECTION_FILE (1 east, then counter-clockwise to 8 south-east,
 // 0 for a cell with no lower neighbour), CELL_SLOPE_FILE (drop over distance) and DRAINED_AREA_FILE (km², the cell and
 // all cells upstream) as grid data files with the terrain's header; REACHES_FILE, the drainage network of the cells
-// draining at least TRESHOLD_AREA km² (a node per cell, a reach to the cell it drains to); DELINEATION_FILE, the
-// outline of the cells draining to the outlet cell (OUTLET_I, OUTLET_J, from 1) as a polygon. Distances of a
-// geographic grid (PROJ4_STRING longlat, or COORD_TIP 4) are taken in metres at the cell's latitude.
+// draining at least TRESHOLD_AREA km² (a node per cell, DRAINED_AREA in m², a reach to the cell it drains to);
+// DELINEATION_FILE, the outline of the cells draining to the outlet cell (OUTLET_I, OUTLET_J, from 1) as a polygon.
+// Distances of a geographic grid (PROJ4_STRING longlat, or COORD_TIP 4) are taken in metres at the cell's latitude.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -91,7 +91,7 @@ namespace BasinDelineator
                             upstreamOrders[d].Add(order[c]);
                         }
                         lines.AddRange(new[] { "<BeginNode>", "ID : " + ids[c], "COORDINATES : " + Text(x(c.Item1, c.Item2)) + " " + Text(y(c.Item1, c.Item2)),
-                            "GRID_I : " + (c.Item1 + 1), "GRID_J : " + (c.Item2 + 1), "TERRAIN_LEVEL : " + Text(z[c.Item1, c.Item2]), "DRAINED_AREA : " + Text(area[c.Item1, c.Item2]), "<EndNode>" });
+                            "GRID_I : " + (c.Item1 + 1), "GRID_J : " + (c.Item2 + 1), "TERRAIN_LEVEL : " + Text(z[c.Item1, c.Item2]), "DRAINED_AREA : " + Text(area[c.Item1, c.Item2] * 1e6), "<EndNode>" });
                     }
                     int reach = 0;
                     foreach (var c in river.Where(c => downstream(c) != null && ids.ContainsKey(downstream(c))))

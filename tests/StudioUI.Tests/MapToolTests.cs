@@ -328,7 +328,7 @@ namespace StudioUI.Tests
 
                 var network = ((FastNetworkLayer)layerManager.GetLayerByName("Drainage Network").Layer).Network;
                 Assert.Equal(new[] { 6, 5 }, new[] { network.Nodes.Count, network.Reaches.Count });
-                Assert.Equal(12, network.Nodes.Max(n => n.DrainedArea), 6);
+                Assert.Equal(12e6, network.Nodes.Max(n => n.DrainedArea), 6);
                 var basin = ((NamedGeometryProvider)((VectorLayer)layerManager.GetLayerByName("Delineation").Layer).DataSource).NamedGeometryCollection.NamedGeometries.Single();
                 Assert.Equal(12e6, basin.Geometry.Area, 0);
             }
@@ -479,6 +479,35 @@ namespace StudioUI.Tests
                 StudioUIFixture.Answer(() => Field<Button>(tool, "kryptonButton1").PerformClick(), box => StudioUIFixture.Click(box, "OK"));
 
                 Assert.Equal(new double[] { 20, 20, 10 }, new Network(file).Nodes.OrderBy(n => n.ID).Select(n => n.CrossSection.TopWidth));
+            }
+        }
+
+        [Fact]
+        public void DefaultCrossSections_ByDrainedAreaAreSavedAndLoadedBack()
+        {
+            using (var main = new GenericMainForm())
+            {
+                main.Show();
+                var layerManager = new LayerManager();
+                var map = new MapControl { LayerManager = layerManager };
+                layerManager.AddLayer(LayerFactory.DrainageNetworkLayer(NetworkFile(), StyleFactory.GetDefaultNetworkStyle()));
+                var tool = OpenTool<DlgDefaultCrossSections>(new WatershedCrossSectionTool(), main, layerManager, map);
+
+                Field<RadioButton>(tool, "kryptonRadioCrossSectionDrainedArea").Checked = true;
+                foreach (int area in new[] { 1, 3 })
+                {
+                    Field<TextBox>(tool, "topWidthKryptonTextBox").Text = (10 * area).ToString();
+                    Field<TextBox>(tool, "bottomWidthKryptonTextBox").Text = "5";
+                    Field<TextBox>(tool, "heightKryptonTextBox").Text = "2";
+                    Field<TextBox>(tool, "areakryptonTextBox1").Text = area.ToString();
+                    Field<Button>(tool, "kryptonButtonAdd").PerformClick();
+                }
+                StudioUIFixture.Answer(() => Field<Button>(tool, "kryptonButtonSave").PerformClick(), save => StudioUIFixture.Click(save, "Save"), box => StudioUIFixture.Click(box, "OK"));
+                Field<OpenFileDialog>(tool, "openFileDialog1").FileName = Path.Combine(CalviNor.Utils.ConfigurationBase.ApplicationTemplatesFolder, "CrossSectionDefinitions.xml");
+                StudioUIFixture.Answer(() => Field<Button>(tool, "kryptonButtonLoad").PerformClick(), open => StudioUIFixture.Click(open, "Open"), box => StudioUIFixture.Click(box, "OK"));
+
+                var loaded = Field<BindingSource>(tool, "drainageAreaCrossSectionBindingSource").List.Cast<DrainageAreaCrossSection>();
+                Assert.Equal(new[] { 1e6, 3e6, 10, 30 }, loaded.Select(x => x.DrainageArea).Concat(loaded.Select(x => x.CrossSection.TopWidth)));
             }
         }
 
