@@ -40,6 +40,9 @@ namespace CalviNor.Generic.UI.Controls
             {
                 var current = domainBindingSource.Current as T;
                 if (current == null) return;
+                // Objects handed in (a map layer's) are attached to this list's scope and read again there, as the details use it.
+                scope.Reconnect(current);
+                scope.Refresh(current);
                 using (var dlg = createDetails(current))
                     // The details edit this same object: what a cancelled dialog changed is read back from the database.
                     if (dlg.ShowDialog(this) != DialogResult.OK)

@@ -51,8 +51,10 @@ namespace CalviNor.HydraulicStructures.UI
                 if (objects.Count == 1)
                 {
                     var irrigationUnit = objects[0] as IrrigationUnit;
-                    // The unit is reattached to the new session before the detail dialog reads it.
+                    // The unit (with the sub-units it holds) is reattached to the new session and read again there: the
+                    // layer's copy refers to objects of the session that loaded it, and the dialog lists this session's containers.
                     iSessionScope.Reconnect(irrigationUnit);
+                    iSessionScope.Refresh(irrigationUnit);
                     form = new DlgIrrigationUnitDetails(iSessionScope, irrigationUnit);
                 }
                 else

@@ -53,9 +53,10 @@ namespace CalviNor.HydraulicStructures.UI
                 if (objects.Count == 1)
                 {
                     var pumpingStation = objects[0] as PumpingStation;
-                    // The entity is reattached to the new session so the detail dialog can load
-                    // data it has not read yet.
+                    // The entity is reattached to the new session and read again there, so the detail dialog can
+                    // load data it has not read yet and finds its energy tariff among the tariffs it lists.
                     iSessionScope.Reconnect(pumpingStation);
+                    iSessionScope.Refresh(pumpingStation);
                     form = new DlgPumpingStationDetails(iSessionScope, pumpingStation, false);
                 }
                 else

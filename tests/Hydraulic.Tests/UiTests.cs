@@ -311,6 +311,87 @@ namespace Hydraulic.Tests
         }
 
         [Fact]
+        public void StructuresQueriedAgainOnTheirLayersShowTheObjectsTheyReferTo()
+        {
+            var reach = new ChannelReach { Name = "ID=Source Reach" };
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                scope.Save(reach);
+                var subBlock = new IrrigationUnit { Name = "Reach Sub-block", IrrigationUnitType = IrrigationUnit.IrrigationUnitTypes.SubBlock, Source = reach };
+                scope.Save(subBlock);
+                scope.Save(new IrrigationUnit { Name = "Reach Block", IrrigationUnitType = IrrigationUnit.IrrigationUnitTypes.Block, ParentUnit = subBlock });
+                var tariff = new EnergyTariff { Name = "Bi-hourly" };
+                scope.Save(tariff);
+                scope.Save(new PumpingStation("Twice Station") { EnergyTariff = tariff, ConnectorType = WaterObjectConnector.ConnectorTypes.PumpingStation });
+            }
+            var shown = new List<string>();
+            EventHandler ok = (s, e) => Application.OpenForms.OfType<CalviNor.Generic.UI.Controls.GenericDetailForm>().Where(d => d.DialogResult == DialogResult.None).ToList().ForEach(details =>
+            {
+                var combos = Forms.Descendants(details).OfType<KryptonComboBox>();
+                shown.Add((details is DlgIrrigationUnitDetails ? combos.Single(c => c.Name == "kryptonComboBoxWaterSource") : combos.Single()).SelectedItem?.ToString());
+                try { Forms.ClickOk(details); }
+                catch (NullReferenceException) { details.Close(); }
+            });
+            Application.Idle += ok;
+
+            var subBlocks = new IrrigationSubBlocks();
+            var stations = new PumpingStationActions();
+            var queriedSubBlock = subBlocks.GetDataAction().Cast<IrrigationUnit>().Where(u => u.Name == "Reach Sub-block").ToList();
+            var queriedStation = stations.GetDataAction().Cast<PumpingStation>().Where(p => p.Name == "Twice Station").ToList();
+            for (int i = 0; i < 2; i++)
+            {
+                subBlocks.DoQueryLayerAction(queriedSubBlock);
+                stations.DoQueryLayerAction(queriedStation);
+            }
+            Application.Idle -= ok;
+
+            Assert.Equal(new[] { "ID=Source Reach", "Bi-hourly", "ID=Source Reach", "Bi-hourly" }, shown);
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var dal = new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope);
+                Assert.Equal(reach.ID, dal.IrrigationUnit.GetAll().Single(u => u.Name == "Reach Sub-block").Source.ID);
+                // A local connector the reference database doesn't hold stops a later synchronisation (first-commit rule).
+                scope.Delete(dal.PumpingStation.GetAll().Single(p => p.Name == "Twice Station"));
+            }
+        }
+
+        [Fact]
+        public void EditInTheListOfTwoSubBlocksQueriedOnTheirLayerOpensTheDetails()
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                scope.Save(new IrrigationUnit { Name = "Listed Sub-block A", IrrigationUnitType = IrrigationUnit.IrrigationUnitTypes.SubBlock });
+                scope.Save(new IrrigationUnit { Name = "Listed Sub-block B", IrrigationUnitType = IrrigationUnit.IrrigationUnitTypes.SubBlock });
+            }
+            string opened = null;
+            bool clicked = false;
+            EventHandler edit = null;
+            edit = (s, e) =>
+            {
+                var details = Application.OpenForms.OfType<DlgIrrigationUnitDetails>().FirstOrDefault();
+                if (details != null)
+                {
+                    opened = Forms.Descendants(details).OfType<KryptonTextBox>().Single(t => t.Name == "kryptonTextBoxName").Text;
+                    details.Close();
+                    return;
+                }
+                var list = Application.OpenForms.OfType<DlgIrrigationUnit>().FirstOrDefault();
+                if (list == null || clicked) return;
+                clicked = true;
+                try { Forms.Descendants(list).OfType<KryptonButton>().Single(b => b.Text == "Edit").PerformClick(); }
+                catch (Exception ex) { opened = ex.GetType().Name; }
+                Application.Idle -= edit;
+                list.Close();
+            };
+            Application.Idle += edit;
+
+            var actions = new IrrigationSubBlocks();
+            actions.DoQueryLayerAction(actions.GetDataAction().Cast<IrrigationUnit>().Where(u => u.Name.StartsWith("Listed Sub-block")).OrderBy(u => u.Name).ToList());
+
+            Assert.Equal("Listed Sub-block A", opened);
+        }
+
+        [Fact]
         public void CropGroupDetailsChartTheWaterNeedsOfTheCurrentScenario()
         {
             var group = new CropGroup { CultureGroup = "Cereals" };
