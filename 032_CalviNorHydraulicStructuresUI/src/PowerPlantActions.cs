@@ -53,8 +53,9 @@ namespace CalviNor.HydraulicStructures.UI
                 {
                     var powerPlant = objects[0] as PowerPlant;
                     // The plant came from an earlier, disposed session and has to be reattached
-                    // before the dialog uses it.
+                    // and read again before the dialog uses it, so it finds its tariff among the tariffs it lists.
                     iSessionScope.Reconnect(powerPlant);
+                    iSessionScope.Refresh(powerPlant);
                     form = new DlgPowerPlantDetails(iSessionScope, powerPlant);
                 }
                 else

@@ -44,8 +44,9 @@ namespace CalviNor.HydraulicStructures.UI
                 {
                     var consumer = objects[0] as GenericWaterConsumer;
                     // The picked object was loaded in an earlier session, so it is attached to
-                    // this one before the dialog uses it.
+                    // this one and read again there before the dialog selects its source among this session's containers.
                     s.Reconnect(consumer);
+                    s.Refresh(consumer);
                     frmEdi = new DlgGenericWaterConsumerDetails(s, consumer);
                 }
                 else

@@ -352,12 +352,14 @@ namespace Hydraulic.Tests
                 var tariff = new EnergyTariff { Name = "Bi-hourly" };
                 scope.Save(tariff);
                 scope.Save(new PumpingStation("Twice Station") { EnergyTariff = tariff, ConnectorType = WaterObjectConnector.ConnectorTypes.PumpingStation });
+                scope.Save(new PowerPlant { Name = "Twice Plant", EnergyTariff = tariff, ConnectorType = WaterObjectConnector.ConnectorTypes.PowerPlant });
+                scope.Save(new GenericWaterConsumer("Reach Consumer", "Fed by a reach") { Source = reach });
             }
             var shown = new List<string>();
             EventHandler ok = (s, e) => Application.OpenForms.OfType<CalviNor.Generic.UI.Controls.GenericDetailForm>().Where(d => d.DialogResult == DialogResult.None).ToList().ForEach(details =>
             {
                 var combos = Forms.Descendants(details).OfType<KryptonComboBox>();
-                shown.Add((details is DlgIrrigationUnitDetails ? combos.Single(c => c.Name == "kryptonComboBoxWaterSource") : combos.Single()).SelectedItem?.ToString());
+                shown.Add((combos.SingleOrDefault(c => c.Name == "kryptonComboBoxWaterSource" || c.Name == "kryptonComboBoxEnergyTariffs") ?? combos.Single()).SelectedItem?.ToString());
                 try { Forms.ClickOk(details); }
                 catch (NullReferenceException) { details.Close(); }
             });
@@ -367,20 +369,27 @@ namespace Hydraulic.Tests
             var stations = new PumpingStationActions();
             var queriedSubBlock = subBlocks.GetDataAction().Cast<IrrigationUnit>().Where(u => u.Name == "Reach Sub-block").ToList();
             var queriedStation = stations.GetDataAction().Cast<PumpingStation>().Where(p => p.Name == "Twice Station").ToList();
+            var plants = new PowerPlantActions();
+            var consumers = new WaterConsumerActions();
+            var queriedPlant = plants.GetDataAction().Cast<PowerPlant>().Where(p => p.Name == "Twice Plant").ToList();
+            var queriedConsumer = consumers.GetDataAction().Cast<GenericWaterConsumer>().Where(c => c.Name == "Reach Consumer").ToList();
             for (int i = 0; i < 2; i++)
             {
                 subBlocks.DoQueryLayerAction(queriedSubBlock);
                 stations.DoQueryLayerAction(queriedStation);
+                plants.DoQueryLayerAction(queriedPlant);
+                consumers.DoQueryLayerAction(queriedConsumer);
             }
             Application.Idle -= ok;
 
-            Assert.Equal(new[] { "ID=Source Reach", "Bi-hourly", "ID=Source Reach", "Bi-hourly" }, shown);
+            Assert.Equal(new[] { "ID=Source Reach", "Bi-hourly", "Bi-hourly", "ID=Source Reach", "ID=Source Reach", "Bi-hourly", "Bi-hourly", "ID=Source Reach" }, shown);
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
             {
                 var dal = new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope);
                 Assert.Equal(reach.ID, dal.IrrigationUnit.GetAll().Single(u => u.Name == "Reach Sub-block").Source.ID);
                 // A local connector the reference database doesn't hold stops a later synchronisation (first-commit rule).
                 scope.Delete(dal.PumpingStation.GetAll().Single(p => p.Name == "Twice Station"));
+                scope.Delete(dal.PowerPlant.GetAll().Single(p => p.Name == "Twice Plant"));
             }
         }
 
