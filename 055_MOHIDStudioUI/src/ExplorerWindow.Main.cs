@@ -46,6 +46,7 @@ namespace MOHID.Studio.UI
         /// <summary>The explorer's own dock panel; the module editors dock in ModulePropertiesManager.Instance.DockPanel.</summary>
         private readonly DockPanel dockPanel1 = new DockPanel();
         private Project SelectedProject;
+        private string selectedFolder;
 
         public ExplorerWindow()
         {
@@ -213,7 +214,7 @@ namespace MOHID.Studio.UI
 
         private static TreeNode folderNode(Project project, string directory)
         {
-            var node = new GeneralDataFolderTreeNode(project, directory);
+            var node = new GeneralDataFolderTreeNode(project, directory) { Name = directory };
             if (Directory.Exists(directory))
                 foreach (var sub in Directory.GetDirectories(directory))
                     node.Nodes.Add(folderNode(project, sub));
@@ -265,6 +266,8 @@ namespace MOHID.Studio.UI
         /// </summary>
         private void ClearTreeviewAfterDelete()
         {
+            var selected = treeView1.SelectedNode as GeneralDataFolderTreeNode;
+            selectedFolder = selected == null ? null : selected.Directory;
             var node = projectNode(treeView1.Nodes, SelectedProject);
             if (node != null)
                 foreach (var folder in node.Nodes.OfType<GeneralDataFolderTreeNode>().ToList())
@@ -279,6 +282,9 @@ namespace MOHID.Studio.UI
             var node = projectNode(treeView1.Nodes, SelectedProject);
             if (node != null)
                 node.Nodes.Insert(0, fillGeneralFolders(node));
+            // The folder chosen before the rebuild is chosen again, so its lists show the files left in it.
+            if (node != null && selectedFolder != null)
+                treeView1.SelectedNode = node.Nodes.Find(selectedFolder, true).FirstOrDefault() ?? treeView1.SelectedNode;
         }
 
         private void RefreshLayerExplorer()

@@ -125,6 +125,17 @@ namespace StudioUI.Tests
                 tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes.OfType<GeneralDataFolderTreeNode>().First();
                 Assert.Equal(ComponentFactory.Krypton.Toolkit.ButtonEnabled.True, Field<ComponentFactory.Krypton.Toolkit.ButtonSpecHeaderGroup>(explorer, "buttonSpecHeaderGroupEditFile").Enabled);
                 Assert.Equal(ComponentFactory.Krypton.Toolkit.ButtonEnabled.True, Field<ComponentFactory.Krypton.Toolkit.ButtonSpecHeaderGroup>(explorer, "buttonSpecHeaderGroupAddHDFPoly").Enabled);
+                // Deleting the HDF file: the domain's folder watcher rebuilds the general data nodes, and the folder stays chosen with the file left in it.
+                var folder = tree.SelectedNode;
+                var api = SolutionHandler.ExplorerAPI;
+                SolutionHandler.ExplorerAPI = explorer;
+                var delete = typeof(ExplorerWindow).GetMethod("deleteToolStripMenuItemHdfFile_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+                StudioUIFixture.Answer(() => delete.Invoke(explorer, new object[] { null, EventArgs.Empty }), box => StudioUIFixture.Click(box, "Yes"));
+                for (var waited = System.Diagnostics.Stopwatch.StartNew(); tree.Nodes[0].Nodes[0].Nodes.Contains(folder) && waited.ElapsedMilliseconds < 10000; )
+                    Application.DoEvents();
+                SolutionHandler.ExplorerAPI = api;
+                Assert.IsType<GeneralDataFolderTreeNode>(tree.SelectedNode);
+                Assert.Equal(new[] { "Bathymetry.dat" }, Field<BindingSource>(explorer, "fileViewBindingSourceData").List.Cast<MOHID.Studio.Business.Views.FileView>().Select(f => f.FileName));
                 Directory.CreateDirectory(Path.Combine(fixture.Folder, "Lagoon", "res", "Run1"));
                 File.WriteAllText(Path.Combine(fixture.Folder, "Lagoon", "res", "Run1", "Gauge.srh"), "");
                 tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes.OfType<SimulationTreeNode>().Single();
