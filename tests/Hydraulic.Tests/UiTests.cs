@@ -387,9 +387,10 @@ namespace Hydraulic.Tests
             {
                 var dal = new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope);
                 Assert.Equal(reach.ID, dal.IrrigationUnit.GetAll().Single(u => u.Name == "Reach Sub-block").Source.ID);
-                // A local connector the reference database doesn't hold stops a later synchronisation (first-commit rule).
+                // A local connector or consumer the reference database doesn't hold stops a later synchronisation (first-commit rule).
                 scope.Delete(dal.PumpingStation.GetAll().Single(p => p.Name == "Twice Station"));
                 scope.Delete(dal.PowerPlant.GetAll().Single(p => p.Name == "Twice Plant"));
+                scope.Delete(dal.GenericWaterConsume.GetAll().Single(c => c.Name == "Reach Consumer"));
             }
         }
 
