@@ -52,15 +52,15 @@ namespace CalviNor.Utils
                     if (!name.Contains("Points") || H5G.getObjectInfo(grid, name, false).objectType != H5GType.DATASET) continue;
                     long[] dims = Dimensions(grid, name);
                     if (dims.Length == 2) names.Add(name);
-                    else if (dims.Length == 3) names3D.Add(name);
-                    if (dims.Length == 3 && !is3D)
+                    else if (dims.Length == 3)
                     {
-                        is3D = true;
-                        numLayers = (int)dims[2];
+                        if (names3D.Count == 0) numLayers = (int)dims[2];
+                        names3D.Add(name);
                     }
                 }
                 H5G.close(grid);
             }
+            is3D = names3D.Count > 0;
             return names.Count > 0 ? names : names3D;
         }
 
