@@ -161,12 +161,7 @@ namespace CalviNor.HydraulicStructures.UI
                 }
                 else
                 {
-                    // On cancel, edits made in the child dialog remain in the shared scope.
-                    // Evicting the unit and reloading it by ID restores the stored state.
-                    var tempDAL = new HydraulicStructuresDAL(scope);
-                    scope.Evict(irrigationUnitToSubBlock);
-                    domainBindingSource.Remove(irrigationUnitToSubBlock);
-                    domainBindingSource.Add(tempDAL.IrrigationUnit.GetByID(irrigationUnitToSubBlock.ID));
+                    // On cancel, the child dialog has read the unit back in the shared scope (GenericDetailForm).
                     domainBindingSource.ResetCurrentItem();
                 }
             }
@@ -180,10 +175,6 @@ namespace CalviNor.HydraulicStructures.UI
                 }
                 else
                 {
-                    var tempDAL = new HydraulicStructuresDAL(scope);
-                    scope.Evict(irrigationUnitToSubBlock);
-                    domainBindingSource.Remove(irrigationUnitToSubBlock);
-                    domainBindingSource.Add(tempDAL.IrrigationUnit.GetByID(irrigationUnitToSubBlock.ID));
                     domainBindingSource.ResetCurrentItem();
                 }
             }

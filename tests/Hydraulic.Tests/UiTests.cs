@@ -395,6 +395,54 @@ namespace Hydraulic.Tests
         }
 
         [Fact]
+        public void OkOnASubBlocksDetailsAfterACancelledSubUnitStoresTheSubBlock()
+        {
+            var subBlock = new IrrigationUnit { Name = "Parent Sub-block", IrrigationUnitType = IrrigationUnit.IrrigationUnitTypes.SubBlock };
+            var subUnit = new IrrigationUnit { Name = "Cancelled Sub-unit", IrrigationUnitType = IrrigationUnit.IrrigationUnitTypes.Block, DistributionLoss = 10 };
+            subBlock.AddSubUnit(subUnit);
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                scope.Save(subBlock);
+                scope.Save(subUnit);
+            }
+            Exception onOk = null;
+            EventHandler edit = null;
+            edit = (s, e) =>
+            {
+                var open = Application.OpenForms.OfType<DlgIrrigationUnitDetails>().ToList();
+                if (open.Count == 1 && ((IrrigationUnit)open[0].DomainObject).Description == null)
+                    Forms.Descendants(open[0]).OfType<KryptonButton>().Single(b => b.Name == "kryptonButtonViewSubBlock").PerformClick();
+                else if (open.Count == 2)
+                {
+                    var unit = (IrrigationUnit)open[1].DomainObject;
+                    unit.DistributionLoss = 55;
+                    unit.Description = "cancelled";
+                    Forms.Descendants(open[1]).OfType<KryptonButton>().Single(b => b.Text == "Cancel").PerformClick();
+                    ((IrrigationUnit)open[0].DomainObject).Description = "kept";
+                }
+                else if (open.Count == 1)
+                {
+                    Application.Idle -= edit;
+                    try { Forms.ClickOk(open[0]); }
+                    catch (Exception ex) { onOk = ex; open[0].Close(); }
+                }
+            };
+            Application.Idle += edit;
+
+            var actions = new IrrigationSubBlocks();
+            actions.DoQueryLayerAction(actions.GetDataAction().Cast<IrrigationUnit>().Where(u => u.Name == "Parent Sub-block").ToList());
+
+            Assert.Null(onOk);
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var dal = new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope);
+                Assert.Equal("kept", dal.IrrigationUnit.GetByID(subBlock.ID).Description);
+                Assert.Equal(10, dal.IrrigationUnit.GetByID(subUnit.ID).DistributionLoss);
+                Assert.Null(dal.IrrigationUnit.GetByID(subUnit.ID).Description);
+            }
+        }
+
+        [Fact]
         public void EditInTheListOfTwoSubBlocksQueriedOnTheirLayerOpensTheDetails()
         {
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
