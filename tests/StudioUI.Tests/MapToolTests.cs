@@ -629,6 +629,40 @@ namespace StudioUI.Tests
             }
         }
 
+        [Fact]
+        public void TimeSeriesFromDb_ChoosingASeriesWithValuesOfAStationWhoseFirstIsEmptyEnablesItsPeriod()
+        {
+            var day = new System.DateTime(2021, 6, 1);
+            using (var scope = PT.FrameworkIntegration.DAL.BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var station = new MonitoringStation("Sines", MonitoringStation.MonitoringStationTypes.Hydrometric, new NetTopologySuite.Geometries.Point(-8.9, 37.9));
+                foreach (var name in new[] { "rain", "wind" })
+                {
+                    var parameter = new Parameter(name, name);
+                    scope.Save(parameter);
+                    station.AddTimeSeries(new TimeSeries(parameter, station.Location, TimeSeries.TimeSeriesTypes.Hourly));
+                }
+                station.TimeSeries[1].AddSeriesValue(new TimeSeriesValue(day, 1));
+                scope.Save(station);
+            }
+            using (var main = new GenericMainForm())
+            {
+                main.Show();
+                var layerManager = new LayerManager();
+                var tool = OpenTool<DlgCreateTimeSeriesFromDB>(new ConstructTimeSeriesFromDbTool(), main, layerManager, new MapControl { LayerManager = layerManager });
+                var stations = Field<BindingSource>(tool, "monitoringStationBindingSource");
+                stations.Position = stations.List.Cast<MonitoringStation>().ToList().FindIndex(s => s.Name == "Sines");
+                var series = Field<BindingSource>(tool, "timeSeriesBindingSource");
+                var period = Field<Control>(tool, "kryptonHeaderGroup2");
+
+                series.Position = series.List.Cast<TimeSeries>().ToList().FindIndex(t => t.ParameterName == "rain");
+                Assert.False(period.Enabled);
+                series.Position = series.List.Cast<TimeSeries>().ToList().FindIndex(t => t.ParameterName == "wind");
+                Assert.True(period.Enabled);
+                Assert.Equal(day, Field<DateTimePicker>(tool, "kryptonDateTimePickerStart").Value);
+            }
+        }
+
         private string XYZFile()
         {
             string file = Path.Combine(fixture.Folder, "Soundings.xyz");

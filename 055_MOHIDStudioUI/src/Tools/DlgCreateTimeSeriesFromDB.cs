@@ -53,6 +53,8 @@ namespace MOHID.Studio.UI.Tools
             monitoringStationBindingSource.DataSource = sharedDAL.MonitoringStation.GetAll();
 
             monitoringStationBindingSource.CurrentChanged += monitoringStationBindingSource_CurrentChanged;
+            // A change of series alone checks the groups again, keeping the station's list.
+            timeSeriesBindingSource.CurrentChanged += monitoringStationBindingSource_CurrentChanged;
             // Called once by hand so the first station's series and date range fill the controls
             // without waiting for a selection change. The handler ignores its null arguments.
             monitoringStationBindingSource_CurrentChanged(null, null);
@@ -67,7 +69,8 @@ namespace MOHID.Studio.UI.Tools
             if (monitoringStationBindingSource.Current != null)
             {
                 MonitoringStation ms = monitoringStationBindingSource.Current as MonitoringStation;
-                timeSeriesBindingSource.DataSource = ms.TimeSeries;
+                if (sender != timeSeriesBindingSource)
+                    timeSeriesBindingSource.DataSource = ms.TimeSeries;
                 if (timeSeriesBindingSource.Current != null)
                 {
                     TimeSeries ts = timeSeriesBindingSource.Current as TimeSeries;
