@@ -28,8 +28,8 @@ namespace CalviNor.HydraulicStructures.Business
             {
                 // FOR MANUAL-GATES
                 // connecting to dam manualgate
-                ManualGate manualGate = subSystem.ManualGatesInSubSystem.SingleOrDefault(mg => (mg.From.Id == valleyDamedReservoir.Id
-                                                                                                 && mg.To.Id == valleyDamedReservoir.DownStreamWaterStructure.Id));
+                ManualGate manualGate = subSystem.ManualGatesInSubSystem.SingleOrDefault(mg => (mg.From == valleyDamedReservoir
+                                                                                                 && mg.To == valleyDamedReservoir.DownStreamWaterStructure));
                 if (manualGate != null)
                 {
                     // Single throws InvalidOperationException unless exactly one test exists for
@@ -52,8 +52,8 @@ namespace CalviNor.HydraulicStructures.Business
 
                 // FOR POWERPLANTS
                 // connecting to power plant
-                PowerPlant powerPlant = subSystem.PowerPlantsInSubSystem.SingleOrDefault(kpp => kpp.From.Id == valleyDamedReservoir.Id
-                                                                                                && kpp.To.Id == valleyDamedReservoir.DownStreamWaterStructure.Id);
+                PowerPlant powerPlant = subSystem.PowerPlantsInSubSystem.SingleOrDefault(kpp => kpp.From == valleyDamedReservoir
+                                                                                                && kpp.To == valleyDamedReservoir.DownStreamWaterStructure);
                 if (powerPlant != null)
                 {
                     // These are the same WaterLevelInWaterContainer objects the gate uses when a

@@ -115,6 +115,18 @@ namespace Hydraulic.Tests
             Assert.True(model.ModelEngine.ExitStatus == ModelEngineExitStatus.Success, model.ModelEngine.ModelLog);
             // The model asks for the optimisation, which takes the reservoirs in turn.
             Assert.Contains("Optimizing: North", model.ModelEngine.ModelLog);
+            // A manual gate and a power plant leaving North, to no structure its operating rules name: no rule is made for them and the run optimises.
+            foreach (var connector in new WaterObjectConnector[] { new ManualGate { Name = "Gate", ConnectorType = WaterObjectConnector.ConnectorTypes.ManualGate }, new PowerPlant { Name = "Plant", ConnectorType = WaterObjectConnector.ConnectorTypes.PowerPlant, EnergyTariffName = "Tariff" } })
+            {
+                H.CreateConnectionBetweenWaterContainer(subSystem.ValleyDamedReservoirsInSubSystem.First(), subSystem.ValleyDamedReservoirsInSubSystem.Last(), connector);
+                H.AddWaterStructureToSubSystem(connector, subSystem);
+            }
+            subSystem.EnergyTariffs.Add(new EnergyTariff { Name = "Tariff" });
+            foreach (var file in files.Where(f => f.NumericalModule.Name == "Flow Control Structures" || f.NumericalModule.Name == "Schedule"))
+                file.NumericalModule.WriteObjectToFile(subSystem, file.DataFileName);
+            model.ModelEngine.ExecuteEngine(folder, 1);
+            Assert.True(model.ModelEngine.ExitStatus == ModelEngineExitStatus.Success, model.ModelEngine.ModelLog);
+            Assert.Contains("Optimizing: North", model.ModelEngine.ModelLog);
             // Two reservoirs of one name: the program stops with an error.
             subSystem.ValleyDamedReservoirsInSubSystem.Last().Name = "North";
             files.Single(f => f.NumericalModule.Name == "Reservoirs").NumericalModule.WriteObjectToFile(subSystem, Path.Combine(folder, "Reservoirs.dat"));
