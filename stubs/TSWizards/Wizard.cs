@@ -171,6 +171,9 @@ namespace TSWizards
             panelStep.Controls.Clear();
             step.Dock = DockStyle.Fill;
             step.DockEdgesFirst();
+            // The step takes the wizard's binding context before it is shown: Mono tells a page added to a shown form nothing once
+            // one of its controls read the context while being created (Step401's crop and method combos listed nothing).
+            step.BindingContext = BindingContext;
             panelStep.Controls.Add(step);
             current = step;
             var exterior = step as BaseExteriorStep;

@@ -605,6 +605,50 @@ namespace Hydraulic.Tests
         }
 
         [Fact]
+        public void Step401ListsTheStoredCropsAndMethodsAndAddsTheAreaOfThoseChosen()
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var reservoir = ModelTests.Reservoir("Culture Dam", 0);
+                reservoir.Geometry = new NetTopologySuite.Geometries.Point(-8, 38);
+                scope.Save(reservoir);
+                var block = new IrrigationUnit { Name = "Culture Block", IrrigationUnitType = IrrigationUnit.IrrigationUnitTypes.Block };
+                block.AddSubUnit(new IrrigationUnit { Name = "Culture Sub-block", IrrigationUnitType = IrrigationUnit.IrrigationUnitTypes.SubBlock, Source = reservoir, Geometry = new NetTopologySuite.Geometries.Point(-8, 38).Buffer(0.01) });
+                scope.Save(block);
+                // Sorted by name, the first crop and method are others.
+                foreach (var name in new[] { "Milho", "Sorgo" })
+                    scope.Save(new Crop(name));
+                scope.Save(new IrrigationMethod("Aspersao", 75));
+                scope.Save(new IrrigationMethod("Gota-a-gota", 90));
+            }
+            using (var wizard = new TestWizard())
+            {
+                wizard.Show();
+                Application.DoEvents();
+                while (!(wizard.Current is Step401))
+                {
+                    if (wizard.Current is Step3)
+                        Forms.Descendants(wizard.Current).OfType<TreeView>().First().Nodes.Cast<TreeNode>().Single(n => n.Text == "Culture Dam").Checked = true;
+                    if (wizard.Current is Step4)
+                        Forms.Descendants(wizard.Current).OfType<TreeView>().First().Nodes.Cast<TreeNode>().Single(n => n.Text == "Culture Block").Nodes[0].Checked = true;
+                    wizard.Next();
+                }
+                var step = wizard.Current;
+                var tree = Forms.Descendants(step).OfType<TreeView>().Single(t => t.Name == "kryptonTreeView1");
+                tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes[0];
+                var culture = Forms.Descendants(step).OfType<KryptonComboBox>().Single(c => c.Name == "kryptonComboBoxCulture");
+                var method = Forms.Descendants(step).OfType<KryptonComboBox>().Single(c => c.Name == "kryptonComboBoxIrrigation");
+                culture.SelectedIndex = culture.FindStringExact("Sorgo");
+                method.SelectedIndex = method.FindStringExact("Gota-a-gota");
+                Forms.Descendants(step).OfType<KryptonButton>().Single(b => b.Name == "kryptonButton1").PerformClick();
+
+                var row = (IrrigationWaterConsumption)Forms.Descendants(step).OfType<DataGridView>().Single().Rows[0].DataBoundItem;
+                Assert.Equal("Sorgo / Gota-a-gota", row.CultureName + " / " + row.IrrigationMethod);
+                wizard.Close();
+            }
+        }
+
+        [Fact]
         public void AReforceGivenTheSecondSourceReservoirInItsComboIsWrittenWithThatSource()
         {
             string folder = Path.Combine(Path.GetTempPath(), "HydraulicReforce_" + Guid.NewGuid().ToString("N")), directory = Environment.CurrentDirectory;
