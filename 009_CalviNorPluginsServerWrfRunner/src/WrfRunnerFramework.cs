@@ -322,8 +322,7 @@ namespace CalviNor.Plugins.Server.WrfRunner
         }
 
         /// <summary>
-        /// This removes everything the chain produces in the working directory. On Windows the
-        /// patterns match regardless of case.
+        /// This removes everything the chain produces in the working directory.
         /// </summary>
         private void deleteWrfTemporaryFiles()
         {
@@ -339,7 +338,7 @@ namespace CalviNor.Plugins.Server.WrfRunner
                 File.Delete(file);
             }
 
-            foreach (var file in Directory.GetFiles(WrfRunnerConfiguration.CurrentConfiguration.WorkingDirectory, "Met_em*"))
+            foreach (var file in Directory.GetFiles(WrfRunnerConfiguration.CurrentConfiguration.WorkingDirectory, "met_em*"))
             {
                 File.Delete(file);
             }

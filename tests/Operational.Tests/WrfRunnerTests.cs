@@ -43,6 +43,8 @@ namespace Operational.Tests
             new WrfRunnerJob().Execute(new JobContext { JobDetail = JobBuilder.Create<WrfRunnerJob>().Build() });
 
             Assert.True(File.Exists(Path.Combine(configuration.StorageDirectory, "wrf domain_" + cycle.ToString("yyyyMMddHH") + ".nc")));
+            // The run clears what metgrid wrote (met_em.d01.<date>.nc) from the working directory.
+            Assert.Empty(Directory.GetFiles(work, "met_em*"));
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
             {
                 ModelDomain domain = new OperationalDAL(scope).ModelDomain.GetByName("wrf domain");
