@@ -241,6 +241,27 @@ namespace Operational.Tests
         }
 
         [Fact]
+        public void AFileOfAWatchedFolderThatHoldsNoSeriesDoesNotStopTheOthers()
+        {
+            string folder = DatabaseFixture.Temp();
+            // The files of a folder come before those of its sub-folders: the unreadable one is met first.
+            File.WriteAllText(Path.Combine(folder, "broken.srh"), "no series");
+            var flow = new Parameter("watched flow");
+            MOHIDTimeSeriesReader.WriteTimeSeries("watched station", new Point(1, 2), flow, null, Hourly(flow, new DateTime(2024, 3, 2), 2, 5).Values, Path.Combine(Directory.CreateDirectory(Path.Combine(folder, "sub")).FullName, "flow.srh"));
+            Save(new ImportFileFromDrive { Directory = folder, FileFilter = "*.srh", CheckSubDirectory = true, FilterByCreationDate = 24 });
+
+            IJobDetail job = JobBuilder.Create<ImportFileFromDriveJob>().WithIdentity("import past a broken file", "tests").Build();
+            job.JobDataMap["ProgressStatus"] = new ProgressStatus("import past a broken file");
+            new ImportFileFromDriveJob().Execute(new JobContext { JobDetail = job });
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+            {
+                MonitoringStation station = new SharedDAL(scope).MonitoringStation.GetByNameAndType("watched station", MonitoringStation.MonitoringStationTypes.Sensor);
+                Assert.Equal(new[] { 5.0, 6, 7 }, station.TimeSeries.Single().Values.OrderBy(v => v.Instant).Select(v => v.Value));
+            }
+        }
+
+        [Fact]
         public void BoundaryConditionFilesAreFilledFromTheProvidersByPriority()
         {
             var day = new DateTime(2024, 4, 1);

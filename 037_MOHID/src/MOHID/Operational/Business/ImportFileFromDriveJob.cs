@@ -225,18 +225,20 @@ namespace MOHID.Operational.Business
                     continue;
                 }
 
-                var timeSeriesFile = TimeSeriesHandler.GetFromASCIIFile(fileTS);
-
-                // Uses the first series' start and end dates. An empty file, or a null instant,
-                // throws here, outside the per-file try, and ends this configuration.
-                string destinationFile =
-                    timeSeriesFile[0].StartInstant.Value.ToString("yyyyMMdd") + "_" +
-                    timeSeriesFile[0].EndInstant.Value.ToString("yyyyMMdd") + "_" + Path.GetFileName(fileTS);
+                string destinationFile;
 
                 using (var session = BDManagerBaseClass.Instance.NewISessionScope(true))
                 {
                     try
                     {
+                        var timeSeriesFile = TimeSeriesHandler.GetFromASCIIFile(fileTS);
+
+                        // Uses the first series' start and end dates. A file that holds no series, or a
+                        // null instant, fails like an import: it is left in place and the next files go on.
+                        destinationFile =
+                            timeSeriesFile[0].StartInstant.Value.ToString("yyyyMMdd") + "_" +
+                            timeSeriesFile[0].EndInstant.Value.ToString("yyyyMMdd") + "_" + Path.GetFileName(fileTS);
+
                         SharedDAL sharedDAL = new SharedDAL(session);
 
                         status.PercentageCompleted = 44.0;
