@@ -217,6 +217,9 @@ namespace System.Windows.Forms.DataVisualization.Charting
     public class Series : ChartElement
     {
         private bool enabled = true;
+        private SeriesChartType chartType;
+        private int borderWidth, markerSize;
+        private Color color;
 
         public Series() : this("") { }
 
@@ -231,12 +234,12 @@ namespace System.Windows.Forms.DataVisualization.Charting
         }
 
         public string Name { get; set; }
-        public SeriesChartType ChartType { get; set; }
+        public SeriesChartType ChartType { get { return chartType; } set { chartType = value; Invalidate(); } }
         public AxisType XAxisType { get; set; }
         public AxisType YAxisType { get; set; }
-        public int BorderWidth { get; set; }
-        public int MarkerSize { get; set; }
-        public Color Color { get; set; }
+        public int BorderWidth { get { return borderWidth; } set { borderWidth = value; Invalidate(); } }
+        public int MarkerSize { get { return markerSize; } set { markerSize = value; Invalidate(); } }
+        public Color Color { get { return color; } set { color = value; Invalidate(); } }
         public bool IsVisibleInLegend { get; set; }
         public ChartValueType XValueType { get; set; }
 

@@ -189,6 +189,13 @@ namespace StudioUI.Tests
                 grid.CurrentCell = grid.Rows[1].Cells[0];
                 typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 1) });
                 Assert.Equal(new[] { true, false }, window.Series.Select(s => s.Enabled));
+
+                // A change in the series editor (its property grid sets the width of the series it shows) redraws the chart.
+                bool redrawn = false;
+                Field<GraphControl>(window, "graphControl1").Chart.Invalidated += (s, e) => redrawn = true;
+                var series = Field<UCSeriesControl>(window, "ucSeriesControl1").Series;
+                System.ComponentModel.TypeDescriptor.GetProperties(series)["BorderWidth"].SetValue(series, 8);
+                Assert.True(redrawn, "the chart is redrawn with the edited series");
             }
         }
 
