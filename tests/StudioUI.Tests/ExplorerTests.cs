@@ -177,7 +177,7 @@ namespace StudioUI.Tests
                 source = SolutionHandler.CreateSimulation_v2(scope, project, null).Modules.First();
                 target = SolutionHandler.CreateSimulation_v2(scope, project, null).Modules.Single(m => m.ModuleName == source.ModuleName);
             }
-            File.WriteAllText(source.DataFileName, "! Copied" + Environment.NewLine);
+            File.AppendAllText(source.DataFileName, "! Copied" + Environment.NewLine);
             using (var explorer = new ExplorerWindow())
             {
                 Assert.NotEqual(IntPtr.Zero, explorer.Handle);
@@ -192,7 +192,7 @@ namespace StudioUI.Tests
                     Field<TreeView>(dlg, "treeView2").Nodes[0].Nodes[0].Nodes[1].Checked = true;
                     dlg.BeginInvoke((Action)(() => StudioUIFixture.Click(dlg, "Copy")));
                 }, copy => StudioUIFixture.Click(copy, "Yes"), close => StudioUIFixture.Click(close, "Yes"));
-                Assert.Equal("! Copied", File.ReadAllText(target.DataFileName).Trim('\uFEFF', '\r', '\n'));
+                Assert.EndsWith("! Copied" + Environment.NewLine, File.ReadAllText(target.DataFileName));
 
                 tree.SelectedNode = simulations[1];
                 IList<CompareResults> results = null;

@@ -379,17 +379,10 @@ namespace MOHID.Studio.UI.ProjectManagement
             {
 
                 //Load all of the files, notice Encoding set, as it will preserve Portuguese Accents.
-                string[] AllLines = File.ReadAllLines(filePath, Encoding.Default);
+                string AllText = File.ReadAllText(filePath, Encoding.Default);
 
-                string newData = string.Empty;
-
-                //Check if the current simulation name is in the folder path, and change it.
-                foreach (string line in AllLines)
-                {
-                    // Lines are rejoined with "\n" whatever line ending the file had, and the file
-                    // always ends with a trailing newline.
-                    newData += line.Replace(sourceSimulationExpression, targetSimulationExpression) + "\n";
-                }
+                //Check if the current simulation name is in the folder path, and change it; the line endings stay.
+                string newData = AllText.Replace(sourceSimulationExpression, targetSimulationExpression);
 
                 //Write file again.
                 File.WriteAllText(filePath, newData, Encoding.Default);
