@@ -106,8 +106,8 @@ namespace SharpMap.Layers
         }
     }
 
-    /// <summary>A raster layer as kept in a layer group: its extent, cell size and projection are the inner layer's.</summary>
-    public class GdalRasterLayerCachingProxy : Layer
+    /// <summary>A raster layer as kept in a layer group: its extent, cell size, projection and queries are the inner layer's.</summary>
+    public class GdalRasterLayerCachingProxy : Layer, ICanQueryLayer
     {
         public GdalRasterLayerCachingProxy(string layerName, string imageFilename)
         {
@@ -120,5 +120,7 @@ namespace SharpMap.Layers
         public double GSD { get { return InnerLayer.GSD; } }
         public override Envelope Envelope { get { return InnerLayer.Envelope; } }
         public override void Render(Graphics g, Map map) { InnerLayer.Render(g, map); }
+        public void ExecuteIntersectionQuery(IGeometry geometry, FeatureDataSet ds) { InnerLayer.ExecuteIntersectionQuery(geometry, ds); }
+        public void ExecuteIntersectionQuery(Envelope box, FeatureDataSet ds) { InnerLayer.ExecuteIntersectionQuery(box, ds); }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for SharpMap.Layers: a layer draws itself on a map and tells its extent; a vector layer draws the
 // geometries of its provider (points as dots or the style's symbol, lines, filled polygons) and answers
-// intersection queries; a layer group holds and draws other layers.
+// intersection queries; a layer group holds and draws other layers and hands a query to them, top first.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -129,7 +129,7 @@ namespace SharpMap.Layers
         }
     }
 
-    public class LayerGroup : Layer
+    public class LayerGroup : Layer, ICanQueryLayer
     {
         public LayerGroup(string layername)
         {
@@ -157,6 +157,18 @@ namespace SharpMap.Layers
         {
             foreach (var l in Layers.ToList())
                 if (l.Enabled) l.Render(g, map);
+        }
+
+        public void ExecuteIntersectionQuery(Envelope box, FeatureDataSet ds)
+        {
+            foreach (var l in Layers.Reverse().Where(l => l.Enabled).OfType<ICanQueryLayer>())
+                if (ds.Tables.Count == 0) l.ExecuteIntersectionQuery(box, ds);
+        }
+
+        public void ExecuteIntersectionQuery(IGeometry geometry, FeatureDataSet ds)
+        {
+            foreach (var l in Layers.Reverse().Where(l => l.Enabled).OfType<ICanQueryLayer>())
+                if (ds.Tables.Count == 0) l.ExecuteIntersectionQuery(geometry, ds);
         }
     }
 }

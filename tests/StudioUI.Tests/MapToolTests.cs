@@ -187,6 +187,28 @@ namespace StudioUI.Tests
         }
 
         [Fact]
+        public void Map_IdentifiesTheValueOfTheRasterCellUnderAClick()
+        {
+            string raster = Path.Combine(fixture.Folder, "Heights.asc");
+            File.WriteAllLines(raster, new[] { "ncols 3", "nrows 2", "xllcorner 0", "yllcorner 0", "cellsize 1", "1 2 3", "4 5 6" });
+            File.WriteAllText(Path.ChangeExtension(raster, ".prj"), "GEOGCS[\"GCS_WGS_1984\",DATUM[\"D_WGS_1984\",SPHEROID[\"WGS_1984\",6378137,298.257223563]],PRIMEM[\"Greenwich\",0],UNIT[\"Degree\",0.0174532925199433]]");
+            var layerManager = new LayerManager();
+            using (var map = new MapControl { LayerManager = layerManager })
+            {
+                layerManager.AddLayer(LayerFactory.GridDataLayer(GridDataFile("Under", 0, 0, 3, 2)));
+                layerManager.InsertTopLayer(LayerFactory.RasterLayer(raster));
+                map.Controls.OfType<ToolStrip>().Single().Items.Cast<ToolStripItem>().Single(b => b.Text == "Identify").PerformClick();
+                DataTable table = null;
+                StudioUIFixture.Answer(() => ClickAt(map, 1.5, 0.5), dlg =>
+                {
+                    table = (DataTable)Forms.Descendants(dlg).OfType<DataGridView>().Single().DataSource;
+                    dlg.Close();
+                });
+                Assert.Equal(5.0, table.Rows[0]["Value"]);
+            }
+        }
+
+        [Fact]
         public void PumpingStations_DrawsTheStationsSymbolWhereAClickOpensItsDetails()
         {
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
