@@ -1,6 +1,7 @@
 // Stand-in for the Krypton Toolkit's simple controls: each one is the Windows Forms control of the
 // same kind, with Krypton's Values (text and image) and style properties on top.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -150,6 +151,30 @@ namespace ComponentFactory.Krypton.Toolkit
         {
             base.OnHandleCreated(e);
             if (contextReached) OnBindingContextChanged(EventArgs.Empty);
+        }
+
+        /// <summary>A control bound to the same binding source item as the box shows the value the box's write changed, as .NET's
+        /// BindingSource tells them of a change of its current item (Mono's does not: Step501's m³ box kept 0 after 2 hm³ and wrote it
+        /// back). Controls whose values the write left as they were keep what they show.</summary>
+        protected override void OnValidating(CancelEventArgs e)
+        {
+            var others = new List<Binding>();
+            foreach (Binding binding in DataBindings)
+                if (binding.DataSource is BindingSource && binding.BindingManagerBase != null)
+                    foreach (Binding other in binding.BindingManagerBase.Bindings)
+                        if (other.Control != this) others.Add(other);
+            List<object> before = others.ConvertAll<object>(BoundValue);
+            base.OnValidating(e);
+            for (int i = 0; i < others.Count; i++)
+                if (!Equals(before[i], BoundValue(others[i]))) others[i].ReadValue();
+        }
+
+        private static object BoundValue(Binding binding)
+        {
+            BindingManagerBase manager = binding.BindingManagerBase;
+            if (manager == null || manager.Position < 0 || manager.Count == 0) return null;
+            PropertyDescriptor property = TypeDescriptor.GetProperties(manager.Current).Find(binding.BindingMemberInfo.BindingField, true);
+            return property == null ? null : property.GetValue(manager.Current);
         }
     }
 

@@ -760,5 +760,46 @@ namespace Hydraulic.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void AVolumeTypedInHm3IsShownInM3AndKeptWhenTheFocusPassesThatBox()
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var reservoir = ModelTests.Reservoir("Volume Source", 0);
+                reservoir.CalculateLevel = false;
+                reservoir.IsExternalReforce = true;
+                reservoir.Geometry = new NetTopologySuite.Geometries.Point(-8, 38);
+                scope.Save(reservoir);
+            }
+            using (var wizard = new TestWizard())
+            {
+                wizard.Show();
+                Application.DoEvents();
+                while (!(wizard.Current is Step501))
+                {
+                    if (wizard.Current is Step3)
+                        Forms.Descendants(wizard.Current).OfType<TreeView>().First().Nodes.Cast<TreeNode>().Single(n => n.Text == "Volume Source").Checked = true;
+                    wizard.Next();
+                }
+                var step = wizard.Current;
+                var tree = Forms.Descendants(step).OfType<TreeView>().Single(t => t.Name == "kryptonTreeView1");
+                tree.Parent.Parent.Controls.OfType<ToolStrip>().SelectMany(h => h.Items.OfType<ToolStripButton>()).Last().PerformClick();
+                tree.SelectedNode = tree.Nodes[0];
+                var hm3 = Forms.Descendants(step).OfType<KryptonTextBox>().Single(t => t.Name == "kryptonTextBox2");
+                var m3 = Forms.Descendants(step).OfType<KryptonTextBox>().Single(t => t.Name == "kryptonTextBoxVolume");
+                // Typed in the hm3 box, then the focus goes through the m3 box to the next one.
+                hm3.Focus();
+                hm3.Text = "2";
+                m3.Focus();
+                Application.DoEvents();
+                var shown = m3.Text;
+                Forms.Descendants(step).OfType<DateTimePicker>().First().Focus();
+                Application.DoEvents();
+
+                Assert.Equal(new object[] { "2000000", 2000000.0 }, new object[] { shown, ((ReservoirReforce)tree.Nodes[0].Tag).TotalVolume });
+                wizard.Close();
+            }
+        }
     }
 }
