@@ -25,6 +25,7 @@ namespace CalviNor.Server.Controllers
 
         [HttpGet]
         [ActionName("stop")]
+        [Authorize]
         public PluginDetails StopPlugin(string pluginName)
         {
             if (PluginManager.Instance.GetPluginDetails(pluginName) == null)
@@ -47,6 +48,7 @@ namespace CalviNor.Server.Controllers
 
         [ActionName("stopall")]
         [HttpGet]
+        [Authorize]
         public object[] StopAll()
         {
             foreach (PluginDetails plugin in PluginManager.Instance.GetStatusDescription())
@@ -64,6 +66,7 @@ namespace CalviNor.Server.Controllers
 
         [HttpGet]
         [ActionName("startall")]
+        [Authorize]
         public object[] StartPlugin()
         {
             foreach (PluginDetails plugin in PluginManager.Instance.GetStatusDescription())
@@ -82,6 +85,7 @@ namespace CalviNor.Server.Controllers
 
         [HttpGet]
         [ActionName("start")]
+        [Authorize]
         public PluginDetails StartPlugin(string pluginName)
         {
             if (PluginManager.Instance.GetPluginDetails(pluginName) == null)
