@@ -43,6 +43,7 @@ namespace CalviNor.Server
                     }
                 }
                 logger.Error("Error loading plugins", exception);
+                Plugins = Plugins ?? Enumerable.Empty<IServerPlugin>();
             }
             foreach (IServerPlugin plugin in Plugins)
             {
