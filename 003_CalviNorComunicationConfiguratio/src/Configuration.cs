@@ -61,10 +61,11 @@ namespace CalviNor.Comunication.Configuration
             // XmlSerializer builds the object through the parameterless constructor, so elements
             // missing from the file keep their default values.
             XmlSerializer serializer = new XmlSerializer(typeof(Configuration));
-            StreamReader file1 = File.OpenText(file);
-            Configuration config = (Configuration)serializer.Deserialize(file1);
-            file1.Close();
-            return config;
+            using (StreamReader file1 = File.OpenText(file))
+            {
+                Configuration config = (Configuration)serializer.Deserialize(file1);
+                return config;
+            }
         }
 
         /// <summary>
