@@ -158,12 +158,15 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
                                                     // older files do not overwrite newer data.
                                                     if (areaAtRisk.LastStatus == null || (areaAtRisk.LastStatus != null && DateTime.Compare(date2, areaAtRisk.LastStatus.Date) > 0))
                                                     {
-                                                        // An unknown level gives a null risk, and the status
-                                                        // is still added with no level.
+                                                        // An unknown level gives a null risk, and no status
+                                                        // is added for that row.
                                                         var risk = levels.Where(risk2 => risk2.Level == riskLevel).SingleOrDefault();
 
-                                                        areaAtRisk.AddNewState(new RiskStatus(date2, risk));
-                                                        session.SaveOrUpdate(areaAtRisk);
+                                                        if (risk != null)
+                                                        {
+                                                            areaAtRisk.AddNewState(new RiskStatus(date2, risk));
+                                                            session.SaveOrUpdate(areaAtRisk);
+                                                        }
                                                     }
                                                 }
                                             }
