@@ -76,7 +76,7 @@ namespace CalviNor.Utils
 
         /// <summary>
         /// The settings of a settings class: those kept in config, else read from the file and kept. A missing or
-        /// unreadable file gives the defaults, which are written to the file.
+        /// unreadable file gives the defaults, written to the file only where none exists.
         /// </summary>
         public static T Load<T>(ref T config, string file) where T : class, new()
         {
@@ -90,7 +90,8 @@ namespace CalviNor.Utils
             catch (Exception)
             {
                 var configuration = new T();
-                Save(configuration, file);
+                if (!File.Exists(file))
+                    Save(configuration, file);
                 return configuration;
             }
         }

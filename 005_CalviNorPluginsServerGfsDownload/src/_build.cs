@@ -205,12 +205,12 @@ namespace CalviNor.Plugins.Server.GfsDownloader
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
                     // Any failure while loading, such as malformed XML or an unreadable file,
-                    // replaces the configuration with defaults and overwrites the file with them.
-                    config = new GfsDownloadConfiguration();
-                    config.Save();
+                    // is logged and defaults are returned for this access, leaving the file untouched.
+                    LogManager.GetLogger(typeof(GfsDownloadConfiguration)).Error("Failed to load GFS download configuration", ex);
+                    return new GfsDownloadConfiguration();
                 }
 
                 return config;

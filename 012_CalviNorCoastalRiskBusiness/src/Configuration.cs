@@ -42,9 +42,9 @@ namespace CalviNor.CoastalRisk.Business
 
         /// <summary>
         /// Lazy loader for the shared configuration. Any exception from Deserialize falls back to
-        /// ConfigurationInitialize defaults and saves them over DefaultConfigFile. That covers a
-        /// missing file, an unreadable file, or XML that does not match this type. A file that
-        /// fails to parse is therefore replaced, not kept.
+        /// ConfigurationInitialize defaults. That covers a missing file, an unreadable file, or XML
+        /// that does not match this type. The defaults are saved only where no file exists, so a
+        /// file that fails to parse is kept.
         /// </summary>
         public static Configuration CurrentConfiguration
         {
@@ -60,10 +60,11 @@ namespace CalviNor.CoastalRisk.Business
                     // Deserialize.
                     _config = new Configuration();
                     _config.ConfigurationInitialize();
-                    // If Save throws, the exception reaches the caller, but _config already holds
-                    // the defaults. Later calls return those defaults without trying the file
-                    // again.
-                    _config.Save();
+                    // The defaults are written only when no file exists yet. If Save throws, the
+                    // exception reaches the caller, but _config already holds the defaults. Later
+                    // calls return those defaults without trying the file again.
+                    if (!File.Exists(DefaultConfigFile))
+                        _config.Save();
                     return _config;
                 }
             }

@@ -205,13 +205,14 @@ namespace CalviNor.RiskManagement.Domain
                 }
                 catch (Exception)
                 {
-                    // Any failure, such as a missing or malformed file, writes a default
-                    // configuration to DefaultConfigFile and returns it. That result is not
-                    // cached, so the next call loads the saved file. If the save also fails, its
-                    // exception propagates.
+                    // Any failure, such as a missing or malformed file, returns a default
+                    // configuration, written to DefaultConfigFile only when no file exists yet.
+                    // That result is not cached, so the next call loads the file again. If the
+                    // save also fails, its exception propagates.
                     Configuration result = new Configuration();
                     result.setDefaultValues();
-                    result.Save();
+                    if (!File.Exists(DefaultConfigFile))
+                        result.Save();
 
                     return result;
 

@@ -7,7 +7,7 @@ namespace CalviNor.VehicleTracking.Business
 {
     /// <summary>
     /// Settings of the vessel downloads, stored as XML in VehicleTracking.config (like the coastal-risk
-    /// configuration): a missing or unreadable file is replaced by the defaults.
+    /// configuration): a missing or unreadable file gives the defaults, written only where no file exists.
     /// </summary>
     [Serializable]
     public class Configuration
@@ -32,7 +32,8 @@ namespace CalviNor.VehicleTracking.Business
                 {
                     _config = new Configuration();
                     _config.ConfigurationInitialize();
-                    _config.Save();
+                    if (!File.Exists(DefaultConfigFile))
+                        _config.Save();
                     return _config;
                 }
             }
