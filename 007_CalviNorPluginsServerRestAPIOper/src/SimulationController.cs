@@ -84,7 +84,7 @@ namespace CalviNor.Plugins.Server.RestAPI.Operational.Controllers
                 if (resultStatus == "SUCCESS")
                 {
                     // this url can be opened by an http client to access the service created
-                    string redirect = "/Simulation/list?simulationId eq" + result.Substring(result.IndexOf(":") + 1);
+                    string redirect = "/Simulation/list?$filter=ID eq " + result.Substring(result.IndexOf(":") + 1).Trim();
                     // 201 Created carries the link text in the body, not in a Location header.
                     return this.Request.CreateResponse<string>(HttpStatusCode.Created, redirect);
                 }
