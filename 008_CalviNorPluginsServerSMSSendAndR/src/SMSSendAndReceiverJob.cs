@@ -41,12 +41,20 @@ namespace CalviNor.Plugins.Server.SMSSendAndReceiver
             }
 
             jobInExecution = true;
-            // The port is opened before the try block. If opening throws, the flag stays set and
-            // every later run returns at the warning.
-            ModemInteractionManager.Instance.OpenModemPort(
-                Configuration.CurrentConfiguration.ModemCOM,
-                Configuration.CurrentConfiguration.ModemBaudRate,
-                Configuration.CurrentConfiguration.ModemTimeOut);
+            // The port is opened before the try block. If opening throws, the flag is cleared and
+            // the exception is passed on to the caller.
+            try
+            {
+                ModemInteractionManager.Instance.OpenModemPort(
+                    Configuration.CurrentConfiguration.ModemCOM,
+                    Configuration.CurrentConfiguration.ModemBaudRate,
+                    Configuration.CurrentConfiguration.ModemTimeOut);
+            }
+            catch
+            {
+                jobInExecution = false;
+                throw;
+            }
             try
             {
                 // The job data map must hold an IProgress under "Progress". If it doesn't,
