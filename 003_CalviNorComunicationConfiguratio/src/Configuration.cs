@@ -94,10 +94,11 @@ namespace CalviNor.Comunication.Configuration
                 catch (Exception)
                 {
                     // Any read failure, such as a missing file or invalid XML, falls back to the
-                    // defaults and overwrites the file with them. If saving also throws, the
-                    // exception leaves the getter.
+                    // defaults, which are written only when no file exists yet. If saving also
+                    // throws, the exception leaves the getter.
                     Configuration c = new Configuration();
-                    c.Save();
+                    if (!File.Exists(DefaultConfigFile))
+                        c.Save();
                     return c;
                 }
             }

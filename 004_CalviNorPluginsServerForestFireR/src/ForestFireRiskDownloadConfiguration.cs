@@ -104,7 +104,8 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
                 catch (Exception)
                 {
                     config = new ForestFireRiskDownloadConfiguration();
-                    config.Save();
+                    if (!File.Exists(DefaultConfigFile))
+                        config.Save();
                 }
                 return config;
             }

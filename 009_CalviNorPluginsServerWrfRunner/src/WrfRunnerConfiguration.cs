@@ -209,8 +209,9 @@ namespace CalviNor.Plugins.Server.WrfRunner
 
         public static WrfRunnerConfiguration CurrentConfiguration
         {
-            // On any error while loading, the cached settings become the defaults and those
-            // defaults overwrite the file. An exception thrown by that save reaches the caller.
+            // On any error while loading, the error is traced and the cached settings become the
+            // defaults. Those defaults are written only when no file exists yet. An exception
+            // thrown by that save reaches the caller.
             get
             {
                 try
@@ -226,10 +227,12 @@ namespace CalviNor.Plugins.Server.WrfRunner
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    System.Diagnostics.Trace.TraceError("Failed to load " + DefaultConfigFile + ": " + ex);
                     config = new WrfRunnerConfiguration();
-                    config.Save();
+                    if (!File.Exists(DefaultConfigFile))
+                        config.Save();
                 }
                 return config;
             }
