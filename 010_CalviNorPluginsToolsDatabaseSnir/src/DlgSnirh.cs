@@ -228,19 +228,25 @@ namespace CalviNor.Plugins.Tools.Database.Snirh
 
         private void bw_DoWork(object sender, DoWorkEventArgs e)
         {
-            // The parameter list is rebuilt from the grid on every run, so an earlier selection
-            // never carries over.
-            selectedParameters.Clear();
-
-            foreach (DataGridViewRow selectedRow in kryptonDataGridViewInagParameters.SelectedRows)
+            IList<InagMonitoringStation> stations = null;
+            Invoke((MethodInvoker)delegate
             {
-                var inagParameter = selectedRow.DataBoundItem as InagParameter;
-                selectedParameters.Add(inagParameter);
-            }
+                // The parameter list is rebuilt from the grid on every run, so an earlier selection
+                // never carries over.
+                selectedParameters.Clear();
+
+                foreach (DataGridViewRow selectedRow in kryptonDataGridViewInagParameters.SelectedRows)
+                {
+                    var inagParameter = selectedRow.DataBoundItem as InagParameter;
+                    selectedParameters.Add(inagParameter);
+                }
+
+                stations = selectedStations.ToList();
+            });
 
             IList<TimeSeries> timeSerieses = new List<TimeSeries>();
 
-            foreach (var station in selectedStations)
+            foreach (var station in stations)
             {
                 foreach (var paramater in selectedParameters)
                 {
@@ -299,6 +305,9 @@ namespace CalviNor.Plugins.Tools.Database.Snirh
         private void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             bw = null;
+            if (e.Error != null)
+                MessageBox.Show(e.Error.Message, Resources.DlgSnirh_bw_DoWork_Error,
+                    MessageBoxButtons.OK, MessageBoxIcon.Error);
             kryptonButtonDownload.Enabled = true;
             progressBarForTools.Visible = false;
             progressBarForTools.Value = 0;
@@ -309,11 +318,18 @@ namespace CalviNor.Plugins.Tools.Database.Snirh
         {
             // These conversions read the text boxes as they are. The Leave handlers are what reset
             // unparseable text to 1 and 0.
-            var factor = Convert.ToDouble(kryptonTextBoxFactor.Text);
-            var offset = Convert.ToDouble(kryptonTextBoxOffSet.Text);
+            double factor = 0, offset = 0;
+            DateTime startDate = DateTime.MinValue, endDate = DateTime.MinValue;
+            Invoke((MethodInvoker)delegate
+            {
+                factor = Convert.ToDouble(kryptonTextBoxFactor.Text);
+                offset = Convert.ToDouble(kryptonTextBoxOffSet.Text);
+                startDate = startDateKryptonDateTimePicker.Value;
+                endDate = endDateKryptonDateTimePicker.Value;
+            });
 
-            var timeSeries = INAGDownloader.DownloadTimeSeries(inagStation, inagParameter, startDateKryptonDateTimePicker.Value,
-                endDateKryptonDateTimePicker.Value, factor, offset);
+            var timeSeries = INAGDownloader.DownloadTimeSeries(inagStation, inagParameter, startDate,
+                endDate, factor, offset);
 
             return timeSeries;
         }
