@@ -132,10 +132,11 @@ namespace CalviNor.Utils.GSM
 
                     foreach (DecodedShortMessage message in messages)
                     {
-                        // A stored message that is not a deliver PDU throws here; the call then
-                        // returns null, and messages already deleted in this loop are not
-                        // returned.
-                        SmsDeliverPdu data = (SmsDeliverPdu)message.Data;
+                        // A stored message that is not a deliver PDU (sent or unsent) is skipped
+                        // and left on the SIM.
+                        SmsDeliverPdu data = message.Data as SmsDeliverPdu;
+                        if (data == null)
+                            continue;
 
                         listMessage.Add(new SMSMessageView()
                         {
