@@ -21,6 +21,7 @@ namespace CalviNor.CoastalRisk.Business {
 		public void Execute(IJobExecutionContext context) {
 			if (!jobInExecution) {
 				jobInExecution = true;
+				try {
 
 				ILog logger = LogManager.GetLogger(typeof(CoastalRiskCalculationJob));
 
@@ -72,9 +73,12 @@ namespace CalviNor.CoastalRisk.Business {
 
 				logger.Info("Coastal Risk Calculation Service Job - Finish");
 
-				// Not reset if an exception escapes the earlier steps, which would block every
-				// later run.
-				jobInExecution = false;
+				}
+				finally {
+					// Reset even if an exception escapes the earlier steps, so later runs are not
+					// blocked.
+					jobInExecution = false;
+				}
 			}
 		}
 	}
