@@ -997,11 +997,17 @@ namespace CalviNor.CoastalRisk.Business
             // any other load failure and writes defaults.
             var fileReader = File.OpenText(file);
 
-            // Elements missing from the file keep the constructor's zero, false or null values,
-            // and unknown elements are ignored.
-            var ret = (Configuration)serializer.Deserialize(fileReader);
-            fileReader.Close();
-            return ret;
+            try
+            {
+                // Elements missing from the file keep the constructor's zero, false or null values,
+                // and unknown elements are ignored.
+                var ret = (Configuration)serializer.Deserialize(fileReader);
+                return ret;
+            }
+            finally
+            {
+                fileReader.Close();
+            }
         }
 
         public void Save()
@@ -1021,12 +1027,18 @@ namespace CalviNor.CoastalRisk.Business
 
         public object Clone()
         {
-            // Activator.CreateInstance needs a public parameterless constructor on the runtime
-            // type, so a subclass must keep one. The cast with as never yields null for a
-            // Configuration or a subclass.
-            var ret = Activator.CreateInstance(GetType()) as Configuration;
-            ret.ConfigurationInitialize();
-            return ret;
+            // The copy is made through XmlSerializer on the runtime type, which needs a public
+            // parameterless constructor, so a subclass must keep one. Tables are copied, not shared.
+            var serializer = new XmlSerializer(GetType());
+            using (var writer = new StringWriter())
+            {
+                serializer.Serialize(writer, this);
+                using (var reader = new StringReader(writer.ToString()))
+                {
+                    var ret = serializer.Deserialize(reader) as Configuration;
+                    return ret;
+                }
+            }
         }
 
         #endregion
