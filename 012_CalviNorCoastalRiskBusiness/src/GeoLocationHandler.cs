@@ -86,6 +86,7 @@ namespace CalviNor.CoastalRisk.Business
                     if (geoLocation == null)
                     {
                         geoLocation = new GeoLocation(view.Name, view.Description, view.Geometry);
+                        geoLocations.Add(geoLocation);
                         geoLocation.AddIndex(new GeoLocationIndexes(timeStamp, view.EnvironmentalIndex, view.SocioEconomicIndex, view.EcologicalIndex));
                     }
                     else
