@@ -131,9 +131,8 @@ namespace CalviNor.CoastalRisk.Business
             catch (Exception ex)
             {
                 log.Error("Error detected on KML File parsing method. Possible cause: Is the path to the KML file correct??",ex);
-                // Any failure to read the file ends the whole process with exit code 1 rather than
-                // returning to the caller.
-                Environment.Exit(1);
+                // Any failure to read the file is passed on to the caller.
+                throw;
             }
             return geoLocations;
         }
