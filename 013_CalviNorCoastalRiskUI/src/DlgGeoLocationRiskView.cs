@@ -155,7 +155,9 @@ namespace CalviNor.CoastalRisk.UI
                 }
                 // Replaces the type-only DataSource set in the designer with the real rows; the
                 // sortable wrapper lets users sort by column. This runs whatever the index, using
-                // the caller's list or the one loaded above.
+                // the caller's list, the one loaded above, or an empty list when neither exists.
+                if (geoLocations == null)
+                    geoLocations = new List<GeoLocationView>();
                 geoLocationViewBindingSource.DataSource = new SortableBindingList<GeoLocationView>(geoLocations);
             }
         }
