@@ -204,6 +204,7 @@ namespace CalviNor.CoastalRisk.UI
                     sw.WriteLine();
 
                     // Rows come from the list last given to SetValues.
+                    if (_vesselGeoLocationRisks != null)
                     foreach (var row in _vesselGeoLocationRisks)
                     {
                         foreach (var dataPropertyName in dataPropertyNames)
