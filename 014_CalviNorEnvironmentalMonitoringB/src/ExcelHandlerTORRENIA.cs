@@ -338,6 +338,7 @@ namespace CalviNor.EnvironmentalMonitoring.Business
             }
             catch (Exception)
             {
+                closeExcel(fileNameAndPath);
                 list = null;
             }
             return list;
@@ -388,6 +389,7 @@ namespace CalviNor.EnvironmentalMonitoring.Business
             }
             catch (Exception)
             {
+                closeExcel(fileNameAndPath);
                 list = null;
             }
             return list;
@@ -395,13 +397,20 @@ namespace CalviNor.EnvironmentalMonitoring.Business
 
         /// <summary>
         /// Unlike the matrix and profile loaders, there is no fallback layout and no catch, so
-        /// exceptions from the reader reach the caller. Excel is closed only when the read returns
-        /// normally.
+        /// exceptions from the reader reach the caller. Excel is closed whether or not the read
+        /// returns normally.
         /// </summary>
         public IList<TimeSeriesValuesParseFromExcelView> LoadChemistryFromXLS(string fileNameAndPath, FieldCampaign fieldCampaign)
         {
-            IList<TimeSeriesValuesParseFromExcelView> list = readXLSFromChemistryFile(fileNameAndPath, fieldCampaign);
-            closeExcel(fileNameAndPath);
+            IList<TimeSeriesValuesParseFromExcelView> list;
+            try
+            {
+                list = readXLSFromChemistryFile(fileNameAndPath, fieldCampaign);
+            }
+            finally
+            {
+                closeExcel(fileNameAndPath);
+            }
             return list;
         }
 
