@@ -70,6 +70,7 @@ namespace CalviNor.EnvironmentalMonitoring.UI
             if (listView == null)
             {
                 MessageBox.Show(Properties.Resources.DlgImportXlsValuesBoatCruise_parseXlsFile_1, Properties.Resources.DlgImportXlsValuesBoatCruise_parseXlsFile_File_reading_error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                listView = new List<CalviNor.EnvironmentalMonitoring.Business.Views.TimeSeriesImportedFromXLSView>();
             }
             else
             {
@@ -183,6 +184,7 @@ namespace CalviNor.EnvironmentalMonitoring.UI
 
 			// A null DataSource empties the preview grid.
 			timeSeriesImportedFromXLSViewBindingSource.DataSource = null;
+			listView = new List<CalviNor.EnvironmentalMonitoring.Business.Views.TimeSeriesImportedFromXLSView>();
 
 			timeSeriesImportedFromXLSViewKryptonDataGridView.Enabled = false;
 		}

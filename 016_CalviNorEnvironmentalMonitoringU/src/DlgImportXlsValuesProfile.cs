@@ -17,8 +17,8 @@ namespace CalviNor.EnvironmentalMonitoring.UI
     {
         /// <summary>
         /// Holds the rows parsed from the chosen file; bound to the preview grid and passed
-        /// unchanged to the overwrite check and the save. It is set to null by Cancel and by a
-        /// parse returning null, so later Count checks assume it was refilled.
+        /// unchanged to the overwrite check and the save. It is set to null by Cancel; a parse
+        /// returning null and clearing the form leave it empty.
         /// </summary>
         private IList<CalviNor.EnvironmentalMonitoring.Business.Views.TimeSeriesImportedFromXLSView>
             listView = new List<CalviNor.EnvironmentalMonitoring.Business.Views.TimeSeriesImportedFromXLSView>();
@@ -79,13 +79,14 @@ namespace CalviNor.EnvironmentalMonitoring.UI
             this.listView = openXMLHandler.LoadFromXLSProfileValues(this.kryptonTextBoxFileToImport.Text);
             
             // A null result means the reader failed. Returning here skips the count labels, and
-            // listView stays null.
+            // listView becomes an empty list.
             if (this.listView == null)
             {
                 MessageBox.Show(global::CalviNor.EnvironmentalMonitoring.UI.Properties.Resources.DlgImportXlsValuesProfile_parseXlsFile_1,
                     global::CalviNor.EnvironmentalMonitoring.UI.Properties.Resources.DlgImportXlsValuesProfile_parseXlsFile_File_reading_error,
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Hand);
+                this.listView = new List<CalviNor.EnvironmentalMonitoring.Business.Views.TimeSeriesImportedFromXLSView>();
                 return;
             }
 
@@ -167,8 +168,7 @@ namespace CalviNor.EnvironmentalMonitoring.UI
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Hand);
                 }
-                // Clears the grid and disables Import, but listView keeps its rows, so pressing OK
-                // afterwards prompts again about the same values.
+                // Clears the grid, the parsed rows and disables Import.
                 this.clearForm(true);
             }
         }
@@ -219,8 +219,9 @@ namespace CalviNor.EnvironmentalMonitoring.UI
             }
             this.kryptonButtonImport.Enabled = false;
 
-            // Unbinding empties the preview grid without touching listView.
+            // Unbinding empties the preview grid; the parsed rows are dropped too.
             this.timeSeriesImportedFromXLSViewBindingSource.DataSource = null;
+            this.listView = new List<CalviNor.EnvironmentalMonitoring.Business.Views.TimeSeriesImportedFromXLSView>();
             this.timeSeriesImportedFromXLSViewKryptonDataGridView.Enabled = false;
         }
         #endregion

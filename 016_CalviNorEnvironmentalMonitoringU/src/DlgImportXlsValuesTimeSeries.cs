@@ -74,6 +74,7 @@ namespace CalviNor.EnvironmentalMonitoring.UI
             if (listView == null)
             {
                 MessageBox.Show(Properties.Resources.DlgImportXlsValuesTimeSeries_parseXlsFile_1, Properties.Resources.DlgImportXlsValuesTimeSeries_parseXlsFile_File_reading_error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                listView = new List<TimeSeriesImportedFromXLSView>();
             }
             else
             {
@@ -194,6 +195,7 @@ namespace CalviNor.EnvironmentalMonitoring.UI
 
             kryptonButtonImport.Enabled = false;
             this.timeSeriesImportedFromXLSViewBindingSource.DataSource = null;
+            listView = new List<TimeSeriesImportedFromXLSView>();
             timeSeriesImportedFromXLSViewKryptonDataGridView.Enabled = false;
             kryptonLabelValues.Visible = true;
             kryptonLabelValuesFound.Visible = true;
