@@ -127,6 +127,13 @@ namespace CalviNor.EnvironmentalMonitoring.UI
                 // Needs an entry selected in the imported list; its ID and name replace whatever
                 // the bound text boxes hold.
                 InagParameter param = (InagParameter) inagParameterListBindingSource.Current;
+                if (param == null)
+                {
+                    MessageBox.Show(Properties.Resources.DlgInagParameterAddOrEdit_btnOK_Click_Invalid_Parameter, Properties.Resources.DlgInagParameterAddOrEdit_btnOK_Click_Invalid_Parameter,
+                                    MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    DialogResult = DialogResult.None;
+                    return;
+                }
                 domainObjectOV.BusinessObject.InagID = param.InagID;
                 domainObjectOV.BusinessObject.InagName = param.InagName;
                 // The typed fields show the copied ID and name, so that closing, which validates them, writes the same back.
