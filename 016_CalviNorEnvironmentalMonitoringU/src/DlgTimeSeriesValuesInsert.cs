@@ -93,7 +93,8 @@ namespace CalviNor.EnvironmentalMonitoring.UI
             string tsType = TimeSeries.GetStringTypesValue(((KeyValuePair<TimeSeries.TimeSeriesTypes, string>)this.timeSeries_TimeSeriesTypesBindingSource.Current).Value);
 
             double tempValue = 0;
-            if (!double.TryParse(kryptonTextBoxValue.Text, out tempValue))
+            bool valueIsPlainNumber = double.TryParse(kryptonTextBoxValue.Text, out tempValue);
+            if (!valueIsPlainNumber)
             {
                 if (kryptonTextBoxValue.Text.Contains("LQ") || kryptonTextBoxValue.Text.Contains("L.Q") || kryptonTextBoxValue.Text.Contains("lq") || kryptonTextBoxValue.Text.Contains("l.q"))
                 {
@@ -130,10 +131,9 @@ namespace CalviNor.EnvironmentalMonitoring.UI
                 }
             }
 
-            // The limit combo applies the same scales to whatever tempValue holds already. Text
-            // that was scaled above is scaled a second time: "< 0.5 LQ" with Quantification picked
-            // gives -5e+49 * -1e+50 = 5e+99.
-            if (kryptonComboBoxLimit.SelectedItem.ToString() != Item0.ToString())
+            // The limit combo applies the same scales to a plain number. Text that was already
+            // scaled above is left as it is.
+            if (valueIsPlainNumber && kryptonComboBoxLimit.SelectedItem.ToString() != Item0.ToString())
             {
                 if (kryptonComboBoxLimit.SelectedItem.ToString() == Item1.ToString())
                 {
@@ -222,6 +222,10 @@ namespace CalviNor.EnvironmentalMonitoring.UI
                 if (choice == DialogResult.Yes)
                 {
                     saveValuesinDataGridView();
+                    if (listView.Count != 0)
+                    {
+                        return;
+                    }
                 }
 
                 if (choice == DialogResult.Cancel)
