@@ -130,10 +130,10 @@ namespace CalviNor.EnvironmentalMonitoring.Domain
                 return notes;
             }
             set {
-                // Values longer than 4000 characters are cut to their first 4000 characters; null
+                // Values longer than 3999 characters are cut to their first 3999 characters; null
                 // is stored unchanged rather than replaced with an empty string.
                 if(value != null)
-                    this.notes = value.Substring(0, Math.Min(value.Length, 4000));
+                    this.notes = value.Substring(0, Math.Min(value.Length, 3999));
                 else
                     this.notes = value;
             }
