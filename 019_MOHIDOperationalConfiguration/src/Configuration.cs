@@ -128,10 +128,11 @@ namespace MOHID.Operational.Configuration
                 }
                 catch (Exception)
                 {
-                    // Any read failure overwrites the file with defaults; this instance is not
+                    // A read failure writes defaults only when no file exists yet; this instance is not
                     // cached, so the next access reads the file again.
                     Configuration configuration =  new Configuration();
-                    configuration.Save();
+                    if (!File.Exists(DefaultConfigFile))
+                        configuration.Save();
                     return configuration;
                 }
             }
