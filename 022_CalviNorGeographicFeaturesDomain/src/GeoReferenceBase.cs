@@ -222,6 +222,11 @@ namespace CalviNor.GeographicFeatures.Domain
                 return false;            
         }
 
+        public override int GetHashCode()
+        {
+            return ID.GetHashCode();
+        }
+
         public override string ToString()
         {
             return Name;
