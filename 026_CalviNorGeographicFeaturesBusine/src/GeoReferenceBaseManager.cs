@@ -74,7 +74,7 @@ namespace CalviNor.GeographicFeatures.Business
         {
            
             // Any exception while building a provider is swallowed, so the entry stays without a
-            // provider and later queries on it will fail on the null provider.
+            // provider and later queries skip it.
             try
             {
                 // Only ESRIShapeFile gets a provider; any other type is left without one.
@@ -181,9 +181,9 @@ namespace CalviNor.GeographicFeatures.Business
             IList<GeoReferenceBase> list = new List<GeoReferenceBase>();
 
 
-            // Every matching entry must have a started provider, otherwise this loop throws.
+            // Matching entries without a started provider are skipped.
             foreach (GeoReferenceBaseProviderInfo p in this.providers)
-                if (p.Type == Type)
+                if (p.Type == Type && p.GeoReferenceBaseProvider != null)
                     foreach (GeoReferenceBase point in p.GeoReferenceBaseProvider.GetAll())
                         list.Add(point);
 
@@ -198,7 +198,7 @@ namespace CalviNor.GeographicFeatures.Business
 
 
             foreach (GeoReferenceBaseProviderInfo p in this.providers)
-                if (p.Type == Type)
+                if (p.Type == Type && p.GeoReferenceBaseProvider != null)
                     foreach (GeoReferenceBase point in p.GeoReferenceBaseProvider.GetAllInEnvelope(envelope))
                         list.Add(point);
 
@@ -211,8 +211,9 @@ namespace CalviNor.GeographicFeatures.Business
             IList<GeoReferenceBase> list = new List<GeoReferenceBase>();
             
 
-            // No type filter here: every entry is queried, so each one needs a started provider.
+            // No type filter here: every entry with a started provider is queried.
             foreach (GeoReferenceBaseProviderInfo p in this.providers)
+                if (p.GeoReferenceBaseProvider != null)
                 foreach (GeoReferenceBase point in p.GeoReferenceBaseProvider.GetAllInEnvelope(envelope))
                   list.Add(point);
 
@@ -227,7 +228,7 @@ namespace CalviNor.GeographicFeatures.Business
 
 
             foreach (GeoReferenceBaseProviderInfo p in this.providers)
-                if (p.Type == Type)
+                if (p.Type == Type && p.GeoReferenceBaseProvider != null)
                     foreach (GeoReferenceBase point in p.GeoReferenceBaseProvider.GetAll())
                     if(point.Name== Name)
                         list.Add(point);
