@@ -328,7 +328,7 @@ namespace GURU2.CUDA.Tasks
 				}
 			}
 
-			for (int a = 0; a < inData.Count; a++)
+			for (int a = 0; a < (SingleGroup ? 1 : inData.Count); a++)
 			{
 				if (SingleGroup)
 				{
@@ -1124,11 +1124,11 @@ namespace GURU2.CUDA.Tasks
 			// The last launch batch can cover more thread ids than cells, so the extra threads
 			// return here.
 			if (tid >= CELSX * CELSY * CELSZ) return;
-			// A skipped cell gets NaN in columns 0..PRODCOUNT-1, not at the PRODDIM offset, and no
+			// A skipped cell gets NaN in its group's columns at the PRODDIM offset, and no
 			// accumulation is done for it.
 			if (Skip[tid] == 1)
 			{
-				for (int i = 0; i < PRODCOUNT; i++) GridValues[tid, i] = float.NaN;
+				for (int i = 0; i < PRODCOUNT; i++) GridValues[tid, PRODDIM + i] = float.NaN;
 				return;
 			}
 
@@ -1217,10 +1217,10 @@ namespace GURU2.CUDA.Tasks
 			int tid = TPOS + thread.blockIdx.x * threads + thread.threadIdx.x;
 
 			if (tid >= CELSX * CELSY * CELSZ) return;
-			// A skipped cell gets NaN in columns 0..PRODCOUNT-1, not at the PRODDIM offset.
+			// A skipped cell gets NaN in its group's columns at the PRODDIM offset.
 			if (Skip[tid] == 1)
 			{
-				for (int i = 0; i < PRODCOUNT; i++) GridValues[tid, i] = float.NaN;
+				for (int i = 0; i < PRODCOUNT; i++) GridValues[tid, PRODDIM + i] = float.NaN;
 				return;
 			}
 
@@ -1256,10 +1256,10 @@ namespace GURU2.CUDA.Tasks
 
 				distTest = GMath.Sqrt(distTest);
 
-				// The squared radius grows as CPARAM times (SMOOTH*COARSE) raised to AVG_PASS. The
+				// The squared radius is (SMOOTH*COARSE)^2 times CPARAM raised to AVG_PASS - 1. The
 				// host sends the pass index plus one, so the first correction pass uses an
-				// exponent of 2.
-				weight = GMath.Exp(-1.0f * (distTest * distTest) / (CPARAM * GMath.Pow(CUTOFFK, AVG_PASS)));
+				// exponent of 1.
+				weight = GMath.Exp(-1.0f * (distTest * distTest) / (GMath.Pow(CPARAM, AVG_PASS - 1) * CUTOFFK * CUTOFFK));
 
 				// Weigh this cell's value.
 				if (CellAssignments[i] != -1)
