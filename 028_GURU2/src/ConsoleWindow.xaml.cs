@@ -620,12 +620,13 @@ namespace GURU2
                                     // Longitude,Latitude,Altitude
                                     // Long, Lat are in Degrees
                                     // Alt is in meters.
-                                    sb.AppendLine("\t\t\t\t\t\t" + coordSS.Longitude.Degrees.ToString() + "," + coordSS.Latitude.Degrees.ToString() + "," + bsS.BeamHeightASL.ToString());
-                                    sb.AppendLine("\t\t\t\t\t\t" + coordES.Longitude.Degrees.ToString() + "," + coordES.Latitude.Degrees.ToString() + "," + bsE.BeamHeightASL.ToString());
-                                    sb.AppendLine("\t\t\t\t\t\t" + coordEE.Longitude.Degrees.ToString() + "," + coordEE.Latitude.Degrees.ToString() + "," + beE.BeamHeightASL.ToString());
-                                    sb.AppendLine("\t\t\t\t\t\t" + coordSE.Longitude.Degrees.ToString() + "," + coordSE.Latitude.Degrees.ToString() + "," + beS.BeamHeightASL.ToString());
+                                    System.Globalization.CultureInfo inv = System.Globalization.CultureInfo.InvariantCulture;
+                                    sb.AppendLine("\t\t\t\t\t\t" + coordSS.Longitude.Degrees.ToString(inv) + "," + coordSS.Latitude.Degrees.ToString(inv) + "," + bsS.BeamHeightASL.ToString(inv));
+                                    sb.AppendLine("\t\t\t\t\t\t" + coordES.Longitude.Degrees.ToString(inv) + "," + coordES.Latitude.Degrees.ToString(inv) + "," + bsE.BeamHeightASL.ToString(inv));
+                                    sb.AppendLine("\t\t\t\t\t\t" + coordEE.Longitude.Degrees.ToString(inv) + "," + coordEE.Latitude.Degrees.ToString(inv) + "," + beE.BeamHeightASL.ToString(inv));
+                                    sb.AppendLine("\t\t\t\t\t\t" + coordSE.Longitude.Degrees.ToString(inv) + "," + coordSE.Latitude.Degrees.ToString(inv) + "," + beS.BeamHeightASL.ToString(inv));
                                     // Close the ring so that the piece of geometry is complete.
-                                    sb.AppendLine("\t\t\t\t\t\t" + coordSS.Longitude.Degrees.ToString() + "," + coordSS.Latitude.Degrees.ToString() + "," + bsS.BeamHeightASL.ToString());
+                                    sb.AppendLine("\t\t\t\t\t\t" + coordSS.Longitude.Degrees.ToString(inv) + "," + coordSS.Latitude.Degrees.ToString(inv) + "," + bsS.BeamHeightASL.ToString(inv));
 
                                     sb.AppendLine("\t\t\t\t\t</coordinates>");
                                     sb.AppendLine("\t\t\t\t</LinearRing>");
@@ -675,20 +676,28 @@ namespace GURU2
                             final = ValidateCommand(segs, 3);
                             if (final == null)
                             {
-                                uint start = Convert.ToUInt32(segs[2]);
-                                uint end = Convert.ToUInt32(segs[3]);
-                                // Archive requests are sent only while the client is
-                                // authenticated. Otherwise nothing happens and nothing is printed.
-                                if (Client.Authenticated) Client.GetTrackingArchive(start, end);
+                                try
+                                {
+                                    uint start = Convert.ToUInt32(segs[2]);
+                                    uint end = Convert.ToUInt32(segs[3]);
+                                    // Archive requests are sent only while the client is
+                                    // authenticated. Otherwise nothing happens and nothing is printed.
+                                    if (Client.Authenticated) Client.GetTrackingArchive(start, end);
+                                }
+                                catch { }
                             }
                             break;
                         case "chat-archive":
                             final = ValidateCommand(segs, 3);
                             if (final == null)
                             {
-                                uint start = Convert.ToUInt32(segs[2]);
-                                uint end = Convert.ToUInt32(segs[3]);
-                                if (Client.Authenticated) Client.GetChatArchive(start, end);
+                                try
+                                {
+                                    uint start = Convert.ToUInt32(segs[2]);
+                                    uint end = Convert.ToUInt32(segs[3]);
+                                    if (Client.Authenticated) Client.GetChatArchive(start, end);
+                                }
+                                catch { }
                             }
                             break;
                         case "trak-reset":
@@ -767,18 +776,22 @@ namespace GURU2
                     final = ValidateCommand(segs, 6);
                     if (final == null)
                     {
-                        int yr = Convert.ToInt32(segs[1]);
-                        int mo = Convert.ToInt32(segs[2]);
-                        int dy = Convert.ToInt32(segs[3]);
-                        int hr = Convert.ToInt32(segs[4]);
-                        int mn = Convert.ToInt32(segs[5]);
-                        int sc = Convert.ToInt32(segs[6]);
+                        try
+                        {
+                            int yr = Convert.ToInt32(segs[1]);
+                            int mo = Convert.ToInt32(segs[2]);
+                            int dy = Convert.ToInt32(segs[3]);
+                            int hr = Convert.ToInt32(segs[4]);
+                            int mn = Convert.ToInt32(segs[5]);
+                            int sc = Convert.ToInt32(segs[6]);
 
-                        // Years before 1970 print nothing.
-                        if (yr < 1970)
-                            break;
+                            // Years before 1970 print nothing.
+                            if (yr < 1970)
+                                break;
 
-                        CommandPrint((new DateTime(yr, mo, dy, hr, mn, sc) - new DateTime(1970, 1, 1)).TotalSeconds.ToString("0"));
+                            CommandPrint((new DateTime(yr, mo, dy, hr, mn, sc) - new DateTime(1970, 1, 1)).TotalSeconds.ToString("0"));
+                        }
+                        catch { }
                     }
                     else CommandPrint(final);
                     break;
