@@ -208,7 +208,7 @@ namespace GURU2.Data
                 RadarName = InstrumentName; //guess by site name is wrong.
 
             if (Frequencies == null)
-                Frequencies = GetFloatArray1D("frequencies");
+                Frequencies = GetFloatArray1D("frequency");
             // Negative infinity marks an unknown frequency so that later code can always read
             // Frequencies[0].
             if (Frequencies == null || Frequencies.Length == 0)
@@ -715,14 +715,16 @@ namespace GURU2.Data
             {
                 ID = H5F.open(df.FilePath, 0, H5P.DEFAULT);
                 var Metadata = GURU2.Utilities.HDFExtensions.ReadMetadata(ID, Name);
-                // The value is cut at the first null character; if none is present IndexOf returns
-                // -1, Substring throws, and the catch returns an empty string.
-                Metadata = Metadata.Substring(0, Metadata.IndexOf('\0'));
+                // The value is cut at the first null character; if none is present the whole
+                // value is kept.
+                int NullIndex = Metadata.IndexOf('\0');
+                if (NullIndex >= 0)
+                    Metadata = Metadata.Substring(0, NullIndex);
                 H5F.close(ID);
                 ID = 0;
                 return Metadata;
                 
-            }catch (Exception err) { }
+            }catch (Exception err) { if (ID > 0) H5F.close(ID); }
 
             return "";
 
@@ -744,6 +746,8 @@ namespace GURU2.Data
             }
             catch (Exception err)
             {
+                if (ID > 0)
+                    H5F.close(ID);
             }
 
             return "";
@@ -792,6 +796,8 @@ namespace GURU2.Data
             }
             catch (Exception err)
             {
+                if (ID > 0)
+                    H5F.close(ID);
             }
 
             return null;
@@ -839,6 +845,8 @@ namespace GURU2.Data
             }
             catch (Exception err)
             {
+                if (ID > 0)
+                    H5F.close(ID);
             }
 
             return null;
