@@ -205,7 +205,8 @@ namespace GURU2.Data
                             int k = baseSwpProds.Where(x => x.StartsWith(prod)).Count() + 1;
                             string rn = prod + "_" + k;
                             Sweeps[i].RenameProduct(prod, rn);
-                            Sweeps[i].ReflectivityProduct = rn;
+                            if (Sweeps[i].ReflectivityProduct == prod)
+                                Sweeps[i].ReflectivityProduct = rn;
                             // The new name is recorded, so a later sweep repeating the product
                             // gets the next number.
                             baseSwpProds.Add(rn);
