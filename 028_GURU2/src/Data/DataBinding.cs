@@ -464,7 +464,7 @@ namespace GURU2.Data
             }
             else
             {
-                List<Dataset> InitialDatasets = BoundDataSeries.Datasets; //Apply classification Restriction
+                List<Dataset> InitialDatasets = BoundDataSeries.Datasets.ToList(); //Apply classification Restriction
                 if (TopologyRestriction != DatasetLayerType.Unset) InitialDatasets = BoundDataSeries.Datasets.Where(x => x.GetLowestLayer().GetAllLayers()[0].Type == TopologyRestriction).ToList();
 
                 //Then retreive surrounding datasets for iteration over adjacent datasets
@@ -529,10 +529,8 @@ namespace GURU2.Data
                         if (DatasetMinus != null)
                         {
                             // This step moves back into the previous scan through
-                            // HasLayerNextByTime(null) rather than through the previous-by-time
-                            // lookup, unlike PeekNext, which uses HasLayerPreviousByTime for the
-                            // same move.
-                            found = DatasetMinus.HasLayerNextByTime(null, out foundLayer);
+                            // HasLayerPreviousByTime(null), as PeekNext does for the same move.
+                            found = DatasetMinus.HasLayerPreviousByTime(null, out foundLayer);
                             if (found) { SelectDataset(DatasetMinus.Index, DatasetMinus, foundLayer); }
                         }
                         break;
