@@ -126,10 +126,11 @@ namespace GURU2.Data
         /// </summary>
         public static DataSeries CreateAnalysisDataSeries(string SensorName, List<DataSources.DataFile> DataFiles, MainWindow parent)
         {
-            // This overload takes its number from the shared AnalysisSequenceNumber counter. The
-            // other overload uses the highest existing number plus one, so the two can hand out
-            // the same number. When that happens, Add throws on the duplicate name.
-            int i = AnalysisSequenceNumber++;
+            // Like the other overload, this one uses the highest existing number plus one, so the
+            // two never hand out the same number. The shared counter still advances.
+            AnalysisSequenceNumber++;
+            int i = 1;
+            if (AnalysisDataSeriesDict.Count() > 0) i = AnalysisDataSeriesDict.Values.Select(x => x.SequenceNumber).Max() + 1;
             string name = SensorName + " / Analysis - " + i;
             AnalysisDataSeries d = new AnalysisDataSeries(name, SensorName, DataFiles);
             d.SequenceNumber = i;
