@@ -34,9 +34,9 @@ namespace GURU2.Data.DataSources
         {
             bw.Write(ID.ToCharArray());
             bw.Write(IntendedLength);
-            // Text longer than 500 chars is not cut, so the written block would exceed
+            // Text longer than 500 chars is cut to 500, so the written block matches
             // IntendedLength.
-            bw.Write(Text.PadRight(500, '\0').ToCharArray());
+            bw.Write((Text.Length > 500 ? Text.Substring(0, 500) : Text).PadRight(500, '\0').ToCharArray());
         }
     }
 }
