@@ -1,4 +1,5 @@
 using GURU.Core.IO;
+using System;
 using System.Collections.Generic;
 using System.IO;
 
@@ -148,30 +149,30 @@ namespace GURU2.Data.DataSources
             for(int i = 0; i < ElevationCuts; i++)
             {
                 ElevationInfo ei = Elevations[i];
-                // The angle and threshold fields are written as their double values, in the same
+                // The angle and threshold fields are coded back to their raw integer form, in the same
                 // order as they are read.
-                mw.Write(ei.ElevationAngle);
+                mw.Write((ushort)((int)Math.Round(ei.ElevationAngle / 0.043945) << 3));
                 mw.Write(ei.ChannelConfiguration);
                 mw.Write(ei.WaveformType);
                 mw.Write(ei.SuperResolutionControl);
                 mw.Write(ei.SurveillancePRFNumber);
                 mw.Write(ei.SurveillancePRFPulsesPerRadial);
-                mw.Write(ei.AzimuthRate);
-                mw.Write(ei.ReflectivityThreshold);
-                mw.Write(ei.VelocityThreshold);
-                mw.Write(ei.SpectrumWidthThreshold);
-                mw.Write(ei.DifferentialReflectivityThreshold);
-                mw.Write(ei.DifferentialPhaseThreshold);
-                mw.Write(ei.CorrelationCoefficientThreshold);
-                mw.Write(ei.EdgeAngleS1);
+                mw.Write((ushort)((int)Math.Round(ei.AzimuthRate / ( 45.0 / 4096.0 )) << 3));
+                mw.Write((short)Math.Round(ei.ReflectivityThreshold / 0.125));
+                mw.Write((short)Math.Round(ei.VelocityThreshold / 0.125));
+                mw.Write((short)Math.Round(ei.SpectrumWidthThreshold / 0.125));
+                mw.Write((short)Math.Round(ei.DifferentialReflectivityThreshold / 0.125));
+                mw.Write((short)Math.Round(ei.DifferentialPhaseThreshold / 0.125));
+                mw.Write((short)Math.Round(ei.CorrelationCoefficientThreshold / 0.125));
+                mw.Write((ushort)((int)Math.Round(ei.EdgeAngleS1 / 0.043945) << 3));
                 mw.Write(ei.DopplerPRFNumberS1);
                 mw.Write(ei.DopplerPRFPulsesPerRadialS1);
                 mw.Write(ei.SpareS1);
-                mw.Write(ei.EdgeAngleS2);
+                mw.Write((ushort)((int)Math.Round(ei.EdgeAngleS2 / 0.043945) << 3));
                 mw.Write(ei.DopplerPRFNumberS2);
                 mw.Write(ei.DopplerPRFPulsesPerRadialS2);
                 mw.Write(ei.SpareS2);
-                mw.Write(ei.EdgeAngleS3);
+                mw.Write((ushort)((int)Math.Round(ei.EdgeAngleS3 / 0.043945) << 3));
                 mw.Write(ei.DopplerPRFNumberS3);
                 mw.Write(ei.DopplerPRFPulsesPerRadialS3);
                 mw.Write(ei.SpareS3);
