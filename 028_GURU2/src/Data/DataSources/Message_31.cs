@@ -126,7 +126,7 @@ namespace GURU2.Data.DataSources
 
                         // Coordinates stored scaled by 1000 are brought back to degrees, for
                         // example 35333 becomes 35.333.
-                        if (Math.Abs(RadarLat) > 20000 && Math.Abs(RadarLon) > 70000)
+                        if (Math.Abs(RadarLat) > 90 || Math.Abs(RadarLon) > 180)
                         {
                             RadarLat /= 1000;
                             RadarLon /= 1000;
@@ -210,14 +210,15 @@ namespace GURU2.Data.DataSources
             bin.Write(Elevation);
             bin.Write(RadialSpotBlankingStatus);
             bin.Write(AzimuthIndexingMode);
-            bin.Write(DataPointerCount);
+            int pointerCount = 3 + Moments.Count;
+            bin.Write((ushort)pointerCount);
 
             long pointersLocaiton = bin.BaseStream.Position;
 
-            // Placeholder pointers are back-filled once the block offsets are known; only nine
+            // Placeholder pointers are back-filled once the block offsets are known; at least nine
             // slots are reserved, and blocks are always written in the order RVOL, RELV, RRAD,
             // then the moments.
-            for (int i = 0; i < 9; i++) bin.Write(0);
+            for (int i = 0; i < Math.Max(9, pointerCount); i++) bin.Write(0);
 
             pointers.Add(bin.BaseStream.Position - MessageBodyOffset);
             bin.Write("RVOL".ToCharArray());
@@ -249,7 +250,7 @@ namespace GURU2.Data.DataSources
             bin.Write((ushort)(UnambiguousRange*10.0f));
             bin.Write(HorizontalNoise);
             bin.Write(VerticalNoise);
-            bin.Write((ushort) (NyquistVelocity * 100.0f));
+            bin.Write((ushort) Math.Round(NyquistVelocity * 100.0f));
 
             foreach (string momentName in Moments.Keys)
             {
@@ -280,10 +281,10 @@ namespace GURU2.Data.DataSources
                         float val = data.Data[i];
 
                         // This is the inverse of the reader mapping: -Infinity becomes raw 0, NaN
-                        // becomes 1, and any other value becomes val*Scaler+Offset, truncated.
+                        // becomes 1, and any other value becomes val*Scaler+Offset, rounded.
                         if (float.IsNegativeInfinity(val)) bin.Write((byte) 0);
                         else if (float.IsNaN(val)) bin.Write((byte) 1);
-                        else bin.Write((byte) (val * data.Scaler + data.Offset));
+                        else bin.Write((byte) Math.Round(val * data.Scaler + data.Offset));
                     }
                 }
                 else if (data.DataWordSize == 16)
@@ -294,7 +295,7 @@ namespace GURU2.Data.DataSources
 
                         if (float.IsNegativeInfinity(val)) bin.Write((ushort)0);
                         else if (float.IsNaN(val)) bin.Write((ushort)1);
-                        else bin.Write((ushort)(val * data.Scaler + data.Offset));
+                        else bin.Write((ushort)Math.Round(val * data.Scaler + data.Offset));
                     }
                 }
             }
