@@ -36,6 +36,7 @@ namespace GURU2.Data.DataSources
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
