@@ -4,6 +4,7 @@ using Microsoft.Research.Science.Data.NetCDF4;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -52,6 +53,8 @@ namespace GURU2.Data.DataSources
 				// Runs before VariableIDs is built, so the null check in GetHDF5CharacterArray
 				// lets it read through HDF5 without a name lookup.
 				String starttime = GetHDF5CharacterArray("start_date");
+				if (DateTime.TryParse(starttime, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out StartTime))
+					EndTime = StartTime;
 
 
 				NCData = new NetCDFDataSet(path, Microsoft.Research.Science.Data.ResourceOpenMode.ReadOnly);
