@@ -164,9 +164,9 @@ namespace GURU2.Data.DataSources
             for (int i = 0; i < 5; i++) bw.Write(Frequencies[i]);
             for (int i = 0; i < 5; i++) bw.Write(InterpulsePeriods[i]);
 
-            // Requires greater than zero, while the length check above uses zero or more, so an
-            // ExtensionNumber of 0 declares 300 bytes but writes only the base fields.
-            if (ExtensionNumber > 0)
+            // Uses the same zero-or-more test as the length check above, so the extended fields
+            // are written whenever 300 bytes are declared.
+            if (ExtensionNumber >= 0)
             {
                 bw.Write(ExtensionNumber);
                 bw.Write(ConfigurationName.PadRight(8, '\0').ToCharArray());
