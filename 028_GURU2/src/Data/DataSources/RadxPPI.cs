@@ -4,6 +4,7 @@ using Microsoft.Research.Science.Data.NetCDF4;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -70,6 +71,8 @@ namespace GURU2.Data.DataSources
 				time_var.MissingValue = " ";
 				var time_data = (sbyte[])time_var.GetData();
 				var time_string = new string(time_data.Select(c => (char)c).ToArray());
+				StartTime = DateTime.Parse(time_string.Replace("\0", "").Trim(), CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
+				EndTime = StartTime;
 
 				meta = null;
 				x = null;
