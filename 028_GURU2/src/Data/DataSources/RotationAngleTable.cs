@@ -36,7 +36,7 @@ namespace GURU2.Data.DataSources
             // Stops before reading the tables when the stream is too short for IndexQueueSize ints
             // plus NumRays 12-byte entries, leaving RayLookupTable and Entries null.
             if (r.BaseStream.Position > r.BaseStream.Length - IndexQueueSize * 4L - NumRays * 12L) return;
-            if (r.BaseStream.Position > r.BaseStream.Length-(IndexQueueSize*4L + NumRays*12L))
+            if (Length == 32L + IndexQueueSize * 4L + NumRays * 12L && r.BaseStream.Position + 4 <= r.BaseStream.Length-(IndexQueueSize*4L + NumRays*12L))
             {
                 r.ReadInt32();
             }
@@ -70,8 +70,8 @@ namespace GURU2.Data.DataSources
             bw.Write(FirstKeyOffset);
             bw.Write(AngleTableOffset);
             bw.Write(NumRays);
-            // Pads the header to eight words; the reader does not consume this word before the
-            // lookup table.
+            // Pads the header to eight words; the reader consumes this word before the
+            // lookup table when Length counts it.
             bw.Write(0);
             for (int i = 0; i < IndexQueueSize; i++)
                 bw.Write(RayLookupTable[i]);
