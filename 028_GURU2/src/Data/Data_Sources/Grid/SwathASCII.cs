@@ -111,7 +111,7 @@ namespace GURU2.Data.Data_Sources.Grid
             for (int i = firstDataLine; i < firstDataLine + ret.nY; i++) {
                 if (words[i].Length != ret.nX) throw new Exception("Data line does not contain enough elements!");
                 for (int j = 0; j < ret.nX; j++)
-                    ret.Data[j, ret.nY - 1 - (i - firstDataLine)] = Convert.ToSingle(words[i][j]);
+                    ret.Data[j, ret.nY - 1 - (i - firstDataLine)] = Convert.ToSingle(words[i][j], System.Globalization.CultureInfo.InvariantCulture);
             }
 
             return ret;
