@@ -91,7 +91,7 @@ namespace GURU2.Data.Datasets
             // An empty track throws here. A 90.5-minute track gets 91 slots; a fix at or beyond
             // the last slot is clamped into it.
             double range = Math.Ceiling((Locations[Locations.Length - 1].Time - Locations[0].Time).TotalMinutes);
-            Index = new int[(int)range];
+            Index = new int[Math.Max(1, (int)range)];
             for (int i = 0; i < Index.Length; i++) Index[i] = -1;
             for (int i = 0; i < Locations.Length; i++)
             {
@@ -134,7 +134,7 @@ namespace GURU2.Data.Datasets
         private void BuildIndex()
         {
             double range = Math.Ceiling((Locations[Locations.Length - 1].Time - Locations[0].Time).TotalMinutes);
-            Index = new int[(int)range];
+            Index = new int[Math.Max(1, (int)range)];
             for (int i = 0; i < Index.Length; i++) Index[i] = -1;
             for (int i = 0; i < Locations.Length; i++)
             {
@@ -164,8 +164,8 @@ namespace GURU2.Data.Datasets
         }
 
         /// <summary>
-        /// Returns null outside the track's time span. An empty minute slot gives -1, which the
-        /// walk below does not reject.
+        /// Returns null outside the track's time span. An empty minute slot falls back to the
+        /// nearest earlier filled slot before the walk below.
         /// </summary>
         public BasicLocation GetLocation(DateTime dt)
         {
@@ -175,7 +175,9 @@ namespace GURU2.Data.Datasets
             if (tindex < 0) return null;
             // The stored index is only the last fix in that minute; the walks move to whichever
             // neighbour is nearer in time.
-            int i = Index[(int)tindex];
+            int k = Math.Min((int)tindex, Index.Length - 1);
+            while (k > 0 && Index[k] == -1) k--;
+            int i = Index[k];
             while (i > 0 && Math.Abs((dt - Locations[i - 1].Time).TotalSeconds) < Math.Abs((dt - Locations[i].Time).TotalSeconds)) i--;
             while (i < Locations.Length - 1 && Math.Abs((dt - Locations[i + 1].Time).TotalSeconds) < Math.Abs((dt - Locations[i].Time).TotalSeconds)) i++;
             return Locations[i];
@@ -237,6 +239,7 @@ namespace GURU2.Data.Datasets
             Renderer.SHP_FilterVisibility.Set(0f);
             foreach (var s in All)
             {
+                if (s.geometry == null) continue;
                 Renderer.SHP_DrawDepth.Set(0);
                 Renderer.SHP_SelectedIndex.Set(-1);
                 Renderer.SHP_A.Set(s.Border.A / 255f);
