@@ -209,7 +209,7 @@ namespace GURU2.Data
             LiveDataSeries d = new LiveDataSeries(name, SensorName, Source);
             d.SequenceNumber = i;
             d.Parent = parent;
-            d.Poller = new FTPPoller(d, SensorName, 10000, pollingDir, Source.Host, Source.Username, Source.Password, Source.RootDirectory);
+            d.Poller = new FTPPoller(d, SensorName, 10000, pollingDir, new UriBuilder(Source.Host) { Port = Source.Port }.Uri.AbsoluteUri.TrimEnd('/'), Source.Username, Source.Password, Source.RootDirectory);
             LiveDataSeriesDict.Add(name, d);
             DataBinding db = new DataBinding(d);
             d.BeginPolling();
@@ -511,7 +511,7 @@ namespace GURU2.Data
             LiveDataSeries d = new LiveDataSeries(name, SensorName, source);
             d.SequenceNumber = i;
             d.Parent = Program.winMain;
-            d.Poller = new FTPPoller(d, SensorName, 10000, pollingDir, source.Host, source.Username, source.Password, Path);
+            d.Poller = new FTPPoller(d, SensorName, 10000, pollingDir, new UriBuilder(source.Host) { Port = source.Port }.Uri.AbsoluteUri.TrimEnd('/'), source.Username, source.Password, Path);
             LiveDataSeriesDict.Add(name, d);
             DataBinding db = new DataBinding(d);
             OnAddRemoveDataSeries();

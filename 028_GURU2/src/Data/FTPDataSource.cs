@@ -68,7 +68,7 @@ namespace GURU2.Data
                 // This callback is process-wide, so it also applies to every other TLS connection
                 // the app makes.
                 ServicePointManager.ServerCertificateValidationCallback = (object s, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors) => sslPolicyErrors == SslPolicyErrors.None;
-                ftpRequest = (FtpWebRequest)WebRequest.Create(new Uri(Host));
+                ftpRequest = (FtpWebRequest)WebRequest.Create(new UriBuilder(Host) { Port = Port }.Uri);
                 ftpRequest.EnableSsl = true;
                 ftpRequest.Credentials = new NetworkCredential(Username, Password);
                 ftpRequest.Method = WebRequestMethods.Ftp.ListDirectory;
