@@ -715,7 +715,7 @@ namespace GURU2.Data
                         }
                         List<int> GateCounts = new List<int>();
 
-                        foreach (var item in DataMessages[i].Moments.Values) GateCounts.Add((int)item.GateCount);
+                        foreach (string Product in GeometryGroups[DataStart][DataSpacing]) GateCounts.Add((int)DataMessages[i].Moments[Product].GateCount);
 
                         // Each gate is appended for all products at once, so a ray's product
                         // arrays keep equal length and shared indices. A gate that throws is
@@ -1811,8 +1811,8 @@ namespace GURU2.Data
 
             if (DataMessages[0].isVolumeStart())
                 Output[0].isVolumeStart = true;
-            if (DataMessages[0].isVolumeEnd())
-                Output[0].isVolumeEnd = true;
+            if (DataMessages.Last().isVolumeEnd())
+                Output.Last().isVolumeEnd = true;
             Dispatcher.SendEvent(new SweepLoadedEvent(ds, Output[0]));
             return Output;
         }
