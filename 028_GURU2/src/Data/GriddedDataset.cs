@@ -265,6 +265,7 @@ namespace GURU2.Data {
 
                 List<DataGridLayerGroup> LayerGroups = new List<DataGridLayerGroup>();
                 LayerGroups.Add(Sweep);
+                Sweep.AltitudeIndex = Statistics.GetClosestIndex(altitudes, Sweep.Altitude);
                 olddata.LayerGroups = LayerGroups;
                 olddata.LayerGroupsByAltitude = new List<List<DataGridLayerGroup>>();
                 foreach (float q in altitudes) {
