@@ -209,7 +209,8 @@ namespace GURU2.Data
                     BufferBurstCount = bufferBurstCount;
                     BurstSamples = burstSamples;
                     BufferBurstCapacity = geometryBurstCount;
-                    BufferFirstBurst = FirstBurst;
+                    BufferFirstBurst = bufferFirstBurst;
+                    BufferVertexCursor = bufferVertexCursor;
                     
                     // dispose older buffers
                     if (oldbuffer != null) oldbuffer.Dispose();
