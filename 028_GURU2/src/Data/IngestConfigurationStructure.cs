@@ -97,6 +97,8 @@ namespace GURU2.Data
             // Same 32-bit binary angle scale as the product block: full unsigned range maps to 360
             // degrees.
             output.RadarLatitude = 360 * (output.BinaryRadarLatitude / Math.Pow(2, 32));
+            if (output.RadarLatitude > 180)
+                output.RadarLatitude -= 360;
             output.RadarLongitude = 360 * (output.BinaryRadarLongitude / Math.Pow(2, 32));
             // Longitudes past 180 are folded to negative values, so a raw 300 degrees becomes -60.
             if (output.RadarLongitude > 180)
