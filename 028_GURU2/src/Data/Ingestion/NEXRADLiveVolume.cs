@@ -153,7 +153,7 @@ namespace GURU2.Data.Ingestion
             double LastAngle = Double.NegativeInfinity;
             List<List<int>> CSILs = new List<List<int>>();
             for (int i = 0; i < SweepIndices.Count; i++) {
-                double angle = AngleMath.AverageAngles(SweepLegacyDataMessages[i].Select(x => x.ElevationAngle));
+                double angle = SweepAngles[i];
                 // Neighbouring sweeps stay in the same cut while each angle is within
                 // ElevationEquivalence of the one before; a larger jump opens a new cut.
                 if (Math.Abs(angle - LastAngle) > ElevationEquivalence) {
@@ -194,7 +194,7 @@ namespace GURU2.Data.Ingestion
                         sweeps = sweeps.Concat<Sweep>(Sweeps[index]).ToList();
                     } else {
                         Radar r = RadarIndex.getRadar(DataSeries.Poller.SensorName);
-                        List<GeoreferencedPPI> gps = GeoreferencedPPI.FromNEXRAD(DataSeries, r, SweepLegacyDataMessages[index], SweepAngles[index])
+                        List<GeoreferencedPPI> gps = GeoreferencedPPI.FromNEXRAD(DataSeries, r, SweepLegacyDataMessages[SweepIndices[index]], SweepAngles[index])
                             .Select(x => x as GeoreferencedPPI).ToList();
                         if (gps.Count > 0){
                             Sweeps.Add(gps);
@@ -294,7 +294,7 @@ namespace GURU2.Data.Ingestion
                     if (index < Sweeps.Count) {
                         sweeps = sweeps.Concat<Sweep>(Sweeps[index]).ToList();
                     } else {
-                        List<GeoreferencedPPI> gps = GeoreferencedPPI.FromNEXRAD(DataSeries, SweepDataMessages[index], SweepAngles[index], Double.PositiveInfinity)
+                        List<GeoreferencedPPI> gps = GeoreferencedPPI.FromNEXRAD(DataSeries, SweepDataMessages[SweepIndices[index]], SweepAngles[index], Double.PositiveInfinity)
                             .Select(x => x as GeoreferencedPPI).ToList();
                         if (gps.Count > 0) {
                             // A loaded-sweep event is sent once for each newly built sweep, before
