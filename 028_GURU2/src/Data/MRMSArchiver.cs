@@ -90,6 +90,9 @@ namespace GURU2.Data
                 isRunning = true;
             }
 
+            try
+            {
+
             AmazonS3Client s3client = new AmazonS3Client("YOUR_AWS_ACCESS_KEY_ID", "YOUR_AWS_SECRET_ACCESS_KEY", Amazon.RegionEndpoint.USEast1);
 
             List<string> Prefixes = new List<string>();
@@ -211,9 +214,13 @@ namespace GURU2.Data
                 Program.Print(Color.LightSteelBlue, "MRMS Archiver", "complete: " + filename);
             }
 
-            lock (MRMSLock)
+            }
+            finally
             {
-                isRunning = false;
+                lock (MRMSLock)
+                {
+                    isRunning = false;
+                }
             }
 
         }
