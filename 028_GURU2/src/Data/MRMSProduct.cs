@@ -245,13 +245,14 @@ namespace GURU2.Data
             MeridianPointCount = br.ReadUInt32BE();
             ProductionDomainInitialBasicAngle = br.ReadUInt32BE();
             BasicAngleSubdivision = br.ReadUInt32BE();
-            Latitude1 = (double)br.ReadInt32BE() / (double)BasicAngleSubdivision;
-            Longitude1 = (double)br.ReadInt32BE() / (double)BasicAngleSubdivision;
+            double AngleDivisor = (ProductionDomainInitialBasicAngle == 0 && (BasicAngleSubdivision == 0 || BasicAngleSubdivision == UInt32.MaxValue)) ? 1e6 : (double)BasicAngleSubdivision;
+            Latitude1 = (double)br.ReadInt32BE() / AngleDivisor;
+            Longitude1 = (double)br.ReadInt32BE() / AngleDivisor;
             ResolutionComponentFlags = br.ReadByte();
-            Latitude2 = (double)br.ReadInt32BE() / (double)BasicAngleSubdivision;
-            Longitude2 = (double)br.ReadInt32BE() / (double)BasicAngleSubdivision;
-            XIncrement = (double)br.ReadInt32BE() / (double)BasicAngleSubdivision;
-            YIncrement = (double)br.ReadInt32BE() / (double)BasicAngleSubdivision;
+            Latitude2 = (double)br.ReadInt32BE() / AngleDivisor;
+            Longitude2 = (double)br.ReadInt32BE() / AngleDivisor;
+            XIncrement = (double)br.ReadInt32BE() / AngleDivisor;
+            YIncrement = (double)br.ReadInt32BE() / AngleDivisor;
             if (Longitude1 >= 180) Longitude1 -= 360;
             if (Longitude2 >= 180) Longitude2 -= 360;
 
