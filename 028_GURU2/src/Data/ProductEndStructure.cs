@@ -168,6 +168,8 @@ namespace GURU2.Data
             // -90 for a western longitude.
             if (output.Longitude > 180)
                 output.Longitude -= 360;
+            if (output.Latitude > 180)
+                output.Latitude -= 360;
             // The stored value is multiplied by 10, so a raw 80 gives 800 nanoseconds; the field
             // holds units of ten nanoseconds, not microseconds.
             output.PulseWidthNanoseconds = output.PulseWidthMicroseconds * 10;
