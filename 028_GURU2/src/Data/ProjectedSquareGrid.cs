@@ -453,7 +453,9 @@ namespace GURU2.Data
             psg.OriginCoordinates = BarnesResults.ProjectedOrigin;
 
             // Generate Geometry
-            psg.GenerateGeometry(Renderer.device);
+            psg.GenerateSparseGeometry();
+
+            psg.GenerateTextures();
 
             psg.Name = psg.GetStartTime().ToString("yyyyMMdd'_'HHmmss") + "_" + "0.0" + "_" + psg.RadarInfo.Name;
 
@@ -975,7 +977,8 @@ namespace GURU2.Data
         #region GenerateHexGeometry
         protected void GenerateGeometry(SlimDX.Direct3D11.Device device)
         {
-
+            if (vbo == null) GenerateSparseGeometry();
+            RegenerateProductTextures();
         }
 
         protected void GenerateHexGeometry(SlimDX.Direct3D11.Device device)
@@ -1132,6 +1135,7 @@ namespace GURU2.Data
                 }
             }
 
+            ActPrimitiveCount = 0;
             // Polygon built clockwise
             for (int i = 0; i < NodeCount_X - 1; i++)
             {
