@@ -486,10 +486,11 @@ namespace GURU2.Data
             // must be generated in the same order or the data lands on the wrong beams.
             Rays = Rays.OrderBy(x => x.RawElevation).ToList();
             // BoundaryRatio is twice RayTolerance divided by the beam width; with a tolerance of
-            // 0.75° and a 1° beam it is 1.5. For extracted sweeps it becomes negative infinity, so
-            // neither comparison below can succeed and both bounds come from the else branches.
+            // 0.75° and a 1° beam it is 1.5. For extracted sweeps the comparison threshold becomes
+            // negative infinity, so neither comparison below can succeed and both bounds come from
+            // the else branches.
             double BoundaryRatio = this.RayTolerance * 2f / RadarInfo.BeamWidth;
-            BoundaryRatio = Extracted ? double.NegativeInfinity : BoundaryRatio;
+            double BoundaryThreshold = Extracted ? double.NegativeInfinity : BoundaryRatio;
             for (int i = 0; i < Rays.Count(); i++) {
                 int iMinus1 = i - 1 >= 0 ? i - 1 : (Rays.Count - 1);
                 int iPlus1 = i + 1 < Rays.Count ? i + 1 : 0;
@@ -499,14 +500,14 @@ namespace GURU2.Data
                 // enough, so neighbouring beams share one edge with no gap or overlap. The
                 // neighbour's top bound is skipped while it is still negative infinity. Index 0
                 // wraps to the last ray, so the lowest ray compares against the highest.
-                if (AngleSeparationMinus < BoundaryRatio && !double.IsNegativeInfinity(Rays[iMinus1].TopBound)) Rays[i].BottomBound = Rays[iMinus1].TopBound;
+                if (AngleSeparationMinus < BoundaryThreshold && !double.IsNegativeInfinity(Rays[iMinus1].TopBound)) Rays[i].BottomBound = Rays[iMinus1].TopBound;
                 else Rays[i].BottomBound = Rays[i].Elevation - RadarInfo.BeamWidth * BoundaryRatio / 2;
 
                 double AngleSeparationPlus = (Rays[iPlus1].Elevation - Rays[i].Elevation) / 2;
                 // Close neighbours split the gap halfway: elevations 1.0° and 1.5° give a half
                 // separation of 0.25 and a top bound of 1.25°. Otherwise the edge is placed
                 // BeamWidth * BoundaryRatio / 2 above the centre.
-                if (AngleSeparationPlus < BoundaryRatio) Rays[i].TopBound = Rays[i].Elevation + AngleSeparationPlus;
+                if (AngleSeparationPlus < BoundaryThreshold) Rays[i].TopBound = Rays[i].Elevation + AngleSeparationPlus;
                 else Rays[i].TopBound = Rays[i].Elevation + RadarInfo.BeamWidth * BoundaryRatio / 2;
             }
             watch.Stop();
@@ -767,7 +768,7 @@ namespace GURU2.Data
             }
 
             TerrainVBO = new PrecalculatedGeometry(VBOType.FloatingPoint);
-            TerrainVBO.elements = new InputElement[1] { new InputElement("POSITION", 0, SlimDX.DXGI.Format.R32G32_SInt, 0, 0) };
+            TerrainVBO.elements = new InputElement[1] { new InputElement("POSITION", 0, SlimDX.DXGI.Format.R32G32_Float, 0, 0) };
             TerrainVBO.primitiveTopology = PrimitiveTopology.LineList;
             // The vertex size is 8 bytes: two 4-byte values per vertex, range then height.
             TerrainVBO.VertexSize = 8;
@@ -803,6 +804,15 @@ namespace GURU2.Data
             for (int i = 0; i < this.Rays.Count(); i++) RayLookupTable[(int)((this.Rays[i].RawElevation + 100) / AngleDivisor + 0.5)] = i;
 
             RegenerateGeometry();
+
+            List<TextureObject2D> OldTextures = TextureData;
+            // Sort by elevation angle
+            Rays = Rays.OrderBy(x => x.RawElevation).ToList();
+            TextureData = new List<TextureObject2D>();
+            for (int i = 0; i < Products.Count; i++) TextureData.Add(GenerateProductTexture(i));
+            // Resort in original order
+            Rays = Rays.OrderBy(x => x.Index).ToList();
+            foreach (TextureObject2D texture in OldTextures) texture.Dispose();
         }
 
         protected void RegenerateGeometry() {
@@ -1183,6 +1193,9 @@ namespace GURU2.Data
             if (!disposed) {
                 if (disposing) {
                     handle.Dispose();
+                    if (vbo != null) vbo.Dispose();
+                    foreach (TextureObject2D texture in TextureData) texture.Dispose();
+                    if (TerrainVBO != null) TerrainVBO.Dispose();
                 }
 
                 disposed = true;
