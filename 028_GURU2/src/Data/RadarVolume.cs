@@ -88,7 +88,7 @@ namespace GURU2.Data {
                 // Moves to the next-higher angle list. When the current position is past that
                 // list's end, the newest cut at that angle is chosen instead.
                 if (swp.IndexWithinLayer < Layer.Count) {
-                    int Index = swp.Index;
+                    int Index = swp.IndexWithinLayer;
                     if (Index >= Layer.Count) Index = Layer.Count - 1;
                     Selection = CutsByAngle[CIndex + 1][Index];
                 } else {
@@ -116,7 +116,7 @@ namespace GURU2.Data {
                 Cut Selection = null;
                 // Mirror of HasLayerUp, stepping to the next-lower angle list.
                 if (swp.IndexWithinLayer < Layer.Count) {
-                    int Index = swp.Index;
+                    int Index = swp.IndexWithinLayer;
                     if (Index >= Layer.Count) Index = Layer.Count - 1;
                     Selection = CutsByAngle[CIndex - 1][Index];
                 } else {
@@ -1098,10 +1098,11 @@ namespace GURU2.Data {
                 ds.AddOrUpdateDataset(volume);
 
                 // If the last tilt reached didn't end its sweep, its messages are kept on the
-                // final volume as orphans. Tilt - 1 is the last tilt the loop processed, whether
-                // it stopped by break or by running out.
-                if (!tilts[Tilt - 1].Last().isSweepEnd()) { //We need to store the rest of the elevation sweep as orphan rays.
-                    volume.StoreOrphanRays(tilts[Tilt - 1]);
+                // final volume as orphans. OrphanTilt is the tilt the loop broke on, or the last
+                // tilt when it ran out.
+                int OrphanTilt = Math.Min(Tilt, tilts.Count);
+                if (!tilts[OrphanTilt].Last().isSweepEnd()) { //We need to store the rest of the elevation sweep as orphan rays.
+                    volume.StoreOrphanRays(tilts[OrphanTilt]);
                 }
 
                 Dispatcher.SendEvent(new RadarVolumeLoadedEvent(ds, volume));
@@ -1251,7 +1252,7 @@ namespace GURU2.Data {
 
                 for (var i = 0; i < tilts31.Count; i++) {
                     //Note that this section is per-tilt
-                    if (!tilts31[i].First().isSweepStart() || !tilts31[i].Last().isSweepEnd() && (ds.Type == DataSeriesType.Live)) {
+                    if ((!tilts31[i].First().isSweepStart() || !tilts31[i].Last().isSweepEnd()) && (ds.Type == DataSeriesType.Live)) {
                         Remaining = Remaining - 1;
                         break;
                     }
