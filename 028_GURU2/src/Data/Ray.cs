@@ -306,9 +306,9 @@ namespace GURU2.Data
             double Y2 = A31 * C * F + A32 * E + A33 * D * F;
             double Y3 = A41 * C * F + A42 * E + A43 * D * F;
 
-            // Atan of Y1 / Y2 only covers plus or minus 90 degrees, so the sign of Y2 is lost
+            // Atan2 of Y1 and Y2 covers the full circle, so the quadrant is kept
             // before the heading is added.
-            double NewAz = Utilities.AngleMath.Degrees(Math.Atan(Y1 / Y2));
+            double NewAz = Utilities.AngleMath.Degrees(Math.Atan2(Y1, Y2));
             double AdjustedAzimuth = Utilities.AngleMath.BoundAngle(NewAz + Heading);
 
             // Y3 is the vertical part of a unit vector, so Asin gives the elevation above the
