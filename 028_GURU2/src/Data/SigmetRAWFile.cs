@@ -629,8 +629,8 @@ namespace GURU2.Data
         }
         /// <summary>
         /// Turns a raw bin into physical units. 16-bit types mostly use an offset of 32768 and
-        /// steps of 0.01. For example, 33768 gives 10.0 dBZ. Unlisted products throw
-        /// NotImplementedException.
+        /// steps of 0.01. For example, 33768 gives 10.0 dBZ. Unlisted products give
+        /// negative infinity.
         /// </summary>
         private float UnpackValue(DataType Product, int Value) {
             switch (Product) {
@@ -694,7 +694,7 @@ namespace GURU2.Data
                 case DataType.DB_HCLASS:
                     return (Value);
                 default:
-                    throw new NotImplementedException();
+                    break;
             }
             return float.NegativeInfinity;
         }
