@@ -403,9 +403,9 @@ namespace GURU2.Data
                     else
                         NextAdjacency.Add(1);
                 }
-                // This list is filled from the last ray down to the first, so ray 0's 0 is the
-                // final entry. For X_Dimension 3 it is also [1,1,0].
-                for (int ray = X_Dimension - 1; ray >= 0; ray--)
+                // PrevAdjacency is 1 for every column except the first. For X_Dimension 3 it is
+                // [0,1,1].
+                for (int ray = 0; ray < X_Dimension; ray++)
                 {
                     if (ray == 0)
                         PrevAdjacency.Add(0);
