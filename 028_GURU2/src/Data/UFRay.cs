@@ -23,7 +23,7 @@ public class UFRay
         Ray.Length = br.ReadInt32();
         Ray.MandatoryHeader = UFMandatoryHeader.FromReader(br);
 
-        if (Ray.MandatoryHeader.OptionalHeaderOffset > 0 && br.BaseStream.Position / 2 - 1 == Ray.MandatoryHeader.OptionalHeaderOffset)
+        if (Ray.MandatoryHeader.OptionalHeaderOffset > 0 && (br.BaseStream.Position - Ray.RayStart) / 2 - 1 == Ray.MandatoryHeader.OptionalHeaderOffset)
             Ray.OptionalHeader = UFOptionalHeader.FromReader(br);
 
         Ray.DataHeader = UFDataHeader.FromReader(br);
