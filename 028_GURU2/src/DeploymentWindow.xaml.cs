@@ -73,7 +73,7 @@ namespace GURU2
         {
             // Negative infinity marks a value that was never set, so it shows as an empty box
             // instead of "-Infinity".
-            if (!double.IsNegativeInfinity(Value)) txt.Text = Value.ToString();
+            if (!double.IsNegativeInfinity(Value)) txt.Text = Value.ToString(System.Globalization.CultureInfo.InvariantCulture);
             else txt.Text = "";
         }
 
@@ -1003,14 +1003,17 @@ namespace GURU2
             Deployment.Duals.Clear();
             Deployment.Mesonets.Clear();
             Deployment.Pods.Clear();
+            Deployment.Nonmesonets.Clear();
 
-            // SelectedNonmesonet is not reset here, and Nonmesonets are not cleared.
+            // SelectedNonmesonet is reset here as well, and Nonmesonets are cleared.
+            SelectedNonmesonet = -1;
             SelectedRadar = -1;
             SelectedDual = -1;
             SelectedMesonet = -1;
             SelectedPod = -1;
 
             Deployment.LoadFromFile(path);
+            UpdateNVListBox();
 
             UpdateRadarListBox();
             UpdateDualRadarListBox();
@@ -1035,7 +1038,10 @@ namespace GURU2
             SelectedMesonet = -1;
             SelectedPod = -1;
 
+            Deployment.Nonmesonets.Clear();
+            SelectedNonmesonet = -1;
             Deployment.LoadFromFileContents(content);
+            UpdateNVListBox();
 
             UpdateRadarListBox();
             UpdateDualRadarListBox();
@@ -1219,9 +1225,8 @@ namespace GURU2
             // ALPACAS_Deployments.Values and ALPACAS_Names list their entries in the same order as
             // the list box that UpdateALPACASDeployments filled.
             string Selection = Deployment.ALPACAS_Deployments.Values.ToList()[lbALPACASDeployments.SelectedIndex];
-            // This loads the content without clearing the lists or resetting the selections,
-            // unlike ImportContent.
-            Deployment.LoadFromFileContents(Selection);
+            // ImportContent clears the lists and resets the selections before loading the content.
+            ImportContent(Selection);
             Renderer.RerenderAll();
         }
     }
