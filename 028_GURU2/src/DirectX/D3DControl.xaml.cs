@@ -110,7 +110,7 @@ namespace GURU2.DirectX
 			var DepthDesc = new Texture2DDescription()
 			{
 				BindFlags = BindFlags.DepthStencil,
-				Format = Format.R32_Typeless,
+				Format = Format.D32_Float,
 				Width = w,
 				Height = h,
 				MipLevels = 1,
@@ -254,7 +254,7 @@ namespace GURU2.DirectX
 		public void Rerender()
 		{
 			if(RenderEngine != null) RenderEngine.CanvasInvalid = true;
-			RenderRequest = DateTime.UtcNow.Ticks;
+			RenderRequest = Math.Max(DateTime.UtcNow.Ticks, LastRender + 1);
 		}
 		
 		public void ForceRerender()
