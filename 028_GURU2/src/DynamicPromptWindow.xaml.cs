@@ -193,10 +193,9 @@ namespace GURU2
                         retv = pwi.InputParams != null ? (float)pwi.InputParams : 10f;
                         try
                         {
-                            // Parsed with the invariant culture, so a decimal comma is not
-                            // accepted here even though the box was filled using the current
-                            // culture.
-                            retv = Convert.ToSingle((pwi.FormElement as TextBox).Text, System.Globalization.CultureInfo.InvariantCulture);
+                            // Parsed with the current culture, the same culture used to fill
+                            // the box, so a decimal comma is accepted where that culture uses one.
+                            retv = Convert.ToSingle((pwi.FormElement as TextBox).Text, System.Globalization.CultureInfo.CurrentCulture);
                         }
                         catch { }
                         break;
