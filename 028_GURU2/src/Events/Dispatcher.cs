@@ -56,7 +56,9 @@ namespace GURU2.Events
             Print(e.GetMessage());
 
             // Every listener is offered every event and filters by type itself.
-            foreach(Listener L in Listeners)
+            Listener[] snapshot;
+            lock(Listeners) { snapshot = Listeners.ToArray(); }
+            foreach(Listener L in snapshot)
             {
                 L.Trigger(e);
             }
@@ -66,12 +68,12 @@ namespace GURU2.Events
 
         public static void RegisterListener(Listener L)
         {
-            Listeners.Add(L);
+            lock(Listeners) { Listeners.Add(L); }
         }
 
         public static void UnregisterListerner(Listener L)
         {
-            Listeners.Remove(L);
+            lock(Listeners) { Listeners.Remove(L); }
         }
 
         /// <summary>
@@ -81,7 +83,7 @@ namespace GURU2.Events
         public static Listener CreateListener(EventType Event, TriggerableTask Task)
         {
             Listener L = new Listener(Event, Task);
-            Listeners.Add(L);
+            lock(Listeners) { Listeners.Add(L); }
             return L;
         }
 
