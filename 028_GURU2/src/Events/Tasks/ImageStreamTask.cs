@@ -176,6 +176,7 @@ namespace GURU2.Events.Tasks
                         if (File.Exists(AbsPath + ImageName))
                         {
                             Program.Print(Color.PowderBlue, Name, "Aborted: " + ImageName);
+                            ProdNoSave.Add(p);
 
                         }
                         else
@@ -243,7 +244,7 @@ namespace GURU2.Events.Tasks
 
                 string ProdList = "";
                 Elements.ToList().ForEach(x => ProdList += x + ",");
-                ProdList = ProdList.Substring(0, ProdList.Length - 1);
+                if (ProdList.Length > 0) ProdList = ProdList.Substring(0, ProdList.Length - 1);
 
                 var values = new Dictionary<string, string>
                 {
