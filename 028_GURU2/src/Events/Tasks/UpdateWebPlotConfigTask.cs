@@ -43,7 +43,7 @@ namespace GURU2.Events.Tasks
             string[] Contents = TargetDataSeries.PlotConfig.Split("\n".ToCharArray());
             string[] Header = Contents[0].Split("\t".ToCharArray());
 
-            if (Header.Length < 9) return;
+            if (Header.Length < 10) return;
 
             string SC = Header[0];
             double Heading_Deg = Convert.ToDouble(Header[4], System.Globalization.CultureInfo.InvariantCulture);
