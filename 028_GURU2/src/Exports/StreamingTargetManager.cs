@@ -192,6 +192,8 @@ namespace GURU2.Exports {
                         // Lines are parsed before any dictionary entry is added, so a malformed
                         // line adds nothing. A repeated ID or name throws on Add and skips the
                         // rest of this host.
+                        HostSensorsByID[h].Clear();
+                        HostSensorIDsByName[h].Clear();
                         for (int i = 0; i < sensor_ids.Count; i++) {
                             HostSensorsByID[h].Add(sensor_ids[i], sensor_names[i]);
                             HostSensorIDsByName[h].Add(sensor_names[i],sensor_ids[i]);
