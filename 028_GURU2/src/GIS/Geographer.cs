@@ -187,7 +187,7 @@ namespace GURU2.GIS
                 for (int i = 0; i < glm.SHPNames.Count; i++)
                 {
                     sw.WriteLine("FEAT " + glm.SHPNames[i]);
-                    for (int j = 0; j < glm.SHPMetadata.Count; j++)
+                    for (int j = i; j <= i; j++)
                     {
                         ShapefileMetadata meta = glm.SHPMetadata[j];
                         string lvis = "LVIS ";
