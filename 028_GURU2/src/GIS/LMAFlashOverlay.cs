@@ -64,8 +64,8 @@ namespace GURU2.GIS
             for (int i = 0, t = 0; t < events.Count; t++)  // Loop through flashes
             {
                 // This is the time span of one flash. For a flash with a single source, or one
-                // whose sources share a time, the span is 0, and flash_t becomes 0 / 0, which is
-                // NaN.
+                // whose sources share a time, the span is 0, and flash_t is then 0 for every
+                // source.
                 double flash_t_denom = events[t][events[t].Count - 1].time - events[t][0].time;
                 for (int p = 0; p < events[t].Count; p++) // Loop through VHF sources
                 {
@@ -85,7 +85,7 @@ namespace GURU2.GIS
                     flash[i + p] = (uint)p;
                     // This is the fraction through the flash, from 0 at the first source to 1 at
                     // the last. For example, times 10, 12 and 14 give 0, 0.5 and 1.
-                    flash_t[i + p] = (float)((events[t][p].time - events[t][0].time) / flash_t_denom);
+                    flash_t[i + p] = flash_t_denom > 0 ? (float)((events[t][p].time - events[t][0].time) / flash_t_denom) : 0f;
                 }
                 i += events[t].Count;
             }
