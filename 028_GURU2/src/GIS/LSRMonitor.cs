@@ -96,6 +96,8 @@ namespace GURU2.GIS
             {
                 if ((DateTime.Now - LastTimeCheck).TotalSeconds > 60.0)
                 {
+                    try
+                    {
                     DateTime LastModified = await GetFileUpdateTime();
                     // Any change in the listed time triggers a download, including a drop back to
                     // MinValue when the listing fails; the next good listing then differs again
@@ -112,6 +114,11 @@ namespace GURU2.GIS
                         // download is not retried until the listed time changes again.
                         LastUpdate = LastModified;
                         Program.Print(Color.LightSteelBlue, "NWS-LSR", "Updated local storm reports (" + LastUpdate.ToString("HH:mm") + ").");
+                    }
+                    }
+                    catch (Exception ex)
+                    {
+                        Program.Print(Color.LightSteelBlue, "NWS-LSR", "Update failed: " + ex.Message);
                     }
                     LastTimeCheck = DateTime.Now;
                 }
