@@ -244,7 +244,7 @@ namespace GURU2.GIS
                     Rendering.Renderer.device.ImmediateContext.CopyResource(RenderTexture, StagingTexture);
                     DataBox db = Rendering.Renderer.device.ImmediateContext.MapSubresource(StagingTexture, 0, MapMode.Read, SlimDX.Direct3D11.MapFlags.None);
 
-                    float[] values = db.Data.ReadRange<float>((int)db.Data.Length);
+                    float[] values = db.Data.ReadRange<float>((int)db.Data.Length / 4);
                     
                     Rendering.Renderer.device.ImmediateContext.UnmapSubresource(StagingTexture, 0);
                     RoadLookup = values;
@@ -573,8 +573,8 @@ namespace GURU2.GIS
 
             for (int i = 0; (uint)i < dbf.RecordCount; i++)
             {
-                string lbl_i = dbf.Records[i].Values[name_index].ToString();
-                string lbl_j = dbf.Records[i].Values[ref_index].ToString();
+                string lbl_i = name_index < 0 ? "" : dbf.Records[i].Values[name_index].ToString();
+                string lbl_j = ref_index < 0 ? "" : dbf.Records[i].Values[ref_index].ToString();
                 string lbl = null;
 
                 // Label rule: ref alone, name alone, or "ref (name)" when both exist. For example,
