@@ -101,7 +101,7 @@ namespace GURU2.GIS
 
         /// <summary>
         /// Records every feature whose bounds overlap this branch, edges included. A feature can
-        /// therefore land in several branches. The bounds are read as [west, north, east, south].
+        /// therefore land in several branches. The bounds are read as [west, south, east, north].
         /// </summary>
         public void FindContainedFeatures(List<Feature> Features)
         {
@@ -347,7 +347,7 @@ namespace GURU2.GIS
                 double previous = x1;
                 // Walks 90-degree boundaries, querying each band just inside its edges. From
                 // x1=-100 to x2=10, this queries -100..-90, -90..0 and 0..10.
-                double next = Math.Ceiling(x1 / 90.0) * 90.0;
+                double next = Math.Floor(x1 / 90.0) * 90.0 + 90.0;
                 while (next < x2)
                 {
                     int[] set = GetFeatureIndices(previous + 0.000001, y1, next - 0.000001, y2);
