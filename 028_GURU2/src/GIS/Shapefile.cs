@@ -50,6 +50,8 @@ namespace GURU2.GIS
         public Shapefile(string path, MapType type, Color RenderColor, float LineThickness, float BorderThickness, float DrawDepth, double SmallScale, double LargeScale, double inValue = double.NegativeInfinity)
         {
             this.br = new DualBinaryReader(new FileStream(path, FileMode.Open));
+            RawHeader = br.ReadBytes(100);
+            br.BaseStream.Position = 0;
             // The first seven header integers are big-endian; from Version on, the header is
             // little-endian. 7*4 + 2*4 + 8*8 gives the 100-byte header.
             FileCode = br.ReadInt32BE();
@@ -77,6 +79,11 @@ namespace GURU2.GIS
             br.Close();
             br.Dispose();
             DrawColor = RenderColor;
+            Thickness = LineThickness;
+            Border = BorderThickness;
+            DrawingDepth = DrawDepth;
+            MinScale = SmallScale;
+            MaxScale = LargeScale;
             Type = type;
             GC.Collect();
             this.Value = inValue;
@@ -153,7 +160,7 @@ namespace GURU2.GIS
             // Length is stored in 16-bit words: a 100-byte header plus one 28-byte record gives
             // 64.
             int newLength = (int)(ms.Position / 2);
-            ms.Position = 20;
+            ms.Position = 24;
             bw.WriteInt32BE(newLength);
             // Rewound so the caller can read the stream from the start.
             ms.Position = 0;
@@ -333,6 +340,7 @@ namespace GURU2.GIS
         private PolylineZ ReadPolylineZ(int RecordNumber, byte[] RawData)
         {
             PolylineZ p = new PolylineZ();
+            long start = br.BaseStream.Position;
             p.RawData = RawData;
             int type = br.ReadInt32();
             p.SetRecordNumber(RecordNumber);
@@ -362,6 +370,8 @@ namespace GURU2.GIS
             {
                 ((SPointZ)p.Points[i]).Z = br.ReadDouble();
             }
+            // Moves to the end of the record so any optional M block is skipped.
+            br.BaseStream.Position = start + RawData.Length - 8;
             return p;
         }
         public override string ToString()
