@@ -86,7 +86,8 @@ namespace GURU2.GIS.Terrain
         // x,y coordinates
         public float getValue(int x, int y)
         {
-            return buffer[y * width + x];
+            br.BaseStream.Position = ((long)y * width + x) * 4;
+            return br.ReadSingle();
         }
 
         // Returns elevation at specified latlon
@@ -97,8 +98,8 @@ namespace GURU2.GIS.Terrain
             int y = (int)((yulcorner - latitude) / cellsize);
             int x = (int)((longitude - xllcorner) / cellsize);
 
-            if (y < 0 || y > height) return float.NegativeInfinity;
-            else if (x < 0 || x > width) return float.NegativeInfinity;
+            if (y < 0 || y >= height) return float.NegativeInfinity;
+            else if (x < 0 || x >= width) return float.NegativeInfinity;
             else
             {
                 // Cells are stored row by row from the top-left corner. With width 3601, cell y=2,
