@@ -19,8 +19,8 @@ namespace GURU2.GIS.Terrain
 
         public static void Initialize()
         {
-            int width = MaxLongitude - MinLongitude;
-            int height = MaxLatitude - MinLatitude;
+            int width = MaxLongitude - MinLongitude + 1;
+            int height = MaxLatitude - MinLatitude + 1;
             Grids = new GridFloat[width][];
             for (int i = 0; i < width; i++)
                 Grids[i] = new GridFloat[height];
@@ -37,6 +37,7 @@ namespace GURU2.GIS.Terrain
                 // The key comes from a point half a degree inside the tile's top-left corner. For
                 // yulcorner 40 and xllcorner -100, (39.5, -99.5) gives {30, 29}.
                 int[] key = GetFile(g.yulcorner - 0.5, g.xllcorner + 0.5);
+                if (key == null) continue;
                 Grids[key[0]][key[1]] = g;
             }
         }
