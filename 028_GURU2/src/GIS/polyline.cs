@@ -130,13 +130,13 @@ namespace GURU2.GIS
                     else
                         CurrentPartEnd = PartIndices[i + 1];
                     List<SPoint> CurrentPartPointList = new List<SPoint>((CurrentPartEnd - CurrentPartStart));
-                    // Stops one short of the part's end: a 5-vertex part contributes 4 vertices.
-                    for (int j = CurrentPartStart; j < CurrentPartEnd - 1; j++)
+                    // Copies the whole part: a 5-vertex part contributes 5 vertices.
+                    for (int j = CurrentPartStart; j < CurrentPartEnd; j++)
                     {
                         CurrentPartPointList.Add(this.Points[j]);
                     }
                     // Each whole part goes west or east by the sign of its first copied X. Parts
-                    // are not cut at the line. A one-vertex part leaves the list empty, and
+                    // are not cut at the line. A part with no vertices leaves the list empty, and
                     // indexing [0] throws.
                     if (CurrentPartPointList[0].X < 0)
                         NegativePoints.Add(CurrentPartPointList);
