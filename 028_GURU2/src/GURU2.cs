@@ -67,9 +67,9 @@ namespace GURU2
 				if (Path == "")
 					return;
 
-				// Doubled backslashes are collapsed to one so the filename split below finds the
-				// last separator.
-				FilePath = Path.Replace("\\\\", "\\");
+				// Doubled backslashes after any leading network-share pair are collapsed to one so
+				// the filename split below finds the last separator.
+				FilePath = Path.StartsWith("\\\\") ? "\\\\" + Path.Substring(2).Replace("\\\\", "\\") : Path.Replace("\\\\", "\\");
 				// The name follows the last separator (\ or /); with none, LastIndexOfAny returns -1
 				// and the whole path becomes FileName.
 				FileName = FilePath.Substring(FilePath.LastIndexOfAny(new char[] { '\\', '/' }) + 1);
@@ -287,17 +287,19 @@ namespace GURU2
 				}
 				else if (FileName.EndsWith(".nc")) //NOAA GOES NetCDF file
 				{
-					NetCDFDataSet nc = new NetCDFDataSet(FilePath);
-					Dictionary<string, object> md = nc.Metadata.AsDictionary();
-					if (md.ContainsKey("project"))
+					using (NetCDFDataSet nc = new NetCDFDataSet(FilePath))
 					{
-						string proj = md["project"].ToString();
-						if (proj == "GOES")
+						Dictionary<string, object> md = nc.Metadata.AsDictionary();
+						if (md.ContainsKey("project"))
 						{
-							SensorName = "GOES East";
-							Format = FileFormat.NetCDF_GOES;
-							Type = DataType.Raw;
-							isIngestible = true;
+							string proj = md["project"].ToString();
+							if (proj == "GOES")
+							{
+								SensorName = "GOES East";
+								Format = FileFormat.NetCDF_GOES;
+								Type = DataType.Raw;
+								isIngestible = true;
+							}
 						}
 					}
 				}
