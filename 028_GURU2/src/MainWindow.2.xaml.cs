@@ -70,10 +70,10 @@ namespace GURU2
                 // the same units.
                 double sqr_dist = Math.Sqrt(deltax * deltax + deltay * deltay);
                 
-                // Adding the full delta to the first point gives the second finger's position, not
-                // the midpoint. The zoom is anchored there.
-                double leftx = locations[0].X + deltax;
-                double lefty = locations[0].Y + deltay;
+                // Adding half the delta to the first point gives the midpoint between the fingers.
+                // The zoom is anchored there.
+                double leftx = locations[0].X + deltax / 2;
+                double lefty = locations[0].Y + deltay / 2;
                 
                 // The pan follows the centroid of the two fingers. Moving both fingers together
                 // pans the view without changing the zoom.
