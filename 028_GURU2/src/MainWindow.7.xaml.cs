@@ -663,7 +663,7 @@ namespace GURU2
                         {
                             GIS.BeamGeometry beam = PPI.GeometryFromTarget(withinSwp[i].Longitude, withinSwp[i].Latitude);
                             DateTime target = PPI.Rays[PPI.GetClosestRay(beam.EmitterAzimuth)].Time;
-                            int seconds = (int)(target - new DateTime(1970, 1, 1).AddSeconds(withinSwp[i].Time)).TotalSeconds;
+                            int seconds = Math.Abs((int)(target - new DateTime(1970, 1, 1).AddSeconds(withinSwp[i].Time)).TotalSeconds);
                             if (seconds < closestSeconds)
                             {
                                 closestPosition = i;
@@ -810,11 +810,15 @@ namespace GURU2
                     // Tiles are placed at multiples of LIMIT in pixels, matching the offsets used
                     // for their viewboxes.
                     g.DrawImage(blocks[x][y], new PointF(x * LIMIT, y * LIMIT));
+                    blocks[x][y].Dispose();
+                    backing_stream.Dispose();
                 }
             }
 
             MemoryStream ms = new MemoryStream();
+            g.Dispose();
             full.Save(ms, ImageFormat.Bmp);
+            full.Dispose();
 
             return ms;
         }
