@@ -228,7 +228,7 @@ namespace GURU2 {
 				miProduct.IsCheckable = true;
 				miProduct.StaysOpenOnClick = true;
 				// The short name here must match the one MRMS_DataSource_Click builds from the tag
-				// ("MRMS-" + suffix), or the check state and the toggle will disagree.
+				// ("MRMS-" + suffix + " / Live"), or the check state and the toggle will disagree.
 				miProduct.IsChecked = DataManager.GetDataseriesByShortname("MRMS-field / Live", DataManager.LiveDataSeriesDict) != null;
 				miProduct.Click += MRMS_DataSource_Click;
 				mrms.Items.Add(miProduct);
@@ -458,7 +458,7 @@ namespace GURU2 {
 				int[] wasd = new int[] { (int)mrms[1], (int)mrms[2], (int)mrms[3], (int)mrms[4] };
 				string nameLive = "MRMS-" + v;
 				List<MRMSProduct> prods = MRMSGRIB2.GetProductInfo(nameLive, false);
-				LiveDataSeries ds = DataManager.GetDataseriesByShortname(nameLive, DataManager.LiveDataSeriesDict) as LiveDataSeries;
+				LiveDataSeries ds = DataManager.GetDataseriesByShortname(nameLive + " / Live", DataManager.LiveDataSeriesDict) as LiveDataSeries;
 				if (ds != null) {
 					 // Clears the selection before removal so nothing stays selected for a series
 					 // that is gone.
