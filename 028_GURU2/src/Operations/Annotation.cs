@@ -274,12 +274,16 @@ namespace GURU2.Operations
         public void GenerateGeometry()
         {
             //make figure geometries
+            if (FigureGeometries == null) FigureGeometries = new List<GISGeometry>();
             for(int k=0;k<FigureData.Count;k++)
             {
-                // Figures with no vertices get no geometry, so FigureGeometries can be shorter
-                // than FigureData and indices may shift.
+                // Figures with no vertices get a null entry, so FigureGeometries keeps the same
+                // indices as FigureData.
                 if (FigureData[k].Count == 0)
+                {
+                    FigureGeometries.Add(null);
                     continue;
+                }
 
                 int ExtraFinalElements = 0;
                 if (isClosedFigure[k]) ExtraFinalElements = 2;
@@ -304,10 +308,7 @@ namespace GURU2.Operations
                 // coordinate.
                 if(Indices.Length != 0)
                 g = new GISGeometry(GISTopology.Lines, IndexBitWidth.int32, FigureData[k].Select(x => x[1]).ToArray(), FigureData[k].Select(x => x[0]).ToArray(), FigureData[k].Select(x=>0).ToArray(), Indices);
-                if(g != null)
-                {
-                    FigureGeometries.Add(g);
-                }
+                FigureGeometries.Add(g);
             }
             
 
