@@ -90,14 +90,14 @@ namespace GURU2.Operations
         }
 
         /// <summary>
-        /// reads a "MESONET2," line without transect fields, followed by the label offset
+        /// reads a "MESONET2," line, with or without transect fields, followed by the label offset
         /// </summary>
         /// <param name="Elements"></param>
         /// <returns></returns>
         public static DeployedMesonet FromString2(string[] Elements)
         {
-            // This layout has no transect fields, so the label offset sits directly after the
-            // sounding flag at index 6.
+            // Without transect fields the label offset sits directly after the sounding flag at
+            // index 6; the layout written by ToString places it after the four transect fields.
             try
             {
                 int i = 1;  // start after "MESONET"
@@ -109,11 +109,21 @@ namespace GURU2.Operations
                 dm.Longitude = Convert.ToDouble(Elements[i++], CultureInfo.InvariantCulture);
                 dm.isSoundingVehicle = Convert.ToBoolean(Elements[i++]);
 
-                // Transect endpoints are reset to zero because this layout does not carry them.
-                dm.TSBgnLat = 0;
-                dm.TSBgnLon = 0;
-                dm.TSEndLat = 0;
-                dm.TSEndLon = 0;
+                if (Elements.Length > 10)
+                {
+                    dm.TSBgnLat = Convert.ToDouble(Elements[i++], CultureInfo.InvariantCulture);
+                    dm.TSBgnLon = Convert.ToDouble(Elements[i++], CultureInfo.InvariantCulture);
+                    dm.TSEndLat = Convert.ToDouble(Elements[i++], CultureInfo.InvariantCulture);
+                    dm.TSEndLon = Convert.ToDouble(Elements[i++], CultureInfo.InvariantCulture);
+                }
+                else
+                {
+                    // Transect endpoints are reset to zero when the line does not carry them.
+                    dm.TSBgnLat = 0;
+                    dm.TSBgnLon = 0;
+                    dm.TSEndLat = 0;
+                    dm.TSEndLon = 0;
+                }
                 dm.LabelOffset = Convert.ToDouble(Elements[i++], CultureInfo.InvariantCulture);
                 return dm;
             }
