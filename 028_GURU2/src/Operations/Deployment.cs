@@ -50,15 +50,15 @@ namespace GURU2.Operations {
             switch (SystemMessageType) {
                 case 3: //Radar
                     // Matching is by exact name. With ForceAdd set, a new instrument is created
-                    // but only appended when no match exists. If the name already exists, the new
-                    // object is edited and then discarded, and the list does not change.
+                    // and appended even when a match exists, so the list may then hold two
+                    // entries with that name.
                     Index = Radars.Select(x => x.Name).ToList().IndexOf(Name);
                     if (Index > -1 && ForceAdd == false) item = Radars[Index];
                     else item = new DeployedRadar();
                     item.Name = Name;
                     item.Latitude = Latitude;
                     item.Longitude = Longitude;
-                    if (Index == -1) Radars.Add(item as DeployedRadar);
+                    if (Index == -1 || ForceAdd) Radars.Add(item as DeployedRadar);
                     break;
                 case 4: //EasyMobile
                     Index = Pods.Select(x => x.Name).ToList().IndexOf(Name);
@@ -67,7 +67,7 @@ namespace GURU2.Operations {
                     item.Name = Name;
                     item.Latitude = Latitude;
                     item.Longitude = Longitude;
-                    if (Index == -1) Pods.Add(item as DeployedPod);
+                    if (Index == -1 || ForceAdd) Pods.Add(item as DeployedPod);
                     break;
                 case 7: //Mesonet
                     Index = Mesonets.Select(x => x.Name).ToList().IndexOf(Name);
@@ -76,7 +76,7 @@ namespace GURU2.Operations {
                     item.Name = Name;
                     item.Latitude = Latitude;
                     item.Longitude = Longitude;
-                    if (Index == -1) Mesonets.Add(item as DeployedMesonet);
+                    if (Index == -1 || ForceAdd) Mesonets.Add(item as DeployedMesonet);
                     break;
                 case 9: //Nonmesonet
                     Index = Nonmesonets.Select(x => x.Name).ToList().IndexOf(Name);
@@ -85,7 +85,7 @@ namespace GURU2.Operations {
                     item.Name = Name;
                     item.Latitude = Latitude;
                     item.Longitude = Longitude;
-                    if (Index == -1) Nonmesonets.Add(item as DeployedNonmesonet);
+                    if (Index == -1 || ForceAdd) Nonmesonets.Add(item as DeployedNonmesonet);
                     break;
             }
 
