@@ -25,7 +25,7 @@ namespace GURU2.Operations
             // real carriage return.
             string HACK = DeploymentText.Replace("\\r\\n", "\r");
 
-            string[] Lines = HACK.Split(new char[] { '\r' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] Lines = HACK.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < Lines.Length; i++)
             {
                 // The first comma field selects the record type; unknown types are skipped, and a
