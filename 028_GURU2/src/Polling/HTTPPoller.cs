@@ -151,7 +151,7 @@ namespace GURU2.Polling
             {
                 string destination_path = DestinationDirectory + LocalFileName(File.FileName);
 
-                string fullpath = URL + SensorName + '/' + File.FileName; 
+                string fullpath = URL + SensorName + SubPathSegment() + File.FileName; 
 
                 // A local copy already at the listed size is ingested without any network request,
                 // and its progress is recorded as complete.
@@ -219,9 +219,12 @@ namespace GURU2.Polling
                             // retries from the same offset.
                             return;
                         }
+                        BinaryReader reader = null;
+                        try
+                        {
                         var stream = responseSeg.GetResponseStream();
 
-                        BinaryReader reader = new BinaryReader(stream);
+                        reader = new BinaryReader(stream);
 
                         fs = new FileStream(destination_path, FileMode.OpenOrCreate);
                         // The segment is appended after the bytes already on disk.
@@ -230,29 +233,30 @@ namespace GURU2.Polling
                         fs.Close();
                         responseSeg.Close();
                         reader.Close();
+                        }
+                        finally
+                        {
+                            if (fs != null) fs.Close();
+                            if (reader != null) reader.Close();
+                            responseSeg.Close();
+                        }
                     }
                     else
                     {
                         fs = new FileStream(destination_path, FileMode.OpenOrCreate);
+                        try
+                        {
 
                         System.Net.WebClient Client = new System.Net.WebClient();
-
-                        // SubPath is normalized to have slashes on both sides: "" becomes "/", and
-                        // "radar" becomes "/radar/".
-                        string Subpath = DataSeries.PollingSource.SubPath;
-                        if (Subpath.Length > 0)
-                        {
-                            if (!Subpath.StartsWith("/")) Subpath = "/" + Subpath;
-                            if(!Subpath.EndsWith("/")) Subpath = Subpath + "/";
-                        }
-                        else
-                            Subpath = "/";
-
-                        fullpath = URL + SensorName + Subpath + File.FileName;
 
                         byte[] data = Client.DownloadData(fullpath);
                         fs.Write(data, 0, data.Length);
                         fs.Close();
+                        }
+                        finally
+                        {
+                            fs.Close();
+                        }
                     }
 
                     if (!FileDownloadProgress.ContainsKey(File.FileName))
@@ -300,6 +304,23 @@ namespace GURU2.Polling
             if (name != Path.GetFileName(name) || name == "." || name == "..")
                 throw new IOException("Invalid file name: " + name);
             return name;
+        }
+
+        /// <summary>
+        /// SubPath is normalized to have slashes on both sides: "" becomes "/", and "radar"
+        /// becomes "/radar/".
+        /// </summary>
+        private string SubPathSegment()
+        {
+            string Subpath = DataSeries.PollingSource.SubPath;
+            if (Subpath.Length > 0)
+            {
+                if (!Subpath.StartsWith("/")) Subpath = "/" + Subpath;
+                if (!Subpath.EndsWith("/")) Subpath = Subpath + "/";
+            }
+            else
+                Subpath = "/";
+            return Subpath;
         }
 
         protected static void dbg(string text)
