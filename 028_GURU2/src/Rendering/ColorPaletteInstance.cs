@@ -117,7 +117,7 @@ namespace GURU2.Rendering
 
                 if (screen_max < translated_min || screen_max > translated_max)
                 {
-                    i = Math.Floor((translated_min + (translated_max - translated_min) / 2) / step) * step;
+                    i = Math.Floor((min + (max - min) / 2) / step) * step;
                 }
 
 
@@ -180,16 +180,16 @@ namespace GURU2.Rendering
             }
             else
             {
-                // The first label outside the range ends the loop, and the labels after it are not
+                // Labels outside the range are skipped, and the labels after them are still
                 // drawn.
                 foreach (KeyValuePair<float, string> label in cpi.ColorPalette.Labels)
                 {
-                    float scaled_value = (float)(label.Key * cpi.Scaler + cpi.Offset);
+                    float scaled_value = (float)(((label.Key + cpi.Offset) * cpi.Scaler + cpi.UserOffset) * cpi.UserScaler);
                     float percent = (scaled_value - translated_min) / (translated_max - translated_min);
                     float pos = percent * 2 - 1;
 
                     if (scaled_value < translated_min - eps || scaled_value > translated_max + eps)
-                        break;
+                        continue;
 
                     new_geometry.Add(Renderer.OpenSans.labelFactory.GenerateStaticLabelVBO(new float[] { -1, pos }, new float[] { (sbh + 17) * (12f / Renderer.BaseLegendFontSize), 0 }, label.Value, Renderer.BaseLegendFontSize, LabelAnchorPoint.MiddleLeft));
 
