@@ -800,6 +800,7 @@ namespace GURU2.Rendering
                 }
                 // This runs whether or not disposing is true.
                 VertexBuffer.Dispose();
+                if (IndexBuffer != null) IndexBuffer.Dispose();
                 disposed = true;
             }
         }
