@@ -220,7 +220,7 @@ namespace GURU2.Rendering
                     Renderer.DAT_F.Set((float)lcp.F);
 
                     //
-                    if(vp.pCache.CacheTrig)
+                    if(vp.pCache != null && vp.pCache.CacheTrig)
                     {
                         Renderer.DAT_TrigCached.Set(1);
                         Renderer.DAT_CacheBound.Set(vp.pCache.LonBound);
@@ -635,6 +635,7 @@ namespace GURU2.Rendering
             Renderer.device.ImmediateContext.InputAssembler.InputLayout = Renderer.SHP_InputLayout;
             Renderer.device.ImmediateContext.InputAssembler.PrimitiveTopology = SlimDX.Direct3D11.PrimitiveTopology.LineList;
             Renderer.device.ImmediateContext.InputAssembler.SetVertexBuffers(0, new VertexBufferBinding(geometry.VertexBuffer, geometry.VertexSize, 0));
+            Renderer.device.ImmediateContext.InputAssembler.SetIndexBuffer(geometry.IndexBuffer, geometry.IndexBufferFormat, 0);
 
             // PrimitiveCount times 2 is the index count for a line list, at two indices per
             // segment.
