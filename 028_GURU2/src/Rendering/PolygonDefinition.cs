@@ -69,9 +69,13 @@ namespace GURU2.Rendering
                     return GenerateHexagon(Latitude, Longitude, Width, Color, UnixTime, Duration);
                 case ALPACASShapeType.Star:
                     return GenerateStar(Latitude, Longitude, Width, Color, UnixTime, Duration);
+                case ALPACASShapeType.Square:
+                    return GenerateSquare(Latitude, Longitude, Width, Height, Color, UnixTime, Duration);
+                case ALPACASShapeType.Ellipse:
+                    return GenerateEllipse(Latitude, Longitude, Width, Height, Color, UnixTime, Duration);
             }
 
-            // Any type not matched above, including Square and Ellipse, falls back to a magenta
+            // Any type not matched above falls back to a magenta
             // triangle turned by PI, so it starts at 270°. The caller's Color is ignored in that
             // case.
             return GenerateTriangle(Latitude, Longitude, Width, Color.FromArgb(255, 255, 0, 255), UnixTime, Duration, Math.PI);
@@ -98,9 +102,8 @@ namespace GURU2.Rendering
 
         public static PolygonDefinition GenerateRhombus(double Latitude, double Longitude, double Width, double Height, Color Color, uint UnixTime = 0, uint Duration = 0, double RotateRadians = 0)
         {
-            // RotateRadians is added to the step, not to the start angle. With PI/2 the step
-            // becomes 180°, so four steps cover 720°.
-            return new PolygonDefinition(Latitude, Longitude, Width, Height, 0, (90) * Math.PI / 180 + RotateRadians, 4, 0.8, 1.2, Color, UnixTime, Duration);
+            // RotateRadians is added to the start angle, and 4 × 90° closes the shape.
+            return new PolygonDefinition(Latitude, Longitude, Width, Height, RotateRadians, (90) * Math.PI / 180, 4, 0.8, 1.2, Color, UnixTime, Duration);
         }
 
         public static PolygonDefinition GenerateSquare(double Latitude, double Longitude, double Width, double Height, Color Color, uint UnixTime = 0, uint Duration = 0)
