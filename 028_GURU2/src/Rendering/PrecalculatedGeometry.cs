@@ -42,6 +42,7 @@ namespace GURU2.Rendering
 
         private bool Cached = false;
         private int LastTick = Environment.TickCount;
+        private readonly object bufferLock = new object();
 
         public PrecalculatedGeometry(VBOType _type)
         {
@@ -78,7 +79,6 @@ namespace GURU2.Rendering
                 VertexSize
             );
             BoundVertexBuffer = new VertexBufferBinding(VertexBuffer, VertexSize, 0);
-            VertexDatastream.Dispose();
 
             NewGeometries.Enqueue(this);
             Cached = true;
@@ -86,7 +86,7 @@ namespace GURU2.Rendering
 
         private void FreeVertexBuffer()
         {
-            lock (VertexBuffer)
+            lock (bufferLock)
             {
                 Cached = false;
                 VertexBuffer.Dispose();
@@ -113,9 +113,12 @@ namespace GURU2.Rendering
         {
             // A freed buffer is rebuilt on demand. LastTick is stamped after the rebuild, so the
             // monitor does not free it on its next pass.
-            if (!Cached) AllocateVertexBuffer();
-            LastTick = Environment.TickCount;
-            return BoundVertexBuffer;
+            lock (bufferLock)
+            {
+                if (!Cached) AllocateVertexBuffer();
+                LastTick = Environment.TickCount;
+                return BoundVertexBuffer;
+            }
         }
 
         protected virtual void Dispose(bool disposing)
@@ -128,6 +131,7 @@ namespace GURU2.Rendering
             }
             
             VertexBuffer.Dispose();
+            VertexDatastream.Dispose();
             disposed = true;
         }
 
@@ -156,9 +160,12 @@ namespace GURU2.Rendering
                     // elapsed milliseconds across the wrap. For example, LastTick 1000 and now
                     // 6500 gives 5500, so the buffer is freed. Only cached buffers are checked, so
                     // a freed buffer is not disposed again.
-                    if (RegisteredGeometries[i].Cached && Environment.TickCount - RegisteredGeometries[i].LastTick > 5000)
+                    lock (RegisteredGeometries[i].bufferLock)
                     {
-                        RegisteredGeometries[i].FreeVertexBuffer();
+                        if (RegisteredGeometries[i].Cached && Environment.TickCount - RegisteredGeometries[i].LastTick > 5000)
+                        {
+                            RegisteredGeometries[i].FreeVertexBuffer();
+                        }
                     }
                     ++i;
                 }
