@@ -261,6 +261,8 @@ namespace GURU2.Rendering
             int CharCount = LabelTexts.Select(x => x.ToArray().Where(y => CharacterHeights[y] > 0).Count()).Sum();
             int ByteStride = 32;
 
+            if (CharCount == 0) return null;
+
             DataStream stream = new DataStream(CharCount * ByteStride, true, true);
             BufferDescription vbufDesc = new BufferDescription
             {
@@ -314,6 +316,8 @@ namespace GURU2.Rendering
         {
             int CharCount = LabelTexts.Select(x => x.ToArray().Where(y => CharacterHeights[y] > 0).Count()).Sum();
             int ByteStride = 32;
+
+            if (CharCount == 0) return null;
 
             DataStream stream = new DataStream(CharCount * ByteStride, true, true);
             BufferDescription vbufDesc = new BufferDescription
@@ -616,10 +620,11 @@ namespace GURU2.Rendering
         public StaticLabelGeometry GenerateStaticLabelVBO(float[] Origin, float[] Offset, string Text, float Size, LabelAnchorPoint Anchor)
         {
             float width = GetStringWidth(Text); // Full StringWidth
-            // A text with no visible characters gives CharCount 0 and a zero-sized buffer
-            // description.
+            // A text with no visible characters gives CharCount 0, and null is returned.
             int CharCount = Text.ToCharArray().Where(y => CharacterHeights[y] > 0).Count();
             int ByteStride = 32;
+
+            if (CharCount == 0) return null;
 
             DataStream stream = new DataStream(CharCount * ByteStride, true, true);
             BufferDescription vbufDesc = new BufferDescription
