@@ -123,7 +123,7 @@ namespace GURU2.Rendering.Viewports
                     Origin.Y - FirstLocation.Y);
 
                 // In sets built by ViewportSet, GeoPPI and GeoGrid are both the GeoVP instance, so
-                // this step and the GeoGrid step both land on the same object.
+                // the GeoGrid step is skipped when it is the same object as GeoPPI.
                 Parent.Viewports[Data.DatasetLayerType.GeoPPI].Origin += new Vector(
                     (Current.X - Parent.GeoVP.ClientToSpatial(ClientSize, Current)[0]) -
                     (Last.X - Parent.GeoVP.ClientToSpatial(ClientSize, Last)[0]),
@@ -134,7 +134,8 @@ namespace GURU2.Rendering.Viewports
                     Origin.X - FirstLocation.X,
                     Origin.Y - FirstLocation.Y);
 
-                Parent.Viewports[Data.DatasetLayerType.GeoGrid].Origin += new Vector(
+                if (!ReferenceEquals(Parent.Viewports[Data.DatasetLayerType.GeoGrid], Parent.Viewports[Data.DatasetLayerType.GeoPPI]))
+                    Parent.Viewports[Data.DatasetLayerType.GeoGrid].Origin += new Vector(
                     (Current.X - Parent.GeoVP.ClientToSpatial(ClientSize, Current)[0]) -
                     (Last.X - Parent.GeoVP.ClientToSpatial(ClientSize, Last)[0]),
                     (Current.Y - Parent.GeoVP.ClientToSpatial(ClientSize, Current)[1]) -
@@ -191,15 +192,15 @@ namespace GURU2.Rendering.Viewports
                 Origin -= new Vector(DistanceX, -DistanceY);
 
                 // Zoom in/out associated geographic viewport
+                double GeoPreZoom = Parent.GeoVP.MetersPerPixel;
                 Parent.GeoVP.MetersPerPixel -= ZoomAmount * Math.Pow(Parent.GeoVP.MetersPerPixel, 0.8);
                 
-                // The anchor for GeoVP uses this viewport's new scale and PreZoom, not GeoVP's
-                // own.
-                DistanceX = Parent.GeoVP.Origin.X - Parent.GeoVP.ClientToSpatial(ClientSize, Coordinates)[0] * MetersPerPixel;
-                DistanceY = Parent.GeoVP.Origin.Y + Parent.GeoVP.ClientToSpatial(ClientSize, Coordinates)[1] * MetersPerPixel;
+                // The anchor for GeoVP uses GeoVP's own previous and new scale.
+                DistanceX = Parent.GeoVP.Origin.X - Parent.GeoVP.ClientToSpatial(ClientSize, Coordinates)[0] * Parent.GeoVP.MetersPerPixel;
+                DistanceY = Parent.GeoVP.Origin.Y + Parent.GeoVP.ClientToSpatial(ClientSize, Coordinates)[1] * Parent.GeoVP.MetersPerPixel;
 
-                DistanceX *= 1 - (PreZoom / MetersPerPixel);
-                DistanceY *= 1 - (PreZoom / MetersPerPixel);
+                DistanceX *= 1 - (GeoPreZoom / Parent.GeoVP.MetersPerPixel);
+                DistanceY *= 1 - (GeoPreZoom / Parent.GeoVP.MetersPerPixel);
 
                 Parent.GeoVP.Origin -= new Vector(DistanceX, -DistanceY);
             }
