@@ -123,7 +123,7 @@ namespace GURU2.Rendering.Viewports
                     NewOrigin.X - Origin.X,
                     NewOrigin.Y - Origin.Y);
 
-                Parent.Viewports[Data.DatasetLayerType.RHI].Origin -= new Vector(
+                Parent.Viewports[Data.DatasetLayerType.RHI].Origin += new Vector(
                     NewOrigin.X - Origin.X,
                     NewOrigin.Y - Origin.Y);
 
@@ -166,11 +166,12 @@ namespace GURU2.Rendering.Viewports
 
                 Origin = new Point(X, Y);
 
-                // The ratios are taken before the new scale is assigned. PPI and RHI end up equal
-                // to GeoVP's old scale; for example, GeoVP at 1000 and PPI at 25 gives scaleX 40,
-                // so PPI becomes 1000. Grid and GeoRHI are scaled by the same ratios.
-                double scaleX = this.MetersPerPixel / Parent.Viewports[Data.DatasetLayerType.PPI].MetersPerPixel;
-                double scaleY = this.MetersPerPixel / Parent.Viewports[Data.DatasetLayerType.RHI].MetersPerPixel;
+                // The ratios are taken before the new scale is assigned. Each linked viewport is
+                // rescaled by the new scale over GeoVP's old scale; for example, GeoVP going from
+                // 1000 to 500 gives scaleX 0.5, so PPI at 25 becomes 12.5. Grid and GeoRHI are
+                // scaled by the same ratios.
+                double scaleX = MetersPerPixel / this.MetersPerPixel;
+                double scaleY = MetersPerPixel / this.MetersPerPixel;
 
                 Parent.Viewports[Data.DatasetLayerType.PPI].MetersPerPixel *= scaleX;
                 Parent.Viewports[Data.DatasetLayerType.RHI].MetersPerPixel *= scaleY;
