@@ -213,21 +213,34 @@ namespace GURU2.Rendering.Viewports
 
 		/// <summary>
 		/// Scale is constrained before the caches are rebuilt, because the cache extent depends on
-		/// MetersPerPixel. Features are then recomputed on the calling thread.
+		/// MetersPerPixel. Features are then recomputed on the calling thread, or by the running
+		/// worker if one is active.
 		/// </summary>
 		public override void Refresh(Size ClientSize)
 		{
 			ConstrainByArc(ClientSize);
 			UpdateCaches();
-			FeaturesInvalid = true;
-			UpdateVisibleFeatures();
+			RefreshVisibleFeatures();
 		}
 
 		public void Refresh()
 		{
 			ConstrainByArc(Parent.GetMaxRenderSurfaceSize());
 			UpdateCaches();
-			FeaturesInvalid = true;
+			RefreshVisibleFeatures();
+		}
+
+		private void RefreshVisibleFeatures()
+		{
+			lock (this)
+			{
+				FeaturesInvalid = true;
+				if (ThreadActive)
+				{
+					return;
+				}
+				ThreadActive = true;
+			}
 			UpdateVisibleFeatures();
 		}
 
@@ -255,6 +268,7 @@ namespace GURU2.Rendering.Viewports
 			// surface to get a latitude/longitude box around the view.
 			while (FeaturesInvalid)
 			{
+				FeaturesInvalid = false;
 				Size MaxRenderSurfaceSize = Parent.GetMaxRenderSurfaceSize();
 				MaxRenderSurfaceSize = new Size(MaxRenderSurfaceSize.Width, MaxRenderSurfaceSize.Height);
 				double[] array = ClientToSpatial(MaxRenderSurfaceSize, new Point(0.0, MaxRenderSurfaceSize.Height));
@@ -398,12 +412,15 @@ namespace GURU2.Rendering.Viewports
 						item2.Dispose();
 					}
 				}
-				FeaturesInvalid = false;
 				Thread.Sleep(10);
 			}
 			lock (this)
 			{
 				ThreadActive = false;
+				if (FeaturesInvalid)
+				{
+					UpdateVisibleFeaturesAsync();
+				}
 			}
 		}
 
