@@ -309,7 +309,7 @@ namespace GURU2
                 // Keeps the files whose name up to the last dot equals the shapefile name. For
                 // example, roads.shp, roads.dbf and roads.shx are kept, but roads.shp.xml is not,
                 // because its stem is "roads.shp". The comparison is case-sensitive.
-                string[] ShapefileFamily = FullFilespec.Where(x => (x.Substring(x.LastIndexOf('\\') + 1, x.LastIndexOf('.') - x.LastIndexOf('\\') - 1) == ShapefileName)).ToArray();
+                string[] ShapefileFamily = FullFilespec.Where(x => x.LastIndexOf('.') > x.LastIndexOf('\\') && (x.Substring(x.LastIndexOf('\\') + 1, x.LastIndexOf('.') - x.LastIndexOf('\\') - 1) == ShapefileName)).ToArray();
 
                 this.Dispatcher.Invoke(new VoidDelegate(ResetProgressBar));
                 this.Dispatcher.Invoke(new IntArgDelegate(SetProgressBarCapacity), ShapefileFamily.Length);
@@ -1424,7 +1424,11 @@ namespace GURU2
         /// </summary>
         void DoPreviewValues()
         {
-            if (SelectedField == -1) return;
+            if (SelectedField == -1)
+            {
+                this.Dispatcher.Invoke(new VoidDelegate(UnlockInterface));
+                return;
+            }
 
             CacheDBF();
 
@@ -1775,6 +1779,7 @@ namespace GURU2
         private void txtExtractedLayerName_TextChanged(object sender, TextChangedEventArgs e)
         {
             this.txtNewLayerName = this.txtExtractedLayerName.Text.Replace("\"", "");
+            if (SelectedShapefilePK < 0 || SelectedShapefilePK >= Geographer.ShapefilePackages.Count) return;
 
             if (Geographer.ShapefilePackages[SelectedShapefilePK].FeatureLayers.Select(x => x.Name).Contains(this.txtNewLayerName))
             {
@@ -2676,13 +2681,13 @@ namespace GURU2
                     TreeViewItem SHP = new TreeViewItem();
                     ListViewItem ChildSHP = new ListViewItem();
 
-                    SHP.Header = ChildSHP; SHP.Tag = SHP_Package; SHP.IsExpanded = SHP_Package.TVIExpanded;
+                    SHP.Header = ChildSHP; SHP.Tag = SHP_Package; SHP.IsExpanded = SHP_Package != null && SHP_Package.TVIExpanded;
                     SHP.Expanded += new RoutedEventHandler(TVI_Expanded);
                     SHP.Collapsed += new RoutedEventHandler(TVI_Expanded);
 
-                    if (SHP_Package.TVISelected) NewSelection = SHP;
+                    if (SHP_Package != null && SHP_Package.TVISelected) NewSelection = SHP;
 
-                    ChildSHP.Content = SHP_Package.Name;
+                    ChildSHP.Content = SHP_Package != null ? SHP_Package.Name : glm.SHPNames[a];
                     ChildSHP.MinWidth = 100;
                     ChildSHP.Tag = SHP;
 
