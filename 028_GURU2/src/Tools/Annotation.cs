@@ -108,25 +108,27 @@ namespace GURU2.Tools {
                 case AnnotationCreationType.Scribble:
                 case AnnotationCreationType.Polygon:
                 case AnnotationCreationType.Polyline:
+                    lock (GeometryLock) {
                     if (final_pts.Count > 0) {
                         int main_idx = final_pts.Count - 1;
 
-                        // Take the geometry reference first so it can be disposed after every
-                        // parallel list has dropped index main_idx.
-                        var old = FinalGeometry[main_idx];
+                        // Take the geometry reference first, if it has been built yet, so it can be
+                        // disposed after every parallel list has dropped index main_idx.
+                        var old = main_idx < FinalGeometry.Count ? FinalGeometry[main_idx] : null;
 
                         final_pts.RemoveAt(main_idx);
                         FinalGeometryTypes.RemoveAt(main_idx);
                         FinalGeometryFGColors.RemoveAt(main_idx);
                         FinalGeometryBGColors.RemoveAt(main_idx);
                         FinalGeometryThicknesses.RemoveAt(main_idx);
-                        FinalGeometry.RemoveAt(main_idx);
+                        if (main_idx < FinalGeometry.Count) FinalGeometry.RemoveAt(main_idx);
 
                         if (old != null) old.Dispose();
 
                         // A rebuild is started so the working geometry and the render reflect the
                         // shorter lists.
                         BeginGeometryUpdate();
+                    }
                     }
                     break;
                 case AnnotationCreationType.Alert:
@@ -186,19 +188,21 @@ namespace GURU2.Tools {
                 case AnnotationCreationType.Scribble:
                 case AnnotationCreationType.Polygon:
                 case AnnotationCreationType.Polyline:
+                    lock (GeometryLock) {
                     if (final_pts.Count > 0) {
                         int main_idx = final_pts.Count - 1;
 
-                        var old = FinalGeometry[main_idx];
+                        var old = main_idx < FinalGeometry.Count ? FinalGeometry[main_idx] : null;
 
                         final_pts.RemoveAt(main_idx);
                         FinalGeometryTypes.RemoveAt(main_idx);
                         FinalGeometryFGColors.RemoveAt(main_idx);
                         FinalGeometryBGColors.RemoveAt(main_idx);
                         FinalGeometryThicknesses.RemoveAt(main_idx);
-                        FinalGeometry.RemoveAt(main_idx);
+                        if (main_idx < FinalGeometry.Count) FinalGeometry.RemoveAt(main_idx);
 
                         if (old != null) old.Dispose();
+                    }
                     }
                     break;
                 case AnnotationCreationType.Alert:
@@ -355,7 +359,8 @@ namespace GURU2.Tools {
                 Renderer.ExecuteTechnique(Renderer.TXT_RenderGeographicalText, CurrentLabel.VertexCount);
             }
 
-            if (AlertGeometry != null) {
+            var CurrentAlert = AlertGeometry;
+            if (CurrentAlert != null) {
                 Vector4 BorderColor = new Vector4(1.0f, 1.0f, 1.0f, 1.0f);
                 Vector4 FillColor = new Vector4(0.0f, 0.0f, 0.0f, 1.0f);
                 Vector4 BackgroundFillColor = new Vector4(1.0f, 0.0f, 0.0f, 1.0f);
@@ -364,8 +369,8 @@ namespace GURU2.Tools {
                 Renderer.TXT_BorderColor.Set(BorderColor);
                 Renderer.device.ImmediateContext.InputAssembler.PrimitiveTopology = PrimitiveTopology.PointList;
                 Renderer.device.ImmediateContext.InputAssembler.InputLayout = Rendering.Renderer.TXT_StaticInputLayout;
-                Renderer.device.ImmediateContext.InputAssembler.SetVertexBuffers(0, new VertexBufferBinding(AlertGeometry.VertexBuffer, AlertGeometry.VertexSize, 0));
-                Renderer.ExecuteTechnique(Renderer.TXT_RenderStaticText, AlertGeometry.VertexCount);
+                Renderer.device.ImmediateContext.InputAssembler.SetVertexBuffers(0, new VertexBufferBinding(CurrentAlert.VertexBuffer, CurrentAlert.VertexSize, 0));
+                Renderer.ExecuteTechnique(Renderer.TXT_RenderStaticText, CurrentAlert.VertexCount);
                 // Afterwards the text colours are set back to white fill and black border, the
                 // values the label pass uses.
                 Renderer.TXT_FillColor.Set(BorderColor);
@@ -468,8 +473,7 @@ namespace GURU2.Tools {
                         LabelColors.Add(new float[] { 1.0f, 1.0f, 1.0f, 1.0f });
                         LabelSizes.Add(14.0f);
 
-                        // One queue entry per list entry, matching the two entries just added.
-                        undo_queue.Add(AnnotationCreationType.Icon);
+                        // One queue entry for the pair, since Undo removes both entries together.
                         undo_queue.Add(AnnotationCreationType.Icon);
                     }
 
@@ -537,7 +541,6 @@ namespace GURU2.Tools {
                         LabelSizes.Add(Convert.ToSingle(win.ReturnValues["fontsize"], System.Globalization.CultureInfo.InvariantCulture));
 
                         undo_queue.Add(AnnotationCreationType.Label);
-                        undo_queue.Add(AnnotationCreationType.Label);
 
                         // Leaves label mode only when accepted. A cancelled dialog keeps label
                         // mode active for another click.
@@ -575,7 +578,7 @@ namespace GURU2.Tools {
 
                 BeginGeometryUpdate();
             }
-            else if ((CurrentCreation == AnnotationCreationType.None || CurrentCreation == AnnotationCreationType.Mesonet || CurrentCreation == AnnotationCreationType.Nonmesonet || CurrentCreation == AnnotationCreationType.Pod) && PressedButton == MouseButton.Left) {
+            else if ((CurrentCreation == AnnotationCreationType.Mesonet || CurrentCreation == AnnotationCreationType.Nonmesonet || CurrentCreation == AnnotationCreationType.Pod) && PressedButton == MouseButton.Left) {
                 inputs = new List<PromptWindowInput>();
                 inputs.Add(new PromptWindowInput("name", "Asset Name", PromptWindowInputType.Text, null));
 
@@ -639,11 +642,13 @@ namespace GURU2.Tools {
                 // moved into working_pts become part of it. Points still queued are discarded.
                 FinalizeUserGeometry();
 
-                while (pt_queue.Count > 0) {
-                    int[] junk;
-                    pt_queue.TryDequeue(out junk);
+                lock (GeometryLock) {
+                    while (pt_queue.Count > 0) {
+                        int[] junk;
+                        pt_queue.TryDequeue(out junk);
+                    }
+                    working_pts.Clear();
                 }
-                working_pts.Clear();
                 Renderer.RerenderAll();
 
                 LastMouseLonLat = null;
@@ -932,9 +937,9 @@ namespace GURU2.Tools {
         }
 
         private GISGeometry MakePolylineGeometry(List<int[]> in_pts) {
-            // Fewer than three points returns null. DrawOverlay skips null entries, so a two-point
-            // polyline is kept in the lists but not drawn.
-            if (in_pts.Count() > 2) {
+            // Fewer than two points returns null. DrawOverlay skips null entries, so such a shape
+            // is kept in the lists but not drawn.
+            if (in_pts.Count() >= 2) {
                 int[] indices = new int[(in_pts.Count() - 1) * 2];
 
                 for (int n = 0; n < in_pts.Count() - 1; n++) {
@@ -1000,6 +1005,8 @@ namespace GURU2.Tools {
 
             AlertText = "";
             AlertGeometry = null;
+
+            undo_queue.Clear();
         }
 
         public override bool MouseWheel() {
