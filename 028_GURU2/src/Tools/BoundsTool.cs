@@ -205,12 +205,11 @@ namespace GURU2.Tools
                     BoundingBox bb = BoundingBoxes[SelectedBoundingBox];
 
                     txtBoundingBoxName.Text = bb.Name;
-                    // The invariant culture is used only when parsing; this formatting uses the
-                    // current culture.
-                    txtBoundingBoxLatitudeOrigin.Text = bb.LLY.ToString("0.00000");
-                    txtBoundingBoxLongitudeOrigin.Text = bb.LLX.ToString("0.00000");
-                    txtBoundingBoxWidth.Text = bb.Width.ToString("0.00000");
-                    txtBoundingBoxHeight.Text = bb.Height.ToString("0.00000");
+                    // The invariant culture is used both when parsing and for this formatting.
+                    txtBoundingBoxLatitudeOrigin.Text = bb.LLY.ToString("0.00000", CultureInfo.InvariantCulture);
+                    txtBoundingBoxLongitudeOrigin.Text = bb.LLX.ToString("0.00000", CultureInfo.InvariantCulture);
+                    txtBoundingBoxWidth.Text = bb.Width.ToString("0.00000", CultureInfo.InvariantCulture);
+                    txtBoundingBoxHeight.Text = bb.Height.ToString("0.00000", CultureInfo.InvariantCulture);
                 }
                 else
                 {
