@@ -98,7 +98,8 @@ namespace GURU2.Tools
 		{
 			GriddingTool tool = GriddingTool.Get() as GriddingTool;
 			if(PrimaryDatasets != null && SecondaryDatasets != null && 
-				tool.SelectedBoundingBox != null && PrimaryDatasets.Count > 0 && SecondaryDatasets.Count > 0)
+				tool.SelectedBoundingBox != null && PrimaryDatasets.Count > 0 && SecondaryDatasets.Count > 0 &&
+				PrimaryDB != null && SecondaryDB != null)
 			{
 				// In IgnoreZ mode only a single layer, a single volume per radar and a single cut
 				// per volume are accepted; any other combination returns without queueing
