@@ -122,7 +122,7 @@ namespace GURU2.Tools
 				BarnesTask.Passes = Passes;
 				BarnesTask.CutoffRadius = CutoffRadius;
 				BarnesTask.LowestLayer = LowestLayer;
-				BarnesTask.MotionCorrect = true;
+				BarnesTask.MotionCorrect = MotionCorrect;
 				BarnesTask.MotionU = MotionU;
 				BarnesTask.MotionV = MotionV;
 				BarnesTask.IgnoreZ = IgnoreZ;
