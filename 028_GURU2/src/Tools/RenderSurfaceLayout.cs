@@ -98,7 +98,7 @@ namespace GURU2.Tools
     {
         public static Grid LayoutGrid;
         private static Rectangle ActiveRect;
-        private static Tuple<int, int> InitialCell;
+        private static Tuple<int, int> InitialCell = new Tuple<int, int>(-1, -1);
         private static Tuple<int, int> MousedCell;
         /// <summary>
         /// Holds 0 for a free cell, or the 1-based index of the pane that covers it. It is sized 12
