@@ -255,7 +255,7 @@ namespace GURU2.Tools
 
                             if (State == SolarToolStatus.AWAITING__HIGH & passesThreshold)
                             {
-                                if (DetectionObs.Count > 0) DetectionObs.ForEach(x => SolarRecycle.Add(x));
+                                if (DetectionObs.Count > 0) DetectionObs.Where(x => !LastObservations[x.Frequency].Contains(x)).ToList().ForEach(x => SolarRecycle.Add(x));
                                 DetectionObs.Clear();
                                 State = SolarToolStatus.DETECTION;
                             }
@@ -313,15 +313,18 @@ namespace GURU2.Tools
                                                 int detCursor = risingEdge + (fallingEdge - risingEdge) / 2;
                                                 double az = AngleMath.BoundAngle(DetectionObs[detCursor].Azimuth);
                                                 DateTime dt = DetectionObs[detCursor].Time;
-                                                double[] sunLoc = GURU.Core.GIS.SunPosition.CalculateSunPosition(dt, this.Latitude, this.Longitude);
                                                 this.DetectionAzimuth = az;
                                                 this.DetectionTime = dt;
-                                                this.ExpectedAzimuth = sunLoc[0];
-                                                // Heading is the sun's computed azimuth minus the
-                                                // scan azimuth at the peak, brought into range by
-                                                // BoundAngle.
-                                                this.AzimuthOffset = this.ExpectedAzimuth - this.DetectionAzimuth;
-                                                this.PlatformHeading = AngleMath.BoundAngle(360 + this.AzimuthOffset);
+                                                if (!Double.IsNegativeInfinity(this.Latitude) && !Double.IsNegativeInfinity(this.Longitude))
+                                                {
+                                                    double[] sunLoc = GURU.Core.GIS.SunPosition.CalculateSunPosition(dt, this.Latitude, this.Longitude);
+                                                    this.ExpectedAzimuth = sunLoc[0];
+                                                    // Heading is the sun's computed azimuth minus the
+                                                    // scan azimuth at the peak, brought into range by
+                                                    // BoundAngle.
+                                                    this.AzimuthOffset = this.ExpectedAzimuth - this.DetectionAzimuth;
+                                                    this.PlatformHeading = AngleMath.BoundAngle(360 + this.AzimuthOffset);
+                                                }
                                             }
 
                                         }
@@ -344,7 +347,8 @@ namespace GURU2.Tools
                             CurrentScanStreams[observation.Frequency].Write((float)observation.Azimuth);
                             CurrentScanStreams[observation.Frequency].Write((float)observation.Power);
 
-                            CurrentScanVertexCounts[observation.Frequency] += 2;
+                            CurrentScanVertexCounts[observation.Frequency] = (int)Math.Min(CurrentScanVertexCounts[observation.Frequency] + 2,
+                                CurrentScanStreams[observation.Frequency].Length / (sizeof(int) + sizeof(int) + sizeof(float) + sizeof(float)));
 
                             // Signed change accumulates; once the total exceeds 360 the channel is
                             // reset on the next sample.
