@@ -159,7 +159,7 @@ namespace GURU2.Utilities
                 else if (idx > (sortedList.Count() - 1))
                     ret = sortedList[sortedList.Count() - 1];
                 else
-                    ret = (sortedList[(int)(Math.Floor(idx))] + sortedList[(int)(Math.Ceiling(idx))]) / 2;
+                    ret = sortedList[(int)(Math.Floor(idx))] + (float)(idx - Math.Floor(idx)) * (sortedList[(int)(Math.Ceiling(idx))] - sortedList[(int)(Math.Floor(idx))]);
 
                 return ret;
             }
@@ -187,7 +187,7 @@ namespace GURU2.Utilities
                 else if (idx > (sortedList.Count() - 1))
                     ret = sortedList[sortedList.Count() - 1];
                 else
-                    ret = (sortedList[(int)(Math.Floor(idx))] + sortedList[(int)(Math.Ceiling(idx))]) / 2.0;
+                    ret = sortedList[(int)(Math.Floor(idx))] + (idx - Math.Floor(idx)) * (sortedList[(int)(Math.Ceiling(idx))] - sortedList[(int)(Math.Floor(idx))]);
 
                 return ret;
             }
