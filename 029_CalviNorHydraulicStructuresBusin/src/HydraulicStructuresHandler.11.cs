@@ -91,6 +91,7 @@ namespace CalviNor.HydraulicStructures.Business
                             // server scenario's GUID, and the sync stops there.
                             var simulationScenario = serverScenarios.Single(x => x.GUID == serverWaterNeeds.SimulationScenario.GUID);
                             var clientCurrentWaterNeeds = new WaterNeeds(clientCurrentGroup, simulationScenario);
+                            clientCurrentWaterNeeds.CopyMappedObjectProperties<WaterNeeds, WaterNeeds>(serverWaterNeeds);
                             var timeSeries = new TimeSeries();
                             monitoringStation.AddTimeSeries(timeSeries);
                             timeSeries.Parameter = sharedDAL.Parameter.GetByName("Plant Water Needs");
@@ -188,6 +189,7 @@ namespace CalviNor.HydraulicStructures.Business
                 // Re-reading the areas picks up the ones just inserted, which the earlier list did
                 // not hold.
                 clientAreas = clientHydraulicDAL.CultivatedArea.GetAll();
+                clientIrriagtionMethods = clientHydraulicDAL.IrrigationMethod.GetAll();
 
                 logger.Info("Synchronizing Areas (Client Areas)");
                 foreach (var clientArea in clientAreas)
@@ -219,6 +221,8 @@ namespace CalviNor.HydraulicStructures.Business
                     clientScope.SaveOrUpdate(clientArea);
                 }
 
+
+                clientScope.CommitWithoutClose();
 
                 // The server session is cleared so its loaded entities are released before the
                 // scopes are disposed.
@@ -258,7 +262,9 @@ namespace CalviNor.HydraulicStructures.Business
                             // A new tariff gets new price objects built from the period type,
                             // schedule type and active power. Server price instances are not
                             // attached to the client.
-                            clientCurrentTariff.AddEnergyTariffPrice(new EnergyTariffPrice(serverprice.DayLightSavingPeriodType, serverprice.EnergyTariffScheduleType,serverprice.ActivePower));
+                            var clientNewPrice = new EnergyTariffPrice(serverprice.DayLightSavingPeriodType, serverprice.EnergyTariffScheduleType,serverprice.ActivePower);
+                            clientNewPrice.CopyMappedObjectProperties<EnergyTariffPrice, EnergyTariffPrice>(serverprice);
+                            clientCurrentTariff.AddEnergyTariffPrice(clientNewPrice);
                         }
 
                         clientScope.SaveOrUpdate(clientCurrentTariff);
@@ -310,7 +316,7 @@ namespace CalviNor.HydraulicStructures.Business
 
             clientChannelReach.CrossSection = crossSection;
             clientChannelReach.Length = serverChannelReach.Length;
-            clientChannelReach.MaximumVolume = serverChannelReach.MaximumFlow;
+            clientChannelReach.MaximumFlow = serverChannelReach.MaximumFlow;
         }
 
         static void copyChannelProperties(Channel serverChannel, Channel clientChannel)
