@@ -44,7 +44,7 @@ namespace CalviNor.HydraulicStructures.Business
 
         public static List<IrrigationUnitDistribution> GetBlockDistributions(List<CultivatedArea> CultivatedAreaList, DateTime dateTime)
         {
-            IList<CalviNor.HydraulicStructures.Domain.CultivatedArea> permanentCultivatedAreas = CultivatedAreaList.Where(x => x.PlantationYear == dateTime.Year && x.Permanent).ToList();
+            IList<CalviNor.HydraulicStructures.Domain.CultivatedArea> permanentCultivatedAreas = CultivatedAreaList.Where(x => x.PlantationYear <= dateTime.Year && x.Permanent).ToList();
 
             IList<CalviNor.HydraulicStructures.Domain.CultivatedArea> temporaryCultivatedAreas = CultivatedAreaList.Where(iu => !iu.Permanent && iu.PlantationYear == dateTime.Year).ToList();
 
@@ -52,7 +52,7 @@ namespace CalviNor.HydraulicStructures.Business
             IList<CalviNor.HydraulicStructures.Domain.IrrigationUnit> withoutInscription = permanentCultivatedAreas.Select(x => x.IrrigationUnit).Distinct().ToList();
 
             //irrigationUnit permanentes com plantação no ano de referencia
-            IList<CalviNor.HydraulicStructures.Domain.CultivatedArea> hasAreaForYear = permanentCultivatedAreas.Where(iu => iu.Permanent && iu.PlantationYear < dateTime.Year && withoutInscription.Contains(iu.IrrigationUnit)).ToList();
+            IList<CalviNor.HydraulicStructures.Domain.CultivatedArea> hasAreaForYear = permanentCultivatedAreas.Where(iu => iu.Permanent && iu.PlantationYear == dateTime.Year && withoutInscription.Contains(iu.IrrigationUnit)).ToList();
 
             // This looks back five years before the reference year, for example 2019 down to 2015
             // for 2020.
@@ -79,7 +79,7 @@ namespace CalviNor.HydraulicStructures.Business
             // Units that end up with a retained area are removed, leaving only those without one.
             withoutInscription = withoutInscription.Except(hasAreaForYear.Select(x => x.IrrigationUnit).Distinct()).ToList();
 
-            IList<CultivatedArea> areaForYear = temporaryCultivatedAreas;
+            IList<CultivatedArea> areaForYear = new List<CultivatedArea>();
             areaForYear = areaForYear.Concat(hasAreaForYear).ToList();
             areaForYear = areaForYear.Concat(temporaryCultivatedAreas).ToList();
 
@@ -271,6 +271,8 @@ namespace CalviNor.HydraulicStructures.Business
 
         static void GetValuesRecursive(WaterObject entity, double acc, ICollection<IrrigationUnitDistribution> result, List<IrrigationUnitDistribution> stack, ref ICollection<WaterObject> allWaterObjects)
         {
+            int stackDepth = stack.Count;
+
             if (entity is CalviNor.HydraulicStructures.Domain.IrrigationUnit)
             {
                 var item = (CalviNor.HydraulicStructures.Domain.IrrigationUnit)entity;
@@ -278,7 +280,7 @@ namespace CalviNor.HydraulicStructures.Business
                 IEnumerable<WaterObject> composed = item.BlockComposition.Select(x => x.IrrigationUnitComposed).Concat(item.Portions.Cast<WaterObject>());
 
                 // The count covers both child blocks and portions. A root with neither leaves the
-                // stack empty, and RemoveAt(-1) then throws.
+                // stack empty.
                 double length = composed.Count();
 
                 double cumulative = acc / length;
@@ -369,7 +371,13 @@ namespace CalviNor.HydraulicStructures.Business
                 result.Add(stack.FirstOrDefault());
             }
 
-            stack.RemoveAt(stack.Count - 1);
+            int pushedFrom = Math.Min(stackDepth, stack.Count);
+            stack.RemoveRange(pushedFrom, stack.Count - pushedFrom);
+
+            if (stack.Any())
+            {
+                stack.RemoveAt(stack.Count - 1);
+            }
 
             if (stack.Any())
             {
@@ -487,7 +495,7 @@ namespace CalviNor.HydraulicStructures.Business
 
                     // Get Full Time to complete reservoir reforce
 
-                    Int32 numberOfDaysReserviourReforceProcess = (Int32)(waterConsumer.ReforceVolume / ((wayForReservoirReforcePercent / 100) * reforceVolumeForEachDailyIteration));
+                    Int32 numberOfDaysReserviourReforceProcess = (Int32)(waterConsumer.ReforceVolume / reforceVolumeForEachDailyIteration);
 
                     Int32 reforceDaysPeriod = numberOfDaysReserviourReforceProcess;
 
@@ -521,7 +529,7 @@ namespace CalviNor.HydraulicStructures.Business
 
                         reforceVolumeForEachDailyIteration = Math.Round((wayForReservoirReforcePercent / 100) * waterConsumer.ReforceVolume / respectiveUoW.FirstOrDefault().ReforceSchedule.ReforceTimeInterval, 2);
 
-                        numberOfDaysReserviourReforceProcess = (Int32)(waterConsumer.ReforceVolume / ((wayForReservoirReforcePercent / 100) * reforceVolumeForEachDailyIteration));
+                        numberOfDaysReserviourReforceProcess = (Int32)(waterConsumer.ReforceVolume / reforceVolumeForEachDailyIteration);
 
                         reforceDaysPeriod = numberOfDaysReserviourReforceProcess;
 
@@ -667,10 +675,11 @@ namespace CalviNor.HydraulicStructures.Business
             Boolean monthlyBased = false;
 
             Int32 firstMonth = timeSeriesValues.First().Instant.Month;
+            Int32 firstYear = timeSeriesValues.First().Instant.Year;
 
-            // The first element itself always matches, so any non-empty list returns true. An
+            // The series is monthly when no other value falls in the first value's month. An
             // empty list throws in First.
-            if (timeSeriesValues.LastOrDefault(tsv => tsv.Instant.Month == firstMonth) != null)
+            if (timeSeriesValues.Skip(1).FirstOrDefault(tsv => tsv.Instant.Month == firstMonth && tsv.Instant.Year == firstYear) == null)
             {
                 monthlyBased = true;
             }
@@ -731,7 +740,7 @@ namespace CalviNor.HydraulicStructures.Business
             List<EnergyTariffPrice> currentEnergyTariffPriceListByCicle =
             (from cycle in powerplant.EnergyCycleList
              where cycle.FromDate >= limitYearFirstDay &&
-                   cycle.ToDate >= limitYearLastDay &&
+                   cycle.ToDate < limitYearLastDay &&
                    cycle.DaylightSavingTimePeriod == maxEnergyTariffSchedule.DaylightSavingTimePeriod &&
                    cycle.EnergyTariffScheduleType == maxEnergyTariffSchedule.EnergyTariffScheduleType &&
                    cycle.DayOfWeek == maxEnergyTariffSchedule.DayOfWeek
