@@ -400,9 +400,9 @@ namespace CalviNor.HydraulicStructures.Business
                 var withOutInscription = ius2.Except(ius1).ToList();
 
                 // For each unit, this adds the areas from that unit's latest earlier plantation
-                // year. It is done for every unit, including units already registered this year,
-                // so the withOutInscription list does not limit it.
-                var cultivatedAreasWithNoInscriptionThisYear = allCultivatedAreas.Where(x => dateTime.Year - x.PlantationYear >= 1)
+                // year. It is done only for units in the withOutInscription list, that is, units
+                // with no areas registered this year.
+                var cultivatedAreasWithNoInscriptionThisYear = allCultivatedAreas.Where(x => dateTime.Year - x.PlantationYear >= 1 && withOutInscription.Contains(x.IrrigationUnit))
                                                                                   .OrderBy(iu => iu.PlantationYear)
                                                                                   .GroupBy(iu => iu.IrrigationUnit);
 
