@@ -135,6 +135,7 @@ namespace CalviNor.HydraulicStructures.Business
         /// <param name="cts">Cancellation token, allows operation cancel</param>
         public static void SynchronizeDataBases(bool syncronizeTopology, bool syncronizeIrrigationUnits, bool clearAreas, IProgress<Tuple<int, string>> progress, CancellationToken cts, string namedConnection)
         {
+            cts.ThrowIfCancellationRequested();
             // Clearing runs in its own session scope, which is disposed before any synchronization
             // step begins.
             if (clearAreas)
@@ -213,6 +214,7 @@ namespace CalviNor.HydraulicStructures.Business
             }
 
             // Monitoring stations are synchronized on every run, whatever the flags.
+            cts.ThrowIfCancellationRequested();
             progress.Report(new Tuple<int, string>(10, "Synchronizing Monitoring Stations:"));
             // They go first so that stations exist remotely before the reservoirs and channels
             // that may use them.
@@ -225,14 +227,17 @@ namespace CalviNor.HydraulicStructures.Business
 
                 // Reservoirs, then channels, then flow control structures: containers precede the
                 // waypaths and connectors joining them.
+                cts.ThrowIfCancellationRequested();
                 progress.Report(new Tuple<int, string>(20, "Synchronizing Reservoirs:"));
                 SyncronizeReservoirs(namedConnection);
                 progress.Report(new Tuple<int, string>(21, "\tOK\n"));
 
+                cts.ThrowIfCancellationRequested();
                 progress.Report(new Tuple<int, string>(30, "Synchronizing Channels:"));
                 SyncronizeChannels(namedConnection);
                 progress.Report(new Tuple<int, string>(31, "\tOK\n"));
 
+                cts.ThrowIfCancellationRequested();
                 progress.Report(new Tuple<int, string>(40, "Synchronizing Flow Control Strutures:"));
                 SyncronizeFlowControlStrutures(namedConnection);
                 progress.Report(new Tuple<int, string>(41, "\tOK\n"));
@@ -241,6 +246,7 @@ namespace CalviNor.HydraulicStructures.Business
 
             #region Syncronization of Rate Periods
             // Energy tariffs are synchronized on every run, between topology and irrigation units.
+            cts.ThrowIfCancellationRequested();
             progress.Report(new Tuple<int, string>(50, "Synchronizing Energy Tariffs:"));
             SyncronizeEnergyTariffs(namedConnection);
             progress.Report(new Tuple<int, string>(51, "\tOK\n"));
@@ -250,20 +256,23 @@ namespace CalviNor.HydraulicStructures.Business
             {
                 #region Syncronization of all water consumers
                 // Water consumers go before cultivated areas within this block.
+                cts.ThrowIfCancellationRequested();
                 progress.Report(new Tuple<int, string>(60, "Synchronizing Water Consumers:"));
                 SyncronizeWaterConsumer(namedConnection);
                 progress.Report(new Tuple<int, string>(61, "\tOK\n"));
                 #endregion
 
                 #region Syncronization of all irrigation blocks
+                cts.ThrowIfCancellationRequested();
                 progress.Report(new Tuple<int, string>(70, "Synchronizing Cultivated Areas:"));
                 SyncronizeCultivatedArea(namedConnection);
                 progress.Report(new Tuple<int, string>(71, "\tOK\n"));
                 #endregion
             }
 
-            // The cancellation token is not consulted anywhere in this method, so each started
+            // The cancellation token is checked between stages, so each started
             // stage runs to completion.
+            cts.ThrowIfCancellationRequested();
             progress.Report(new Tuple<int, string>(99, "\tOK\n"));
             progress.Report(new Tuple<int, string>(100, "\n--- SYNCHRONIZATION COMPLETE ---"));
         }

@@ -137,7 +137,9 @@ namespace CalviNor.HydraulicStructures.UI
             }
             catch (Exception)
             {
-                MessageBox.Show("Errors occured during the syncronization!\nPlease check the log file for more information!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                // A sync cancelled from Cancel stops with OperationCanceledException: no error to show.
+                if (!cts.IsCancellationRequested)
+                    MessageBox.Show("Errors occured during the syncronization!\nPlease check the log file for more information!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             
 
