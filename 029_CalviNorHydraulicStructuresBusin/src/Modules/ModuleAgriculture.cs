@@ -39,7 +39,7 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                 Environment.Exit(0);
 
             // A ModelException waits for Enter and then ends the process; any other exception is
-            // only printed, and construction returns with whatever was added so far.
+            // printed and then rethrown to the caller.
             try
             {
                 ReadAgricultureDataFile(subSystem, agricultureFile);
@@ -53,6 +53,7 @@ namespace CalviNor.HydraulicStructures.Business.Modules
             catch (Exception)
             {
                 Console.WriteLine("Unhandled Exception");
+                throw;
             }
         }
 
@@ -103,30 +104,32 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                     file.WriteLine("CULTURE_GROUP", cropGroup.CultureGroup);
                     file.WriteLine("REPRESENTATIVE_CROP", cropGroup.RepresentativeCulture);
 
-                    // Single throws unless exactly one entry is named "Theoric"; a group read from
-                    // a file without MONTHLY_VALUES_T has none, so writing it back throws here.
-                    var theoricWaterNeeds = cropGroup.WaterNeeds.Single(wn => wn.SimulationScenario.Name == "Theoric");
+                    // A group read from a file without MONTHLY_VALUES_T has no entry named
+                    // "Theoric"; the MONTHLY_VALUES_T line is then left out.
+                    var theoricWaterNeeds = cropGroup.WaterNeeds.SingleOrDefault(wn => wn.SimulationScenario.Name == "Theoric");
                     string theoricValues = "";
 
                     // Values 0 to 11 go out space-separated with a trailing space, e.g. "10 12.5 8
                     // ... 9 ".
-                    for (int i = 0; i <= 11; i++)
+                    for (int i = 0; theoricWaterNeeds != null && i <= 11; i++)
                     {
                         theoricValues += theoricWaterNeeds.WaterNeedsValues.Values[i].Value + " ";
                     }
 
-                    file.WriteLine("MONTHLY_VALUES_T", theoricValues);
+                    if (theoricWaterNeeds != null)
+                        file.WriteLine("MONTHLY_VALUES_T", theoricValues);
 
                     // Same rule as the theoric lookup, for the scenario named "Real".
-                    var realWaterNeeds = cropGroup.WaterNeeds.Single(wn => wn.SimulationScenario.Name == "Real");
+                    var realWaterNeeds = cropGroup.WaterNeeds.SingleOrDefault(wn => wn.SimulationScenario.Name == "Real");
                     string realValues = "";
 
-                    for (int i = 0; i <= 11; i++)
+                    for (int i = 0; realWaterNeeds != null && i <= 11; i++)
                     {
                         realValues += realWaterNeeds.WaterNeedsValues.Values[i].Value + " ";
                     }
 
-                    file.WriteLine("MONTHLY_VALUES_R", realValues);
+                    if (realWaterNeeds != null)
+                        file.WriteLine("MONTHLY_VALUES_R", realValues);
 
                     file.WriteLine("<<BeginCrops>>");
 
