@@ -633,7 +633,7 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                     //set channel geometry to join all the reaches
                     if (channel.Reaches[0].Geometry != null)
                     {
-                        channel.Geometry = GeometryFactory.Default.BuildGeometry(channel.Reaches.Select(r => r.Geometry).ToList());
+                        channel.Geometry = GeometryFactory.Default.BuildGeometry(channel.Reaches.Where(r => r.Geometry != null).Select(r => r.Geometry).ToList());
                     }
                     else
                     {
@@ -677,10 +677,14 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                     switch (reach.CrossSection.CrossSectionType)
                     {
                         case CrossSection.CrossSectionTypes.Rectangular:
+                            if (reach.CrossSection.Geometry1 > 100)
+                                reach.InitialWaterDepth = reach.InitialWaterDepth / 1000;
                             reach.CrossSection.Geometry1 = normalizeCrossSectionValueToMeters(reach, reach.CrossSection.Geometry1, 1);
                             reach.CrossSection.Geometry2 = normalizeCrossSectionValueToMeters(reach, reach.CrossSection.Geometry2, 2);
                             break;
                         case CrossSection.CrossSectionTypes.Trapezoidal:
+                            if (reach.CrossSection.Geometry1 > 100)
+                                reach.InitialWaterDepth = reach.InitialWaterDepth / 1000;
                             reach.CrossSection.Geometry1 = normalizeCrossSectionValueToMeters(reach, reach.CrossSection.Geometry1, 1);
                             reach.CrossSection.Geometry2 = normalizeCrossSectionValueToMeters(reach, reach.CrossSection.Geometry2, 2);
                             reach.CrossSection.Geometry3 = normalizeCrossSectionValueToMeters(reach, reach.CrossSection.Geometry3, 3);
@@ -775,6 +779,9 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                             result = nextReach.CrossSection.Geometry2;
                         else
                             result = nextReach.CrossSection.Geometry3;
+
+                        if (result > 100 && reach.CrossSection.CrossSectionType != CrossSection.CrossSectionTypes.Circular)
+                            result = result / 1000;
 
                     }
 
