@@ -96,9 +96,10 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                 Console.ReadLine();
                 Environment.Exit(0);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                Console.WriteLine("Unhandled Exception");
+                Console.WriteLine("Unhandled Exception: " + ex);
+                throw;
             }
         }
 
