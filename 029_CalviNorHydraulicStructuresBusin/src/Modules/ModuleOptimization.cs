@@ -197,11 +197,13 @@ namespace CalviNor.HydraulicStructures.Business.Modules
 
 
                         // optimizedChannelEntryFlow for a downstream channel is filled only after
-                        // its outlet reservoir has been optimized. If that has not happened yet,
-                        // this index throws KeyNotFoundException.
+                        // its outlet reservoir has been optimized. If that has not happened, for
+                        // example for an imposed-level outlet, the channel adds no outflow.
                         foreach (var channelDown in channelDownstream)
                         {
-                            totalOutflow += optimizedChannelEntryFlow[channelDown][model.CurrentTime];
+                            double channelDownFlow;
+                            if (optimizedChannelEntryFlow[channelDown].TryGetValue(model.CurrentTime, out channelDownFlow))
+                                totalOutflow += channelDownFlow;
                         }
 
 
@@ -347,13 +349,13 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                                          ) * model.TimeStep;
 
                         // Inflow from every step is pooled here and paid back in maxInflowRate
-                        // blocks. The test below adds the current step's inflow a second time.
+                        // blocks. The pool already holds the current step's inflow.
                         shiftedInflow += aductionInflows[valleyDamedReservoir][model.CurrentTime];
 
                         // A step gets a full block only when the pool can supply it and one more
                         // block fits below MaximumVolume. Otherwise its inflow stays pooled for an
                         // earlier step, or is zeroed in the else branch.
-                        if (shiftedInflow + aductionInflows[valleyDamedReservoir][model.CurrentTime] >= maxInflowRate)
+                        if (shiftedInflow >= maxInflowRate)
                         {
                             if (volumeBalance + maxInflowRate * model.TimeStep <
                                 valleyDamedReservoir.MaximumVolume)
@@ -579,8 +581,9 @@ namespace CalviNor.HydraulicStructures.Business.Modules
 
                             // This is the same block regrouping as for computed reservoirs,
                             // without the volume limit, because a reforce has no balance to check.
-                            // Volume left in the pool at StartInstant is not placed anywhere.
-                            if (shiftedInflow + reforcesDictionaries[reforce][model.CurrentTime] >= maxInflowRate)
+                            // Volume left in the pool at StartInstant is placed at free steps of
+                            // the reforce window.
+                            if (shiftedInflow >= maxInflowRate)
                             {
                                 shiftedInflow -= maxInflowRate;
                                 reforcesDictionaries[reforce][model.CurrentTime] = maxInflowRate;
@@ -588,6 +591,18 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                             else
                             {
                                 reforcesDictionaries[reforce][model.CurrentTime] = 0;
+                            }
+                        }
+                        if (shiftedInflow > littleFlow)
+                        {
+                            var freeSteps = reforcesDictionaries[reforce].Where(f => f.Value == 0.0 &&
+                                f.Key >= reforce.StartDate && f.Key < reforce.EndDate).ToList();
+                            foreach (var pp in freeSteps)
+                            {
+                                var inflow = Math.Min(maxInflowRate, shiftedInflow);
+                                reforcesDictionaries[reforce][pp.Key] = inflow;
+                                shiftedInflow -= inflow;
+                                if (shiftedInflow <= littleFlow) break;
                             }
                         }
 
@@ -650,11 +665,10 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                     {
                         foreach (var reforce in reforces)
                         {
-                            // The flow series gets the merged inflow of all reforces inside each
-                            // reforce's own window and zero outside it. When windows overlap, each
-                            // reforce carries the combined flow.
+                            // The flow series gets each reforce's own inflow inside its window and
+                            // zero outside it.
                             if (model.CurrentTime >= reforce.StartDate && model.CurrentTime < reforce.EndDate)
-                                reforce.FlowTimeSeries.AddSeriesValue(new TimeSeriesValue(model.CurrentTime, aductionInflows[valleyDamedReservoir][model.CurrentTime]));
+                                reforce.FlowTimeSeries.AddSeriesValue(new TimeSeriesValue(model.CurrentTime, reforcesDictionaries[reforce][model.CurrentTime]));
                             else
                                 reforce.FlowTimeSeries.AddSeriesValue(new TimeSeriesValue(model.CurrentTime, 0));
                         }
@@ -702,7 +716,8 @@ namespace CalviNor.HydraulicStructures.Business.Modules
 
             // The inflow plus the consumption of the first channel is added to every channel up to
             // the source reservoir. Consumption on the upper channels is always taken from
-            // upstreamChannel, not from upChannel.
+            // upstreamChannel, not from upChannel: an upper channel's own consumption is added when
+            // the reservoir it feeds is optimized.
             while (upChannel != null)
             {
                 model.CurrentTime = model.StartInstant;
@@ -908,10 +923,9 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                 // StartInstant, which is never a target.
                 for (var time = shiftableFlow.Key.AddSeconds(-1 * model.TimeStep); time > model.StartInstant; time = time.AddSeconds(-1 * model.TimeStep))
                 {
-                    // The target is compared with the block value, not with zero, so a step that
-                    // already has some smaller inflow can be chosen. Its inflow is then
-                    // overwritten, not added to.
-                    if (aductionInflows[valleyDamedReservoir][time] < shiftableFlow.Value)
+                    // A step that already has some inflow can be chosen while the block still
+                    // fits below maxInflowRate. The block is then added to its inflow.
+                    if (aductionInflows[valleyDamedReservoir][time] + shiftableFlow.Value <= maxInflowRate + littleFlow)
                     {
                         if (towardsVazio && schedules[time].EnergyTariffScheduleType < scheduleTypeToEliminate)
                         {
@@ -940,10 +954,10 @@ namespace CalviNor.HydraulicStructures.Business.Modules
 
                         if (maxVolumeInPeriod + volumeShifted < valleyDamedReservoir.MaximumVolume)
                         {
-                            // The value at start is replaced and the value at end cleared, so the
+                            // The block is added at start and the value at end cleared, so the
                             // total moved is one block. Stored volumes are updated here directly
                             // and recomputed by the caller afterwards.
-                            aductionInflows[valleyDamedReservoir][start] = shiftableFlow.Value;
+                            aductionInflows[valleyDamedReservoir][start] += shiftableFlow.Value;
                             aductionInflows[valleyDamedReservoir][end] = 0;
 
                             for (var time = start; time <= end; time = time.AddSeconds(model.TimeStep))
@@ -1026,9 +1040,9 @@ namespace CalviNor.HydraulicStructures.Business.Modules
             foreach (var shiftableFlow in shiftableFlows)
             {
                 DateTime? freeTime = null;
-                // The search is bounded by the reforce StartDate rather than the model start, so
+                // The search is bounded by the reforce StartDate and by the model start, so
                 // flow is not moved before the reforce begins. It never checks EndDate.
-                for (var time = shiftableFlow.Key.AddSeconds(-1 * model.TimeStep); time > startDate; time = time.AddSeconds(-1 * model.TimeStep))
+                for (var time = shiftableFlow.Key.AddSeconds(-1 * model.TimeStep); time > startDate && time >= model.StartInstant; time = time.AddSeconds(-1 * model.TimeStep))
                 {
                     // Only steps with no inflow can take a block, so blocks never stack.
                     if (aductionInflow[time] < littleFlow)
@@ -1317,11 +1331,10 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                     writer.WriteLine("<BeginReservoir>");
                     writer.WriteLine("NAME", roc.Reservoir.Name);
 
-                    if (roc.MinimumLevelSeriesInfo != null)
+                    if (roc.MinimumLevelSeriesInfo != null && roc.MinimumLevelSeries != null)
                     {
-                        // This reads MinimumLevelSeries whenever the info object exists. The
-                        // constructor always creates the info, so a condition without a series
-                        // reaches a null series here.
+                        // The constructor always creates the info, so only a condition that has
+                        // a series writes minimum levels.
                         if (roc.MinimumLevelSeries.IsCyclic)
                         {
                             string minimumLevelsString = "";
