@@ -65,9 +65,13 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                 Console.ReadLine();
                 Environment.Exit(0);
             }
-            catch (Exception)
+            catch (Exception e)
             {
                 Console.WriteLine("Unhandled Exception");
+                Console.WriteLine(e);
+                Console.WriteLine("Press enter to exit");
+                Console.ReadLine();
+                Environment.Exit(0);
             }
         }
 
@@ -80,7 +84,8 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                 {
                     reservoirDataFile.WriteLine("<BeginReservoir>");
                     reservoirDataFile.WriteLine("NAME", reservoir.Name);
-                    reservoirDataFile.WriteLine("WKT_GEOMETRY", reservoir.Geometry.AsText());
+                    if (reservoir.Geometry != null)
+                        reservoirDataFile.WriteLine("WKT_GEOMETRY", reservoir.Geometry.AsText());
                     reservoirDataFile.WriteLine("MINIMUM_LEVEL", reservoir.MinimumExplorationLevel);
                     reservoirDataFile.WriteLine("MAXIMUM_FLOOD_LEVEL", reservoir.MaximumFloodLevel);
                     reservoirDataFile.WriteLine("FULL_STORAGE_LEVEL", reservoir.FullStorgeLevel);
@@ -258,10 +263,9 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                         // table, so this read must come after the geometry block is parsed; with
                         // no table rows Last() throws.
                         double waterLevel = valleyDamedReservoir.LevelVolumeRelations.Last().WaterLevel;
-                        if (reservoirDataFile.GetData("INITIAL_WATER_LEVEL", ref waterLevel))
-                            valleyDamedReservoir.InitialWaterLevel = waterLevel;
-                        else if (callFromModel)
+                        if (!reservoirDataFile.GetData("INITIAL_WATER_LEVEL", ref waterLevel) && callFromModel)
                             ModelUtils.LogMissingKeyword("INITIAL_WATER_LEVEL", dataFile, ModelUtils.ErrorTypes.WARNING);
+                        valleyDamedReservoir.InitialWaterLevel = waterLevel;
 
                         bool naturalInflow = false;
                         // NATURAL_INFLOW, EVAPORATION, PRECIPITATION and ECOLOGICAL_FLOW all
@@ -289,7 +293,7 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                                     using (CalviNor.Shared.Domain.MOHIDTimeSeriesReader r = new CalviNor.Shared.Domain.MOHIDTimeSeriesReader(inflowSeriesFile, FileAccess.Read))
                                     {
                                         IList<CalviNor.Shared.Domain.TimeSeries> series = r.GetTimeSeries();
-                                        if (column - 2 < series.Count || callFromModel)
+                                        if ((column >= 2 && column - 2 < series.Count) || callFromModel)
                                         {
                                             // A column number of N selects series[N - 2], so
                                             // column 2 maps to the first series. When called from
@@ -332,7 +336,7 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                                     using (CalviNor.Shared.Domain.MOHIDTimeSeriesReader r = new CalviNor.Shared.Domain.MOHIDTimeSeriesReader(evaporationSeriesFile, FileAccess.Read))
                                     {
                                         IList<CalviNor.Shared.Domain.TimeSeries> series = r.GetTimeSeries();
-                                        if (column - 2 < series.Count || callFromModel)
+                                        if ((column >= 2 && column - 2 < series.Count) || callFromModel)
                                         {
                                             valleyDamedReservoir.EvaporationSeries = series[column - 2];
                                         }
@@ -374,7 +378,7 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                                     using (CalviNor.Shared.Domain.MOHIDTimeSeriesReader r = new CalviNor.Shared.Domain.MOHIDTimeSeriesReader(precipitationSeriesFile, FileAccess.Read))
                                     {
                                         IList<CalviNor.Shared.Domain.TimeSeries> series = r.GetTimeSeries();
-                                        if (column - 2 < series.Count || callFromModel)
+                                        if ((column >= 2 && column - 2 < series.Count) || callFromModel)
                                         {
                                             valleyDamedReservoir.PrecipitationSeries = series[column - 2];
                                         }
@@ -410,7 +414,7 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                                     using (CalviNor.Shared.Domain.MOHIDTimeSeriesReader r = new CalviNor.Shared.Domain.MOHIDTimeSeriesReader(ecologicalFlowSeriesFile, FileAccess.Read))
                                     {
                                         IList<CalviNor.Shared.Domain.TimeSeries> series = r.GetTimeSeries();
-                                        if (ecologicalFlowSeriesColumn - 2 < series.Count || callFromModel)
+                                        if ((ecologicalFlowSeriesColumn >= 2 && ecologicalFlowSeriesColumn - 2 < series.Count) || callFromModel)
                                         {
                                             valleyDamedReservoir.EcologicalFlowSeries = series[ecologicalFlowSeriesColumn - 2];
                                         }
