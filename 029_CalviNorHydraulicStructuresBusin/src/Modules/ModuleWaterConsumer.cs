@@ -252,8 +252,8 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                     else ModelUtils.LogMissingKeyword("TYPE", dataFile);
 
 
-                    // waterConsumer is still null here when TYPE was missing or unknown outside
-                    // the model, so setting its name would fail.
+                    // A block whose TYPE was missing, or unknown outside the model, is skipped.
+                    if (waterConsumer == null) continue;
                     string Name = "";
 
                     if (reader.GetData("NAME", ref Name))
