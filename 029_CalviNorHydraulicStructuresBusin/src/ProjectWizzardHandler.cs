@@ -108,6 +108,17 @@ namespace CalviNor.HydraulicStructures.Business
 
                 TestCancelationRequest(ct);
 
+                // Work on a copy of the reservoir list that also holds the reservoirs linked by
+                // connectors, so they get the same flag and column setup as the others.
+                reservoirs = new List<ValleyDamedReservoir>(reservoirs);
+                foreach (WaterObjectConnector xconnector in connectors)
+                {
+                    if (xconnector.From is ValleyDamedReservoir && !reservoirs.Contains(xconnector.From))
+                        reservoirs.Add(xconnector.From as ValleyDamedReservoir);
+                    if (xconnector.To is ValleyDamedReservoir && !reservoirs.Contains(xconnector.To))
+                        reservoirs.Add(xconnector.To as ValleyDamedReservoir);
+                }
+
                 // vars for sequential numering of time series columns
                 int currentColReservoirNaturalInflow = 2;
                 int currentColReservoirEvaporation = 2;
@@ -394,9 +405,8 @@ namespace CalviNor.HydraulicStructures.Business
                     if (connector.From is ValleyDamedReservoir && !reservoirs.Contains(connector.From))
                     {
                         scope.Reconnect(connector.From);
-                        // Reservoirs added here skip the flag and column setup done in the
-                        // reservoir loop, and the time-series files have already been written
-                        // without them.
+                        // Reservoirs linked by connectors are already collected before the
+                        // reservoir loop, so they are normally present in the list here.
                         reservoirs.Add(connector.From as ValleyDamedReservoir);
                         HydraulicStructuresHandler.AddWaterStructureToSubSystem(connector.From as ValleyDamedReservoir, subsystem);
                     }
