@@ -691,10 +691,9 @@ namespace CalviNor.HydraulicStructures.Business
                 if (cropGroup == null)
                 {
                     Console.Error.WriteLine("CROP Group Not Found " + ts.ParameterName);
-                    // This is break, not continue. The first series whose crop group is missing
-                    // ends the import of the whole file, so the series after it are not saved
-                    // either.
-                    break;
+                    // A series whose crop group is missing is skipped, and the series after it
+                    // are still imported.
+                    continue;
                 }
 
                 // The list lives only for this call. A crop group repeated within one file reuses
