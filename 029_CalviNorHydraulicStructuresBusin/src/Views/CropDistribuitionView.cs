@@ -39,14 +39,14 @@ namespace CalviNor.HydraulicStructures.Business.Views
         public static void WriteViewToFile(string fileName, IList<CropDistribuitionView> cropDistribuitionViews)
         {
             //Actual Path
-            string actualPath = Path.GetDirectoryName(System.Environment.CommandLine.Replace("\"", ""));
+            string actualPath = Path.GetDirectoryName(System.Environment.GetCommandLineArgs()[0]);
             //Original File
             string sourceFile = Path.Combine(actualPath, "ReportTemplates\\CropDistribution-Template.xlsx");
             //Destination File
             string destinationFile = fileName;
 
-            // The template is found in ReportTemplates under the folder taken from the command
-            // line with quotes removed. An existing output file is replaced.
+            // The template is found in ReportTemplates under the folder of the program path
+            // given on the command line. An existing output file is replaced.
             File.Copy(sourceFile, destinationFile, overwrite: true);
 
             using (DocumentFormat.OpenXml.Packaging.SpreadsheetDocument spreadSheet = DocumentFormat.OpenXml.Packaging.SpreadsheetDocument.Open(destinationFile, true))
