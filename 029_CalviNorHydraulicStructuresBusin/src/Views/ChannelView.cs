@@ -52,9 +52,9 @@ namespace CalviNor.HydraulicStructures.Business.Views
                  });
 
             //Create a copy of the template file and open the copy
-            var dir = System.IO.Path.GetDirectoryName(Environment.CommandLine.Replace("\"",""));
-            // The template is looked up beside the executable path taken from the command line, so
-            // the ReportTemplates folder must ship next to it.
+            var dir = AppDomain.CurrentDomain.BaseDirectory;
+            // The template is looked up in the program's folder, so the ReportTemplates folder
+            // must ship next to it.
             var templatefile = System.IO.Path.Combine(dir, "ReportTemplates\\ChannelView-Template.xlsx");
             // Overwrites any existing file at fileName; the copy is what gets edited, so the
             // template stays intact.

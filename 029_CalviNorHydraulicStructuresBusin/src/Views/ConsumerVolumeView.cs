@@ -56,15 +56,14 @@ namespace CalviNor.HydraulicStructures.Business.Views
                 });
 
             //Actual Path
-            string actualPath = Path.GetDirectoryName(System.Environment.CommandLine.Replace("\"", ""));
+            string actualPath = AppDomain.CurrentDomain.BaseDirectory;
             //Original File
             string sourceFile = Path.Combine(actualPath, "ReportTemplates\\ConsumerView-Template.xlsx");
             //Destination File
             string destinationFile = fileName;
 
-            // The template lies in ReportTemplates under the folder taken from the command line
-            // with quotes removed. Any existing output file is overwritten by a fresh copy before
-            // editing.
+            // The template lies in ReportTemplates under the program's folder. Any existing output
+            // file is overwritten by a fresh copy before editing.
             File.Copy(sourceFile, destinationFile, overwrite: true);
 
             using (DocumentFormat.OpenXml.Packaging.SpreadsheetDocument spreadSheet = DocumentFormat.OpenXml.Packaging.SpreadsheetDocument.Open(destinationFile, true))

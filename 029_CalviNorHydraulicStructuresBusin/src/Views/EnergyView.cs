@@ -79,7 +79,7 @@ namespace CalviNor.HydraulicStructures.Business.Views
 
 
             //EnergyView_Template
-            var curPath = Path.GetDirectoryName(Environment.CommandLine.Replace("\"", ""));
+            var curPath = AppDomain.CurrentDomain.BaseDirectory;
             var originPath = Path.Combine(curPath, @"ReportTemplates\EnergyView-Template.xlsx");
             var destinationPath = fileName;
             // The template is copied over the destination each time, so an existing report file at
