@@ -71,7 +71,7 @@ namespace CalviNor.HydraulicStructures.Business.Views
                                  select new { Day = newGroup.Key, TotalDeliveredVolume = newGroup.Sum(x => x.TotalDeliveredVolume / 1000), TotalPumpVolume = newGroup.Sum(x => x.TotalPumpVolume / 1000), TotalPumpMWH = (newGroup.Sum(x => x.TotalPumpKWH) / 1000), TotalPumpEuros = newGroup.Sum(x => x.TotalPumpEuros), TotalTurbineVolume = newGroup.Sum(x => x.TotalTurbineVolume / 1000), TotalTurbineMWH = (newGroup.Sum(x => x.TotalTurbineKWH) / 1000), TotalTurbineEuros = newGroup.Sum(x => x.TotalTurbineEuros), Month = new DateTime(newGroup.Key.Year, newGroup.Key.Month, 1) };
             // expected columns: Day, TotalDeliveredVolume, TotalPumpVolume, TotalPumpMWH, TotalPumpEuros, TotalTurbineVolume, TotalTurbineMWH, TotalTurbineEuros, Month
 
-            string relativeTemplateXLS = Path.Combine(Path.GetDirectoryName(System.Environment.CommandLine.Replace("\"", "")), "ReportTemplates\\GlobalView-Template.xlsx");
+            string relativeTemplateXLS = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ReportTemplates\\GlobalView-Template.xlsx");
             string documentXLS = fileName;
 
             // The template is copied over any existing file of that name each run, so earlier
