@@ -76,10 +76,9 @@ namespace CalviNor.HydraulicStructures.Business.Views
                                                    Month = new DateTime(newGroup.Key.Instant.Year, newGroup.Key.Instant.Month,1),
                                                };
 
-            // Environment.CommandLine holds the executable path, possibly quoted, followed by any
-            // arguments. Quotes are stripped so GetDirectoryName can parse it; when arguments
-            // follow, the directory is taken from the whole string, not only the executable.
-            string commandLinePath = Path.GetDirectoryName(Environment.CommandLine.Replace("\"", ""));
+            // The first command-line argument holds the executable path, so the directory is
+            // taken from the executable alone and never from any arguments that follow.
+            string commandLinePath = Path.GetDirectoryName(Environment.GetCommandLineArgs()[0]);
 
             string sourceFileName = Path.Combine(commandLinePath, "ReportTemplates\\ReservoirView-Template.xlsx");
             string destinationFileName = fileName;
