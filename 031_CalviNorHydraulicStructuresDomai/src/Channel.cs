@@ -249,7 +249,7 @@ namespace CalviNor.HydraulicStructures.Domain
             {
                 if (Double.IsNaN(length))
                 {
-                 // Summed once and cached in length, so reaches added afterwards are not counted.
+                 // Summed once and cached in length until a reach is added or removed through this class.
                  // With no reaches the result is 0.0 rather than an exception. Reaches of 150 m
                  // and 250 m give 400 m.
                  length = 0.0;
@@ -284,6 +284,7 @@ namespace CalviNor.HydraulicStructures.Domain
         public virtual void AddChannelReach(ChannelReach newReach)
         {
             Reaches.Add(newReach);
+            length = Double.NaN;
             // The collection is mapped with Inverse=true, so NHibernate writes CHANNEL_ID from the
             // reach's Channel reference, not from this list. Without this back-reference the reach
             // would be saved without its channel.
@@ -299,6 +300,7 @@ namespace CalviNor.HydraulicStructures.Domain
             // Under all-delete-orphan cascading, the removed reach is deleted from the database on
             // the next flush. The reach's Channel reference is left as it was.
             Reaches.Remove(newReach);
+            length = Double.NaN;
         }
         
         
