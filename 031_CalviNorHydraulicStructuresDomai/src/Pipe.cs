@@ -105,6 +105,7 @@ namespace CalviNor.HydraulicStructures.Domain
             
             var coordinate0 = new GeoAPI.Geometries.Coordinate(((IPoint)this.StartNode.Geometry).X, ((IPoint)this.StartNode.Geometry).Y);
             var coordinate1 = new GeoAPI.Geometries.Coordinate(((IPoint)this.EndNode.Geometry).X, ((IPoint)this.EndNode.Geometry).Y);
+            Geometry = new NetTopologySuite.Geometries.LineString(new[] { coordinate0, coordinate1 });
         }
 
         #endregion
