@@ -307,7 +307,7 @@ namespace  CalviNor.HydraulicStructures.Domain
             // Reuse the cached segment when the volume lies in (V[lastIdx-1], V[lastIdx]].
             // Otherwise rescan from the start. A volume equal to the first point resets to segment
             // 1 and returns that point's area.
-            if (volume <= LevelVolumeRelations[lastIdx - 1].Volume || volume > LevelVolumeRelations[lastIdx].Volume)
+            if (lastIdx >= LevelVolumeRelations.Count || volume <= LevelVolumeRelations[lastIdx - 1].Volume || volume > LevelVolumeRelations[lastIdx].Volume)
             {
                 lastIdx = 1;
 
@@ -351,7 +351,7 @@ namespace  CalviNor.HydraulicStructures.Domain
 
             // Same cached-segment search as for surface area. For example, points (100 m³, 10 m)
             // and (200 m³, 14 m) with volume 150 give a level of 12 m.
-            if (volume <= LevelVolumeRelations[lastIdx - 1].Volume || volume > LevelVolumeRelations[lastIdx].Volume)
+            if (lastIdx >= LevelVolumeRelations.Count || volume <= LevelVolumeRelations[lastIdx - 1].Volume || volume > LevelVolumeRelations[lastIdx].Volume)
             {
                 lastIdx = 1;
 
@@ -389,7 +389,7 @@ namespace  CalviNor.HydraulicStructures.Domain
 
             // Search on the level axis. It reuses lastIdx only if the level falls inside that
             // segment's level bracket.
-            if (waterLevel <= LevelVolumeRelations[lastIdx - 1].WaterLevel || waterLevel > LevelVolumeRelations[lastIdx].WaterLevel)
+            if (lastIdx >= LevelVolumeRelations.Count || waterLevel <= LevelVolumeRelations[lastIdx - 1].WaterLevel || waterLevel > LevelVolumeRelations[lastIdx].WaterLevel)
             {
                 lastIdx = 1;
 
