@@ -293,9 +293,9 @@ namespace CalviNor.HydraulicStructures.Domain
         {            
             // Inflow connections are inverse-mapped on WATERCONTAINER_TO_ID, so the database link
             // comes from the connector's side of the mapping and not from this list. This method
-            // assigns the connector's From.
+            // assigns the connector's To.
             InflowConnections.Add(inflowConnection);
-            inflowConnection.From = this;
+            inflowConnection.To = this;
         }
 
         /// <summary>
