@@ -287,6 +287,7 @@ namespace CalviNor.HydraulicStructures.UI
             this.kryptonDataGridView2.RowHeadersVisible = false;
             this.kryptonDataGridView2.RowHeadersWidthSizeMode = System.Windows.Forms.DataGridViewRowHeadersWidthSizeMode.DisableResizing;
             this.kryptonDataGridView2.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
+            this.kryptonDataGridView2.CellContentDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.kryptonDataGridView1_CellContentDoubleClick);
             // 
             // nameDataGridViewTextBoxColumn
             // 
