@@ -230,12 +230,12 @@ namespace CalviNor.HydraulicStructures.UI
                 graphControl1.Chart.ChartAreas[0].AxisY.Maximum = 300;
                 graphControl1.Chart.ChartAreas[0].AxisX.LabelStyle.Format = "MMM";
                 graphControl1.Chart.ChartAreas[0].AxisX.IntervalType = System.Windows.Forms.DataVisualization.Charting.DateTimeIntervalType.Months;
-                // The axis spans 1 Jan to 1 Dec 1900 because the default series places its points
+                // The axis spans 1 Jan to 31 Dec 1900 because the default series places its points
                 // on the 15th of each month of 1900.
                 graphControl1.Chart.ChartAreas[0].AxisX.Minimum =
                     Convert.ToSingle(new DateTime(1900, 1, 1).ToOADate());
                 graphControl1.Chart.ChartAreas[0].AxisX.Maximum =
-                    Convert.ToSingle(new DateTime(1900, 12, 1).ToOADate());
+                    Convert.ToSingle(new DateTime(1900, 12, 31).ToOADate());
                 graphControl1.Chart.ChartAreas[0].AxisY.Title = Properties.Resources.DlgCropGroupDetails_subDomainKkryptonDataGridViewWaterNeeds_CellValueChanged_mm_month;
             }
         }
