@@ -78,6 +78,7 @@ namespace CalviNor.HydraulicStructures.UI
             // 
             this.kryptonComboBoxTo.DataBindings.Add(new System.Windows.Forms.Binding("SelectedValue", this.manualGateBindingSource, "To", true));
             this.kryptonComboBoxTo.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.manualGateBindingSource, "To", true));
+            this.kryptonComboBoxTo.DataSource = this.waterContainerBindingSourceTo;
             this.kryptonComboBoxTo.DropDownWidth = 202;
             resources.ApplyResources(this.kryptonComboBoxTo, "kryptonComboBoxTo");
             this.kryptonComboBoxTo.Name = "kryptonComboBoxTo";
@@ -86,6 +87,7 @@ namespace CalviNor.HydraulicStructures.UI
             // 
             this.kryptonComboBoxFrom.DataBindings.Add(new System.Windows.Forms.Binding("SelectedValue", this.manualGateBindingSource, "From", true));
             this.kryptonComboBoxFrom.DataBindings.Add(new System.Windows.Forms.Binding("Text", this.manualGateBindingSource, "From", true));
+            this.kryptonComboBoxFrom.DataSource = this.waterContainerBindingSourceFrom;
             this.kryptonComboBoxFrom.DropDownWidth = 202;
             resources.ApplyResources(this.kryptonComboBoxFrom, "kryptonComboBoxFrom");
             this.kryptonComboBoxFrom.Name = "kryptonComboBoxFrom";
