@@ -117,6 +117,7 @@ namespace CalviNor.HydraulicStructures.UI
             kryptonCheckBoxBaseParameters.Enabled = false;
             kryptonCheckBoxFiles.Enabled = false;
             kryptonRichTextBox1.Text = "";
+            _lastTextPositionStart = 0;
 
             StartProgress(100);
 
