@@ -84,6 +84,12 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
             {
                 components.Dispose();
             }
+            if (disposing && scope != null)
+            {
+                // Closed without a commit, so a cancelled wizard stores none of its edits.
+                scope.CloseSession();
+                scope = null;
+            }
             base.Dispose(disposing);
         }
 
