@@ -302,7 +302,7 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
                         // The other end is found by name: if the inlet is this parent, the outlet
                         // is the other end, and otherwise the inlet is. A missing end gives a null
                         // name and so no match.
-                        var otherTerminalReservoirName = (selectedChannel.InletContainer.Name == e.Node.Parent.Text
+                        var otherTerminalReservoirName = (selectedChannel.InletContainer != null && selectedChannel.InletContainer.Name == e.Node.Parent.Text
                             ? selectedChannel.OutletContainer != null ? selectedChannel.OutletContainer.Name : null
                             : selectedChannel.InletContainer != null ? selectedChannel.InletContainer.Name : null);
 
@@ -327,7 +327,7 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
                 else
                 {
                     #region UnCheck other terminal
-                    var otherTerminalReservoirName = (selectedChannel.InletContainer.Name == e.Node.Parent.Text
+                    var otherTerminalReservoirName = (selectedChannel.InletContainer != null && selectedChannel.InletContainer.Name == e.Node.Parent.Text
                             ? selectedChannel.OutletContainer != null ? selectedChannel.OutletContainer.Name : null
                             : selectedChannel.InletContainer != null ? selectedChannel.InletContainer.Name : null);
 
