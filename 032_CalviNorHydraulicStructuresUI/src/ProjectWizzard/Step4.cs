@@ -100,16 +100,13 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
                     treeNode.Tag = structure;
                     if (structure.SubUnits.Count > 0)
                     {
-                        // The union starts from the first sub-block by name order even when that
-                        // sub-block is not in allBNs, so the first sub-block always counts toward
-                        // the area; with two listed sub-blocks the area is their union plus that
-                        // one.
-                        projectBondaryPolygon = structure.SubUnits[0].Geometry;
+                        // The union covers only the sub-blocks listed in allBNs.
+                        projectBondaryPolygon = null;
                         foreach (IrrigationUnit station in structure.SubUnits.OrderBy(x => x.Name))
                         {
                             if (allBNs.Contains(station))
                             {
-                                projectBondaryPolygon = projectBondaryPolygon.Union(station.Geometry);
+                                projectBondaryPolygon = projectBondaryPolygon == null ? station.Geometry : projectBondaryPolygon.Union(station.Geometry);
                                 treeNode.Nodes.Add(new KryptonTreeNode(station.Name) { Tag = station });
                             }
                         }
