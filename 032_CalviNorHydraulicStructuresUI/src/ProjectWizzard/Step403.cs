@@ -210,7 +210,8 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
                 {
                     // Matches by culture group name and the selected scenario.
                     WaterNeeds waterNeeds = hydraulicStructuresDAL.WaterNeeds.GetAllQueryable().Where(x => x.CropGroup.CultureGroup == aux.Name && x.SimulationScenario == (SimulationScenario)simulationScenarioBindingSource.Current).SingleOrDefault();                    
-                    aux.BaseTimeSeries = waterNeeds.WaterNeedsValues;
+                    if (waterNeeds != null)
+                        aux.BaseTimeSeries = waterNeeds.WaterNeedsValues;
                 }
             }
 
