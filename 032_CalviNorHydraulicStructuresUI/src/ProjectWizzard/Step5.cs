@@ -329,8 +329,10 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
         /// </summary>
         private void kryptonComboBoxWaterSource_SelectionChangeCommitted(object sender, EventArgs e)
         {
-            // Requires a selected node. The combo is only enabled once a node has been selected.
+            // Does nothing when no node is selected.
             TreeNode selectedNode = kryptonTreeView1.SelectedNode;
+            if (selectedNode == null)
+                return;
 
             var waterConsumer = selectedNode.Tag as WaterConsumer;
 
