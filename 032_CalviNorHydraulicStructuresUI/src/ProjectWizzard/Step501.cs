@@ -174,10 +174,11 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
 
         private void kryptonTreeView1_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
         {
-            var node = kryptonTreeView1.SelectedNode;
+            var node = e.Node;
             var rr = node.Tag as ReservoirReforce;
             // A rename typed in the tree is copied back to the reinforcement's Name.
-            rr.Name = node.Text;
+            if (e.Label != null)
+                rr.Name = e.Label;
         }
 
         private void buttonSpecHeaderGroupAdd_Click(object sender, EventArgs e)
@@ -204,11 +205,18 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
             {
 
                 var reservoirreforce = reservoirReforceBindingSource.Current as ReservoirReforce;
-                // Current and the selected tree node refer to the same object because AfterSelect
-                // keeps them in step, so both removals drop the same entry.
+                // The tree node whose Tag is the current object is removed, so both removals drop
+                // the same entry.
                 reservoirReforceBindingSource.RemoveCurrent();
 
-                kryptonTreeView1.Nodes.Remove(kryptonTreeView1.SelectedNode);
+                foreach (TreeNode n in kryptonTreeView1.Nodes)
+                {
+                    if (n.Tag == reservoirreforce)
+                    {
+                        kryptonTreeView1.Nodes.Remove(n);
+                        break;
+                    }
+                }
             }
         }
 
