@@ -154,9 +154,9 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
         protected override void OnShowStep(TSWizards.ShowStepEventArgs e)
         {
             // The tree and the condition lists are rebuilt only when the step is shown with the
-            // Previous direction. Showing it any other way keeps the previous content and the
+            // Next direction. Showing it any other way keeps the previous content and the
             // user's edits on the tree objects.
-            if (e.Direction == TSWizards.BaseWizard.StepDirection.Previous)
+            if (e.Direction == TSWizards.BaseWizard.StepDirection.Next)
             {
                 IList<WaterContainer> sources = _step3.SelectedWaterContainers;
                 IList<String> sourcesNames = sources.Select(x => x.Name).ToList();
@@ -319,8 +319,8 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
                 if (mG != null) external = mG.To as ValleyDamedReservoir;
 
                 // A manual gate that flows into a valley reservoir with external reinforcement and
-                // no calculated level is not edited here. For it the panels keep their previous
-                // state and binding.
+                // no calculated level is not edited here. For it the panels are disabled and
+                // unbound.
                 if (external == null || (external.CalculateLevel || !external.IsExternalReforce))
                 {
                     kryptonHeaderGroup3.Enabled = true;
@@ -355,6 +355,12 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
                     };
                         kryptonComboBoxStatus.SelectedItem = (selectedFlowStructure as Turbine).TurbineStatusType;
                     }
+                }
+                else
+                {
+                    iManageableObjectBindingSource.DataSource = null;
+                    kryptonHeaderGroup3.Enabled = false;
+                    kryptonHeaderGroup4.Enabled = false;
                 }
 
             }
