@@ -76,18 +76,18 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
                 {
                     // This takes the folder suffix from the project's next id minus one. For
                     // example, NextSimID 5 removes the Simulation_4 folders.
-                    int lastSimulationId = Project.NextSimID-1;
+                    int lastSimulationId = Project != null ? Project.NextSimID-1 : 0;
 
                     // The same Simulation_n folder is removed from each of the boundary
                     // conditions, digital terrain and initial conditions directories, if it
                     // exists.
-                    if (Directory.Exists(Path.Combine(Project.BoundaryConditionsConditionsDirectory, String.Format("Simulation_{0}", lastSimulationId.ToString()))))
+                    if (Project != null && Directory.Exists(Path.Combine(Project.BoundaryConditionsConditionsDirectory, String.Format("Simulation_{0}", lastSimulationId.ToString()))))
                         Directory.Delete(Path.Combine(Project.BoundaryConditionsConditionsDirectory, String.Format("Simulation_{0}", lastSimulationId.ToString())), true);
                     
-                    if(Directory.Exists(Path.Combine(Project.DigitalTerrainDirectory, String.Format("Simulation_{0}", lastSimulationId.ToString()))))
+                    if(Project != null && Directory.Exists(Path.Combine(Project.DigitalTerrainDirectory, String.Format("Simulation_{0}", lastSimulationId.ToString()))))
                         Directory.Delete(Path.Combine(Project.DigitalTerrainDirectory, String.Format("Simulation_{0}", lastSimulationId.ToString())),true);
 
-                    if (Directory.Exists(Path.Combine(Project.InitialConditionsDirectory, String.Format("Simulation_{0}", lastSimulationId.ToString()))))
+                    if (Project != null && Directory.Exists(Path.Combine(Project.InitialConditionsDirectory, String.Format("Simulation_{0}", lastSimulationId.ToString()))))
                         Directory.Delete(Path.Combine(Project.InitialConditionsDirectory, String.Format("Simulation_{0}", lastSimulationId.ToString())), true);
 
                     // This clears the result so callers never see a partly built Simulation after
