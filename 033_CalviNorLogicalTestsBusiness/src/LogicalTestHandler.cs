@@ -155,10 +155,11 @@ namespace CalviNor.LogicalTests.Business
                         logicalTest.CurrentResult = LogicalTest.Results.Pass;
                         return;
                     }
-                    // A segment that crosses the threshold ends the continuous run. Its partial
-                    // time counts only toward the check just above, and the next segment starts
-                    // again from zero.
-                    if (interpolate)
+                    // A segment that crosses out of the violating side ends the continuous run. Its
+                    // partial time counts only toward the check just above, and the next segment
+                    // starts again from zero. A segment crossing into the violating side keeps its
+                    // partial time for the run that follows.
+                    if (interpolate && ((tsValues[i].Value > logicalTest.ThresholdValue) != (logicalTest.RelationType == LogicalTimeSeriesTest.RelationTypes.Max)))
                         duration = new TimeSpan(0);
                 }
 
