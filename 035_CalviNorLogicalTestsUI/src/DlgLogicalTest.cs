@@ -285,6 +285,7 @@ namespace CalviNor.LogicalTests.UI
                         // throws, the list is left unchanged and the error message is shown
                         // instead.
                         logicalTest.Remove(logicalTestToDelete);
+                        kryptonTextBox1_TextChanged(sender, EventArgs.Empty);
                     }
                 }
                 catch (Exception)
