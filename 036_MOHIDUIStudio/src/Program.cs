@@ -334,10 +334,15 @@ namespace MOHID.UI.Studio
 
                 var dSecurity = Directory.GetAccessControl(folderPath);
 
-                var users = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
+                var users = new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null);
+
+                var commonAppData = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
+                var rights = folderPath.StartsWith(commonAppData, StringComparison.OrdinalIgnoreCase)
+                    ? FileSystemRights.Modify
+                    : FileSystemRights.ReadAndExecute;
 
                 dSecurity.AddAccessRule(new FileSystemAccessRule(users,
-                    FileSystemRights.FullControl,
+                    rights,
                     InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
                     PropagationFlags.None,
                     AccessControlType.Allow));
