@@ -478,7 +478,7 @@ namespace MOHID.Operational.Business
                             DateTime wind_end = carPeriod.EndInstant.AddDays(1);
 
                             int ocean_year_end;
-                            if (carPeriod.StartInstant.Year == carPeriod.EndInstant.Year)
+                            if (wind_start.Year == wind_end.Year)
                             {
                                 ocean_year_end = hydrostarttimeyear;
                             }
@@ -702,7 +702,7 @@ namespace MOHID.Operational.Business
                                  DateTime wind_end = carPeriod.EndInstant.AddDays(1);
 
                                  int ocean_year_end;
-                                 if (carPeriod.StartInstant.Year == carPeriod.EndInstant.Year)
+                                 if (wind_start.Year == wind_end.Year)
                                  {
                                      ocean_year_end = hydrostarttimeyear;
                                  }
