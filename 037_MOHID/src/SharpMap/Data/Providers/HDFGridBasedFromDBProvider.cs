@@ -232,11 +232,12 @@ namespace SharpMap.Data.Providers {
 		}
 
 		/// <summary>
-		/// Reports the extent of the last loaded grid without refreshing it first, so it is null
-		/// until some other call has loaded data.
+		/// Reports the extent of the loaded grid after refreshing it, so it is null only when no
+		/// data could be loaded.
 		/// </summary>
 		public Envelope GetExtents()
 		{
+			upadateCachedData();
 			if (cachedData != null)
 				return cachedData.Grid.Envelope;
 			else

@@ -312,8 +312,8 @@ namespace SharpMap.Data.Providers
         /// <returns>Extents as a Envelope</returns>
         public GeoAPI.Geometries.Envelope GetExtents()
         {
-            // This does not refresh the cache, so it returns null until a query or VectorField
-            // access has loaded data.
+            // The cache is refreshed first, so this is null only when no data could be loaded.
+            upadateCachedData();
             if (cachedData != null)
                 return cachedData.Grid.Envelope;
             else
