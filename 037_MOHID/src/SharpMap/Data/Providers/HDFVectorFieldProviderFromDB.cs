@@ -283,6 +283,8 @@ namespace SharpMap.Data.Providers
                                 newrow["J"] = j;
                                 newrow["X"] = cachedData.X[i, j];
                                 newrow["Y"] = cachedData.Y[i, j];
+                                newrow["Modulus"] = cachedData.GetModulus(i, j);
+                                newrow["Rotation"] = cachedData.GetRotation(i, j);
                                 if (System.Diagnostics.Debugger.IsAttached) System.Diagnostics.Debugger.Break();
                                 dt.AddRow(newrow);
 
