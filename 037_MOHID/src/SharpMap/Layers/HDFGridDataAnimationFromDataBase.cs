@@ -269,7 +269,7 @@ namespace SharpMap.Layers
 
         ~HDFGridDataAnimationFromDataBase()
         {
-            Dispose();
+            Dispose(false);
         }
 
         #region ILayer Members
