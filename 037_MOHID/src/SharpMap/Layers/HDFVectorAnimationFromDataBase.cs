@@ -318,7 +318,7 @@ namespace SharpMap.Layers
 
         ~HDFVectorAnimationFromDataBase()
         {
-            Dispose();
+            Dispose(false);
         }
 
         #region ILayer Members
