@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using GURU2.GIS.Projections;
+using GURU2.Operations;
 using GURU2.Utilities;
 using Xunit;
 
@@ -33,6 +34,15 @@ namespace GURU2.Tests
             double[] back2 = tm.GetGeographicCoordinates(xy2[0], xy2[1]);
             Assert.Equal(lat, back2[0], 5);
             Assert.Equal(lon, back2[1], 5);
+        }
+
+        [Fact]
+        public void DeployedMesonet_SavedLineReadsBackTransectAndLabelOffset()
+        {
+            var m = new DeployedMesonet { Name = "M1", Latitude = 35.1, Longitude = -97.2, TSBgnLat = 35.0, TSBgnLon = -97.0, TSEndLat = 36.0, TSEndLon = -96.0, LabelOffset = 0.01 };
+            var back = DeployedMesonet.FromString2(m.ToString().Split(','));
+            Assert.Equal(new[] { 35.0, -97.0, 36.0, -96.0, 0.01 }, new[] { back.TSBgnLat, back.TSBgnLon, back.TSEndLat, back.TSEndLon, back.LabelOffset });
+            Assert.Equal(0.02, DeployedMesonet.FromString2("MESONET2,2,M2,35,-97,False,0.02,".Split(',')).LabelOffset);
         }
     }
 }
