@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GURU2.GIS.Projections;
 using GURU2.Operations;
 using GURU2.Utilities;
@@ -43,6 +44,13 @@ namespace GURU2.Tests
             var back = DeployedMesonet.FromString2(m.ToString().Split(','));
             Assert.Equal(new[] { 35.0, -97.0, 36.0, -96.0, 0.01 }, new[] { back.TSBgnLat, back.TSBgnLon, back.TSEndLat, back.TSEndLon, back.LabelOffset });
             Assert.Equal(0.02, DeployedMesonet.FromString2("MESONET2,2,M2,35,-97,False,0.02,".Split(',')).LabelOffset);
+        }
+
+        [Fact]
+        public void DeploymentData_ReadsEveryLineOfACrLfText()
+        {
+            var dd = new DeploymentData("POD2,1,P1,35.1,-97.2,0.01,\r\nPOD2,2,P2,35.2,-97.3,0.02,\r\n");
+            Assert.Equal(new[] { "P1", "P2" }, dd.Pods.Select(p => p.Name));
         }
     }
 }
