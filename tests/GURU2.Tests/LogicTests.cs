@@ -17,6 +17,7 @@ namespace GURU2.Tests
             Assert.Equal(2.5, Statistics.Median(v), 6);
             Assert.Equal(Math.Sqrt(5.0 / 3.0), Statistics.StdDev(v), 6);
             Assert.Equal(double.NegativeInfinity, Statistics.StdDev(new double[0]));
+            Assert.Equal(1.4, Statistics.Percentile(new float[] { 5, 1, 3, 2, 4 }, 10), 5);
             Assert.Equal(2, v.GetClosestIndex(2.9));
             Assert.Equal(1, new[] { new DateTime(2020, 1, 1), new DateTime(2020, 1, 3) }.GetClosestIndex(new DateTime(2020, 1, 2, 13, 0, 0)));
         }
