@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Cudafy;
+using GURU2.CUDA.Tasks;
 using GURU2.GIS.Projections;
 using GURU2.Operations;
 using GURU2.Utilities;
@@ -20,6 +22,20 @@ namespace GURU2.Tests
             Assert.Equal(1.4, Statistics.Percentile(new float[] { 5, 1, 3, 2, 4 }, 10), 5);
             Assert.Equal(2, v.GetClosestIndex(2.9));
             Assert.Equal(1, new[] { new DateTime(2020, 1, 1), new DateTime(2020, 1, 3) }.GetClosestIndex(new DateTime(2020, 1, 2, 13, 0, 0)));
+        }
+
+        [Fact]
+        public void BarnesKernels_SkippedCellGetsNoDataInItsOwnColumns()
+        {
+            // One skipped cell; the group under test fills columns 2 and 3, another group 0 and 1.
+            var thread = new GThread { blockDim = new dim3 { x = 1 }, gridDim = new dim3 { x = 1 } };
+            float[] floats = { 0.3f, 250f, 1.33f, 1000f };
+            int[] ints = { 2, 0, 2, 2, 1, 1, 1 };
+            float[,] first = { { 5f, 6f, 0f, 0f } }, corrected = { { 5f, 6f, 0f, 0f } };
+            Barnes.FirstPassSW(thread, new float[1, 3], first, new float[1, 4], new float[0, 3], new float[0, 2], new int[0], floats, ints, new[] { 1 });
+            Barnes.SuccessiveCorrectionSW(thread, new float[1, 3], new float[1, 4], corrected, new float[1, 4], new float[0, 3], new float[0, 2], new int[0], floats, ints, new[] { 1 });
+            foreach (var g in new[] { first, corrected })
+                Assert.Equal(new[] { 5f, 6f, float.NaN, float.NaN }, new[] { g[0, 0], g[0, 1], g[0, 2], g[0, 3] });
         }
 
         [Fact]
