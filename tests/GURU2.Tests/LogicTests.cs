@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text;
 using Cudafy;
 using GURU2.CUDA.Tasks;
+using GURU2.Data.Datasets;
 using GURU2.GIS.Projections;
 using GURU2.Operations;
 using GURU2.Utilities;
@@ -22,6 +25,21 @@ namespace GURU2.Tests
             Assert.Equal(1.4, Statistics.Percentile(new float[] { 5, 1, 3, 2, 4 }, 10), 5);
             Assert.Equal(2, v.GetClosestIndex(2.9));
             Assert.Equal(1, new[] { new DateTime(2020, 1, 1), new DateTime(2020, 1, 3) }.GetClosestIndex(new DateTime(2020, 1, 2, 13, 0, 0)));
+        }
+
+        [Fact]
+        public void LocationTrack_FoundAtAnyTimeInItsSpan()
+        {
+            // Fixes at 0 s and 180 s: minute 1 holds none, and 180 s ends the third minute.
+            var start = new DateTime(2022, 5, 1, 12, 0, 0);
+            string filler = string.Concat(Enumerable.Repeat("0 ", 20));
+            var track = new BasicLocationSet("t lon lat\n0 " + filler + "-97.5 35.5\n180 " + filler + "-97.4 35.6", start);
+            Assert.Equal(35.5, track.GetLocation(start.AddSeconds(70)).Latitude);
+            Assert.Equal(35.6, track.GetLocation(start.AddSeconds(180)).Latitude);
+            // A track of one fix.
+            string csv = "DOW7_track\n\n\n2022-05-01 12:00:00,0,0,0,0,0,0,0,0,35,30,-97,-30";
+            var one = new BasicLocationSet(new MemoryStream(Encoding.ASCII.GetBytes(csv)));
+            Assert.Equal(-97.5, one.Locations[0].Longitude);
         }
 
         [Fact]
