@@ -34,6 +34,24 @@ namespace GURU2.Tests
         }
 
         [Fact]
+        public void NexradMessage31_WrittenBackAsRead()
+        {
+            var m = new Message31(new BinaryReaderBE(new MemoryStream(TestFiles.Message31())));
+            var ms = new MemoryStream();
+            m.Write(new BinaryWriterBE(ms));
+            // The written message starts with the 12-byte channel header.
+            ms.Position = 12;
+            var again = new Message31(new BinaryReaderBE(ms));
+            foreach (var x in new[] { m, again })
+            {
+                Assert.Equal(35.333f, x.RadarLat);
+                Assert.Equal(20.21f, x.NyquistVelocity);
+                Assert.Equal(new[] { "REF", "VEL", "SW", "ZDR", "PHI", "RHO", "CFP" }, x.Moments.Keys);
+                Assert.Equal((136 + 60.5f) / 300f, x.Moments["RHO"].Data[0]);
+            }
+        }
+
+        [Fact]
         public void HrdGrid_SniffedAndUnpacked()
         {
             var ms = new MemoryStream(TestFiles.HrdGrid());

@@ -137,6 +137,31 @@ namespace GURU2.Tests
         }
 
         /// <summary>
+        /// A NEXRAD digital radar data message (type 31) of KTLX at 35.333 N 97.278 W, Nyquist 20.21 m/s:
+        /// the RVOL, RELV and RRAD blocks and seven one-gate moments (REF, VEL, SW, ZDR, PHI, RHO, CFP),
+        /// each raw 136 with scale 300 and offset -60.5, so ten data block pointers.
+        /// </summary>
+        public static byte[] Message31()
+        {
+            var blocks = new List<byte[]>
+            {
+                Build(w => { w.Write("RVOL".ToCharArray()); w.Write((ushort)44); w.Write((short)512); w.Write(35.333f); w.Write(-97.278f); w.Write((short)370); w.Write((short)20); w.Write(new byte[20]); w.Write((short)212); }, true),
+                Build(w => { w.Write("RELV".ToCharArray()); w.Write((ushort)12); w.Write((short)0); w.Write(0f); }, true),
+                Build(w => { w.Write("RRAD".ToCharArray()); w.Write((ushort)20); w.Write((ushort)4660); w.Write(0f); w.Write(0f); w.Write((ushort)2021); }, true),
+            };
+            foreach (string n in new[] { "DREF", "DVEL", "DSW ", "DZDR", "DPHI", "DRHO", "DCFP" })
+                blocks.Add(Build(w => { w.Write(n.ToCharArray()); w.Write(0); w.Write((ushort)1); w.Write((ushort)2125); w.Write((ushort)250); w.Write((ushort)16); w.Write((short)40); w.Write((byte)0); w.Write((byte)8); w.Write(300f); w.Write(-60.5f); w.Write((byte)136); }, true));
+            return Build(w =>
+            {
+                w.Write((ushort)((16 + 32 + 40 + blocks.Sum(b => b.Length)) / 2)); w.Write((byte)0); w.Write((byte)31); w.Write((ushort)1); w.Write((ushort)19000); w.Write(3600000); w.Write((ushort)1); w.Write((ushort)1);
+                w.Write("KTLX".ToCharArray()); w.Write(3600000); w.Write((ushort)19000); w.Write((ushort)1); w.Write(45f); w.Write((ushort)0); w.Write((ushort)0); w.Write(new byte[] { 2, 3, 1, 1 }); w.Write(0.5f); w.Write((ushort)0); w.Write((ushort)blocks.Count);
+                int offset = 32 + 40;
+                foreach (byte[] b in blocks) { w.Write(offset); offset += b.Length; }
+                foreach (byte[] b in blocks) w.Write(b);
+            }, true);
+        }
+
+        /// <summary>
         /// An HRD (NOAA P-3 lower fuselage) 2 x 2 reflectivity grid of flight 220901I1: codes 84 and
         /// 104 on the first row, 1 (no data) and 74 on the second.
         /// </summary>
