@@ -100,6 +100,7 @@ namespace GURU2.Tests
             {
                 DORADERay ray = Assert.Single(s.PublicRays);
                 Assert.Equal(90f, ray.RYIB.Azimuth);
+                Assert.Equal(90f, s.RotationAngleBlock.Entries[0].RotationAngle);
                 Assert.Equal(new[] { 12.5f, float.NegativeInfinity, -10f }, ray.Products["DBZ"].Data);
             }
             Assert.Equal(35.5, again.RadarInfo.Latitude);
