@@ -117,6 +117,7 @@ namespace GURU2.Tests
             Assert.Equal("DOW7 (X)", df.SensorName);
             var raw = SigmetRAWFile.FromFile(df);
             Assert.Equal(new[] { "VEL", "REF" }, raw.GetProductNames());
+            Assert.Equal(-22.5, raw.ProductHeader.ProductEnd.Latitude);
             SigmetRay vel = raw.SweepData[0][0][0], dbz = raw.SweepData[0][1][0];
             Assert.Equal(90.0, dbz.Azimuth);
             Assert.Equal(new[] { 8f, 0f, float.NegativeInfinity }, vel.Data);
