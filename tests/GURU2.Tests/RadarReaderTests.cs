@@ -125,6 +125,17 @@ namespace GURU2.Tests
         }
 
         [Fact]
+        public void SigmetRaw_ProductWithNoScalingLoadsAsNoData()
+        {
+            string path = TestFiles.Temp("DOW7220501123015.RAW1A2C");
+            File.WriteAllBytes(path, TestFiles.SigmetRaw(20));
+            var raw = SigmetRAWFile.FromFile(new DataFile(path));
+            Assert.Equal(new[] { "VEL", "RHO" }, raw.GetProductNames());
+            Assert.Equal(new[] { 8f, 0f, float.NegativeInfinity }, raw.SweepData[0][0][0].Data);
+            Assert.All(raw.SweepData[0][1][0].Data, x => Assert.Equal(float.NegativeInfinity, x));
+        }
+
+        [Fact]
         public void Mdv_GzippedFileSniffedAndItsLevelInflated()
         {
             string path = TestFiles.Temp("120000.mdv.gz");

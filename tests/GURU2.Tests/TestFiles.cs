@@ -249,9 +249,10 @@ namespace GURU2.Tests
         /// A Sigmet (IRIS) RAW product of site DOW7 (22.5 S; 3.2 cm, PRF 1000 Hz, so Nyquist 8 m/s) in three
         /// 6144-byte records: the product header, the ingest header (PPI task recording DB_VEL and
         /// DB_DBZ2), and one data record of sweep 1 holding one ray at azimuth 90 per product:
-        /// 8-bit VEL codes 255, 128, 0 and 16-bit DBZ2 codes 33768, 0, 32218.
+        /// 8-bit VEL codes 255, 128, 0 and 16-bit DBZ2 codes 33768, 0, 32218. Second names another
+        /// 16-bit data type in place of DBZ2 (9).
         /// </summary>
-        public static byte[] SigmetRaw()
+        public static byte[] SigmetRaw(int second = 9)
         {
             var b = new byte[3 * 6144];
             var w = new BinaryWriter(new MemoryStream(b));
@@ -264,9 +265,9 @@ namespace GURU2.Tests
             foreach (int t in new[] { 32, 44, 56, 364, 6244, 8312, 12312, 12388 }) { Ints(t, 45015); Shorts(t + 4, 0, 2022, 5, 1); }
             Encoding.ASCII.GetBytes("DOW7".PadRight(16)).CopyTo(b, 332);
             Ints(440, unchecked((int)0xF0000000)); Ints(452, 1000); Ints(480, 320); Ints(496, 3);
-            Ints(6772, (1 << 3) | (1 << 9)); Shorts(7568, 1);
+            Ints(6772, (1 << 3) | (1 << second)); Shorts(7568, 1);
             Shorts(12288, 1, 1);
-            Shorts(12324, 1, 0, 0, 1, 1, 0, 8, 3); Shorts(12400, 1, 0, 0, 1, 1, 0, 16, 9);
+            Shorts(12324, 1, 0, 0, 1, 1, 0, 8, 3); Shorts(12400, 1, 0, 0, 1, 1, 0, 16, (short)second);
             // Run-length coded rays: 0x8000 | n literal words, then 1 ends the ray.
             Shorts(12452, short.MinValue + 8, 0x4000, 0, 0x4000, 0, 3, 0, unchecked((short)0x80FF), 0, 1);
             Shorts(12472, short.MinValue + 9, 0x4000, 0, 0x4000, 0, 3, 0, unchecked((short)33768), 0, 32218, 1);
