@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using GURU.Core.IO;
 using GURU2.Data;
 using GURU2.Data.DataSources;
@@ -77,6 +78,18 @@ namespace GURU2.Tests
             Assert.Equal(90.0, ray.MandatoryHeader.Azimuth);
             Assert.Equal(35 + 10 / 60.0, ray.MandatoryHeader.Latitude, 6);
             Assert.Equal(new[] { 12.34f, float.NegativeInfinity, -2.5f }, ray.Data[0]);
+        }
+
+        [Fact]
+        public void UniversalFormat_OptionalHeaderReadInEveryRay()
+        {
+            string path = TestFiles.Temp("dow7-optional.uf");
+            byte[] ray = TestFiles.UniversalFormat(true);
+            File.WriteAllBytes(path, ray.Concat(ray).ToArray());
+            UFVolume vol = UFVolume.FromFile(new DataFile(path));
+            Assert.Equal(2, vol.Rays.Count);
+            Assert.All(vol.Rays, r => Assert.Equal("GURU2   ", r.OptionalHeader.ProjectName));
+            Assert.Equal(new[] { 12.34f, float.NegativeInfinity, -2.5f }, vol.Rays[1].Data[0]);
         }
 
         [Fact]

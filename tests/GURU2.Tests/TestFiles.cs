@@ -182,24 +182,27 @@ namespace GURU2.Tests
 
         /// <summary>
         /// A universal format (UF) file with one ray of radar DOW7 (3.2 cm): a DZ field of three gates
-        /// scaled by 100 (1234, missing, -250).
+        /// scaled by 100 (1234, missing, -250). Optional puts the 14-word optional header (project
+        /// GURU2) after the mandatory header.
         /// </summary>
-        public static byte[] UniversalFormat()
+        public static byte[] UniversalFormat(bool optional = false)
         {
+            short o = (short)(optional ? 14 : 0);
             return Build(w =>
             {
-                w.Write(148);
-                w.Write("UF".ToCharArray()); foreach (short v in new short[] { 74, 0, 0, 47, 1, 1, 1, 1, 2 }) w.Write(v);
+                w.Write(148 + 2 * o);
+                w.Write("UF".ToCharArray()); foreach (short v in new short[] { (short)(74 + o), (short)(optional ? 46 : 0), 0, (short)(47 + o), 1, 1, 1, 1, 2 }) w.Write(v);
                 w.Write("DOW7    KOUN    ".ToCharArray());
                 foreach (short v in new short[] { 35, 10, 0, -97, -30, 0, 380, 2022, 5, 1, 12, 30, 15 }) w.Write(v);
                 w.Write("UT".ToCharArray());
                 foreach (short v in new short[] { 90 * 64, 32, 1, 32, 0, 2022, 5, 1 }) w.Write(v);
                 w.Write("GURU2   ".ToCharArray()); w.Write((short)-32768);
-                w.Write((short)1); w.Write((short)1); w.Write((short)1); w.Write("DZ".ToCharArray()); w.Write((short)51);
-                foreach (short v in new short[] { 70, 100, 0, 0, 150, 3, 150, 64, 64, 0, 1, 205, 64 }) w.Write(v);
+                if (optional) { w.Write("GURU2   ".ToCharArray()); foreach (short v in new short[] { 0, 0, 12, 30, 0 }) w.Write(v); w.Write("TAPE1   ".ToCharArray()); w.Write((short)0); }
+                w.Write((short)1); w.Write((short)1); w.Write((short)1); w.Write("DZ".ToCharArray()); w.Write((short)(51 + o));
+                foreach (short v in new short[] { (short)(70 + o), 100, 0, 0, 150, 3, 150, 64, 64, 0, 1, 205, 64 }) w.Write(v);
                 w.Write("  ".ToCharArray()); w.Write((short)0); w.Write((short)0); w.Write("  ".ToCharArray()); w.Write((short)1000); w.Write((short)16);
                 foreach (short v in new short[] { 1234, -32768, -250 }) w.Write(v);
-                w.Write(148);
+                w.Write(148 + 2 * o);
             }, true);
         }
 
