@@ -60,5 +60,19 @@ namespace GURU2.Tests
             Assert.Equal(0f, sweep.Rays[0].Moments[sweep.GetProductCode("VRADH")][0]);
             Assert.Equal(500.0, sweep.Rays[0].RangeToFirstGate);
         }
+
+        [Fact]
+        public void RadarVolume_StepsUpAndDownAtTheSameTime()
+        {
+            var rv = new RadarVolume();
+            rv.CutsByAngle.Add(new System.Collections.Generic.List<Cut>());
+            rv.CutsByAngle.Add(new System.Collections.Generic.List<Cut>());
+            // Three volumes of two angles; a cut's Index counts all cuts in time order.
+            for (int i = 0; i < 6; i++) rv.CutsByAngle[i % 2].Add(new Cut(new RHI(), i, i % 2) { IndexWithinLayer = i / 2 });
+            Assert.True(rv.HasLayerUp(rv.CutsByAngle[0][1], out DatasetLayerGroup up));
+            Assert.Same(rv.CutsByAngle[1][1], up);
+            Assert.True(rv.HasLayerDown(rv.CutsByAngle[1][0], out DatasetLayerGroup down));
+            Assert.Same(rv.CutsByAngle[0][0], down);
+        }
     }
 }
