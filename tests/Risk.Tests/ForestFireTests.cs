@@ -36,14 +36,16 @@ namespace Risk.Tests
             var header = new DbaseFileHeader();
             header.AddColumn("CODE", 'C', 10, 0);
             for (int i = 1; i <= 13; i++) header.AddColumn("F" + i, 'N', 10, 0);
-            Data.WriteDbf(Path.Combine(served, "rcm_stats24_" + yesterday.ToString("dd-MM-yyyy") + ".dbf"), header, 2,
-                i => new ArrayList(new object[] { i == 0 ? "0801" : "9999" }.Concat(Enumerable.Range(1, 13).Select(c => (object)(double)(c == 13 ? 4 : 0))).ToList()));
+            // 0802's level, 9, is no level of the risk: its row adds no status, and the rows after it still do.
+            Data.WriteDbf(Path.Combine(served, "rcm_stats24_" + yesterday.ToString("dd-MM-yyyy") + ".dbf"), header, 3,
+                i => new ArrayList(new object[] { new[] { "0802", "0801", "9999" }[i] }.Concat(Enumerable.Range(1, 13).Select(c => (object)(double)(c == 13 ? (i == 0 ? 9 : 4) : 0))).ToList()));
             Data.WriteDbf(Path.Combine(served, "rcm_stats24_" + yesterday.AddDays(-5).ToString("dd-MM-yyyy") + ".dbf"), header, 0, null);
-            GeoReferenceBase county;
+            GeoReferenceBase county, unknownLevel;
             Outdoor outdoor;
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
             {
                 RiskManagementTests.ForestFire(scope);
+                unknownLevel = RiskManagementTests.SaveArea(scope, "Lagos", "0802", GeoReferenceBase.GeoReferenceBaseTypes.CountyLimits, 310);
                 county = RiskManagementTests.SaveArea(scope, "Albufeira", "0801", GeoReferenceBase.GeoReferenceBaseTypes.CountyLimits, 300);
                 outdoor = new Outdoor("Albufeira 1", "", county.Geometry.Centroid, "+351933333333", false) { County = county, AutomaticUpdateMode = true };
                 scope.Save(outdoor);
@@ -64,6 +66,7 @@ namespace Risk.Tests
                 AreaAtRisk area = new RiskManagementDAL(scope).AreaAtRisk.GetAreaAtRiskByRiskType(county, RiskType.RiskTypes.ForestFireRisk);
                 RiskStatus status = Assert.Single(area.RiskStatusList);
                 Assert.Equal(new object[] { 4, yesterday.AddDays(1.5) }, new object[] { status.RiskLevel.Level, status.Date });
+                Assert.Empty(new RiskManagementDAL(scope).AreaAtRisk.GetAreaAtRiskByRiskType(unknownLevel, RiskType.RiskTypes.ForestFireRisk).RiskStatusList);
                 SMSMessage sms = Assert.Single(new ComunicationDal(scope).SMSMessage.GetAll(), s => s.PhoneNumber == outdoor.PhoneNumber);
                 Assert.Equal("PNT;2*", sms.Message);
             }
