@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using CalviNor.Plugins.Server.WrfRunner;
 using MOHID.Operational.Business.GFS;
 using MOHID.Operational.DAL;
@@ -52,6 +53,27 @@ namespace Operational.Tests
                 ModelRun run = domain.ModelRuns.Single();
                 Assert.Equal(new[] { cycle, cycle.AddHours(6) }, new[] { run.StartInstant, run.EndInstant });
                 Assert.Equal(3, run.HDFFiles.Single().HDFFile.HDFDataSets.Count);
+            }
+        }
+
+        [Fact]
+        public void AnUnreadableSettingsFileGivesTheDefaultsAndIsKept()
+        {
+            FieldInfo cache = typeof(WrfRunnerConfiguration).GetField("config", BindingFlags.NonPublic | BindingFlags.Static);
+            object current = cache.GetValue(null);
+            string file = WrfRunnerConfiguration.DefaultConfigFile, text = "<WrfRunnerConfiguration><ForecastDays>2</Forecast";
+            string kept = File.Exists(file) ? File.ReadAllText(file) : null;
+            try
+            {
+                cache.SetValue(null, null);
+                File.WriteAllText(file, text);
+                Assert.Equal(7, WrfRunnerConfiguration.CurrentConfiguration.ForecastDays);
+                Assert.Equal(text, File.ReadAllText(file));
+            }
+            finally
+            {
+                cache.SetValue(null, current);
+                if (kept == null) File.Delete(file); else File.WriteAllText(file, kept);
             }
         }
     }
