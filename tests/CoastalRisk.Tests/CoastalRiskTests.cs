@@ -118,6 +118,18 @@ namespace CoastalRisk.Tests
         }
 
         [Fact]
+        public void MapShorelinesOfOneNameAreStoredOnceAndSyncedAgain()
+        {
+            Configuration.CurrentConfiguration.PathToFileKml = CoastalWorld.Kml(Tuple.Create("Twin Shore", "3,5", "4"), Tuple.Create("Twin Shore", "2", "5"));
+
+            GeoLocationHandler.ActivateGeoLocations();
+            GeoLocationHandler.ActivateGeoLocations();
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                Assert.Equal("Twin Shore", new CoastalRiskDAL(scope).GeoLocation.GetAllActiveGeoLocation().Single().Name);
+        }
+
+        [Fact]
         public void DriftModelRunWritesItsInputsRunsTheEngineAndArchivesTheRun()
         {
             var start = new DateTime(2021, 6, 2, 12, 20, 0);
