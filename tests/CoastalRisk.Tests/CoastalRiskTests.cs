@@ -130,6 +130,15 @@ namespace CoastalRisk.Tests
         }
 
         [Fact]
+        public void AnUnreadableMapFileIsPassedToTheCaller()
+        {
+            string kml = Path.Combine(Temp.Folder(), "broken.kml");
+            File.WriteAllText(kml, "<kml><Document>");
+
+            Assert.ThrowsAny<Exception>(() => KMLHandler.ParseKMLfile(kml));
+        }
+
+        [Fact]
         public void DriftModelRunWritesItsInputsRunsTheEngineAndArchivesTheRun()
         {
             var start = new DateTime(2021, 6, 2, 12, 20, 0);
