@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using CalviNor.EnvironmentalMonitoring.Business.Views;
 using CalviNor.EnvironmentalMonitoring.DAL;
 using CalviNor.EnvironmentalMonitoring.Domain;
 using CalviNor.EnvironmentalMonitoring.UI;
@@ -66,6 +67,12 @@ namespace EnvMonitoring.Tests
                     add.PerformClick();
                 }
                 Assert.Equal("08:00", time.Text);
+                // A limit text with the same limit also picked is scaled once.
+                ((ComboBox)dialog.Controls.Find("kryptonComboBoxLimit", true).Single()).SelectedItem = "Quantification";
+                time.Value = DateTime.Today.AddHours(9);
+                add.PerformClick();
+                var grid = (DataGridView)dialog.Controls.Find("timeSeriesKryptonDataGridView", true).Single();
+                Assert.Equal(-5e49, ((TimeSeriesValuesParseFromExcelView)grid.Rows[2].DataBoundItem).Value);
                 ((Button)dialog.Controls.Find("kryptonButtonSave", true).Single()).PerformClick();
                 dialog.Close();
             }
