@@ -131,7 +131,7 @@ namespace Domains2.Tests
                 scope.Save(station);
                 scope.Save(other);
                 scope.Save(campaign);
-                scope.Save(new VisitedPoint(new DateTime(2020, 5, 2), campaign, station));
+                scope.Save(new VisitedPoint(new DateTime(2020, 5, 2), campaign, station) { Notes = new string('n', 4000) });
                 var flow = new InagParameter(4, "Caudal");
                 scope.Save(flow);
                 scope.Save(new InagParameter(1, "Altura"));
@@ -146,6 +146,7 @@ namespace Domains2.Tests
                 Assert.Equal(140, stations[1].Location.Coordinate.Z);
                 var campaign = dal.FieldCampaign.GetSortByName().Single();
                 Assert.Equal(new DateTime(2020, 5, 2), dal.VisitedPoint.GetByFieldCampaignAndMonitoringStation(campaign, stations[1]).DateOfVisit);
+                Assert.Equal(3999, dal.VisitedPoint.GetByFieldCampaignAndMonitoringStation(campaign, stations[1]).Notes.Length);
                 Assert.Null(dal.VisitedPoint.GetByFieldCampaignAndMonitoringStation(campaign, stations[0]));
                 Assert.Equal(new[] { "Altura", "Caudal" }, dal.InagParameter.GetSortByName().Select(p => p.InagName));
                 Assert.Equal(1627580, dal.PeriodicInagDownload.GetActiveDownload().Single().InagMonitoringStation.InagID);
