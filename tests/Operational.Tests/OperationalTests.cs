@@ -116,7 +116,7 @@ namespace Operational.Tests
         }
 
         [Fact]
-        public void ConfigurationIsWrittenWithDefaultsWhenUnreadableAndReadBackAfterSave()
+        public void ConfigurationGivesDefaultsWhenUnreadableKeepsTheFileAndIsReadBackAfterSave()
         {
             FieldInfo cache = typeof(OperationalConfiguration).GetField("config", BindingFlags.NonPublic | BindingFlags.Static);
             object current = cache.GetValue(null);
@@ -126,6 +126,7 @@ namespace Operational.Tests
                 File.WriteAllText(OperationalConfiguration.DefaultConfigFile, "not a configuration");
                 OperationalConfiguration defaults = OperationalConfiguration.CurrentConfiguration;
                 Assert.Equal("0 0 0/6 * * ?", defaults.CheckAndImportFilesCronExpression);
+                Assert.Equal("not a configuration", File.ReadAllText(OperationalConfiguration.DefaultConfigFile));
 
                 defaults.MohidWater = "/opt/mohid/MohidWater.exe";
                 defaults.Save();
