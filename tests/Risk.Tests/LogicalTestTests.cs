@@ -31,9 +31,9 @@ namespace Risk.Tests
         [Fact]
         public void CombinationPerformsItsTimeSeriesTestsCountingTheTimeAboveTheThresholdUpToEachCrossing()
         {
-            // Above 10 from 00:30 (crossing) to 02:30 (crossing): 0.5 + 1 + 0.5 hours, counted across the reset at 00:30.
-            var passes = TimeSeriesTest(false, 10, 1.5, 0, 20, 20, 0);
-            var fails = TimeSeriesTest(false, 10, 1.6, 0, 20, 20, 0);
+            // Above 10 from 00:30 (crossing) to 02:30 (crossing): 0.5 + 1 + 0.5 hours, one continuous run.
+            var passes = TimeSeriesTest(false, 10, 2, 0, 20, 20, 0);
+            var fails = TimeSeriesTest(false, 10, 2.1, 0, 20, 20, 0);
 
             Assert.Equal(LogicalTest.Results.Fail, Perform(new LogicalCombination(LogicalCombination.LogicalOperators.AND, passes, fails), 3));
             Assert.Equal(LogicalTest.Results.Pass, passes.CurrentResult);
