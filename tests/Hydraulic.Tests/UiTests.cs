@@ -697,6 +697,36 @@ namespace Hydraulic.Tests
         }
 
         [Fact]
+        public void AChannelWithNoInletIsTickedUnderTheReservoirItFlowsInto()
+        {
+            var channel = new Channel { Name = "Inletless Canal" };
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var reservoir = ModelTests.Reservoir("Inletless Dam", 0);
+                reservoir.Geometry = new NetTopologySuite.Geometries.Point(-8, 38);
+                scope.Save(reservoir);
+                channel.OutletContainer = reservoir;
+                scope.Save(channel);
+            }
+            using (var wizard = new TestWizard())
+            {
+                wizard.Show();
+                Application.DoEvents();
+                while (!(wizard.Current is Step3))
+                    wizard.Next();
+                var dam = Forms.Descendants(wizard.Current).OfType<TreeView>().First().Nodes.Cast<TreeNode>().Single(n => n.Text == "Inletless Dam");
+                dam.Checked = true;
+                dam.Nodes.Cast<TreeNode>().Single(n => n.Text == "Inletless Canal").Checked = true;
+
+                Assert.Equal("Inletless Canal", ((Step3)wizard.Current).SelectedChannels.Single().Name);
+                wizard.Close();
+            }
+            // A local channel the reference database doesn't hold stops a later synchronisation (first-commit rule).
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                scope.Delete(new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope).Channel.GetByID(channel.ID));
+        }
+
+        [Fact]
         public void AReforceGivenTheSecondSourceReservoirInItsComboIsWrittenWithThatSource()
         {
             string folder = Path.Combine(Path.GetTempPath(), "HydraulicReforce_" + Guid.NewGuid().ToString("N")), directory = Environment.CurrentDirectory;
