@@ -727,6 +727,37 @@ namespace Hydraulic.Tests
         }
 
         [Fact]
+        public void Step4PlacesABlockAtTheCentreOfItsSubBlocksFedByTheChosenReservoirs()
+        {
+            var block = new IrrigationUnit { Name = "Centre Block", IrrigationUnitType = IrrigationUnit.IrrigationUnitTypes.Block };
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var reservoir = ModelTests.Reservoir("Centre Dam", 0);
+                reservoir.Geometry = new NetTopologySuite.Geometries.Point(-8, 38);
+                scope.Save(reservoir);
+                // The first sub-block is fed by no chosen reservoir.
+                block.AddSubUnit(new IrrigationUnit { Name = "Centre Sub-block A", IrrigationUnitType = IrrigationUnit.IrrigationUnitTypes.SubBlock, Geometry = new NetTopologySuite.Geometries.Point(-9, 39).Buffer(0.01) });
+                block.AddSubUnit(new IrrigationUnit { Name = "Centre Sub-block B", IrrigationUnitType = IrrigationUnit.IrrigationUnitTypes.SubBlock, Source = reservoir, Geometry = new NetTopologySuite.Geometries.Point(-8, 38).Buffer(0.01) });
+                scope.Save(block);
+            }
+            using (var wizard = new TestWizard())
+            {
+                wizard.Show();
+                Application.DoEvents();
+                while (!(wizard.Current is Step4))
+                {
+                    if (wizard.Current is Step3)
+                        Forms.Descendants(wizard.Current).OfType<TreeView>().First().Nodes.Cast<TreeNode>().Single(n => n.Text == "Centre Dam").Checked = true;
+                    wizard.Next();
+                }
+                var centre = ((IrrigationUnit)Forms.Descendants(wizard.Current).OfType<TreeView>().First().Nodes.Cast<TreeNode>().Single(n => n.Text == "Centre Block").Tag).Geometry.Coordinate;
+
+                Assert.Equal(new[] { -8.0, 38.0 }, new[] { Math.Round(centre.X, 6), Math.Round(centre.Y, 6) });
+                wizard.Close();
+            }
+        }
+
+        [Fact]
         public void AReforceGivenTheSecondSourceReservoirInItsComboIsWrittenWithThatSource()
         {
             string folder = Path.Combine(Path.GetTempPath(), "HydraulicReforce_" + Guid.NewGuid().ToString("N")), directory = Environment.CurrentDirectory;
