@@ -862,5 +862,37 @@ namespace Hydraulic.Tests
                 wizard.Close();
             }
         }
+
+        [Fact]
+        public void AReforceRenamedInTheTreeTakesTheNewName()
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var reservoir = ModelTests.Reservoir("Renamed Source", 0);
+                reservoir.CalculateLevel = false;
+                reservoir.IsExternalReforce = true;
+                reservoir.Geometry = new NetTopologySuite.Geometries.Point(-8, 38);
+                scope.Save(reservoir);
+            }
+            using (var wizard = new TestWizard())
+            {
+                wizard.Show();
+                Application.DoEvents();
+                while (!(wizard.Current is Step501))
+                {
+                    if (wizard.Current is Step3)
+                        Forms.Descendants(wizard.Current).OfType<TreeView>().First().Nodes.Cast<TreeNode>().Single(n => n.Text == "Renamed Source").Checked = true;
+                    wizard.Next();
+                }
+                var tree = Forms.Descendants(wizard.Current).OfType<TreeView>().Single(t => t.Name == "kryptonTreeView1");
+                tree.Parent.Parent.Controls.OfType<ToolStrip>().SelectMany(h => h.Items.OfType<ToolStripButton>()).Last().PerformClick();
+                tree.SelectedNode = tree.Nodes[0];
+                // What the tree does when a label typed over the node's is accepted.
+                typeof(TreeView).GetMethod("OnAfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { new NodeLabelEditEventArgs(tree.Nodes[0], "Upper Reforce") });
+
+                Assert.Equal("Upper Reforce", ((ReservoirReforce)tree.Nodes[0].Tag).Name);
+                wizard.Close();
+            }
+        }
     }
 }
