@@ -755,6 +755,9 @@ namespace Hydraulic.Tests
                 Assert.Equal(new[] { -8.0, 38.0 }, new[] { Math.Round(centre.X, 6), Math.Round(centre.Y, 6) });
                 wizard.Close();
             }
+            // Closed before its finish, the wizard stores nothing.
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                Assert.Null(new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope).IrrigationUnit.GetByID(block.ID).Geometry);
         }
 
         [Fact]
