@@ -153,7 +153,7 @@ namespace Hydraulic.Tests
         public void GlobalBalanceWorkbookHasOneRowPerDayInThousandsAndMWh()
         {
             // The view fills a copy of the template beside the program.
-            var template = Path.Combine(Path.GetDirectoryName(Environment.CommandLine.Replace("\"", "")), "ReportTemplates\\GlobalView-Template.xlsx");
+            var template = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ReportTemplates\\GlobalView-Template.xlsx");
             Directory.CreateDirectory(Path.GetDirectoryName(template.Replace('\\', '/')));
             using (var document = SpreadsheetDocument.Create(template, SpreadsheetDocumentType.Workbook))
             {
