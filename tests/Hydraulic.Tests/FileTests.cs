@@ -127,9 +127,10 @@ namespace Hydraulic.Tests
             model.ModelEngine.ExecuteEngine(folder, 1);
             Assert.True(model.ModelEngine.ExitStatus == ModelEngineExitStatus.Success, model.ModelEngine.ModelLog);
             Assert.Contains("Optimizing: North", model.ModelEngine.ModelLog);
-            // Two reservoirs of one name: the program stops with an error.
+            // Two reservoirs of one name (the gate and plant files written again with them): the program stops with an error.
             subSystem.ValleyDamedReservoirsInSubSystem.Last().Name = "North";
-            files.Single(f => f.NumericalModule.Name == "Reservoirs").NumericalModule.WriteObjectToFile(subSystem, Path.Combine(folder, "Reservoirs.dat"));
+            foreach (var file in files.Where(f => f.NumericalModule.Name == "Reservoirs" || f.NumericalModule.Name == "Flow Control Structures"))
+                file.NumericalModule.WriteObjectToFile(subSystem, file.DataFileName);
             model.ModelEngine.ExecuteEngine(folder, 1);
             Assert.Equal(ModelEngineExitStatus.ModelError, model.ModelEngine.ExitStatus);
             Assert.Contains("Water Containers with the same name: North", model.ModelEngine.ModelLog);
