@@ -59,5 +59,22 @@ namespace Domains2.Tests
             Assert.Equal(20, reservoir.GetSurfaceAreaFromVolume(300), 6);
             Assert.Throws<System.NotSupportedException>(() => reservoir.GetVolumeFromLevel(121));
         }
+
+        [Theory]
+        [InlineData(0, 5)]
+        [InlineData(1, 95)]
+        [InlineData(2, 50)]
+        public void ReservoirLookupsAfterItsCurveIsCutShortReadTheShorterCurve(int lookup, double expected)
+        {
+            var reservoir = new ValleyDamedReservoir { CalculateLevel = true };
+            foreach (var level in new[] { 90, 100, 120, 130 })
+                reservoir.AddLevelVolumeRelations(new LevelVolumeRelation(level, (level - 90) * 10, level - 90));
+            // A lookup near the top, then the curve cut to its first two points: the next lookup searches the shorter curve.
+            reservoir.GetVolumeFromLevel(125);
+            reservoir.LevelVolumeRelations.RemoveAt(3);
+            reservoir.LevelVolumeRelations.RemoveAt(2);
+            var lookups = new System.Func<double>[] { () => reservoir.GetSurfaceAreaFromVolume(50), () => reservoir.GetLevelFromVolume(50), () => reservoir.GetVolumeFromLevel(95) };
+            Assert.Equal(expected, lookups[lookup](), 6);
+        }
     }
 }
