@@ -157,6 +157,8 @@ namespace Hydraulic.Tests
                 scope.Save(perimeter);
                 foreach (var subBlock in perimeter.SubUnits)
                     scope.Save(new CultivatedArea("I" + subBlock.Name, "I" + subBlock.Name) { Crop = group.Crops.Single(), IrrigationMethod = method, PlantationYear = 2020, Area = 10000, IrrigationUnit = subBlock.SubUnits.Single() });
+                // X's equipped area also holds an inscription of an earlier year, which that of the year replaces.
+                scope.Save(new CultivatedArea("IX2019", "IX2019") { Crop = group.Crops.Single(), IrrigationMethod = method, PlantationYear = 2019, Area = 10000, IrrigationUnit = perimeter.SubUnits[0].SubUnits.Single() });
                 scope.Flush();
 
                 Assert.Equal(new[] { "IX" }, HydraulicStructuresHandler.GetAreasForYearAndIrrigationUnits(scope, 2020, new[] { perimeter.SubUnits[0] }).Select(a => a.Name));
