@@ -45,6 +45,8 @@ namespace Hydraulic.Tests
             reservoir.MinimumExplorationLevel = 10;
             reservoir.MaximumFloodLevel = 100;
             H.AddWaterStructureToSubSystem(reservoir, source);
+            // A crop group without the "Theoric" and "Real" water needs (the database's are named by their scenarios).
+            source.CropGroups.Add(new CropGroup("Cereals", "Maize"));
             source.EnergyTariffSchedules.Add(new EnergyTariffSchedule { EnergyTariffScheduleType = EnergyTariffSchedule.EnergyTariffScheduleTypes.vazio, DayOfWeek = DayOfWeekTypes.Workday, TimeStart = new DateTime(1900, 1, 1), TimeEnd = new DateTime(1900, 1, 1, 23, 59, 59) });
             ModuleModel.WriteModelDataFile(new ModuleModel(false) { ScenarioName = "S", StartInstant = new DateTime(2021, 1, 1), EndInstant = new DateTime(2021, 1, 2) }, "model.dat");
             ModuleReservoir.WriteReservoirDataFile(source, "reservoirs.dat");
@@ -73,6 +75,7 @@ namespace Hydraulic.Tests
             Assert.Equal(1000, read.MaximumVolume, 6);
             Assert.Equal(12, subSystem.LogicalTests.OfType<WaterLevelInWaterContainer>().Count(t => t.WaterContainer == read));
             Assert.Equal(EnergyTariffSchedule.EnergyTariffScheduleTypes.vazio, subSystem.EnergyTariffSchedules.Single().EnergyTariffScheduleType);
+            Assert.Equal("Maize", subSystem.CropGroups.Single().RepresentativeCulture);
         }
 
         [Fact]
