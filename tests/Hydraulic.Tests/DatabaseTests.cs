@@ -120,6 +120,8 @@ namespace Hydraulic.Tests
                     Assert.Equal(2, canal.Reaches.Single().CrossSection.Geometry1);
                 }
             }
+            // A run that keeps the areas finds the crop group and the water needs it copied before.
+            HydraulicStructuresHandler.SynchronizeDataBases(true, true, false, new Progress<Tuple<int, string>>(), CancellationToken.None, DatabaseFixture.Reference);
 
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
             {
