@@ -1141,16 +1141,10 @@ namespace GURU2.Data
             if (disposing)
             {
                 handle.Dispose();
-                foreach (TextureObject2D t in TextureData)
-                {
-                    if (t.TextureSRV != null) t.TextureSRV.Dispose();
-                    if (t.Texture != null) t.Texture.Dispose();
-                    if (t.TextureStream != null) t.TextureStream.Dispose();
-                }
+                foreach (TextureObject2D t in TextureData) t.Dispose();
                 if (vbo != null)
                 {
-                    if (vbo.VertexBuffer != null) vbo.VertexBuffer.Dispose();
-                    if (vbo.IndexBuffer != null) vbo.IndexBuffer.Dispose();
+                    vbo.Dispose();
                     if (vbo.NextBeamAdjacency != null) vbo.NextBeamAdjacency.Dispose();
                     if (vbo.PrevBeamAdjacency != null) vbo.PrevBeamAdjacency.Dispose();
                 }

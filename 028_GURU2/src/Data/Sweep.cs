@@ -885,7 +885,8 @@ namespace GURU2.Data
             {
                 // The position override applies from 13 April 2022, 15:00, to 12 hours later.
                 // It sets RadarInfo only; the per-ray locations set above are not changed.
-                if ((GetStartTime() - new DateTime(2022, 4, 13, 15, 0, 0)).TotalHours >= 0 && (GetStartTime() - new DateTime(2022, 4, 13, 15, 0, 0)).TotalHours < 12)
+                double HoursFromOverride = (GetStartTime() - new DateTime(2022, 4, 13, 15, 0, 0)).TotalHours;
+                if (HoursFromOverride >= 0 && HoursFromOverride < 12)
                 {
                     RadarInfo.Latitude = 36.442701;
                     RadarInfo.Longitude = -89.898303;

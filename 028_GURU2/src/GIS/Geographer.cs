@@ -187,13 +187,10 @@ namespace GURU2.GIS
                 for (int i = 0; i < glm.SHPNames.Count; i++)
                 {
                     sw.WriteLine("FEAT " + glm.SHPNames[i]);
-                    for (int j = i; j <= i; j++)
-                    {
-                        ShapefileMetadata meta = glm.SHPMetadata[j];
-                        string lvis = "LVIS ";
-                        meta.FeatureLayers.ForEach(x => lvis += x.Render + " ");
-                        sw.WriteLine(lvis);
-                    }
+                    ShapefileMetadata meta = glm.SHPMetadata[i];
+                    string lvis = "LVIS ";
+                    meta.FeatureLayers.ForEach(x => lvis += x.Render + " ");
+                    sw.WriteLine(lvis);
                 }
             }
             sw.Close();

@@ -230,9 +230,6 @@ namespace GURU2.Polling
                         // The segment is appended after the bytes already on disk.
                         fs.Position = fs.Length;
                         fs.Write(reader.ReadBytes(new_bytes), 0, new_bytes);
-                        fs.Close();
-                        responseSeg.Close();
-                        reader.Close();
                         }
                         finally
                         {
@@ -246,12 +243,10 @@ namespace GURU2.Polling
                         fs = new FileStream(destination_path, FileMode.OpenOrCreate);
                         try
                         {
-
                         System.Net.WebClient Client = new System.Net.WebClient();
 
                         byte[] data = Client.DownloadData(fullpath);
                         fs.Write(data, 0, data.Length);
-                        fs.Close();
                         }
                         finally
                         {
