@@ -400,28 +400,10 @@ namespace CalviNor.HydraulicStructures.Business
                 /////////////////////////////////////////////////////////////////
                 foreach (WaterObjectConnector connector in connectors)
                 {
-                    // Check missing From // TO
-                    // if the channel is to some reservoir and reservoir was not added add it
-                    if (connector.From is ValleyDamedReservoir && !reservoirs.Contains(connector.From))
-                    {
-                        scope.Reconnect(connector.From);
-                        // Reservoirs linked by connectors are already collected before the
-                        // reservoir loop, so they are normally present in the list here.
-                        reservoirs.Add(connector.From as ValleyDamedReservoir);
-                        HydraulicStructuresHandler.AddWaterStructureToSubSystem(connector.From as ValleyDamedReservoir, subsystem);
-                    }
-                    // if the channel is to some reservoir and reservoir was not added add it
-                    if (connector.To is ValleyDamedReservoir && !reservoirs.Contains(connector.To))
-                    {
-                        scope.Reconnect(connector.To);
-                        reservoirs.Add(connector.To as ValleyDamedReservoir);
-                        HydraulicStructuresHandler.AddWaterStructureToSubSystem(connector.To as ValleyDamedReservoir, subsystem);
-                    }
-
                     scope.Reconnect(connector);
                     
-                    // The connector is added after both of its reservoir ends, so the subsystem
-                    // already holds them when the connector goes in.
+                    // The connector is added after both of its reservoir ends, which the
+                    // reservoir loop has put in the subsystem.
                     HydraulicStructuresHandler.AddWaterStructureToSubSystem(connector, subsystem);
 
                     TestCancelationRequest(ct);
