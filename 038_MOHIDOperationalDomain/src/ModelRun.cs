@@ -97,7 +97,7 @@ namespace MOHID.Operational.Domain
                         dataPreparationError = value.Substring(0, Math.Min(value.Length, 4000));
                     else if (dataPreparationError.Length < 4000)
                         dataPreparationError += value.Substring(0, Math.Min(value.Length, 4000 - dataPreparationError.Length));
-                    else dataPreparationError = value;
+                    else dataPreparationError = dataPreparationError.Substring(0, 4000);
             }
         }
 
@@ -114,7 +114,7 @@ namespace MOHID.Operational.Domain
                         modelExecutionError = value.Substring(0, Math.Min(value.Length, 4000));
                     else if (modelExecutionError.Length < 4000)
                         modelExecutionError += value.Substring(0, Math.Min(value.Length, 4000 - modelExecutionError.Length));
-                    else modelExecutionError = value;
+                    else modelExecutionError = modelExecutionError.Substring(0, 4000);
             }
         }
 
@@ -131,7 +131,7 @@ namespace MOHID.Operational.Domain
                         dataStorageError = value.Substring(0, Math.Min(value.Length, 4000));
                     else if (dataStorageError.Length < 4000)
                         dataStorageError += value.Substring(0, Math.Min(value.Length, 4000 - dataStorageError.Length));
-                    else dataStorageError = value;
+                    else dataStorageError = dataStorageError.Substring(0, 4000);
             }
         }
 
