@@ -7,6 +7,7 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 
 namespace CalviNor.Models.MohidRiver.NumericalModel
 {
@@ -127,6 +128,7 @@ namespace CalviNor.Models.MohidRiver.NumericalModel
             this.fileStream = new FileStream(this.LogFile, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
             this.streamWriter = new StreamWriter(this.fileStream, Encoding.Default);
             Process process = new Process();
+            Task<string> errorRead = null;
             process.StartInfo.FileName = Path.GetFullPath(this.Executable);
             process.StartInfo.WorkingDirectory = workingDir;
             process.StartInfo.RedirectStandardOutput = true;
@@ -138,6 +140,7 @@ namespace CalviNor.Models.MohidRiver.NumericalModel
                 this.Status.TaskName = "Starting";
                 StreamReader standardOutput = process.StandardOutput;
                 StreamReader standardError = process.StandardError;
+                errorRead = standardError.ReadToEndAsync();
                 // Priority can only be set after Start, since before that there is no process.
                 process.PriorityClass = ProcessPriorityClass.BelowNormal;
                 this.ProcessID = process.Id;
@@ -221,9 +224,9 @@ namespace CalviNor.Models.MohidRiver.NumericalModel
             try
             {
                 Monitor.Enter(LOCKER, ref lockTaken3);
-                // Standard error is read only after the process has exited, so it is appended
+                // Standard error is collected while the process runs, and it is appended
                 // after all of standard output.
-                this.streamWriter.Write(process.StandardError.ReadToEnd());
+                this.streamWriter.Write(errorRead != null ? errorRead.Result : process.StandardError.ReadToEnd());
             }
             finally
             {
