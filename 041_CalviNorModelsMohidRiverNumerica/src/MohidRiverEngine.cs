@@ -123,6 +123,7 @@ namespace CalviNor.Models.MohidRiver.NumericalModel
             {
                 File.Delete(this.LogFile);
             }
+            File.Delete(Path.Combine(workingDir, "Error_and_Messages_1.log"));
             // FileShare.ReadWrite lets the log file be opened elsewhere while this stream holds
             // it.
             this.fileStream = new FileStream(this.LogFile, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
@@ -256,8 +257,10 @@ namespace CalviNor.Models.MohidRiver.NumericalModel
                 }
             }
             // Success is decided only by the SUCCESSFUL keyword in the simulator's message file in
-            // the working directory, not by the process exit code.
-            EnterData enterData = new EnterData(Path.Combine(process.StartInfo.WorkingDirectory, "Error_and_Messages_1.log"), FileAccess.Read, true);
+            // the working directory, not by the process exit code. The file of an earlier run is
+            // deleted at the start, and ReadWrite reads a missing file as empty: a run that wrote
+            // none returned errors.
+            EnterData enterData = new EnterData(Path.Combine(process.StartInfo.WorkingDirectory, "Error_and_Messages_1.log"), FileAccess.ReadWrite, true);
             using (enterData)
             {
                 bool flag = false;

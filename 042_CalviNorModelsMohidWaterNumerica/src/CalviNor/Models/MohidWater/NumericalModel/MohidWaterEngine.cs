@@ -141,6 +141,7 @@ namespace CalviNor.Models.MohidWater.NumericalModel
             // from an earlier run with the same ID is replaced.
             LogFile = Path.Combine(workingDir, "ModelLog_" + simulationID);
             if (File.Exists(LogFile)) File.Delete(LogFile);
+            File.Delete(Path.Combine(workingDir, "Error_and_Messages_1.log"));
             // FileShare.ReadWrite lets other readers open the log while the run writes to it.
             fileStream = new FileStream(LogFile, System.IO.FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
             streamWriter = new StreamWriter(fileStream, Encoding.Default);
@@ -155,12 +156,14 @@ namespace CalviNor.Models.MohidWater.NumericalModel
             pMohidLand.StartInfo.CreateNoWindow = true;            
 
             ExitStatus = ModelEngineExitStatus.UnknowExecutionError;
+            System.Threading.Tasks.Task<string> errorTask = null;
 
             if (pMohidLand.Start())
             {
                 Status.TaskName = "Starting";
                 StreamReader outputReader = pMohidLand.StandardOutput;
                 StreamReader errorReader = pMohidLand.StandardError;
+                errorTask = errorReader.ReadToEndAsync();
 
                 // Priority can only be set once the process has started.
                 pMohidLand.PriorityClass = ProcessPriorityClass.BelowNormal;
@@ -222,10 +225,10 @@ namespace CalviNor.Models.MohidWater.NumericalModel
                     streamWriter.Write(outputReader.ReadToEnd());
                 }
             }
-            // Stderr is read only after stdout is drained.
+            // Stderr is read in the background during the run and written after stdout is drained.
             lock (LOCKER)
             {
-                streamWriter.Write(pMohidLand.StandardError.ReadToEnd());
+                streamWriter.Write(errorTask != null ? errorTask.Result : pMohidLand.StandardError.ReadToEnd());
             }
             // Closing and nulling under the lock makes ModelLog switch to reading the file.
             lock (LOCKER)
