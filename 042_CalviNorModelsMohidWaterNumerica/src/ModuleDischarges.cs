@@ -70,14 +70,14 @@ namespace CalviNor.Models.MohidWater.NumericalModel.Modules
                         }
                         else
                         {
-                            // Coordinates are read into an int buffer, so fractional COORD_X or
-                            // COORD_Y values are not kept as written.
-                            bi =data.GetData("COORD_X", ref ii);
+                            // Coordinates are read into a double buffer, so fractional COORD_X or
+                            // COORD_Y values are kept as written.
+                            bi =data.GetData("COORD_X", ref di);
                             if (bi)
                             {
-                                item.CoordX = ii;
-                                if (data.GetData("COORD_Y", ref ii))
-                                    item.CoordY = ii;
+                                item.CoordX = di;
+                                if (data.GetData("COORD_Y", ref di))
+                                    item.CoordY = di;
                                 if (data.GetData("K_CELL", ref ii))
                                     item.Kcell = ii;
                             }
