@@ -2,6 +2,7 @@ namespace CalviNor.Models.MohidWater.NumericalModel.Modules
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.IO;
     using CalviNor.Utils;
 
@@ -152,6 +153,9 @@ namespace CalviNor.Models.MohidWater.NumericalModel.Modules
                         data.SetData("TOLERANCEDEPTH", item.ToleranceDepth);
                         data.SetData("DOMAINDEPTH", item.DomainDepth);
                         data.SetData("MININITIALLAYERTHICKNESS", item.MinInitialLayerThickness);
+                        // Left out while unset (0), so a file without it is written without it.
+                        if (item.MaxThicknessGrad > 0)
+                            data.SetData("MAX_THICKNESS_GRAD", item.MaxThicknessGrad);
                         data.SetData("LAGRANGIAN", item.Lagrangian);
                         // Evolution limits apply only to Lagrangian domains, so they are written
                         // only when Lagrangian is set.
@@ -176,9 +180,9 @@ namespace CalviNor.Models.MohidWater.NumericalModel.Modules
                                 foreach (var lyt in item.LayerThickness)
                                 {
                                     layThk = lyt;
-                                    // Uses the current culture, so a comma decimal separator may
-                                    // appear here.
-                                    data.WriteLine(Convert.ToString(layThk));
+                                    // Uses the invariant culture, so the decimal separator is
+                                    // always a point.
+                                    data.WriteLine(Convert.ToString(layThk, CultureInfo.InvariantCulture));
                                 }
                                 data.WriteLine("<<endlayers>>");
                             }
