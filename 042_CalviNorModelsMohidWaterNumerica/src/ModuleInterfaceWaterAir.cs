@@ -106,8 +106,8 @@ namespace CalviNor.Models.MohidWater.NumericalModel.Modules
                         if (fileStream.GetData("INITIALIZATION_METHOD", ref strData)) Rugosity.InitializationMethod = strData;
                         if (fileStream.GetData("FILENAME", ref strData)) Rugosity.FileName = strData;
                         if (fileStream.GetData("DEFAULTVALUE", ref realData)) Rugosity.DefaultValue = realData;
-                        // REMAIN_CONSTANT is read into Rugosity, but WriteToFile never writes it
-                        // for rugosity, so the value does not survive a write and read back.
+                        // REMAIN_CONSTANT is read into Rugosity, and WriteToFile writes it back
+                        // for rugosity.
                         if (fileStream.GetData("REMAIN_CONSTANT", ref bData)) Rugosity.RemainConstant = bData;
                     }
 
@@ -133,12 +133,9 @@ namespace CalviNor.Models.MohidWater.NumericalModel.Modules
                         {
                             if (fileStream.GetData("ALBEDO", ref realData))
                             {
-                                // Do nothing
+                                waterProp.Albedo = realData;
                             }
-                            // The albedo is assigned even when ALBEDO is absent. In that case it
-                            // takes whatever realData last held, for example this block's
-                            // DEFAULTVALUE.
-                            waterProp.Albedo = realData;
+                            // When ALBEDO is absent the albedo keeps its default.
                         }
 
                         // Properties read from the file are appended to the current list. A module
@@ -193,6 +190,7 @@ namespace CalviNor.Models.MohidWater.NumericalModel.Modules
                     if (!String.IsNullOrEmpty(Rugosity.FileName)) fileStream.SetData("FILENAME", Rugosity.FileName);
 
                     fileStream.SetData("DEFAULTVALUE", Rugosity.DefaultValue);
+                    fileStream.SetData("REMAIN_CONSTANT", Rugosity.RemainConstant);
 
                     fileStream.WriteLine("<endrugosity>");
 
