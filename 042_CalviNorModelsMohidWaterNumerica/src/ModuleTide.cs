@@ -13,15 +13,18 @@ namespace CalviNor.Models.MohidWater.NumericalModel.Modules
     {
         public IList<TideGauge> TideGauges { get; set; }
 
+        private TideGauge initialGauge;
+
         /// <summary>
-        /// Starts with one blank gauge. ReadFromFile appends to this list, so after a read the
-        /// blank gauge comes first unless the list is replaced.
+        /// Starts with one blank gauge. The first gauge read by ReadFromFile takes the place of
+        /// that blank gauge; later gauges are appended to this list.
         /// </summary>
         public ModuleTide()
         {
             TideGauges = new List<TideGauge>();
             var tideGauge = new TideGauge();
             TideGauges.Add(tideGauge);
+            initialGauge = tideGauge;
         }
 
         /// <summary>
@@ -93,6 +96,12 @@ namespace CalviNor.Models.MohidWater.NumericalModel.Modules
                                 tideGauge.TideComponents.Add(tideComponent);
                             }
                         }                        
+
+                        if (initialGauge != null)
+                        {
+                            TideGauges.Remove(initialGauge);
+                            initialGauge = null;
+                        }
 
                         TideGauges.Add(tideGauge);
                     }
