@@ -48,10 +48,6 @@ namespace CalviNor.Models.MohidWater.NumericalModel.Modules
             }
         }
 
-        /// <summary>
-        /// MODTURB and CONST_MIXING_LENGTH_HORIZONTAL are written but not read here, so they keep
-        /// their current values after a read.
-        /// </summary>
         public string ReadFromFile(string fileName)
         {
             var result = "";
@@ -65,6 +61,9 @@ namespace CalviNor.Models.MohidWater.NumericalModel.Modules
                     var intValue = 0;
                     var doubleValue = 0.0;
                     IList<double> listValues = new List<double>();
+
+                    if (configurationFile.GetData("MODTURB", ref stringValue))
+                        ModTurb = stringValue;
 
                     if (configurationFile.GetData("MLD", ref boolValue))
                         Mld = boolValue;
@@ -86,6 +85,9 @@ namespace CalviNor.Models.MohidWater.NumericalModel.Modules
 
                     if (configurationFile.GetData("RICH_MLD", ref doubleValue))
                         RichMld = doubleValue;
+
+                    if (configurationFile.GetData("CONST_MIXING_LENGTH_HORIZONTAL", ref doubleValue))
+                        ConstMixingLengthHorizontal = doubleValue;
 
                     if (configurationFile.GetData("OUTPUT_TIME", ref listValues))
                         OutputTime = listValues;
