@@ -253,9 +253,14 @@ namespace CalviNor.Models.MohidWater.NumericalModel.Modules
                         configurationFile.SetData("TIME_SERIE", TimeSerie);
                         configurationFile.SetData("TIME_SERIE_LOCATION", TimeSeriesLocation);
                     }                    
-                    // BoxFluxes and the extinction settings are not written, though the extinction
-                    // keys are read.
+                    // BoxFluxes is not written.
                     configurationFile.SetData("OUTPUT_TIME", OutputTime);                     
+                    configurationFile.SetData("SW_EXTINCTION_TYPE", (double)SWExtinctionType);
+                    configurationFile.SetData("SW_PERCENTAGE", SWPercentage);
+                    configurationFile.SetData("SW_EXTINCTION_COEF", SWExtinctionCoef);
+                    configurationFile.SetData("LW_EXTINCTION_TYPE", (double)LWExtinctionType);
+                    configurationFile.SetData("LW_PERCENTAGE", LWPercentage);
+                    configurationFile.SetData("LW_EXTINCTION_COEF", LWExtinctionCoef);
                     // The header is saved before any property block is written.
                     configurationFile.Save();                    
 
@@ -268,13 +273,15 @@ namespace CalviNor.Models.MohidWater.NumericalModel.Modules
                         // DESCRIPTION is written here but not read back by ReadFromFile.
                         configurationFile.SetData("DESCRIPTION", property.Description);
                         // VERTICAL_MOVEMENT and BOTTOM_FLUXES are written only for particulate
-                        // properties; SURFACE_FLUXES is never written.
+                        // properties; SURFACE_FLUXES only when set.
                         if (property.Particulate)
                         {
                             configurationFile.SetData("PARTICULATE", property.Particulate);
                             configurationFile.SetData("VERTICAL_MOVEMENT", property.VerticalMovement);
                             configurationFile.SetData("BOTTOM_FLUXES", property.BottomFluxes);
                         }
+                        if (property.SurfaceFluxes)
+                            configurationFile.SetData("SURFACE_FLUXES", property.SurfaceFluxes);
                         configurationFile.SetData("INITIALIZATION_METHOD", property.InitializationMethod);
                         configurationFile.SetData("FILE_IN_TIME", property.FileInTime);
                         if (!string.IsNullOrEmpty(property.FileName))
