@@ -255,9 +255,10 @@ namespace CalviNor.Models.MohidWater.NumericalModel.Modules
                         fileEnterData.WriteLine("");
 
                         // The block tag is the name with spaces removed, e.g. "wave height"
-                        // becomes "<begin_waveheight>". Capital letters are kept, so "radiation
-                        // stress X" is written as "radiationstressX".
-                        auxName = property.Name.Replace(" ", string.Empty);
+                        // becomes "<begin_waveheight>". The tag is lowercased, so "radiation
+                        // stress X" is written as "radiationstress_x".
+                        auxName = property.Name.Replace("radiation stress ", "radiationstress_")
+                                               .Replace(" ", string.Empty).ToLowerInvariant();
 
                         fileEnterData.WriteLine("<begin_" + auxName + ">");
                         fileEnterData.SetData("INITIALIZATION_METHOD", property.InitializationMethod);
