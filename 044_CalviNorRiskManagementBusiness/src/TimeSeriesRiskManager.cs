@@ -28,11 +28,12 @@ namespace CalviNor.RiskManagement.Business
 				/* Gets the AreaAtRiskID geometry */
 				var AreaAtRiskID = riskManagementDAL.AreaAtRisk.GetByID (areaAtRiskID);
 
-				   // Keys are visited downward from the largest and level 1 is never tested. Each
-				   // key below the maximum must be present, or the indexer throws
-				   // KeyNotFoundException. An empty dictionary throws on Max.
-				   for (int i = logicalTests.Keys.Max(); i > 1; i--)
+				   // Keys are visited downward from the largest and level 1 is never tested. A
+				   // key missing below the maximum is skipped. An empty dictionary gives level 1.
+				   for (int i = logicalTests.Keys.DefaultIfEmpty(1).Max(); i > 1; i--)
 				   {
+					   if (!logicalTests.ContainsKey(i))
+						   continue;
 					   var L = logicalTests[i];
 	               
 					   // A null entry for a level ends the walk with -1 rather than skipping to
@@ -56,8 +57,8 @@ namespace CalviNor.RiskManagement.Business
 						   return -1;
 				   }
                
-				   // Reached only when every level above 1 ended undecided, so level 1 is the
-				   // default.
+				   // Reached only when every level above 1 ended undecided or had no test, so
+				   // level 1 is the default.
 				   return 1;
 			   }
 		}
