@@ -56,11 +56,12 @@ namespace CalviNor.RiskManagement.DAL
         /// <returns></returns>
         public IList<OutdoorStatus> GetOutdoorStatusByDay(Outdoor outdoorname, DateTime date)
         {
-            // This is an exact timestamp equality, not a whole-day match. A date at midnight finds
-            // only statuses stamped at exactly midnight.
-            return base.Scope.Session.CreateQuery("from OutdoorStatus OS where OS.Outdoor = :out and OS.UpdateDate = :dt ")
+            // This is a whole-day match: statuses from the date's midnight up to, but not
+            // including, the next midnight.
+            return base.Scope.Session.CreateQuery("from OutdoorStatus OS where OS.Outdoor = :out and OS.UpdateDate >= :dt and OS.UpdateDate < :dtEnd ")
             .SetEntity("out", outdoorname)
-            .SetDateTime("dt", date)
+            .SetDateTime("dt", date.Date)
+            .SetDateTime("dtEnd", date.Date.AddDays(1))
             .List<OutdoorStatus>();
         }
 
