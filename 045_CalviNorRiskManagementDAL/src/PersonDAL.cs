@@ -51,7 +51,7 @@ namespace CalviNor.RiskManagement.DAL
             return Scope.Session.CreateCriteria(typeof(Person))
                 .CreateCriteria("Groups")
                 .Add(Restrictions.Eq("Name", name))
-                .AddOrder(Order.Asc("Persons"))
+                .AddOrder(Order.Asc("Name"))
                 .List<Person>();
         }
     }
