@@ -76,8 +76,10 @@ namespace CalviNor.RiskManagement.DAL
                 .CreateAlias("Test", "t")
                 .Add(Restrictions.IsNotEmpty("t.LoggicalInstant")) 
                 .Add(Restrictions.Eq("RiskType",riskType))
-                .Add(Restrictions.Eq("AreaAtRisk.GeoReferenceBase",areaAtRisk.GeoReferenceBase))
-                .AddOrder(Order.Desc("RiskLevel.Level"))
+                .CreateAlias("AreaAtRisk", "ar")
+                .CreateAlias("RiskLevel", "rl")
+                .Add(Restrictions.Eq("ar.GeoReferenceBase",areaAtRisk.GeoReferenceBase))
+                .AddOrder(Order.Desc("rl.Level"))
                 .List<RiskLevelAtAreaAtRisk>();
         }
     }
