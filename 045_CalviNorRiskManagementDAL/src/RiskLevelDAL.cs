@@ -63,8 +63,7 @@ namespace CalviNor.RiskManagement.DAL
         }
              
        /// <summary>
-       /// UniqueResult ignores the ordering and throws whenever more than one level above 0 exists,
-       /// so it only succeeds when there are zero or one.
+       /// Highest level above 0 for the risk type, or null when there is none.
        /// </summary>
        public RiskLevel GetRiskLevelSortByLevelNumber(RiskType.RiskTypes riskTypeName)
         {
@@ -72,7 +71,8 @@ namespace CalviNor.RiskManagement.DAL
                 .CreateAlias("RiskType", "rt")
                 .Add(Restrictions.Eq("rt.TypeOfRisk", riskTypeName))
                 .Add(Restrictions.Gt("Level", 0))
-                .AddOrder(Order.Asc("Level"))
+                .AddOrder(Order.Desc("Level"))
+                .SetMaxResults(1)
                 .UniqueResult<RiskLevel>();
         }
         //lista de niveis
