@@ -29,7 +29,7 @@ namespace CalviNor.RiskManagement.DAL
 
             // Despite the class name, this queries RiskStatus by level number and ignores the risk
             // type.
-            return base.Scope.Session.CreateQuery("select from RiskStatus rs where rs.RiskLevel.Level = :p")
+            return base.Scope.Session.CreateQuery("select rs from RiskStatus rs where rs.RiskLevel.Level = :p")
                                 .SetInt32("p",level)
                                 .List<RiskStatus>();
 
