@@ -150,6 +150,11 @@ namespace CalviNor.RiskManagement.Domain
             if (obj is AreaAtRisk && ((AreaAtRisk)obj).ID == ID)  return true;
             else return false;
         }
+
+        public override int GetHashCode()
+        {
+            return ID.GetHashCode();
+        }
         #endregion
 
         #region IDrawable Members
