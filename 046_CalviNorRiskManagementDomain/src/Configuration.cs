@@ -158,10 +158,12 @@ namespace CalviNor.RiskManagement.Domain
         private static Configuration Deserialize(string file)
         {
             XmlSerializer serializer = new XmlSerializer(typeof(Configuration));
-            StreamReader sr = File.OpenText(file);
-            Configuration result = (Configuration)serializer.Deserialize(sr);
-            sr.Close();
-            return (Configuration)result;
+            using (StreamReader sr = File.OpenText(file))
+            {
+                Configuration result = (Configuration)serializer.Deserialize(sr);
+                sr.Close();
+                return (Configuration)result;
+            }
         }
         #endregion
 
