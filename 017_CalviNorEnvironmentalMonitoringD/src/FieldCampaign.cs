@@ -44,9 +44,9 @@ namespace CalviNor.EnvironmentalMonitoring.Domain
         public virtual string Description
         {
             get { return description; }
-            // Strings longer than 4000 characters keep only their first 4000, so a 5000-character
-            // text is stored as its first 4000. Shorter strings and null pass through unchanged.
-            set { description = value != null ? value.Substring(0, Math.Min(value.Length, 4000)) : value; }
+            // Strings longer than 3999 characters keep only their first 3999, so a 5000-character
+            // text is stored as its first 3999. Shorter strings and null pass through unchanged.
+            set { description = value != null ? value.Substring(0, Math.Min(value.Length, 3999)) : value; }
         }
 
         /// <summary>

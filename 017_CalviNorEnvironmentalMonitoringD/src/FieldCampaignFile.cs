@@ -42,8 +42,8 @@ namespace CalviNor.EnvironmentalMonitoring.Domain
         {
             set
             {
-                // Cut to the first 4000 characters; null stays null.
-                description = (value != null ? value.Substring(0, Math.Min(value.Length, 4000)) : value);
+                // Cut to the first 3999 characters; null stays null.
+                description = (value != null ? value.Substring(0, Math.Min(value.Length, 3999)) : value);
             }
             get
             {
@@ -59,8 +59,8 @@ namespace CalviNor.EnvironmentalMonitoring.Domain
         {
             set
             {
-                // Same rule as Description: at most 4000 characters are kept, and null stays null.
-                fileName = (value != null ? value.Substring(0, Math.Min(value.Length, 4000)) : value);
+                // Same rule as Description: at most 3999 characters are kept, and null stays null.
+                fileName = (value != null ? value.Substring(0, Math.Min(value.Length, 3999)) : value);
             }
             get
             {

@@ -10,7 +10,7 @@ namespace CalviNor.EnvironmentalMonitoring.Domain
     public class VisitedPointFile
     {
         /// <summary>
-        /// Backing fields for the setters below, which cut text to 4000 characters.
+        /// Backing fields for the setters below, which cut text to 3999 characters.
         /// </summary>
         private string description;
         private string fileName; 
@@ -30,8 +30,8 @@ namespace CalviNor.EnvironmentalMonitoring.Domain
         {
             set
             {
-                // Keeps at most the first 4000 characters; null stays null.
-                description = (value != null ? value.Substring(0, Math.Min(value.Length, 4000)) : value);
+                // Keeps at most the first 3999 characters; null stays null.
+                description = (value != null ? value.Substring(0, Math.Min(value.Length, 3999)) : value);
             }
             get
             {
@@ -44,8 +44,8 @@ namespace CalviNor.EnvironmentalMonitoring.Domain
         {
             set
             {
-                // Same 4000-character rule as Description.
-                fileName = (value != null ? value.Substring(0, Math.Min(value.Length, 4000)) : value);
+                // Same 3999-character rule as Description.
+                fileName = (value != null ? value.Substring(0, Math.Min(value.Length, 3999)) : value);
             }
             get
             {

@@ -47,9 +47,9 @@ namespace CalviNor.RiskManagement.Domain
         public virtual string Description
         {
             get { return description; }
-            // Strings longer than 4000 characters keep only their first 4000, and null is stored
+            // Strings longer than 3999 characters keep only their first 3999, and null is stored
             // as null.
-            set { if (value != null) description = value.Substring(0, Math.Min(value.Length, 4000)); else description = value; }
+            set { if (value != null) description = value.Substring(0, Math.Min(value.Length, 3999)); else description = value; }
         }
         #endregion
 

@@ -20,17 +20,16 @@ namespace CalviNor.RiskManagement.Domain
         private string description;
 
         /// <summary>
-        /// The mapped length is 3999, while the setter cuts at 4000 characters, so a 4000-character
-        /// value is kept in memory but may not fit the column.
+        /// The setter cuts at the mapped length, 3999 characters.
         /// </summary>
         [PropertyAttribute(Length = 3999)]
         public virtual string Description
         {
             set
             {
-                // Example: a 5000-character value keeps its first 4000 characters; null is stored
+                // Example: a 5000-character value keeps its first 3999 characters; null is stored
                 // as null.
-                if (value!=null) description = value.Substring(0, Math.Min(value.Length, 4000));
+                if (value!=null) description = value.Substring(0, Math.Min(value.Length, 3999));
                 else description = value;
             }
             get { return description; }

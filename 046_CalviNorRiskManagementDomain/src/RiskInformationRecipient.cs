@@ -34,7 +34,7 @@ namespace CalviNor.RiskManagement.Domain
         public virtual string Description
         {
             get { return description; }
-            set { if (value != null) description = value.Substring(0, Math.Min(value.Length, 4000)); else description = value; }
+            set { if (value != null) description = value.Substring(0, Math.Min(value.Length, 3999)); else description = value; }
         }
 
         /// <summary>
