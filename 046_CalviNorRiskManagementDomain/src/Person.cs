@@ -69,7 +69,7 @@ namespace CalviNor.RiskManagement.Domain
         /// Maps the same rows of PersonGroupList as PersonGroup.Persons, with the key columns
         /// swapped.
         /// </summary>
-        [Bag(Table = "PersonGroupList", Generic = true, Cascade = "save-update")]
+        [Bag(Table = "PersonGroupList", Generic = true, Cascade = "save-update", Inverse = true)]
         [Key(1, Column = "PERSON_ID")]
         [ManyToMany(2, Column = "GROUP_ID", ClassType = typeof(PersonGroup))]
         public virtual IList<PersonGroup> Groups
