@@ -22,6 +22,7 @@ namespace CalviNor.RiskManagement.UI
         private IList<AreaAtRisk> areas;
         private IList<RiskLevel> levels;
         private RiskType.RiskTypes riskTypes;
+        private bool emailFailed;
         
 
         public DlgSendCustomNotification()
@@ -99,13 +100,18 @@ namespace CalviNor.RiskManagement.UI
             if (method is Person)
             {
                 var p = method as Person;
+                emailFailed = false;
                 SendEmailSMSToPerson(p);
-                // Shown after every send without looking at SuccessSend.
-                MessageBoxHandler.ShowInfoMessage(Resources.DlgSendCustomNotification_kryptonButtonSendNotification_Click_Messages_Sent_, Resources.DlgSendCustomNotification_kryptonButtonSendNotification_Click_Message);
+                // Shown only when the email send reported success.
+                if (emailFailed)
+                    MessageBoxHandler.ShowWarningMessage("The email could not be sent.", Resources.DlgSendCustomNotification_kryptonButtonSendNotification_Click_WARNING);
+                else
+                    MessageBoxHandler.ShowInfoMessage(Resources.DlgSendCustomNotification_kryptonButtonSendNotification_Click_Messages_Sent_, Resources.DlgSendCustomNotification_kryptonButtonSendNotification_Click_Message);
             }
             else if (method is PersonGroup && method.ID != 0)
             {
                 var pg = method as PersonGroup;
+                emailFailed = false;
 
                 // An empty group sends nothing but still shows the sent message.
                 foreach (Person p in pg.Persons)
@@ -113,7 +119,10 @@ namespace CalviNor.RiskManagement.UI
                     SendEmailSMSToPerson(p);                        
                 }
 
-                MessageBoxHandler.ShowInfoMessage(Resources.DlgSendCustomNotification_kryptonButtonSendNotification_Click_Messages_Sent_, Resources.DlgSendCustomNotification_kryptonButtonSendNotification_Click_Message);
+                if (emailFailed)
+                    MessageBoxHandler.ShowWarningMessage("The email could not be sent.", Resources.DlgSendCustomNotification_kryptonButtonSendNotification_Click_WARNING);
+                else
+                    MessageBoxHandler.ShowInfoMessage(Resources.DlgSendCustomNotification_kryptonButtonSendNotification_Click_Messages_Sent_, Resources.DlgSendCustomNotification_kryptonButtonSendNotification_Click_Message);
             }
             else
             {
@@ -131,6 +140,7 @@ namespace CalviNor.RiskManagement.UI
                 {
                     var email = new Email(person.Email, Resources.DlgSendCustomNotification_SendEmailSMSToPerson_Mensagem, kryptonRichTextBoxMessage.Text);
                     email.SuccessSend = EmailHandler.SendEmailMessage(email.Subject, email.Message, email.Address, email.Attachment, null);
+                    if (!email.SuccessSend) emailFailed = true;
 
                     // The record is saved whether or not the send succeeded; SuccessSend holds the
                     // outcome.
@@ -142,6 +152,7 @@ namespace CalviNor.RiskManagement.UI
                     // template file named in the text box.
                     var email = new Email(person.Email, Resources.DlgSendCustomNotification_SendEmailSMSToPerson_Mensagem, "HTML Message");
                     email.SuccessSend = EmailHandler.SendEmailMessageHTML(email.Address, "Action Modulers | Operational Information", RiskManagementHandler.CreateAlternateViewFromTemplate(kryptonTextBox1.Text), null, null);
+                    if (!email.SuccessSend) emailFailed = true;
 
                     scope.Save(email);
                 }
