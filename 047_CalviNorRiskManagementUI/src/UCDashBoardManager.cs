@@ -23,6 +23,8 @@ namespace CalviNor.RiskManagement.UI
         public UCDashBoardManager()
         {
             ucDashBoards = new List<UCDashBoard>();
+            // Ticks are handed to the creating thread's context so panels are only touched there.
+            uiContext = SynchronizationContext.Current;
             // First tick after 1000 ms, then every 5000 ms. XmlSerializer also calls this
             // constructor, so a manager created by Load starts its own timer.
             refreshTimer = new System.Threading.Timer(RefreshTimerCallBack, null, 1000, 5000);
@@ -30,7 +32,14 @@ namespace CalviNor.RiskManagement.UI
 
         void RefreshTimerCallBack(object state)
         {
-            ForceRefresh();
+            if (uiContext != null)
+            {
+                uiContext.Post(delegate { ForceRefresh(); }, null);
+            }
+            else
+            {
+                ForceRefresh();
+            }
         }
 
         /// <summary>
@@ -266,6 +275,8 @@ namespace CalviNor.RiskManagement.UI
         public event EventHandler<EventArgs> UCDashboardListChanged;
 
         System.Threading.Timer refreshTimer;
+
+        private readonly SynchronizationContext uiContext;
 
         public bool ShowHistoricalRiskResults { get; set; }
 
