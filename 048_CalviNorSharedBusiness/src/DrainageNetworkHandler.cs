@@ -467,7 +467,7 @@ namespace CalviNor.Shared.Business
         /// <summary>
         /// One value per dataset of the parameter, taken from the reach leaving the node nearest to
         /// the point. Reach values are read at ID - 1, so reach IDs must run from 1 in array order;
-        /// an outlet node has no downstream reach.
+        /// an outlet node has no downstream reach, so its highest order incoming reach is used.
         /// </summary>
         public static TimeSeries GetTimeSeriesFromHDFFile(NetworkBasedHDFFile HDFFile, Parameter Parameter, IPoint Point)
         {
@@ -477,8 +477,9 @@ namespace CalviNor.Shared.Business
             {
                 var nValues = HDFFile.GetNetworkData(null, ds.FullDataSetPath);
                 var n = HDFFile.Network.GetNearestNode(Point);
+                var r = n.DownStreamReach ?? n.UpStreamReaches.OrderByDescending(u => u.StrahlerOrder).First();
                 TimeSeriesValue tsValue = new
-                    TimeSeriesValue(ds.DataSetInstant, nValues.ReachValues[n.DownStreamReach.ID - 1]);
+                    TimeSeriesValue(ds.DataSetInstant, nValues.ReachValues[r.ID - 1]);
                 ts.AddSeriesValue(tsValue);
             }
             return ts;
