@@ -200,8 +200,9 @@ namespace CalviNor.Shared.Business
             }
             catch (Exception ex)
             {
-                // On an exception the writer is left open and the file stays partial without an
+                // On an exception the writer is closed and the file stays partial without an
                 // end marker.
+                sw.Dispose();
                 return ex.ToString();
             }
 
