@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -415,15 +416,15 @@ namespace CalviNor.Shared.Business
             line = lines[1].Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             int jub = Convert.ToInt32(line[1]);
             line = lines[2].Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            double xorigin = Convert.ToDouble(line[1]);
+            double xorigin = Convert.ToDouble(line[1], CultureInfo.InvariantCulture);
             line = lines[3].Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            double yorigin = Convert.ToDouble(line[1]);
+            double yorigin = Convert.ToDouble(line[1], CultureInfo.InvariantCulture);
             line = lines[4].Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             // spacingFactor scales the cell size read from the header. For example, a cellsize of
             // 25 with a factor of 0.5 gives DX = DY = 12.5.
-            double cellsize = Convert.ToDouble(line[1]) * spacingFactor;
+            double cellsize = Convert.ToDouble(line[1], CultureInfo.InvariantCulture) * spacingFactor;
             line = lines[5].Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            double nodata = Convert.ToDouble(line[1]);
+            double nodata = Convert.ToDouble(line[1], CultureInfo.InvariantCulture);
             // The values array is indexed [row, column], with jub rows and iub columns, which
             // matches the swapped bounds written to the temporary grid file below.
             double[,] values = new double[jub, iub];
@@ -436,7 +437,7 @@ namespace CalviNor.Shared.Business
                 line = lines[j + 6].Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0; i < iub; i++)
                 {
-                    double value = Convert.ToDouble(line[i]);
+                    double value = Convert.ToDouble(line[i], CultureInfo.InvariantCulture);
                     if (value >= minValid && value <= maxValid)
                         values[jub - 1 - j, i] = value;
                     else
@@ -457,12 +458,12 @@ namespace CalviNor.Shared.Business
                 // jub) counts rows and becomes ILB_IUB.
                 ed.WriteLine("ILB_IUB", "1 " + jub.ToString());
                 ed.WriteLine("JLB_JUB", "1 " + iub.ToString());
-                ed.WriteLine("ORIGIN", xorigin.ToString() + " " + yorigin.ToString());
+                ed.WriteLine("ORIGIN", xorigin.ToString(CultureInfo.InvariantCulture) + " " + yorigin.ToString(CultureInfo.InvariantCulture));
                 ed.WriteLine("GRID_ANGLE", "0.0");
                 ed.WriteLine("CONSTANT_SPACING_X", 1);
                 ed.WriteLine("CONSTANT_SPACING_Y", 1);
-                ed.WriteLine("DX", cellsize.ToString());
-                ed.WriteLine("DY", cellsize.ToString());
+                ed.WriteLine("DX", cellsize.ToString(CultureInfo.InvariantCulture));
+                ed.WriteLine("DY", cellsize.ToString(CultureInfo.InvariantCulture));
                 ed.Save();
             }
 
