@@ -20,14 +20,16 @@ namespace CalviNor.Shared.Business
 
             string[] allASCGridFiles = System.IO.Directory.GetFiles(@"D:\MohidProjects\Test Data File Management\Amersfoort\exe", "results_*.asc");
 
+            Array.Sort(allASCGridFiles, (a, b) => a.Length != b.Length ? a.Length.CompareTo(b.Length) : string.CompareOrdinal(a, b));
+
             IList<GridData> gridDatas = new List<GridData>();
 
             // Instants start here, so the first grid read is stamped at midnight on 1 January
             // 2000.
             DateTime currentDate = new DateTime(2000, 1, 1);
 
-            // Instants follow the order Directory.GetFiles returns, which is not guaranteed to be
-            // sorted by file name.
+            // Instants follow the file names in numeric order (shorter names first, then ordinal),
+            // so results_2 comes before results_10.
             foreach (string ascGridFile in allASCGridFiles)
             { 
                 GridData currentGridData = GridDataFactory.CreateFromASCIIGrid(ascGridFile, 5, 1.0, double.MinValue, double.MaxValue);
