@@ -191,6 +191,7 @@ namespace CalviNor.Shared.Business
 
                         foreach (var dataSetPath in datasets)
                         {
+                            cts.ThrowIfCancellationRequested();
                             var gdFather = hdfFile.GetGridData(dataSetPath.FullDataSetPath, hdfFile.MappingElements[0]);
 
                             if (validPoints == null)
@@ -255,6 +256,7 @@ namespace CalviNor.Shared.Business
 
                         foreach (var dataSetPath in datasets)
                         {
+                            cts.ThrowIfCancellationRequested();
                             var gdFather = hdfFile.GetGridData(dataSetPath.FullDataSetPath,
                                                                hdfFile.MappingElements3D[0], hdfFile.NumberOfLayers);
 
@@ -340,6 +342,7 @@ namespace CalviNor.Shared.Business
                             if (reader.CheckIfGroupExists("/Grid/VerticalZ"))
                                 for (int l = 0; l < hdfFile.NumberOfInstants; l++)
                                 {
+                                    cts.ThrowIfCancellationRequested();
                                     // VerticalZ datasets are numbered from 1, e.g. instant l = 0
                                     // reads Vertical_00001.
                                     var gridPath = "/Grid/VerticalZ/Vertical_" + (l + 1).ToString("00000");
@@ -515,6 +518,7 @@ namespace CalviNor.Shared.Business
                         sonResults2D.Add(datasets.Key, results2D);
                         foreach (var dataSetPath in datasets)
                         {
+                            cts.ThrowIfCancellationRequested();
                             var gridDataFather = hdfFile.GetGridData(dataSetPath.FullDataSetPath,
                                                                      hdfFile.MappingElements[0]);
 
@@ -602,6 +606,7 @@ namespace CalviNor.Shared.Business
                     if (reader.CheckIfGroupExists("/Grid/VerticalZ"))
                         for (int l = 0; l < hdfFile.NumberOfInstants; l++)
                         {
+                            cts.ThrowIfCancellationRequested();
                             var gridPath = "/Grid/VerticalZ/Vertical_" + (l + 1).ToString("00000");
 
                             var gridData3DFatherVertz = hdfFile.GetGridData(gridPath,
@@ -658,10 +663,10 @@ namespace CalviNor.Shared.Business
                                                                  }.Max();
                                         }
 
-                                        // Father faces from 0 to NumberOfLayers + kMinRefinement
-                                        // are copied first; the next loop overwrites from
-                                        // kMinRefinement + 1 upward.
-                                        for (int k = 0; k <= hdfFile.NumberOfLayers+ kMinRefinement; k++)
+                                        // Father faces from 0 to NumberOfLayers + kMinRefinement,
+                                        // capped at the father's top face, are copied first; the
+                                        // next loop overwrites from kMinRefinement + 1 upward.
+                                        for (int k = 0; k <= hdfFile.NumberOfLayers+ kMinRefinement && k <= hdfFile.NumberOfLayers; k++)
                                         {
                                             gridData3DRefined.Values[i, j, k] = gridData3DFather.Values[i, j, k];
                                         }
@@ -719,6 +724,7 @@ namespace CalviNor.Shared.Business
 
                         foreach (var dataSetPath in datasets)
                         {
+                            cts.ThrowIfCancellationRequested();
                             var gridData3DFather = hdfFile.GetGridData3D(dataSetPath.FullDataSetPath,
                                                            hdfFile.MappingElements3D[0]);
 
