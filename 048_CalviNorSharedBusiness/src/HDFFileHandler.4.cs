@@ -316,6 +316,8 @@ namespace CalviNor.Shared.Business
                 GridData firstGridData = new GridData(grid);
 
                 HDFWriter writer = StartGridBasedHDFFile(outputFile, firstGridData);
+                try
+                {
 
                 string[] timeUnits =
                     ((string) netcdfReader.GetAttribute("time", "units")).Split(new[] {' '},
@@ -374,7 +376,11 @@ namespace CalviNor.Shared.Business
                         gridCounter++;
                     }
                 }
-                CloseWriter(writer);
+                }
+                finally
+                {
+                    CloseWriter(writer);
+                }
             }
         }
 
@@ -467,6 +473,8 @@ namespace CalviNor.Shared.Business
                     bathymetry.SaveAs(gridFileName);
 
                 HDFWriter writer = StartGridBasedHDFFile(outputFile, gridData, bathymetry);
+                try
+                {
 
                 IList<double> timeValues = netcdfReader.GetVariableVector("time");
 
@@ -529,7 +537,11 @@ namespace CalviNor.Shared.Business
                         gridCounter++;
                     }
                 }
-                CloseWriter(writer);
+                }
+                finally
+                {
+                    CloseWriter(writer);
+                }
             }
         }
 
@@ -581,10 +593,9 @@ namespace CalviNor.Shared.Business
                         for (int iIter = -1; iIter <= 0; iIter++)
                             for (int jIter = -1; jIter <= 0; jIter++)
                             {
-                                // Only cells strictly inside the centre array count; index 0 on
-                                // either axis is excluded because the test is "> 0". Corner (0,0)
-                                // therefore has no neighbours and gets the -9e+15 marker.
-                                if (i + iIter > 0 && j + jIter > 0 && i + iIter < iDim && j + jIter < jDim)
+                                // Only cells inside the centre array count. Corner (0,0)
+                                // therefore has centre (0,0) as its only neighbour.
+                                if (i + iIter >= 0 && j + jIter >= 0 && i + iIter < iDim && j + jIter < jDim)
                                 {
                                     // Missing centres were stored as -9e+15, so anything above
                                     // -4.5e+15 is a real coordinate and takes part in the average.
@@ -610,7 +621,7 @@ namespace CalviNor.Shared.Business
                     }
 
                 Grid grid = Grid.BuildVariableGridFromConnections(connlongs, connlats, 4);
-                grid.FileName = @"D:\Dados\TestFiles\Temp\TestGrid.grd";
+                grid.FileName = Path.Combine(Path.GetTempPath(), "TestGrid.grd");
                 grid.Save();
 
                 IList<double> timeValues = netcdfReader.GetVariableVector("time");
@@ -618,6 +629,8 @@ namespace CalviNor.Shared.Business
                 GridData firstGridData = new GridData(grid);
 
                 HDFWriter writer = StartGridBasedHDFFile(outputFile, firstGridData);
+                try
+                {
 
                 string[] timeUnits =
                     ((string)netcdfReader.GetAttribute("time", "units")).Split(new[] { ' ' },
@@ -670,7 +683,11 @@ namespace CalviNor.Shared.Business
                         gridCounter++;
                     }
                 }
-                CloseWriter(writer);
+                }
+                finally
+                {
+                    CloseWriter(writer);
+                }
             }
         }
 
