@@ -318,9 +318,10 @@ namespace CalviNor.Shared.Business
 
                     foreach (var particleDataSetsToProcessInInstant in particleDataSets.GroupBy(x => x.DataSetInstant))
                     {
-                        // Particle positions are always read from the first auxiliary dataset,
-                        // whatever the instant of the group being processed.
-                        var particlesPosition = lagrangianOutput.GetParticles(lagrangianOutput.HDFDataSets.First(x => x.IsAux).FullDataSetPath, lagrangianOutput.HDFDataSets.First(x => x.IsAux).Parameter.Name, useLatLon);
+                        // Particle positions are read from the first auxiliary dataset of the
+                        // instant of the group being processed.
+                        var positionDataSet = lagrangianOutput.HDFDataSets.First(x => x.IsAux && x.DataSetInstant == particleDataSetsToProcessInInstant.Key);
+                        var particlesPosition = lagrangianOutput.GetParticles(positionDataSet.FullDataSetPath, positionDataSet.Parameter.Name, useLatLon);
 
                         // First throws if no auxiliary dataset has the group's instant.
                         var volumeDataSet = lagrangianOutput.HDFDataSets.First(x => x.IsAux && x.DataSetInstant == particleDataSetsToProcessInInstant.Key);
@@ -438,9 +439,9 @@ namespace CalviNor.Shared.Business
             // Each parallel iteration writes only its own j column of propertyResult, so
             // iterations never write the same element. The particle bag is only read inside this
             // loop.
-            Parallel.For(0, propertyResult.Grid.IUB, j =>
+            Parallel.For(0, propertyResult.Grid.JUB, j =>
             {
-                for (int i = 0; i < propertyResult.Grid.JUB; i++)
+                for (int i = 0; i < propertyResult.Grid.IUB; i++)
                 {
                     // The loop stops at KUB - 1 because every layer reads face k + 1, which would
                     // be out of range for the last index.
@@ -471,9 +472,9 @@ namespace CalviNor.Shared.Business
         {
             GridData3D propertyResult = GridDataFactory.CreateBaseMatrix3D(gridProperty, -99d, 0);
 
-            Parallel.For(0, propertyResult.Grid.IUB, j =>
+            Parallel.For(0, propertyResult.Grid.JUB, j =>
             {
-                for (int i = 0; i < propertyResult.Grid.JUB; i++)
+                for (int i = 0; i < propertyResult.Grid.IUB; i++)
                 {
                     for (int k = 0; k < propertyResult.KUB - 1; k++)
                     {
@@ -498,9 +499,9 @@ namespace CalviNor.Shared.Business
         {
             GridData3D propertyResult = GridDataFactory.CreateBaseMatrix3D(gridProperty, -99d, 0);
 
-            Parallel.For(0, propertyResult.Grid.IUB, j =>
+            Parallel.For(0, propertyResult.Grid.JUB, j =>
             {
-                for (int i = 0; i < propertyResult.Grid.JUB; i++)
+                for (int i = 0; i < propertyResult.Grid.IUB; i++)
                 {
                     for (int k = 0; k < propertyResult.KUB - 1; k++)
                     {
