@@ -187,6 +187,7 @@ namespace CalviNor.Shared.Business
             {
                 logger.InfoFormat("Creating a new TimeSeries for this values.");
                 ts = new TimeSeries(newSeries.Parameter, station.Location, newSeries.TimeSeriesType);
+                ts.ModelDomainName = newSeries.ModelDomainName;
                 station.AddTimeSeries (ts);
                 sc.SaveOrUpdate(station);
             }
@@ -253,10 +254,10 @@ namespace CalviNor.Shared.Business
         public static TimeSeriesValue InterpolateInTime(double Value, TimeSeriesValue T1, TimeSeriesValue T2)
         {
             // This is the inverse problem: find when the straight line between the two points
-            // reaches Value. Duration makes the time span positive, and the result is always
-            // counted forward from T1. Example: T1 at 00:00 = 2 and T2 at 02:00 = 6, with Value 4,
+            // reaches Value. The time span keeps its sign, so the result is counted from T1
+            // toward T2. Example: T1 at 00:00 = 2 and T2 at 02:00 = 6, with Value 4,
             // gives 7200 / 4 * 2 = 3600 s, so 01:00.
-            var deltaT = (T2.Instant - T1.Instant).Duration();
+            var deltaT = T2.Instant - T1.Instant;
             var deltaV = T2.Value - T1.Value;
             var deltaV1 = Value - T1.Value;
 
