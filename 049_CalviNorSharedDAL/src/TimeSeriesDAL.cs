@@ -149,7 +149,7 @@ namespace CalviNor.Shared.DAL
 
         public IList<TimeSeries> GetAllWithStationName()
         {
-            return Scope.Session.CreateQuery("from TimeSeries TS join fetch TS.MonitoringStation.Name").List<TimeSeries>();
+            return Scope.Session.CreateQuery("from TimeSeries TS join fetch TS.MonitoringStation").List<TimeSeries>();
                 
         }
 
