@@ -1181,9 +1181,10 @@ namespace CalviNor.Shared.Domain
                     break;
             }
 
-            // Cell geometry and the envelope depend on the corners, so both caches are dropped.
+            // Cell geometry, the envelope and the boundary depend on the corners, so all three caches are dropped.
             geometry = null;
             envelope = null;
+            boundaryPolygon = null;
         }
 
         public void Save()
@@ -1515,15 +1516,15 @@ namespace CalviNor.Shared.Domain
             IList<double> vectorX = new List<double>();
             vectorX.Add(0);
             for (int j = 1; j < xx.Count; j++)
-                vectorX.Add(Math.Abs((xx[j] + xx[j - 1]) / 2.0 - origin));
-            vectorX.Add(Math.Abs(xx[xx.Count - 1] + (xx[xx.Count - 1] - xx[xx.Count - 2]) / 2.0 - origin));
+                vectorX.Add((xx[j] + xx[j - 1]) / 2.0 - origin);
+            vectorX.Add(xx[xx.Count - 1] + (xx[xx.Count - 1] - xx[xx.Count - 2]) / 2.0 - origin);
 
             double origin2 = (yy[0] - (yy[1] - yy[0]) / 2.0);
             IList<double> vectorY = new List<double>();
             vectorY.Add(0);
             for (int j = 1; j < yy.Count; j++)
-                vectorY.Add(Math.Abs((yy[j] + yy[j - 1]) / 2.0 - origin2));
-            vectorY.Add(Math.Abs(yy[yy.Count - 1] + (yy[yy.Count - 1] - yy[yy.Count - 2]) / 2.0 - origin2));
+                vectorY.Add((yy[j] + yy[j - 1]) / 2.0 - origin2);
+            vectorY.Add(yy[yy.Count - 1] + (yy[yy.Count - 1] - yy[yy.Count - 2]) / 2.0 - origin2);
 
             return BuildVariableGrid(origin, origin2, 0, vectorX, vectorY, coordTip, proj4String);
         }
