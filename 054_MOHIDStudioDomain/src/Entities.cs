@@ -825,8 +825,8 @@ namespace MOHID.Studio.Domain
         public virtual string Name { get; set; }
 
         /// <summary>
-        /// The setter keeps at most the first 4000 characters, and null stays null. Example: 5000
-        /// characters keep the first 4000.
+        /// The setter keeps at most the first 3999 characters, and null stays null. Example: 5000
+        /// characters keep the first 3999.
         /// </summary>
         [Property(Length = 3999)]
         public virtual string Description
@@ -835,7 +835,7 @@ namespace MOHID.Studio.Domain
 
             set
             {
-                if (value != null) this.description = value.Substring(0, Math.Min(value.Length, 4000)); 
+                if (value != null) this.description = value.Substring(0, Math.Min(value.Length, 3999)); 
                 else this.description = value;
             }
         }
