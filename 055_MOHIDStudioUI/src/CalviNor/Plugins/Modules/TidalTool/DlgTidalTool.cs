@@ -39,6 +39,8 @@ namespace CalviNor.Plugins.Modules.TidalTool
 
         private string fileXYZ = "";
 
+        private bool tidalToolSucceeded;
+
         /// <summary>
         /// Creates a new <see cref="DlgTidalTool"/>
         /// </summary>
@@ -197,7 +199,7 @@ namespace CalviNor.Plugins.Modules.TidalTool
                                 MOHID.Studio.UI.Properties.Tida.Properties.Resources.DlgTidalTool_kryptonButtonRun_Click_File_not_found,
                                 MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
-            else if (Directory.Exists(Path.GetDirectoryName(kryptonTextBoxPathOutputFile.Text)) == false)
+            else if (string.IsNullOrWhiteSpace(kryptonTextBoxPathOutputFile.Text) || Directory.Exists(Path.GetDirectoryName(kryptonTextBoxPathOutputFile.Text)) == false)
             {
                 MessageBox.Show(MOHID.Studio.UI.Properties.Tida.Properties.Resources.DlgTidalTool_kryptonButtonRun_Click_The_path_selected_for_the_output_file_is_not_valid_,
                                 MOHID.Studio.UI.Properties.Tida.Properties.Resources.DlgTidalTool_kryptonButtonRun_Click_Invalid_path,
@@ -244,7 +246,7 @@ namespace CalviNor.Plugins.Modules.TidalTool
                 // geographic option. Output for geographic grids keeps the WGS84 coordinates the
                 // external tool wrote. It must run after processTidalTool, since it edits the
                 // output file that tool produced.
-                if (PresistableLayerIsUTMOrGeogrphic((PresistableLayer)presistableLayerBindingSource.Current, false))
+                if (tidalToolSucceeded && PresistableLayerIsUTMOrGeogrphic((PresistableLayer)presistableLayerBindingSource.Current, false))
                     ProcessUTMCoordinates((PresistableLayer)presistableLayerBindingSource.Current);
             }
         }
@@ -304,6 +306,7 @@ namespace CalviNor.Plugins.Modules.TidalTool
         private void processTidalTool()
         {
             //Start MOHID Tide
+            tidalToolSucceeded = false;
             Process processTidalTool = new Process();
             // The external program is looked up in a TidalTool folder under the application base
             // directory.
@@ -332,19 +335,22 @@ namespace CalviNor.Plugins.Modules.TidalTool
             processTidalTool.StartInfo.CreateNoWindow = true;
 
             // The argument order is tide file, points file, output file, time reference, reference
-            // level. Paths are quoted so spaces survive. The two numbers are passed as typed, in
-            // the current culture's format.
+            // level. Paths are quoted so spaces survive. The two numbers are read in the current
+            // culture and passed with '.' as the decimal mark.
             processTidalTool.StartInfo.Arguments = "\"" + kryptonTextBoxPathTideNc.Text + "\" \"" + fileXYZ +
                                                     "\" \"" + kryptonTextBoxPathOutputFile.Text + "\" " +
-                                                    kryptonTextBoxTimeRef.Text + " " + kryptonTextBoxRefLevel.Text;
+                                                    ToInvariantNumber(kryptonTextBoxTimeRef.Text) + " " + ToInvariantNumber(kryptonTextBoxRefLevel.Text);
 
             ILog logger = LogManager.GetLogger(typeof(DlgTidalTool));
             try
             {
                 processTidalTool.Start();
-                // This waits at most 60000 ms (60 s). The output file is read afterwards whether
-                // or not the process has finished.
-                processTidalTool.WaitForExit(60000);
+                processTidalTool.BeginOutputReadLine();
+                processTidalTool.BeginErrorReadLine();
+                // This waits at most 60000 ms (60 s). The output file is read only once the
+                // process has finished.
+                if (!processTidalTool.WaitForExit(60000))
+                    throw new TimeoutException("mohid-tide did not finish within 60 s.");
 
                 // The output is read and written back whole. File.WriteAllLines writes UTF-8 text
                 // with the platform line endings, so the file's encoding and newlines are
@@ -353,6 +359,7 @@ namespace CalviNor.Plugins.Modules.TidalTool
 
                 File.WriteAllLines(kryptonTextBoxPathOutputFile.Text, words);
 
+                tidalToolSucceeded = true;
                 MessageBox.Show("Files created!", "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             catch (Exception ex)
@@ -361,6 +368,12 @@ namespace CalviNor.Plugins.Modules.TidalTool
                 MessageBox.Show(MOHID.Studio.UI.Properties.Tida.Properties.Resources.DlgTidalTool_processTidalTool_An_unexpected_error_has_occurred_, MOHID.Studio.UI.Properties.Tida.Properties.Resources.DlgTidalTool_processTidalTool_Error,
                                     MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
+        }
+
+        private static string ToInvariantNumber(string text)
+        {
+            double value;
+            return double.TryParse(text, out value) ? value.ToString(CultureInfo.InvariantCulture) : text;
         }
 
         private void savePoints(string filename)
