@@ -309,6 +309,8 @@ namespace MOHID.Studio.UI
         {
             //deletes file 
             FileView file = fileViewBindingSourceDataHDF.Current as FileView;
+            if (file == null)
+                return;
             if (FileHandler.IsFileLocked(file.FullFileName))
                 MessageBox.Show(Resources.ExplorerWindow_deleteToolStripMenuItemHdfFile_Click_1, Resources.ExplorerWindow_deleteToolStripMenuItemHdfFile_Click_2, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);       
             else
@@ -411,6 +413,8 @@ namespace MOHID.Studio.UI
         private void buttonSpecHeaderGroupAddHDFVector_Click(object sender, EventArgs e)
         {
             FileView file = fileViewBindingSourceDataHDF.Current as FileView;
+            if (file == null)
+                return;
             // Only the "Drainage" prefix gets the drainage-network vector type here; SWMM and
             // Channel files open as plain vectors.
             DlgAddHDFPolygonLayer.LayerTypes defaultType = file.FileName.StartsWith("Drainage") ? DlgAddHDFPolygonLayer.LayerTypes.DRAINAGE_NETWORK_VECTOR : DlgAddHDFPolygonLayer.LayerTypes.VECTOR;
@@ -432,6 +436,8 @@ namespace MOHID.Studio.UI
         private void buttonSpecHeaderGroupAddLagrangian_Click(object sender, EventArgs e)
         {
             FileView file = fileViewBindingSourceDataHDF.Current as FileView;
+            if (file == null)
+                return;
             using (var form = new DlgAddHDFPolygonLayer(LayerManager, StyleManager, DlgAddHDFPolygonLayer.LayerTypes.LAGRANGIAN))
             {
                 form.FileName = file.FullFileName;
@@ -458,6 +464,8 @@ namespace MOHID.Studio.UI
         {
             //deletes file 
             FileView file = fileViewBindingSourceDataTS.Current as FileView;
+            if (file == null)
+                return;
             if (FileHandler.IsFileLocked(file.FullFileName))
                 MessageBox.Show(Resources.ExplorerWindow_deleteToolStripMenuItemHdfFile_Click_1, Resources.ExplorerWindow_deleteToolStripMenuItemHdfFile_Click_2, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             else
@@ -551,6 +559,8 @@ namespace MOHID.Studio.UI
         private void buttonSpecHeaderGroupLoadTSToGraph_Click(object sender, EventArgs e)
         {
             FileView file = fileViewBindingSourceDataTS.Current as FileView;
+            if (file == null)
+                return;
             // This path opens the graph without the lock check the other time-series actions make
             // first.
             XYGraphModule.NewWindowFromFile(file.FullFileName);
@@ -559,6 +569,8 @@ namespace MOHID.Studio.UI
         private void buttonSpecHeaderGroupLoadTSToSmallGraph_Click(object sender, EventArgs e)
         {
             FileView file = fileViewBindingSourceDataTS.Current as FileView;
+            if (file == null)
+                return;
             if (FileHandler.IsFileLocked(file.FullFileName))
                 MessageBox.Show(Resources.ExplorerWindow_deleteToolStripMenuItemHdfFile_Click_1, Resources.ExplorerWindow_openFileViewFromDataGridTimeSeriesFile_1, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             else
@@ -568,6 +580,8 @@ namespace MOHID.Studio.UI
         private void buttonSpecHeaderGroupLoadTSToDataFile_Click(object sender, EventArgs e)
         {
             FileView file = fileViewBindingSourceDataTS.Current as FileView;
+            if (file == null)
+                return;
             if (FileHandler.IsFileLocked(file.FullFileName))
                 MessageBox.Show(Resources.ExplorerWindow_deleteToolStripMenuItemHdfFile_Click_1, Resources.ExplorerWindow_openFileViewFromDataGridTimeSeriesFile_1, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             else

@@ -770,6 +770,8 @@ namespace MOHID.Studio.UI
         private void deleteToolStripMenuItem_Click(object sender, EventArgs e)
         {
             var fileView = (FileView)fileViewBindingSourceData.Current;
+            if (fileView == null)
+                return;
             if (MessageBox.Show(string.Format(CalviNor.Generic.UI.Controls.Properties.Resources.ExplorerWindow_deleteToolStripMenuItem_Click_1, fileView.FileName), CalviNor.Generic.UI.Controls.Properties.Resources.ExplorerWindow_deleteToolStripMenuItem_Click_2, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) == DialogResult.Yes)
             {
 
