@@ -26,7 +26,7 @@ namespace MOHID.Studio.UI
             int numWatchers = FilesSrv.FileWatchers.Count;
             // Walks backwards so RemoveAt does not shift indexes not yet visited. Paths must match
             // as exact strings.
-            for (int i = numWatchers - 1; i >= 0; i--) if (FilesSrv.FileWatchers[i].Path == p.GeneralDataDirectory) FilesSrv.FileWatchers.RemoveAt(i);
+            for (int i = numWatchers - 1; i >= 0; i--) if (FilesSrv.FileWatchers[i].Path == p.GeneralDataDirectory) { FilesSrv.FileWatchers[i].EnableRaisingEvents = false; FilesSrv.FileWatchers[i].Dispose(); FilesSrv.FileWatchers.RemoveAt(i); }
 
             FileSystemWatcher watcher = new FileSystemWatcher();
             watcher.Path = p.GeneralDataDirectory;
@@ -43,7 +43,7 @@ namespace MOHID.Studio.UI
             FilesSrv.FileWatchers.Add(watcher);
 
             numWatchers = FilesSrv.FileWatchers.Count;
-            for (int i = numWatchers - 1; i >= 0; i--) if (FilesSrv.FileWatchers[i].Path == p.DataDirectory) FilesSrv.FileWatchers.RemoveAt(i);
+            for (int i = numWatchers - 1; i >= 0; i--) if (FilesSrv.FileWatchers[i].Path == p.DataDirectory) { FilesSrv.FileWatchers[i].EnableRaisingEvents = false; FilesSrv.FileWatchers[i].Dispose(); FilesSrv.FileWatchers.RemoveAt(i); }
             watcher = new FileSystemWatcher();
             watcher.Path = p.DataDirectory;
             watcher.Filter = "*.*";
@@ -58,7 +58,7 @@ namespace MOHID.Studio.UI
 
 
             numWatchers = FilesSrv.FileWatchers.Count;
-            for (int i = numWatchers - 1; i >= 0; i--) if (FilesSrv.FileWatchers[i].Path == p.ResDirectory) FilesSrv.FileWatchers.RemoveAt(i);
+            for (int i = numWatchers - 1; i >= 0; i--) if (FilesSrv.FileWatchers[i].Path == p.ResDirectory) { FilesSrv.FileWatchers[i].EnableRaisingEvents = false; FilesSrv.FileWatchers[i].Dispose(); FilesSrv.FileWatchers.RemoveAt(i); }
             watcher = new FileSystemWatcher();
             watcher.Path = p.ResDirectory;
             watcher.Filter = "*.*";
