@@ -71,10 +71,9 @@ namespace MOHID.Studio.UI
                 var currNode = e.Node as GeneralDataFolderTreeNode;
                 try
                 {
-                    // A new directory is created and the node is pointed at it; the old directory
-                    // is not moved here. An error from creating the folder or setting Directory
-                    // reopens the edit.
-                    Directory.CreateDirectory(newDir);
+                    // The old directory is moved to the new name and the node is pointed at it.
+                    // An error from moving the folder or setting Directory reopens the edit.
+                    Directory.Move(currNode.Directory, newDir);
                     currNode.Directory = newDir;
                     // EndEdit(false) commits the new label on the node.
                     currNode.EndEdit(false); // false means label has changed
@@ -204,12 +203,10 @@ namespace MOHID.Studio.UI
                 {
                     var manager = fileExplorer as ModulePropertiesForm;
 
-                    // The answer to this prompt is not read; SaveFile runs for every
-                    // ModulePropertiesForm either way.
-                    if (manager.FileChanged)
-                        MessageBox.Show("Save file?\n" + manager.FileName, @"Save", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-
-                    manager.SaveFile();
+                    // A changed file is saved only when the user answers Yes to this prompt.
+                    if (!manager.FileChanged ||
+                        MessageBox.Show("Save file?\n" + manager.FileName, @"Save", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                        manager.SaveFile();
                 }
             }
 
@@ -623,11 +620,9 @@ namespace MOHID.Studio.UI
             // Vars for batch runs
             foreach (var pair in simulationsToExecute)
             {
-                // Assigned, not summed, so after the loop this holds the simulation count of the
-                // last project visited. The loop below indexes every project's list with j, so
-                // each project is assumed to have at least that many simulations; a shorter list
-                // throws ArgumentOutOfRangeException.
-                totalActivesSimulations = pair.Value.Count;
+                // After the loop this holds the largest simulation count of any project. The loop
+                // below skips a project whose list is shorter than j.
+                totalActivesSimulations = Math.Max(totalActivesSimulations, pair.Value.Count);
             }
 
             // End of Vars for batch runs
@@ -645,6 +640,8 @@ namespace MOHID.Studio.UI
                         // The j-th simulation of every project is processed in the same session
                         // scope, so with two projects of three simulations each there are three
                         // scopes, each cleaning two result folders.
+                        if (j >= pair.Value.Count)
+                            continue;
                         simulationSavedInDb = pair.Value[j];
                         simulationSavedInDb = dal.Simulation.GetByID(simulationSavedInDb.ID);
 
