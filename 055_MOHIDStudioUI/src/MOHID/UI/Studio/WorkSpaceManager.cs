@@ -34,6 +34,8 @@ namespace MOHID.UI.Studio
 
         private int currentProjectId;
 
+        private bool lastSaveFailed;
+
         public event EventHandler<EventArgs> WorkSpaceChanged;
         /// <summary>
         /// Raised before the new solution is stored, so handlers still see the outgoing one.
@@ -347,11 +349,14 @@ namespace MOHID.UI.Studio
         {
             // Saves before the close step removes all layers from the manager.
             SaveCurrentWorkSpace(layerManager);
+            if (lastSaveFailed)
+                return;
             CloseWorkSpaceWithoutSaving(layerManager);
         }
 
         public void SaveCurrentWorkSpace(CalviNor.GIS.LayerManager.LayerManager layerManager)
         {
+            lastSaveFailed = false;
             try
             {
                 using (ISessionScope scope = PT.FrameworkIntegration.DAL.BDManagerBaseClass.Instance.NewISessionScope())
@@ -391,6 +396,7 @@ namespace MOHID.UI.Studio
             {
                 // Save errors are logged, not rethrown, and WorkSpaceChanged still fires below.
                 logger.Error("Workspace Save failed", e);
+                lastSaveFailed = true;
             }
 
             if (WorkSpaceChanged != null)
