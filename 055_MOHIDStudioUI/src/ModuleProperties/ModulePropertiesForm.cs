@@ -23,6 +23,7 @@ namespace MOHID.Studio.UI.ModuleProperties
 
         private bool _isInPropertyEditorMode = false;
         private bool _textContentChanged = false;
+        private bool _reloadPromptShown = false;
 
         /// <summary>
         /// A non-null obj opens the property grid. Null opens the text editor.
@@ -122,18 +123,32 @@ namespace MOHID.Studio.UI.ModuleProperties
         }
 
         /// <summary>
-        /// Runs on a watcher thread. Only Yes reloads; No and Cancel keep the editor's current
-        /// text.
+        /// Raised on a watcher thread and prompts on the UI thread, one prompt at a time. Only Yes
+        /// reloads; No and Cancel keep the editor's current text.
         /// </summary>
         private void fileWatcher_Changed(object sender, FileSystemEventArgs e)
         {
-            if (MessageBox.Show(string.Format(Properties.Resources.ModulePropertiesForm_fileWatcher_Changed_1, System.IO.Path.GetFileName(this.Text)),
-                Properties.Resources.ModulePropertiesForm_fileWatcher_Changed_File_changed,
-                MessageBoxButtons.YesNoCancel, MessageBoxIcon.Exclamation) == System.Windows.Forms.DialogResult.Yes)
+            if (this.InvokeRequired)
             {
-                _fileWatcher.EnableRaisingEvents = false;
-                reloadTextEditor();
-                _fileWatcher.EnableRaisingEvents = true;
+                this.BeginInvoke((MethodInvoker)(() => fileWatcher_Changed(sender, e)));
+                return;
+            }
+            if (_reloadPromptShown) return;
+            _reloadPromptShown = true;
+            try
+            {
+                if (MessageBox.Show(string.Format(Properties.Resources.ModulePropertiesForm_fileWatcher_Changed_1, System.IO.Path.GetFileName(this.Text)),
+                    Properties.Resources.ModulePropertiesForm_fileWatcher_Changed_File_changed,
+                    MessageBoxButtons.YesNoCancel, MessageBoxIcon.Exclamation) == System.Windows.Forms.DialogResult.Yes)
+                {
+                    _fileWatcher.EnableRaisingEvents = false;
+                    reloadTextEditor();
+                    _fileWatcher.EnableRaisingEvents = true;
+                }
+            }
+            finally
+            {
+                _reloadPromptShown = false;
             }
         }
 
@@ -303,7 +318,8 @@ namespace MOHID.Studio.UI.ModuleProperties
         }
 
         /// <summary>
-        /// Cancel keeps the form open, Yes saves and then closes, and No closes without saving.
+        /// Cancel keeps the form open, Yes saves and then closes (a failed save keeps it open), and
+        /// No closes without saving.
         /// Errors while unhooking are logged, not shown, so closing still goes ahead.
         /// </summary>
         private void ModulePropertiesForm_FormClosing(object sender, FormClosingEventArgs e)
@@ -319,6 +335,11 @@ namespace MOHID.Studio.UI.ModuleProperties
                     if (res == System.Windows.Forms.DialogResult.Yes)
                     {
                         this.SaveFile();
+                        if (_textContentChanged)
+                        {
+                            e.Cancel = true;
+                            return;
+                        }
                     }
                     else if (res == System.Windows.Forms.DialogResult.Cancel)
                     {
