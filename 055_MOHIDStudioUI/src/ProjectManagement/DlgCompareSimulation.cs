@@ -90,7 +90,8 @@ namespace MOHID.Studio.UI.ProjectManagement
             treeView1.Nodes.Add(createRootTreeNode());
             // selectedSimultion is set while createRootTreeNode builds the tree. It is null when
             // selectedSimulationID is not found in the solution.
-            selectedSimultion.EnsureVisible();
+            if (selectedSimultion != null)
+                selectedSimultion.EnsureVisible();
             treeView1.SelectedNode = (TreeNode)selectedSimultion;
             treeView1.EndUpdate();
 
@@ -99,7 +100,8 @@ namespace MOHID.Studio.UI.ProjectManagement
             // Rebuilding the tree reassigns selectedSimultion to the matching node in treeView2,
             // so the next line scrolls that tree. No node is selected in treeView2.
             treeView2.Nodes.Add(createRootTreeNode());
-            selectedSimultion.EnsureVisible();
+            if (selectedSimultion != null)
+                selectedSimultion.EnsureVisible();
             treeView2.EndUpdate();
 
         }
@@ -233,8 +235,8 @@ namespace MOHID.Studio.UI.ProjectManagement
                         var val = new CompareResults(group.First().ModuleName, diffs);
                         // Whitespace-only diffs are already dropped, so identical files leave a
                         // single EQUAL diff, and two empty files leave none. Two or more remaining
-                        // diffs mean the files differ.
-                        if (diffs.Count > 1)
+                        // diffs, or any remaining insert or delete, mean the files differ.
+                        if (diffs.Count > 1 || diffs.Any(d => d.operation != Operation.EQUAL))
                             val.ResultString = Resources.DlgCompareSimulation_kryptonButtonCompare_Click_Files_are_different;
                         else
                         {
