@@ -36,8 +36,8 @@ namespace MOHID.Studio.UI.Tools
             {
                 var provider = (presistableLayer.Layer as VectorLayer).DataSource as NamedGeometryProvider;
 
-                // A layer is offered when its first geometry is a polygon. bw_DoWork casts every
-                // geometry to IPolygon.
+                // A layer is offered when its first geometry is a polygon. bw_DoWork skips the
+                // geometries that are not polygons.
                 if (provider.NamedGeometryCollection.NamedGeometries.Count > 0
                     && provider.NamedGeometryCollection.NamedGeometries[0].Geometry is IPolygon)
                     GeoLayers.Add(presistableLayer);
@@ -145,8 +145,8 @@ namespace MOHID.Studio.UI.Tools
             kryptonButtonBrowseFolder.Enabled = true;
             kryptonButtonbtnProcess.Enabled = true;
 
-            // DoWork sets Result on both its success and failure paths.
-            if (!(bool)e.Result)
+            // DoWork sets Result on both its success and failure paths, but not when it throws.
+            if (e.Error != null || !(bool)e.Result)
             {
                 MessageBox.Show(Studio.UI.Properties.Resources.DlgConstructBoxes_bw_RunWorkerCompleted_4, Studio.UI.Properties.Resources.DlgConstructBoxes_bw_RunWorkerCompleted_Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
               
@@ -198,6 +198,9 @@ namespace MOHID.Studio.UI.Tools
 
                 foreach (NamedGeometry polygon in namedGeomertyCollection.NamedGeometries)
                 {
+                    if (!(polygon.Geometry is IPolygon))
+                        continue;
+
                     enterData.WriteLine("<beginpolygon>");
                     enterData.WriteLine("<<beginvertix>>");
 
