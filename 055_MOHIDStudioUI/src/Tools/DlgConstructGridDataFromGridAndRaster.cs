@@ -244,9 +244,11 @@ namespace MOHID.Studio.UI.Tools
             var gridLayer = presistableLayerBindingSource.Current as PresistableLayer;
             var gdFGL = (gridLayer.Layer as SharpMap.Layers.FastGridLayer);
             var rasterLayer = presistableLayerBindingSourceXYZ.Current as PresistableLayer;
+            var polygonLayers = selectedPolygonLayers;
+            var outputFileName = fileNameTextBox.Text;
             try
             {
-                await Task.Factory.StartNew(() => GenerateGridDataFromRaster(gdFGL, fillValue, selectedPolygonLayers,rasterLayer, fileNameTextBox.Text, minimumValue, progressIndicator, cts.Token));                            
+                await Task.Factory.StartNew(() => GenerateGridDataFromRaster(gdFGL, fillValue, polygonLayers,rasterLayer, outputFileName, minimumValue, progressIndicator, cts.Token));                            
 
                 // The new layer is added only when the run was not cancelled and the output file
                 // exists.
