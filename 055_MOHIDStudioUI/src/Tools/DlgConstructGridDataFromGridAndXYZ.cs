@@ -363,7 +363,11 @@ namespace MOHID.Studio.UI.Tools
                 // the UI thread first, including both selected-layer lists and the two file-name
                 // texts. Code inside GenerateGridDataFromXYZ must not touch controls; results
                 // reach the UI only through the progress reports.
-                await Task.Factory.StartNew(() => GenerateGridDataFromXYZ(fgl, fillValue, selectedPolygonLayers, selectedXYZLayers, offsetValue, gridInterpolationMethod, interPolationMethodIWD, kryptonTextBoxTriangleFile.Text, fileNameTextBox.Text, useNonComputeDepth, nonComputeValue, extraPolate, radiusValue, numberOfLayers, progressIndicator, cts.Token));
+                IList<PresistableLayer> polygonLayers = selectedPolygonLayers;
+                IList<PresistableLayer> xyzLayers = selectedXYZLayers;
+                string triangleFileName = kryptonTextBoxTriangleFile.Text;
+                string outputFileName = fileNameTextBox.Text;
+                await Task.Factory.StartNew(() => GenerateGridDataFromXYZ(fgl, fillValue, polygonLayers, xyzLayers, offsetValue, gridInterpolationMethod, interPolationMethodIWD, triangleFileName, outputFileName, useNonComputeDepth, nonComputeValue, extraPolate, radiusValue, numberOfLayers, progressIndicator, cts.Token));
 
                 // After a cancelled run nothing is loaded or recorded. The output file is added to
                 // the map only if it exists on disk, so a run that saved nothing adds no layer.
@@ -382,7 +386,7 @@ namespace MOHID.Studio.UI.Tools
                             // If a layer with the same name is already in the map it is removed
                             // before the new mesh layer is inserted.
                             PresistableLayer pl3 = LayerManager.GetLayerByName(pl2.LayerName);
-                            if (pl3 != null) LayerManager.RemoveLayer(pl2, true, true);
+                            if (pl3 != null) LayerManager.RemoveLayer(pl3, true, true);
                             LayerManager.InsertLayer(1, pl2);
                         }
                     }
