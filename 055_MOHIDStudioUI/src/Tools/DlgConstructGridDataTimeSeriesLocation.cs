@@ -277,8 +277,9 @@ namespace MOHID.Studio.UI.Tools
                         Close();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
