@@ -139,15 +139,34 @@ namespace MOHID.Studio.UI.Tools
 
             if (ng != null)
             {
-                foreach (NamedLine line in lines)
+                // The provider is rebuilt in the same order as the lines list, so the edited
+                // geometry's position in the provider identifies its line.
+                NamedGeometryProvider provider = (NamedGeometryProvider)((VectorLayer)geoTempLayer.Layer).DataSource;
+                int index = 0;
+                bool matched = false;
+                foreach (NamedGeometry g in provider.NamedGeometryCollection.NamedGeometries)
                 {
-                    // Lines are matched to the edited geometry by name only, so when two lines
-                    // share a name both receive the new geometry. Renames in the grid keep this
-                    // working because the provider is rebuilt from the same names after each cell
-                    // edit.
-                    if (line.Name == ng.Name)
+                    if (ReferenceEquals(g, ng) && index < lines.Count)
                     {
-                        line.Line = (ILineString)ng.Geometry;
+                        lines[index].Line = (ILineString)ng.Geometry;
+                        matched = true;
+                        break;
+                    }
+                    index++;
+                }
+
+                if (!matched)
+                {
+                    foreach (NamedLine line in lines)
+                    {
+                        // Otherwise lines are matched to the edited geometry by name. Renames in
+                        // the grid keep this working because the provider is rebuilt from the
+                        // same names after each cell edit.
+                        if (line.Name == ng.Name)
+                        {
+                            line.Line = (ILineString)ng.Geometry;
+                            break;
+                        }
                     }
                 }
             }
@@ -265,7 +284,9 @@ namespace MOHID.Studio.UI.Tools
                 // the style is cloned first because the old layer is discarded.
                 layerPosition = this.LayerManager.Layers.IndexOf(geoTempLayer);
                 this.LayerManager.RemoveLayer(geoTempLayer, true, true);
-                this.LayerManager.InsertLayer(layerPosition, LayerFactory.GeometryLayer(fileName, style));
+                pl = LayerFactory.GeometryLayer(fileName, style);
+                this.LayerManager.InsertLayer(layerPosition, pl);
+                geoTempLayer = pl;
             }
 
             // Closing is left to the user, so saving again afterwards is possible.
