@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using ComponentFactory.Krypton.Toolkit;
 using GeoAPI.Geometries;
 using SharpMap.Data.Providers;
@@ -181,10 +182,11 @@ namespace MOHID.Studio.UI.Tools
             // failure is thrown when the drawn geometry is not a line string.
             ILineString line = (ILineString)this.LayerManager.GetTransformedGeometry(geometry);
 
-            // The default name uses the count plus one, so after removals it can repeat an
-            // existing name: with Line_1 to Line_3 and Line_2 removed, the next line is named
-            // Line_3 again.
-            NamedLine namedLine = new NamedLine(line, "Line_" + (lines.Count + 1).ToString());
+            // The default name starts from the count plus one and skips names already in use: with
+            // Line_1 to Line_3 and Line_2 removed, the next line is named Line_4.
+            int index = lines.Count + 1;
+            while (lines.Any(l => l.Name == "Line_" + index)) index++;
+            NamedLine namedLine = new NamedLine(line, "Line_" + index.ToString());
             lines.Add(namedLine);
 
             namedLineBindingSource.Add(namedLine);

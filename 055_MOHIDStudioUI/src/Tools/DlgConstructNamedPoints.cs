@@ -199,9 +199,11 @@ namespace MOHID.Studio.UI.Tools
       int decimals = Math.Max(Math.Min(((int)kryptonNumericUpDown1.Value), 15), 0);
       kryptonNumericUpDown1.Value = decimals;
 
-      // The default name uses the count before adding, so names run Point_1, Point_2 and so on.
-      // After a removal a new point can get a name that is already in use.
-      var namedPoint = new NamedPoint(Math.Round(point.X, decimals), Math.Round(point.Y, decimals), point.Z, "Point_" + (points.Count + 1));
+      // The default name starts from the count before adding, so names run Point_1, Point_2 and so on.
+      // A name that is already in use is skipped.
+      int index = points.Count + 1;
+      while (points.Any(np => np.Name == "Point_" + index)) index++;
+      var namedPoint = new NamedPoint(Math.Round(point.X, decimals), Math.Round(point.Y, decimals), point.Z, "Point_" + index);
       points.Add(namedPoint);
 
       namedPointBindingSource.DataSource = new SortableBindingList<NamedPoint>(points);
