@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -178,9 +179,11 @@ namespace MOHID.Studio.UI.Tools
             IPolygon p = (IPolygon)LayerManager.GetTransformedGeometry(geometry);
             if (p != null)
             {
-                // The default name is the list count plus one, e.g. with 3 polygons already listed
-                // the new one is "Polygon_4".
-                NamedPolygon np = new NamedPolygon(p, "Polygon_" + (polygons.Count + 1).ToString());
+                // The default name starts at the list count plus one and skips names already in use,
+                // e.g. with 3 polygons already listed the new one is "Polygon_4" unless that is taken.
+                int n = polygons.Count + 1;
+                while (polygons.Any(x => x.Name == "Polygon_" + n.ToString())) n++;
+                NamedPolygon np = new NamedPolygon(p, "Polygon_" + n.ToString());
                 polygons.Add(np);
                 // Adding through the binding source as well keeps the bound list in step with the
                 // polygons list without rebinding.
@@ -298,7 +301,8 @@ namespace MOHID.Studio.UI.Tools
 
                 // The edit layer is replaced by one loaded from the saved file.
                 LayerManager.RemoveLayer(geoTempLayer, true, closeEditLayer: true);
-                LayerManager.InsertLayer(index, LayerFactory.GeometryLayer(fileName, ng));
+                geoTempLayer = LayerFactory.GeometryLayer(fileName, ng);
+                LayerManager.InsertLayer(index, geoTempLayer);
 
                 if (MessageBox.Show(Resources.DlgConstructNamedPolygons_kryptonButton2_Click_2,
                         Resources.DlgConstructNamedPolygons_kryptonButton2_Click_Points, 
