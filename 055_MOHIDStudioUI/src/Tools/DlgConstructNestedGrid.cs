@@ -303,7 +303,7 @@ namespace MOHID.Studio.UI.Tools
                         {
                             // GridAngle is in degrees.
                             double rads = og.GridAngle * Math.PI / 180;
-                            dx = dx / Math.Sin(rads);
+                            dx = dx / Math.Cos(rads);
                             dy = dy / Math.Cos(rads);
                         }
                         //originX,originY,gridAngle,dx,dy,iSize,jSize,type,projstring,utmZone
