@@ -320,8 +320,9 @@ namespace MOHID.Studio.UI.Tools
 
                 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, Resources.DlgConstructNodeTimeSeriesLocation_kryptonButtonbtnProcess_Click_Node_Time_Series_Location, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -345,7 +346,14 @@ namespace MOHID.Studio.UI.Tools
         private void kryptonButtonAddPoints_Click(object sender, EventArgs e)
         {
             PresistableLayer pointLayer = presistableLayerBindingSourcePoints.Current as PresistableLayer;
-            NamedGeometryProvider myself = (NamedGeometryProvider)((VectorLayer)pointLayer.Layer).DataSource;
+            IProvider source = ((VectorLayer)pointLayer.Layer).DataSource;
+            NamedGeometryProvider myself = source as NamedGeometryProvider;
+            List<NamedGeometry> sourcePoints = new List<NamedGeometry>();
+            if (myself != null)
+                sourcePoints.AddRange(myself.NamedGeometryCollection.NamedGeometries);
+            else
+                for (uint i = 0; i < (uint)source.GetFeatureCount(); i++)
+                    sourcePoints.Add(new NamedGeometry("", source.GetFeature(i).Geometry));
 
             PresistableLayer pln = presistableLayerBindingSource.Current as PresistableLayer;
             Network network = ((FastNetworkLayer)(pln.Layer)).Network;
@@ -354,7 +362,7 @@ namespace MOHID.Studio.UI.Tools
             // its coordinates and node ID the stored ones. A source point with no name is named
             // after the node ID. Points with no nearest node are dropped, and re-adding a layer
             // appends duplicates.
-            foreach (var geom in myself.NamedGeometryCollection.NamedGeometries)
+            foreach (var geom in sourcePoints)
             {
                 NetworkNode node = network.GetNearestNode(geom.Geometry as IPoint);
 
