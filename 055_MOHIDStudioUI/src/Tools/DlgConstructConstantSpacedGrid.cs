@@ -81,6 +81,7 @@ namespace MOHID.Studio.UI.Tools
             {
                 LayerManager.RemoveLayer(presistableLayer, true, true);
             }
+            MapBox.ActiveToolChanged -= MapBox_ActiveToolChanged;
         }
 
         private void parameterChanged(object sender, EventArgs e)

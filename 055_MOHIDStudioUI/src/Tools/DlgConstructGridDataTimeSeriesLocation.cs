@@ -288,6 +288,7 @@ namespace MOHID.Studio.UI.Tools
             // Removes the temporary marker layer so it does not stay on the map after the tool
             // closes.
             LayerManager.RemoveLayer(geoTempLayer, true, true);
+            MapBox.ActiveToolChanged -= MapBox_ActiveToolChanged;
         }
 
         private void kryptonButtonAddPoints_Click(object sender, EventArgs e)

@@ -239,6 +239,7 @@ namespace MOHID.Studio.UI.Tools
             MapControl.ChangeActiveTool(MapBox.Tools.Pan);
             if (!this.isExistingLayer)
                 this.LayerManager.RemoveLayer(geoTempLayer, true, true);
+            MapBox.ActiveToolChanged -= MapBox_ActiveToolChanged;
         }
 
         private void kryptonButton2_Click(object sender, EventArgs e)

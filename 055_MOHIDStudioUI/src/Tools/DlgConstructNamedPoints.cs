@@ -274,6 +274,7 @@ namespace MOHID.Studio.UI.Tools
       // The temporary layer is removed with both flags true. Existing layers are only taken out of
       // edit mode.
       if (!isExistingLayer) LayerManager.RemoveLayer(geoTempLayer, true, true);
+      MapBox.ActiveToolChanged -= MapBox_ActiveToolChanged;
     }
 
     private void kryptonButton2_Click(object sender, EventArgs e)

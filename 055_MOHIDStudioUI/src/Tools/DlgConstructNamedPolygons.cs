@@ -239,6 +239,7 @@ namespace MOHID.Studio.UI.Tools
             // Only the temporary layer is removed on close; an existing layer stays on the map.
             if (!isExistingLayer)
                 LayerManager.RemoveLayer(geoTempLayer, true, closeEditLayer:true);
+            MapBox.ActiveToolChanged -= MapBox_ActiveToolChanged;
         }
 
         //Save this file as geometry

@@ -207,6 +207,7 @@ namespace MOHID.Studio.UI.Tools
             {
                 LayerManager.RemoveLayer(temp, true, true);
             }
+            MapBox.ActiveToolChanged -= MapBox_ActiveToolChanged;
         }
 
         /// <summary>

@@ -331,6 +331,7 @@ namespace MOHID.Studio.UI.Tools
         private void DlgConstructNodeTimeSeriesLocation_FormClosing(object sender, FormClosingEventArgs e)
         {
             this.LayerManager.RemoveLayer(geoTempLayer, true, true);
+            this.MapBox.ActiveToolChanged -= MapBox_ActiveToolChanged;
         }
 
         public override string ValidateWindow()

@@ -136,6 +136,7 @@ namespace MOHID.Studio.UI.Tools
                 if (LayerManager.Layers.Contains(presistableLayer))
                     LayerManager.RemoveLayer((PresistableLayer)presistableLayer, true, true);
             }
+            MapBox.ActiveToolChanged -= MapBoxOnActiveToolChanged;
         }
 
         private void parameterChanged(object sender, EventArgs e)
@@ -308,9 +309,12 @@ namespace MOHID.Studio.UI.Tools
                     string label = "WGS1984UTMZone" + kryptonTextBoxUTM.Text.ToString() + "N";
 
                     var projectionInfo = KnownCoordinateSystems.Projected.UtmWgs1984.GetProjection(label);
-                    var point = (IPoint)GeometryTransform.TransformPoint(geometry as IPoint, LayerManager.ProjectionInfo, projectionInfo, GeometryFactory.Default);
-                    originXkryptonTextBox.Text = point.X.ToString("F02", cultureInfoUS);
-                    originYkryptonTextBox.Text = point.Y.ToString("F02", cultureInfoUS);
+                    if (projectionInfo != null)
+                    {
+                        var point = (IPoint)GeometryTransform.TransformPoint(geometry as IPoint, LayerManager.ProjectionInfo, projectionInfo, GeometryFactory.Default);
+                        originXkryptonTextBox.Text = point.X.ToString("F02", cultureInfoUS);
+                        originYkryptonTextBox.Text = point.Y.ToString("F02", cultureInfoUS);
+                    }
                 }
                 else
                 {
