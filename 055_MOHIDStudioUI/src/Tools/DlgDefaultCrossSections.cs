@@ -152,9 +152,16 @@ namespace MOHID.Studio.UI.Tools
         private void kryptonButtonAdd_Click(object sender, EventArgs e)
         {
             CrossSection xs = new CrossSection();
-            xs.TopWidth = CalviNor.Utils.NumberConverter.ConvertToDouble(topWidthKryptonTextBox.Text);
-            xs.BottomWidth = CalviNor.Utils.NumberConverter.ConvertToDouble(bottomWidthKryptonTextBox.Text);
-            xs.Height = CalviNor.Utils.NumberConverter.ConvertToDouble(heightKryptonTextBox.Text);
+            try
+            {
+                xs.TopWidth = CalviNor.Utils.NumberConverter.ConvertToDouble(topWidthKryptonTextBox.Text);
+                xs.BottomWidth = CalviNor.Utils.NumberConverter.ConvertToDouble(bottomWidthKryptonTextBox.Text);
+                xs.Height = CalviNor.Utils.NumberConverter.ConvertToDouble(heightKryptonTextBox.Text);
+            }
+            catch (FormatException)
+            {
+                return;
+            }
             xs.SectionType = CrossSection.CrossSectionTypes.Trapezoidal;
             xs.TerrainLevel = 0.0;
             if (kryptonRadioCrossSectionStrahler.Checked)
@@ -174,7 +181,11 @@ namespace MOHID.Studio.UI.Tools
             }
             else
             {
-                double areaIn = Convert.ToDouble(areakryptonTextBox1.Text);
+                double areaIn;
+                if (!double.TryParse(areakryptonTextBox1.Text, out areaIn))
+                {
+                    return;
+                }
                 // The text box takes square kilometres and the list stores square metres, so 2.5
                 // entered becomes 2500000. The grid's Area column shows this stored value in m2.
                 double aream2 = areaIn * 1000000;
