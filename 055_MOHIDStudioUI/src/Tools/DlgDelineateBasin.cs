@@ -294,13 +294,15 @@ namespace MOHID.Studio.UI.Tools
             progressBarForTools.Visible = true;
 
             process.Start();
-            // Waits at most 60000 ms, i.e. 60 seconds, before the output is read and the exit code
-            // is checked.
+            // Standard error is read in the background while standard output is read, then the
+            // wait of at most 60000 ms, i.e. 60 seconds, runs before the exit code is checked.
+            System.Threading.Tasks.Task<string> errorTask = System.Threading.Tasks.Task.Factory.StartNew(() => process.StandardError.ReadToEnd());
+            string standardOutput = process.StandardOutput.ReadToEnd();
             process.WaitForExit(60000);
 
             // Standard output is shown first, followed by standard error, in the same box.
-            richTextBox1.Text = process.StandardOutput.ReadToEnd();
-            richTextBox1.Text += process.StandardError.ReadToEnd();
+            richTextBox1.Text = standardOutput;
+            richTextBox1.Text += errorTask.Result;
             progressBarForTools.Visible = false;
             kryptonLabel3.Name = Resources.DlgDelineateBasin_kryptonButton5_Click_Status;
 
@@ -435,9 +437,9 @@ namespace MOHID.Studio.UI.Tools
                         File.Copy(enterData.FileName, this.textBoxBasinGeometry.Text, true);
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                    
+                    MessageBox.Show(ex.Message, Resources.DlgDelineateBasin_kryptonButton5_Click_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
         }
