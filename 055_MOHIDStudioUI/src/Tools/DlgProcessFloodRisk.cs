@@ -225,12 +225,23 @@ namespace MOHID.Studio.UI.Tools
 
             bool IsMOHIDLandSimulation = true;
 
-            double minWaterColumn = CalviNor.Utils.EnterData.ConvertToDouble(kryptonTextBox3.Text);
-            int minAdjacentCells = Convert.ToInt32(kryptonTextBox4.Text);
-            double RefWaterLevel = CalviNor.Utils.EnterData.ConvertToDouble(kryptonTextBox5.Text);
+            double minWaterColumn, RefWaterLevel;
+            int minAdjacentCells;
+            try
+            {
+                minWaterColumn = CalviNor.Utils.EnterData.ConvertToDouble(kryptonTextBox3.Text);
+                minAdjacentCells = Convert.ToInt32(kryptonTextBox4.Text);
+                RefWaterLevel = CalviNor.Utils.EnterData.ConvertToDouble(kryptonTextBox5.Text);
+            }
+            catch (Exception)
+            {
+                MessageBox.Show("Minimum water column and reference water level must be numbers, min number of cells an integer.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
 
             // Read here on the UI thread so the background task receives a plain bool.
             bool polygonsSelect = this.kryptonRadioPolygonSelect.Checked;
+            IList<PresistableLayer> polygonLayers = this.selectedPolygonLayers;
 
             // The session is disposed on every early return inside this block as well as on normal
             // exit.
@@ -307,6 +318,13 @@ namespace MOHID.Studio.UI.Tools
 
             outputShapeFile = Path.Combine(this.kryptonTextBox2.Text, "FloodAnalysis.shp");
 
+            // Check if has the file open in the layer manager
+            if (this.LayerManager.Layers.Contains(this.LayerManager.GetLayerByName("FloodAnalysis")))
+            {
+                MessageBox.Show("Flood Analysis layer is open in MOHID Studio. Remove it before continuing", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+
             // The FloodAnalysis.* pattern removes the .shp together with its sidecar files, and
             // any other file whose name starts that way. Nothing is deleted when no .shp exists.
             if (File.Exists(outputShapeFile))
@@ -317,13 +335,6 @@ namespace MOHID.Studio.UI.Tools
                 {
                     File.Delete(file);
                 }
-            }
-
-            // Check if has the file open in the layer manager
-            if (this.LayerManager.Layers.Contains(this.LayerManager.GetLayerByName("FloodAnalysis")))
-            {
-                MessageBox.Show("Flood Analysis layer is open in MOHID Studio. Remove it before continuing", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                return;
             }
 
             //Disable GUI
@@ -344,7 +355,7 @@ namespace MOHID.Studio.UI.Tools
             {
                 // Runs on a thread-pool thread. An exception thrown there surfaces at this await
                 // and is shown by the catch below.
-                await Task.Factory.StartNew(() => ProcessFloodRisk(dtmFile, outputShapeFile, waterColumnFile, velocityFile, floodRiskFile, minWaterColumn, minAdjacentCells, RefWaterLevel, waterColumnFileProcessed, waterLevelFileProcessed, velocityFileProcessed, floodRiskFileProcessed, this.selectedPolygonLayers, polygonsSelect, IsMOHIDLandSimulation, this.progressIndicator));
+                await Task.Factory.StartNew(() => ProcessFloodRisk(dtmFile, outputShapeFile, waterColumnFile, velocityFile, floodRiskFile, minWaterColumn, minAdjacentCells, RefWaterLevel, waterColumnFileProcessed, waterLevelFileProcessed, velocityFileProcessed, floodRiskFileProcessed, polygonLayers, polygonsSelect, IsMOHIDLandSimulation, this.progressIndicator));
 
                 this.LayerManager.ForceRefresh(true, false);
             }
