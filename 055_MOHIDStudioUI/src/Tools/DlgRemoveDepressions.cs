@@ -59,6 +59,8 @@ namespace MOHID.Studio.UI.Tools {
 
         PresistableLayer newDTMLayer = null;
         IList<DTMDepression> depressions = null;
+        bool depressionsWorkerRunning = false;
+        bool depressionsUpdatePending = false;
 
         #region Constructors
         #region DlgRemoveDepressions
@@ -184,6 +186,12 @@ namespace MOHID.Studio.UI.Tools {
 
         #region updateDepressions
         private void updateDepressions() {
+            // A recount requested while one is running is queued and started when it completes.
+            if (depressionsWorkerRunning) {
+                depressionsUpdatePending = true;
+                return;
+            }
+            depressionsWorkerRunning = true;
             progressBarForTools.Value = 0;
             // Marquee style, because the worker reports no progress.
             progressBarForTools.Style = ProgressBarStyle.Marquee;
@@ -265,6 +273,12 @@ namespace MOHID.Studio.UI.Tools {
 
         #region bw_RunWorkerCompleted
         void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e){
+            depressionsWorkerRunning = false;
+            if (depressionsUpdatePending) {
+                depressionsUpdatePending = false;
+                updateDepressions();
+                return;
+            }
 
             dTMDepressionBindingSource.Clear();
             // Largest depressions, by number of points, are listed first.
