@@ -231,9 +231,8 @@ namespace MOHID.Studio.UI.Tools
 				}
 				catch (Exception ex)
 				{
-					// Any read or parse error empties the whole mapping, including entries made
-					// before loading.
-					valueMapping = new List<Studio.Domain.ShapeFileMapping>();
+					// Any read or parse error is reported and the current mapping is kept.
+					MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
 				shapeFileMappingBindingSource.DataSource = new CalviNor.Utils.SortableBindingList<Studio.Domain.ShapeFileMapping>(valueMapping);
 				shapeFileMappingBindingSource.ResetBindings(false);
