@@ -244,13 +244,26 @@ namespace MOHID.Studio.UI.Tools
                             ((ICanQueryLayer)((PresistableLayer)presistableLayerBindingSourcePolys.List[i]).Layer).ExecuteIntersectionQuery(gridData.Grid.Envelope, fFeatureDataSet);
                             foreach (FeatureDataRow row2 in fFeatureDataSet.Tables[0].Rows)
                             {
-                                // Only single polygons are collected. Other geometry types
-                                // returned by the query are skipped.
+                                // Polygons and the parts of multi-polygons are collected. Other
+                                // geometry types returned by the query are skipped.
                                 if (row2.Geometry is IPolygon)
                                 {
                                     if (polygons == null)
                                         polygons = new List<IPolygon>();
                                     polygons.Add(row2.Geometry as IPolygon);
+                                }
+                                else if (row2.Geometry is IMultiPolygon)
+                                {
+                                    var multiPolygon = (IMultiPolygon)row2.Geometry;
+                                    for (var n = 0; n < multiPolygon.NumGeometries; n++)
+                                    {
+                                        var part = multiPolygon.GetGeometryN(n) as IPolygon;
+                                        if (part == null)
+                                            continue;
+                                        if (polygons == null)
+                                            polygons = new List<IPolygon>();
+                                        polygons.Add(part);
+                                    }
                                 }
                             }
                         }
