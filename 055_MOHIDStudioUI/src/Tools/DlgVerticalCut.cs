@@ -96,6 +96,8 @@ namespace MOHID.Studio.UI.Tools
         {
             // Position indexes lineLayers directly because lineLayers is this binding source's
             // list.
+            if (presistableLayerBindingSourceLines.Position < 0)
+                return;
             namedGeometryBindingSource.DataSource = ((NamedGeometryProvider)((VectorLayer)lineLayers[presistableLayerBindingSourceLines.Position].Layer).DataSource).NamedGeometryCollection.NamedGeometries;
         }
 
