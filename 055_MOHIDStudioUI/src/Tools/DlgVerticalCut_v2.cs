@@ -209,7 +209,7 @@ namespace MOHID.Studio.UI.Tools
             }
             else
             {
-                kryptonCheckBoxParticle.Enabled = true;
+                kryptonCheckBoxParticle.Checked = true;
             }
 
             kryptonButtonDoCut.Enabled = (kryptonCheckBoxColor.Checked || kryptonCheckBoxArrows.Checked) || kryptonCheckBoxParticle.Checked;
