@@ -176,7 +176,6 @@ namespace CalviNor.VehicleTracking.Business.MarineTraffic
                                     vessel.Name = name;
                                     vessel.MMSI = mmsi;
                                     vessel.IMO = imo;
-                                    vessel.DateCreated = DateTime.Now;
                                     vessel.DateUpdated = update;
                                     vessel.VesselType = vesselType;
                                     vessel.Length = length;
