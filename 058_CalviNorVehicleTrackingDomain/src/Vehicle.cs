@@ -86,7 +86,7 @@ namespace CalviNor.VehicleTracking.Domain
             set
             {
                 if (value != null)
-                    description = value.Substring(0, Math.Min(value.Length, 4000));
+                    description = value.Substring(0, Math.Min(value.Length, 3999));
                 else
                     description = value;
             }
@@ -134,7 +134,8 @@ namespace CalviNor.VehicleTracking.Domain
         {
             //se eu estou removendo o ultimo objeto, então atualizo o ponteiro para o segundo ultimo.
             if (LastPositionReceived.ID == valueToRemove.ID)
-                lastPositionReceived = VehiclePositions.Count >= 2 ? VehiclePositions[VehiclePositions.Count - 2] : null;
+                lastPositionReceived = VehiclePositions.Where(obj => !obj.Equals(valueToRemove))
+                    .OrderByDescending(obj => obj.UpdateDateTime).FirstOrDefault();
 
             VehiclePositions.Remove(valueToRemove);
         }
