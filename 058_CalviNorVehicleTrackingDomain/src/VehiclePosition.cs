@@ -91,10 +91,18 @@ namespace CalviNor.VehicleTracking.Domain
         {
             if ((obj == null)) return false;
 
-            else if (obj is VehiclePosition && ((VehiclePosition) obj).ID == ID)
+            else if (ReferenceEquals(this, obj))
+                return true;
+
+            else if (obj is VehiclePosition && ID != 0 && ((VehiclePosition) obj).ID == ID)
                 return true;
 
             return false;
+        }
+
+        public override int GetHashCode()
+        {
+            return ID == 0 ? base.GetHashCode() : ID.GetHashCode();
         }
 
         #endregion
