@@ -46,7 +46,7 @@ namespace CalviNor.XYGraph.UI
             {
                 foreach (CollapsableRealTimeGraph crtg in RealTimeGraphManager.ucRealTimeGraphs)
                 {
-                    var series = (crtg).Chart.Series["Display Time"];
+                    var series = (crtg).Chart.Series.Where(s => s.Name == "Display Time").FirstOrDefault();
                     if (series != null)
                     {
                         foreach (DataPoint point in series.Points)
@@ -63,7 +63,7 @@ namespace CalviNor.XYGraph.UI
                     // instances; other graph types show just the display-time marker.
                     if (crtg.RealTimeGraph is RealTimeGraph)
                     {
-                        var nowSeries = (crtg).Chart.Series["Current Date Time"];
+                        var nowSeries = (crtg).Chart.Series.Where(s => s.Name == "Current Date Time").FirstOrDefault();
                         if (nowSeries != null)
                         {
                             foreach (DataPoint point in nowSeries.Points)
