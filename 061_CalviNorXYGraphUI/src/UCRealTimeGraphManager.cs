@@ -310,14 +310,23 @@ namespace CalviNor.XYGraph.UI
                 // to it again.
                 ucRT = (UCRealTimeGraphManager)xmlSerializer.Deserialize(stream);
                 foreach (SmallGraph rtg in ucRT.SmallGraphs)
-                    ucRT.createSmallGraphUC(rtg);
+                {
+                    // A chart that cannot be built is skipped, but its SmallGraph stays in the list
+                    // so it is saved again and rebuilt on the next Load.
+                    try
+                    {
+                        ucRT.createSmallGraphUC(rtg);
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
 
             }
             catch (Exception e)
             {
-                // A missing or unreadable file, or a failure while building any chart, discards
-                // everything loaded and overwrites the file with an empty list, so a bad file is
-                // replaced rather than reported.
+                // A missing or unreadable file gives an empty list; the file is written with that
+                // empty list only when it does not exist yet, so an existing file is kept.
                 if (stream != null)
                 {
                     stream.Close();
@@ -325,7 +334,8 @@ namespace CalviNor.XYGraph.UI
                 }
                 e.ToString();
                 ucRT = new UCRealTimeGraphManager();
-                ucRT.Save(FileName);
+                if (!File.Exists(FileName))
+                    ucRT.Save(FileName);
             }
             finally
             {
