@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using CalviNor.Models.Base;
 using CalviNor.Models.MohidLand.NumericalModel;
 using CalviNor.Models.MohidRiver.NumericalModel;
@@ -191,6 +193,26 @@ namespace Models.Tests
             var river = new MohidRiverEngine(Path.Combine(dir, "missing.exe"));
             river.ExecuteEngine(dir, 4);
             Assert.Equal(ModelEngineExitStatus.MissingExecutable, river.ExitStatus);
+        }
+
+        /// <summary>A model that fills its error output and writes no message file, where an earlier run wrote one.</summary>
+        private string FailingModelAfterASuccessfulRun()
+        {
+            File.WriteAllText(Path.Combine(dir, "Error_and_Messages_1.log"), "SUCCESSFUL : 1");
+            string exe = Path.Combine(dir, "model.sh");
+            File.WriteAllText(exe, "#!/bin/sh\nyes 'Bathymetry not found' | head -n 20000 >&2\nexit 1\n");
+            Process.Start("chmod", "+x " + exe).WaitForExit();
+            return exe;
+        }
+
+        [Fact]
+        public void Engine_ReadsTheErrorOutputDuringTheRunAndNoEarlierMessages()
+        {
+            var engine = new MohidWaterEngine(FailingModelAfterASuccessfulRun());
+
+            Assert.True(Task.Run(() => engine.ExecuteEngine(dir, 5)).Wait(TimeSpan.FromMinutes(1)));
+            Assert.Equal(ModelEngineExitStatus.ModelError, engine.ExitStatus);
+            Assert.Contains("Bathymetry not found", engine.ModelLog);
         }
     }
 }
