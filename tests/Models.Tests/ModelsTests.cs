@@ -205,13 +205,15 @@ namespace Models.Tests
             return exe;
         }
 
-        [Fact]
-        public void Engine_ReadsTheErrorOutputDuringTheRunAndNoEarlierMessages()
+        [Theory]
+        [InlineData(typeof(MohidWaterEngine), ModelEngineExitStatus.ModelError)]
+        [InlineData(typeof(MohidRiverEngine), ModelEngineExitStatus.ReturnedErrorsInExit)]
+        public void Engine_ReadsTheErrorOutputDuringTheRunAndNoEarlierMessages(Type engineType, ModelEngineExitStatus failed)
         {
-            var engine = new MohidWaterEngine(FailingModelAfterASuccessfulRun());
+            var engine = (IModelEngine)Activator.CreateInstance(engineType, FailingModelAfterASuccessfulRun());
 
             Assert.True(Task.Run(() => engine.ExecuteEngine(dir, 5)).Wait(TimeSpan.FromMinutes(1)));
-            Assert.Equal(ModelEngineExitStatus.ModelError, engine.ExitStatus);
+            Assert.Equal(failed, engine.ExitStatus);
             Assert.Contains("Bathymetry not found", engine.ModelLog);
         }
     }
