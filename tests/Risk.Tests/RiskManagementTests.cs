@@ -37,7 +37,7 @@ namespace Risk.Tests
         [Fact]
         public void DetermineRiskLevelGivesTheLevelOfThePassingTestOfTheAreaSeededOnce()
         {
-            AreaAtRisk area, undefined;
+            AreaAtRisk area, undefined, none;
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
             {
                 RiskType fire = ForestFire(scope);
@@ -45,8 +45,9 @@ namespace Risk.Tests
                 undefined = new AreaAtRisk(SaveArea(scope, "Serpa", "0213", GeoReferenceBase.GeoReferenceBaseTypes.CountyLimits, 110), fire);
                 scope.Save(area);
                 scope.Save(undefined);
-                // An area with no risk levels: the risk provider can't walk its tests, so the dashboard never offers it.
-                scope.Save(new AreaAtRisk(SaveArea(scope, "Moura", "0210", GeoReferenceBase.GeoReferenceBaseTypes.CountyLimits, 120), fire));
+                // An area with no risk levels: the dashboard never offers it, and the risk provider gives it its default level 1.
+                none = new AreaAtRisk(SaveArea(scope, "Moura", "0210", GeoReferenceBase.GeoReferenceBaseTypes.CountyLimits, 120), fire);
+                scope.Save(none);
                 foreach (RiskLevel level in fire.RiskLevels.Where(l => l.Level > 0))
                 {
                     // Above 10 for 1.5 hours of 00:00-03:00; the level 5 test needs them all, the others less.
@@ -63,6 +64,7 @@ namespace Risk.Tests
             Assert.False(RiskManagementDeploy.SetUpForestFireRisk());
             Assert.Equal(5, RiskManagementManager.Instance.DetermineRiskLevel(area, LogicalTestTests.T0.AddHours(3)).Level);
             Assert.Equal(0, RiskManagementManager.Instance.DetermineRiskLevel(area, LogicalTestTests.T0.AddDays(10)).Level);
+            Assert.Equal(1, RiskManagementManager.Instance.DetermineRiskLevel(none, LogicalTestTests.T0).Level);
         }
 
         [Fact]
