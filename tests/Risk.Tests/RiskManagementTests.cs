@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading;
+using System.Windows.Forms;
 using CalviNor.Comunication.DAL;
 using CalviNor.Comunication.Domain;
 using CalviNor.GeographicFeatures.Domain;
@@ -97,6 +99,25 @@ namespace Risk.Tests
                 manager.RemoveDashboardControlByAreaAtRisk(new RiskManagementDAL(scope).AreaAtRisk.GetByID(area.ID));
 
             Assert.Empty(manager.Dashboards);
+        }
+
+        [Fact]
+        public void DashboardsAreRefreshedOnTheThreadThatMadeTheManager()
+        {
+            var context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            var manager = new UCDashBoardManager(false);
+            int refreshThread = 0;
+            manager.UCDashboardListChanged += (s, e) => refreshThread = Thread.CurrentThread.ManagedThreadId;
+            for (int i = 0; i < 50 && refreshThread == 0; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(100);
+            }
+            ((System.Threading.Timer)typeof(UCDashBoardManager).GetField("refreshTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(manager)).Dispose();
+            SynchronizationContext.SetSynchronizationContext(context);
+
+            Assert.Equal(Thread.CurrentThread.ManagedThreadId, refreshThread);
         }
 
         [Fact]
