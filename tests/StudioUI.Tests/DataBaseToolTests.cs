@@ -120,6 +120,14 @@ namespace StudioUI.Tests
                 foreach (Person person in group.Persons) scope.Save(person);
                 scope.Save(group);
             }
+            // The mail server is down: nothing listens on its port.
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            var mail = CalviNor.Utils.Configuration.CurrentConfiguration;
+            mail.SMTPPort = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            mail.Save();
+            listener.Stop();
+            string caption = null;
             using (var main = new GenericMainForm())
             {
                 main.Show();
@@ -129,11 +137,14 @@ namespace StudioUI.Tests
                 var to = Forms.Descendants(dialog).OfType<ComboBox>().Single();
                 to.SelectedItem = to.Items.Cast<RiskInformationRecipient>().Single(r => r.ID == group.ID);
                 Forms.Descendants(dialog).OfType<CheckBox>().Single(c => c.Text == "SMS").Checked = true;
+                Forms.Descendants(dialog).OfType<CheckBox>().Single(c => c.Text == "E-mail").Checked = true;
                 Forms.Descendants(dialog).OfType<RichTextBox>().Single().Text = "Dam gate opening at 14:00";
 
-                StudioUIFixture.Answer(() => StudioUIFixture.Click(dialog, "Send"), box => StudioUIFixture.Click(box, "OK"));
+                StudioUIFixture.Answer(() => StudioUIFixture.Click(dialog, "Send"), box => { caption = box.Text; StudioUIFixture.Click(box, "OK"); });
                 StudioUIFixture.Click(dialog, "Close");
             }
+            // The e-mails were not sent, and the box says so.
+            Assert.Equal("WARNING", caption);
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
             {
                 var queued = new ComunicationDal(scope).SMSMessage.GetOutboxMessages(10).Where(s => s.Message == "Dam gate opening at 14:00");
