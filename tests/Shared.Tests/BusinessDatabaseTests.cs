@@ -69,6 +69,17 @@ namespace Shared.Tests
                 Assert.Equal(new[] { 35.0, 1024 }, values.Where(v => v.Instant >= day.AddHours(35)).Take(2).Select(v => v.Value));
                 Assert.Equal(day.AddHours(59), values.Last().Instant);
             }
+
+            // A series of a model domain is found again by its domain, so a second insertion replaces its values.
+            for (int run = 0; run < 2; run++)
+                using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                {
+                    var modelled = Hourly(flow, day, 2, 10 * run);
+                    modelled.ModelDomainName = "estuary";
+                    TimeSeriesHandler.BestTimeSeriesToDataBase(scope, new SharedDAL(scope).MonitoringStation.GetByID(station.ID), modelled);
+                }
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+                Assert.Equal(new[] { 10.0, 11 }, new SharedDAL(scope).MonitoringStation.GetByID(station.ID).TimeSeries.Single(t => t.ModelDomainName == "estuary").Values.OrderBy(v => v.Instant).Select(v => v.Value));
         }
 
         [Fact]
