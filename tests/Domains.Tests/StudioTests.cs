@@ -38,7 +38,7 @@ namespace Domains.Tests
             var root = new Project(model) { Name = "Estuary" };
             var nested = new Project(model) { Name = "Estuary Nested", FatherProject = root };
             root.ChildProjects.Add(nested);
-            var simulation = new Simulation(1);
+            var simulation = new Simulation(1) { Description = new string('d', 5000) };
             root.AddSimulation(simulation);
 #pragma warning disable 618
             simulation.Modules.Add(new ModuleInSimulation { Simulation = simulation, Module = hydro });
@@ -54,6 +54,7 @@ namespace Domains.Tests
                 var dal = new StudioDAL(scope);
                 Assert.Equal("Estuary", dal.Project.GetByName("Estuary Nested").FatherProject.Name);
                 var sim = dal.Simulation.GetByID(simulation.ID);
+                Assert.Equal(3999, sim.Description.Length);
                 Assert.Equal("Hydrodynamic", dal.ModuleInSimulation.GetBySimulationAndModule(sim, "Hydrodynamic").ModuleName);
                 Assert.Null(dal.ModuleInSimulation.GetBySimulationAndModule(sim, "Lagrangian"));
                 Assert.Contains(dal.NumericalModel.GetAll(), m => m.ModelName == "Mohid Water");
