@@ -37,6 +37,18 @@ namespace Shared.Tests
             Assert.Equal(new[] { 4, 5, -9999.0, 1, 2, -9999 }, gd.Values.Cast<double>());
             Assert.Equal(new[] { true, true, false, true, true, false }, gd.Mapping.Cast<bool>());
             Assert.Equal(new Coordinate(112.5, 207.5), gd.Grid.GetCenter(1, 2));
+
+            // The file's decimal points read the same on a Portuguese desktop.
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("pt-PT");
+            try
+            {
+                File.WriteAllLines(file, new[] { "ncols 1", "nrows 1", "xllcorner 100.5", "yllcorner 200", "cellsize 10", "NODATA_value -9999", "2.5" });
+                gd = GridDataFactory.CreateFromASCIIGrid(file);
+            }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+            Assert.Equal(2.5, gd.Values[0, 0]);
+            Assert.Equal(new Coordinate(105.5, 205), gd.Grid.GetCenter(0, 0));
         }
 
         [Fact]
