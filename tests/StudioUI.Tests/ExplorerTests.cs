@@ -278,6 +278,72 @@ namespace StudioUI.Tests
             }
         }
 
+        [Fact]
+        public void Explorer_RenamingAGeneralDataFolderMovesItWithItsFiles()
+        {
+            var layerManager = new LayerManager();
+            ModulePropertiesManager.Instance.DockPanel = new DockPanel();
+            string root = Path.Combine(fixture.Folder, "Douro");
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var project = new Project { Name = "Douro", RootDirectory = root, Model = SolutionHandler.GetNumericalModelFromDB("Mohid Water") };
+                SolutionHandler.CreateProjectDirectories(project);
+                SolutionHandler.InsertProjectIntoSolution(scope, SolutionHandler.CreateNewSolution(scope, "Douro"), project);
+            }
+            string old = Directory.CreateDirectory(Path.Combine(root, "General Data", "Soundings")).FullName;
+            File.WriteAllText(Path.Combine(old, "Survey.xyz"), "");
+            using (var explorer = new ExplorerWindow())
+            {
+                Assert.NotEqual(IntPtr.Zero, explorer.Handle);
+                WorkSpaceManager.Instance.CreateNewWorkSpace("Douro", layerManager);
+                WorkSpaceManager.Instance.SetActiveSolution("Douro");
+                var tree = Field<TreeView>(explorer, "treeView1");
+                var folder = tree.Nodes[0].Nodes[0].Nodes.OfType<GeneralDataFolderTreeNode>().Single().Nodes.Cast<TreeNode>().Single(n => n.Text == "Soundings");
+                typeof(TreeView).GetMethod("OnAfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { new NodeLabelEditEventArgs(folder, "Bathymetry") });
+                Assert.True(File.Exists(Path.Combine(root, "General Data", "Bathymetry", "Survey.xyz")));
+                Assert.False(Directory.Exists(old));
+                WorkSpaceManager.Instance.CloseWorkSpaceWithoutSaving(layerManager);
+            }
+        }
+
+        [Fact]
+        public void Explorer_ChangingTheSolutionLeavesAChangedModuleFileUnsavedWhenTheUserAnswersNo()
+        {
+            string file = Path.Combine(fixture.Folder, "Turbulence_1.dat");
+            File.WriteAllText(file, "MIXING : 1\n");
+            // The editor reads its syntax files beside the entry assembly, as in ModulePropertiesTests.
+            if (Assembly.GetEntryAssembly() == null)
+            {
+                var options = new System.CodeDom.Compiler.CompilerParameters { GenerateExecutable = true, OutputAssembly = Path.Combine(fixture.Folder, "Entry.exe") };
+                new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(options, "class Entry { static void Main() { } }");
+                AppDomain.CurrentDomain.ExecuteAssembly(options.OutputAssembly);
+            }
+            var layerManager = new LayerManager();
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                SolutionHandler.CreateNewSolution(scope, "Mondego");
+                SolutionHandler.CreateNewSolution(scope, "Minho");
+            }
+            using (var main = new PT.FrameworkIntegration.UI.Forms.GenericMainForm())
+            using (var explorer = new ExplorerWindow())
+            {
+                main.Show();
+                ModulePropertiesManager.Instance.DockPanel = main.dockPanelMain;
+                Assert.NotEqual(IntPtr.Zero, explorer.Handle);
+                WorkSpaceManager.Instance.CreateNewWorkSpace("Mondego", layerManager);
+                WorkSpaceManager.Instance.SetActiveSolution("Mondego");
+                ModulePropertiesManager.Instance.DisplayModuleProperties(file);
+                var editor = ModulePropertiesManager.Instance.GetByFileName(file);
+                Field<ICSharpCode.TextEditor.TextEditorControl>(editor, "textEditorControl1").Document.Insert(0, "! draft\n");
+                Assert.True(editor.FileChanged);
+
+                StudioUIFixture.Answer(() => WorkSpaceManager.Instance.SetActiveSolution("Minho"), box => StudioUIFixture.Click(box, "No"));
+                Assert.Equal("MIXING : 1\n", File.ReadAllText(file));
+                editor.CloseWithoutSaving();
+                WorkSpaceManager.Instance.CloseWorkSpaceWithoutSaving(layerManager);
+            }
+        }
+
         private static T Field<T>(object form, string name)
         {
             return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
