@@ -208,12 +208,14 @@ namespace StudioUI.Tests
             Assert.Equal(50, result.Values[3, 3]);
         }
 
-        [Fact]
-        public void NestedGrid_SplitsTheChosenCellsOfTheBaseGridAndSavesTheNestedGrid()
+        [Theory]
+        [InlineData(0)]
+        [InlineData(30)]
+        public void NestedGrid_SplitsTheChosenCellsOfTheBaseGridAndSavesTheNestedGrid(double angle)
         {
-            string folder = Path.Combine(fixture.Folder, "Nested"), file = Path.Combine(folder, "Harbour.grd");
+            string folder = Path.Combine(fixture.Folder, "Nested" + angle), file = Path.Combine(folder, "Harbour.grd");
             Directory.CreateDirectory(folder);
-            var grid = Grid.BuildConstantGrid(0, 0, 0, 0.1, 0.1, 4, 4, (int)Grid.HeightComputation.CONSTANT, LayerManager.WGS84_Proj4String);
+            var grid = Grid.BuildConstantGrid(0, 0, angle, 0.1, 0.1, 4, 4, (int)Grid.HeightComputation.CONSTANT, LayerManager.WGS84_Proj4String);
             grid.FileName = file;
             grid.Save();
             using (var main = new GenericMainForm())
@@ -232,7 +234,11 @@ namespace StudioUI.Tests
             }
             var nested = new Grid(Directory.GetFiles(folder, "Nested_Grid_*").Single());
             Assert.Equal(new[] { 4, 6 }, new[] { nested.IUB, nested.JUB });
-            Assert.Equal(0.1, nested.ConnectionX[0, 0], 6);
+            Assert.Equal(grid.ConnectionX[1, 1], nested.ConnectionX[0, 0], 6);
+            // Three nested columns and two nested rows span one cell of the base grid, turned or not.
+            Assert.Equal(grid.ConnectionX[1, 2], nested.ConnectionX[0, 3], 6);
+            Assert.Equal(grid.ConnectionY[1, 2], nested.ConnectionY[0, 3], 6);
+            Assert.Equal(grid.ConnectionY[2, 1], nested.ConnectionY[2, 0], 6);
         }
 
         [Fact]
