@@ -533,11 +533,15 @@ namespace StudioUI.Tests
             }
         }
 
-        [Fact]
-        public void Boxes_WriteThePolygonsAsTheCellsOfTheirCorners()
+        [Theory]
+        [InlineData("Zones.xy", "<beginpolygon>\n0.5 0.5\n2.5 0.5\n2.5 1.5\n0.5 1.5\n<endpolygon>")]
+        // A layer of a polygon and a line: the line is no box.
+        [InlineData("Fields.xml", "<NamedGeometryCollection><NamedGeometry Name='Zone'>POLYGON ((0.5 0.5, 2.5 0.5, 2.5 1.5, 0.5 1.5, 0.5 0.5))</NamedGeometry>"
+            + "<NamedGeometry Name='Ditch'>LINESTRING (0.5 0.5, 3.5 2.5)</NamedGeometry></NamedGeometryCollection>")]
+        public void Boxes_WriteThePolygonsAsTheCellsOfTheirCorners(string name, string content)
         {
-            string polygons = Path.Combine(fixture.Folder, "Zones.xy"), output = Path.Combine(fixture.Folder, "Boxes.dat");
-            File.WriteAllLines(polygons, new[] { "<beginpolygon>", "0.5 0.5", "2.5 0.5", "2.5 1.5", "0.5 1.5", "<endpolygon>" });
+            string polygons = Path.Combine(fixture.Folder, name), output = Path.ChangeExtension(polygons, ".boxes");
+            File.WriteAllText(polygons, content);
             using (var main = new GenericMainForm())
             {
                 main.Show();
@@ -553,7 +557,8 @@ namespace StudioUI.Tests
                 StudioUIFixture.Answer(() =>
                 {
                     Field<Button>(tool, "kryptonButtonbtnProcess").PerformClick();
-                    while (!done) Application.DoEvents();
+                    for (var watch = System.Diagnostics.Stopwatch.StartNew(); !done && watch.ElapsedMilliseconds < 20000; )
+                        Application.DoEvents();
                 }, box => { done = true; StudioUIFixture.Click(box, "No"); });
 
                 var lines = File.ReadAllLines(output).Select(l => l.Trim()).ToList();
