@@ -175,11 +175,16 @@ namespace StudioUI.Tests
             Assert.InRange(new GridData(output).Values[2, 2], 10.001, 49.999);
         }
 
-        [Fact]
-        public void Smooth_InsideTheTickedShapefilePolygonsLeavesTheCellsOutside()
+        [Theory]
+        [InlineData("Peaks", false)]
+        [InlineData("Atolls", true)]
+        public void Smooth_InsideTheTickedShapefilePolygonsLeavesTheCellsOutside(string name, bool multiPolygon)
         {
-            string file = Path.Combine(fixture.Folder, "Peaks.dat"), output = Path.Combine(fixture.Folder, "Peaks_Smoothed.dat");
-            string shapefile = global::Tests.Common.Shapefile.Write(Path.Combine(fixture.Folder, "Reef"), "Name", new[] { "reef" }, global::Tests.Common.Shapefile.Box(0, 0, 0.025, 0.025));
+            string file = Path.Combine(fixture.Folder, name + ".dat"), output = Path.Combine(fixture.Folder, name + "_Smoothed.dat");
+            GeoAPI.Geometries.IGeometry reef = global::Tests.Common.Shapefile.Box(0, 0, 0.025, 0.025);
+            if (multiPolygon)
+                reef = NetTopologySuite.Geometries.GeometryFactory.Default.CreateMultiPolygon(new[] { (GeoAPI.Geometries.IPolygon)reef, global::Tests.Common.Shapefile.Box(0.04, 0, 0.01, 0.01) });
+            string shapefile = global::Tests.Common.Shapefile.Write(Path.Combine(fixture.Folder, name + "Reef"), "Name", new[] { "reef" }, reef);
             var terrain = new GridData(Grid.BuildConstantGrid(0, 0, 0, 0.01, 0.01, 5, 5, (int)Grid.HeightComputation.CONSTANT, LayerManager.WGS84_Proj4String));
             for (int i = 0; i < 5; i++)
                 for (int j = 0; j < 5; j++)
