@@ -291,6 +291,14 @@ namespace StudioUI.Tests
                 StudioUIFixture.Answer(() => StudioUIFixture.Click(tool, "Process"), box => { error = box.Text; box.Close(); });
                 Assert.Null(error);
                 WaitFor(() => Field<Label>(tool, "kryptonLabelStatus").Text == "Done");
+                WaitFor(() => !Field<ProgressBar>(tool, "progressBarForTools").Visible);
+
+                // Run again with the result's layer on the map: refused, and the result is left in place.
+                string result = Directory.GetFiles(root, "FloodAnalysis.shp", SearchOption.AllDirectories).Single();
+                layerManager.InsertTopLayer(new PresistableLayer(PresistableLayer.LayerTypes.ShapeFile, new VectorLayer("FloodAnalysis", new ShapeFile(result))));
+                StudioUIFixture.Answer(() => StudioUIFixture.Click(tool, "Process"), box => { error = box.Text; box.Close(); });
+                Assert.NotNull(error);
+                Assert.True(File.Exists(result));
                 WorkSpaceManager.Instance.CloseWorkSpaceWithoutSaving(layerManager);
             }
             var flooded = new VectorLayer("flood", new ShapeFile(Directory.GetFiles(root, "FloodAnalysis.shp", SearchOption.AllDirectories).Single()));
