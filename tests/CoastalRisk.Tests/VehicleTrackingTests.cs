@@ -67,6 +67,25 @@ namespace CoastalRisk.Tests
             }
         }
 
+        [Fact]
+        public void ExportedRowOfAStoredVesselKeepsItsCreationDate()
+        {
+            var created = new DateTime(2020, 1, 1);
+            Db.Save(new Vessel("KNOWN", "PT", "263500001", Types.Cargo) { DateCreated = created, NextVesselPropertiesUpdateDateTime = DateTime.Now.AddDays(1) });
+            string csv = Path.Combine(Temp.Folder(), "export.csv");
+            File.WriteAllLines(csv, new[]
+            {
+                "MMSI,LAT,LON,SPEED,COURSE,TIMESTAMP,SHIPNAME,SHIPTYPE,IMO,CALLSIGN,FLAG,CLASS,DWT,BUILT,DESTINATION,ETA,LENGTH,WIDTH,DRAUGHT,GT,DEADWEIGHT,YEAR",
+                "263500001,38.5,-9.5,125,270,2021-05-05 10:00:00,KNOWN,70,9500001,CS5,PT,,,,SINES,,100,20,8,5000,30000,"
+            });
+
+            MarineTrafficDownloader.ConvertFile(csv);
+
+            var vessel = Stored("263500001");
+            Assert.Single(vessel.VehiclePositions);
+            Assert.Equal(created, vessel.DateCreated);
+        }
+
         internal static string Placemark(string name, string colour, double lon, double lat, string mmsi)
         {
             return "<Placemark><name>" + name + "</name><styleUrl>#" + new string('x', 45) + colour + "</styleUrl>" +
