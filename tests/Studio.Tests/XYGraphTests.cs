@@ -43,5 +43,21 @@ namespace Studio.Tests
             var timeSeries = Assert.IsType<TimeSeriesGraph>(read.SmallGraphs[1]);
             Assert.Null(timeSeries.TimeSeries);
         }
+
+        [Fact]
+        public void LoadKeepsTheSavedGraphsWhenTheirChartsCannotBeBuilt()
+        {
+            var manager = new UCRealTimeGraphManager();
+            manager.SmallGraphs.Add(new RealTimeGraph(Path.Combine(fixture.Folder, "removed.xml"), null, null));
+            manager.SmallGraphs.Add(new RealTimeGraph(Path.Combine(fixture.Folder, "also removed.xml"), null, null) { BackHours = 6 });
+            string file = Path.Combine(fixture.Folder, "KeptSmallGraphs.xml");
+            manager.Save(file);
+            string saved = File.ReadAllText(file);
+
+            var read = UCRealTimeGraphManager.Load(file);
+
+            Assert.Equal(new[] { "removed", "also removed" }, read.SmallGraphs.ConvertAll(g => g.ToString()));
+            Assert.Equal(saved, File.ReadAllText(file));
+        }
     }
 }
