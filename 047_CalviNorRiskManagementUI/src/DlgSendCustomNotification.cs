@@ -97,21 +97,16 @@ namespace CalviNor.RiskManagement.UI
             // A null selection falls to the final warning. Separator and placeholder rows are
             // PersonGroup instances too, so a group is sent to only when its ID is non-zero.
             var method = riskInformationRecipientKryptonComboBox.SelectedItem as RiskInformationRecipient;
+            emailFailed = false;
             if (method is Person)
             {
                 var p = method as Person;
-                emailFailed = false;
                 SendEmailSMSToPerson(p);
-                // Shown only when the email send reported success.
-                if (emailFailed)
-                    MessageBoxHandler.ShowWarningMessage("The email could not be sent.", Resources.DlgSendCustomNotification_kryptonButtonSendNotification_Click_WARNING);
-                else
-                    MessageBoxHandler.ShowInfoMessage(Resources.DlgSendCustomNotification_kryptonButtonSendNotification_Click_Messages_Sent_, Resources.DlgSendCustomNotification_kryptonButtonSendNotification_Click_Message);
+                ShowSendResult();
             }
             else if (method is PersonGroup && method.ID != 0)
             {
                 var pg = method as PersonGroup;
-                emailFailed = false;
 
                 // An empty group sends nothing but still shows the sent message.
                 foreach (Person p in pg.Persons)
@@ -119,16 +114,24 @@ namespace CalviNor.RiskManagement.UI
                     SendEmailSMSToPerson(p);                        
                 }
 
-                if (emailFailed)
-                    MessageBoxHandler.ShowWarningMessage("The email could not be sent.", Resources.DlgSendCustomNotification_kryptonButtonSendNotification_Click_WARNING);
-                else
-                    MessageBoxHandler.ShowInfoMessage(Resources.DlgSendCustomNotification_kryptonButtonSendNotification_Click_Messages_Sent_, Resources.DlgSendCustomNotification_kryptonButtonSendNotification_Click_Message);
+                ShowSendResult();
             }
             else
             {
                 MessageBoxHandler.ShowWarningMessage(Resources.DlgSendCustomNotification_kryptonButtonSendNotification_Click_The_destination_must_be_selected_, Resources.DlgSendCustomNotification_kryptonButtonSendNotification_Click_WARNING);
             }
 
+        }
+
+        /// <summary>
+        /// "Messages Sent." only when every email send reported success, else a warning.
+        /// </summary>
+        private void ShowSendResult()
+        {
+            if (emailFailed)
+                MessageBoxHandler.ShowWarningMessage("The email could not be sent.", Resources.DlgSendCustomNotification_kryptonButtonSendNotification_Click_WARNING);
+            else
+                MessageBoxHandler.ShowInfoMessage(Resources.DlgSendCustomNotification_kryptonButtonSendNotification_Click_Messages_Sent_, Resources.DlgSendCustomNotification_kryptonButtonSendNotification_Click_Message);
         }
 
         private void SendEmailSMSToPerson(Person person)
