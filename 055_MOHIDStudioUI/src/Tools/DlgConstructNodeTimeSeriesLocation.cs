@@ -347,14 +347,7 @@ namespace MOHID.Studio.UI.Tools
         private void kryptonButtonAddPoints_Click(object sender, EventArgs e)
         {
             PresistableLayer pointLayer = presistableLayerBindingSourcePoints.Current as PresistableLayer;
-            IProvider source = ((VectorLayer)pointLayer.Layer).DataSource;
-            NamedGeometryProvider myself = source as NamedGeometryProvider;
-            List<NamedGeometry> sourcePoints = new List<NamedGeometry>();
-            if (myself != null)
-                sourcePoints.AddRange(myself.NamedGeometryCollection.NamedGeometries);
-            else
-                for (uint i = 0; i < (uint)source.GetFeatureCount(); i++)
-                    sourcePoints.Add(new NamedGeometry("", source.GetFeature(i).Geometry));
+            NamedGeometryProvider myself = (NamedGeometryProvider)((VectorLayer)pointLayer.Layer).DataSource;
 
             PresistableLayer pln = presistableLayerBindingSource.Current as PresistableLayer;
             Network network = ((FastNetworkLayer)(pln.Layer)).Network;
@@ -363,7 +356,7 @@ namespace MOHID.Studio.UI.Tools
             // its coordinates and node ID the stored ones. A source point with no name is named
             // after the node ID. Points with no nearest node are dropped, and re-adding a layer
             // appends duplicates.
-            foreach (var geom in sourcePoints)
+            foreach (var geom in myself.NamedGeometryCollection.NamedGeometries)
             {
                 NetworkNode node = network.GetNearestNode(geom.Geometry as IPoint);
 
