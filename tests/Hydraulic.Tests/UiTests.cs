@@ -760,20 +760,46 @@ namespace Hydraulic.Tests
                 Assert.Null(new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope).IrrigationUnit.GetByID(block.ID).Geometry);
         }
 
+        /// <summary>Saves an external-reforce source reservoir of each name.</summary>
+        private static void SaveReforceSources(ISessionScope scope, params string[] names)
+        {
+            foreach (var name in names)
+            {
+                var reservoir = ModelTests.Reservoir(name, 0);
+                reservoir.CalculateLevel = false;
+                reservoir.IsExternalReforce = true;
+                reservoir.Geometry = new NetTopologySuite.Geometries.Point(-8, 38);
+                scope.Save(reservoir);
+            }
+        }
+
+        /// <summary>Shows the wizard, ticks the named sources at Step3, goes on to Step501 and adds a reforce there:
+        /// the reforces' tree, with the new one selected.</summary>
+        private static TreeView AddAReforceAtStep501(TestWizard wizard, params string[] sources)
+        {
+            wizard.Show();
+            Application.DoEvents();
+            while (!(wizard.Current is Step501))
+            {
+                if (wizard.Current is Step3)
+                    foreach (var source in sources)
+                        Forms.Descendants(wizard.Current).OfType<TreeView>().First().Nodes.Cast<TreeNode>().Single(n => n.Text == source).Checked = true;
+                wizard.Next();
+            }
+            var tree = Forms.Descendants(wizard.Current).OfType<TreeView>().Single(t => t.Name == "kryptonTreeView1");
+            // The list's header buttons are Remove and Add.
+            tree.Parent.Parent.Controls.OfType<ToolStrip>().SelectMany(h => h.Items.OfType<ToolStripButton>()).Last().PerformClick();
+            tree.SelectedNode = tree.Nodes[0];
+            return tree;
+        }
+
         [Fact]
         public void AReforceGivenTheSecondSourceReservoirInItsComboIsWrittenWithThatSource()
         {
             string folder = Path.Combine(Path.GetTempPath(), "HydraulicReforce_" + Guid.NewGuid().ToString("N")), directory = Environment.CurrentDirectory;
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
             {
-                foreach (var name in new[] { "Reforce Source A", "Reforce Source B" })
-                {
-                    var reservoir = ModelTests.Reservoir(name, 0);
-                    reservoir.CalculateLevel = false;
-                    reservoir.IsExternalReforce = true;
-                    reservoir.Geometry = new NetTopologySuite.Geometries.Point(-8, 38);
-                    scope.Save(reservoir);
-                }
+                SaveReforceSources(scope, "Reforce Source A", "Reforce Source B");
                 var project = HydraulicDomainWithAWeatherScenario(scope, "Reforce", folder);
                 scope.Flush();
                 WorkSpaceManager.Instance.CurrentProjectId = project.ID;
@@ -782,20 +808,8 @@ namespace Hydraulic.Tests
             {
                 using (var wizard = new TestWizard())
                 {
-                    wizard.Show();
-                    Application.DoEvents();
-                    while (!(wizard.Current is Step501))
-                    {
-                        if (wizard.Current is Step3)
-                            foreach (var node in Forms.Descendants(wizard.Current).OfType<TreeView>().First().Nodes.Cast<TreeNode>().Where(n => n.Text.StartsWith("Reforce Source")))
-                                node.Checked = true;
-                        wizard.Next();
-                    }
+                    var tree = AddAReforceAtStep501(wizard, "Reforce Source A", "Reforce Source B");
                     var step = wizard.Current;
-                    var tree = Forms.Descendants(step).OfType<TreeView>().Single(t => t.Name == "kryptonTreeView1");
-                    // The list's header buttons are Remove and Add.
-                    tree.Parent.Parent.Controls.OfType<ToolStrip>().SelectMany(h => h.Items.OfType<ToolStripButton>()).Last().PerformClick();
-                    tree.SelectedNode = tree.Nodes[0];
                     var reforce = (ReservoirReforce)tree.Nodes[0].Tag;
                     var source = Forms.Descendants(step).OfType<KryptonComboBox>().Single(c => c.Name == "kryptonComboBoxWaterSource");
                     Assert.Equal(new[] { "Reforce Source A", "Reforce Source B" }, source.Items.Cast<WaterContainer>().Select(c => c.Name));
@@ -829,27 +843,11 @@ namespace Hydraulic.Tests
         public void AVolumeTypedInHm3IsShownInM3AndKeptWhenTheFocusPassesThatBox()
         {
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
-            {
-                var reservoir = ModelTests.Reservoir("Volume Source", 0);
-                reservoir.CalculateLevel = false;
-                reservoir.IsExternalReforce = true;
-                reservoir.Geometry = new NetTopologySuite.Geometries.Point(-8, 38);
-                scope.Save(reservoir);
-            }
+                SaveReforceSources(scope, "Volume Source");
             using (var wizard = new TestWizard())
             {
-                wizard.Show();
-                Application.DoEvents();
-                while (!(wizard.Current is Step501))
-                {
-                    if (wizard.Current is Step3)
-                        Forms.Descendants(wizard.Current).OfType<TreeView>().First().Nodes.Cast<TreeNode>().Single(n => n.Text == "Volume Source").Checked = true;
-                    wizard.Next();
-                }
+                var tree = AddAReforceAtStep501(wizard, "Volume Source");
                 var step = wizard.Current;
-                var tree = Forms.Descendants(step).OfType<TreeView>().Single(t => t.Name == "kryptonTreeView1");
-                tree.Parent.Parent.Controls.OfType<ToolStrip>().SelectMany(h => h.Items.OfType<ToolStripButton>()).Last().PerformClick();
-                tree.SelectedNode = tree.Nodes[0];
                 var hm3 = Forms.Descendants(step).OfType<KryptonTextBox>().Single(t => t.Name == "kryptonTextBox2");
                 var m3 = Forms.Descendants(step).OfType<KryptonTextBox>().Single(t => t.Name == "kryptonTextBoxVolume");
                 // Typed in the hm3 box, then the focus goes through the m3 box to the next one.
@@ -870,26 +868,10 @@ namespace Hydraulic.Tests
         public void AReforceRenamedInTheTreeTakesTheNewName()
         {
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
-            {
-                var reservoir = ModelTests.Reservoir("Renamed Source", 0);
-                reservoir.CalculateLevel = false;
-                reservoir.IsExternalReforce = true;
-                reservoir.Geometry = new NetTopologySuite.Geometries.Point(-8, 38);
-                scope.Save(reservoir);
-            }
+                SaveReforceSources(scope, "Renamed Source");
             using (var wizard = new TestWizard())
             {
-                wizard.Show();
-                Application.DoEvents();
-                while (!(wizard.Current is Step501))
-                {
-                    if (wizard.Current is Step3)
-                        Forms.Descendants(wizard.Current).OfType<TreeView>().First().Nodes.Cast<TreeNode>().Single(n => n.Text == "Renamed Source").Checked = true;
-                    wizard.Next();
-                }
-                var tree = Forms.Descendants(wizard.Current).OfType<TreeView>().Single(t => t.Name == "kryptonTreeView1");
-                tree.Parent.Parent.Controls.OfType<ToolStrip>().SelectMany(h => h.Items.OfType<ToolStripButton>()).Last().PerformClick();
-                tree.SelectedNode = tree.Nodes[0];
+                var tree = AddAReforceAtStep501(wizard, "Renamed Source");
                 // What the tree does when a label typed over the node's is accepted.
                 typeof(TreeView).GetMethod("OnAfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { new NodeLabelEditEventArgs(tree.Nodes[0], "Upper Reforce") });
 
