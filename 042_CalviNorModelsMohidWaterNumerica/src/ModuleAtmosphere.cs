@@ -13,17 +13,17 @@ namespace CalviNor.Models.MohidWater.NumericalModel.Modules
     {
 
 		#region Properties
-		private IList<AtmosphereProperty> fi;
-		public IList<AtmosphereProperty> AtmosphereProperties { get => fi; set => fi = value; }
+		private IList<AtmosphereProperty> atmosphereProperties;
+		public IList<AtmosphereProperty> AtmosphereProperties { get => atmosphereProperties; set => atmosphereProperties = value; }
 
-		private bool fj;
-		public bool TimeSerie { get => fj; set => fj = value; }
+		private bool timeSerie;
+		public bool TimeSerie { get => timeSerie; set => timeSerie = value; }
 
-		private string fk;
-		public string TimeSeriesLocation { get => fk; set => fk = value; }
+		private string timeSeriesLocation;
+		public string TimeSeriesLocation { get => timeSeriesLocation; set => timeSeriesLocation = value; }
 
-		private IList<double> fl;
-		public IList<double> OutputTime { get => fl; set => fl = value; }
+		private IList<double> outputTime;
+		public IList<double> OutputTime { get => outputTime; set => outputTime = value; }
 
 		#endregion
 

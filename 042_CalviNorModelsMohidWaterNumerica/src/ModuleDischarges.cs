@@ -13,8 +13,8 @@ namespace CalviNor.Models.MohidWater.NumericalModel.Modules
     {
         #region Properties
 
-        private IList<Discharge> fm;
-        public IList<Discharge> Discharges { get => fm; set => fm = value; }
+        private IList<Discharge> discharges;
+        public IList<Discharge> Discharges { get => discharges; set => discharges = value; }
         #endregion
         /// <summary>
         /// Always starts with one default discharge, and ReadFromFile appends to it; the flag is

@@ -12,8 +12,8 @@ namespace CalviNor.Models.MohidWater.NumericalModel.Modules
 
         #region Properties
 
-        private IList<FreeVerticalMovementProperty> fn;
-        public IList<FreeVerticalMovementProperty> FreeVerticalMovementProperties { get => fn; set => fn = value; }
+        private IList<FreeVerticalMovementProperty> freeVerticalMovementProperties;
+        public IList<FreeVerticalMovementProperty> FreeVerticalMovementProperties { get => freeVerticalMovementProperties; set => freeVerticalMovementProperties = value; }
         #endregion
 
 

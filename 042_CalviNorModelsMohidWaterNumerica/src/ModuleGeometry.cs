@@ -14,14 +14,14 @@ namespace CalviNor.Models.MohidWater.NumericalModel.Modules
     {
         #region Properties
 
-        private IList<GeometryDomain> fo;
-        public IList<GeometryDomain> GeometryDomains { get => fo; set => fo = value; }
+        private IList<GeometryDomain> geometryDomains;
+        public IList<GeometryDomain> GeometryDomains { get => geometryDomains; set => geometryDomains = value; }
 
-		private double fp;
-		public double MinimumDepth { get => fp; set => fp = value; }
+		private double minimumDepth;
+		public double MinimumDepth { get => minimumDepth; set => minimumDepth = value; }
 
-		private int fq;
-		public int FacesOption { get => fq; set => fq = value; }
+		private int facesOption;
+		public int FacesOption { get => facesOption; set => facesOption = value; }
 
 		#endregion
 
