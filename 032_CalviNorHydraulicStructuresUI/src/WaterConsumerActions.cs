@@ -18,8 +18,8 @@ namespace CalviNor.HydraulicStructures.UI
     public class WaterConsumerActions : IBusinessObjectLayerDataActions
     {
         public bool IsVariableLayer { get { return false; } }
-        private LayerStyle bk;
-        public LayerStyle LayerStyle { get { return bk; } set { bk = value; } }
+        private LayerStyle _layerStyle;
+        public LayerStyle LayerStyle { get { return _layerStyle; } set { _layerStyle = value; } }
 
         public IList GetDataAction()
         {

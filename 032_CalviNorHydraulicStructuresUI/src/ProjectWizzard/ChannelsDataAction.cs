@@ -17,7 +17,7 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
     class ChannelsDataAction : IBusinessObjectLayerDataActions
     {
         private KryptonTreeView _treeView;
-        private LayerStyle hs;
+        private LayerStyle _layerStyle;
 
         public ChannelsDataAction(KryptonTreeView treeView)
         {
@@ -59,8 +59,8 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
         public bool IsVariableLayer { get { return false; } }
         public LayerStyle LayerStyle
         {
-            get { return this.hs; }
-            set { this.hs = value; }
+            get { return this._layerStyle; }
+            set { this._layerStyle = value; }
         }
 
         /// <summary>

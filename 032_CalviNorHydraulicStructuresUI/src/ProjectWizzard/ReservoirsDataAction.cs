@@ -19,10 +19,10 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
 
         public LayerStyle LayerStyle
         {
-            get { return this.ht; }
-            set { this.ht = value; }
+            get { return this._layerStyle; }
+            set { this._layerStyle = value; }
         }
-        private LayerStyle ht;
+        private LayerStyle _layerStyle;
 
         public ReservoirsDataAction(KryptonTreeView treeView)
         {
