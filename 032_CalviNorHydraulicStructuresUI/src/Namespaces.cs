@@ -1,4 +1,4 @@
-// Namespaces that the part imports although the first commit calls no type of theirs; each holds a marker so
+// Namespaces that files of this project import although they use no type of theirs; each holds a marker so
 // that the using directives resolve.
 namespace BruTile.Web { internal static class Namespace { } }
 namespace CalviNor.Studio.Domain { internal static class Namespace { } }
