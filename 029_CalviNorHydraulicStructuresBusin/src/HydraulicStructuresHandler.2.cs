@@ -469,7 +469,7 @@ namespace CalviNor.HydraulicStructures.Business
             dBaseHeader1.NumRecords = gc.Geometries.Count();
 
             var sw = new ShapefileWriter(Geometry.DefaultFactory);
-            sw.Write(file, (GeometryCollection)gc);
+            sw.Write(file, gc);
             
             var dBaseWriter = new DbaseFileWriter(fileName.Replace(".shp", ".dbf"));
             dBaseWriter.Write(dBaseHeader1);
@@ -492,7 +492,7 @@ namespace CalviNor.HydraulicStructures.Business
                     p.Add("");
 
                 // Area is stored in square metres; dividing by 10000 gives hectares.
-                p.Add(Convert.ToDouble(ca1.Area / 10000)); //The area in campaign in hectares
+                p.Add(ca1.Area / 10000); //The area in campaign in hectares
 
                 dBaseWriter.Write(p);
             }

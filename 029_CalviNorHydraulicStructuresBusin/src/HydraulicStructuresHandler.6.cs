@@ -178,7 +178,7 @@ namespace CalviNor.HydraulicStructures.Business
                 // The coefficient is a percentage, the length is converted to thousands of units
                 // and the time step is a fraction of a day. For example, 2 %, 10 max flow, length
                 // 5000 and a 3600 s step give 0.02 × 10 × 5 × (3600/86400) ≈ 0.0417.
-                double waterReferenceVolume = ((channel.WaterLossCoeficient / 100) * channel.MaxFlowRate * ((double)channel.Length / 1000) * ((double)timeStep / (double)86400.0));
+                double waterReferenceVolume = ((channel.WaterLossCoeficient / 100) * channel.MaxFlowRate * (channel.Length / 1000) * (timeStep / 86400.0));
                 foreach (ChannelReach ichannelReach in channel.Reaches)
                 {
                     // Each reach gets its share by length, scaled by its current depth relative to

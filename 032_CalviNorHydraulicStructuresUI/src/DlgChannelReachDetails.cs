@@ -167,19 +167,19 @@ namespace CalviNor.HydraulicStructures.UI
             if (net.ConnectorType == WaterObjectConnector.ConnectorTypes.Manual_Gate)
             {
                 // Each child dialog is shown modally and disposed when it closes.
-                using (DlgManualGateDetails dlg = new DlgManualGateDetails(scope, (object) net as ManualGate, true))
+                using (DlgManualGateDetails dlg = new DlgManualGateDetails(scope, net as ManualGate, true))
                     dlg.ShowDialog();
             }
             else if (net.ConnectorType == WaterObjectConnector.ConnectorTypes.Pumping_Station)
             {
                 using (
-                    DlgPumpingStationDetails dlg = new DlgPumpingStationDetails(scope, (object) net as PumpingStation, true)
+                    DlgPumpingStationDetails dlg = new DlgPumpingStationDetails(scope, net as PumpingStation, true)
                     ) dlg.ShowDialog();
             }
             else if (net.ConnectorType == WaterObjectConnector.ConnectorTypes.Automatic_Gate)
             {
                 using (
-                    DlgAutomaticGateDetails dlg = new DlgAutomaticGateDetails(scope, (object) net as AutomaticGate, true)
+                    DlgAutomaticGateDetails dlg = new DlgAutomaticGateDetails(scope, net as AutomaticGate, true)
                     ) dlg.ShowDialog();
             }
         }

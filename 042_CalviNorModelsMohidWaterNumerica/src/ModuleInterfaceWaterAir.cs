@@ -223,7 +223,7 @@ namespace CalviNor.Models.MohidWater.NumericalModel.Modules
                         // Shortwave Radiation extra output
                         if (prop.Name == "solar radiation")
                         {
-                            fileStream.SetData("ALBEDO", (double)prop.Albedo);
+                            fileStream.SetData("ALBEDO", prop.Albedo);
                         }
 
                         fileStream.WriteLine("<endproperty>");

@@ -41,7 +41,7 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                             AutomaticGate newGate =  new AutomaticGate();
                             // The inlet gate takes the first reach's maximum flow.
                             newGate.MaximumFlow = channel.Reaches[0].MaximumFlow;
-                            newGate.OpenClosingTime = (double) channel.DefaultOpenClosingTime;
+                            newGate.OpenClosingTime = channel.DefaultOpenClosingTime;
                             newGate.Name = channel.InletContainer.Name + " - " + channel.Reaches[0].Name;
                             HydraulicStructuresHandler.CreateConnectionBetweenWaterContainer(channel.InletContainer, channel.Reaches[0], newGate);
                             HydraulicStructuresHandler.AddWaterStructureToSubSystem(newGate, subSystem);
@@ -58,7 +58,7 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                                 // of them. For example, reaches of 8 and 5 give a gate maximum
                                 // flow of 5.
                                 newGate.MaximumFlow = Math.Min(channel.Reaches[i].MaximumFlow, channel.Reaches[i+1].MaximumFlow);
-                                newGate.OpenClosingTime = (double) channel.DefaultOpenClosingTime;
+                                newGate.OpenClosingTime = channel.DefaultOpenClosingTime;
                                 newGate.Name = channel.Reaches[i].Name + " - " + channel.Reaches[i+1].Name;
                                 HydraulicStructuresHandler.CreateConnectionBetweenWaterContainer(channel.Reaches[i], channel.Reaches[i+1], newGate);
                                 HydraulicStructuresHandler.AddWaterStructureToSubSystem(newGate, subSystem);
