@@ -1,6 +1,0 @@
-namespace CalviNor.HydraulicStructures.Business
-{
-    public static partial class HydraulicStructuresHandler
-    {
-    }
-}
