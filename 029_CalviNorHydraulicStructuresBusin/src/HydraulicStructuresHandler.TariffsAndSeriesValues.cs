@@ -22,9 +22,9 @@ namespace CalviNor.HydraulicStructures.Business
             EnergyTariffSchedule ebtEneryTariffSchedule;
             // normalize acording to daseoactie saving time and weekEND
             var daylightSavingTime = currentInstant.IsDaylightSavingTime() ? EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Summertime : EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Wintertime;
-            // Sunday is enum value 0; Saturday maps to Saturday and every weekday collapses to
+            // Sunday maps to Sunday, Saturday to Saturday and every weekday collapses to
             // Workday, so schedules are only ever keyed as Workday, Saturday or Sunday.
-            var dayOfWeek = ((int)currentInstant.DayOfWeek) == 0 ? LogicalTests.Domain.DayOfWeekTypes.Sunday : currentInstant.DayOfWeek == DayOfWeek.Saturday ? LogicalTests.Domain.DayOfWeekTypes.Saturday : LogicalTests.Domain.DayOfWeekTypes.Workday;
+            var dayOfWeek = currentInstant.DayOfWeek == DayOfWeek.Sunday ? LogicalTests.Domain.DayOfWeekTypes.Sunday : currentInstant.DayOfWeek == DayOfWeek.Saturday ? LogicalTests.Domain.DayOfWeekTypes.Saturday : LogicalTests.Domain.DayOfWeekTypes.Workday;
             // get EnergyTariffSchedule at current instant
             ebtEneryTariffSchedule = (from r in subSystem.EnergyTariffSchedules
                                       where r.DaylightSavingTimePeriod == daylightSavingTime
@@ -48,7 +48,7 @@ namespace CalviNor.HydraulicStructures.Business
             DateTime timeStart, timeEnd;
             // normalize acording to daseoactie saving time and weekEND
             var daylightSavingTime = day.IsDaylightSavingTime() ? EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Summertime : EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Wintertime;
-            var dayOfWeek = ((int)day.DayOfWeek) == 0 ? LogicalTests.Domain.DayOfWeekTypes.Sunday : day.DayOfWeek == DayOfWeek.Saturday ? LogicalTests.Domain.DayOfWeekTypes.Saturday : LogicalTests.Domain.DayOfWeekTypes.Workday;
+            var dayOfWeek = day.DayOfWeek == DayOfWeek.Sunday ? LogicalTests.Domain.DayOfWeekTypes.Sunday : day.DayOfWeek == DayOfWeek.Saturday ? LogicalTests.Domain.DayOfWeekTypes.Saturday : LogicalTests.Domain.DayOfWeekTypes.Workday;
             // get EnergyTariffSchedule at current instant
             ebtEneryTariffSchedule = (from r in subSystem.EnergyTariffSchedules
                                       where r.DaylightSavingTimePeriod == daylightSavingTime
@@ -113,7 +113,7 @@ namespace CalviNor.HydraulicStructures.Business
         {
             // normalize acording to daseoactie saving time and weekEND
             var daylightSavingTime = date.IsDaylightSavingTime() ? EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Summertime : EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Wintertime;
-            var dayOfWeek = ((int)date.DayOfWeek) == 0 ? LogicalTests.Domain.DayOfWeekTypes.Sunday : date.DayOfWeek == DayOfWeek.Saturday ? LogicalTests.Domain.DayOfWeekTypes.Saturday : LogicalTests.Domain.DayOfWeekTypes.Workday;
+            var dayOfWeek = date.DayOfWeek == DayOfWeek.Sunday ? LogicalTests.Domain.DayOfWeekTypes.Sunday : date.DayOfWeek == DayOfWeek.Saturday ? LogicalTests.Domain.DayOfWeekTypes.Saturday : LogicalTests.Domain.DayOfWeekTypes.Workday;
             // filter EnergyTariffSchedule acording to day of week
             EnergyTariffSchedule energyCycle = subSystem.EnergyTariffSchedules.Where(r => r.DaylightSavingTimePeriod == daylightSavingTime && r.DayOfWeek == dayOfWeek && ((date.TimeOfDay >= r.TimeStart.TimeOfDay) && (date.TimeOfDay < r.TimeEnd.TimeOfDay))).FirstOrDefault();
             // if no energyCycle try to find one regardless of the day of week
