@@ -420,9 +420,7 @@ namespace CalviNor.HydraulicStructures.Business
             // overrides equality.
             var permanentCultivatedAreas = allCultivatedAreas.Where(x => x.Crop.Permanent == true).ToList(); //if is permanent we still need the information
 
-            var allRelevantCultivatedAreas = cultivatedAreas.Union(permanentCultivatedAreas).ToList();
-            
-            return allRelevantCultivatedAreas;
+            return cultivatedAreas.Union(permanentCultivatedAreas).ToList();
         }
 
         /// <summary>

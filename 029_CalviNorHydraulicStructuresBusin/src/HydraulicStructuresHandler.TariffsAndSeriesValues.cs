@@ -19,21 +19,18 @@ namespace CalviNor.HydraulicStructures.Business
     {
         public static EnergyTariffSchedule GetTariffScheduleAtInstant(SubSystem subSystem, DateTime currentInstant)
         {
-            EnergyTariffSchedule ebtEneryTariffSchedule;
             // normalize acording to daseoactie saving time and weekEND
             var daylightSavingTime = currentInstant.IsDaylightSavingTime() ? EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Summertime : EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Wintertime;
             // Sunday maps to Sunday, Saturday to Saturday and every weekday collapses to
             // Workday, so schedules are only ever keyed as Workday, Saturday or Sunday.
             var dayOfWeek = currentInstant.DayOfWeek == DayOfWeek.Sunday ? LogicalTests.Domain.DayOfWeekTypes.Sunday : currentInstant.DayOfWeek == DayOfWeek.Saturday ? LogicalTests.Domain.DayOfWeekTypes.Saturday : LogicalTests.Domain.DayOfWeekTypes.Workday;
             // get EnergyTariffSchedule at current instant
-            ebtEneryTariffSchedule = (from r in subSystem.EnergyTariffSchedules
+            return (from r in subSystem.EnergyTariffSchedules
                                       where r.DaylightSavingTimePeriod == daylightSavingTime
                                             && r.DayOfWeek == dayOfWeek
                                             && ((currentInstant.TimeOfDay >= r.TimeStart.TimeOfDay)
                                             && (currentInstant.TimeOfDay < r.TimeEnd.TimeOfDay))
                                       select r).Single();
-
-            return ebtEneryTariffSchedule;
         }
 
         public static string GetTariffNameAtInstant(SubSystem subSystem, DateTime currentInstant)

@@ -180,16 +180,14 @@ namespace CalviNor.HydraulicStructures.Business
                     double totalInflow = 0;
                     foreach (WaterObjectConnector inputConnection in waterContainer.InflowConnections)
                     {
-                        WaterObjectConnector waterObjectConnector = inputConnection;
                         // Each connector flow is averaged between the old and new values
                         // (trapezoidal rule). Both values must be set before this runs.
-                        totalInflow += (waterObjectConnector.CurrentFlowOld + waterObjectConnector.CurrentFlowNew)/2;
+                        totalInflow += (inputConnection.CurrentFlowOld + inputConnection.CurrentFlowNew)/2;
                     }
                     double totalOutflow = 0;
                     foreach (WaterObjectConnector outputConnection in waterContainer.OutflowConnections)
                     {
-                        WaterObjectConnector waterObjectConnector = outputConnection;
-                        totalOutflow += (waterObjectConnector.CurrentFlowOld + waterObjectConnector.CurrentFlowNew)/2;
+                        totalOutflow += (outputConnection.CurrentFlowOld + outputConnection.CurrentFlowNew)/2;
                     }
                     foreach (WaterConsumer waterConsumer in waterContainer.WaterConsumers)
                     {
