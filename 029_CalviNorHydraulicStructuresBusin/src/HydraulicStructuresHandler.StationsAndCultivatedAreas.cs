@@ -362,7 +362,7 @@ namespace CalviNor.HydraulicStructures.Business
             // infinity only when groups exist, so an empty input yields an empty result.
             var totalArea = cls.Sum(x => x.Area);
 
-            var zp = cls.GroupBy(x => new { x.Crop, x.IrrigationMethod }).Select(g => new
+            var areasByCropAndMethod = cls.GroupBy(x => new { x.Crop, x.IrrigationMethod }).Select(g => new
             {
                 Crop = g.Key.Crop,
                 Method = g.Key.IrrigationMethod,
@@ -371,7 +371,7 @@ namespace CalviNor.HydraulicStructures.Business
 
             }).ToList();
 
-            foreach (var v in zp)
+            foreach (var v in areasByCropAndMethod)
             {
                 var t = v.Method != null ? v.Method.ToString() : "";
                 var t2 = v.Crop != null ? v.Crop.ToString() : "";

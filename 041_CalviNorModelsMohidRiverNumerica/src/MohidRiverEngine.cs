@@ -263,9 +263,9 @@ namespace CalviNor.Models.MohidRiver.NumericalModel
             EnterData enterData = new EnterData(Path.Combine(process.StartInfo.WorkingDirectory, "Error_and_Messages_1.log"), FileAccess.ReadWrite, true);
             using (enterData)
             {
-                bool flag = false;
-                enterData.GetData("SUCCESSFUL", ref flag);
-                if (flag)
+                bool successful = false;
+                enterData.GetData("SUCCESSFUL", ref successful);
+                if (successful)
                 {
                     this.ExitStatus = ModelEngineExitStatus.Success;
                 }
