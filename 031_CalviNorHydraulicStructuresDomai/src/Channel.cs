@@ -78,8 +78,7 @@ namespace CalviNor.HydraulicStructures.Domain
             {
                 // Wraps the current Reaches list instead of copying it, so edits in the property
                 // grid change Reaches directly. A new wrapper is built on every read.
-                var bindings = new BindingList<ChannelReach>(this.Reaches);
-                return bindings;
+                return new BindingList<ChannelReach>(this.Reaches);
             }
         }
 

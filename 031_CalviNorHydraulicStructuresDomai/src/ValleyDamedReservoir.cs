@@ -371,8 +371,7 @@ namespace  CalviNor.HydraulicStructures.Domain
 			double level = GetLevelFromVolume(volume);
 			// Depth is measured from the first curve level. This holds even when an imposed level
 			// is returned.
-			double depth = level - LevelVolumeRelations[0].WaterLevel;
-			return depth;
+			return level - LevelVolumeRelations[0].WaterLevel;
 		}
 
 		public override double GetVolumeFromLevel(double waterLevel)

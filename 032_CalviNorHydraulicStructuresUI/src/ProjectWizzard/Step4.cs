@@ -154,8 +154,7 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
                     }
                 }
 
-                IList<WaterConsumer> result = selectedWaterConsumers.ToList();
-                return result;
+                return selectedWaterConsumers.ToList();
             }
         }
 
