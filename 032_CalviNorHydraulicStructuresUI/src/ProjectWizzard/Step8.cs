@@ -28,7 +28,7 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
     {
         private DlgCreateProjectWizzard baseWizzard = null;
         private ISessionScope scope;
-        private CancellationTokenSource tokenSource2;
+        private CancellationTokenSource tokenSource;
         CancellationToken ct;
         private bool isRuningSimulationTask;
 
@@ -55,8 +55,8 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
             Wizard.CancelEnabled = false;
             kryptonHeaderGroupSplash.Visible = true;
             progressBar1.Style = ProgressBarStyle.Marquee;
-            tokenSource2 = new CancellationTokenSource();
-            ct = tokenSource2.Token;
+            tokenSource = new CancellationTokenSource();
+            ct = tokenSource.Token;
 
 
             try
@@ -65,7 +65,7 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
                 // starts. Once it is running, cancellation relies on ct, which is passed on to
                 // GenerateSimulationInformation.
                 object res = await Task.Factory.StartNew(() =>
-                    RunSimulationCreation(), tokenSource2.Token);
+                    RunSimulationCreation(), tokenSource.Token);
                 base.OnFinish();
             }
             catch (Exception ex)
@@ -241,11 +241,11 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
         }
         private void kryptonButton1_Click(object sender, EventArgs e)
         {
-            // The flag check keeps this from touching tokenSource2 before any build has started,
+            // The flag check keeps this from touching tokenSource before any build has started,
             // when it is still null.
             if (isRuningSimulationTask)
             {
-                tokenSource2.Cancel();
+                tokenSource.Cancel();
             }
         }
         private void kryptonHeaderGroup3_Paint(object sender, PaintEventArgs e)
