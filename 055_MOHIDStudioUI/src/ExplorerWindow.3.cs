@@ -219,8 +219,8 @@ namespace MOHID.Studio.UI
         /// </summary>
         private void OnTreeNodeChanged()
         {            
-            if (br != null)
-                br(this, new EventArgs());
+            if (currentNodeChanged != null)
+                currentNodeChanged(this, new EventArgs());
         }
 
         #region Layout
@@ -332,8 +332,8 @@ namespace MOHID.Studio.UI
         /// </summary>
         public LayerManager LayerManager
         {
-            get { return bt; }
-            set { bt = value; }
+            get { return layerManager; }
+            set { layerManager = value; }
         }
 
         /// <summary>
@@ -341,8 +341,8 @@ namespace MOHID.Studio.UI
         /// </summary>
         public StyleManager StyleManager
         {
-            get { return bu; }
-            set { bu = value; }
+            get { return styleManager; }
+            set { styleManager = value; }
         }
 
         /// <summary>
@@ -371,8 +371,8 @@ namespace MOHID.Studio.UI
 
         public CalviNor.XYGraph.UI.XYGraphModuleStudio XYGraphModule
         {
-            get { return bv; }
-            set { bv = value; }
+            get { return xyGraphModule; }
+            set { xyGraphModule = value; }
         }
 
         #endregion
@@ -485,12 +485,12 @@ namespace MOHID.Studio.UI
 
                         if (res != null)
                         {
-                            if (bp != null)
+                            if (simulationReopened != null)
                             {
                                 // The simulation object is appended last to the model's result
-                                // array, so handlers of bp find it at the final index.
+                                // array, so handlers of simulationReopened find it at the final index.
                                 res = res.Concat(new object[] { sim }).ToArray<object>();
-                                bp(res, new EventArgs());
+                                simulationReopened(res, new EventArgs());
                             }
                         }
                     }

@@ -33,12 +33,12 @@ namespace MOHID.Studio.UI
     public partial class ExplorerWindow : DockContent, IExplorerWindowAPI
     {
         private readonly ILog logger = LogManager.GetLogger(typeof(ExplorerWindow));
-        private LayerManager bt;
-        private StyleManager bu;
-        private CalviNor.XYGraph.UI.XYGraphModuleStudio bv;
+        private LayerManager layerManager;
+        private StyleManager styleManager;
+        private CalviNor.XYGraph.UI.XYGraphModuleStudio xyGraphModule;
         /// <summary>Called with the model's definition of a simulation (and the simulation last) when it is reopened.</summary>
-        private EventHandler bp;
-        private EventHandler br;
+        private EventHandler simulationReopened;
+        private EventHandler currentNodeChanged;
         private IModelEngine currentRunningEngine;
         private readonly SortableBindingList<FileView> dataFiles = new SortableBindingList<FileView>();
         private readonly SortableBindingList<FileView> hdfFiles = new SortableBindingList<FileView>();
@@ -67,8 +67,8 @@ namespace MOHID.Studio.UI
 
         public event EventHandler CurrentNodeChanged
         {
-            add { br += value; }
-            remove { br -= value; }
+            add { currentNodeChanged += value; }
+            remove { currentNodeChanged -= value; }
         }
 
         public Project CurrentProject
