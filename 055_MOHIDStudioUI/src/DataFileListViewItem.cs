@@ -6,12 +6,12 @@ namespace MOHID.Studio.UI
 {
     public class DataFileListViewItem : System.Windows.Forms.ListViewItem
     {
-        private ModuleInSimulation di;
+        private ModuleInSimulation module;
 
         public ModuleInSimulation Module
         {
-            set { di = value; }
-            get { return di; }
+            set { module = value; }
+            get { return module; }
         }
 
 

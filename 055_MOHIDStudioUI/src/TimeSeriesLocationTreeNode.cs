@@ -10,12 +10,12 @@ namespace MOHID.Studio.UI
     /// </summary>
     public class TimeSeriesLocationTreeNode : System.Windows.Forms.TreeNode
     {
-        private Project dh;
+        private Project project;
 
         public Project Project
         {
-            set { dh = value; }
-            get { return dh; }
+            set { project = value; }
+            get { return project; }
         }
                
 
