@@ -49,17 +49,17 @@ namespace MOHID.Studio.UI.ProjectManagement
         /// <summary>
         /// Stores the solution model
         /// </summary>
-        private Solution cf;
-        private Solution solution
+        private Solution solution;
+        private Solution Solution
         {
-            get { return cf; }
-            set { cf = value; }
+            get { return solution; }
+            set { solution = value; }
         }
 
         public DlgCompareSimulation(MOHID.Studio.Domain.Solution solution, int simulationID)
         {
             ShowBtnOkCancel = false;
-            this.solution = solution;
+            Solution = solution;
             selectedSimulationID = simulationID;
             InitializeComponent();
         }
@@ -81,7 +81,7 @@ namespace MOHID.Studio.UI.ProjectManagement
             IStudioDAL dal = new StudioDAL(scope);
             // The solution is reloaded from the database so both trees show its current projects
             // and simulations.
-            solution = dal.Solution.GetByID(solution.ID);
+            Solution = dal.Solution.GetByID(Solution.ID);
             treeView1.BeginUpdate();
             treeView1.Nodes.Clear();
 
@@ -108,10 +108,10 @@ namespace MOHID.Studio.UI.ProjectManagement
 
         private TreeNode createRootTreeNode()
         {
-            TreeNode tn = new SolutionTreeNode(solution);
+            TreeNode tn = new SolutionTreeNode(Solution);
             //Projects
             ProjectTreeNode rootProjectNode;
-            foreach (Project project in solution.Projects)
+            foreach (Project project in Solution.Projects)
             {
                 // Only projects without a father become top-level nodes; child projects are added
                 // below them recursively.
