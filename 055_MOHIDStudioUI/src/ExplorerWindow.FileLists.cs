@@ -144,60 +144,60 @@ namespace MOHID.Studio.UI
             {
                 FileView file = fileViewBindingSourceData.Current as FileView;
                 string extension = Path.GetExtension(file.FullFileName);
-                var error = false;
+                var handled = false;
 
                 switch (extension.ToUpper())
                 {
                     case ".XYZ":
-                        error = openXYZFile(file.FullFileName);
+                        handled = openXYZFile(file.FullFileName);
                         break;
 
                     case ".DAT":
                     case ".GDD":
                     case ".NEW":
-                        error = openGridDataFile(file.FullFileName);
+                        handled = openGridDataFile(file.FullFileName);
                         break;
 
                     case ".GRD":
-                        error = openGridFile(file.FullFileName);
+                        handled = openGridFile(file.FullFileName);
                         break;
 
                     case ".DNT":
-                        error = openDrainageNetworkFile(file.FullFileName);
+                        handled = openDrainageNetworkFile(file.FullFileName);
                         break;
 
                     case ".XML":
-                        error = openXMLGeometryFile(file.FullFileName);
+                        handled = openXMLGeometryFile(file.FullFileName);
                         break;
 
                     case ".LIN":
-                        error = openXMLGeometryFile(file.FullFileName);
+                        handled = openXMLGeometryFile(file.FullFileName);
                         break;
 
                     case ".XY":
-                        error = openXMLGeometryFile(file.FullFileName);
+                        handled = openXMLGeometryFile(file.FullFileName);
                         break;
 
                     case ".SHP":
-                        error = openShapeFile(file.FullFileName);
+                        handled = openShapeFile(file.FullFileName);
                         break;
 
                     case ".TIF":
                     case ".TIFF":
                         showDlgAddGisDataItem(GisDataItemTypes.Raster, file.FullFileName);
-                        error = true;
+                        handled = true;
                         break;
 
                     default:
                         MessageBox.Show(Resources.ExplorerWindow_toolStripMenuItemAddToMap_Click_1,
                             Resources.ExplorerWindow_toolStripMenuItemShowTopology_Click_Information, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                        error = true;
+                        handled = true;
                         break;
                 }
 
                 // Message 2 is shown only when the chosen check returned false. The default branch
                 // sets the flag to true so that its own message is not followed by a second one.
-                if (!error)
+                if (!handled)
                 {
                     MessageBox.Show(Resources.ExplorerWindow_toolStripMenuItemAddToMap_Click_2,
                         Resources.ExplorerWindow_toolStripMenuItemShowTopology_Click_Information, MessageBoxButtons.OK,
@@ -213,63 +213,63 @@ namespace MOHID.Studio.UI
         /// </summary>
         private bool openShapeFile(string fileName)
         {
-            var error = false;
+            var accepted = false;
             try
             {
                 var shape = new SharpMap.Data.Providers.ShapeFile(fileName);
                 shape.Dispose();
-                error = true;
+                accepted = true;
             }
             catch (Exception)
             {
                 
             }
             
-            if (error)
+            if (accepted)
                 showDlgAddGisDataItem(GisDataItemTypes.ShapeFile, fileName);
-            return error;
+            return accepted;
         }
 
         private bool openXMLGeometryFile(string fileName)
         {
             // .XML, .LIN and .XY all go through the same geometry-file check.
-            var error = NamedGeometryCollection.IsGeometryFile(fileName);
+            var accepted = NamedGeometryCollection.IsGeometryFile(fileName);
 
-            if (error)
+            if (accepted)
                 showDlgAddGisDataItem(GisDataItemTypes.XMLGeometry, fileName);
-            return error;
+            return accepted;
         }
 
         private bool openDrainageNetworkFile(string fileName)
         {
-            var error = CalviNor.Shared.Domain.Network.IsNetworkFile(fileName);
-            if (error)
+            var accepted = CalviNor.Shared.Domain.Network.IsNetworkFile(fileName);
+            if (accepted)
                 showDlgAddGisDataItem(GisDataItemTypes.DrainageNetwork, fileName);
-            return error;
+            return accepted;
         }
 
         private bool openGridFile(string fileName)
         {
-            var error = Grid.IsGridFile(fileName);
-            if (error)
+            var accepted = Grid.IsGridFile(fileName);
+            if (accepted)
                 showDlgAddGisDataItem(GisDataItemTypes.Grid, fileName);
-            return error;
+            return accepted;
         }
 
         private bool openXYZFile(string fileName)
         {
-            var error = XYZPoints.IsXYZPointsFile(fileName);
-            if (error)
+            var accepted = XYZPoints.IsXYZPointsFile(fileName);
+            if (accepted)
                 showDlgAddGisDataItem(GisDataItemTypes.XYZPoints, fileName);
-            return error;
+            return accepted;
         }
 
         private bool openGridDataFile(string fileName)
         {
-            var error = GridData.IsGridDataFile(fileName);
-            if (error)
+            var accepted = GridData.IsGridDataFile(fileName);
+            if (accepted)
                 showDlgAddGisDataItem(GisDataItemTypes.GridData, fileName);
-            return error;
+            return accepted;
         }
 
         /// <summary>
