@@ -85,7 +85,7 @@ namespace CalviNor.XYGraph.UI
 
                     if (crtg.RealTimeGraph is RealTimeGraph)
                     {
-                        var rtg = (RealTimeGraph)(crtg.RealTimeGraph as RealTimeGraph);
+                        var rtg = crtg.RealTimeGraph as RealTimeGraph;
 
                         // One session is opened per graph and is disposed once both of its series
                         // have been reloaded.

@@ -73,7 +73,7 @@ namespace CalviNor.XYGraph.UI
             // The heading is read here, so it has to be set before this call; both create methods
             // set it earlier.
             ucMiniGraph.Name = realTimeGraph.kryptonHeaderGroup1.ValuesPrimary.Heading;
-            PresenterContentManager.Instance.AddContentToGroup("RealTimeGraph", (PresenterContent)ucMiniGraph);
+            PresenterContentManager.Instance.AddContentToGroup("RealTimeGraph", ucMiniGraph);
             OnRealTimeGraphListChanged();
 
         }
@@ -124,7 +124,7 @@ namespace CalviNor.XYGraph.UI
 
                     CalviNor.Shared.Domain.TimeSeries TS = sh.TimeSeries.GetByID(rtg.MeasuredSeries.ID);
 
-                    Series measuredDataSerie = (Series)SeriesFactory.CreateSeriesFromTimeSeries(TS);
+                    Series measuredDataSerie = SeriesFactory.CreateSeriesFromTimeSeries(TS);
 
 
                     Series curSerie = ucRTG.Chart.Series[IndexToChange];
@@ -163,7 +163,7 @@ namespace CalviNor.XYGraph.UI
 
                     CalviNor.Shared.Domain.TimeSeries TS = sh.TimeSeries.GetByID(rtg.ModelledSeries.ID);
 
-                    Series modelledDataSerie = (Series)SeriesFactory.CreateSeriesFromTimeSeries(TS);
+                    Series modelledDataSerie = SeriesFactory.CreateSeriesFromTimeSeries(TS);
 
 
                     Series curSerie = ucRTG.Chart.Series[IndexToChange];
@@ -215,7 +215,7 @@ namespace CalviNor.XYGraph.UI
 
             ucRTG.kryptonHeaderGroup1.ValuesPrimary.Heading = rtg.TimeSeries.ToString();
 
-            Series measuredDataSerie = (Series)SeriesFactory.CreateSeriesFromTimeSeries(rtg.TimeSeries);
+            Series measuredDataSerie = SeriesFactory.CreateSeriesFromTimeSeries(rtg.TimeSeries);
             Series curSerie = ucRTG.Chart.Series[0];
 
             // If the template's first series is the display-time marker, no data is written and

@@ -92,7 +92,7 @@ namespace MOHID.Studio.UI.ProjectManagement
             // selectedSimulationID is not found in the solution.
             if (selectedSimultion != null)
                 selectedSimultion.EnsureVisible();
-            treeView1.SelectedNode = (TreeNode)selectedSimultion;
+            treeView1.SelectedNode = selectedSimultion;
             treeView1.EndUpdate();
 
             treeView2.BeginUpdate();

@@ -324,7 +324,7 @@ namespace MOHID.Studio.UI.Tools
                 PresistableLayer layer = presistableLayerBindingSource.Current as PresistableLayer;
                 // The combo box is filled only with layers of type FastNetworkLayer, so this cast
                 // matches what Load bound.
-                Network drainageNetwork = ((FastNetworkLayer)(object)layer.Layer).Network;
+                Network drainageNetwork = ((FastNetworkLayer)layer.Layer).Network;
                 string result = "";
                 if (kryptonRadioCrossSectionStrahler.Checked)
                 {
