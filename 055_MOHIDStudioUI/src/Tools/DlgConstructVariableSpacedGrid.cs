@@ -208,14 +208,12 @@ namespace MOHID.Studio.UI.Tools
 
                     foreach (double num in EnterData.ValuesFromSpaceSeparatedLine(dXkryptonTextBox.Text))
                     {
-                        var i = (double)num;
-                        valuesX.Add(valuesX.Last() + i);
+                        valuesX.Add(valuesX.Last() + num);
                     }
 
                     foreach (double num in EnterData.ValuesFromSpaceSeparatedLine(dYkryptonTextBox.Text))
                     {
-                        var i = (double)num;
-                        valuesY.Add(valuesY.Last() + i);
+                        valuesY.Add(valuesY.Last() + num);
                     }
 
                     grd = Grid.BuildVariableGrid(
@@ -497,8 +495,7 @@ namespace MOHID.Studio.UI.Tools
                     finalValues = originVector;
                     foreach (var value in newEnterData)
                     {
-                        var num = (double)value;
-                        finalValues.Add(num);
+                        finalValues.Add(value);
                     }
 
                 }
@@ -507,8 +504,7 @@ namespace MOHID.Studio.UI.Tools
                     finalValues = newEnterData;
                     foreach (var value in originVector)
                     {
-                        var num = (double)value;
-                        finalValues.Add(num);
+                        finalValues.Add(value);
                     }
                 }
 
@@ -517,8 +513,7 @@ namespace MOHID.Studio.UI.Tools
                 var finalString = "";
                 foreach (var finalValue in finalValues)
                 {
-                    var num = (double)finalValue;
-                    finalString += num + " ";
+                    finalString += finalValue + " ";
                 }
                 if (kryptonDomainUpDownAxis.SelectedIndex == 0)
                     dXkryptonTextBox.Text = finalString;
