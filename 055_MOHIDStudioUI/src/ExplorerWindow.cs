@@ -125,8 +125,7 @@ namespace MOHID.Studio.UI
                     MessageBox.Show(CalviNor.Generic.UI.Controls.Properties.Resources.ExplorerWindow_OpenSolutionFromName_5, CalviNor.Generic.UI.Controls.Properties.Resources.ExplorerWindow_OpenSolutionFromName_3, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     foreach (Project p in invalidPath)
                     {
-                        var location = p;
-                        var dlg = new DlgProjectAddOrEdit(scope, location);
+                        var dlg = new DlgProjectAddOrEdit(scope, p);
                         using (dlg)
                         {
                             dlg.ShowDialog();
@@ -151,24 +150,23 @@ namespace MOHID.Studio.UI
 
                     foreach (Project project in WorkSpaceManager.Instance.CurrentSolution.Projects)
                     {
-                        var scopeProject = project;
                         // Domains whose root folder does not exist are left out of the tree and
                         // get no file watchers.
-                        if (!Directory.Exists(scopeProject.RootDirectory)) continue;
+                        if (!Directory.Exists(project.RootDirectory)) continue;
 
-                        SolutionHandler.CreateProjectDirectories(scopeProject);
+                        SolutionHandler.CreateProjectDirectories(project);
 
                         // Only top-level domains are added here; nested domains are added through
                         // addChildProjectNodes under their parent's node.
-                        if (scopeProject.FatherProject == null)
+                        if (project.FatherProject == null)
                         {
-                            var projectTreeNode = new ProjectTreeNode(scopeProject);
-                            createProjectFileWatchers(scopeProject);
+                            var projectTreeNode = new ProjectTreeNode(project);
+                            createProjectFileWatchers(project);
                             solutionNode.Nodes.Add(projectTreeNode);
                             projectTreeNode.Nodes.Add(fillGeneralFolders(projectTreeNode));
-                            addRootSimulationNodes(projectTreeNode, scopeProject);
+                            addRootSimulationNodes(projectTreeNode, project);
 
-                            foreach (Project childProject in scopeProject.ChildProjects)
+                            foreach (Project childProject in project.ChildProjects)
                             {
                                 addChildProjectNodes(projectTreeNode, childProject);
                             }
@@ -248,22 +246,20 @@ namespace MOHID.Studio.UI
                     foreach (Project project in WorkSpaceManager.Instance.CurrentSolution.Projects)
                     {
 
-                        var scopeProject = project;
-
-                        if (!Directory.Exists(scopeProject.RootDirectory))
+                        if (!Directory.Exists(project.RootDirectory))
                             continue;
 
-                        SolutionHandler.CreateProjectDirectories(scopeProject);
+                        SolutionHandler.CreateProjectDirectories(project);
 
-                        if (scopeProject.FatherProject == null)
+                        if (project.FatherProject == null)
                         {
-                            var projectTreeNode = new ProjectTreeNode(scopeProject);
-                            createProjectFileWatchers(scopeProject);
+                            var projectTreeNode = new ProjectTreeNode(project);
+                            createProjectFileWatchers(project);
                             solutionNode.Nodes.Add(projectTreeNode);
                             projectTreeNode.Nodes.Add(fillGeneralFolders(projectTreeNode));
-                            addRootSimulationNodes(projectTreeNode, scopeProject);
+                            addRootSimulationNodes(projectTreeNode, project);
 
-                            foreach (Project childProject in scopeProject.ChildProjects)
+                            foreach (Project childProject in project.ChildProjects)
                             {
                                 addChildProjectNodes(projectTreeNode, childProject);
                             }
@@ -658,20 +654,19 @@ namespace MOHID.Studio.UI
                         // is logged and the loop moves on to the next file.
                         foreach (string file in Directory.GetFiles(resultsDirectory, "*.s*"))
                         {
-                            string file1 = file;
                             try
                             {
-                                if (ModulePropertiesManager.Instance.GetByFileName(file1) != null)
+                                if (ModulePropertiesManager.Instance.GetByFileName(file) != null)
                                 {
-                                    var openFile = ModulePropertiesManager.Instance.GetByFileName(file1);
+                                    var openFile = ModulePropertiesManager.Instance.GetByFileName(file);
                                     openFile.CloseWithoutSaving();
                                 }
 
-                                File.Delete(file1);
+                                File.Delete(file);
                             }
                             catch (Exception ex)
                             {
-                                this.logger.Error("Error deleting Time Series File: " + file1, ex);
+                                this.logger.Error("Error deleting Time Series File: " + file, ex);
                             }
                         }
 
@@ -679,27 +674,25 @@ namespace MOHID.Studio.UI
                         // .xlsx. These files are deleted without checking for an open editor.
                         foreach (string file in Directory.GetFiles(resultsDirectory, "*.csv*"))
                         {
-                            string file1 = file;
                             try
                             {
-                                File.Delete(file1);
+                                File.Delete(file);
                             }
                             catch (Exception ex)
                             {
-                                this.logger.Error("Error deleting Time Series File: " + file1, ex);
+                                this.logger.Error("Error deleting Time Series File: " + file, ex);
                             }
                         }
 
                         foreach (string file in Directory.GetFiles(resultsDirectory, "*.xls*"))
                         {
-                            string file1 = file;
                             try
                             {
-                                File.Delete(file1);
+                                File.Delete(file);
                             }
                             catch (Exception ex)
                             {
-                                this.logger.Error("Error deleting Time Series File: " + file1, ex);
+                                this.logger.Error("Error deleting Time Series File: " + file, ex);
                             }
                         }
                     }
@@ -725,10 +718,9 @@ namespace MOHID.Studio.UI
                     // locked stay in place.
                     foreach (FileView fileView in hdfFiles)
                     {
-                        var fileView1 = fileView;
                         try
                         {
-                            File.Delete(fileView1.FullFileName);
+                            File.Delete(fileView.FullFileName);
                         }
                         catch (Exception)
                         {
@@ -738,10 +730,9 @@ namespace MOHID.Studio.UI
 
                     foreach (FileView fileView in timeSeriesFiles)
                     {
-                        var fileView1 = fileView;
                         try
                         {
-                            File.Delete(fileView1.FullFileName);
+                            File.Delete(fileView.FullFileName);
                         }
                         catch (Exception)
                         {
