@@ -178,31 +178,29 @@ namespace MOHID.Studio.UI.Tools
             IList<PresistableLayer> lp = new List<PresistableLayer>();
             foreach (PresistableLayer geometryLayer in LayerManager.GetLayerByType(PresistableLayer.LayerTypes.Geometry))
             {
-                PresistableLayer l = geometryLayer;
-                VectorLayer vl = (VectorLayer)l.Layer;
+                VectorLayer vl = (VectorLayer)geometryLayer.Layer;
 
                 // Only the first feature's geometry is checked, so a layer counts as polygonal
                 // when its first feature is a polygon or multipolygon. The data source is opened
                 // for this test and closed again. Empty layers are skipped.
                 vl.DataSource.Open();
                 if (vl.DataSource.GetFeatureCount() > 0 && (vl.DataSource.GetFeature(0).Geometry is IPolygon || vl.DataSource.GetFeature(0).Geometry is IMultiPolygon))
-                    lp.Add(l);
+                    lp.Add(geometryLayer);
                 vl.DataSource.Close();
             }
 
             //Add NetCDF
-            foreach (var n in LayerManager.GetLayerByType(PresistableLayer.LayerTypes.GeneralNetCDF))
+            foreach (var netCDFLayer in LayerManager.GetLayerByType(PresistableLayer.LayerTypes.GeneralNetCDF))
             {
-                PresistableLayer l = n;
                 // NetCDF layers are offered only when they are vector layers whose first feature
                 // is a single polygon. Multipolygons are not accepted here, unlike the geometry
                 // layers above.
-                if (l.Layer is VectorLayer)
+                if (netCDFLayer.Layer is VectorLayer)
                 {
 
-                    VectorLayer vl = (VectorLayer)l.Layer;
+                    VectorLayer vl = (VectorLayer)netCDFLayer.Layer;
                     if (vl.DataSource.GetFeatureCount() > 0 && vl.DataSource.GetFeature(0).Geometry is IPolygon)
-                        lp.Add(l);
+                        lp.Add(netCDFLayer);
                 }
             }
 

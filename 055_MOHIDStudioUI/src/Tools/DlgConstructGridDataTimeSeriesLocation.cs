@@ -219,16 +219,14 @@ namespace MOHID.Studio.UI.Tools
 
                     foreach (GridDataPoint gdp in timeSeriesPoints)
                     {
-                        // A copy of the loop variable, used for all member access below.
-                        GridDataPoint gdp1 = gdp;
                         enterData.WriteLine("");
                         enterData.WriteLine("<BeginTimeSerie>");
-                        enterData.WriteLine("NAME", gdp1.Name);
+                        enterData.WriteLine("NAME", gdp.Name);
                         // Coordinates are written in the grid's own projection, not the map's
                         // display projection used for the temporary layer.
-                        enterData.WriteLine("COORD_X", gdp1.Grid.GetCenter(gdp1.I - 1, gdp1.J - 1).X);
-                        enterData.WriteLine("COORD_Y", gdp1.Grid.GetCenter(gdp1.I - 1, gdp1.J - 1).Y);
-                        enterData.WriteLine("LOCALIZATION_K", gdp1.K);
+                        enterData.WriteLine("COORD_X", gdp.Grid.GetCenter(gdp.I - 1, gdp.J - 1).X);
+                        enterData.WriteLine("COORD_Y", gdp.Grid.GetCenter(gdp.I - 1, gdp.J - 1).Y);
+                        enterData.WriteLine("LOCALIZATION_K", gdp.K);
                         enterData.WriteLine("<EndTimeSerie>");
                     }
 
@@ -264,9 +262,7 @@ namespace MOHID.Studio.UI.Tools
                             NamedGeometryCollection xmlFile = new NamedGeometryCollection();
                             foreach (GridDataPoint gdp in timeSeriesPoints)
                             {
-                                GridDataPoint gdp1 = gdp;
-
-                                xmlFile.AddNamedGeometry(new NamedGeometry(gdp1.Name, new Point(gdp1.Grid.GetCenter(gdp1.I - 1, gdp1.J - 1).X, gdp1.Grid.GetCenter(gdp1.I - 1, gdp1.J - 1).Y)));
+                                xmlFile.AddNamedGeometry(new NamedGeometry(gdp.Name, new Point(gdp.Grid.GetCenter(gdp.I - 1, gdp.J - 1).X, gdp.Grid.GetCenter(gdp.I - 1, gdp.J - 1).Y)));
                             }
                             xmlFile.SaveAs(fileName);
                         }

@@ -255,8 +255,7 @@ namespace MOHID.Studio.UI.Tools
                     var nmc = new NamedGeometryCollection();
                     foreach (var polygon in polygons)
                     {
-                        NamedPolygon np = polygon;
-                        nmc.AddNamedGeometry(new NamedGeometry(np.Name, np.Polygon));
+                        nmc.AddNamedGeometry(new NamedGeometry(polygon.Name, polygon.Polygon));
                     }
                     nmc.Proj4String = geoTempLayer.Layer.Proj4Projection;
                     nmc.SaveAs(saveFileDialog1.FileName);
@@ -288,8 +287,7 @@ namespace MOHID.Studio.UI.Tools
                 nmc.Proj4String = geoTempLayer.ProjectionInfoString;
                 foreach (var polygon in polygons)
                 {
-                    NamedPolygon np = polygon;
-                    nmc.AddNamedGeometry(new NamedGeometry(np.Name, np.Polygon));
+                    nmc.AddNamedGeometry(new NamedGeometry(polygon.Name, polygon.Polygon));
                 }
                 nmc.Proj4String = geoTempLayer.Layer.Proj4Projection;
                 nmc.SaveAs(fileName);
