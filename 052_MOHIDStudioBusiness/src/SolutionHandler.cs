@@ -1132,9 +1132,7 @@ namespace MOHID.Studio.Business
                     fastZip.CreateEmptyDirectories = true;
                     foreach (string zipToExtract in zipsInTemp)
                     {
-                        var fileNameWithExtension = zipToExtract;
-
-                        string finalImportPath = Path.Combine(targetDirectory, Path.GetFileNameWithoutExtension(fileNameWithExtension));
+                        string finalImportPath = Path.Combine(targetDirectory, Path.GetFileNameWithoutExtension(zipToExtract));
                         if (Directory.Exists(finalImportPath) && (Directory.GetDirectories(finalImportPath).Length > 0 || Directory.GetFiles(finalImportPath, "*.*").Length > 0))
                         {
                             Directory.Delete(outputDirectory, true);
@@ -1158,8 +1156,7 @@ namespace MOHID.Studio.Business
 
                     foreach (string zipToExtract in zipsInTemp)
                     {
-                        var fileNameWithExtension = zipToExtract;
-                        fastZip.ExtractZip(fileNameWithExtension, Path.Combine(targetDirectory, Path.GetFileNameWithoutExtension(fileNameWithExtension)), "");
+                        fastZip.ExtractZip(zipToExtract, Path.Combine(targetDirectory, Path.GetFileNameWithoutExtension(zipToExtract)), "");
                     }
 
                     var projectInsert = new List<Project>();
@@ -1574,10 +1571,8 @@ namespace MOHID.Studio.Business
                 }
             }
 
-            foreach (var i in InstalledModels)
+            foreach (var model in InstalledModels)
             {
-                INumericalModel model = i;
-
                 var configPath = Path.Combine(ConfigurationBase.ApplicationConfigurationFolder, model.Name + ".cfg");
 
                 if (File.Exists(configPath))
@@ -1596,9 +1591,8 @@ namespace MOHID.Studio.Business
 
             // Load to database all loaded models
 
-            foreach (var i in InstalledModels)
+            foreach (var model in InstalledModels)
             {
-                INumericalModel model = i;
                 var dbmodel = GetNumericalModelFromDB(model.Name);
             }
         }
