@@ -1,5 +1,5 @@
-// Namespaces that 055 and 036 import although the first commit calls no type of theirs; each holds a marker so
-// that the using directives resolve.
+// Namespaces that the studio UI and the studio program import although they call no type of theirs; each holds a
+// marker so that the using directives resolve.
 namespace MOHID.Studio.UI.FileAssociation { internal static class Namespace { } }
 namespace MOHID.Studio.UI.Forms { internal static class Namespace { } }
 namespace MOHID.Studio.UI.Helpers { internal static class Namespace { } }
