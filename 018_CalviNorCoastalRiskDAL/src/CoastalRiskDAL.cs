@@ -14,9 +14,9 @@ namespace CalviNor.CoastalRisk.DAL
         /// Each field holds one entity DAL; the constructor fills all five, but the public setters
         /// let callers swap any of them afterwards.
         /// </summary>
-        private IGeoLocationDAL _geolocation;
-        private IGeoLocationIndexesDAL _geolocationindexes;
-        private IGeoLocationRiskDAL _geolocationrisk;
+        private IGeoLocationDAL _geoLocation;
+        private IGeoLocationIndexesDAL _geoLocationIndexes;
+        private IGeoLocationRiskDAL _geoLocationRisk;
         private IVesselRiskDAL _vesselRisk;
         private IVesselGeoLocationRiskDAL _vesselGeoLocationRisk;
 
@@ -29,8 +29,8 @@ namespace CalviNor.CoastalRisk.DAL
         /// </summary>
         public IGeoLocationDAL GeoLocation
         {
-            get { return this._geolocation; }
-            set { this._geolocation = value; }
+            get { return this._geoLocation; }
+            set { this._geoLocation = value; }
         }
 
         /// <summary>
@@ -38,8 +38,8 @@ namespace CalviNor.CoastalRisk.DAL
         /// </summary>
         public IGeoLocationIndexesDAL GeoLocationIndexes
         {
-            get { return this._geolocationindexes; }
-            set { this._geolocationindexes = value; }
+            get { return this._geoLocationIndexes; }
+            set { this._geoLocationIndexes = value; }
         }
 
 
@@ -48,8 +48,8 @@ namespace CalviNor.CoastalRisk.DAL
         /// </summary>
         public IGeoLocationRiskDAL GeoLocationRisk
         {
-            get { return this._geolocationrisk; }
-            set { this._geolocationrisk = value; }
+            get { return this._geoLocationRisk; }
+            set { this._geoLocationRisk = value; }
         }
 
         /// <summary>
