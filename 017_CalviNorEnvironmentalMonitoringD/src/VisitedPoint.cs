@@ -53,7 +53,7 @@ namespace CalviNor.EnvironmentalMonitoring.Domain
 
         #region Properties
         
-        private long m_id;
+        private long id;
 
         /// <summary>
         /// The native generator leaves the key value to the database, so the key remains 0 until
@@ -63,8 +63,8 @@ namespace CalviNor.EnvironmentalMonitoring.Domain
         [Generator (1, Class = "native")]
         public virtual long ID
         {
-            get { return m_id; }
-            set { m_id = value; }
+            get { return id; }
+            set { id = value; }
         }
 
         [Property]
