@@ -731,14 +731,13 @@ namespace CalviNor.CoastalRisk.Business
         {
             if (modelled)
             {
-                var resul = (vesselRisk.ProbabilityValueCollisionShipToShip * vesselRisk.SeverityIndexCollisionShipToShipModelled +
+                return (vesselRisk.ProbabilityValueCollisionShipToShip * vesselRisk.SeverityIndexCollisionShipToShipModelled +
                             (vesselRisk.ProbabilityValuePortCollision * vesselRisk.SeverityIndexPortCollisionModelled) +
                             (vesselRisk.ProbabilityValueGrounding * vesselRisk.SeverityIndexGroundingModelled) +
                             (vesselRisk.ProbabilityValueGroundingDuringNavigation * vesselRisk.SeverityIndexGroundingDuringNavigationModelled) +
                             (vesselRisk.ProbabilityValueFoundering * vesselRisk.SeverityIndexFounderingModelled) +
                             (vesselRisk.ProbabilityValueDriftGrounding * vesselRisk.SeverityIndexDriftGroundingModelled)) /
                             determineSumOfProbabilty(vesselRisk);
-                return resul;
             }
 
             return (vesselRisk.ProbabilityValueCollisionShipToShip * vesselRisk.SeverityIndexCollisionShipToShipNonModelled +
@@ -1342,10 +1341,8 @@ namespace CalviNor.CoastalRisk.Business
             if (progress != null)
                 progress.Report(new Tuple<int, string>(40, "Executing"));
 
-            var geoLocationRiskViews = determineGeoLocationRisk(geoLocationIndexes, vesselRisks,
+            return determineGeoLocationRisk(geoLocationIndexes, vesselRisks,
                 config, progress, cts, out vesselGeoLocationRiskView);
-
-            return geoLocationRiskViews;
         }
 
         /// <summary>

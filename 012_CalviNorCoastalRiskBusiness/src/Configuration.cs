@@ -1001,8 +1001,7 @@ namespace CalviNor.CoastalRisk.Business
             {
                 // Elements missing from the file keep the constructor's zero, false or null values,
                 // and unknown elements are ignored.
-                var ret = (Configuration)serializer.Deserialize(fileReader);
-                return ret;
+                return (Configuration)serializer.Deserialize(fileReader);
             }
             finally
             {
@@ -1035,8 +1034,7 @@ namespace CalviNor.CoastalRisk.Business
                 serializer.Serialize(writer, this);
                 using (var reader = new StringReader(writer.ToString()))
                 {
-                    var ret = serializer.Deserialize(reader) as Configuration;
-                    return ret;
+                    return serializer.Deserialize(reader) as Configuration;
                 }
             }
         }

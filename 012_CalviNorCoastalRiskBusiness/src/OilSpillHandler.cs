@@ -203,7 +203,6 @@ namespace CalviNor.CoastalRisk.Business {
 				// Drops the last character before splitting on dots into year, month, day and an
 				// optional hour, minute and second.
 				string[] splitDate = strDate.Substring(0, strDate.Length-1).Split('.');
-				DateTime date = new DateTime();
 
 				int year;
 				// A field that fails to parse stays 0, so the DateTime constructor throws and null
@@ -226,15 +225,11 @@ namespace CalviNor.CoastalRisk.Business {
 					int second;
 					int.TryParse(splitDate[5], out second);
 
-					date = new DateTime(year, month, day, hour, minute, second);
-
-					return date;
+					return new DateTime(year, month, day, hour, minute, second);
 				}
 				else
 				{
-					date = new DateTime(year, month, day);
-
-					return date;
+					return new DateTime(year, month, day);
 				}
 			}
 			catch (Exception ex) {
