@@ -27,14 +27,12 @@ namespace CalviNor.CoastalRisk.DAL
             // Between is inclusive at both ends, so a record stamped exactly at dateTimeBegin or
             // dateTimeEnd is returned. The joins can repeat a root row, so the distinct
             // transformer keeps each record once.
-            IList<VesselGeoLocationRisk> list = this.Scope.Session.CreateCriteria(typeof(VesselGeoLocationRisk))
+            return this.Scope.Session.CreateCriteria(typeof(VesselGeoLocationRisk))
                 .Add(Restrictions.Between("DateTimeOfRisk", dateTimeBegin, dateTimeEnd))           
                 .SetFetchMode("VehiclePosition", FetchMode.Join)
                 .SetFetchMode("GeoLocation", FetchMode.Join)
                 .SetResultTransformer(new NHibernate.Transform.DistinctRootEntityResultTransformer())
                 .List<VesselGeoLocationRisk>();
-
-            return list;
         }
 
         public IList<VesselGeoLocationRisk> GetAllComplete()
@@ -52,13 +50,11 @@ namespace CalviNor.CoastalRisk.DAL
         {
             // Same inclusive window as GetByTimeWindow, but only the Vessel association is joined,
             // not VehiclePosition or GeoLocation.
-            IList<VesselGeoLocationRisk> list = this.Scope.Session.CreateCriteria(typeof(VesselGeoLocationRisk))
+            return this.Scope.Session.CreateCriteria(typeof(VesselGeoLocationRisk))
                 .Add(Restrictions.Between("DateTimeOfRisk", startDate, endDate))
                 .SetFetchMode("Vessel", FetchMode.Join)
                 .SetResultTransformer(new NHibernate.Transform.DistinctRootEntityResultTransformer())
                 .List<VesselGeoLocationRisk>();
-
-            return list;
         }
 
         #endregion

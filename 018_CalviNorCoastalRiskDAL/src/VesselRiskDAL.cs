@@ -28,28 +28,24 @@ namespace CalviNor.CoastalRisk.DAL
             // Inclusive window on DateTimeOfRisk. VehiclePosition and its Vehicle are joined in
             // one query, and the distinct transformer drops root duplicates that the joins
             // produce.
-            IList<VesselRisk> list = this.Scope.Session.CreateCriteria(typeof(VesselRisk))
+            return this.Scope.Session.CreateCriteria(typeof(VesselRisk))
                 .Add(Restrictions.Between("DateTimeOfRisk", dateTimeBegin, dateTimeEnd))
                 .SetFetchMode("VehiclePosition", FetchMode.Join)
                 .SetFetchMode("VehiclePosition.Vehicle", FetchMode.Join)
                 .SetResultTransformer(new NHibernate.Transform.DistinctRootEntityResultTransformer())
                 .List<VesselRisk>();
-
-            return list;
         }
 
         public System.Collections.Generic.IList<VesselRisk> GetByDateTime(DateTime dateTime)
         {
             // Exact equality, so the DateTime must match the stored value to the stored precision;
             // a value differing only in sub-second part finds nothing.
-            IList<VesselRisk> list = this.Scope.Session.CreateCriteria(typeof(VesselRisk))
+            return this.Scope.Session.CreateCriteria(typeof(VesselRisk))
                 .Add(Restrictions.Eq("DateTimeOfRisk", dateTime))
                 .SetFetchMode("VehiclePosition", FetchMode.Join)
                 .SetFetchMode("VehiclePosition.Vehicle", FetchMode.Join)
                 .SetResultTransformer(new NHibernate.Transform.DistinctRootEntityResultTransformer())
                 .List<VesselRisk>();
-
-            return list;
         }
 
         /// <summary>
@@ -59,14 +55,12 @@ namespace CalviNor.CoastalRisk.DAL
         {
             // HQL left joins keep risks that have no position or vehicle; those associations are
             // then null rather than the row being dropped.
-            IList<VesselRisk> list = this.Scope.Session.CreateQuery(
+            return this.Scope.Session.CreateQuery(
                 @" from VesselRisk vr
                                              left join fetch vr.VehiclePosition vp
                                              left join fetch vp.Vehicle ")
                 .SetResultTransformer(NHibernate.Transform.Transformers.DistinctRootEntity)
               .List<VesselRisk>();
-
-            return list;
         }
 
         /// <summary>
@@ -76,13 +70,11 @@ namespace CalviNor.CoastalRisk.DAL
         {
             // Inclusive window, but only VehiclePosition is joined; its Vehicle is not fetched
             // here, unlike GetByTimeWindow.
-            IList<VesselRisk> list = this.Scope.Session.CreateCriteria(typeof(VesselRisk))
+            return this.Scope.Session.CreateCriteria(typeof(VesselRisk))
                 .Add(Restrictions.Between("DateTimeOfRisk", startDate, endDate))
                 .SetFetchMode("VehiclePosition", FetchMode.Join)
                 .SetResultTransformer(new NHibernate.Transform.DistinctRootEntityResultTransformer())
                 .List<VesselRisk>();
-
-            return list;
         }
 
 
@@ -93,14 +85,12 @@ namespace CalviNor.CoastalRisk.DAL
         {
             // Both ID bounds are inclusive: min 10, max 12 matches positions 10, 11 and 12. If min
             // is greater than max, nothing matches.
-            IList<VesselRisk> list = this.Scope.Session.CreateCriteria(typeof(VesselRisk))
+            return this.Scope.Session.CreateCriteria(typeof(VesselRisk))
                   .Add(Restrictions.Between("VehiclePosition.ID", vehiclePositionIdMin, vehiclePositionIdMax))
                   .SetFetchMode("VehiclePosition", FetchMode.Join)
                   .SetFetchMode("VehiclePosition.Vehicle", FetchMode.Join)
                   .SetResultTransformer(new NHibernate.Transform.DistinctRootEntityResultTransformer())
                   .List<VesselRisk>();
-
-            return list;
         }
 
         #endregion

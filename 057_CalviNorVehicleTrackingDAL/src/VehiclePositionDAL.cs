@@ -35,12 +35,10 @@ namespace CalviNor.VehicleTracking.DAL
         /// </summary>
         public IList<VehiclePosition> GetByTimeWindow(DateTime dateTimeBegin, DateTime dateTimeEnd)
         {
-            IList<VehiclePosition> vehiclePositions = Scope.Session.CreateCriteria(typeof(VehiclePosition))
+            return Scope.Session.CreateCriteria(typeof(VehiclePosition))
                 .Add(Criterion.Restrictions.Between("UpdateDateTime", dateTimeBegin, dateTimeEnd))
                 .SetFetchMode("Vehicle", FetchMode.Join)
                 .List<VehiclePosition>();
-
-            return vehiclePositions;
         }
     }
 }
