@@ -77,9 +77,7 @@ namespace CalviNor.VehicleTracking.Business
             LinearRing ring = new LinearRing(coords.ToArray<Coordinate>());
             // A polygon with a shell and no holes; the ring order SW, NW, NE, SE runs clockwise
             // when longitude is x and latitude is y.
-            Polygon poly = new Polygon(ring);
-
-            return poly;
+            return new Polygon(ring);
         }
 
         #endregion
