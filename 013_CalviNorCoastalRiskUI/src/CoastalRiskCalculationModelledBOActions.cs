@@ -28,7 +28,7 @@ namespace CalviNor.CoastalRisk.UI
         {
             // The gradient range comes from configuration; values outside it are drawn or hidden
             // according to the ShowBelowMin and ShowAboveMax flags set below.
-            GradientLayerStyle layerStyle = new GradientLayerStyle("Risk", (double)Configuration.CurrentConfiguration.ScaleForModelledRiskGradientLayerStyleMinValue, (double)Configuration.CurrentConfiguration.ScaleForModelledRiskGradientLayerStyleMaxValue);
+            GradientLayerStyle layerStyle = new GradientLayerStyle("Risk", Configuration.CurrentConfiguration.ScaleForModelledRiskGradientLayerStyleMinValue, Configuration.CurrentConfiguration.ScaleForModelledRiskGradientLayerStyleMaxValue);
             layerStyle.ShowBelowMin = Configuration.CurrentConfiguration.ScaleForModelledRiskGradientLayerStyleShowBellowMinValue;
             layerStyle.ShowAboveMax = Configuration.CurrentConfiguration.ScaleForModelledRiskGradientLayerStyleShowAboveMaxValue;
             layerStyle.HTMLAboveMaxColor = "Red";

@@ -215,7 +215,7 @@ namespace CalviNor.CoastalRisk.UI
                     // Reports partial progress once vessel risk is done for instant i, counted as
                     // 30% of that instant. For example, with 4 instants and i = 1 this reports
                     // (1.3 / 4) * 100 = 32.
-                    ReportProgressUpdate(new Tuple<int, string>((int)(((double)(i + 0.3)) / instantsToDetermineVesselRisk.Count * 100), "Calculating Risk"));
+                    ReportProgressUpdate(new Tuple<int, string>((int)((i + 0.3) / instantsToDetermineVesselRisk.Count * 100), "Calculating Risk"));
 
                     // Shoreline impact is computed only when this instant produced vessel risks;
                     // otherwise vesselGeoLocationRiskViewFromRun stays null and the instant adds
@@ -258,7 +258,7 @@ namespace CalviNor.CoastalRisk.UI
                     coastalRiskPerLocation = coastalRiskPerLocation.Union(vesselGeoLocationRiskViewFromRun).ToList();
 
                 // Reports full progress for instant i. With 4 instants, i = 3 gives 100.
-                ReportProgressUpdate(new Tuple<int, string>((int)(((double)(i + 1d)) / instantsToDetermineVesselRisk.Count * 100), "Calculating Risk"));
+                ReportProgressUpdate(new Tuple<int, string>((int)((i + 1d) / instantsToDetermineVesselRisk.Count * 100), "Calculating Risk"));
             }            
 
             // The progress bar is closed before the cancel check, so cancelling after the last

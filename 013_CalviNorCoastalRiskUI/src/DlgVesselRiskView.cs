@@ -53,7 +53,7 @@ namespace CalviNor.CoastalRisk.UI
 						vesselRiskViews.Add(new VesselRiskView(vr.DateTimeOfRisk, vr.IntegratedRiskValueNonModelled,
 							vr.VehiclePosition,
 							vr.VehiclePosition.VehicleStatusType,
-							(Vessel)(object)vr.VehiclePosition.Vehicle,
+							(Vessel)vr.VehiclePosition.Vehicle,
 							vr.RiskValueCollisionShipToShipNonModelled,
 							vr.RiskValueDriftGroundingNonModelled,
 							vr.RiskValueFounderingNonModelled,
