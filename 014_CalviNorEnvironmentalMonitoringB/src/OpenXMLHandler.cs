@@ -84,7 +84,7 @@ namespace CalviNor.EnvironmentalMonitoring.Business
                             DocumentFormat.OpenXml.Spreadsheet.Cell[] dataRowList = new DocumentFormat.OpenXml.Spreadsheet.Cell[10];
                             for (int i = 0; i < 10; i++)
                             {
-                                dataRowList[i] = SpreadsheetHandler.GetCellInSheetData(sheetData, ((char)(65 + i)).ToString(), (uint)rowNumber);
+                                dataRowList[i] = SpreadsheetHandler.GetCellInSheetData(sheetData, ((char)(65 + i)).ToString(), rowNumber);
                             }
 
                             var cellValues = dataRowList.Select(x => x == null || x.CellValue == null ? "" : x.CellValue.Text).ToArray();
@@ -184,7 +184,7 @@ namespace CalviNor.EnvironmentalMonitoring.Business
                             DocumentFormat.OpenXml.Spreadsheet.Cell[] dataRowList = new DocumentFormat.OpenXml.Spreadsheet.Cell[8];
                             for (int i = 0; i < 8; i++)
                             {
-                                dataRowList[i] = SpreadsheetHandler.GetCellInSheetData(sheetData, ((char)(65 + i)).ToString(), (uint)rowNumber);
+                                dataRowList[i] = SpreadsheetHandler.GetCellInSheetData(sheetData, ((char)(65 + i)).ToString(), rowNumber);
                             }
 
                             var cellValues = dataRowList.Select(x => x == null || x.CellValue == null ? "" : x.CellValue.Text).ToArray();
@@ -280,7 +280,7 @@ namespace CalviNor.EnvironmentalMonitoring.Business
                             DocumentFormat.OpenXml.Spreadsheet.Cell[] dataRowList = new DocumentFormat.OpenXml.Spreadsheet.Cell[10];
                             for (int i = 0; i < 10; i++)
                             {
-                                dataRowList[i] = SpreadsheetHandler.GetCellInSheetData(sheetData, ((char)(65 + i)).ToString(), (uint)rowNumber);
+                                dataRowList[i] = SpreadsheetHandler.GetCellInSheetData(sheetData, ((char)(65 + i)).ToString(), rowNumber);
                             }
 
                             var cellValues = dataRowList.Select(x => x == null || x.CellValue == null ? "" : x.CellValue.Text).ToArray();
