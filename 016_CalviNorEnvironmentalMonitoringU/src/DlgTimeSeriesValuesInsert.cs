@@ -133,13 +133,13 @@ namespace CalviNor.EnvironmentalMonitoring.UI
 
             // The limit combo applies the same scales to a plain number. Text that was already
             // scaled above is left as it is.
-            if (valueIsPlainNumber && kryptonComboBoxLimit.SelectedItem.ToString() != Item0.ToString())
+            if (valueIsPlainNumber && kryptonComboBoxLimit.SelectedItem.ToString() != Item0)
             {
-                if (kryptonComboBoxLimit.SelectedItem.ToString() == Item1.ToString())
+                if (kryptonComboBoxLimit.SelectedItem.ToString() == Item1)
                 {
                     tempValue = tempValue * -1e+50;
                 }
-                else if (kryptonComboBoxLimit.SelectedItem.ToString() == Item2.ToString())
+                else if (kryptonComboBoxLimit.SelectedItem.ToString() == Item2)
                 {
                     tempValue = tempValue * -1e+100;
                 }
@@ -251,14 +251,14 @@ namespace CalviNor.EnvironmentalMonitoring.UI
                 string decimalSeparator = NumberFormatInfo.CurrentInfo.CurrencyDecimalSeparator;
                 // Commas are rejected outright, whatever the current culture's decimal separator
                 // is.
-                if ((kryptonTextBoxValue as ComponentFactory.Krypton.Toolkit.KryptonTextBox).Text.Contains(','))
+                if (kryptonTextBoxValue.Text.Contains(','))
                 {
                     e.Cancel = true;
                     this.errorProvider1.SetError(((ComponentFactory.Krypton.Toolkit.KryptonTextBox)sender), Properties.Resources.DlgTimeSeriesValuesInsert_kryptonTextBox1_Validating_Invalid_number);
                     return;
                 }
-                double tempValue = NumberConverter.ConvertToDouble((kryptonTextBoxValue as ComponentFactory.Krypton.Toolkit.KryptonTextBox).Text);
-                (kryptonTextBoxValue as ComponentFactory.Krypton.Toolkit.KryptonTextBox).Text = tempValue.ToString();
+                double tempValue = NumberConverter.ConvertToDouble(kryptonTextBoxValue.Text);
+                kryptonTextBoxValue.Text = tempValue.ToString();
             }
             catch (Exception)
             {
@@ -270,7 +270,7 @@ namespace CalviNor.EnvironmentalMonitoring.UI
                 }
                 else
                 {
-                    (kryptonTextBoxValue as ComponentFactory.Krypton.Toolkit.KryptonTextBox).Text = "0";
+                    kryptonTextBoxValue.Text = "0";
                     e.Cancel = true;
                     this.errorProvider1.SetError(((ComponentFactory.Krypton.Toolkit.KryptonTextBox)sender), Properties.Resources.DlgTimeSeriesValuesInsert_kryptonTextBox1_Validating_Invalid_number);
                 }
