@@ -63,7 +63,7 @@ namespace CalviNor.VehicleTracking.UI
                             group.OrderBy(x => (x.UpdateDateTime - DateTimeManager.Instance.DisplayTime).Duration()).First());
                 }
 
-                return latestPositions as IList;
+                return latestPositions;
             }
         }
 
