@@ -70,12 +70,12 @@ namespace CalviNor.EnvironmentalMonitoring.UI
 
         private void btnAdd_Click(object sender, EventArgs e)
         {
-            double tempValueDetect;
-            double tempValueDNQ;
-            string[] numbers;
-            string[] numbers2;
-            string[] numbers4;
-            double numbers5;
+            double detectionLimit;
+            double quantificationLimit;
+            string[] quantificationTokens;
+            string[] detectionTokens;
+            string[] greaterThanTokens;
+            double greaterThanLimit;
             /*==========VALIDAÇÕES FORM==========*/
 
             DateTime date = kryptonDateTimePickerDate.Value.Date.Add(kryptonDateTimePickerTime.Value.TimeOfDay);
@@ -98,35 +98,35 @@ namespace CalviNor.EnvironmentalMonitoring.UI
             {
                 if (kryptonTextBoxValue.Text.Contains("LQ") || kryptonTextBoxValue.Text.Contains("L.Q") || kryptonTextBoxValue.Text.Contains("lq") || kryptonTextBoxValue.Text.Contains("l.q"))
                 {
-                    numbers = kryptonTextBoxValue.Text.Split(' ');
-                    if (numbers.Length > 1 && double.TryParse(numbers[numbers.Length - 2], out tempValueDNQ))
+                    quantificationTokens = kryptonTextBoxValue.Text.Split(' ');
+                    if (quantificationTokens.Length > 1 && double.TryParse(quantificationTokens[quantificationTokens.Length - 2], out quantificationLimit))
                     {
                         // Text naming a quantification limit is parsed from the second-to-last
                         // space-separated token and scaled by -1e+50 as a marker. For "< 0.5 LQ"
                         // the token is "0.5", so the stored value is 0.5 * -1e+50 = -5e+49. If
                         // that token doesn't parse, tempValue stays 0.
-                        tempValue = tempValueDNQ * -1e+50;
+                        tempValue = quantificationLimit * -1e+50;
                     }
                 }
                 else if (kryptonTextBoxValue.Text.Contains("LD") || kryptonTextBoxValue.Text.Contains("L.D") || kryptonTextBoxValue.Text.Contains("ld") || kryptonTextBoxValue.Text.Contains("l.d"))
                 {
-                    numbers2 = kryptonTextBoxValue.Text.Split(' ');
-                    if (numbers2.Length > 1 && double.TryParse(numbers2[numbers2.Length - 2], out tempValueDetect))
+                    detectionTokens = kryptonTextBoxValue.Text.Split(' ');
+                    if (detectionTokens.Length > 1 && double.TryParse(detectionTokens[detectionTokens.Length - 2], out detectionLimit))
                     {
                         // Detection-limit text uses the same token rule but the -1e+100 scale, so
                         // "< 0.2 LD" becomes -2e+99. The LQ test runs first, so text containing
                         // both markers is treated as a quantification limit.
-                        tempValue = tempValueDetect * -1e+100;
+                        tempValue = detectionLimit * -1e+100;
                     }
                 }
                 else
                 {
                     // Any other unparsable text takes its number from the second token, index 1,
                     // not the second-to-last. For "> 3" this gives 3 * -1e+150 = -3e+150.
-                    numbers4 = kryptonTextBoxValue.Text.Split(' ');
-                    if (numbers4.Length > 1 && double.TryParse(numbers4[1], out numbers5))
+                    greaterThanTokens = kryptonTextBoxValue.Text.Split(' ');
+                    if (greaterThanTokens.Length > 1 && double.TryParse(greaterThanTokens[1], out greaterThanLimit))
                     {
-                        tempValue = numbers5 * -1e+150;
+                        tempValue = greaterThanLimit * -1e+150;
                     }
                 }
             }
