@@ -135,12 +135,12 @@ namespace CalviNor.EnvironmentalMonitoring.UI
                 // a second confirmation is required before they are overwritten.
                 if(EnvironmentalMonitoringHandler.CheckParsedValuesFromImportedXLSView(this.scope, this.listView, (Parameter)this.parameterBindingSource.Current, (MonitoringStation)this.monitoringStationBindingSource.Current))
                 {
-                    DialogResult res3 = MessageBox.Show(
+                    DialogResult overwriteResult = MessageBox.Show(
                         global::CalviNor.EnvironmentalMonitoring.UI.Properties.Resources.DlgImportXlsValuesProfile_saveValuesinDataGridView_1,
                         global::CalviNor.EnvironmentalMonitoring.UI.Properties.Resources.DlgImportXlsValuesProfile_saveValuesinDataGridView_Update_Time_Series_values,
                         MessageBoxButtons.YesNoCancel,
                         MessageBoxIcon.Exclamation);
-                    if (res3 != DialogResult.Yes)
+                    if (overwriteResult != DialogResult.Yes)
                     {
                         // Resets DialogResult so that when this runs from btnOK_Click the form is
                         // not closed by declining the overwrite.

@@ -150,10 +150,10 @@ namespace CalviNor.EnvironmentalMonitoring.UI
                     EnvironmentalMonitoringHandler.CheckParsedValuesFromExcel(scope, timeSeriesValueParameterStationViewFromXLS);
                 if (valuesExistsinDatabase)
                 {
-                    var dialog2 =
+                    var overwriteResult =
                         MessageBox.Show(Properties.Resources.DlgTorreniaImportXlsChemestry_saveValuesinDataGridView_2, Properties.Resources.DlgTorreniaImportXlsChemestry_saveValuesinDataGridView_Update_Time_Series_values,
                             MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
-                    if (dialog2 != DialogResult.Yes)
+                    if (overwriteResult != DialogResult.Yes)
                     {
                         // Resetting DialogResult keeps the dialog open when the user declines to
                         // overwrite existing values.

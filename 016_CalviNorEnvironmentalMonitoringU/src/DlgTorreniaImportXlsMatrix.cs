@@ -194,9 +194,9 @@ namespace CalviNor.EnvironmentalMonitoring.UI
                 // agree before they are replaced.
                 if (EnvironmentalMonitoringHandler.CheckParsedValuesFromExcel(scope, timeSeriesValueParameterStationViewFromXLS))
                 {
-                    DialogResult result2 = MessageBox.Show(Resources.DlgTorreniaImportXlsMatrix_saveValuesinDataGridView_2, Resources.DlgTorreniaImportXlsMatrix_saveValuesinDataGridView_Update_Time_Series_values, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
+                    DialogResult overwriteResult = MessageBox.Show(Resources.DlgTorreniaImportXlsMatrix_saveValuesinDataGridView_2, Resources.DlgTorreniaImportXlsMatrix_saveValuesinDataGridView_Update_Time_Series_values, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
 
-                    if (result2 != DialogResult.Yes)
+                    if (overwriteResult != DialogResult.Yes)
                     {
                         // Keeps the dialog open if the user declines the overwrite, in case the
                         // clicked button carries a DialogResult.

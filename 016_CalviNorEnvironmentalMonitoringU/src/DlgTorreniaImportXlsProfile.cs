@@ -158,8 +158,8 @@ namespace CalviNor.EnvironmentalMonitoring.UI
             // With no parsed rows nothing is asked or saved.
             if (movingTimeSeriesValueParameterStationViewFromXLS.Count > 0)
             {
-                DialogResult dr1 = MessageBox.Show(string.Format(Properties.Resources.DlgTorreniaImportXlsProfile_saveValuesinDataGridView_1, ((MonitoringStation)monitoringStationBindingSource.Current).Name, ((FieldCampaign)fieldCampaignBindingSource.Current).DateInterval), Properties.Resources.DlgTorreniaImportXlsProfile_saveValuesinDataGridView_Import_values, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
-                if (dr1 != DialogResult.Yes)
+                DialogResult importResult = MessageBox.Show(string.Format(Properties.Resources.DlgTorreniaImportXlsProfile_saveValuesinDataGridView_1, ((MonitoringStation)monitoringStationBindingSource.Current).Name, ((FieldCampaign)fieldCampaignBindingSource.Current).DateInterval), Properties.Resources.DlgTorreniaImportXlsProfile_saveValuesinDataGridView_Import_values, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
+                if (importResult != DialogResult.Yes)
                 {
                     return;
                 }
@@ -179,8 +179,8 @@ namespace CalviNor.EnvironmentalMonitoring.UI
                 if(EnvironmentalMonitoringHandler.CheckParsedValuesFromExcelProfile(scope,movingTimeSeriesValueParameterStationViewFromXLS))
                 {
 
-                    DialogResult dr2 = MessageBox.Show(Properties.Resources.DlgTorreniaImportXlsProfile_saveValuesinDataGridView_2, Properties.Resources.DlgTorreniaImportXlsProfile_saveValuesinDataGridView_Update_Time_Series_values, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
-                    if (dr2 != DialogResult.Yes)
+                    DialogResult overwriteResult = MessageBox.Show(Properties.Resources.DlgTorreniaImportXlsProfile_saveValuesinDataGridView_2, Properties.Resources.DlgTorreniaImportXlsProfile_saveValuesinDataGridView_Update_Time_Series_values, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
+                    if (overwriteResult != DialogResult.Yes)
                     {
                         // Setting DialogResult to None keeps the dialog open after the user
                         // declines the update, so another file or selection can be tried.
