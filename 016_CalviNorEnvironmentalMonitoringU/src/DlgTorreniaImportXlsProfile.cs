@@ -237,7 +237,7 @@ namespace CalviNor.EnvironmentalMonitoring.UI
         /// Resets the parsed rows, the grid and the Import button together; the path text is
         /// cleared only when the argument is true.
         /// </summary>
-        private void clearForm(bool clearForm)
+        private void clearForm(bool clearText)
         {
             movingTimeSeriesValueParameterStationViewFromXLS = null;
             movingTimeSeriesValuesParseFromExcelViewBindingSource.DataSource = null;
@@ -245,7 +245,7 @@ namespace CalviNor.EnvironmentalMonitoring.UI
             movingTimeSeriesKryptonDataGridView.Enabled = false;
             kryptonButtonImport.Enabled = false;
 
-            if (clearForm)
+            if (clearText)
                 kryptonTextBoxFileToImport.Text = "";
         }
     }
