@@ -116,10 +116,10 @@ namespace CalviNor.EnvironmentalMonitoring.UI
         /// </summary>
         void parseXLSFile()
         {
-            ExcelHandlerTORRENIA ehLSD = new ExcelHandlerTORRENIA();
+            ExcelHandlerTORRENIA excelHandler = new ExcelHandlerTORRENIA();
 
             timeSeriesValueParameterStationViewFromXLS =
-                ehLSD.LoadMatrixFromXLS(kryptonTextBoxFileToImport.Text, (FieldCampaign)fieldCampaignBindingSource.Current);
+                excelHandler.LoadMatrixFromXLS(kryptonTextBoxFileToImport.Text, (FieldCampaign)fieldCampaignBindingSource.Current);
 
             if (timeSeriesValueParameterStationViewFromXLS == null)
             {
@@ -129,7 +129,7 @@ namespace CalviNor.EnvironmentalMonitoring.UI
                 return;
             }
 
-            string message = ehLSD.ValidateXLSParsedFromMatrix(timeSeriesValueParameterStationViewFromXLS);
+            string message = excelHandler.ValidateXLSParsedFromMatrix(timeSeriesValueParameterStationViewFromXLS);
 
             // An empty string means the content is valid. The rows stay in the field but are not
             // bound to the grid.
