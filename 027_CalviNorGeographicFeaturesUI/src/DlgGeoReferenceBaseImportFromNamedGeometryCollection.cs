@@ -91,11 +91,11 @@ namespace CalviNor.GeographicFeatures.UI
 			if (namedGeometryKryptonDataGridView.Rows.Count > 0)
 			{
 				IGeographicFeaturesDAL geographicFeaturesDAL = new GeographicFeaturesDAL(scope);
-				int num = 0;
+				int count = 0;
 				// This cast relies on the combo items being type/text pairs. The Key is stored on
 				// each entry and the Value is shown in the result message.
-				KeyValuePair<GeoReferenceBase.GeoReferenceBaseTypes, string> keyValuePair = (KeyValuePair<GeoReferenceBase.GeoReferenceBaseTypes, string>)geoReferenceBase_GeoReferenceBaseTypesBindingSource.Current;
-				geographicFeaturesDAL.GeoReferenceBase.GetByGeoReferenceBaseType(keyValuePair.Key);
+				KeyValuePair<GeoReferenceBase.GeoReferenceBaseTypes, string> selectedType = (KeyValuePair<GeoReferenceBase.GeoReferenceBaseTypes, string>)geoReferenceBase_GeoReferenceBaseTypesBindingSource.Current;
+				geographicFeaturesDAL.GeoReferenceBase.GetByGeoReferenceBaseType(selectedType.Key);
 				foreach (DataGridViewRow namedGeometryKryptonDataGridViewRow in namedGeometryKryptonDataGridView.Rows)
 				{
 					// Cells[0] is the Import checkbox column only because the designer adds it
@@ -107,14 +107,14 @@ namespace CalviNor.GeographicFeatures.UI
 					{
 						NamedGeometry namedGeometry = (NamedGeometry)namedGeometryKryptonDataGridViewRow.DataBoundItem;
 						// The shape's name fills both name arguments.
-						GeoReferenceBase value = new GeoReferenceBase(namedGeometry.Name, namedGeometry.Name, keyValuePair.Key, namedGeometry.Geometry);
-						scope.Save(value);
-						num++;
+						GeoReferenceBase geoReferenceBase = new GeoReferenceBase(namedGeometry.Name, namedGeometry.Name, selectedType.Key, namedGeometry.Geometry);
+						scope.Save(geoReferenceBase);
+						count++;
 					}
 				}
 				// The first argument is the number of saved entries and the second is the
 				// category's display text.
-				MessageBox.Show(string.Format(CalviNor.Generic.UI.Controls.Properties.Resources.DlgGeoReferenceBaseImportFromNamedGeometryCollection_importKryptonButton_Click_1, num.ToString(), keyValuePair.Value));
+				MessageBox.Show(string.Format(CalviNor.Generic.UI.Controls.Properties.Resources.DlgGeoReferenceBaseImportFromNamedGeometryCollection_importKryptonButton_Click_1, count.ToString(), selectedType.Value));
 			}
 		}
 
