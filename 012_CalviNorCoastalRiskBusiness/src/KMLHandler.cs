@@ -43,25 +43,25 @@ namespace CalviNor.CoastalRisk.Business
             {
                 var myXPathDoc = new XPathDocument(filename);
                 var nav = myXPathDoc.CreateNavigator();
-                string pattern1 = "<name>Carta";
+                string sectionStart = "<name>Carta";
                 // The end marker follows the layout InnerXml writes (two-space indentation, line
                 // breaks of the platform, CRLF or LF); other nesting yields no matches and so no
                 // locations.
-                string pattern2 = "</Placemark>\\r?\\n      </Folder>\\r?\\n    </Folder>\\r?\\n";
+                string sectionEnd = "</Placemark>\\r?\\n      </Folder>\\r?\\n    </Folder>\\r?\\n";
                 // The lazy group stops at the first end marker, so each match covers one top-level
                 // section.
-                Regex search1 = new Regex(pattern1 + "((.|\n)*?)" + pattern2, RegexOptions.IgnoreCase);
-                foreach (Match match in search1.Matches(nav.InnerXml))
+                Regex sectionSearch = new Regex(sectionStart + "((.|\n)*?)" + sectionEnd, RegexOptions.IgnoreCase);
+                foreach (Match match in sectionSearch.Matches(nav.InnerXml))
                 {
                     try
                     {
-                        string patterna = "<Folder>";
-                        string patternb = "</Folder>";
-                        Regex searcha = new Regex(patterna + "((.|\n)*?)" + patternb, RegexOptions.IgnoreCase);
+                        string folderStart = "<Folder>";
+                        string folderEnd = "</Folder>";
+                        Regex folderSearch = new Regex(folderStart + "((.|\n)*?)" + folderEnd, RegexOptions.IgnoreCase);
                         // Substring(5) drops the leading "<name" so that the outer name tag is not
                         // matched again; the match is always longer than 5 characters because it
                         // starts with the "<name>Carta" pattern.
-                        foreach (Match matcha in searcha.Matches(match.Value.Substring(5)))
+                        foreach (Match folder in folderSearch.Matches(match.Value.Substring(5)))
                         {
 
                             KMLParserView view = new KMLParserView();
@@ -69,13 +69,13 @@ namespace CalviNor.CoastalRisk.Business
                             String tagFrom = "<name>";
                             String tagEnd = "</name>";
                             var search = new Regex(tagFrom + "((.|\n)*?)" + tagEnd, RegexOptions.IgnoreCase);
-                            var result = search.Match(matcha.Value);
+                            var result = search.Match(folder.Value);
                             view.Name = result.Value.Replace(tagFrom, "").Replace(tagEnd, "");
 
                             tagFrom = "<description>";
                             tagEnd = "</description>";
                             search = new Regex(tagFrom + "((.|\n)*?)" + tagEnd, RegexOptions.IgnoreCase);
-                            result = search.Match(matcha.Value);
+                            result = search.Match(folder.Value);
                             // Fixed offsets strip a 45-character prefix and a 44-character suffix
                             // (45 + 44 = 89); a shorter or missing description throws and the
                             // whole folder is skipped.
@@ -84,7 +84,7 @@ namespace CalviNor.CoastalRisk.Business
                             tagFrom = "<coordinates>";
                             tagEnd = "</coordinates>";
                             search = new Regex(tagFrom + "((.|\n)*?)" + tagEnd, RegexOptions.IgnoreCase);
-                            result = search.Match(matcha.Value);
+                            result = search.Match(folder.Value);
                             view.Geometry = coordinatesKMLtoGeometry(result.Value.Replace(tagFrom, "").Replace(tagEnd, ""));
 
                             // A null geometry means a single point; the folder is skipped without
@@ -94,24 +94,24 @@ namespace CalviNor.CoastalRisk.Business
                             tagFrom = "(ISL)";
                             tagEnd = "tr";
                             search = new Regex(tagFrom + "((.|\n)*?)" + tagEnd, RegexOptions.IgnoreCase);
-                            result = search.Match(matcha.Value);
+                            result = search.Match(folder.Value);
                             // The text after "(ISL)" up to the next "tr" is cut at the first '('
                             // and split on ';', and the last piece is taken as the index.
-                            var arr = result.Value.Replace(tagFrom, "").Replace(tagEnd, "").Split('(');
-                            var arrarr = arr[0].Split(';');
-                            view.EnvironmentalIndexStr = arrarr[arrarr.Length - 1].Trim();
+                            var islParts = result.Value.Replace(tagFrom, "").Replace(tagEnd, "").Split('(');
+                            var islFields = islParts[0].Split(';');
+                            view.EnvironmentalIndexStr = islFields[islFields.Length - 1].Trim();
 
                             tagFrom = "Índice Socio-Económico";
                             tagEnd = "tr";
                             search = new Regex(tagFrom + "((.|\n)*?)" + tagEnd, RegexOptions.IgnoreCase);
-                            result = search.Match(matcha.Value);
-                            var arr1 = result.Value.Replace(tagFrom, "").Replace(tagEnd, "").Split('-');
-                            // Splitting arr1[0] on '-' again has no effect, because the first
+                            result = search.Match(folder.Value);
+                            var socioEconomicParts = result.Value.Replace(tagFrom, "").Replace(tagEnd, "").Split('-');
+                            // Splitting socioEconomicParts[0] on '-' again has no effect, because the first
                             // split already removed every '-'.
-                            var arr1arr = arr1[0].Split('-');
+                            var socioEconomicFields = socioEconomicParts[0].Split('-');
                             // The value is assumed to start at character 39 of the matched text;
                             // anything shorter throws and the folder is skipped.
-                            view.SocioEconomicIndexStr = arr1arr[0].Substring(39).Trim();
+                            view.SocioEconomicIndexStr = socioEconomicFields[0].Substring(39).Trim();
 
                             // The ecological index is always stored as zero.
                             view.EcologicalIndexStr = "0.0";
@@ -151,15 +151,15 @@ namespace CalviNor.CoastalRisk.Business
                 // Removing ",0" turns "x,y,0 x,y,0" into "x,y, x,y," so the pairs are simply
                 // adjacent entries; a coordinate that itself contains ",0" would be corrupted by
                 // this.
-                var aux = parsedKML.Replace(",0", ",").Replace("\r\n", "").Trim().Split(',');
+                var coordinateValues = parsedKML.Replace(",0", ",").Replace("\r\n", "").Trim().Split(',');
                 IList<Coordinate> coordinates = new List<Coordinate>();
-                // The bound aux.Length - 2 skips the last pair. For example, 3 points give 7
+                // The bound coordinateValues.Length - 2 skips the last pair. For example, 3 points give 7
                 // entries (the last one empty), so the loop reads i = 0, 2, 4 and all three points
                 // are kept. A variable j is counted but never read.
-                for (int i = 0, j = 0; i < aux.Length - 2; i += 2, j++)
+                for (int i = 0, j = 0; i < coordinateValues.Length - 2; i += 2, j++)
                 {
-                    var xDouble = NumberConverter.ConvertSpecialStringToDouble(aux[i]);
-                    var yDouble = NumberConverter.ConvertSpecialStringToDouble(aux[i + 1]);
+                    var xDouble = NumberConverter.ConvertSpecialStringToDouble(coordinateValues[i]);
+                    var yDouble = NumberConverter.ConvertSpecialStringToDouble(coordinateValues[i + 1]);
                     coordinates.Add(new Coordinate(xDouble, yDouble));
 
                 }
@@ -169,8 +169,8 @@ namespace CalviNor.CoastalRisk.Business
                 if (coordinates.Count == 1)
                 {
                     var log = LogManager.GetLogger(typeof(KMLHandler));
-                    log.Info("Point excluded: The Geometry is not a line ("+aux[0].ToString()+","+aux[1].ToString()+")");
-                    Console.WriteLine("Point excluded: The Geometry is not a line (" + aux[0].ToString() + "," + aux[1].ToString() + ")");
+                    log.Info("Point excluded: The Geometry is not a line ("+coordinateValues[0].ToString()+","+coordinateValues[1].ToString()+")");
+                    Console.WriteLine("Point excluded: The Geometry is not a line (" + coordinateValues[0].ToString() + "," + coordinateValues[1].ToString() + ")");
                     return null;
                 }
 
