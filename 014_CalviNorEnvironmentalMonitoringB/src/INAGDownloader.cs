@@ -37,38 +37,38 @@ namespace CalviNor.EnvironmentalMonitoring.Business
                 URIString = URIString.Replace('-', '/');
 
                 Uri uri = new Uri(URIString);
-                HttpWebRequest r;
-                r = (HttpWebRequest)WebRequest.Create(new Uri(Configuration.Configuration.CurrentConfiguration.SnirhUrl));
-                r.CookieContainer = new CookieContainer();
-                CookieContainer cookieContainer = r.CookieContainer;
-                r = (HttpWebRequest)WebRequest.Create(uri);
+                HttpWebRequest request;
+                request = (HttpWebRequest)WebRequest.Create(new Uri(Configuration.Configuration.CurrentConfiguration.SnirhUrl));
+                request.CookieContainer = new CookieContainer();
+                CookieContainer cookieContainer = request.CookieContainer;
+                request = (HttpWebRequest)WebRequest.Create(uri);
                 // Both requests share one cookie container.
-                r.CookieContainer = cookieContainer;
-                HttpWebResponse webResponse = (HttpWebResponse)r.GetResponse();
+                request.CookieContainer = cookieContainer;
+                HttpWebResponse webResponse = (HttpWebResponse)request.GetResponse();
                 StreamReader readStream = new StreamReader(webResponse.GetResponseStream(), Encoding.UTF7);
                 String result = readStream.ReadToEnd();
                 readStream.Close();
                 readStream.Dispose();
                 webResponse.Dispose();
 
-                string aux1 = "<td nowrap=\"nowrap\" align=\"center\" class=\"tbl_val\">";
-                string aux2 = "</td>";
+                string cellOpenTag = "<td nowrap=\"nowrap\" align=\"center\" class=\"tbl_val\">";
+                string cellCloseTag = "</td>";
 
                 // Date cells are the centered nowrap cells. They are parsed as pt-PT dates, so day
                 // comes before month.
-                Regex regex = new Regex(aux1 + "((.|\n)*?)" + aux2, RegexOptions.IgnoreCase);
+                Regex regex = new Regex(cellOpenTag + "((.|\n)*?)" + cellCloseTag, RegexOptions.IgnoreCase);
                 IList<DateTime> dateList = new List<DateTime>();
                 foreach (Match m in regex.Matches(result))
                 {
-                    var item = m.Value.Replace(aux1, "").Replace(aux2, "");
+                    var item = m.Value.Replace(cellOpenTag, "").Replace(cellCloseTag, "");
                     DateTime dt = DateTime.Parse(item, new System.Globalization.CultureInfo("pt-PT", false));
                     dateList.Add(dt);
                 }
 
                 // Value cells are the right-aligned cells of the same table.
-                aux1 = "<td align=\"right\" class=\"tbl_val\">";
-                aux2 = "</td>";
-                regex = new Regex(aux1 + "((.|\n)*?)" + aux2, RegexOptions.IgnoreCase);
+                cellOpenTag = "<td align=\"right\" class=\"tbl_val\">";
+                cellCloseTag = "</td>";
+                regex = new Regex(cellOpenTag + "((.|\n)*?)" + cellCloseTag, RegexOptions.IgnoreCase);
                 IList<double> valueList = new List<double>();
                 try
                 {
@@ -76,7 +76,7 @@ namespace CalviNor.EnvironmentalMonitoring.Business
                     {
                         try
                         {
-                            var item = m.Value.Replace(aux1, "").Replace(aux2, "");
+                            var item = m.Value.Replace(cellOpenTag, "").Replace(cellCloseTag, "");
                             double val;
                             // A value that cannot be parsed leaves val at 0 and is still added, so
                             // values stay aligned with dates by position.
