@@ -949,26 +949,26 @@ namespace CalviNor.CoastalRisk.Business
                     break;
 
                 case CoastalRiskTypes.GroundingDuringNavigation:
-                    var distanceNao = position.Geometry.Distance(coastLine) * GPSUtility.CalculateDistanceBetweenGPSCoordinates(position.Longitude, position.Latitude, position.Longitude + 1, position.Latitude);
+                    var navigationDistance = position.Geometry.Distance(coastLine) * GPSUtility.CalculateDistanceBetweenGPSCoordinates(position.Longitude, position.Latitude, position.Longitude + 1, position.Latitude);
 
                     value = currentConfiguration.DeepWaterAccidentFrequencyConstantFactorForGroundingDuringNavigation *
                         GetValueFromListRelationKeyFromTo(currentConfiguration.CorrectionFactorWavesHeightForGroundingDuringNavigationTableRelation,
                         wavesFromModel) *
                         GetValueFromListRelationKeyFromTo(currentConfiguration.CorrectionFactorCoastProximityTableRelation,
-                        distanceNao) *
+                        navigationDistance) *
                         GetValueFromListRelationKeyFromTo(currentConfiguration.CorrectionFactorVisibilityForCollisionShipToShipTableRelation,
                         visibilityFromModel) *
                         partialFactor;
                     break;
 
                 case CoastalRiskTypes.DriftGrounding:
-                    var distanceSim = position.Geometry.Distance(coastLine) * GPSUtility.CalculateDistanceBetweenGPSCoordinates(position.Longitude, position.Latitude, position.Longitude + 1, position.Latitude);
+                    var driftDistance = position.Geometry.Distance(coastLine) * GPSUtility.CalculateDistanceBetweenGPSCoordinates(position.Longitude, position.Latitude, position.Longitude + 1, position.Latitude);
                     value = currentConfiguration.DeepWaterAccidentFrequencyConstantFactorForDriftGrounding *
                         GetValueFromListRelationKeyFromTo(
                         currentConfiguration.CorrectionFactorWavesHeightForDriftGroundingTableRelation,
                         wavesFromModel) *
                         GetValueFromListRelationKeyFromTo(currentConfiguration.CorrectionFactorCoastProximityTableRelation,
-                        distanceSim) *
+                        driftDistance) *
                         partialFactor;
                     break;
 
@@ -2363,7 +2363,7 @@ namespace CalviNor.CoastalRisk.Business
                 log.Debug("Error parsing the file: File not found" + filename);
                 return vesselPositionViews;
             }
-            int aux = 0;
+            int linesSinceReport = 0;
             try
             {
                 var lines = File.ReadAllLines(filename);
@@ -2383,9 +2383,9 @@ namespace CalviNor.CoastalRisk.Business
                     vesselPositionViews.Add(vpv);
 
                     // Progress is reported every 10000 lines as the share of lines parsed.
-                    if (++aux % 10000 == 0)
+                    if (++linesSinceReport % 10000 == 0)
                     {
-                        aux = 0;
+                        linesSinceReport = 0;
                         progress.Report(new Tuple<int, string>(Convert.ToInt32((double)vesselPositionViews.Count / lines.Length * 100), "Reading file"));
                         log.Info("Parsing the file: " + filename);
                     }
@@ -2417,7 +2417,7 @@ namespace CalviNor.CoastalRisk.Business
             IList<Vessel> vessels = new List<Vessel>();
 
             log.Info("Insert Vessel Positions from file into database: STEP 1");
-            var count2 = 0.0;
+            var rowCount = 0.0;
             foreach (VesselPositionView view in vesselPositionViews)
             {
                 var vess = vessels.Where(v => v.MMSI == view.MMSI).FirstOrDefault();
@@ -2446,9 +2446,9 @@ namespace CalviNor.CoastalRisk.Business
                     ));
                 // Reports progress on every 1000th row; the tolerance allows for the double
                 // counter.
-                if (++count2 % (1000) < 0.001)
+                if (++rowCount % (1000) < 0.001)
                 {
-                    progress.Report(new Tuple<int, string>(Convert.ToInt32(count2 / vesselPositionViews.Count * 100), "Creating objects"));
+                    progress.Report(new Tuple<int, string>(Convert.ToInt32(rowCount / vesselPositionViews.Count * 100), "Creating objects"));
                 }
 
                 if (cts.IsCancellationRequested)
