@@ -422,15 +422,15 @@ namespace CalviNor.EnvironmentalMonitoring.Business
         /// </summary>
         private static string[] convertToStringArray(Array values)
         {
-            string[] values2 = new string[values.Length];
+            string[] strings = new string[values.Length];
             for (int i = 1; i <= values.Length; i++)
             {
                 if (values.GetValue(1, i) == null)
-                    values2[i - 1] = "";
+                    strings[i - 1] = "";
                 else
-                    values2[i - 1] = values.GetValue(1, i).ToString().Trim();
+                    strings[i - 1] = values.GetValue(1, i).ToString().Trim();
             }
-            return values2;
+            return strings;
         }
 
         /// <summary>
