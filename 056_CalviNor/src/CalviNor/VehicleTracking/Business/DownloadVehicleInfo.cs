@@ -789,12 +789,12 @@ namespace CalviNor.VehicleTracking.Business
             var sb = new StringBuilder();
             try
             {
-                var wr = (HttpWebRequest) WebRequest.Create(serverUri);
-                wr.ServicePoint.Expect100Continue = false;
-                wr.ServicePoint.MaxIdleTime = 2000; //SPEED!!
-                wr.KeepAlive = false; //SPEED!!
+                var request = (HttpWebRequest) WebRequest.Create(serverUri);
+                request.ServicePoint.Expect100Continue = false;
+                request.ServicePoint.MaxIdleTime = 2000; //SPEED!!
+                request.KeepAlive = false; //SPEED!!
 
-                using (var response = (HttpWebResponse) wr.GetResponse())
+                using (var response = (HttpWebResponse) request.GetResponse())
                 {
                     // The page is decoded as UTF-7. The later patterns, including the one with "Ã"
                     // in the dimensions label, depend on the text produced by that decoding.
@@ -815,9 +815,9 @@ namespace CalviNor.VehicleTracking.Business
                             // The title is expected to have the form "NAME - ...". Without a dash
                             // the name is set to empty, and the update step will then overwrite
                             // the stored name.
-                            string[] name1 = name.Split('-');
-                            if (name1.Length > 1)
-                                vesselView.Name = name1[0].TrimEnd().TrimStart();
+                            string[] nameParts = name.Split('-');
+                            if (nameParts.Length > 1)
+                                vesselView.Name = nameParts[0].TrimEnd().TrimStart();
                             else
                             {
                                 vesselView.Name = "";
@@ -893,9 +893,9 @@ namespace CalviNor.VehicleTracking.Business
                             {
                                 try
                                 {
-                                    string data2 = data.Replace("&times;", "X");
+                                    string dimensionsText = data.Replace("&times;", "X");
 
-                                    var dimensions = data2.Replace("m", "")
+                                    var dimensions = dimensionsText.Replace("m", "")
                                                           .ToUpper()
                                                           .Split('X');
                                     
