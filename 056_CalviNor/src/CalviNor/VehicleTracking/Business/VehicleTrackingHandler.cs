@@ -89,7 +89,7 @@ namespace CalviNor.VehicleTracking.Business
         /// The DAL works in the caller's scope, so both queries see that session's state. This
         /// method neither opens nor disposes the scope.
         /// </summary>
-        public static bool CheckDependencyForVessel(ISessionScope scope, Vessel obj)
+        public static bool CheckDependencyForVessel(ISessionScope scope, Vessel vessel)
         {
             #region Setup
             // A DAL bound to the caller's scope.
@@ -98,18 +98,18 @@ namespace CalviNor.VehicleTracking.Business
 
             #region VehiclePosition
 
-            List<VehiclePosition> objVP = new List<VehiclePosition>();
+            List<VehiclePosition> vesselPositions = new List<VehiclePosition>();
 
             // Rows returned by GetByVehicle are filtered again on the vehicle ID, so only
-            // positions whose Vehicle.ID equals obj.ID are counted. If any returned item has a
+            // positions whose Vehicle.ID equals vessel.ID are counted. If any returned item has a
             // null Vehicle, this filter throws.
-            foreach (VehiclePosition item in _VT_DAL.VehiclePosition.GetByVehicle(obj).Where(v => v.Vehicle.ID == obj.ID))
+            foreach (VehiclePosition item in _VT_DAL.VehiclePosition.GetByVehicle(vessel).Where(v => v.Vehicle.ID == vessel.ID))
             {
-                objVP.Add(item);
+                vesselPositions.Add(item);
             }
             // A single recorded position is enough to block removal, and the voyage query is then
             // never run.
-            if (objVP.Count > 0)
+            if (vesselPositions.Count > 0)
             {
                 return false;
             }
@@ -117,16 +117,16 @@ namespace CalviNor.VehicleTracking.Business
 
             #region VehicleVoyage
 
-            List<VehicleVoyage> objVV = new List<VehicleVoyage>();
+            List<VehicleVoyage> vesselVoyages = new List<VehicleVoyage>();
 
-            // Same double filter as for positions: only voyages whose Vehicle.ID matches obj.ID
+            // Same double filter as for positions: only voyages whose Vehicle.ID matches vessel.ID
             // are counted.
-            foreach (VehicleVoyage item in _VT_DAL.VehicleVoyage.GetByVehicle(obj).Where(v => v.Vehicle.ID == obj.ID))
+            foreach (VehicleVoyage item in _VT_DAL.VehicleVoyage.GetByVehicle(vessel).Where(v => v.Vehicle.ID == vessel.ID))
             {
-                objVV.Add(item);
+                vesselVoyages.Add(item);
             }
             // Any voyage blocks removal, even when the vessel has no positions.
-            if (objVV.Count > 0)
+            if (vesselVoyages.Count > 0)
             {
                 return false;
             }
