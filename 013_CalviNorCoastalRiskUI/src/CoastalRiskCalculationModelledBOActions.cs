@@ -70,41 +70,41 @@ namespace CalviNor.CoastalRisk.UI
         /// </summary>
         public IList GetDataAction()
         {
-            List<GeoLocationRisk> geotList;
+            List<GeoLocationRisk> geoLocationRisks;
             if (_vesselGeoLocationRiskViews == null)
             {
-                ICoastalRiskDAL rm;
-                using (ISessionScope v = BDManagerBaseClass.Instance.NewISessionScope())
+                ICoastalRiskDAL coastalRiskDal;
+                using (ISessionScope scope = BDManagerBaseClass.Instance.NewISessionScope())
                 {
-                    rm = new CoastalRiskDAL(v);
+                    coastalRiskDal = new CoastalRiskDAL(scope);
                     // The query and ToList run inside the session scope so the records are loaded
                     // before the session is disposed.
-                    geotList = rm.GeoLocationRisk.GetByTimeWindow(DateTimeManager.Instance.DisplayTime.Add(-DateTimeManager.Instance.MaxOffsetFromDisplayTime), DateTimeManager.Instance.DisplayTime.Add(DateTimeManager.Instance.MaxOffsetFromDisplayTime)).ToList();
+                    geoLocationRisks = coastalRiskDal.GeoLocationRisk.GetByTimeWindow(DateTimeManager.Instance.DisplayTime.Add(-DateTimeManager.Instance.MaxOffsetFromDisplayTime), DateTimeManager.Instance.DisplayTime.Add(DateTimeManager.Instance.MaxOffsetFromDisplayTime)).ToList();
 
                 }
             }
             else
             {
-                IList<CalviNor.CoastalRisk.Domain.GeoLocationRisk> varGeoL = _vesselGeoLocationRiskViews.Select(risk => new GeoLocationRisk(risk.DateTimeOfRisk, risk.GeoLocation, risk.GeoLocationSumOfIntegratedRiskNonModelled, risk.GeoRiskCollisionShipToShipNonModelled, risk.GeoRiskPortCollisionNonModelled, risk.GeoRiskGroundingNonModelled, risk.GeoRiskDriftGroundingNonModelled, risk.GeoRiskFounderingNonModelled, risk.GeoRiskGroundingDuringNavigationNonModelled, risk.GeoLocationSumOfIntegratedRiskModelled, risk.GeoRiskCollisionShipToShipModelled, risk.GeoRiskPortCollisionModelled, risk.GeoRiskGroundingModelled, risk.GeoRiskDriftGroundingModelled, risk.GeoRiskFounderingModelled, risk.GeoRiskGroundingDuringNavigationModelled)).ToList();
+                IList<CalviNor.CoastalRisk.Domain.GeoLocationRisk> suppliedRisks = _vesselGeoLocationRiskViews.Select(risk => new GeoLocationRisk(risk.DateTimeOfRisk, risk.GeoLocation, risk.GeoLocationSumOfIntegratedRiskNonModelled, risk.GeoRiskCollisionShipToShipNonModelled, risk.GeoRiskPortCollisionNonModelled, risk.GeoRiskGroundingNonModelled, risk.GeoRiskDriftGroundingNonModelled, risk.GeoRiskFounderingNonModelled, risk.GeoRiskGroundingDuringNavigationNonModelled, risk.GeoLocationSumOfIntegratedRiskModelled, risk.GeoRiskCollisionShipToShipModelled, risk.GeoRiskPortCollisionModelled, risk.GeoRiskGroundingModelled, risk.GeoRiskDriftGroundingModelled, risk.GeoRiskFounderingModelled, risk.GeoRiskGroundingDuringNavigationModelled)).ToList();
                 // Applies the same inclusive time window as the database query, so both sources
                 // behave the same.
-                geotList = varGeoL.Where(c => c.DateTime >= DateTimeManager.Instance.DisplayTime.Add(-DateTimeManager.Instance.MaxOffsetFromDisplayTime) && c.DateTime <= DateTimeManager.Instance.DisplayTime.Add(DateTimeManager.Instance.MaxOffsetFromDisplayTime)).ToList();
+                geoLocationRisks = suppliedRisks.Where(c => c.DateTime >= DateTimeManager.Instance.DisplayTime.Add(-DateTimeManager.Instance.MaxOffsetFromDisplayTime) && c.DateTime <= DateTimeManager.Instance.DisplayTime.Add(DateTimeManager.Instance.MaxOffsetFromDisplayTime)).ToList();
             }
             IList<GeoLocationRisk> geoListFilter = new List<GeoLocationRisk>();
             // Devolver el mais proximo no tempo
 
-            var by = geotList.GroupBy(x => x.GeoLocation);
+            var risksByGeoLocation = geoLocationRisks.GroupBy(x => x.GeoLocation);
 
-            foreach (var by1 in by)
+            foreach (var geoLocationGroup in risksByGeoLocation)
             {
                 // Duration makes the distance absolute, so a record before the display time and
                 // one after it compete equally; on a tie the first in group order wins.
-                geoListFilter.Add(by1.OrderBy(x => (x.DateTime - DateTimeManager.Instance.DisplayTime).Duration()).First());
+                geoListFilter.Add(geoLocationGroup.OrderBy(x => (x.DateTime - DateTimeManager.Instance.DisplayTime).Duration()).First());
             }
             
             // The view carries the modelled risk value, which GetVectorStyle turns into a colour.
-            IList<GeoLocationView> lgl = geoListFilter.Select(geo => new GeoLocationView(geo.Geometry, geo.GeoLocationRiskValueModelled, geo.LabelProperty,geo.GeoLocation.ID)).ToList();
-            return lgl as IList;
+            IList<GeoLocationView> geoLocationViews = geoListFilter.Select(geo => new GeoLocationView(geo.Geometry, geo.GeoLocationRiskValueModelled, geo.LabelProperty,geo.GeoLocation.ID)).ToList();
+            return geoLocationViews as IList;
         }
 
         /// <summary>

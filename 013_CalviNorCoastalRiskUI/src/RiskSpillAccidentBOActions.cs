@@ -60,38 +60,38 @@ namespace CalviNor.CoastalRisk.UI
         /// </summary>
         public IList GetDataAction()
         {
-            VesselRiskView viewVsl = null;
+            VesselRiskView vesselRiskWindow = null;
             if (_vesselRisks == null)
             {
-                ICoastalRiskDAL rm;
-                using (ISessionScope v = BDManagerBaseClass.Instance.NewISessionScope())
+                ICoastalRiskDAL coastalRiskDal;
+                using (ISessionScope scope = BDManagerBaseClass.Instance.NewISessionScope())
                 {
-                    rm = new CoastalRiskDAL(v);
-                    viewVsl = new VesselRiskView(DateTimeManager.Instance.DisplayTime, new TimeSpan(0, Convert.ToInt32(Configuration.CurrentConfiguration.VesselBackWindowMinutes), 0));
+                    coastalRiskDal = new CoastalRiskDAL(scope);
+                    vesselRiskWindow = new VesselRiskView(DateTimeManager.Instance.DisplayTime, new TimeSpan(0, Convert.ToInt32(Configuration.CurrentConfiguration.VesselBackWindowMinutes), 0));
                 }
-                IList<VesselRiskView> lVrv = new List<VesselRiskView>();
+                IList<VesselRiskView> vesselRiskViews = new List<VesselRiskView>();
 
-                foreach (VesselRiskView vv in viewVsl.VesselRiskViews)
+                foreach (VesselRiskView view in vesselRiskWindow.VesselRiskViews)
                 {
                     // Clears the vehicle references on each view and its position before the list
                     // is handed to the layer.
-                    vv.Vehicle = null;
-                    vv.VehiclePosition.Vehicle = null;
-                    lVrv.Add(vv);
+                    view.Vehicle = null;
+                    view.VehiclePosition.Vehicle = null;
+                    vesselRiskViews.Add(view);
                 }
-                return lVrv as IList;
+                return vesselRiskViews as IList;
             }
             else
             {
-                IList<VesselRiskView> _vrList = new List<VesselRiskView>();
+                IList<VesselRiskView> vesselRiskViews = new List<VesselRiskView>();
                 foreach (VesselRisk item in _vesselRisks)
                 {
                     // Both window ends are inclusive.
                     if (item.DateTimeOfRisk >= DateTimeManager.Instance.DisplayTime.Add(-DateTimeManager.Instance.MaxOffsetFromDisplayTime) && item.DateTimeOfRisk <= DateTimeManager.Instance.DisplayTime.Add(DateTimeManager.Instance.MaxOffsetFromDisplayTime))
-                        _vrList.Add(new VesselRiskView(item.DateTimeOfRisk, item.IntegratedRiskValueNonModelled, item.VehiclePosition, item.VehiclePosition.VehicleStatusType));
+                        vesselRiskViews.Add(new VesselRiskView(item.DateTimeOfRisk, item.IntegratedRiskValueNonModelled, item.VehiclePosition, item.VehiclePosition.VehicleStatusType));
                 }
 
-                return _vrList as IList;
+                return vesselRiskViews as IList;
             }
         }
 
