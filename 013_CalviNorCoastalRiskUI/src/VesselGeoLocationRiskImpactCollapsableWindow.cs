@@ -228,10 +228,10 @@ namespace CalviNor.CoastalRisk.UI
             {
                 System.Diagnostics.Process.Start(saveFileDialog1.FileName);
             }
-            catch (Exception ex1)
+            catch (Exception ex)
             {
                 var log = LogManager.GetLogger(typeof(VesselGeoLocationRiskImpactCollapsableWindow));
-                log.Error("Error opening the file: " + saveFileDialog1.FileName, ex1);
+                log.Error("Error opening the file: " + saveFileDialog1.FileName, ex);
             }
         }
 
