@@ -118,7 +118,7 @@ namespace CalviNor.VehicleTracking.Domain
         {
             // Builds a new list, newest first, on each read. Changing it does not change the
             // mapped collection.
-            get { return VehiclePositions.OrderByDescending(obj => obj.UpdateDateTime).ToList(); }
+            get { return VehiclePositions.OrderByDescending(position => position.UpdateDateTime).ToList(); }
         }
 
         public virtual void AddNewVoyage(VehicleVoyage NewValue)
@@ -134,8 +134,8 @@ namespace CalviNor.VehicleTracking.Domain
         {
             //se eu estou removendo o ultimo objeto, então atualizo o ponteiro para o segundo ultimo.
             if (LastPositionReceived.ID == valueToRemove.ID)
-                lastPositionReceived = VehiclePositions.Where(obj => !obj.Equals(valueToRemove))
-                    .OrderByDescending(obj => obj.UpdateDateTime).FirstOrDefault();
+                lastPositionReceived = VehiclePositions.Where(position => !position.Equals(valueToRemove))
+                    .OrderByDescending(position => position.UpdateDateTime).FirstOrDefault();
 
             VehiclePositions.Remove(valueToRemove);
         }
