@@ -97,15 +97,15 @@ namespace CalviNor.CoastalRisk.Business {
 					count++;
 					// Index of the next count line: just after this block's particle lines. With 12
 					// as start and 5 particles, this is 12 + 5 + 1 = 18.
-					int number = lineStart + lastLinesToRead + 1;
+					int countLine = lineStart + lastLinesToRead + 1;
 
-					if (!(number + 1 < lines.Length))
+					if (!(countLine + 1 < lines.Length))
 						goForward = false;
 					else
-						lastLinesToRead = System.Convert.ToInt32(lines[number]);
+						lastLinesToRead = System.Convert.ToInt32(lines[countLine]);
 
 					// The next block is read from just after its own count line.
-					lineStart = number;
+					lineStart = countLine;
 				}
 			} catch (Exception ex) {
 				logger.Error("Error parsing TRO file - Reading file content: Error while reading line content\nFilename: " + filename, ex);
@@ -188,12 +188,12 @@ namespace CalviNor.CoastalRisk.Business {
 		}
 
 		private static string splitLine(string str) {
-			string[] tmp = str.Split(':');
+			string[] parts = str.Split(':');
 
 			// Expects a "label: value" line; a line without a colon throws here, and every space
 			// is removed from the value.
-			if (tmp.Length > 0)
-				return tmp[1].Replace(" ", "");
+			if (parts.Length > 0)
+				return parts[1].Replace(" ", "");
 
 			return null;
 		}
