@@ -1781,11 +1781,11 @@ namespace CalviNor.CoastalRisk.Business
 
                 // Every vessel row for this location receives the location's integrated
                 // percentile, so each row can be compared with its area's total.
-                var s = vesselGeoLocationRiskView.Where(v => v.GeoLocation == geoLocation).ToList();
-                foreach (VesselGeoLocationRiskView vi in s)
+                var locationRows = vesselGeoLocationRiskView.Where(v => v.GeoLocation == geoLocation).ToList();
+                foreach (VesselGeoLocationRiskView row in locationRows)
                 {
-                    vi.GeoLocationSumOfIntegratedRiskNonModelled = geoIntgr;
-                    vi.GeoLocationSumOfIntegratedRiskModelled = geoMod;
+                    row.GeoLocationSumOfIntegratedRiskNonModelled = geoIntgr;
+                    row.GeoLocationSumOfIntegratedRiskModelled = geoMod;
                 }
 
                 geoLocationsRisksViews.Add(view);
