@@ -88,8 +88,8 @@ namespace CalviNor.CoastalRisk.UI
                         {
                             geoLocations = new List<GeoLocationView>();
                             ICoastalRiskDAL dao = new CoastalRiskDAL(scope);
-                            IList<GeoLocationIndexes> aux = dao.GeoLocationIndexes.GetAllActiveGeoLocation();
-                            foreach (GeoLocationIndexes gi in aux)
+                            IList<GeoLocationIndexes> activeIndexes = dao.GeoLocationIndexes.GetAllActiveGeoLocation();
+                            foreach (GeoLocationIndexes gi in activeIndexes)
                             {
                                 // Each row takes the index field that matches this case; geometry,
                                 // name and ID are the same in every branch.
@@ -111,8 +111,8 @@ namespace CalviNor.CoastalRisk.UI
                         {
                             geoLocations = new List<GeoLocationView>();
                             ICoastalRiskDAL dao = new CoastalRiskDAL(scope);
-                            IList<GeoLocationIndexes> aux = dao.GeoLocationIndexes.GetAllActiveGeoLocation();
-                            foreach (GeoLocationIndexes gi in aux)
+                            IList<GeoLocationIndexes> activeIndexes = dao.GeoLocationIndexes.GetAllActiveGeoLocation();
+                            foreach (GeoLocationIndexes gi in activeIndexes)
                             {
                                 geoLocations.Add(
                                     new GeoLocationView(
@@ -132,8 +132,8 @@ namespace CalviNor.CoastalRisk.UI
                         {
                             geoLocations = new List<GeoLocationView>();
                             ICoastalRiskDAL dao = new CoastalRiskDAL(scope);
-                            IList<GeoLocationIndexes> aux = dao.GeoLocationIndexes.GetAllActiveGeoLocation();
-                            foreach (GeoLocationIndexes gi in aux)
+                            IList<GeoLocationIndexes> activeIndexes = dao.GeoLocationIndexes.GetAllActiveGeoLocation();
+                            foreach (GeoLocationIndexes gi in activeIndexes)
                             {
                                 geoLocations.Add(
                                     new GeoLocationView(
