@@ -376,10 +376,10 @@ namespace CalviNor.CoastalRisk.UI
             openFileDialogBrowseFile.Filter = "XML Files|*.xml|All Files|*.*";
             if (openFileDialogBrowseFile.ShowDialog() == DialogResult.OK)
             {
-                Configuration crc;
+                Configuration loadedConfiguration;
                 try
                 {
-                    crc = Configuration.Deserialize(openFileDialogBrowseFile.FileName);                   
+                    loadedConfiguration = Configuration.Deserialize(openFileDialogBrowseFile.FileName);                   
                 }
                 catch(Exception ex)
                 {
@@ -389,7 +389,7 @@ namespace CalviNor.CoastalRisk.UI
 
                 // The loaded configuration replaces the local one only when parsing succeeds; on
                 // failure the error is logged and the current settings stay.
-                localCurrentConfiguration = crc;
+                localCurrentConfiguration = loadedConfiguration;
                 propertyGrid1.SelectedObject = localCurrentConfiguration;
                 
             }
