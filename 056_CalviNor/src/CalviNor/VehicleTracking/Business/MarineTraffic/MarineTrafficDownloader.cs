@@ -106,38 +106,38 @@ namespace CalviNor.VehicleTracking.Business.MarineTraffic
         public static void ConvertFile(string fileName)
         {
             var data = File.ReadAllLines(fileName);
-            using (var s = BDManagerBaseClass.GetInstance().NewISessionScope(false))
+            using (var scope = BDManagerBaseClass.GetInstance().NewISessionScope(false))
             {
-                IVehicleTrackingDAL dao = new VehicleTrackingDAL(s);
+                IVehicleTrackingDAL dao = new VehicleTrackingDAL(scope);
                 // Starts at 1 to skip the header row. Fields are split on plain commas, so a
                 // quoted value containing a comma shifts every later column.
                 for (var i = 1; i < data.Count(); i++)
                 {
-                         var d = data[i].Split(',');
-                        var mmsi = d[0];
-                        var lat = EnterData.ConvertToDouble(d[1]);
-                        var lon = EnterData.ConvertToDouble(d[2]);
-                        var speed = EnterData.ConvertToDouble(d[3]);
-                        var course = EnterData.ConvertToDouble(d[4]);
+                         var fields = data[i].Split(',');
+                        var mmsi = fields[0];
+                        var lat = EnterData.ConvertToDouble(fields[1]);
+                        var lon = EnterData.ConvertToDouble(fields[2]);
+                        var speed = EnterData.ConvertToDouble(fields[3]);
+                        var course = EnterData.ConvertToDouble(fields[4]);
                         // Parsed with the current culture's date rules, so the export's date
                         // format must match the machine locale or the whole file stops here.
-                        var update = DateTime.Parse(d[5]);
-                        var name = d[6];
-                        var vesselType = Vessel.GetTypeFromAIVDMProtocol(d[7]);
-                        var imo = d[8];
-                        var callsign = d[9];
-                        var flag = d[10];
-                        var vesselClass = d[11];
-                        var dwt = d[12];
-                        DateTime? buildDate = string.IsNullOrEmpty(d[13]) ? (DateTime?) null : DateTime.Parse(d[13]);
-                        var destinationPort = d[14];
-                        DateTime? eta = string.IsNullOrEmpty(d[15]) ? (DateTime?) null : DateTime.Parse(d[15]);
-                        var length = EnterData.ConvertToDouble(d[16]);
-                        var breadth = EnterData.ConvertToDouble(d[17]);
-                        var drought = EnterData.ConvertToDouble(d[18]);
-                        var grossTonnage = EnterData.ConvertToDouble(d[19]);
-                        var deadWeight = EnterData.ConvertToDouble(d[20]);
-                        int? year = string.IsNullOrEmpty(d[21]) ? (int?) null : Convert.ToInt32(d[21]);
+                        var update = DateTime.Parse(fields[5]);
+                        var name = fields[6];
+                        var vesselType = Vessel.GetTypeFromAIVDMProtocol(fields[7]);
+                        var imo = fields[8];
+                        var callsign = fields[9];
+                        var flag = fields[10];
+                        var vesselClass = fields[11];
+                        var dwt = fields[12];
+                        DateTime? buildDate = string.IsNullOrEmpty(fields[13]) ? (DateTime?) null : DateTime.Parse(fields[13]);
+                        var destinationPort = fields[14];
+                        DateTime? eta = string.IsNullOrEmpty(fields[15]) ? (DateTime?) null : DateTime.Parse(fields[15]);
+                        var length = EnterData.ConvertToDouble(fields[16]);
+                        var breadth = EnterData.ConvertToDouble(fields[17]);
+                        var drought = EnterData.ConvertToDouble(fields[18]);
+                        var grossTonnage = EnterData.ConvertToDouble(fields[19]);
+                        var deadWeight = EnterData.ConvertToDouble(fields[20]);
+                        int? year = string.IsNullOrEmpty(fields[21]) ? (int?) null : Convert.ToInt32(fields[21]);
                         // Only cargo, special, tanker and tug rows are stored; every other type is
                         // skipped without touching the database.
                         switch (vesselType)
@@ -166,10 +166,10 @@ namespace CalviNor.VehicleTracking.Business.MarineTraffic
                                         NextVesselPropertiesUpdateDateTime = DateTime.Now.AddDays(1)
                                     };
                                     if (year != null) vessel.Year = year.Value;
-                                    s.Save(vessel);
+                                    scope.Save(vessel);
                                     // Committed at once so the vessel has an ID before the voyage
                                     // lookup below filters on it.
-                                    s.CommitWithoutClose();
+                                    scope.CommitWithoutClose();
                                 }
                                 else
                                 {
@@ -183,8 +183,8 @@ namespace CalviNor.VehicleTracking.Business.MarineTraffic
                                     vessel.DeadWeight = deadWeight;
                                     vessel.Flag = flag;
                                     if (year != null) vessel.Year = year.Value;
-                                    s.Update(vessel);
-                                    s.CommitWithoutClose();
+                                    scope.Update(vessel);
+                                    scope.CommitWithoutClose();
                                 }
 
                                 // The latest voyage is the one with the newest UpdateDateTime; it
@@ -202,7 +202,7 @@ namespace CalviNor.VehicleTracking.Business.MarineTraffic
                                     lastVoyage.Draught = drought;
                                     lastVoyage.ETA = eta;
                                     lastVoyage.UpdateDateTime = DateTime.UtcNow;
-                                    s.Update(lastVoyage);
+                                    scope.Update(lastVoyage);
                                 }
 
                                 vessel.AddNewPosition(new VehiclePosition
@@ -253,7 +253,7 @@ namespace CalviNor.VehicleTracking.Business.MarineTraffic
                                     vessel.DeadWeightEstimated = true;
                                 }
 
-                                s.SaveOrUpdate(vessel);
+                                scope.SaveOrUpdate(vessel);
 
                                 break;
                             }
