@@ -134,7 +134,7 @@ namespace CalviNor.VehicleTracking.Business.MarineTraffic
                         DateTime? eta = string.IsNullOrEmpty(fields[15]) ? (DateTime?) null : DateTime.Parse(fields[15]);
                         var length = EnterData.ConvertToDouble(fields[16]);
                         var breadth = EnterData.ConvertToDouble(fields[17]);
-                        var drought = EnterData.ConvertToDouble(fields[18]);
+                        var draught = EnterData.ConvertToDouble(fields[18]);
                         var grossTonnage = EnterData.ConvertToDouble(fields[19]);
                         var deadWeight = EnterData.ConvertToDouble(fields[20]);
                         int? year = string.IsNullOrEmpty(fields[21]) ? (int?) null : Convert.ToInt32(fields[21]);
@@ -196,10 +196,10 @@ namespace CalviNor.VehicleTracking.Business.MarineTraffic
                                 // A new voyage starts only when the destination changes; otherwise
                                 // the current voyage gets the fresh draught and ETA.
                                 if (lastVoyage==null || lastVoyage.Destination!=destinationPort)
-                                    vessel.AddNewVoyage(new VehicleVoyage() {Destination = destinationPort,Draught = drought,ETA = eta,UpdateDateTime=DateTime.UtcNow});
+                                    vessel.AddNewVoyage(new VehicleVoyage() {Destination = destinationPort,Draught = draught,ETA = eta,UpdateDateTime=DateTime.UtcNow});
                                 else
                                 {
-                                    lastVoyage.Draught = drought;
+                                    lastVoyage.Draught = draught;
                                     lastVoyage.ETA = eta;
                                     lastVoyage.UpdateDateTime = DateTime.UtcNow;
                                     scope.Update(lastVoyage);
@@ -244,7 +244,7 @@ namespace CalviNor.VehicleTracking.Business.MarineTraffic
                                     // draught times the hull's fullness. For example, a 100 m by
                                     // 20 m cargo ship at 8 m draught gives 100*20*8*0.72 = 11520
                                     // cubic metres.
-                                    var volumenDesplazado = vessel.Length*vessel.Breadth*drought*cb;
+                                    var volumenDesplazado = vessel.Length*vessel.Breadth*draught*cb;
                                     // Multiplying by seawater density turns volume into tonnes, so
                                     // 11520 becomes 11808. This is full displacement, which is
                                     // larger than true deadweight.
