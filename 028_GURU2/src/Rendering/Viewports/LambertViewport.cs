@@ -54,12 +54,12 @@ namespace GURU2.Rendering.Viewports
 			NorthBound = (int)(NLat * 23860929.422222223);
 			Height = (NLat - SLat) * 23860929.422222223;
 			CenterRho = projection.GetRho(AngleMath.Radians(SLat + (NLat - SLat) / 2.0));
-			int num = 1024;
-			float[] pArr = new float[num];
-			float[] sArr = new float[num];
-			float[] cArr = new float[num];
+			int sampleCount = 1024;
+			float[] pArr = new float[sampleCount];
+			float[] sArr = new float[sampleCount];
+			float[] cArr = new float[sampleCount];
 			double Range = NLat - SLat;
-			double pStep = Range / (double)num;
+			double pStep = Range / (double)sampleCount;
 			// Sin and cos tables are built only for a half-width under 10 degrees. Otherwise
 			// HalfWidth, LonBound and LonFactor stay zero and SinTexture and CosTexture stay null,
 			// so callers must check CacheTrig first.
@@ -72,11 +72,11 @@ namespace GURU2.Rendering.Viewports
 				LonFactor = (float)(1.0 / (11930464.711111112 * HalfLonWidth * 2.0));
 				CacheTrig = true;
 			}
-			double aStep = HalfLonWidth * 2.0 / (double)num;
+			double aStep = HalfLonWidth * 2.0 / (double)sampleCount;
 			// Each iteration writes only its own index, and CacheTrig is fixed before the loop, so
 			// no locking is needed. Rho is stored relative to CenterRho, which keeps the float
 			// values near zero.
-			Parallel.For(0, num, delegate(int i)
+			Parallel.For(0, sampleCount, delegate(int i)
 			{
 				pArr[i] = (float)(projection.GetRho(AngleMath.Radians(SLat + pStep * (double)i)) - CenterRho);
 				if (CacheTrig)
@@ -90,32 +90,32 @@ namespace GURU2.Rendering.Viewports
 			});
 			// Entry j goes to row j % 1024 and column j / 1024. With 1024 entries this gives a
 			// single column.
-			int num2 = (int)Math.Ceiling((double)num * 1.0 / 1024.0);
-			float[,] array = new float[1024, num2];
-			float[,] array2 = new float[1024, num2];
-			float[,] array3 = new float[1024, num2];
-			int num3 = 0;
-			int num4 = 0;
+			int columnCount = (int)Math.Ceiling((double)sampleCount * 1.0 / 1024.0);
+			float[,] rhoTable = new float[1024, columnCount];
+			float[,] sinTable = new float[1024, columnCount];
+			float[,] cosTable = new float[1024, columnCount];
+			int column = 0;
+			int row = 0;
 			for (int j = 0; j < pArr.Length; j++)
 			{
-				array[num4, num3] = pArr[j];
+				rhoTable[row, column] = pArr[j];
 				if (CacheTrig)
 				{
-					array2[num4, num3] = sArr[j];
-					array3[num4, num3] = cArr[j];
+					sinTable[row, column] = sArr[j];
+					cosTable[row, column] = cArr[j];
 				}
-				num4++;
-				if (num4 == 1024)
+				row++;
+				if (row == 1024)
 				{
-					num4 = 0;
-					num3++;
+					row = 0;
+					column++;
 				}
 			}
-			RhoTexture = new TextureObject2D(array);
+			RhoTexture = new TextureObject2D(rhoTable);
 			if (CacheTrig)
 			{
-				SinTexture = new TextureObject2D(array2);
-				CosTexture = new TextureObject2D(array3);
+				SinTexture = new TextureObject2D(sinTable);
+				CosTexture = new TextureObject2D(cosTable);
 			}
 		}
 	}
@@ -194,9 +194,9 @@ namespace GURU2.Rendering.Viewports
 					VisibilityTextures_SHP.Add(item.Key, item.Value.Clone());
 				}
 				VisibilityTextures_PLC = new List<TextureObject2D>();
-				foreach (TextureObject2D item2 in src.VisibilityTextures_PLC)
+				foreach (TextureObject2D texture in src.VisibilityTextures_PLC)
 				{
-					VisibilityTextures_PLC.Add(item2.Clone());
+					VisibilityTextures_PLC.Add(texture.Clone());
 				}
 			}
 		}
@@ -271,33 +271,33 @@ namespace GURU2.Rendering.Viewports
 				FeaturesInvalid = false;
 				Size MaxRenderSurfaceSize = Parent.GetMaxRenderSurfaceSize();
 				MaxRenderSurfaceSize = new Size(MaxRenderSurfaceSize.Width, MaxRenderSurfaceSize.Height);
-				double[] array = ClientToSpatial(MaxRenderSurfaceSize, new Point(0.0, MaxRenderSurfaceSize.Height));
-				double[] array2 = ClientToSpatial(MaxRenderSurfaceSize, new Point(MaxRenderSurfaceSize.Width, MaxRenderSurfaceSize.Height));
-				double[] array3 = ClientToSpatial(MaxRenderSurfaceSize, new Point(0.0, 0.0));
-				double[] array4 = ClientToSpatial(MaxRenderSurfaceSize, new Point(MaxRenderSurfaceSize.Width, 0.0));
-				double[] array5 = ClientToSpatial(MaxRenderSurfaceSize, new Point(MaxRenderSurfaceSize.Width / 2.0, MaxRenderSurfaceSize.Height));
-				double[] array6 = ClientToSpatial(MaxRenderSurfaceSize, new Point(MaxRenderSurfaceSize.Width / 2.0, 0.0));
-				double lat3;
-				double lon4;
-				double lon3;
-				double lat4;
+				double[] bottomLeft = ClientToSpatial(MaxRenderSurfaceSize, new Point(0.0, MaxRenderSurfaceSize.Height));
+				double[] bottomRight = ClientToSpatial(MaxRenderSurfaceSize, new Point(MaxRenderSurfaceSize.Width, MaxRenderSurfaceSize.Height));
+				double[] topLeft = ClientToSpatial(MaxRenderSurfaceSize, new Point(0.0, 0.0));
+				double[] topRight = ClientToSpatial(MaxRenderSurfaceSize, new Point(MaxRenderSurfaceSize.Width, 0.0));
+				double[] bottomCenter = ClientToSpatial(MaxRenderSurfaceSize, new Point(MaxRenderSurfaceSize.Width / 2.0, MaxRenderSurfaceSize.Height));
+				double[] topCenter = ClientToSpatial(MaxRenderSurfaceSize, new Point(MaxRenderSurfaceSize.Width / 2.0, 0.0));
+				double northLat;
+				double eastLon;
+				double westLon;
+				double southLat;
 				// On a conic view the pole-ward screen edge spans the widest longitude range and
 				// reaches its extreme latitude at its midpoint. So in the north the north bound
 				// comes from the top centre and the longitudes from the top corners, and in the
 				// south the south bound and the longitudes come from the bottom edge.
 				if (projection.StandardParallel0 > 0.0)
 				{
-					lat3 = array6[1];
-					lon4 = array4[0];
-					lon3 = array3[0];
-					lat4 = array[1];
+					northLat = topCenter[1];
+					eastLon = topRight[0];
+					westLon = topLeft[0];
+					southLat = bottomLeft[1];
 				}
 				else
 				{
-					lat4 = array5[1];
-					lon4 = array2[0];
-					lon3 = array[0];
-					lat3 = array3[1];
+					southLat = bottomCenter[1];
+					eastLon = bottomRight[0];
+					westLon = bottomLeft[0];
+					northLat = topLeft[1];
 				}
 				Dictionary<string, TextureObject2D> Result = new Dictionary<string, TextureObject2D>();
 				for (int i = 0; i < Geographer.ShapefilePackages.Count; i++)
@@ -307,109 +307,109 @@ namespace GURU2.Rendering.Viewports
 					{
 						continue;
 					}
-					List<int> list;
-					// lon3 > lon4 means the box crosses the antimeridian, so the query is split
-					// into [lon3, 180] and [-180, lon4].
-					if (lon3 > lon4)
+					List<int> intersecting;
+					// westLon > eastLon means the box crosses the antimeridian, so the query is split
+					// into [westLon, 180] and [-180, eastLon].
+					if (westLon > eastLon)
 					{
-						list = shapefileMetadata.SpatialIndex.Intersects(new Rectangle((float)lon3, (float)lat4, 180f, (float)lat3, 0f, 0f));
-						list = list.Concat(shapefileMetadata.SpatialIndex.Intersects(new Rectangle(-180f, (float)lat4, (float)lon4, (float)lat3, 0f, 0f))).ToList();
+						intersecting = shapefileMetadata.SpatialIndex.Intersects(new Rectangle((float)westLon, (float)southLat, 180f, (float)northLat, 0f, 0f));
+						intersecting = intersecting.Concat(shapefileMetadata.SpatialIndex.Intersects(new Rectangle(-180f, (float)southLat, (float)eastLon, (float)northLat, 0f, 0f))).ToList();
 					}
 					else
 					{
-						list = shapefileMetadata.SpatialIndex.Intersects(new Rectangle((float)lon3, (float)lat4, (float)lon4, (float)lat3, 0f, 0f));
+						intersecting = shapefileMetadata.SpatialIndex.Intersects(new Rectangle((float)westLon, (float)southLat, (float)eastLon, (float)northLat, 0f, 0f));
 					}
 					// One flag per record, laid out as 4096 rows and ceil(Records/4096) columns.
 					// Record numbers from the ID map are 1-based, so record 5000 sets row 903 of
 					// column 1.
-					int num = 4096;
-					int num2 = (int)Math.Ceiling((double)shapefileMetadata.Records * 1.0 / (double)num);
-					float[,] array7 = new float[num, num2];
-					int num3 = 0;
-					int num4 = 0;
-					foreach (int item in list)
+					int rowsPerColumn = 4096;
+					int columnCount = (int)Math.Ceiling((double)shapefileMetadata.Records * 1.0 / (double)rowsPerColumn);
+					float[,] visibility = new float[rowsPerColumn, columnCount];
+					int column = 0;
+					int row = 0;
+					foreach (int item in intersecting)
 					{
-						int num5 = shapefileMetadata.SpatialIndexIDMap[item];
-						int num6 = num5 - 1;
-						num3 = (int)((double)num6 * 1.0 / (double)num);
-						num4 = num6 - num3 * num;
-						array7[num4, num3] = 1f;
+						int recordNumber = shapefileMetadata.SpatialIndexIDMap[item];
+						int recordIndex = recordNumber - 1;
+						column = (int)((double)recordIndex * 1.0 / (double)rowsPerColumn);
+						row = recordIndex - column * rowsPerColumn;
+						visibility[row, column] = 1f;
 					}
-					Result.Add(shapefileMetadata.Name, new TextureObject2D(array7));
+					Result.Add(shapefileMetadata.Name, new TextureObject2D(visibility));
 				}
 				// The new set is published before the old one is disposed, so the field never
 				// holds disposed textures.
-				Dictionary<string, TextureObject2D> visibilityTextures_SHP = VisibilityTextures_SHP;
+				Dictionary<string, TextureObject2D> oldVisibilityTextures_SHP = VisibilityTextures_SHP;
 				VisibilityTextures_SHP = Result;
 				// The box is cut into a 5 by 5 grid, and each cell keeps only its two most
 				// populous placemarks, so a set marks at most 50 entries.
-				double counterclockwiseAzimuthalSeparation = AngleMath.GetCounterclockwiseAzimuthalSeparation(lon4, lon3);
-				double num7 = lat3 - lat4;
-				int num8 = 5;
-				int num9 = 5;
-				double num10 = counterclockwiseAzimuthalSeparation / (double)num9;
-				double num11 = num7 / (double)num8;
-				List<TextureObject2D> list2 = new List<TextureObject2D>();
+				double counterclockwiseAzimuthalSeparation = AngleMath.GetCounterclockwiseAzimuthalSeparation(eastLon, westLon);
+				double latitudeSpan = northLat - southLat;
+				int cellRows = 5;
+				int cellColumns = 5;
+				double cellWidth = counterclockwiseAzimuthalSeparation / (double)cellColumns;
+				double cellHeight = latitudeSpan / (double)cellRows;
+				List<TextureObject2D> placemarkTextures = new List<TextureObject2D>();
 				for (int j = 0; j < Geographer.PlacemarkSets.Count; j++)
 				{
-					int num12 = 4096;
-					int num13 = (int)Math.Ceiling((double)Geographer.PlacemarkSets[j].Entries.Count * 1.0 / (double)num12);
-					float[,] array8 = new float[num12, num13];
-					int num14 = 0;
-					int num15 = 0;
-					for (int k = 0; k < num9; k++)
+					int rowsPerColumn = 4096;
+					int columnCount = (int)Math.Ceiling((double)Geographer.PlacemarkSets[j].Entries.Count * 1.0 / (double)rowsPerColumn);
+					float[,] visibility = new float[rowsPerColumn, columnCount];
+					int column = 0;
+					int row = 0;
+					for (int k = 0; k < cellColumns; k++)
 					{
 						// Cell edges past 180 wrap to the negative side. A cell whose west edge
 						// then lies east of its east edge is split like the box above.
-						double num16 = lon3 + num10 * (double)k;
-						double num17 = lon3 + num10 * (double)k + num10;
-						num16 = ((num16 > 180.0) ? (num16 - 360.0) : num16);
-						num17 = ((num17 > 180.0) ? (num17 - 360.0) : num17);
-						for (int l = 0; l < num8; l++)
+						double cellWest = westLon + cellWidth * (double)k;
+						double cellEast = westLon + cellWidth * (double)k + cellWidth;
+						cellWest = ((cellWest > 180.0) ? (cellWest - 360.0) : cellWest);
+						cellEast = ((cellEast > 180.0) ? (cellEast - 360.0) : cellEast);
+						for (int l = 0; l < cellRows; l++)
 						{
-							double top = lat4 + num11 * (double)l + num11;
-							double bottom = lat4 + num11 * (double)l;
-							List<PlacemarkEntry> list3;
-							if (num16 > num17)
+							double top = southLat + cellHeight * (double)l + cellHeight;
+							double bottom = southLat + cellHeight * (double)l;
+							List<PlacemarkEntry> placemarks;
+							if (cellWest > cellEast)
 							{
-								list3 = Geographer.PlacemarkSets[j].SpatialIndex.Intersects(new Rectangle((float)num16, (float)bottom, 180f, (float)top, 0f, 0f));
-								list3 = list3.Concat(Geographer.PlacemarkSets[j].SpatialIndex.Intersects(new Rectangle(-180f, (float)bottom, (float)num17, (float)top, 0f, 0f))).ToList();
+								placemarks = Geographer.PlacemarkSets[j].SpatialIndex.Intersects(new Rectangle((float)cellWest, (float)bottom, 180f, (float)top, 0f, 0f));
+								placemarks = placemarks.Concat(Geographer.PlacemarkSets[j].SpatialIndex.Intersects(new Rectangle(-180f, (float)bottom, (float)cellEast, (float)top, 0f, 0f))).ToList();
 							}
 							else
 							{
-								list3 = Geographer.PlacemarkSets[j].SpatialIndex.Intersects(new Rectangle((float)num16, (float)bottom, (float)num17, (float)top, 0f, 0f));
+								placemarks = Geographer.PlacemarkSets[j].SpatialIndex.Intersects(new Rectangle((float)cellWest, (float)bottom, (float)cellEast, (float)top, 0f, 0f));
 							}
-							list3 = list3.OrderByDescending((PlacemarkEntry e) => e.Population).Take(2).ToList();
-							for (int m = 0; m < list3.Count; m++)
+							placemarks = placemarks.OrderByDescending((PlacemarkEntry e) => e.Population).Take(2).ToList();
+							for (int m = 0; m < placemarks.Count; m++)
 							{
-								PlacemarkEntry placemarkEntry = list3[m];
-								int iD = placemarkEntry.ID;
+								PlacemarkEntry placemarkEntry = placemarks[m];
+								int placemarkId = placemarkEntry.ID;
 								// Placemark IDs are used as 0-based indices, unlike the 1-based
 								// shapefile record numbers.
-								int num18 = iD;
-								num14 = (int)((double)num18 * 1.0 / (double)num12);
-								num15 = num18 - num14 * num12;
-								array8[num15, num14] = 1f;
+								int placemarkIndex = placemarkId;
+								column = (int)((double)placemarkIndex * 1.0 / (double)rowsPerColumn);
+								row = placemarkIndex - column * rowsPerColumn;
+								visibility[row, column] = 1f;
 							}
 						}
 					}
-					list2.Add(new TextureObject2D(array8));
+					placemarkTextures.Add(new TextureObject2D(visibility));
 				}
-				List<TextureObject2D> visibilityTextures_PLC = VisibilityTextures_PLC;
-				VisibilityTextures_PLC = list2;
+				List<TextureObject2D> oldVisibilityTextures_PLC = VisibilityTextures_PLC;
+				VisibilityTextures_PLC = placemarkTextures;
 				Parent.RerenderAttached();
-				if (visibilityTextures_SHP != null)
+				if (oldVisibilityTextures_SHP != null)
 				{
-					foreach (TextureObject2D value2 in visibilityTextures_SHP.Values)
+					foreach (TextureObject2D texture in oldVisibilityTextures_SHP.Values)
 					{
-						value2.Dispose();
+						texture.Dispose();
 					}
 				}
-				if (visibilityTextures_PLC != null)
+				if (oldVisibilityTextures_PLC != null)
 				{
-					foreach (TextureObject2D item2 in visibilityTextures_PLC)
+					foreach (TextureObject2D texture in oldVisibilityTextures_PLC)
 					{
-						item2.Dispose();
+						texture.Dispose();
 					}
 				}
 				Thread.Sleep(10);
@@ -449,9 +449,9 @@ namespace GURU2.Rendering.Viewports
 			// GetProjectedCoordinates takes latitude first, while Coordinates holds longitude in
 			// X.
 			double[] projectedCoordinates = projection.GetProjectedCoordinates(Coordinates.Y, Coordinates.X);
-			double num = (projectedCoordinates[0] - (0.0 - ClientSize.Width * 0.5 * MetersPerPixel)) / MetersPerPixel;
-			double num2 = ClientSize.Height - (projectedCoordinates[1] - (0.0 - ClientSize.Height * 0.5 * MetersPerPixel)) / MetersPerPixel;
-			return new double[2] { num, num2 };
+			double clientX = (projectedCoordinates[0] - (0.0 - ClientSize.Width * 0.5 * MetersPerPixel)) / MetersPerPixel;
+			double clientY = ClientSize.Height - (projectedCoordinates[1] - (0.0 - ClientSize.Height * 0.5 * MetersPerPixel)) / MetersPerPixel;
+			return new double[2] { clientX, clientY };
 		}
 
 		/// <summary>
@@ -481,42 +481,42 @@ namespace GURU2.Rendering.Viewports
 		/// </summary>
 		public override void Move(Size ClientSize, Point Last, Point Current)
 		{
-			double x2 = (0.0 - ClientSize.Width * 0.5 * MetersPerPixel) + Last.X * MetersPerPixel;
-			double y = (0.0 - ClientSize.Height * 0.5 * MetersPerPixel) + (ClientSize.Height - Last.Y) * MetersPerPixel;
-			double x3 = (0.0 - ClientSize.Width * 0.5 * MetersPerPixel) + Current.X * MetersPerPixel;
-			double y2 = (0.0 - ClientSize.Height * 0.5 * MetersPerPixel) + (ClientSize.Height - Current.Y) * MetersPerPixel;
-			double[] geographicCoordinates = projection.GetGeographicCoordinates(x2, y);
-			double[] geographicCoordinates2 = projection.GetGeographicCoordinates(x3, y2);
-			double signedAzimuthalSeparation = AngleMath.GetSignedAzimuthalSeparation(geographicCoordinates2[0], geographicCoordinates[0]);
-			double num = AngleMath.GetSignedAzimuthalSeparation(geographicCoordinates2[1], geographicCoordinates[1]);
+			double lastX = (0.0 - ClientSize.Width * 0.5 * MetersPerPixel) + Last.X * MetersPerPixel;
+			double lastY = (0.0 - ClientSize.Height * 0.5 * MetersPerPixel) + (ClientSize.Height - Last.Y) * MetersPerPixel;
+			double currentX = (0.0 - ClientSize.Width * 0.5 * MetersPerPixel) + Current.X * MetersPerPixel;
+			double currentY = (0.0 - ClientSize.Height * 0.5 * MetersPerPixel) + (ClientSize.Height - Current.Y) * MetersPerPixel;
+			double[] lastGeographic = projection.GetGeographicCoordinates(lastX, lastY);
+			double[] currentGeographic = projection.GetGeographicCoordinates(currentX, currentY);
+			double lonShift = AngleMath.GetSignedAzimuthalSeparation(currentGeographic[0], lastGeographic[0]);
+			double latShift = AngleMath.GetSignedAzimuthalSeparation(currentGeographic[1], lastGeographic[1]);
 			// The latitude limit keeps the pole-ward screen edge at least 10 degrees from the
 			// pole: 90 - 10 - half-screen arc. A height of 1000 px at 2000 m/px spans 1e6 m, about
 			// 9.0 degrees, so Origin latitude is clamped to about ±71.0.
-			double num2 = 10.0;
+			double poleMargin = 10.0;
 			// Metres per full 360-degree circle, the same value GetArcLength uses.
-			double num3 = 4.003017359204114E+07;
-			double val = 0.5 * ClientSize.Height * MetersPerPixel / num3;
-			val *= 360.0;
-			double num4 = 90.0 - num2 - val;
-			double num5 = Origin.X + signedAzimuthalSeparation;
-			if (num5 > 180.0)
+			double metersPerCircle = 4.003017359204114E+07;
+			double halfScreenArc = 0.5 * ClientSize.Height * MetersPerPixel / metersPerCircle;
+			halfScreenArc *= 360.0;
+			double maxLatitude = 90.0 - poleMargin - halfScreenArc;
+			double newLon = Origin.X + lonShift;
+			if (newLon > 180.0)
 			{
-				num5 -= 360.0;
+				newLon -= 360.0;
 			}
-			if (num5 < -180.0)
+			if (newLon < -180.0)
 			{
-				num5 += 360.0;
+				newLon += 360.0;
 			}
-			double num6 = Origin.Y + num;
-			if (num6 > num4)
+			double newLat = Origin.Y + latShift;
+			if (newLat > maxLatitude)
 			{
-				num6 = num4;
+				newLat = maxLatitude;
 			}
-			if (num6 < -1.0 * num4)
+			if (newLat < -1.0 * maxLatitude)
 			{
-				num6 = -1.0 * num4;
+				newLat = -1.0 * maxLatitude;
 			}
-			Origin = new Point(num5, num6);
+			Origin = new Point(newLon, newLat);
 			projection = new Lambert(Origin.Y, Origin.X, Origin.Y);
 			UpdateCaches();
 			UpdateVisibleFeaturesAsync();
@@ -529,7 +529,7 @@ namespace GURU2.Rendering.Viewports
 		/// </summary>
 		public override void Zoom(Size ClientSize, Point Coordinates, double ZoomAmount)
 		{
-			double[] array = ClientToSpatial(ClientSize, Coordinates);
+			double[] before = ClientToSpatial(ClientSize, Coordinates);
 			// A ZoomAmount of -1 or below makes the scale zero or negative, and the clamp lifts it
 			// to MinMPP. ConstrainByArc may lower the scale again afterwards.
 			MetersPerPixel *= 1.0 + ZoomAmount;
@@ -542,26 +542,26 @@ namespace GURU2.Rendering.Viewports
 				MetersPerPixel = MaxMPP;
 			}
 			ConstrainByArc(ClientSize);
-			double num = 10.0;
-			double num2 = 4.003017359204114E+07;
-			double val = 0.5 * ClientSize.Height * MetersPerPixel / num2;
-			val *= 360.0;
-			double num3 = 90.0 - num - val;
+			double poleMargin = 10.0;
+			double metersPerCircle = 4.003017359204114E+07;
+			double halfScreenArc = 0.5 * ClientSize.Height * MetersPerPixel / metersPerCircle;
+			halfScreenArc *= 360.0;
+			double maxLatitude = 90.0 - poleMargin - halfScreenArc;
 			if (!(Origin.Y > 0.0))
 			{
-				if (Origin.Y < num3 * -1.0)
+				if (Origin.Y < maxLatitude * -1.0)
 				{
-					Origin = new Point(Origin.X, num3 * -1.0);
+					Origin = new Point(Origin.X, maxLatitude * -1.0);
 					projection = new Lambert(Origin.Y, Origin.X, Origin.Y);
 				}
 			}
-			else if (Origin.Y > num3)
+			else if (Origin.Y > maxLatitude)
 			{
-				Origin = new Point(Origin.X, num3);
+				Origin = new Point(Origin.X, maxLatitude);
 				projection = new Lambert(Origin.Y, Origin.X, Origin.Y);
 			}
-			double[] array2 = ClientToSpatial(ClientSize, Coordinates);
-			Origin = new Point(Origin.X - (array2[0] - array[0]), Origin.Y - (array2[1] - array[1]));
+			double[] after = ClientToSpatial(ClientSize, Coordinates);
+			Origin = new Point(Origin.X - (after[0] - before[0]), Origin.Y - (after[1] - before[1]));
 			projection = new Lambert(Origin.Y, Origin.X, Origin.Y);
 			UpdateCaches();
 			UpdateVisibleFeaturesAsync();
@@ -570,14 +570,14 @@ namespace GURU2.Rendering.Viewports
 
 		public override void RegisterClick(Size ClientSize, Point Coordinates)
 		{
-			double[] array = ClientToSpatial(ClientSize, Coordinates);
-			LastClick = new Point(array[0], array[1]);
+			double[] spatial = ClientToSpatial(ClientSize, Coordinates);
+			LastClick = new Point(spatial[0], spatial[1]);
 		}
 
 		public override string GetCoordinateString(Size ClientSize, Point Coordinates)
 		{
-			double[] array = ClientToSpatial(ClientSize, Coordinates);
-			return array[1].ToString("0.000000") + " " + array[0].ToString("0.000000");
+			double[] spatial = ClientToSpatial(ClientSize, Coordinates);
+			return spatial[1].ToString("0.000000") + " " + spatial[0].ToString("0.000000");
 		}
 
 		/// <summary>
@@ -586,9 +586,9 @@ namespace GURU2.Rendering.Viewports
 		/// </summary>
 		public double GetScaleDenominator()
 		{
-			double num = 1.0 / 72.0;
-			double num2 = num / 39.3701;
-			return MetersPerPixel / num2;
+			double inchesPerPoint = 1.0 / 72.0;
+			double metersPerPoint = inchesPerPoint / 39.3701;
+			return MetersPerPixel / metersPerPoint;
 		}
 
 		public void UpdateCaches()
@@ -604,36 +604,36 @@ namespace GURU2.Rendering.Viewports
 		/// </summary>
 		public void UpdateGeodesyCache(Size MaxSize)
 		{
-			double num = GetArcLength((0.0 + MaxSize.Height) * MetersPerPixel);
-			if (num < 5.0)
+			double arc = GetArcLength((0.0 + MaxSize.Height) * MetersPerPixel);
+			if (arc < 5.0)
 			{
-				num = 5.0;
+				arc = 5.0;
 			}
-			double val = Origin.Y + num;
-			double val2 = Origin.Y - num;
-			val = Math.Min(val, 89.0);
-			val2 = Math.Max(val2, -89.0);
-			double[] array = ClientToSpatial(MaxSize, new Point(0.0, MaxSize.Height));
-			double[] array2 = ClientToSpatial(MaxSize, new Point(0.0, 0.0));
+			double northLat = Origin.Y + arc;
+			double southLat = Origin.Y - arc;
+			northLat = Math.Min(northLat, 89.0);
+			southLat = Math.Max(southLat, -89.0);
+			double[] bottomLeft = ClientToSpatial(MaxSize, new Point(0.0, MaxSize.Height));
+			double[] topLeft = ClientToSpatial(MaxSize, new Point(0.0, 0.0));
 			// Only the left corners are measured, which relies on the view being symmetric about
 			// ReferenceLongitude. A separation above 225 is treated as wrapped: 300 becomes 60.
-			double num2 = Math.Max(AngleMath.GetAzimuthalSeparation(projection.ReferenceLongitude, array[0]), AngleMath.GetAzimuthalSeparation(projection.ReferenceLongitude, array2[0]));
-			if (num2 > 225.0)
+			double halfLonWidth = Math.Max(AngleMath.GetAzimuthalSeparation(projection.ReferenceLongitude, bottomLeft[0]), AngleMath.GetAzimuthalSeparation(projection.ReferenceLongitude, topLeft[0]));
+			if (halfLonWidth > 225.0)
 			{
-				num2 -= 360.0;
+				halfLonWidth -= 360.0;
 			}
-			num2 = Math.Abs(num2);
+			halfLonWidth = Math.Abs(halfLonWidth);
 			// The new cache is assigned before the old textures are disposed. Sin and Cos textures
 			// exist only when CacheTrig was set.
-			LambertCache lambertCache = pCache;
-			pCache = new LambertCache(projection, val2, val, num2);
-			if (lambertCache != null)
+			LambertCache oldCache = pCache;
+			pCache = new LambertCache(projection, southLat, northLat, halfLonWidth);
+			if (oldCache != null)
 			{
-				lambertCache.RhoTexture.Dispose();
-				if (lambertCache.CacheTrig)
+				oldCache.RhoTexture.Dispose();
+				if (oldCache.CacheTrig)
 				{
-					lambertCache.SinTexture.Dispose();
-					lambertCache.CosTexture.Dispose();
+					oldCache.SinTexture.Dispose();
+					oldCache.CosTexture.Dispose();
 				}
 			}
 		}
@@ -644,23 +644,23 @@ namespace GURU2.Rendering.Viewports
 		/// </summary>
 		private void ConstrainByArc(Size ClientSize)
 		{
-			double val = 4.003017359204114E+07;
-			double val2 = 0.5 * ClientSize.Height * MetersPerPixel / val;
-			val2 *= 360.0;
-			double num = 30.0;
-			if (val2 > num)
+			double metersPerCircle = 4.003017359204114E+07;
+			double halfScreenArc = 0.5 * ClientSize.Height * MetersPerPixel / metersPerCircle;
+			halfScreenArc *= 360.0;
+			double maxHalfArc = 30.0;
+			if (halfScreenArc > maxHalfArc)
 			{
-				MetersPerPixel *= num / val2;
+				MetersPerPixel *= maxHalfArc / halfScreenArc;
 				Parent.RerenderAttached();
 			}
 		}
 
 		private double GetArcLength(double Meters)
 		{
-			double val = 4.003017359204114E+07;
-			double val2 = Meters / val;
-			val2 *= 360.0;
-			return val2;
+			double metersPerCircle = 4.003017359204114E+07;
+			double degrees = Meters / metersPerCircle;
+			degrees *= 360.0;
+			return degrees;
 		}
 	}
 }
