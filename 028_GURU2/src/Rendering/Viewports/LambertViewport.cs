@@ -59,7 +59,7 @@ namespace GURU2.Rendering.Viewports
 			float[] sArr = new float[sampleCount];
 			float[] cArr = new float[sampleCount];
 			double Range = NLat - SLat;
-			double pStep = Range / (double)sampleCount;
+			double pStep = Range / sampleCount;
 			// Sin and cos tables are built only for a half-width under 10 degrees. Otherwise
 			// HalfWidth, LonBound and LonFactor stay zero and SinTexture and CosTexture stay null,
 			// so callers must check CacheTrig first.
@@ -72,25 +72,25 @@ namespace GURU2.Rendering.Viewports
 				LonFactor = (float)(1.0 / (11930464.711111112 * HalfLonWidth * 2.0));
 				CacheTrig = true;
 			}
-			double aStep = HalfLonWidth * 2.0 / (double)sampleCount;
+			double aStep = HalfLonWidth * 2.0 / sampleCount;
 			// Each iteration writes only its own index, and CacheTrig is fixed before the loop, so
 			// no locking is needed. Rho is stored relative to CenterRho, which keeps the float
 			// values near zero.
 			Parallel.For(0, sampleCount, delegate(int i)
 			{
-				pArr[i] = (float)(projection.GetRho(AngleMath.Radians(SLat + pStep * (double)i)) - CenterRho);
+				pArr[i] = (float)(projection.GetRho(AngleMath.Radians(SLat + pStep * i)) - CenterRho);
 				if (CacheTrig)
 				{
 					// Angle samples start at -HalfLonWidth and step by 2*HalfLonWidth/1024; each
 					// is multiplied by projection.n before sin and cos.
-					double x = AngleMath.Radians(projection.n * (0.0 - HalfLonWidth + aStep * (double)i));
+					double x = AngleMath.Radians(projection.n * (0.0 - HalfLonWidth + aStep * i));
 					sArr[i] = (float)Math.Sin(x);
 					cArr[i] = (float)Math.Cos(x);
 				}
 			});
 			// Entry j goes to row j % 1024 and column j / 1024. With 1024 entries this gives a
 			// single column.
-			int columnCount = (int)Math.Ceiling((double)sampleCount * 1.0 / 1024.0);
+			int columnCount = (int)Math.Ceiling(sampleCount * 1.0 / 1024.0);
 			float[,] rhoTable = new float[1024, columnCount];
 			float[,] sinTable = new float[1024, columnCount];
 			float[,] cosTable = new float[1024, columnCount];
@@ -323,7 +323,7 @@ namespace GURU2.Rendering.Viewports
 					// Record numbers from the ID map are 1-based, so record 5000 sets row 903 of
 					// column 1.
 					int rowsPerColumn = 4096;
-					int columnCount = (int)Math.Ceiling((double)shapefileMetadata.Records * 1.0 / (double)rowsPerColumn);
+					int columnCount = (int)Math.Ceiling(shapefileMetadata.Records * 1.0 / rowsPerColumn);
 					float[,] visibility = new float[rowsPerColumn, columnCount];
 					int column = 0;
 					int row = 0;
@@ -331,7 +331,7 @@ namespace GURU2.Rendering.Viewports
 					{
 						int recordNumber = shapefileMetadata.SpatialIndexIDMap[item];
 						int recordIndex = recordNumber - 1;
-						column = (int)((double)recordIndex * 1.0 / (double)rowsPerColumn);
+						column = (int)(recordIndex * 1.0 / rowsPerColumn);
 						row = recordIndex - column * rowsPerColumn;
 						visibility[row, column] = 1f;
 					}
@@ -347,13 +347,13 @@ namespace GURU2.Rendering.Viewports
 				double latitudeSpan = northLat - southLat;
 				int cellRows = 5;
 				int cellColumns = 5;
-				double cellWidth = counterclockwiseAzimuthalSeparation / (double)cellColumns;
-				double cellHeight = latitudeSpan / (double)cellRows;
+				double cellWidth = counterclockwiseAzimuthalSeparation / cellColumns;
+				double cellHeight = latitudeSpan / cellRows;
 				List<TextureObject2D> placemarkTextures = new List<TextureObject2D>();
 				for (int j = 0; j < Geographer.PlacemarkSets.Count; j++)
 				{
 					int rowsPerColumn = 4096;
-					int columnCount = (int)Math.Ceiling((double)Geographer.PlacemarkSets[j].Entries.Count * 1.0 / (double)rowsPerColumn);
+					int columnCount = (int)Math.Ceiling(Geographer.PlacemarkSets[j].Entries.Count * 1.0 / rowsPerColumn);
 					float[,] visibility = new float[rowsPerColumn, columnCount];
 					int column = 0;
 					int row = 0;
@@ -361,14 +361,14 @@ namespace GURU2.Rendering.Viewports
 					{
 						// Cell edges past 180 wrap to the negative side. A cell whose west edge
 						// then lies east of its east edge is split like the box above.
-						double cellWest = westLon + cellWidth * (double)k;
-						double cellEast = westLon + cellWidth * (double)k + cellWidth;
+						double cellWest = westLon + cellWidth * k;
+						double cellEast = westLon + cellWidth * k + cellWidth;
 						cellWest = ((cellWest > 180.0) ? (cellWest - 360.0) : cellWest);
 						cellEast = ((cellEast > 180.0) ? (cellEast - 360.0) : cellEast);
 						for (int l = 0; l < cellRows; l++)
 						{
-							double top = southLat + cellHeight * (double)l + cellHeight;
-							double bottom = southLat + cellHeight * (double)l;
+							double top = southLat + cellHeight * l + cellHeight;
+							double bottom = southLat + cellHeight * l;
 							List<PlacemarkEntry> placemarks;
 							if (cellWest > cellEast)
 							{
@@ -383,11 +383,10 @@ namespace GURU2.Rendering.Viewports
 							for (int m = 0; m < placemarks.Count; m++)
 							{
 								PlacemarkEntry placemarkEntry = placemarks[m];
-								int placemarkId = placemarkEntry.ID;
 								// Placemark IDs are used as 0-based indices, unlike the 1-based
 								// shapefile record numbers.
-								int placemarkIndex = placemarkId;
-								column = (int)((double)placemarkIndex * 1.0 / (double)rowsPerColumn);
+								int placemarkIndex = placemarkEntry.ID;
+								column = (int)(placemarkIndex * 1.0 / rowsPerColumn);
 								row = placemarkIndex - column * rowsPerColumn;
 								visibility[row, column] = 1f;
 							}
