@@ -90,10 +90,10 @@ namespace GURU2.Rendering.Viewports
 			});
 			// Entry j goes to row j % 1024 and column j / 1024. With 1024 entries this gives a
 			// single column.
-			int columnCount = (int)Math.Ceiling(sampleCount * 1.0 / 1024.0);
-			float[,] rhoTable = new float[1024, columnCount];
-			float[,] sinTable = new float[1024, columnCount];
-			float[,] cosTable = new float[1024, columnCount];
+			int columnCount = (int)Math.Ceiling(sampleCount * 1.0 / EntriesPerRow);
+			float[,] rhoTable = new float[EntriesPerRow, columnCount];
+			float[,] sinTable = new float[EntriesPerRow, columnCount];
+			float[,] cosTable = new float[EntriesPerRow, columnCount];
 			int column = 0;
 			int row = 0;
 			for (int j = 0; j < pArr.Length; j++)
@@ -105,7 +105,7 @@ namespace GURU2.Rendering.Viewports
 					cosTable[row, column] = cArr[j];
 				}
 				row++;
-				if (row == 1024)
+				if (row == EntriesPerRow)
 				{
 					row = 0;
 					column++;
