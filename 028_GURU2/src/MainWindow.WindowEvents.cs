@@ -358,8 +358,8 @@ namespace GURU2
 			float cd = d - c;
 			float dc = (float)Math.Sqrt(ab * ab + cd * cd);
 			float dd = dc; //  Inverse of normal usage on purpose
-			float e = (float)Math.Min(aa2, bb2);
-			float f = (float)Math.Max(aa2, bb2);
+			float e = Math.Min(aa2, bb2);
+			float f = Math.Max(aa2, bb2);
 			float h2 = (float)Math.Sin(
 						  Math.Acos(
 							  dd / (2 * e)
@@ -419,8 +419,8 @@ namespace GURU2
 
 			// a and b are the distances from the polar axis, and c and d the heights on it, for
 			// the radar and for the observation.
-			float a = (float)System.Math.Sqrt(((float)Radar[0] * (float)Radar[0] + (float)Radar[1] * (float)Radar[1]));
-			float b = (float)System.Math.Sqrt(((float)Observation[0] * (float)Observation[0] + (float)Observation[1] * (float)Observation[1]));
+			float a = (float)System.Math.Sqrt((Radar[0] * Radar[0] + Radar[1] * Radar[1]));
+			float b = (float)System.Math.Sqrt((Observation[0] * Observation[0] + Observation[1] * Observation[1]));
 			float c = Radar[2];
 			float d = Observation[2];
 			float e = (float)Math.Sqrt(a * a + c * c);
@@ -431,8 +431,8 @@ namespace GURU2
 			// the points coincide it is 0, and the divisions below give NaN or infinity.
 			float j = (float)Math.Sqrt(g * g + i * i);
 			float k = j;
-			float l = (float)Math.Min(e, f);
-			float m = (float)Math.Max(e, f);
+			float l = Math.Min(e, f);
+			float m = Math.Max(e, f);
 			// The Acos argument is (k² + l² − m²)/(2kl), the law-of-cosines angle between the
 			// separation and the shorter radius.
 			float n = (float)Math.Sin(
@@ -472,8 +472,8 @@ namespace GURU2
 			i = d - c;
 			j = (float)Math.Sqrt(g * g + i * i);
 			k = j;
-			l = (float)Math.Min(e, f);
-			m = (float)Math.Max(e, f);
+			l = Math.Min(e, f);
+			m = Math.Max(e, f);
 			n = (float)Math.Sin(Math.Acos(
 							k / (2 * l)
 							+
