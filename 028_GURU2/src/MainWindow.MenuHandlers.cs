@@ -157,7 +157,7 @@ namespace GURU2
             DataSeries ds = DataManager.CreateAnalysisDataSeries(rv.Sweeps[0].RadarInfo.Name + " RHI", this);
             for (int az = x; az <= y; az++)
             {
-                RadarVolume rhi = rv.ExtractRHI(ds, (double)az);
+                RadarVolume rhi = rv.ExtractRHI(ds, az);
                 if (rhi != null) ds.AddDataset(rhi);
             }
         }
