@@ -132,13 +132,13 @@ namespace GURU2.Data.DataSources
 				// Works only because the error stack was cleared first; a stale error would
 				// otherwise fail every open.
 				if (HDF.PInvoke.H5E.ERROR != 0) throw new Exception();
-				byte[] list = GURU2.Utilities.HDFExtensions.Read1DArray<byte>(file, Name).ToArray();
+				byte[] bytes = GURU2.Utilities.HDFExtensions.Read1DArray<byte>(file, Name).ToArray();
 				// Fixed-length HDF5 strings are padded with NUL bytes, which are stripped before
 				// trimming.
-				String val2 = Encoding.UTF8.GetString(list).Replace("\0", "").Trim();
+				String value = Encoding.UTF8.GetString(bytes).Replace("\0", "").Trim();
 				HDF.PInvoke.H5F.close(file);
 				file = 0;
-				return val2;
+				return value;
 			}
 			catch (Exception e)
 			{
