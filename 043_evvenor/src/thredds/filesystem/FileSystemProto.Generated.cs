@@ -29,8 +29,8 @@ namespace thredds.filesystem
 			Descriptors.FileDescriptor.internalBuildGeneratedFileFrom(descriptorData, new Descriptors.FileDescriptor[0], new DescriptorAssigner());
 		}
 
-		internal static Descriptors.Descriptor xo() { return internal_static_File_descriptor; }
-		internal static GeneratedMessage.FieldAccessorTable xv() { return internal_static_File_fieldAccessorTable; }
+		internal static Descriptors.Descriptor getFileMessageDescriptor() { return internal_static_File_descriptor; }
+		internal static GeneratedMessage.FieldAccessorTable getFileMessageFieldAccessorTable() { return internal_static_File_fieldAccessorTable; }
 
 		private sealed class DescriptorAssigner : Descriptors.FileDescriptor.InternalDescriptorAssigner
 		{
@@ -257,8 +257,8 @@ namespace thredds.filesystem
 
 			public static File getDefaultInstance() { return defaultInstance; }
 			public File getDefaultInstanceForType() { return defaultInstance; }
-			public static Descriptors.Descriptor getDescriptor() { return xo(); }
-			protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable() { return xv(); }
+			public static Descriptors.Descriptor getDescriptor() { return getFileMessageDescriptor(); }
+			protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable() { return getFileMessageFieldAccessorTable(); }
 			public static Builder newBuilder() { return Builder.create(); }
 			internal Builder newBuilderForType(GeneratedMessage.BuilderParent parent) { return new Builder(parent); }
 

@@ -125,14 +125,14 @@ namespace thredds.filesystem
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 public static com.google.protobuf.Descriptors.Descriptor getDescriptor()
                 {
-                    return FileSystemProto.xo();
+                    return FileSystemProto.getFileMessageDescriptor();
                 }
 
                 [LineNumberTable((ushort) 1337)]
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 protected internal override com.google.protobuf.GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable()
                 {
-                    return FileSystemProto.xv();
+                    return FileSystemProto.getFileMessageFieldAccessorTable();
                 }
 
                 [LineNumberTable((ushort) 1383)]

@@ -64,12 +64,12 @@ namespace evvenor.nc2.stream
 
 				public static com.google.protobuf.Descriptors.Descriptor getDescriptor()
 				{
-					return NcStreamProto.bdy();
+					return NcStreamProto.getAttributeDescriptor();
 				}
 
 				protected internal override com.google.protobuf.GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable()
 				{
-					return NcStreamProto.bfk();
+					return NcStreamProto.getAttributeFieldAccessorTable();
 				}
 
 				public override com.google.protobuf.Descriptors.Descriptor getDescriptorForType()

@@ -45,14 +45,14 @@ namespace evvenor.nc2.stream
 
 		public static Descriptors.FileDescriptor getDescriptor() { return descriptor; }
 
-		internal static Descriptors.Descriptor bdy() { return internal_static_evvenor_nc2_stream_Attribute_descriptor; }
-		internal static GeneratedMessage.FieldAccessorTable bfk() { return internal_static_evvenor_nc2_stream_Attribute_fieldAccessorTable; }
+		internal static Descriptors.Descriptor getAttributeDescriptor() { return internal_static_evvenor_nc2_stream_Attribute_descriptor; }
+		internal static GeneratedMessage.FieldAccessorTable getAttributeFieldAccessorTable() { return internal_static_evvenor_nc2_stream_Attribute_fieldAccessorTable; }
 		internal static Descriptors.Descriptor getDimensionDescriptor() { return internal_static_evvenor_nc2_stream_Dimension_descriptor; }
 		internal static GeneratedMessage.FieldAccessorTable getDimensionFieldAccessorTable() { return internal_static_evvenor_nc2_stream_Dimension_fieldAccessorTable; }
 		internal static Descriptors.Descriptor getVariableDescriptor() { return internal_static_evvenor_nc2_stream_Variable_descriptor; }
 		internal static GeneratedMessage.FieldAccessorTable getVariableFieldAccessorTable() { return internal_static_evvenor_nc2_stream_Variable_fieldAccessorTable; }
-		internal static Descriptors.Descriptor bfi() { return internal_static_evvenor_nc2_stream_Error_descriptor; }
-		internal static GeneratedMessage.FieldAccessorTable bfw() { return internal_static_evvenor_nc2_stream_Error_fieldAccessorTable; }
+		internal static Descriptors.Descriptor getErrorDescriptor() { return internal_static_evvenor_nc2_stream_Error_descriptor; }
+		internal static GeneratedMessage.FieldAccessorTable getErrorFieldAccessorTable() { return internal_static_evvenor_nc2_stream_Error_fieldAccessorTable; }
 
 		public interface AttributeOrBuilder : MessageOrBuilder, MessageLiteOrBuilder { }
 		public interface DimensionOrBuilder : MessageOrBuilder, MessageLiteOrBuilder { }
@@ -123,8 +123,8 @@ namespace evvenor.nc2.stream
 
 			public static Attribute getDefaultInstance() { return defaultInstance; }
 			public Attribute getDefaultInstanceForType() { return defaultInstance; }
-			public static Descriptors.Descriptor getDescriptor() { return bdy(); }
-			protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable() { return bfk(); }
+			public static Descriptors.Descriptor getDescriptor() { return getAttributeDescriptor(); }
+			protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable() { return getAttributeFieldAccessorTable(); }
 			public static Builder newBuilder() { return Builder.create(); }
 			internal Builder newBuilderForType(GeneratedMessage.BuilderParent parent) { return new Builder(parent); }
 
@@ -1128,8 +1128,8 @@ namespace evvenor.nc2.stream
 
 			public static Error getDefaultInstance() { return defaultInstance; }
 			public Error getDefaultInstanceForType() { return defaultInstance; }
-			public static Descriptors.Descriptor getDescriptor() { return bfi(); }
-			protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable() { return bfw(); }
+			public static Descriptors.Descriptor getDescriptor() { return getErrorDescriptor(); }
+			protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable() { return getErrorFieldAccessorTable(); }
 			public static Builder newBuilder() { return Builder.createBuilder(); }
 			public Builder newBuilderForType() { return newBuilder(); }
 			internal Builder newBuilderForType(GeneratedMessage.BuilderParent parent) { return new Builder(parent, null); }

@@ -445,13 +445,13 @@ namespace evvenor.nc2.stream
 				[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Static | global::IKVM.Attributes.Modifiers.Final)]
 				public static com.google.protobuf.Descriptors.Descriptor getDescriptor()
 				{
-					return global::evvenor.nc2.stream.NcStreamProto.bfi();
+					return global::evvenor.nc2.stream.NcStreamProto.getErrorDescriptor();
 				}
 				
 				[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				protected internal override com.google.protobuf.GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable()
 				{
-					return global::evvenor.nc2.stream.NcStreamProto.bfw();
+					return global::evvenor.nc2.stream.NcStreamProto.getErrorFieldAccessorTable();
 				}
 				
 				[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

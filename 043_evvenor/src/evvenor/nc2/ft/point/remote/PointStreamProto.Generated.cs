@@ -37,7 +37,7 @@ namespace evvenor.nc2.ft.point.remote
 
 			public static Location getDefaultInstance() { return defaultInstance; }
 			public Location getDefaultInstanceForType() { return defaultInstance; }
-			protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable() { return bcu(); }
+			protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable() { return getLocationFieldAccessorTable(); }
 			public static Builder newBuilder() { return new Builder(null); }
 			public static Builder newBuilder(Location prototype) { return newBuilder().mergeFrom(prototype); }
 			internal Builder newBuilderForType(GeneratedMessage.BuilderParent parent) { return new Builder(parent); }
@@ -89,7 +89,7 @@ namespace evvenor.nc2.ft.point.remote
 				internal Builder(GeneratedMessage.BuilderParent parent) : base(parent) { }
 
 				public Location getDefaultInstanceForType() { return defaultInstance; }
-				protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable() { return bcu(); }
+				protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable() { return getLocationFieldAccessorTable(); }
 				public sealed override bool isInitialized() { return hasTime() && hasLat() && hasLon(); }
 
 				public bool hasTime() { return (bitField0_ & 1) == 1; }
@@ -197,8 +197,8 @@ namespace evvenor.nc2.ft.point.remote
 
 			public static PointFeature getDefaultInstance() { return defaultInstance; }
 			public PointFeature getDefaultInstanceForType() { return defaultInstance; }
-			public static Descriptors.Descriptor getDescriptor() { return bcg(); }
-			protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable() { return bcv(); }
+			public static Descriptors.Descriptor getDescriptor() { return getPointFeatureDescriptor(); }
+			protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable() { return getPointFeatureFieldAccessorTable(); }
 			public static Builder newBuilder() { return Builder.create(); }
 			internal Builder newBuilderForType(GeneratedMessage.BuilderParent parent) { return new Builder(parent); }
 
@@ -285,7 +285,7 @@ namespace evvenor.nc2.ft.point.remote
 
 			public static Member getDefaultInstance() { return defaultInstance; }
 			public Member getDefaultInstanceForType() { return defaultInstance; }
-			protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable() { return bcw(); }
+			protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable() { return getMemberFieldAccessorTable(); }
 			public static Builder newBuilder() { return new Builder(null); }
 			internal Builder newBuilderForType(GeneratedMessage.BuilderParent parent) { return new Builder(parent); }
 
@@ -337,7 +337,7 @@ namespace evvenor.nc2.ft.point.remote
 				internal Builder(GeneratedMessage.BuilderParent parent) : base(parent) { }
 
 				public Member getDefaultInstanceForType() { return defaultInstance; }
-				protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable() { return bcw(); }
+				protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable() { return getMemberFieldAccessorTable(); }
 				public sealed override bool isInitialized() { return hasName() && hasDataType() && hasSection() && section_.isInitialized(); }
 
 				public bool hasName() { return (bitField0_ & 1) == 1; }
@@ -628,7 +628,7 @@ namespace evvenor.nc2.ft.point.remote
 
 			public static Station getDefaultInstance() { return defaultInstance; }
 			public Station getDefaultInstanceForType() { return defaultInstance; }
-			protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable() { return bcy(); }
+			protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable() { return getStationFieldAccessorTable(); }
 			public static Builder newBuilder() { return new Builder(null); }
 			internal Builder newBuilderForType(GeneratedMessage.BuilderParent parent) { return new Builder(parent); }
 
@@ -685,7 +685,7 @@ namespace evvenor.nc2.ft.point.remote
 				internal Builder(GeneratedMessage.BuilderParent parent) : base(parent) { }
 
 				public Station getDefaultInstanceForType() { return defaultInstance; }
-				protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable() { return bcy(); }
+				protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable() { return getStationFieldAccessorTable(); }
 				public sealed override bool isInitialized() { return hasId() && hasLat() && hasLon(); }
 
 				public bool hasId() { return (bitField0_ & 1) == 1; }
@@ -824,7 +824,7 @@ namespace evvenor.nc2.ft.point.remote
 				}
 
 				public StationList getDefaultInstanceForType() { return defaultInstance; }
-				protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable() { return bcz(); }
+				protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable() { return getStationListFieldAccessorTable(); }
 				public sealed override bool isInitialized() { return WireFields.initialized(getStationsList()); }
 
 				public java.util.List getStationsList() { return stationsBuilder_ == null ? Collections.unmodifiableList(stations_) : stationsBuilder_.getMessageList(); }
@@ -896,13 +896,13 @@ internal sealed class fl : Descriptors.FileDescriptor.InternalDescriptorAssigner
 {
 	public ExtensionRegistry assignDescriptors(Descriptors.FileDescriptor root)
 	{
-		evvenor.nc2.ft.point.remote.PointStreamProto.bcb(root);
-		evvenor.nc2.ft.point.remote.PointStreamProto.bce(table(root, 0, evvenor.nc2.ft.point.remote.PointStreamProto.bcc, "Time", "Lat", "Lon", "Alt", "NomTime"));
-		evvenor.nc2.ft.point.remote.PointStreamProto.bch(table(root, 1, evvenor.nc2.ft.point.remote.PointStreamProto.bcf, "Loc", "Data", "Sdata"));
-		evvenor.nc2.ft.point.remote.PointStreamProto.bck(table(root, 2, evvenor.nc2.ft.point.remote.PointStreamProto.bci, "Name", "Desc", "Units", "DataType", "Section"));
-		evvenor.nc2.ft.point.remote.PointStreamProto.bcn(table(root, 3, evvenor.nc2.ft.point.remote.PointStreamProto.bcl, "Name", "TimeUnit", "Members"));
-		evvenor.nc2.ft.point.remote.PointStreamProto.bcq(table(root, 4, evvenor.nc2.ft.point.remote.PointStreamProto.bco, "Id", "Lat", "Lon", "Alt", "Desc", "WmoId"));
-		evvenor.nc2.ft.point.remote.PointStreamProto.bct(table(root, 5, evvenor.nc2.ft.point.remote.PointStreamProto.bcr, "Stations"));
+		evvenor.nc2.ft.point.remote.PointStreamProto.setDescriptor(root);
+		evvenor.nc2.ft.point.remote.PointStreamProto.setLocationFieldAccessorTable(table(root, 0, evvenor.nc2.ft.point.remote.PointStreamProto.setLocationDescriptor, "Time", "Lat", "Lon", "Alt", "NomTime"));
+		evvenor.nc2.ft.point.remote.PointStreamProto.setPointFeatureFieldAccessorTable(table(root, 1, evvenor.nc2.ft.point.remote.PointStreamProto.setPointFeatureDescriptor, "Loc", "Data", "Sdata"));
+		evvenor.nc2.ft.point.remote.PointStreamProto.setMemberFieldAccessorTable(table(root, 2, evvenor.nc2.ft.point.remote.PointStreamProto.setMemberDescriptor, "Name", "Desc", "Units", "DataType", "Section"));
+		evvenor.nc2.ft.point.remote.PointStreamProto.setPointFeatureCollectionFieldAccessorTable(table(root, 3, evvenor.nc2.ft.point.remote.PointStreamProto.setPointFeatureCollectionDescriptor, "Name", "TimeUnit", "Members"));
+		evvenor.nc2.ft.point.remote.PointStreamProto.setStationFieldAccessorTable(table(root, 4, evvenor.nc2.ft.point.remote.PointStreamProto.setStationDescriptor, "Id", "Lat", "Lon", "Alt", "Desc", "WmoId"));
+		evvenor.nc2.ft.point.remote.PointStreamProto.setStationListFieldAccessorTable(table(root, 5, evvenor.nc2.ft.point.remote.PointStreamProto.setStationListDescriptor, "Stations"));
 		return null;
 	}
 

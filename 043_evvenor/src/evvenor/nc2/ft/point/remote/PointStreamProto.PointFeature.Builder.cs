@@ -309,12 +309,12 @@ namespace evvenor.nc2.ft.point.remote
 
 				public static Descriptors.Descriptor getDescriptor()
 				{
-					return PointStreamProto.bcg();
+					return PointStreamProto.getPointFeatureDescriptor();
 				}
 
 				protected internal override GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable()
 				{
-					return PointStreamProto.bcv();
+					return PointStreamProto.getPointFeatureFieldAccessorTable();
 				}
 
 				public override Descriptors.Descriptor getDescriptorForType()

@@ -606,14 +606,14 @@ namespace evvenor.nc2.ft.point.remote
 			{
 				// The descriptor and field accessor table come from the enclosing PointStreamProto
 				// file, so reflection-based access matches the encoded layout.
-				return PointStreamProto.bcs();
+				return PointStreamProto.getStationListDescriptor();
 			}
 
 			[global::IKVM.Attributes.LineNumberTable(3580)]
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			protected internal override global::com.google.protobuf.GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable()
 			{
-				return PointStreamProto.bcz();
+				return PointStreamProto.getStationListFieldAccessorTable();
 			}
 
 			[global::IKVM.Attributes.LineNumberTable(3555)]

@@ -27,7 +27,7 @@ namespace evvenor.nc2.ft.point.remote
 		{
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.Descriptors.FileDescriptor bcb(com.google.protobuf.Descriptors.FileDescriptor @__obj)
+		internal static com.google.protobuf.Descriptors.FileDescriptor setDescriptor(com.google.protobuf.Descriptors.FileDescriptor @__obj)
 		{
 			return (descriptor = @__obj);
 		}
@@ -39,92 +39,92 @@ namespace evvenor.nc2.ft.point.remote
 			return descriptor;
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.Descriptors.Descriptor bcc(com.google.protobuf.Descriptors.Descriptor @__obj)
+		internal static com.google.protobuf.Descriptors.Descriptor setLocationDescriptor(com.google.protobuf.Descriptors.Descriptor @__obj)
 		{
 			return (internal_static_pointStream_Location_descriptor = @__obj);
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.Descriptors.Descriptor bcd()
+		internal static com.google.protobuf.Descriptors.Descriptor getLocationDescriptor()
 		{
 			return internal_static_pointStream_Location_descriptor;
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable bce(com.google.protobuf.GeneratedMessage.FieldAccessorTable @__obj)
+		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable setLocationFieldAccessorTable(com.google.protobuf.GeneratedMessage.FieldAccessorTable @__obj)
 		{
 			return (internal_static_pointStream_Location_fieldAccessorTable = @__obj);
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.Descriptors.Descriptor bcf(com.google.protobuf.Descriptors.Descriptor @__obj)
+		internal static com.google.protobuf.Descriptors.Descriptor setPointFeatureDescriptor(com.google.protobuf.Descriptors.Descriptor @__obj)
 		{
 			return (internal_static_pointStream_PointFeature_descriptor = @__obj);
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.Descriptors.Descriptor bcg()
+		internal static com.google.protobuf.Descriptors.Descriptor getPointFeatureDescriptor()
 		{
 			return internal_static_pointStream_PointFeature_descriptor;
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable bch(com.google.protobuf.GeneratedMessage.FieldAccessorTable @__obj)
+		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable setPointFeatureFieldAccessorTable(com.google.protobuf.GeneratedMessage.FieldAccessorTable @__obj)
 		{
 			return (internal_static_pointStream_PointFeature_fieldAccessorTable = @__obj);
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.Descriptors.Descriptor bci(com.google.protobuf.Descriptors.Descriptor @__obj)
+		internal static com.google.protobuf.Descriptors.Descriptor setMemberDescriptor(com.google.protobuf.Descriptors.Descriptor @__obj)
 		{
 			return (internal_static_pointStream_Member_descriptor = @__obj);
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.Descriptors.Descriptor bcj()
+		internal static com.google.protobuf.Descriptors.Descriptor getMemberDescriptor()
 		{
 			return internal_static_pointStream_Member_descriptor;
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable bck(com.google.protobuf.GeneratedMessage.FieldAccessorTable @__obj)
+		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable setMemberFieldAccessorTable(com.google.protobuf.GeneratedMessage.FieldAccessorTable @__obj)
 		{
 			return (internal_static_pointStream_Member_fieldAccessorTable = @__obj);
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.Descriptors.Descriptor bcl(com.google.protobuf.Descriptors.Descriptor @__obj)
+		internal static com.google.protobuf.Descriptors.Descriptor setPointFeatureCollectionDescriptor(com.google.protobuf.Descriptors.Descriptor @__obj)
 		{
 			return (internal_static_pointStream_PointFeatureCollection_descriptor = @__obj);
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.Descriptors.Descriptor bcm()
+		internal static com.google.protobuf.Descriptors.Descriptor getPointFeatureCollectionDescriptor()
 		{
 			return internal_static_pointStream_PointFeatureCollection_descriptor;
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable bcn(com.google.protobuf.GeneratedMessage.FieldAccessorTable @__obj)
+		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable setPointFeatureCollectionFieldAccessorTable(com.google.protobuf.GeneratedMessage.FieldAccessorTable @__obj)
 		{
 			return (internal_static_pointStream_PointFeatureCollection_fieldAccessorTable = @__obj);
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.Descriptors.Descriptor bco(com.google.protobuf.Descriptors.Descriptor @__obj)
+		internal static com.google.protobuf.Descriptors.Descriptor setStationDescriptor(com.google.protobuf.Descriptors.Descriptor @__obj)
 		{
 			return (internal_static_pointStream_Station_descriptor = @__obj);
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.Descriptors.Descriptor bcp()
+		internal static com.google.protobuf.Descriptors.Descriptor getStationDescriptor()
 		{
 			return internal_static_pointStream_Station_descriptor;
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable bcq(com.google.protobuf.GeneratedMessage.FieldAccessorTable @__obj)
+		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable setStationFieldAccessorTable(com.google.protobuf.GeneratedMessage.FieldAccessorTable @__obj)
 		{
 			return (internal_static_pointStream_Station_fieldAccessorTable = @__obj);
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.Descriptors.Descriptor bcr(com.google.protobuf.Descriptors.Descriptor @__obj)
+		internal static com.google.protobuf.Descriptors.Descriptor setStationListDescriptor(com.google.protobuf.Descriptors.Descriptor @__obj)
 		{
 			return (internal_static_pointStream_StationList_descriptor = @__obj);
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.Descriptors.Descriptor bcs()
+		internal static com.google.protobuf.Descriptors.Descriptor getStationListDescriptor()
 		{
 			return internal_static_pointStream_StationList_descriptor;
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable bct(com.google.protobuf.GeneratedMessage.FieldAccessorTable @__obj)
+		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable setStationListFieldAccessorTable(com.google.protobuf.GeneratedMessage.FieldAccessorTable @__obj)
 		{
 			return (internal_static_pointStream_StationList_fieldAccessorTable = @__obj);
 		}
@@ -142,32 +142,32 @@ namespace evvenor.nc2.ft.point.remote
 		{
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable bcu()
+		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable getLocationFieldAccessorTable()
 		{
 			return internal_static_pointStream_Location_fieldAccessorTable;
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable bcv()
+		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable getPointFeatureFieldAccessorTable()
 		{
 			return internal_static_pointStream_PointFeature_fieldAccessorTable;
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable bcw()
+		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable getMemberFieldAccessorTable()
 		{
 			return internal_static_pointStream_Member_fieldAccessorTable;
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable bcx()
+		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable getPointFeatureCollectionFieldAccessorTable()
 		{
 			return internal_static_pointStream_PointFeatureCollection_fieldAccessorTable;
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable bcy()
+		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable getStationFieldAccessorTable()
 		{
 			return internal_static_pointStream_Station_fieldAccessorTable;
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable bcz()
+		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable getStationListFieldAccessorTable()
 		{
 			return internal_static_pointStream_StationList_fieldAccessorTable;
 		}
@@ -546,12 +546,12 @@ namespace evvenor.nc2.ft.point.remote
 			public static com.google.protobuf.Descriptors.Descriptor getDescriptor()
 			{
 				// Valid only after the static descriptor build in PointStreamProto has run.
-				return PointStreamProto.bcm();
+				return PointStreamProto.getPointFeatureCollectionDescriptor();
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining), IKVM.Attributes.LineNumberTable(2064)]
 			protected internal override com.google.protobuf.GeneratedMessage.FieldAccessorTable internalGetFieldAccessorTable()
 			{
-				return PointStreamProto.bcx();
+				return PointStreamProto.getPointFeatureCollectionFieldAccessorTable();
 			}
 			[IKVM.Attributes.Signature("()Ljava/util/List<+Lucar/nc2/ft/point/remote/PointStreamProto$MemberOrBuilder;>;")]
 			public java.util.List getMembersOrBuilderList()
