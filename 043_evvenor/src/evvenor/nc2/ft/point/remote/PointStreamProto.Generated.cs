@@ -488,9 +488,9 @@ namespace evvenor.nc2.ft.point.remote
 
 				private static Builder create() { return new Builder(); }
 
-				internal static Builder bdk() { return create(); }
+				internal static Builder createBuilder() { return create(); }
 
-				internal static PointFeatureCollection bdj(Builder builder) { return builder.buildParsed(); }
+				internal static PointFeatureCollection buildParsedFrom(Builder builder) { return builder.buildParsed(); }
 
 				public bool hasName() { return (bitField0_ & 1) == 1; }
 				public bool hasTimeUnit() { return (bitField0_ & 2) == 2; }
@@ -814,9 +814,9 @@ namespace evvenor.nc2.ft.point.remote
 
 				internal Builder(GeneratedMessage.BuilderParent parent, fl unused) : base(parent) { }
 
-				internal static Builder bhd() { return new Builder(); }
+				internal static Builder createBuilder() { return new Builder(); }
 
-				internal static StationList bhc(Builder builder)
+				internal static StationList buildParsedFrom(Builder builder)
 				{
 					StationList result = builder.buildPartial();
 					if (!result.isInitialized()) throw newUninitializedMessageException(result).asInvalidProtocolBufferException();

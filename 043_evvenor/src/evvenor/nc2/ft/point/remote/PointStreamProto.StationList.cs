@@ -215,7 +215,7 @@ namespace evvenor.nc2.ft.point.remote
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			public static global::evvenor.nc2.ft.point.remote.PointStreamProto.StationList.Builder newBuilder()
 			{
-				return PointStreamProto.StationList.Builder.bhd();
+				return PointStreamProto.StationList.Builder.createBuilder();
 			}
 
 			[global::IKVM.Attributes.LineNumberTable(new byte[]
@@ -400,9 +400,9 @@ namespace evvenor.nc2.ft.point.remote
 			public static PointStreamProto.StationList parseFrom(global::com.google.protobuf.ByteString data)
 			{
 				// Every parseFrom overload merges the input into a fresh builder and then hands
-				// that builder to bhc to produce the message. Parse errors surface as
+				// that builder to buildParsedFrom to produce the message. Parse errors surface as
 				// InvalidProtocolBufferException, or as IOException for the stream inputs.
-				return PointStreamProto.StationList.Builder.bhc((PointStreamProto.StationList.Builder)((global::com.google.protobuf.AbstractMessage.Builder)PointStreamProto.StationList.newBuilder()).mergeFrom(data));
+				return PointStreamProto.StationList.Builder.buildParsedFrom((PointStreamProto.StationList.Builder)((global::com.google.protobuf.AbstractMessage.Builder)PointStreamProto.StationList.newBuilder()).mergeFrom(data));
 			}
 
 			[global::IKVM.Attributes.LineNumberTable(3660)]
@@ -413,7 +413,7 @@ namespace evvenor.nc2.ft.point.remote
 			})]
 			public static PointStreamProto.StationList parseFrom(global::com.google.protobuf.ByteString data, global::com.google.protobuf.ExtensionRegistryLite extensionRegistry)
 			{
-				return PointStreamProto.StationList.Builder.bhc((PointStreamProto.StationList.Builder)((global::com.google.protobuf.AbstractMessage.Builder)PointStreamProto.StationList.newBuilder()).mergeFrom(data, extensionRegistry));
+				return PointStreamProto.StationList.Builder.buildParsedFrom((PointStreamProto.StationList.Builder)((global::com.google.protobuf.AbstractMessage.Builder)PointStreamProto.StationList.newBuilder()).mergeFrom(data, extensionRegistry));
 			}
 
 			[global::IKVM.Attributes.LineNumberTable(3665)]
@@ -424,7 +424,7 @@ namespace evvenor.nc2.ft.point.remote
 			})]
 			public static PointStreamProto.StationList parseFrom(byte[] data)
 			{
-				return PointStreamProto.StationList.Builder.bhc((PointStreamProto.StationList.Builder)((global::com.google.protobuf.AbstractMessage.Builder)PointStreamProto.StationList.newBuilder()).mergeFrom(data));
+				return PointStreamProto.StationList.Builder.buildParsedFrom((PointStreamProto.StationList.Builder)((global::com.google.protobuf.AbstractMessage.Builder)PointStreamProto.StationList.newBuilder()).mergeFrom(data));
 			}
 
 			[global::IKVM.Attributes.LineNumberTable(3671)]
@@ -435,7 +435,7 @@ namespace evvenor.nc2.ft.point.remote
 			})]
 			public static PointStreamProto.StationList parseFrom(byte[] data, global::com.google.protobuf.ExtensionRegistryLite extensionRegistry)
 			{
-				return PointStreamProto.StationList.Builder.bhc((PointStreamProto.StationList.Builder)((global::com.google.protobuf.AbstractMessage.Builder)PointStreamProto.StationList.newBuilder()).mergeFrom(data, extensionRegistry));
+				return PointStreamProto.StationList.Builder.buildParsedFrom((PointStreamProto.StationList.Builder)((global::com.google.protobuf.AbstractMessage.Builder)PointStreamProto.StationList.newBuilder()).mergeFrom(data, extensionRegistry));
 			}
 
 			[global::IKVM.Attributes.LineNumberTable(3676)]
@@ -448,7 +448,7 @@ namespace evvenor.nc2.ft.point.remote
 			{
 				// This overload reads the input stream to its end, so it cannot be used to read
 				// several messages from one stream. Use parseDelimitedFrom for that.
-				return PointStreamProto.StationList.Builder.bhc((PointStreamProto.StationList.Builder)((global::com.google.protobuf.AbstractMessage.Builder)PointStreamProto.StationList.newBuilder()).mergeFrom(input));
+				return PointStreamProto.StationList.Builder.buildParsedFrom((PointStreamProto.StationList.Builder)((global::com.google.protobuf.AbstractMessage.Builder)PointStreamProto.StationList.newBuilder()).mergeFrom(input));
 			}
 
 			[global::IKVM.Attributes.LineNumberTable(3682)]
@@ -459,7 +459,7 @@ namespace evvenor.nc2.ft.point.remote
 			})]
 			public static PointStreamProto.StationList parseFrom(global::java.io.InputStream input, global::com.google.protobuf.ExtensionRegistryLite extensionRegistry)
 			{
-				return PointStreamProto.StationList.Builder.bhc((PointStreamProto.StationList.Builder)((global::com.google.protobuf.AbstractMessage.Builder)PointStreamProto.StationList.newBuilder()).mergeFrom(input, extensionRegistry));
+				return PointStreamProto.StationList.Builder.buildParsedFrom((PointStreamProto.StationList.Builder)((global::com.google.protobuf.AbstractMessage.Builder)PointStreamProto.StationList.newBuilder()).mergeFrom(input, extensionRegistry));
 			}
 
 			[global::IKVM.Attributes.LineNumberTable(new byte[]
@@ -481,7 +481,7 @@ namespace evvenor.nc2.ft.point.remote
 				// input.
 				if (((global::com.google.protobuf.AbstractMessage.Builder)builder).mergeDelimitedFrom(input))
 				{
-					result = PointStreamProto.StationList.Builder.bhc(builder);
+					result = PointStreamProto.StationList.Builder.buildParsedFrom(builder);
 				}
 				else
 				{
@@ -507,7 +507,7 @@ namespace evvenor.nc2.ft.point.remote
 				// message, not an error.
 				if (((global::com.google.protobuf.AbstractMessage.Builder)builder).mergeDelimitedFrom(input, extensionRegistry))
 				{
-					result = PointStreamProto.StationList.Builder.bhc(builder);
+					result = PointStreamProto.StationList.Builder.buildParsedFrom(builder);
 				}
 				else
 				{
@@ -524,7 +524,7 @@ namespace evvenor.nc2.ft.point.remote
 			})]
 			public static PointStreamProto.StationList parseFrom(global::com.google.protobuf.CodedInputStream input)
 			{
-				return PointStreamProto.StationList.Builder.bhc((PointStreamProto.StationList.Builder)((global::com.google.protobuf.AbstractMessage.Builder)PointStreamProto.StationList.newBuilder()).mergeFrom(input));
+				return PointStreamProto.StationList.Builder.buildParsedFrom((PointStreamProto.StationList.Builder)((global::com.google.protobuf.AbstractMessage.Builder)PointStreamProto.StationList.newBuilder()).mergeFrom(input));
 			}
 
 			[global::IKVM.Attributes.LineNumberTable(3714)]
@@ -535,7 +535,7 @@ namespace evvenor.nc2.ft.point.remote
 			})]
 			public static PointStreamProto.StationList parseFrom(global::com.google.protobuf.CodedInputStream input, global::com.google.protobuf.ExtensionRegistryLite extensionRegistry)
 			{
-				return PointStreamProto.StationList.Builder.bhc(PointStreamProto.StationList.newBuilder().mergeFrom(input, extensionRegistry));
+				return PointStreamProto.StationList.Builder.buildParsedFrom(PointStreamProto.StationList.newBuilder().mergeFrom(input, extensionRegistry));
 			}
 
 			[global::IKVM.Attributes.LineNumberTable(3719)]

@@ -237,7 +237,7 @@ namespace evvenor.nc2.ft.point.remote
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining), IKVM.Attributes.LineNumberTable(2291)]
 			public static PointStreamProto.PointFeatureCollection.Builder newBuilder()
 			{
-				return PointStreamProto.PointFeatureCollection.Builder.bdk();
+				return PointStreamProto.PointFeatureCollection.Builder.createBuilder();
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining), IKVM.Attributes.LineNumberTable(new byte[]
 			{
@@ -691,9 +691,9 @@ namespace evvenor.nc2.ft.point.remote
 			})]
 			public static PointStreamProto.PointFeatureCollection parseFrom(com.google.protobuf.ByteString data)
 			{
-				// Merges the bytes into a fresh builder and passes it through Builder.bdj to
+				// Merges the bytes into a fresh builder and passes it through Builder.buildParsedFrom to
 				// produce the message. Malformed input raises InvalidProtocolBufferException.
-				return PointStreamProto.PointFeatureCollection.Builder.bdj((PointStreamProto.PointFeatureCollection.Builder)((com.google.protobuf.AbstractMessage.Builder)PointStreamProto.PointFeatureCollection.newBuilder()).mergeFrom(data));
+				return PointStreamProto.PointFeatureCollection.Builder.buildParsedFrom((PointStreamProto.PointFeatureCollection.Builder)((com.google.protobuf.AbstractMessage.Builder)PointStreamProto.PointFeatureCollection.newBuilder()).mergeFrom(data));
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining), IKVM.Attributes.LineNumberTable(2233), IKVM.Attributes.ThrowsAttribute(new string[]
 			{
@@ -701,7 +701,7 @@ namespace evvenor.nc2.ft.point.remote
 			})]
 			public static PointStreamProto.PointFeatureCollection parseFrom(com.google.protobuf.ByteString data, com.google.protobuf.ExtensionRegistryLite extensionRegistry)
 			{
-				return PointStreamProto.PointFeatureCollection.Builder.bdj((PointStreamProto.PointFeatureCollection.Builder)((com.google.protobuf.AbstractMessage.Builder)PointStreamProto.PointFeatureCollection.newBuilder()).mergeFrom(data, extensionRegistry));
+				return PointStreamProto.PointFeatureCollection.Builder.buildParsedFrom((PointStreamProto.PointFeatureCollection.Builder)((com.google.protobuf.AbstractMessage.Builder)PointStreamProto.PointFeatureCollection.newBuilder()).mergeFrom(data, extensionRegistry));
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining), IKVM.Attributes.LineNumberTable(2238), IKVM.Attributes.ThrowsAttribute(new string[]
 			{
@@ -709,7 +709,7 @@ namespace evvenor.nc2.ft.point.remote
 			})]
 			public static PointStreamProto.PointFeatureCollection parseFrom(byte[] data)
 			{
-				return PointStreamProto.PointFeatureCollection.Builder.bdj((PointStreamProto.PointFeatureCollection.Builder)((com.google.protobuf.AbstractMessage.Builder)PointStreamProto.PointFeatureCollection.newBuilder()).mergeFrom(data));
+				return PointStreamProto.PointFeatureCollection.Builder.buildParsedFrom((PointStreamProto.PointFeatureCollection.Builder)((com.google.protobuf.AbstractMessage.Builder)PointStreamProto.PointFeatureCollection.newBuilder()).mergeFrom(data));
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining), IKVM.Attributes.LineNumberTable(2244), IKVM.Attributes.ThrowsAttribute(new string[]
 			{
@@ -717,7 +717,7 @@ namespace evvenor.nc2.ft.point.remote
 			})]
 			public static PointStreamProto.PointFeatureCollection parseFrom(byte[] data, com.google.protobuf.ExtensionRegistryLite extensionRegistry)
 			{
-				return PointStreamProto.PointFeatureCollection.Builder.bdj((PointStreamProto.PointFeatureCollection.Builder)((com.google.protobuf.AbstractMessage.Builder)PointStreamProto.PointFeatureCollection.newBuilder()).mergeFrom(data, extensionRegistry));
+				return PointStreamProto.PointFeatureCollection.Builder.buildParsedFrom((PointStreamProto.PointFeatureCollection.Builder)((com.google.protobuf.AbstractMessage.Builder)PointStreamProto.PointFeatureCollection.newBuilder()).mergeFrom(data, extensionRegistry));
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining), IKVM.Attributes.LineNumberTable(2249), IKVM.Attributes.ThrowsAttribute(new string[]
 			{
@@ -727,7 +727,7 @@ namespace evvenor.nc2.ft.point.remote
 			{
 				// Reads the stream until its end, so the stream must hold exactly one message. Use
 				// parseDelimitedFrom for several messages in one stream.
-				return PointStreamProto.PointFeatureCollection.Builder.bdj((PointStreamProto.PointFeatureCollection.Builder)((com.google.protobuf.AbstractMessage.Builder)PointStreamProto.PointFeatureCollection.newBuilder()).mergeFrom(input));
+				return PointStreamProto.PointFeatureCollection.Builder.buildParsedFrom((PointStreamProto.PointFeatureCollection.Builder)((com.google.protobuf.AbstractMessage.Builder)PointStreamProto.PointFeatureCollection.newBuilder()).mergeFrom(input));
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining), IKVM.Attributes.LineNumberTable(2255), IKVM.Attributes.ThrowsAttribute(new string[]
 			{
@@ -735,7 +735,7 @@ namespace evvenor.nc2.ft.point.remote
 			})]
 			public static PointStreamProto.PointFeatureCollection parseFrom(java.io.InputStream input, com.google.protobuf.ExtensionRegistryLite extensionRegistry)
 			{
-				return PointStreamProto.PointFeatureCollection.Builder.bdj((PointStreamProto.PointFeatureCollection.Builder)((com.google.protobuf.AbstractMessage.Builder)PointStreamProto.PointFeatureCollection.newBuilder()).mergeFrom(input, extensionRegistry));
+				return PointStreamProto.PointFeatureCollection.Builder.buildParsedFrom((PointStreamProto.PointFeatureCollection.Builder)((com.google.protobuf.AbstractMessage.Builder)PointStreamProto.PointFeatureCollection.newBuilder()).mergeFrom(input, extensionRegistry));
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining), IKVM.Attributes.LineNumberTable(new byte[]
 			{
@@ -754,7 +754,7 @@ namespace evvenor.nc2.ft.point.remote
 				// mergeDelimitedFrom returns false when the stream is already at its end, and in
 				// that case this returns null instead of a message. Callers must test for null to
 				// detect end of stream.
-				return ((com.google.protobuf.AbstractMessage.Builder)builder).mergeDelimitedFrom(input) ? PointStreamProto.PointFeatureCollection.Builder.bdj(builder) : null;
+				return ((com.google.protobuf.AbstractMessage.Builder)builder).mergeDelimitedFrom(input) ? PointStreamProto.PointFeatureCollection.Builder.buildParsedFrom(builder) : null;
 			}
 		}
 	}
