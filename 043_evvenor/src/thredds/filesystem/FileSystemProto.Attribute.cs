@@ -380,7 +380,7 @@ namespace thredds.filesystem {
 					// This array backs values() and is in ordinal order. Adding a constant means
 					// updating this array, VALUES and the switch in valueOf(int) together.
 					enumValues = new FileSystemProto.Attribute.Type[] { STRING, BYTE, SHORT, INT, LONG, FLOAT, DOUBLE };
-					internalValueMap = new bz();
+					internalValueMap = new AttributeTypeValueMap();
 					// VALUES must stay in descriptor order, because valueOf(EnumValueDescriptor)
 					// indexes into it directly.
 					VALUES = new FileSystemProto.Attribute.Type[] { STRING, BYTE, SHORT, INT, LONG, FLOAT, DOUBLE };

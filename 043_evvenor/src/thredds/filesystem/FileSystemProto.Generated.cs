@@ -612,7 +612,7 @@ namespace thredds.filesystem
 }
 
 /// <summary>Maps wire numbers to FileSystemProto.Attribute.Type constants.</summary>
-internal sealed class bz : Internal.EnumLiteMap
+internal sealed class AttributeTypeValueMap : Internal.EnumLiteMap
 {
 	public Internal.EnumLite findValueByNumber(int number) { return thredds.filesystem.FileSystemProto.Attribute.Type.valueOf(number); }
 }

@@ -40,7 +40,7 @@ namespace evvenor.nc2.stream
 				"\u0003(\u000B2\u000F.ncstream.Group\u0012(\n\u0009enumTypes\u0018\u0007 \u0003(\u000B2\u0015.ncstream.EnumTypedef\"\u0018\n\u0005Error\u0012\u000F\n\u0007message\u0018\u0001 \u0002(\u0009\"\u00BD\u0001\n\u0004Data\u0012\u000F\n\u0007varName\u0018\u0001 \u0002(\u0009\u0012$\n\u0008dataType\u0018\u0002 \u0002(\u000E2\u0012.ncstream.DataType\u0012\"\n\u0007sect",
 				"ion\u0018\u0003 \u0001(\u000B2\u0011.ncstream.Section\u0012\u0014\n\u0006bigend\u0018\u0004 \u0001(\u0008:\u0004true\u0012\u000F\n\u0007version\u0018\u0005 \u0001(\u000D\u0012$\n\u0008compress\u0018\u0006 \u0001(\u000E2\u0012.ncstream.Compress\u0012\u000D\n\u0005crc32\u0018\u0007 \u0001(\u0007\"\u0009\n\u0007Section*\u00A9\u0001\n\u0008DataType\u0012\u0008\n\u0004CHAR\u0010\u0000\u0012\u0008\n\u0004BYTE\u0010\u0001\u0012\u0009\n\u0005SHORT\u0010\u0002\u0012\u0007\n\u0003INT\u0010\u0003\u0012\u0008\n\u0004LONG\u0010\u0004\u0012\u0009\n\u0005FLOAT\u0010\u0005\u0012\n\n\u0006DOUBLE\u0010\u0006\u0012\n\n\u0006STRING\u0010\u0007\u0012\u000D\n\u0009STRUCTURE\u0010\u0008\u0012\u000C\n\u0008SEQUENCE\u0010\u0009\u0012\u0009\n\u0005ENUM1\u0010\n\u0012\u0009\n\u0005ENUM2\u0010\u000B\u0012\u0009\n\u0005ENUM4\u0010\u000C\u0012\n\n\u0006OPAQUE\u0010\u000D*\u0014\n\u0008Compress\u0012\u0008\n\u0004NONE\u0010\u0000"
 			};
-			Descriptors.FileDescriptor.internalBuildGeneratedFileFrom(descriptorData, new Descriptors.FileDescriptor[0], new hl());
+			Descriptors.FileDescriptor.internalBuildGeneratedFileFrom(descriptorData, new Descriptors.FileDescriptor[0], new NcStreamDescriptorAssigner());
 		}
 
 		public static Descriptors.FileDescriptor getDescriptor() { return descriptor; }
@@ -362,7 +362,7 @@ namespace evvenor.nc2.stream
 
 				private Builder() { }
 
-				internal Builder(GeneratedMessage.BuilderParent parent, hl unused) : base(parent) { }
+				internal Builder(GeneratedMessage.BuilderParent parent, NcStreamDescriptorAssigner unused) : base(parent) { }
 
 				internal static Builder create() { return new Builder(); }
 
@@ -494,7 +494,7 @@ namespace evvenor.nc2.stream
 
 			private Variable(Builder builder) : base(builder) { }
 
-			internal Variable(Builder builder, hl unused) : this(builder) { }
+			internal Variable(Builder builder, NcStreamDescriptorAssigner unused) : this(builder) { }
 
 			private void initFields()
 			{
@@ -1359,7 +1359,7 @@ namespace evvenor.nc2.stream
 }
 
 /// <summary>Assigns NcStreamProto's descriptors and field accessor tables once its file descriptor is built.</summary>
-internal sealed class hl : Descriptors.FileDescriptor.InternalDescriptorAssigner
+internal sealed class NcStreamDescriptorAssigner : Descriptors.FileDescriptor.InternalDescriptorAssigner
 {
 	public ExtensionRegistry assignDescriptors(Descriptors.FileDescriptor root)
 	{

@@ -450,7 +450,7 @@ namespace evvenor.nc2.stream
 					base.mergeUnknownFields(other.getUnknownFields());
 					return this;
 				}
-				internal Builder(global::com.google.protobuf.GeneratedMessage.BuilderParent parent, global::hl marker) : this(parent)
+				internal Builder(global::com.google.protobuf.GeneratedMessage.BuilderParent parent, global::NcStreamDescriptorAssigner marker) : this(parent)
 				{
 				}
 				/// <summary>

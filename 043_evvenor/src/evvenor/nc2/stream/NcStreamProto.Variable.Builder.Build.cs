@@ -408,7 +408,7 @@ namespace evvenor.nc2.stream
                 [LineNumberTable(1984)]
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 [Modifiers(Modifiers.Synthetic)]
-                internal Builder(GeneratedMessage.BuilderParent builderParent, global::hl marker)
+                internal Builder(GeneratedMessage.BuilderParent builderParent, global::NcStreamDescriptorAssigner marker)
                     : this(builderParent)
                 {
                 }

@@ -107,7 +107,7 @@ namespace evvenor.nc2.stream
 			
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
-			internal Error(global::evvenor.nc2.stream.NcStreamProto.Error.Builder builder, global::hl unused)
+			internal Error(global::evvenor.nc2.stream.NcStreamProto.Error.Builder builder, global::NcStreamDescriptorAssigner unused)
 				: this(builder)
 			{
 			}
@@ -312,7 +312,7 @@ namespace evvenor.nc2.stream
 				
 				[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				[global::IKVM.Attributes.Modifiers(global::IKVM.Attributes.Modifiers.Synthetic)]
-				internal Builder(com.google.protobuf.GeneratedMessage.BuilderParent @parent, global::hl unused)
+				internal Builder(com.google.protobuf.GeneratedMessage.BuilderParent @parent, global::NcStreamDescriptorAssigner unused)
 					: this(@parent)
 				{
 				}
@@ -375,7 +375,7 @@ namespace evvenor.nc2.stream
 					// The null second argument only picks the constructor overload that the
 					// builder may call. That constructor forwards to the one taking the builder
 					// alone.
-					global::evvenor.nc2.stream.NcStreamProto.Error result = new global::evvenor.nc2.stream.NcStreamProto.Error(this, (global::hl)null);
+					global::evvenor.nc2.stream.NcStreamProto.Error result = new global::evvenor.nc2.stream.NcStreamProto.Error(this, (global::NcStreamDescriptorAssigner)null);
 					// Only bit 1 (the message presence bit) is carried over to the built message.
 					// Any other bits in the builder are dropped, so the result's hasMessage
 					// matches the builder's hasMessage at build time.

@@ -484,7 +484,7 @@ namespace evvenor.nc2.ft.point.remote
 
 				private Builder() { }
 
-				internal Builder(GeneratedMessage.BuilderParent parent, fl unused) : base(parent) { }
+				internal Builder(GeneratedMessage.BuilderParent parent, PointStreamDescriptorAssigner unused) : base(parent) { }
 
 				private static Builder create() { return new Builder(); }
 
@@ -812,7 +812,7 @@ namespace evvenor.nc2.ft.point.remote
 
 				private Builder() { }
 
-				internal Builder(GeneratedMessage.BuilderParent parent, fl unused) : base(parent) { }
+				internal Builder(GeneratedMessage.BuilderParent parent, PointStreamDescriptorAssigner unused) : base(parent) { }
 
 				internal static Builder createBuilder() { return new Builder(); }
 
@@ -892,7 +892,7 @@ namespace evvenor.nc2.ft.point.remote
 }
 
 /// <summary>Assigns PointStreamProto's descriptors and field accessor tables once its file descriptor is built.</summary>
-internal sealed class fl : Descriptors.FileDescriptor.InternalDescriptorAssigner
+internal sealed class PointStreamDescriptorAssigner : Descriptors.FileDescriptor.InternalDescriptorAssigner
 {
 	public ExtensionRegistry assignDescriptors(Descriptors.FileDescriptor root)
 	{

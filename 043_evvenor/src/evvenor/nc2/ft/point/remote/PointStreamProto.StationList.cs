@@ -572,7 +572,7 @@ namespace evvenor.nc2.ft.point.remote
 			{
 				// A builder with a parent is used when this list is edited as a nested field of
 				// another builder. The parent is told about changes to it.
-				PointStreamProto.StationList.Builder builder = new PointStreamProto.StationList.Builder(parent, (fl)null);
+				PointStreamProto.StationList.Builder builder = new PointStreamProto.StationList.Builder(parent, (PointStreamDescriptorAssigner)null);
 				return builder;
 			}
 

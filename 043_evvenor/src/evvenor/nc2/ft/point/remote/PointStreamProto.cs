@@ -193,7 +193,7 @@ namespace evvenor.nc2.ft.point.remote
 			};
 			// The assigner is invoked during the build below. Until it runs, every descriptor and
 			// accessor-table field in this class is null.
-			fl assigner = new fl();
+			PointStreamDescriptorAssigner assigner = new PointStreamDescriptorAssigner();
 			// Builds the file descriptor from the serialized chunks in the array, which the
 			// library joins in order, so the chunks must not be reordered or edited apart from
 			// each other. The NcStreamProto descriptor must be listed as a dependency because the
@@ -485,7 +485,7 @@ namespace evvenor.nc2.ft.point.remote
 			protected internal PointStreamProto.PointFeatureCollection.Builder newBuilderForType(com.google.protobuf.GeneratedMessage.BuilderParent parent)
 			{
 				// Builder attached to a parent, so changes made through it can notify that parent.
-				PointStreamProto.PointFeatureCollection.Builder builder = new PointStreamProto.PointFeatureCollection.Builder(parent, (fl)null);
+				PointStreamProto.PointFeatureCollection.Builder builder = new PointStreamProto.PointFeatureCollection.Builder(parent, (PointStreamDescriptorAssigner)null);
 				return builder;
 			}
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining), IKVM.Attributes.LineNumberTable(2296)]
