@@ -82,22 +82,22 @@ namespace evvenor.nc2.stream
 
 	  public string getVarName()
 	  {
-		object obj = varName_;
-		if (obj is string)
+		object value = varName_;
+		if (value is string)
 		{
-		  return (string) obj;
+		  return (string) value;
 		}
 		// varName_ holds either a string or a ByteString; parsed bytes arrive as ByteString and
 		// are decoded here on first read.
-		com.google.protobuf.ByteString byteString = (com.google.protobuf.ByteString) obj;
-		string @string = byteString.toStringUtf8();
+		com.google.protobuf.ByteString byteString = (com.google.protobuf.ByteString) value;
+		string text = byteString.toStringUtf8();
 		// The decoded string replaces the bytes only when they are valid UTF-8, so invalid input
 		// keeps its original bytes for re-serialization instead of the lossy decoded text.
 		if (com.google.protobuf.Internal.isValidUtf8(byteString))
 		{
-		  varName_ = @string;
+		  varName_ = text;
 		}
-		return @string;
+		return text;
 	  }
 
 	  public bool hasVarName()
@@ -304,14 +304,14 @@ namespace evvenor.nc2.stream
 
 	  private com.google.protobuf.ByteString getVarNameBytes()
 	  {
-		object obj = varName_;
-		if (!(obj is string))
+		object value = varName_;
+		if (!(value is string))
 		{
-		  return (com.google.protobuf.ByteString) obj;
+		  return (com.google.protobuf.ByteString) value;
 		}
 		// Caches the UTF-8 encoding back into varName_ so repeated size and write passes encode
 		// the name only once.
-		com.google.protobuf.ByteString byteString = com.google.protobuf.ByteString.copyFromUtf8((string) obj);
+		com.google.protobuf.ByteString byteString = com.google.protobuf.ByteString.copyFromUtf8((string) value);
 		varName_ = byteString;
 		return byteString;
 	  }

@@ -800,17 +800,17 @@ namespace evvenor.nc2.stream
 					// enumType_ holds either a string or a UTF-8 ByteString; the first read of a
 					// ByteString decodes it once and caches the string in its place, so later
 					// reads skip the decode.
-					object @object = this.enumType_;
+					object value = this.enumType_;
 					string result;
-					if (!(@object is string))
+					if (!(value is string))
 					{
-						string text = ((global::com.google.protobuf.ByteString)@object).toStringUtf8();
+						string text = ((global::com.google.protobuf.ByteString)value).toStringUtf8();
 						this.enumType_ = text;
 						result = text;
 					}
 					else
 					{
-						result = (string)@object;
+						result = (string)value;
 					}
 					return result;
 				}

@@ -13,12 +13,12 @@ namespace evvenor.nc2.ft.point.remote
 				[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 				[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
 				[global::IKVM.Attributes.NameSig("mergeFrom", "(Lcom.google.protobuf.Message;)Lcom.google.protobuf.Message$Builder;")]
-				public global::com.google.protobuf.Message.Builder mergeFromAsMessageBuilder(global::com.google.protobuf.Message param0)
+				public global::com.google.protobuf.Message.Builder mergeFromAsMessageBuilder(global::com.google.protobuf.Message other)
 				{
 					// This and the other bridge methods let the builder be used through each
 					// protobuf interface type. Each one forwards to the strongly typed method of
 					// the same name.
-					return this.mergeFrom(param0);
+					return this.mergeFrom(other);
 				}
 
 				[global::IKVM.Attributes.LineNumberTable(836)]
@@ -42,24 +42,24 @@ namespace evvenor.nc2.ft.point.remote
 					return base.getAllFields();
 				}
 				[global::IKVM.Attributes.HideFromJava]
-				bool global::com.google.protobuf.MessageOrBuilder.hasField(global::com.google.protobuf.Descriptors.FieldDescriptor par0)
+				bool global::com.google.protobuf.MessageOrBuilder.hasField(global::com.google.protobuf.Descriptors.FieldDescriptor field)
 				{
-					return base.hasField(par0);
+					return base.hasField(field);
 				}
 				[global::IKVM.Attributes.HideFromJava]
-				object global::com.google.protobuf.MessageOrBuilder.getField(global::com.google.protobuf.Descriptors.FieldDescriptor par0)
+				object global::com.google.protobuf.MessageOrBuilder.getField(global::com.google.protobuf.Descriptors.FieldDescriptor field)
 				{
-					return base.getField(par0);
+					return base.getField(field);
 				}
 				[global::IKVM.Attributes.HideFromJava]
-				int global::com.google.protobuf.MessageOrBuilder.getRepeatedFieldCount(global::com.google.protobuf.Descriptors.FieldDescriptor par0)
+				int global::com.google.protobuf.MessageOrBuilder.getRepeatedFieldCount(global::com.google.protobuf.Descriptors.FieldDescriptor field)
 				{
-					return base.getRepeatedFieldCount(par0);
+					return base.getRepeatedFieldCount(field);
 				}
 				[global::IKVM.Attributes.HideFromJava]
-				object global::com.google.protobuf.MessageOrBuilder.getRepeatedField(global::com.google.protobuf.Descriptors.FieldDescriptor par0, int par1)
+				object global::com.google.protobuf.MessageOrBuilder.getRepeatedField(global::com.google.protobuf.Descriptors.FieldDescriptor field, int index)
 				{
-					return base.getRepeatedField(par0, par1);
+					return base.getRepeatedField(field, index);
 				}
 				[global::IKVM.Attributes.HideFromJava]
 				global::com.google.protobuf.UnknownFieldSet global::com.google.protobuf.MessageOrBuilder.getUnknownFields()
@@ -76,11 +76,11 @@ namespace evvenor.nc2.ft.point.remote
 				{
 					"java.io.IOException"
 				})]
-				public global::com.google.protobuf.MessageLite.Builder mergeFromAsMessageLiteBuilder(global::com.google.protobuf.CodedInputStream par0, global::com.google.protobuf.ExtensionRegistryLite par1)
+				public global::com.google.protobuf.MessageLite.Builder mergeFromAsMessageLiteBuilder(global::com.google.protobuf.CodedInputStream input, global::com.google.protobuf.ExtensionRegistryLite extensionRegistry)
 				{
 					// Parsing from a CodedInputStream can throw IOException. The
 					// ExtensionRegistryLite argument resolves extension fields during the merge.
-					return this.mergeFrom(par0, par1);
+					return this.mergeFrom(input, extensionRegistry);
 				}
 
 				[global::IKVM.Attributes.LineNumberTable(836)]
@@ -158,9 +158,9 @@ namespace evvenor.nc2.ft.point.remote
 				{
 					"java.io.IOException"
 				})]
-				public global::com.google.protobuf.AbstractMessageLite.Builder mergeFromAsAbstractMessageLiteBuilder(global::com.google.protobuf.CodedInputStream par0, global::com.google.protobuf.ExtensionRegistryLite par1)
+				public global::com.google.protobuf.AbstractMessageLite.Builder mergeFromAsAbstractMessageLiteBuilder(global::com.google.protobuf.CodedInputStream input, global::com.google.protobuf.ExtensionRegistryLite extensionRegistry)
 				{
-					return this.mergeFrom(par0, par1);
+					return this.mergeFrom(input, extensionRegistry);
 				}
 
 				[global::IKVM.Attributes.LineNumberTable(836)]
@@ -284,26 +284,26 @@ namespace evvenor.nc2.ft.point.remote
 				// every station is initialized and 0 means at least one is not. The sbyte cast is
 				// needed because the field is a byte, and an unsigned 255 would never equal -1 and
 				// would skip the cache.
-				int num = (sbyte)this.memoizedIsInitialized;
-				if (num != -1)
+				int memoized = (sbyte)this.memoizedIsInitialized;
+				if (memoized != -1)
 				{
-					return num == 1;
+					return memoized == 1;
 				}
-				int num2 = 0;
+				int i = 0;
 				while (true)
 				{
 					// An empty station list counts as initialized. The loop stops at the first
 					// incomplete station and caches 0 for it.
-					if (num2 >= this.getStationsCount())
+					if (i >= this.getStationsCount())
 					{
 						break;
 					}
-					if (!this.getStations(num2).isInitialized())
+					if (!this.getStations(i).isInitialized())
 					{
 						this.memoizedIsInitialized = 0;
 						return false;
 					}
-					num2++;
+					i++;
 				}
 				this.memoizedIsInitialized = 1;
 				return true;
@@ -324,17 +324,17 @@ namespace evvenor.nc2.ft.point.remote
 				// and its nested stations are filled in. The nested writeMessage length prefixes
 				// read those cached values.
 				int serializedSize = this.getSerializedSize();
-				int num = 0;
+				int i = 0;
 				while (true)
 				{
-					if (num >= this.stations_.size())
+					if (i >= this.stations_.size())
 					{
 						break;
 					}
 					// Stations are written in list order, each under field number 1
 					// (STATIONS_FIELD_NUMBER). Readers rebuild the list in that same order.
-					output.writeMessage(1, (global::com.google.protobuf.MessageLite)this.stations_.get(num));
-					num++;
+					output.writeMessage(1, (global::com.google.protobuf.MessageLite)this.stations_.get(i));
+					i++;
 				}
 				// Unknown fields go after the known ones, so fields this code does not recognize
 				// still survive a parse-and-write round trip.
@@ -352,30 +352,30 @@ namespace evvenor.nc2.ft.point.remote
 				// Once computed, the size is cached and never recomputed. This relies on the
 				// message being immutable after construction. Changing stations_ after the first
 				// call would make this method and writeTo disagree about the byte count.
-				int num = this.memoizedSerializedSize;
-				if (num != -1)
+				int size = this.memoizedSerializedSize;
+				if (size != -1)
 				{
-					return num;
+					return size;
 				}
-				num = 0;
-				int num2 = 0;
+				size = 0;
+				int i = 0;
 				while (true)
 				{
-					if (num2 >= this.stations_.size())
+					if (i >= this.stations_.size())
 					{
 						break;
 					}
 					// Each station contributes its field tag, its length prefix and its body. For
 					// example, a 20-byte station under field 1 costs 1 tag byte + 1 length byte +
 					// 20 = 22 bytes.
-					num += global::com.google.protobuf.CodedOutputStream.computeMessageSize(1, (global::com.google.protobuf.MessageLite)this.stations_.get(num2));
-					num2++;
+					size += global::com.google.protobuf.CodedOutputStream.computeMessageSize(1, (global::com.google.protobuf.MessageLite)this.stations_.get(i));
+					i++;
 				}
 				// Unknown fields kept from parsing count toward the size, because writeTo emits
 				// them as well.
-				num += base.getUnknownFields().getSerializedSize();
-				this.memoizedSerializedSize = num;
-				return num;
+				size += base.getUnknownFields().getSerializedSize();
+				this.memoizedSerializedSize = size;
+				return size;
 			}
 
 			[global::IKVM.Attributes.LineNumberTable(3648)]
@@ -621,9 +621,9 @@ namespace evvenor.nc2.ft.point.remote
 			[global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
 			[global::IKVM.Attributes.NameSig("newBuilderForType", "(Lcom.google.protobuf.GeneratedMessage$BuilderParent;)Lcom.google.protobuf.Message$Builder;")]
-			protected internal global::com.google.protobuf.Message.Builder newBuilderForTypeAsMessageBuilder(global::com.google.protobuf.GeneratedMessage.BuilderParent par0)
+			protected internal global::com.google.protobuf.Message.Builder newBuilderForTypeAsMessageBuilder(global::com.google.protobuf.GeneratedMessage.BuilderParent parent)
 			{
-				return this.newBuilderForType(par0);
+				return this.newBuilderForType(parent);
 			}
 			[global::IKVM.Attributes.LineNumberTable(3555)]
 			[global::IKVM.Attributes.ModifiersAttribute(global::IKVM.Attributes.Modifiers.Public | global::IKVM.Attributes.Modifiers.Bridge | global::IKVM.Attributes.Modifiers.Synthetic)]

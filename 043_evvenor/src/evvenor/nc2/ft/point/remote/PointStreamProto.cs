@@ -27,9 +27,9 @@ namespace evvenor.nc2.ft.point.remote
 		{
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.Descriptors.FileDescriptor setDescriptor(com.google.protobuf.Descriptors.FileDescriptor @__obj)
+		internal static com.google.protobuf.Descriptors.FileDescriptor setDescriptor(com.google.protobuf.Descriptors.FileDescriptor value)
 		{
-			return (descriptor = @__obj);
+			return (descriptor = value);
 		}
 		/// <summary>
 		/// Returns the file-level descriptor shared by every message type in this protocol.
@@ -39,9 +39,9 @@ namespace evvenor.nc2.ft.point.remote
 			return descriptor;
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.Descriptors.Descriptor setLocationDescriptor(com.google.protobuf.Descriptors.Descriptor @__obj)
+		internal static com.google.protobuf.Descriptors.Descriptor setLocationDescriptor(com.google.protobuf.Descriptors.Descriptor value)
 		{
-			return (internal_static_pointStream_Location_descriptor = @__obj);
+			return (internal_static_pointStream_Location_descriptor = value);
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
 		internal static com.google.protobuf.Descriptors.Descriptor getLocationDescriptor()
@@ -49,14 +49,14 @@ namespace evvenor.nc2.ft.point.remote
 			return internal_static_pointStream_Location_descriptor;
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable setLocationFieldAccessorTable(com.google.protobuf.GeneratedMessage.FieldAccessorTable @__obj)
+		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable setLocationFieldAccessorTable(com.google.protobuf.GeneratedMessage.FieldAccessorTable value)
 		{
-			return (internal_static_pointStream_Location_fieldAccessorTable = @__obj);
+			return (internal_static_pointStream_Location_fieldAccessorTable = value);
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.Descriptors.Descriptor setPointFeatureDescriptor(com.google.protobuf.Descriptors.Descriptor @__obj)
+		internal static com.google.protobuf.Descriptors.Descriptor setPointFeatureDescriptor(com.google.protobuf.Descriptors.Descriptor value)
 		{
-			return (internal_static_pointStream_PointFeature_descriptor = @__obj);
+			return (internal_static_pointStream_PointFeature_descriptor = value);
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
 		internal static com.google.protobuf.Descriptors.Descriptor getPointFeatureDescriptor()
@@ -64,14 +64,14 @@ namespace evvenor.nc2.ft.point.remote
 			return internal_static_pointStream_PointFeature_descriptor;
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable setPointFeatureFieldAccessorTable(com.google.protobuf.GeneratedMessage.FieldAccessorTable @__obj)
+		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable setPointFeatureFieldAccessorTable(com.google.protobuf.GeneratedMessage.FieldAccessorTable value)
 		{
-			return (internal_static_pointStream_PointFeature_fieldAccessorTable = @__obj);
+			return (internal_static_pointStream_PointFeature_fieldAccessorTable = value);
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.Descriptors.Descriptor setMemberDescriptor(com.google.protobuf.Descriptors.Descriptor @__obj)
+		internal static com.google.protobuf.Descriptors.Descriptor setMemberDescriptor(com.google.protobuf.Descriptors.Descriptor value)
 		{
-			return (internal_static_pointStream_Member_descriptor = @__obj);
+			return (internal_static_pointStream_Member_descriptor = value);
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
 		internal static com.google.protobuf.Descriptors.Descriptor getMemberDescriptor()
@@ -79,14 +79,14 @@ namespace evvenor.nc2.ft.point.remote
 			return internal_static_pointStream_Member_descriptor;
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable setMemberFieldAccessorTable(com.google.protobuf.GeneratedMessage.FieldAccessorTable @__obj)
+		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable setMemberFieldAccessorTable(com.google.protobuf.GeneratedMessage.FieldAccessorTable value)
 		{
-			return (internal_static_pointStream_Member_fieldAccessorTable = @__obj);
+			return (internal_static_pointStream_Member_fieldAccessorTable = value);
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.Descriptors.Descriptor setPointFeatureCollectionDescriptor(com.google.protobuf.Descriptors.Descriptor @__obj)
+		internal static com.google.protobuf.Descriptors.Descriptor setPointFeatureCollectionDescriptor(com.google.protobuf.Descriptors.Descriptor value)
 		{
-			return (internal_static_pointStream_PointFeatureCollection_descriptor = @__obj);
+			return (internal_static_pointStream_PointFeatureCollection_descriptor = value);
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
 		internal static com.google.protobuf.Descriptors.Descriptor getPointFeatureCollectionDescriptor()
@@ -94,14 +94,14 @@ namespace evvenor.nc2.ft.point.remote
 			return internal_static_pointStream_PointFeatureCollection_descriptor;
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable setPointFeatureCollectionFieldAccessorTable(com.google.protobuf.GeneratedMessage.FieldAccessorTable @__obj)
+		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable setPointFeatureCollectionFieldAccessorTable(com.google.protobuf.GeneratedMessage.FieldAccessorTable value)
 		{
-			return (internal_static_pointStream_PointFeatureCollection_fieldAccessorTable = @__obj);
+			return (internal_static_pointStream_PointFeatureCollection_fieldAccessorTable = value);
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.Descriptors.Descriptor setStationDescriptor(com.google.protobuf.Descriptors.Descriptor @__obj)
+		internal static com.google.protobuf.Descriptors.Descriptor setStationDescriptor(com.google.protobuf.Descriptors.Descriptor value)
 		{
-			return (internal_static_pointStream_Station_descriptor = @__obj);
+			return (internal_static_pointStream_Station_descriptor = value);
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
 		internal static com.google.protobuf.Descriptors.Descriptor getStationDescriptor()
@@ -109,14 +109,14 @@ namespace evvenor.nc2.ft.point.remote
 			return internal_static_pointStream_Station_descriptor;
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable setStationFieldAccessorTable(com.google.protobuf.GeneratedMessage.FieldAccessorTable @__obj)
+		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable setStationFieldAccessorTable(com.google.protobuf.GeneratedMessage.FieldAccessorTable value)
 		{
-			return (internal_static_pointStream_Station_fieldAccessorTable = @__obj);
+			return (internal_static_pointStream_Station_fieldAccessorTable = value);
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.Descriptors.Descriptor setStationListDescriptor(com.google.protobuf.Descriptors.Descriptor @__obj)
+		internal static com.google.protobuf.Descriptors.Descriptor setStationListDescriptor(com.google.protobuf.Descriptors.Descriptor value)
 		{
-			return (internal_static_pointStream_StationList_descriptor = @__obj);
+			return (internal_static_pointStream_StationList_descriptor = value);
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
 		internal static com.google.protobuf.Descriptors.Descriptor getStationListDescriptor()
@@ -124,9 +124,9 @@ namespace evvenor.nc2.ft.point.remote
 			return internal_static_pointStream_StationList_descriptor;
 		}
 		[IKVM.Attributes.Modifiers(IKVM.Attributes.Modifiers.Static | IKVM.Attributes.Modifiers.Synthetic)]
-		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable setStationListFieldAccessorTable(com.google.protobuf.GeneratedMessage.FieldAccessorTable @__obj)
+		internal static com.google.protobuf.GeneratedMessage.FieldAccessorTable setStationListFieldAccessorTable(com.google.protobuf.GeneratedMessage.FieldAccessorTable value)
 		{
-			return (internal_static_pointStream_StationList_fieldAccessorTable = @__obj);
+			return (internal_static_pointStream_StationList_fieldAccessorTable = value);
 		}
 		/// <summary>
 		/// Holds only static protocol data, so it is never instantiated.
@@ -186,7 +186,7 @@ namespace evvenor.nc2.ft.point.remote
 		{
 			// Serialized descriptor text, split into chunks only to keep each literal short. It is
 			// only meaningful once joined and parsed by the protobuf library.
-			string[] array = new string[]
+			string[] descriptorData = new string[]
 			{
 				"\n-evvenor/nc2/ft/point/remote/pointStream.proto\u0012\u000BpointStream\u001A!evvenor/nc2/stream/ncStream.proto\"P\n\u0008Location\u0012\u000C\n\u0004time\u0018\u0001 \u0002(\u0001\u0012\u000B\n\u0003lat\u0018\u0002 \u0002(\u0001\u0012\u000B\n\u0003lon\u0018\u0003 \u0002(\u0001\u0012\u000B\n\u0003alt\u0018\u0004 \u0001(\u0001\u0012\u000F\n\u0007nomTime\u0018\u0005 \u0001(\u0001\"O\n\u000CPointFeature\u0012\"\n\u0003loc\u0018\u0001 \u0002(\u000B2\u0015.pointStream.Location\u0012\u000C\n\u0004data\u0018\u0003 \u0002(\u000C\u0012\r\n\u0005sdata\u0018\u0004 \u0003(\t\"}\n\u0006Member\u0012\u000C\n\u0004name\u0018\u0001 \u0002(\t\u0012\u000C\n\u0004desc\u0018\u0002 \u0001(\t\u0012\r\n\u0005units\u0018\u0003 \u0001(\t\u0012$\n\u0008dataType\u0018\u0004 \u0002(\u000E2\u0012.ncstream.DataType\u0012\"\n\u0007section\u0018\u0005 \u0002(\u000B2\u0011.ncstream.Section\"^\n\u0016PointFeatureColle",
 				"ction\u0012\u000C\n\u0004name\u0018\u0001 \u0002(\t\u0012\u0010\n\u0008timeUnit\u0018\u0002 \u0002(\t\u0012$\n\u0007members\u0018\u0003 \u0003(\u000B2\u0013.pointStream.Member\"Y\n\u0007Station\u0012\n\n\u0002id\u0018\u0001 \u0002(\t\u0012\u000B\n\u0003lat\u0018\u0002 \u0002(\u0001\u0012\u000B\n\u0003lon\u0018\u0003 \u0002(\u0001\u0012\u000B\n\u0003alt\u0018\u0004 \u0001(\u0001\u0012\u000C\n\u0004desc\u0018\u0005 \u0001(\t\u0012\r\n\u0005wmoId\u0018\u0006 \u0001(\t\"5\n\u000BStationList\u0012&\n\u0008stations\u0018\u0001 \u0003(\u000B2\u0014.pointStream.StationB,\n\u0018ucar.nc2.ft.point.remoteB\u0010PointStreamProto"
@@ -199,7 +199,7 @@ namespace evvenor.nc2.ft.point.remote
 			// each other. The NcStreamProto descriptor must be listed as a dependency because the
 			// embedded definitions refer to its types. The assigner callback then fills the static
 			// descriptor and accessor-table fields through the setters above.
-			com.google.protobuf.Descriptors.FileDescriptor.internalBuildGeneratedFileFrom(array, new com.google.protobuf.Descriptors.FileDescriptor[]
+			com.google.protobuf.Descriptors.FileDescriptor.internalBuildGeneratedFileFrom(descriptorData, new com.google.protobuf.Descriptors.FileDescriptor[]
 			{
 				evvenor.nc2.stream.NcStreamProto.getDescriptor()
 			}, assigner);
@@ -255,11 +255,11 @@ namespace evvenor.nc2.ft.point.remote
 			{
 				// timeUnit_ holds either a string or a ByteString, depending on whether it was
 				// last set, read as text or written as bytes.
-				object obj = this.timeUnit_;
+				object value = this.timeUnit_;
 				object result;
-				if (!(obj is string))
+				if (!(value is string))
 				{
-					com.google.protobuf.ByteString byteString = (com.google.protobuf.ByteString)obj;
+					com.google.protobuf.ByteString byteString = (com.google.protobuf.ByteString)value;
 					string text = byteString.toStringUtf8();
 					// The decoded string is cached only when the bytes are valid UTF-8. Invalid
 					// bytes stay as the original ByteString, so re-serializing reproduces them
@@ -273,7 +273,7 @@ namespace evvenor.nc2.ft.point.remote
 				}
 				else
 				{
-					result = (string)obj;
+					result = (string)value;
 				}
 				return (string)result;
 			}
@@ -293,11 +293,11 @@ namespace evvenor.nc2.ft.point.remote
 			{
 				// Same dual string/ByteString storage as timeUnit_. See getTimeUnit for the
 				// caching rule.
-				object obj = this.name_;
+				object value = this.name_;
 				object result;
-				if (!(obj is string))
+				if (!(value is string))
 				{
-					com.google.protobuf.ByteString byteString = (com.google.protobuf.ByteString)obj;
+					com.google.protobuf.ByteString byteString = (com.google.protobuf.ByteString)value;
 					string text = byteString.toStringUtf8();
 					// The string is cached only for valid UTF-8, so the original bytes survive for
 					// re-serialization.
@@ -309,7 +309,7 @@ namespace evvenor.nc2.ft.point.remote
 				}
 				else
 				{
-					result = (string)obj;
+					result = (string)value;
 				}
 				return (string)result;
 			}
@@ -379,38 +379,38 @@ namespace evvenor.nc2.ft.point.remote
 			{
 				// -1 means the size has not been computed yet. Caching is sound only because a
 				// built message is not changed afterward.
-				int num = this.memoizedSerializedSize;
+				int size = this.memoizedSerializedSize;
 				int result;
-				if (num != -1)
+				if (size != -1)
 				{
-					result = num;
+					result = size;
 				}
 				else
 				{
-					num = 0;
+					size = 0;
 					// Bit 1 of bitField0_ marks that name was set and bit 2 marks timeUnit. Unset
 					// fields contribute no bytes. For example, a name of "abc" adds 5 bytes: 1 tag
 					// byte, 1 length byte and 3 data bytes.
 					if ((this.bitField0_ & 1) == 1)
 					{
-						num += com.google.protobuf.CodedOutputStream.computeBytesSize(1, this.getNameBytes());
+						size += com.google.protobuf.CodedOutputStream.computeBytesSize(1, this.getNameBytes());
 					}
 					if ((this.bitField0_ & 2) == 2)
 					{
-						num += com.google.protobuf.CodedOutputStream.computeBytesSize(2, this.getTimeUnitBytes());
+						size += com.google.protobuf.CodedOutputStream.computeBytesSize(2, this.getTimeUnitBytes());
 					}
-					int num2 = 0;
+					int i = 0;
 					// Each member adds its tag, its length prefix and its own encoded size. An
 					// empty list adds nothing.
-					while (num2 < this.members_.size())
+					while (i < this.members_.size())
 					{
-						num += com.google.protobuf.CodedOutputStream.computeMessageSize(3, (com.google.protobuf.MessageLite)this.members_.@get(num2));
-						num2++;
+						size += com.google.protobuf.CodedOutputStream.computeMessageSize(3, (com.google.protobuf.MessageLite)this.members_.@get(i));
+						i++;
 					}
 					// Unknown fields kept from parsing are counted so that they round-trip.
-					num += this.getUnknownFields().getSerializedSize();
-					this.memoizedSerializedSize = num;
-					result = num;
+					size += this.getUnknownFields().getSerializedSize();
+					this.memoizedSerializedSize = size;
+					result = size;
 				}
 				return result;
 			}
@@ -428,17 +428,17 @@ namespace evvenor.nc2.ft.point.remote
 			{
 				// This flips the field to its ByteString form so repeated size and write passes
 				// reuse one UTF-8 encoding. A later getName converts it back.
-				object obj = this.name_;
+				object value = this.name_;
 				object result;
-				if (obj is string)
+				if (value is string)
 				{
-					com.google.protobuf.ByteString byteString = com.google.protobuf.ByteString.copyFromUtf8((string)obj);
+					com.google.protobuf.ByteString byteString = com.google.protobuf.ByteString.copyFromUtf8((string)value);
 					this.name_ = byteString;
 					result = byteString;
 				}
 				else
 				{
-					result = (com.google.protobuf.ByteString)obj;
+					result = (com.google.protobuf.ByteString)value;
 				}
 				return (com.google.protobuf.ByteString)result;
 			}
@@ -455,17 +455,17 @@ namespace evvenor.nc2.ft.point.remote
 			private com.google.protobuf.ByteString getTimeUnitBytes()
 			{
 				// Flips timeUnit_ to its encoded form. It is the counterpart of getTimeUnit.
-				object obj = this.timeUnit_;
+				object value = this.timeUnit_;
 				object result;
-				if (obj is string)
+				if (value is string)
 				{
-					com.google.protobuf.ByteString byteString = com.google.protobuf.ByteString.copyFromUtf8((string)obj);
+					com.google.protobuf.ByteString byteString = com.google.protobuf.ByteString.copyFromUtf8((string)value);
 					this.timeUnit_ = byteString;
 					result = byteString;
 				}
 				else
 				{
-					result = (com.google.protobuf.ByteString)obj;
+					result = (com.google.protobuf.ByteString)value;
 				}
 				return (com.google.protobuf.ByteString)result;
 			}
@@ -589,11 +589,11 @@ namespace evvenor.nc2.ft.point.remote
 			{
 				// This is a tri-state memo: -1 means not yet checked, 0 means not initialized and
 				// 1 means initialized.
-				int num = (int)this.memoizedIsInitialized;
+				int memoized = (int)this.memoizedIsInitialized;
 				bool result;
-				if (num != -1)
+				if (memoized != -1)
 				{
-					result = (num == 1);
+					result = (memoized == 1);
 				}
 				else
 				{
@@ -614,17 +614,17 @@ namespace evvenor.nc2.ft.point.remote
 						else
 						{
 							result = true;
-							int num2 = 0;
+							int i = 0;
 							// An empty members list passes. Otherwise every member must itself be
 							// initialized, and the first failure stops the loop.
-							while (num2 < this.getMembersCount())
+							while (i < this.getMembersCount())
 							{
-								if (!this.getMembers(num2).isInitialized())
+								if (!this.getMembers(i).isInitialized())
 								{
 									result = false;
 									break;
 								}
-								num2++;
+								i++;
 							}
 							this.memoizedIsInitialized = (sbyte)(result ? 1 : 0);
 						}
@@ -666,11 +666,11 @@ namespace evvenor.nc2.ft.point.remote
 				{
 					output.writeBytes(2, this.getTimeUnitBytes());
 				}
-				int num = 0;
-				while (num < this.members_.size())
+				int i = 0;
+				while (i < this.members_.size())
 				{
-					output.writeMessage(3, (com.google.protobuf.MessageLite)this.members_.@get(num));
-					num++;
+					output.writeMessage(3, (com.google.protobuf.MessageLite)this.members_.@get(i));
+					i++;
 				}
 				// Unknown fields are appended last so that data from newer senders is kept.
 				this.getUnknownFields().writeTo(output);
