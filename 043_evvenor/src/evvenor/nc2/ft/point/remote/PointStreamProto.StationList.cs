@@ -323,7 +323,7 @@ namespace evvenor.nc2.ft.point.remote
 				// The size is computed before writing so that the memoized sizes of this message
 				// and its nested stations are filled in. The nested writeMessage length prefixes
 				// read those cached values.
-				int serializedSize = this.getSerializedSize();
+				this.getSerializedSize();
 				int i = 0;
 				while (true)
 				{

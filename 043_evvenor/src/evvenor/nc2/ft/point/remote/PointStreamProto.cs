@@ -589,7 +589,7 @@ namespace evvenor.nc2.ft.point.remote
 			{
 				// This is a tri-state memo: -1 means not yet checked, 0 means not initialized and
 				// 1 means initialized.
-				int memoized = (int)this.memoizedIsInitialized;
+				int memoized = this.memoizedIsInitialized;
 				bool result;
 				if (memoized != -1)
 				{
