@@ -142,13 +142,13 @@ namespace CalviNor.Plugins.Server.GfsDownloader
         /// <param name="configuration">Configuration</param>
         private static void Serialize(String file, GfsDownloadConfiguration configuration)
         {
-            XmlSerializer x = new XmlSerializer(configuration.GetType());
+            XmlSerializer serializer = new XmlSerializer(configuration.GetType());
 
             // File.CreateText truncates an existing file, so saving replaces the whole
             // configuration file rather than merging into it.
             using (StreamWriter writer = File.CreateText(file))
             {
-                x.Serialize(writer, configuration);
+                serializer.Serialize(writer, configuration);
                 writer.Flush();
                 writer.Close();
             }
@@ -163,12 +163,12 @@ namespace CalviNor.Plugins.Server.GfsDownloader
         {
             // XmlSerializer runs the default constructor before reading, so elements missing from
             // the file keep the constructor defaults.
-            XmlSerializer x = new XmlSerializer(typeof(GfsDownloadConfiguration));
+            XmlSerializer serializer = new XmlSerializer(typeof(GfsDownloadConfiguration));
             GfsDownloadConfiguration configuration;
 
             using (StreamReader reader = File.OpenText(file))
             {
-                configuration = (GfsDownloadConfiguration)x.Deserialize(reader);
+                configuration = (GfsDownloadConfiguration)serializer.Deserialize(reader);
                 reader.Close();
             }
 
