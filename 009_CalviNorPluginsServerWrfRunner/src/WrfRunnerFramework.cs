@@ -404,7 +404,7 @@ namespace CalviNor.Plugins.Server.WrfRunner
     /// expression.
     /// </summary>
     [Export(typeof(IServerPlugin))]
-    public class GfsPlugin : ServerPluginBase
+    public class WrfRunnerPlugin : ServerPluginBase
     {
         public override string Name
         {
@@ -435,9 +435,9 @@ namespace CalviNor.Plugins.Server.WrfRunner
             }
         }
 
-        public GfsPlugin()
+        public WrfRunnerPlugin()
         {
-            logger = LogManager.GetLogger(typeof(GfsPlugin));
+            logger = LogManager.GetLogger(typeof(WrfRunnerPlugin));
             status = ServerPluginStatus.Stopped;
         }
     }
