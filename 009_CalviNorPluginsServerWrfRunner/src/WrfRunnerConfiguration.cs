@@ -24,15 +24,15 @@ namespace CalviNor.Plugins.Server.WrfRunner
         private string _cronExpression;
         private string _storageDirectory;
         private string _workingDirectory;
-        private Boolean _convertToHdf5;
-        private Boolean _storeToDatabase;
-        private Boolean _extractTimeseries;
-        private double _numberOfDays;
-        private String _pathToWgrib;
-        private int _maxparrallelthreads;
-        private string _modelname;
+        private Boolean _convertToHDF5;
+        private Boolean _insertIntoDataBase;
+        private Boolean _extractTimeSeries;
+        private double _forecastDays;
+        private String _pathToExecutables;
+        private int _maxParallelThreads;
+        private string _modelDomainName;
         private string _gfsStorageDirectory;
-        private long _spinup;
+        private long _spinUpHours;
         private bool _useMpi;
         private int _numberOfCores;
         private string _pathToMpiExec;
@@ -68,38 +68,38 @@ namespace CalviNor.Plugins.Server.WrfRunner
         }
         public Boolean ConvertToHDF5
         {
-            get { return _convertToHdf5; }
-            set { _convertToHdf5 = value; }
+            get { return _convertToHDF5; }
+            set { _convertToHDF5 = value; }
         }
         public Boolean InsertIntoDataBase
         {
-            get { return _storeToDatabase; }
-            set { _storeToDatabase = value; }
+            get { return _insertIntoDataBase; }
+            set { _insertIntoDataBase = value; }
         }
         public Boolean ExtractTimeSeries
         {
-            get { return _extractTimeseries; }
-            set { _extractTimeseries = value; }
+            get { return _extractTimeSeries; }
+            set { _extractTimeSeries = value; }
         }
         public double ForecastDays
         {
-            get { return _numberOfDays; }
-            set { _numberOfDays = value; }
+            get { return _forecastDays; }
+            set { _forecastDays = value; }
         }
         public String PathToExecutables
         {
-            get { return _pathToWgrib; }
-            set { _pathToWgrib = value; }
+            get { return _pathToExecutables; }
+            set { _pathToExecutables = value; }
         }
         public int MaxParallelThreads
         {
-            get { return _maxparrallelthreads; }
-            set { _maxparrallelthreads = value; }
+            get { return _maxParallelThreads; }
+            set { _maxParallelThreads = value; }
         }
         public string ModelDomainName
         {
-            get { return _modelname; }
-            set { _modelname = value; }
+            get { return _modelDomainName; }
+            set { _modelDomainName = value; }
         }
         public string GfsStorageDirectory
         {
@@ -111,8 +111,8 @@ namespace CalviNor.Plugins.Server.WrfRunner
         /// </summary>
         public long SpinUpHours
         {
-            get { return _spinup; }
-            set { _spinup = value; }
+            get { return _spinUpHours; }
+            set { _spinUpHours = value; }
         }
         public bool UseMpi
         {
