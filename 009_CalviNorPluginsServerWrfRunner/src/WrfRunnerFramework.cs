@@ -61,7 +61,7 @@ namespace CalviNor.Plugins.Server.WrfRunner
 
                 // The folder is named yyyyMMdd plus the two-digit 24-hour cycle hour. The
                 // Status.log file inside it is the signal that the GFS input is complete.
-                string file_iden = Path.Combine(WrfRunnerConfiguration.CurrentConfiguration.GfsStorageDirectory, resultCycleDate.ToString("yyyyMMdd") + hour, "Status.log");
+                string gfsStatusFile = Path.Combine(WrfRunnerConfiguration.CurrentConfiguration.GfsStorageDirectory, resultCycleDate.ToString("yyyyMMdd") + hour, "Status.log");
 
 
                 // The .nc copy also marks the cycle as done. It is written only after wrf.exe has
@@ -71,7 +71,7 @@ namespace CalviNor.Plugins.Server.WrfRunner
                 string destinationFileHdf5 = Path.Combine(WrfRunnerConfiguration.CurrentConfiguration.StorageDirectory, WrfRunnerConfiguration.CurrentConfiguration.ModelDomainName + "_" + resultCycleDate.ToString("yyyyMMdd") + hour + ".hdf5");
 
 
-                if (File.Exists(file_iden) && !File.Exists(destinationFile))
+                if (File.Exists(gfsStatusFile) && !File.Exists(destinationFile))
                 {
                     logger.Info("Deleting temporary files");
                     // This clears files left by an earlier run. Without it, the GRIBFILE copies
@@ -191,7 +191,7 @@ namespace CalviNor.Plugins.Server.WrfRunner
                 else
                 {
                     // When both files exist the cycle is already processed, and nothing is logged.
-                    if (!File.Exists(file_iden))
+                    if (!File.Exists(gfsStatusFile))
                         logger.Info("GFS results not yet ready");
                 }
             }
