@@ -60,7 +60,7 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
                     ftpClient.CurrentDirectory = ForestFireRiskDownloadConfiguration.CurrentConfiguration.FTPDirectory;
 
                     directoryList = ftpClient.ListDirectory(ftpClient.CurrentDirectory);
-                    filesList = directoryList.Where(obj => obj.StartsWith("rcm_stats24_")).ToList();
+                    filesList = directoryList.Where(name => name.StartsWith("rcm_stats24_")).ToList();
 
                     // for each file in FTP server
                     //  1. Check if file exists in local storage.
@@ -111,17 +111,17 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
                                         
                                         while (enumerator.MoveNext())
                                         {
-                                            ArrayList array = enumerator.Current as ArrayList;
-                                            countyCode = array[0].ToString();
+                                            ArrayList record = enumerator.Current as ArrayList;
+                                            countyCode = record[0].ToString();
                                             // Column 0 holds the county code and column 13 the
                                             // risk level; a non-numeric level throws and skips
                                             // only this row.
-                                            riskLevel = Convert.ToInt32(array[13]);
+                                            riskLevel = Convert.ToInt32(record[13]);
                                             // The status is stamped a day and a half after the
                                             // file date, e.g. a file for 10-06 gives noon on
                                             // 11-06. That puts it on the next calendar day, which
                                             // the sign update below compares against today.
-                                            DateTime date2 = date.AddDays(1.5);
+                                            DateTime statusDate = date.AddDays(1.5);
 
                                             try
                                             {
@@ -134,11 +134,11 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
                                                     // SingleOrDefault throws when two references share a
                                                     // description. That error is caught per row, so only
                                                     // that county is skipped.
-                                                    var g = georeferences.Where(g2 => g2.Description == countyCode).SingleOrDefault();
+                                                    var georeference = georeferences.Where(reference => reference.Description == countyCode).SingleOrDefault();
 
-                                                    if (g != null)
+                                                    if (georeference != null)
                                                     {
-                                                        areaAtRisk = new AreaAtRisk(g, riskType);
+                                                        areaAtRisk = new AreaAtRisk(georeference, riskType);
 
                                                         // Save and add it before changes
                                                         session.Save(areaAtRisk);
@@ -156,15 +156,15 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
                                                     // file whose stamp is not later than the last stored
                                                     // status leaves it unchanged, so re-imports and
                                                     // older files do not overwrite newer data.
-                                                    if (areaAtRisk.LastStatus == null || (areaAtRisk.LastStatus != null && DateTime.Compare(date2, areaAtRisk.LastStatus.Date) > 0))
+                                                    if (areaAtRisk.LastStatus == null || (areaAtRisk.LastStatus != null && DateTime.Compare(statusDate, areaAtRisk.LastStatus.Date) > 0))
                                                     {
                                                         // An unknown level gives a null risk, and no status
                                                         // is added for that row.
-                                                        var risk = levels.Where(risk2 => risk2.Level == riskLevel).SingleOrDefault();
+                                                        var risk = levels.Where(level => level.Level == riskLevel).SingleOrDefault();
 
                                                         if (risk != null)
                                                         {
-                                                            areaAtRisk.AddNewState(new RiskStatus(date2, risk));
+                                                            areaAtRisk.AddNewState(new RiskStatus(statusDate, risk));
                                                             session.SaveOrUpdate(areaAtRisk);
                                                         }
                                                     }
@@ -196,18 +196,18 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
                             var dal = new RiskManagementDAL(scope);
                             foreach (var outdoor in dal.Outdoor.GetAll())
                             {
-                                var a = dal.AreaAtRisk.GetAreaAtRiskByRiskType(outdoor.County, CalviNor.RiskManagement.Domain.RiskType.RiskTypes.ForestFireRisk);
-                                if (a != null && a.LastStatus != null && outdoor.AutomaticUpdateMode && outdoor.Operational)
+                                var countyAreaAtRisk = dal.AreaAtRisk.GetAreaAtRiskByRiskType(outdoor.County, CalviNor.RiskManagement.Domain.RiskType.RiskTypes.ForestFireRisk);
+                                if (countyAreaAtRisk != null && countyAreaAtRisk.LastStatus != null && outdoor.AutomaticUpdateMode && outdoor.Operational)
                                 {
                                     // Only DayOfYear is compared, with no year, so a status from
                                     // the same day of another year also counts as today.
-                                    if (a.LastStatus.Date.DayOfYear == DateTime.Now.DayOfYear)
+                                    if (countyAreaAtRisk.LastStatus.Date.DayOfYear == DateTime.Now.DayOfYear)
                                     {
                                         // At most one message per sign per day, so runs later in
                                         // the day do not send it again.
                                         if (outdoor.LastStatus == null || outdoor.LastStatus.UpdateDate.DayOfYear != DateTime.Now.DayOfYear)
                                         {
-                                            OutdoorHandler.SendSMSToOutdoorToUpdatePointerDefiningLevel(scope, outdoor, a.LastStatus.RiskLevel.Level, SMSMessage.SMSPriorityTypes.Mid);
+                                            OutdoorHandler.SendSMSToOutdoorToUpdatePointerDefiningLevel(scope, outdoor, countyAreaAtRisk.LastStatus.RiskLevel.Level, SMSMessage.SMSPriorityTypes.Mid);
                                         }
                                     }
                                 }
