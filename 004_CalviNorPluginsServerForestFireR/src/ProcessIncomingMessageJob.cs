@@ -87,9 +87,9 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
                     }
                 }
                 progress.Report(new Tuple<int, string>(100, "Finished"));
-            } catch(Exception ee) 
+            } catch(Exception ex) 
             {
-                logger.Error("Unknown exception during ProcessIncomingMessageJob", ee);
+                logger.Error("Unknown exception during ProcessIncomingMessageJob", ex);
             }
             jobInExecution = false;
         }
