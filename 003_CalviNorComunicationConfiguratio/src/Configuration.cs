@@ -49,11 +49,11 @@ namespace CalviNor.Comunication.Configuration
             XmlSerializer serializer = new XmlSerializer(configuration.GetType());
 
             // CreateText replaces any existing file.
-            StreamWriter files = File.CreateText(file);
+            StreamWriter writer = File.CreateText(file);
 
-            serializer.Serialize(files, configuration);
-            files.Flush();
-            files.Close();
+            serializer.Serialize(writer, configuration);
+            writer.Flush();
+            writer.Close();
         }
 
         private static Configuration Deserialize(string file)
@@ -61,9 +61,9 @@ namespace CalviNor.Comunication.Configuration
             // XmlSerializer builds the object through the parameterless constructor, so elements
             // missing from the file keep their default values.
             XmlSerializer serializer = new XmlSerializer(typeof(Configuration));
-            using (StreamReader file1 = File.OpenText(file))
+            using (StreamReader reader = File.OpenText(file))
             {
-                Configuration config = (Configuration)serializer.Deserialize(file1);
+                Configuration config = (Configuration)serializer.Deserialize(reader);
                 return config;
             }
         }
