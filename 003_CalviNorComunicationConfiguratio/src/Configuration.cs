@@ -63,8 +63,7 @@ namespace CalviNor.Comunication.Configuration
             XmlSerializer serializer = new XmlSerializer(typeof(Configuration));
             using (StreamReader reader = File.OpenText(file))
             {
-                Configuration config = (Configuration)serializer.Deserialize(reader);
-                return config;
+                return (Configuration)serializer.Deserialize(reader);
             }
         }
 
