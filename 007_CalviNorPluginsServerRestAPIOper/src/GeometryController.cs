@@ -38,7 +38,7 @@ namespace CalviNor.Plugins.Server.RestAPI.Operational.Controllers
             else
             {
                 // The result is WKT text, returned as a plain string.
-                return (SolutionHandler.GetBoomLocationInWKT((int)simulationId, instant));
+                return (SolutionHandler.GetBoomLocationInWKT(simulationId, instant));
             }
         }
 
@@ -55,7 +55,7 @@ namespace CalviNor.Plugins.Server.RestAPI.Operational.Controllers
             {
                 // Same contract as the boom action: WKT on success, error text on a missing
                 // instant.
-                return (SolutionHandler.GetParticleLocationInWKT((int)simulationId, instant));
+                return (SolutionHandler.GetParticleLocationInWKT(simulationId, instant));
             }
         }
     }
