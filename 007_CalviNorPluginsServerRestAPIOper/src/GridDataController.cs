@@ -18,7 +18,7 @@ namespace CalviNor.Plugins.Server.RestAPI.Operational.Controllers
         [ActionName("GetByDataSets")]
         public IEnumerable<GridData> GetByDataSets([FromUri]IEnumerable<long> ids)
         {
-            IList<GridData> top = new List<GridData>();
+            IList<GridData> gridDataList = new List<GridData>();
 
             IOperationalDAL operationalDAL = new OperationalDAL(this.scope);
 
@@ -29,11 +29,11 @@ namespace CalviNor.Plugins.Server.RestAPI.Operational.Controllers
                 HDFDataSet set = operationalDAL.HDFDataset.GetByID(id);
                 GridBasedHDFFile currentHdfFile = HDFFileHandler.LoadGridBasedHDFFile(set.HDFFile.Path, "/Results", true);
                 // Only the first mapping element is used, over all layers of the file.
-                top.Add(currentHdfFile.GetGridData(set.FullDataSetPath, currentHdfFile.MappingElements[0], currentHdfFile.NumberOfLayers));
+                gridDataList.Add(currentHdfFile.GetGridData(set.FullDataSetPath, currentHdfFile.MappingElements[0], currentHdfFile.NumberOfLayers));
                 currentHdfFile.Dispose();
             }
 
-            return top;
+            return gridDataList;
         }
     }
 }
