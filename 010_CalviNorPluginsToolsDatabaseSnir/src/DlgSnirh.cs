@@ -328,10 +328,8 @@ namespace CalviNor.Plugins.Tools.Database.Snirh
                 endDate = endDateKryptonDateTimePicker.Value;
             });
 
-            var timeSeries = INAGDownloader.DownloadTimeSeries(inagStation, inagParameter, startDate,
+            return INAGDownloader.DownloadTimeSeries(inagStation, inagParameter, startDate,
                 endDate, factor, offset);
-
-            return timeSeries;
         }
 
         private void DlgSnirh_FormClosing(object sender, FormClosingEventArgs e)
