@@ -71,8 +71,7 @@ namespace PT.FrameworkIntegration.DAL
 
             var strGeometry = obj as string;
             var geometryReader = new WKTReader();
-            var geometry = geometryReader.Read(strGeometry);
-            return geometry;
+            return geometryReader.Read(strGeometry);
         }
 
         public void NullSafeSet(DbCommand cmd, object value, int index, ISessionImplementor session)
