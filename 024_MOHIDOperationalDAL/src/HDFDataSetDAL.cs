@@ -43,8 +43,7 @@ namespace MOHID.Operational.DAL
 
             // Files come back in no set order, so the merged data sets are sorted by instant here;
             // equal instants from overlapping runs all stay in the list.
-            var l = list.OrderBy(ds => ds.DataSetInstant).ToList();
-            return l;
+            return list.OrderBy(ds => ds.DataSetInstant).ToList();
         }
 
         public IList<HDFDataSet> GetByModelDomainAndParameter(ModelDomain ModelDomain, Parameter Parameter)
@@ -64,8 +63,7 @@ namespace MOHID.Operational.DAL
                 }
             }
 
-            var l = list.OrderBy(ds => ds.DataSetInstant).ToList();
-            return l;
+            return list.OrderBy(ds => ds.DataSetInstant).ToList();
         }
 
         public IList<HDFDataSet> GetByModelDomainAndTime(ModelDomain ModelDomain, DateTime StartInstant,
@@ -88,8 +86,7 @@ namespace MOHID.Operational.DAL
                 }
             }
 
-            var l = list.OrderBy(ds => ds.DataSetInstant).ToList();
-            return l;
+            return list.OrderBy(ds => ds.DataSetInstant).ToList();
         }
 
         public IList<HDFDataSet> GetByModelDomainParameterAndTime(ModelDomain ModelDomain, Parameter Parameter,
@@ -112,8 +109,7 @@ namespace MOHID.Operational.DAL
                 }
             }
 
-            var l = list.OrderBy(ds => ds.DataSetInstant).ToList();
-            return l;
+            return list.OrderBy(ds => ds.DataSetInstant).ToList();
         }
 
         /// <summary>

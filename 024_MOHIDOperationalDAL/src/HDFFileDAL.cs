@@ -21,9 +21,8 @@ namespace MOHID.Operational.DAL
         public HDFFile GetByPath(string path)
         {
             // UniqueResult throws if two files share a path and returns null when none matches.
-            var hdf =Scope.Session.CreateQuery("from HDFFile f where f.Path = :path").
+            return Scope.Session.CreateQuery("from HDFFile f where f.Path = :path").
                 SetString("path", path).UniqueResult< HDFFile>();
-            return hdf;
         }
 
         public IList<HDFFile> GetWithNoDataSet()
