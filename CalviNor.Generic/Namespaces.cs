@@ -1,3 +1,3 @@
-// Namespace that a part imports although the first commit calls no type of it (016
-// DlgTorreniaImportXlsChemestry); the marker lets the using directive resolve.
+// Namespace that another project imports although it uses no type of it (DlgTorreniaImportXlsChemestry);
+// the marker lets the using directive resolve.
 namespace CalviNor.Generic.DAL.Common { internal static class Namespace { } }

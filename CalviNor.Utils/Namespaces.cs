@@ -1,4 +1,4 @@
-// Namespaces that parts import although the first commit calls no type of theirs; each holds a marker so
+// Namespaces that other projects import although they use no type of theirs; each holds a marker so
 // that the using directives resolve.
 namespace CalviNor.Utils.DAL { internal static class Namespace { } }
 namespace CalviNor.Utils.Configurations { internal static class Namespace { } }
