@@ -1,5 +1,5 @@
-// In the namespace the callers import (001 Program, 051 DlgTimeSeriesAddOrEdit, 055 StudioModule all use
-// CalviNor.Generic.UI.Controls; only 055 lacks CalviNor.Utils).
+// In the namespace the callers import (the server's Program, DlgTimeSeriesAddOrEdit and StudioModule all use
+// CalviNor.Generic.UI.Controls; only StudioModule lacks CalviNor.Utils).
 namespace CalviNor.Generic.UI.Controls
 {
     /// <summary>The programs that share the dialogs, which show or hide parts for each.</summary>
