@@ -42,19 +42,19 @@ namespace PT.FrameworkIntegration.DAL
             {
                 // RelativeSearchPath is used when set, otherwise the base directory, so the vendor
                 // DLL must sit beside the application binaries.
-                string t = AppDomain.CurrentDomain.RelativeSearchPath;
-                if (t == string.Empty || t == null) t = AppDomain.CurrentDomain.BaseDirectory;
+                string searchPath = AppDomain.CurrentDomain.RelativeSearchPath;
+                if (searchPath == string.Empty || searchPath == null) searchPath = AppDomain.CurrentDomain.BaseDirectory;
 
                 switch (CompanyType)
                 {
                     case CompanyTypes.DalsaLio:
                         // The second argument true lets a non-public parameterless constructor be
                         // used.
-                        _instance = (IBDManagerBaseClass)System.Activator.CreateInstance(System.Reflection.Assembly.LoadFrom(System.IO.Path.Combine(t, "CalviNor.DALManager.dll"))
+                        _instance = (IBDManagerBaseClass)System.Activator.CreateInstance(System.Reflection.Assembly.LoadFrom(System.IO.Path.Combine(searchPath, "CalviNor.DALManager.dll"))
                           .GetType("CalviNor.BDManager.BDManagerBaseClassNH"), true);
                         break;
                     case CompanyTypes.Caldetia:
-                        _instance = (IBDManagerBaseClass)System.Activator.CreateInstance(System.Reflection.Assembly.LoadFrom(System.IO.Path.Combine(t, "DALManager.DLL"))
+                        _instance = (IBDManagerBaseClass)System.Activator.CreateInstance(System.Reflection.Assembly.LoadFrom(System.IO.Path.Combine(searchPath, "DALManager.DLL"))
                           .GetType("PT.Caldetia.XTraN.BDManager.BDManagerBaseClass2"), true);
 
                         break;

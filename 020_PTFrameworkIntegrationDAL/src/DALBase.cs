@@ -84,10 +84,10 @@ namespace PT.FrameworkIntegration.DAL
             {
                 var sess = Scope.Session;
                 object obj = sess.Get<ObjectType>(ID);
-                var a = obj as IAuditable;
-                if (a != null)
+                var auditable = obj as IAuditable;
+                if (auditable != null)
                 {
-                    if (a.DeletedTimestamp.HasValue)
+                    if (auditable.DeletedTimestamp.HasValue)
                         obj = null;
                 }
                 return (ObjectType)obj;
@@ -98,10 +98,10 @@ namespace PT.FrameworkIntegration.DAL
                 // is not tracked for change detection.
                 var statelessSess = Scope.StatelessSession;
                 object obj = statelessSess.Get<ObjectType>(ID);
-                var a = obj as IAuditable;
-                if (a != null)
+                var auditable = obj as IAuditable;
+                if (auditable != null)
                 {
-                    if (a.DeletedTimestamp.HasValue)
+                    if (auditable.DeletedTimestamp.HasValue)
                         obj = null;
                 }
                 return (ObjectType)obj;
