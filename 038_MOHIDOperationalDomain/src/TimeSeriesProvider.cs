@@ -20,9 +20,7 @@ namespace MOHID.Operational.Domain
         {
             // The window is widened by one hour on each side and includes both ends. A request for
             // 10:00 to 12:00 returns values from 09:00 to 13:00, ordered by Instant.
-            var result = TimeSeries.Values.Where(obj => obj.Instant >= Start.AddHours(-1) && obj.Instant <= End.AddHours(1)).OrderBy(obj=> obj.Instant).ToList();
-
-            return result;
+            return TimeSeries.Values.Where(obj => obj.Instant >= Start.AddHours(-1) && obj.Instant <= End.AddHours(1)).OrderBy(obj=> obj.Instant).ToList();
         }
 
         public TimeSeriesProvider()
