@@ -736,10 +736,9 @@ namespace MOHID.Operational.Business
                 {
 
                     //kill res directory
-                    foreach (var outputFiles in Directory.GetFiles(localdir))
+                    foreach (var outputFile in Directory.GetFiles(localdir))
                     {
-                        string t = outputFiles;
-                        File.Delete(t);
+                        File.Delete(outputFile);
                     }
                     //kill directory
                     Directory.Delete(localdir);
@@ -833,10 +832,9 @@ namespace MOHID.Operational.Business
                 {
                     // Runs after the restart files are copied out, since it removes them from the
                     // results directory.
-                    foreach (var outputFiles in Directory.GetFiles(projectDir))
+                    foreach (var outputFile in Directory.GetFiles(projectDir))
                     {
-                        string t = outputFiles;
-                        File.Delete(t);
+                        File.Delete(outputFile);
                     }
                 }
             }
