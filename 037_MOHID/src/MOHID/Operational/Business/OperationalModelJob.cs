@@ -716,17 +716,17 @@ namespace MOHID.Operational.Business
                     SharedDAL sharedDal = new SharedDAL(scope);
                     // Stations are matched by name and type only; an unknown name creates a new
                     // station with the file's geometry.
-                    var station1 = sharedDal.MonitoringStation.GetByNameAndType(station.Name, MonitoringStation.MonitoringStationTypes.Time_Serie);
+                    var storedStation = sharedDal.MonitoringStation.GetByNameAndType(station.Name, MonitoringStation.MonitoringStationTypes.Time_Serie);
 
-                    if (station1 == null)
+                    if (storedStation == null)
                     {
-                        station1 = new MonitoringStation(station.Name, MonitoringStation.MonitoringStationTypes.Time_Serie, station.Geometry);
-                        scope.Save(station1);
+                        storedStation = new MonitoringStation(station.Name, MonitoringStation.MonitoringStationTypes.Time_Serie, station.Geometry);
+                        scope.Save(storedStation);
                     }
 
                     foreach (TimeSeries serie in TimeSeriesHandler.GetFromASCIIFile(file))
                     {
-                        TimeSeriesHandler.BestTimeSeriesToDataBase(scope, station1, serie, mr.SpinUpPeriod);
+                        TimeSeriesHandler.BestTimeSeriesToDataBase(scope, storedStation, serie, mr.SpinUpPeriod);
                     }
                     if (mr.ModelDomain.CleanUpLocalProject)
                         File.Delete(file);
