@@ -20,7 +20,7 @@ namespace SharpMap.Data.Providers {
 	public class HDFGridBasedFromDBProvider : IProvider, IDisposable {
 		private int _srid;
 		private Parameter parameter;
-		private ModelDomain domain;
+		private ModelDomain modelDomain;
 		private int slice;
 		private DateTime lastCacheTime = DateTime.MinValue;
 		private DateTime displayTime = DateTime.MinValue;
@@ -34,8 +34,8 @@ namespace SharpMap.Data.Providers {
 
 		public ModelDomain ModelDomain
 		{
-			get { return domain; }
-			set { domain = value; }
+			get { return modelDomain; }
+			set { modelDomain = value; }
 		}
 
 		public int Slice
@@ -83,7 +83,7 @@ namespace SharpMap.Data.Providers {
 
 					// Refreshes the domain from this session before it is used in the dataset
 					// queries.
-					domain = dal.ModelDomain.GetByID(ModelDomain.ID);
+					modelDomain = dal.ModelDomain.GetByID(ModelDomain.ID);
 
 					// The two lookups take the flag true and false; whichever dataset instant lies
 					// closer to the display time wins, and a tie goes to the second.

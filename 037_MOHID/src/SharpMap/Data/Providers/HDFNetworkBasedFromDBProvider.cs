@@ -20,7 +20,7 @@ namespace SharpMap.Data.Providers {
 	public class HDFNetworkBasedFromDBProvider : IProvider, IDisposable {
 		private int _srid;
 		private Parameter parameter;
-		private ModelDomain domain;
+		private ModelDomain modelDomain;
 		private DateTime lastCacheTime = DateTime.MinValue;
 		private DateTime displayTime = DateTime.MinValue;
 		private NetworkData cachedData = null;
@@ -33,8 +33,8 @@ namespace SharpMap.Data.Providers {
 
 		public ModelDomain ModelDomain
 		{
-			get { return domain; }
-			set { domain = value; }
+			get { return modelDomain; }
+			set { modelDomain = value; }
 		}
 
 		public HDFNetworkBasedFromDBProvider() { }

@@ -22,7 +22,7 @@ namespace SharpMap.Data.Providers {
 	public class HDFParticleFromDBProvider : IProvider, IDisposable {
 		private int _srid;
 		private Parameter parameter;
-		private ModelDomain domain;
+		private ModelDomain modelDomain;
 		private DateTime lastCacheTime = DateTime.MinValue;
 		private DateTime displayTime = DateTime.MinValue;
 		private IList<IPoint> cachedData = null;
@@ -35,8 +35,8 @@ namespace SharpMap.Data.Providers {
 
 		public ModelDomain ModelDomain
 		{
-			get { return domain; }
-			set { domain = value; }
+			get { return modelDomain; }
+			set { modelDomain = value; }
 		}
 
 		public IList<IPoint> Points
