@@ -3,7 +3,7 @@ using GeoAPI.Geometries;
 namespace CalviNor.Shared.Business
 {
     /// <summary>
-    /// Envelope.Contains of a point, which HDFFileHandler.2.cs calls and the GeoAPI stand-in lacks.
+    /// Envelope.Contains of a point, which HDFFileHandler.WritingAndRegridding.cs calls and the GeoAPI stand-in lacks.
     /// </summary>
     internal static class GeoAPIExtensions
     {
