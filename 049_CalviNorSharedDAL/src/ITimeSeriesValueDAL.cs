@@ -30,8 +30,7 @@ namespace CalviNor.Shared.DAL
         TimeSeriesValue GetMinDate();
 
         /// <summary>
-        /// This member is required by the interface, but the TimeSeriesValueDAL partial shown here
-        /// does not define it.
+        /// The values of every series of the parameter, ordered by Instant.
         /// </summary>
         IList<TimeSeriesValue> GetByParameter(Parameter parameter);
         IList<TimeSeriesValue> GetByParameterStartEndDate( Parameter parameter, DateTime dateTime, DateTime dateTime_3 );
