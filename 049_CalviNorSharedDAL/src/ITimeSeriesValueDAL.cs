@@ -33,7 +33,7 @@ namespace CalviNor.Shared.DAL
         /// The values of every series of the parameter, ordered by Instant.
         /// </summary>
         IList<TimeSeriesValue> GetByParameter(Parameter parameter);
-        IList<TimeSeriesValue> GetByParameterStartEndDate( Parameter parameter, DateTime dateTime, DateTime dateTime_3 );
+        IList<TimeSeriesValue> GetByParameterStartEndDate( Parameter parameter, DateTime StartDate, DateTime EndDate );
         /// <summary>
         /// Exact match on Instant; null when there is no such value.
         /// </summary>
