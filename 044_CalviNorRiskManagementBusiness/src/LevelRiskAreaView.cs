@@ -31,13 +31,13 @@ namespace CalviNor.RiskManagement.Business
 
 	   }
 
-    private string _actualRiskLevelName;
+    private string _currentRiskLevelName;
 
 	   public string CurrentRiskLevelName
 	   {
-		get	   {   return _actualRiskLevelName;    }
+		get	   {   return _currentRiskLevelName;    }
 
-	   set	   {   _actualRiskLevelName = value;   }
+	   set	   {   _currentRiskLevelName = value;   }
 
     }
 

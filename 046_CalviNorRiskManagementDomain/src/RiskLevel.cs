@@ -15,7 +15,7 @@ namespace CalviNor.RiskManagement.Domain
         private int level;
         private string name;
         private RiskLevelColor color;
-        private RiskType risktype;
+        private RiskType riskType;
 
         [IdAttribute(Name = "ID")]
         [GeneratorAttribute(1, Class = "native")]
@@ -52,8 +52,8 @@ namespace CalviNor.RiskManagement.Domain
         [ManyToOneAttribute(Column = "RISKTYPELIST_ID", NotNull = true)]
         public virtual RiskType RiskType
         {
-            get { return risktype; }
-            set { risktype = value; }
+            get { return riskType; }
+            set { riskType = value; }
         }
 
         public RiskLevel()

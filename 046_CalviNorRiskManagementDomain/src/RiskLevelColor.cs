@@ -11,15 +11,15 @@ namespace CalviNor.RiskManagement.Domain
     public class RiskLevelColor
     {
 
-        private long iD;
+        private long id;
 
 
         [IdAttribute(Name = "ID")]
         [GeneratorAttribute(1, Class = "native")]
         public virtual long ID
         {
-            get { return iD; }
-            set { iD = value; }
+            get { return id; }
+            set { id = value; }
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ namespace CalviNor.RiskManagement.Domain
     {
         private long id;
         private DateTime date;
-        private RiskLevel risklevel;
+        private RiskLevel riskLevel;
         private AreaAtRisk riskEvolution;
 
         [IdAttribute(Name = "ID")]
@@ -32,8 +32,8 @@ namespace CalviNor.RiskManagement.Domain
         [ManyToOneAttribute(Column = "RISKLEVEL_ID", NotNull = true)]
         public virtual RiskLevel RiskLevel
         {
-            get { return risklevel; }
-            set { risklevel = value; }
+            get { return riskLevel; }
+            set { riskLevel = value; }
         }
 
         [ManyToOneAttribute(Column = "RISKEVOLUTIONLIST_ID", NotNull = true)]

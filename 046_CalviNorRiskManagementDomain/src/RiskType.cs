@@ -80,7 +80,7 @@ namespace CalviNor.RiskManagement.Domain
             set { description = value; }
         }
 
-        private RiskTypes type;
+        private RiskTypes typeOfRisk;
 
         /// <summary>
         /// At most one row per risk type in the database.
@@ -88,8 +88,8 @@ namespace CalviNor.RiskManagement.Domain
         [PropertyAttribute(Column="TypeOfRisk",Unique=true)]
         public virtual RiskTypes TypeOfRisk
         {
-            get { return type; }
-            set { type = value; }
+            get { return typeOfRisk; }
+            set { typeOfRisk = value; }
         }
 
         #region Risk Levels
