@@ -16,8 +16,8 @@ namespace CalviNor.Shared.Business
             // than catch exceptions.
             try
             {
-                var params1 = NamedGeometryCollection.Load(polygonFile);
-                params1.SaveAs(namedGeometryFile);
+                var geometries = NamedGeometryCollection.Load(polygonFile);
+                geometries.SaveAs(namedGeometryFile);
                 return true;
             }
             catch (Exception e)
@@ -31,8 +31,8 @@ namespace CalviNor.Shared.Business
         {
             try
             {
-                var params1 = NamedGeometryCollection.Load(lineFile);
-                params1.SaveAs(namedGeometryFile);
+                var geometries = NamedGeometryCollection.Load(lineFile);
+                geometries.SaveAs(namedGeometryFile);
                 return true;
             }
             catch (Exception e)
@@ -46,8 +46,8 @@ namespace CalviNor.Shared.Business
         {
             try
             {
-                var params1 = NamedGeometryCollection.Load(pointFile);
-                params1.SaveAs(namedGeometryFile);
+                var geometries = NamedGeometryCollection.Load(pointFile);
+                geometries.SaveAs(namedGeometryFile);
                 return true;
             }
             catch (Exception e)
@@ -61,8 +61,8 @@ namespace CalviNor.Shared.Business
         {
             try
             {
-                var params1 = NamedGeometryCollection.Load(namedGeometryFile);
-                params1.SaveAs(pointFile);
+                var geometries = NamedGeometryCollection.Load(namedGeometryFile);
+                geometries.SaveAs(pointFile);
                 return true;
             }
             catch (Exception e)
@@ -76,8 +76,8 @@ namespace CalviNor.Shared.Business
         {
             try
             {
-                var params1 = NamedGeometryCollection.Load(namedGeometryFile);
-                params1.SaveAs(lineFile);
+                var geometries = NamedGeometryCollection.Load(namedGeometryFile);
+                geometries.SaveAs(lineFile);
                 return true;
             }
             catch (Exception e)
@@ -95,8 +95,8 @@ namespace CalviNor.Shared.Business
         {
             try
             {
-                var params1 = NamedGeometryCollection.Load(namedGeometryFile);
-                params1.SaveAs(lineFile);
+                var geometries = NamedGeometryCollection.Load(namedGeometryFile);
+                geometries.SaveAs(lineFile);
                 return true;
             }
             catch (Exception e)

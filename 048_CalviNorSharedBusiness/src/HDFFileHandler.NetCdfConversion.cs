@@ -585,10 +585,10 @@ namespace CalviNor.Shared.Business
                 for (int i = 0; i <= iDim; i++)
                     for (int j = 0; j <= jDim; j++)
                     {
-                        double summ = 0;
-                        double summ2 = 0;
-                        int num = 0;
-                        int num2 = 0;
+                        double longitudeSum = 0;
+                        double latitudeSum = 0;
+                        int longitudeCount = 0;
+                        int latitudeCount = 0;
 
                         for (int iIter = -1; iIter <= 0; iIter++)
                             for (int jIter = -1; jIter <= 0; jIter++)
@@ -601,13 +601,13 @@ namespace CalviNor.Shared.Business
                                     // -4.5e+15 is a real coordinate and takes part in the average.
                                     if (longs[i+iIter,j+jIter] > -4.5e+15)
                                     {
-                                        summ += longs[i + iIter, j + jIter];
-                                        num++;
+                                        longitudeSum += longs[i + iIter, j + jIter];
+                                        longitudeCount++;
                                     }
                                     if (lats[i + iIter, j + jIter] > -4.5e+15)
                                     {
-                                        summ2 += lats[i + iIter, j + jIter];
-                                        num2++;
+                                        latitudeSum += lats[i + iIter, j + jIter];
+                                        latitudeCount++;
                                     }
                                 }
                             }
@@ -615,8 +615,8 @@ namespace CalviNor.Shared.Business
                         // Each corner is the mean of up to four surrounding centres that are not
                         // flagged as missing. Example: neighbours at longitude 1.0, 2.0 and one
                         // missing give (1.0+2.0)/2 = 1.5.
-                        connlongs[i, j] = num > 0 ? (summ/num) : -9e+15;
-                        connlats[i, j] = num2 > 0 ? (summ2/num2) : -9e+15;
+                        connlongs[i, j] = longitudeCount > 0 ? (longitudeSum/longitudeCount) : -9e+15;
+                        connlats[i, j] = latitudeCount > 0 ? (latitudeSum/latitudeCount) : -9e+15;
                         counter++;
                     }
 

@@ -207,9 +207,9 @@ namespace CalviNor.Shared.Business
                                 // The lookup goes through the current dataset's grid data, so the
                                 // coordinates come from this dataset's values at the shared point
                                 // set.
-                                var araw = (GridPoint) gdFather.GetGridDataPoint(gpoint);
+                                var gridPoint = (GridPoint) gdFather.GetGridDataPoint(gpoint);
 
-                                invalidPoints.Add(araw.CenterPoint.Coordinate);
+                                invalidPoints.Add(gridPoint.CenterPoint.Coordinate);
                             }
 
                             // With fewer than three points, triangulation is replaced by inverse
@@ -280,12 +280,12 @@ namespace CalviNor.Shared.Business
 
                                     for (int j = 0; j < gdFather3D.Grid.JUB; j++)
                                     {
-                                        var laqua = gdFather3D.Grid.GetCenter(i, j);
+                                        var center = gdFather3D.Grid.GetCenter(i, j);
 
                                         // Only cells that are water in layer k and lie inside the
                                         // expanded envelope are used as sources for that layer.
-                                        if (gdFather3D.Mapping[i, j, k] && expandedEnvelope.Contains(laqua))
-                                            invalidPoints.Add(new Coordinate(laqua.X, laqua.Y, gdFather3D.Values[i, j, k]));
+                                        if (gdFather3D.Mapping[i, j, k] && expandedEnvelope.Contains(center))
+                                            invalidPoints.Add(new Coordinate(center.X, center.Y, gdFather3D.Values[i, j, k]));
                                     }
                                 }
 
@@ -378,10 +378,10 @@ namespace CalviNor.Shared.Business
 
                                             for (int j = 0; j < gdFather3D.Grid.JUB; j++)
                                             {
-                                                var laqua = gdFather3D.Grid.GetCenter(i, j);
+                                                var center = gdFather3D.Grid.GetCenter(i, j);
 
-                                                if (gdFather3D.Mapping[i, j, kk] && expandedEnvelope.Contains(laqua))
-                                                    invalidPoints.Add(new Coordinate(laqua.X, laqua.Y,
+                                                if (gdFather3D.Mapping[i, j, kk] && expandedEnvelope.Contains(center))
+                                                    invalidPoints.Add(new Coordinate(center.X, center.Y,
                                                                                      gdFather3D.Values[i, j, k]));
 
                                             }
