@@ -285,9 +285,8 @@ namespace CalviNor.RiskManagement.Business
             // Saving starts only once every shape has been read and converted.
             using (ISessionScope ses = BDManagerBaseClass.GetInstance().NewISessionScope(false))
             {
-                foreach (var item in areas)
+                foreach (GeoReferenceBase area in areas)
                 {
-                    GeoReferenceBase area = item;
                     // SaveOrUpdate is used, so each item is inserted or updated depending on
                     // whether the session sees it as new.
                     ses.SaveOrUpdate(area);

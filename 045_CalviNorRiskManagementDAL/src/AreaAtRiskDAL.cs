@@ -25,9 +25,7 @@ namespace CalviNor.RiskManagement.DAL
 
             query.SetString("ar", area);
 
-            IList<AreaAtRisk> aar = query.List<AreaAtRisk>();
-
-            return aar;
+            return query.List<AreaAtRisk>();
         }
         /// <summary>
         /// Returns null when no area matches; UniqueResult throws if the place has more than one
@@ -48,13 +46,11 @@ namespace CalviNor.RiskManagement.DAL
         /// </summary>
         public AreaAtRisk GetAreaAtRiskByAreaCode(string areaCode, RiskType rt)
         {
-            AreaAtRisk aar = new AreaAtRisk();
-            aar = (AreaAtRisk)Scope.Session.CreateCriteria(typeof(AreaAtRisk))
+            return Scope.Session.CreateCriteria(typeof(AreaAtRisk))
                 .CreateAlias("GeoReferenceBase", "geo")
                   .Add(Restrictions.Eq("geo.Description", areaCode))
                 .Add(Restrictions.Eq("RiskType", rt))
                 .UniqueResult<AreaAtRisk>();
-            return aar;
         }
         /// <summary>
         /// The geo alias is needed only so the results can be ordered by place name.

@@ -1846,8 +1846,7 @@ namespace CalviNor.Shared.Business
                 line = AdjustLineToCenterGridPoints(lineString as ILineString, grid);
                 adjustedLines.Add(line);
             }
-            IMultiLineString multiLineAjdusted = new MultiLineString(adjustedLines.ToArray());
-            return multiLineAjdusted;
+            return new MultiLineString(adjustedLines.ToArray());
         }
 
         public static ILineString AdjustLineToCenterGridPoints(ILineString inputLine, Grid grid)

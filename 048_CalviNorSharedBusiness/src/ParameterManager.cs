@@ -52,9 +52,7 @@ namespace CalviNor.Shared.Business
         {
             get
             {
-                IList<Parameter> ve = new List<Parameter>();
-
-                return ve;
+                return new List<Parameter>();
             }
         }
 

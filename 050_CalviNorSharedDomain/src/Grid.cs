@@ -967,8 +967,7 @@ namespace CalviNor.Shared.Domain
         /// <returns></returns>
         public IPoint CenterPoint(int i, int j)
         {
-            Point center = new Point(GetCenter(i, j));
-            return center;
+            return new Point(GetCenter(i, j));
         }
 
         /// <summary>
@@ -1598,8 +1597,7 @@ namespace CalviNor.Shared.Domain
             }
             // The clip is a corner grid whose projection comes from Coord_tip alone, so a custom
             // PROJ4 string is not carried over.
-            Grid newGrid = Grid.BuildVariableGridFromConnections(newConnectionX, newConnectionY, grid.Coord_tip);
-            return newGrid;
+            return Grid.BuildVariableGridFromConnections(newConnectionX, newConnectionY, grid.Coord_tip);
         }
 
         [DataContract]
