@@ -71,11 +71,11 @@ namespace CalviNor.RiskManagement.Business
                 {
                     // Only reports newer than the last stored status are added, so repeated or
                     // older reports are ignored.
-                    RiskLevel level3 = rmDAL.RiskLevel.GetRiskLevel(level, Domain.RiskType.RiskTypes.ForestFireRisk);
-                    areaAtRisk.AddNewState(new RiskStatus(date, level3));
+                    RiskLevel riskLevel = rmDAL.RiskLevel.GetRiskLevel(level, Domain.RiskType.RiskTypes.ForestFireRisk);
+                    areaAtRisk.AddNewState(new RiskStatus(date, riskLevel));
                     scope.SaveOrUpdate(areaAtRisk);
                     logger.Info("Risk Level added at " + DateTimeManager.Instance.Now.Day + "/" + DateTimeManager.Instance.Now.Month + "/" +
-                                DateTimeManager.Instance.Now.Year + ": " + level3.Level + " in " + data[1] + ".");
+                                DateTimeManager.Instance.Now.Year + ": " + riskLevel.Level + " in " + data[1] + ".");
 
                 }
 
@@ -93,14 +93,14 @@ namespace CalviNor.RiskManagement.Business
            // Numbers shorter than nine characters are skipped; a null number throws here.
            if (od.PhoneNumber.Length < 9) return;
           
-           String pp2, pp3;
+           String alertPhone1, alertPhone2;
 
            // "NO" is sent in place of each missing alert contact.
-           if (od.AlertPerson1 != null && od.AlertPerson1.PhoneNumber != null) pp2 = od.AlertPerson1.PhoneNumber; else pp2 = "NO";
-           if (od.AlertPerson2 != null && od.AlertPerson2.PhoneNumber != null) pp3 = od.AlertPerson2.PhoneNumber; else pp3 = "NO";
+           if (od.AlertPerson1 != null && od.AlertPerson1.PhoneNumber != null) alertPhone1 = od.AlertPerson1.PhoneNumber; else alertPhone1 = "NO";
+           if (od.AlertPerson2 != null && od.AlertPerson2.PhoneNumber != null) alertPhone2 = od.AlertPerson2.PhoneNumber; else alertPhone2 = "NO";
 
            // Command format: "CFG;name,phone1,phone2*", for example "CFG;P1,NO,NO*".
-           String message = "CFG;" + od.Name + "," + pp2 + "," + pp3 + "*";
+           String message = "CFG;" + od.Name + "," + alertPhone1 + "," + alertPhone2 + "*";
 
                            
            SMSMessage sms = new SMSMessage(SMSMessage.SMSMessageTypes.Análise, smsPriority,od.PhoneNumber, message, DateTime.Now);

@@ -25,8 +25,8 @@ namespace CalviNor.RiskManagement.Business
 
 				IRiskManagementDAL riskManagementDAL = new RiskManagementDAL (scope);
 
-				/* Gets the AreaAtRiskID geometry */
-				var AreaAtRiskID = riskManagementDAL.AreaAtRisk.GetByID (areaAtRiskID);
+				/* Gets the area at risk */
+				var areaAtRisk = riskManagementDAL.AreaAtRisk.GetByID (areaAtRiskID);
 
 				   // Keys are visited downward from the largest and level 1 is never tested. A
 				   // key missing below the maximum is skipped. An empty dictionary gives level 1.
@@ -34,16 +34,16 @@ namespace CalviNor.RiskManagement.Business
 				   {
 					   if (!logicalTests.ContainsKey(i))
 						   continue;
-					   var L = logicalTests[i];
+					   var logicalTest = logicalTests[i];
 	               
 					   // A null entry for a level ends the walk with -1 rather than skipping to
 					   // the next lower level.
-					   if (L != null)
+					   if (logicalTest != null)
 						   {
 						   // The delegate must be assigned and must set CurrentResult on the test,
 						   // because the result is read from the test itself afterwards.
-						   PerformLogicalTests(L, AreaAtRiskID.Geometry, instant);
-						   LogicalTest.Results result = L.CurrentResult;
+						   PerformLogicalTests(logicalTest, areaAtRisk.Geometry, instant);
+						   LogicalTest.Results result = logicalTest.CurrentResult;
 
 							   if (result == LogicalTest.Results.True)
 								   return i;

@@ -29,8 +29,8 @@ namespace CalviNor.VehicleTracking.Business
 				
 				IGeographicFeaturesDAL geographicFeaturesDAL = new GeographicFeaturesDAL (scope);
 
-				/* Gets the AreaAtRiskID geometry */
-				var AreaAtRiskID = geographicFeaturesDAL.GeoReferenceBase.GetByID (areaAtRiskID);
+				/* Gets the area */
+				var area = geographicFeaturesDAL.GeoReferenceBase.GetByID (areaAtRiskID);
 
 				// Any dictionary with two or more entries reaches the throw, so only zero or one
 				// entries return level 1.
