@@ -557,7 +557,7 @@ namespace CalviNor.Shared.Business
                             {
                                 foreach (var _timeValue in times)
                                 {
-                                    double tVal = (double)_timeValue;
+                                    double tVal = _timeValue;
                                     instants.Add(startDate.AddHours(tVal + backDaysFactor));
                                 }
                             }
@@ -565,7 +565,7 @@ namespace CalviNor.Shared.Business
                             {
                                 foreach (var _timeValue in times)
                                 {
-                                    double tVal = (double)_timeValue;
+                                    double tVal = _timeValue;
                                     instants.Add(startDate.AddDays(tVal + backDaysFactor));
                                 }
                             }
@@ -573,7 +573,7 @@ namespace CalviNor.Shared.Business
                             {
                                 foreach (var _timeValue in times)
                                 {
-                                    double tVal = (double)_timeValue;
+                                    double tVal = _timeValue;
                                     instants.Add(startDate.AddSeconds(tVal + backDaysFactor));
                                 }
                             }

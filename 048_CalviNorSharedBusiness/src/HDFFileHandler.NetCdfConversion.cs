@@ -99,19 +99,19 @@ namespace CalviNor.Shared.Business
                             if (timeUnits[0] == "hours")
                                 foreach (double value in timeValues)
                                 {
-                                    double localTime = (double) value;
+                                    double localTime = value;
                                     dates.Add(dateRef.AddHours(localTime));
                                 }
                             else if (timeUnits[0] == "days")
                                 foreach (double value in timeValues)
                                 {
-                                    double localTime = (double) value;
+                                    double localTime = value;
                                     dates.Add(dateRef.AddDays(localTime));
                                 }
                             else if (timeUnits[0] == "seconds")
                                 foreach (double value in timeValues)
                                 {
-                                    double localTime = (double) value;
+                                    double localTime = value;
                                     dates.Add(dateRef.AddSeconds(localTime));
                                 }
                             else
@@ -335,7 +335,7 @@ namespace CalviNor.Shared.Business
 
                 foreach (double value in timeValues)
                 {
-                    double localTime = (double) value;
+                    double localTime = value;
                     dates.Add(dateRef.AddSeconds(localTime));
                 }
 
@@ -492,7 +492,7 @@ namespace CalviNor.Shared.Business
 
                 foreach (double value in timeValues)
                 {
-                    double localTime = (double) value;
+                    double localTime = value;
                     dates.Add(dateRef.AddSeconds(localTime));
                 }
 
@@ -643,7 +643,7 @@ namespace CalviNor.Shared.Business
 
                 foreach (double value in timeValues)
                 {
-                    double localTime = (double)value;
+                    double localTime = value;
                     dates.Add(dateRef.AddHours(localTime));
                 }
 

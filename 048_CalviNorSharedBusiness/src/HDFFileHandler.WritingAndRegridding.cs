@@ -207,7 +207,7 @@ namespace CalviNor.Shared.Business
                                 // The lookup goes through the current dataset's grid data, so the
                                 // coordinates come from this dataset's values at the shared point
                                 // set.
-                                var gridPoint = (GridPoint) gdFather.GetGridDataPoint(gpoint);
+                                var gridPoint = gdFather.GetGridDataPoint(gpoint);
 
                                 invalidPoints.Add(gridPoint.CenterPoint.Coordinate);
                             }
