@@ -78,13 +78,13 @@ namespace CalviNor.RiskManagement.UI
         {
             // The selections are written to the domain object before any check, so a rejected
             // click still leaves placeholder objects assigned.
-            RiskInformationRecipient rir = riskInformationRecipientKryptonComboBox.SelectedItem as RiskInformationRecipient;
-            AreaAtRisk aAR = areaAtRiskKryptonComboBox.SelectedItem as AreaAtRisk;
-            RiskLevel rl = riskLevelKryptonComboBox.SelectedItem as RiskLevel;
+            RiskInformationRecipient recipient = riskInformationRecipientKryptonComboBox.SelectedItem as RiskInformationRecipient;
+            AreaAtRisk areaAtRisk = areaAtRiskKryptonComboBox.SelectedItem as AreaAtRisk;
+            RiskLevel riskLevel = riskLevelKryptonComboBox.SelectedItem as RiskLevel;
 
-            ((RiskInformation)DomainObject).AreaAtRisk = aAR;
-            ((RiskInformation)DomainObject).RiskInformationRecipient = rir;
-            ((RiskInformation)DomainObject).RiskLevel = rl;
+            ((RiskInformation)DomainObject).AreaAtRisk = areaAtRisk;
+            ((RiskInformation)DomainObject).RiskInformationRecipient = recipient;
+            ((RiskInformation)DomainObject).RiskLevel = riskLevel;
 
             if (((RiskInformation)DomainObject).Name == null || ((RiskInformation)DomainObject).Name == "<Nome>")
             {
@@ -100,9 +100,9 @@ namespace CalviNor.RiskManagement.UI
                 this.DialogResult = DialogResult.None;
                 errorProvider1.SetError(areaAtRiskKryptonComboBox, Resources.DlgRiskInfoAddOrEdit_btnOK_Click_A_área_não_pode_ser_nula_);
             }
-            else if (rir.ToString() == Resources.DlgRiskInfoAddOrEdit_JoinGroupsAndPersons_Seleccionar 
-                    ||rir.ToString() == Resources.DlgRiskInfoAddOrEdit_riskInformationRecipientKryptonComboBox_Validating____Grupos_
-                    ||rir.ToString() == Resources.DlgRiskInfoAddOrEdit_JoinGroupsAndPersons____Pessoas_)
+            else if (recipient.ToString() == Resources.DlgRiskInfoAddOrEdit_JoinGroupsAndPersons_Seleccionar 
+                    ||recipient.ToString() == Resources.DlgRiskInfoAddOrEdit_riskInformationRecipientKryptonComboBox_Validating____Grupos_
+                    ||recipient.ToString() == Resources.DlgRiskInfoAddOrEdit_JoinGroupsAndPersons____Pessoas_)
             {
                 riskInformationRecipientKryptonComboBox.Focus();
                 this.DialogResult = DialogResult.None;

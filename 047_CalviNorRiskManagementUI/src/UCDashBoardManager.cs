@@ -163,12 +163,12 @@ namespace CalviNor.RiskManagement.UI
         {
             get
             {
-                IList<AreaAtRisk> dashaarlist = new List<AreaAtRisk>();
+                IList<AreaAtRisk> areasAtRisk = new List<AreaAtRisk>();
                 foreach (UCDashBoard u in ucDashBoards)
                 {
-                    dashaarlist.Add(u.AreaAtRisk);
+                    areasAtRisk.Add(u.AreaAtRisk);
                 }
-                return dashaarlist;
+                return areasAtRisk;
             }
         }
 
@@ -251,22 +251,22 @@ namespace CalviNor.RiskManagement.UI
                 {
                     u.AreaAtRisk = rmdal.AreaAtRisk.GetByID(u.AreaAtRisk.ID);
                     RiskLevel r = RiskManagementManager.Instance.DetermineRiskLevel(u.AreaAtRisk, date);
-                    int risklevel = 0;
+                    int level = 0;
 
                     // With no risk level, the gauge shows 0 and is disabled, which also blocks
                     // clicks on it.
                     if (r == null)
                     {
-                        risklevel = 0;
+                        level = 0;
                         u.DashBoard.Enabled = false; //to disable click too
                     }
                     else
                     {
-                        risklevel = r.Level;
+                        level = r.Level;
                         u.DashBoard.Enabled = true;
                     }
 
-                    u.DashBoard.RefreshDashBoard(risklevel);
+                    u.DashBoard.RefreshDashBoard(level);
                 }
                 ss.Clear();
             }
@@ -290,16 +290,16 @@ namespace CalviNor.RiskManagement.UI
             {
                 // IDs are written in panel order, and the setter adds panels in that same order,
                 // so loading keeps the layout.
-                long[] aarids = new long[ucDashBoards.Count];
+                long[] areaAtRiskIDs = new long[ucDashBoards.Count];
                 int i = 0;
 
                 foreach (AreaAtRisk aar in this.AreaAtRiskFromDashBoards)
                 {
-                    aarids[i] = aar.ID;
+                    areaAtRiskIDs[i] = aar.ID;
                     i++;
                 }
 
-                return aarids;
+                return areaAtRiskIDs;
             }
             set
             {
