@@ -27,7 +27,7 @@ namespace CalviNor.LogicalTests.UI
         /// The list after the type filter. When search text is entered, the binding source shows a
         /// separate copy narrowed by name instead of this list.
         /// </summary>
-        private IList<LogicalTest> logicalTest;
+        private IList<LogicalTest> logicalTests;
         private ILogicalTestDAL logicalTestDAL;
         private ISharedDAL sharedDAL;
         /// <summary>
@@ -53,17 +53,17 @@ namespace CalviNor.LogicalTests.UI
         {
             logicalTestDAL = new LogicalTestDAL(scope);
             sharedDAL = new SharedDAL(scope);
-            logicalTest = new SortableBindingList<LogicalTest>(logicalTestDAL.GetAll().OrderBy(y => y.Name));
+            logicalTests = new SortableBindingList<LogicalTest>(logicalTestDAL.GetAll().OrderBy(y => y.Name));
 
             // Fix identical logical test names.
-            var duplicates = logicalTest.GroupBy(i => i.Name).Where(g => g.Count() > 1).Select(g => g.Key);
+            var duplicates = logicalTests.GroupBy(i => i.Name).Where(g => g.Count() > 1).Select(g => g.Key);
             // Renames only the first test that has each repeated name, and saves it. With three
             // tests named "Pump", one becomes "Pump_" and two stay the same until ReSort runs
             // again. GroupBy buffers the list when the loop starts, so renaming inside the loop
             // does not change which names are visited.
             foreach (var duplicate in duplicates)
             {
-                var singleLogicalTest = logicalTest.First(l => l.Name == duplicate);
+                var singleLogicalTest = logicalTests.First(l => l.Name == duplicate);
                 singleLogicalTest.Name = singleLogicalTest.Name + "_";
                 scope.Save(singleLogicalTest);
             }
@@ -72,7 +72,7 @@ namespace CalviNor.LogicalTests.UI
             // That first event sets Edit and Remove for the initial row, or disables them when the
             // list is empty.
             logicalTestBindingSource.CurrentChanged += logicalTestBindingSource_CurrentChanged;
-            logicalTestBindingSource.DataSource = logicalTest;
+            logicalTestBindingSource.DataSource = logicalTests;
 
             var logicalTestTypes = new List<object>();
             // The first entry is a prompt string, not an enum value. The filter handler treats any
@@ -111,7 +111,7 @@ namespace CalviNor.LogicalTests.UI
 
                 if (logicalTimeSeriesTestAddOrEdit.ShowDialog() == DialogResult.OK)
                 {
-                    logicalTest.Add(logicalTimeSeriesTest);
+                    logicalTests.Add(logicalTimeSeriesTest);
                     logicalTestBindingSource.ResetBindings(false);
                     ReSort();
                 }
@@ -133,7 +133,7 @@ namespace CalviNor.LogicalTests.UI
 
                 if (logicalCombinationAddOrEdit.ShowDialog() == DialogResult.OK)
                 {
-                    logicalTest.Add(logicalCombination);
+                    logicalTests.Add(logicalCombination);
                     logicalTestBindingSource.ResetBindings(false);
                     ReSort();
                 }
@@ -156,7 +156,7 @@ namespace CalviNor.LogicalTests.UI
 
             if (timeOfDayTestAddOrEdit.ShowDialog() == DialogResult.OK)
             {
-                logicalTest.Add(timeOfDayTest);
+                logicalTests.Add(timeOfDayTest);
                 logicalTestBindingSource.ResetBindings(false);
                 ReSort();
             }
@@ -169,7 +169,7 @@ namespace CalviNor.LogicalTests.UI
 
             if (levelInReservoirAddOrEdit.ShowDialog() == DialogResult.OK)
             {
-                logicalTest.Add(levelInReservoir);
+                logicalTests.Add(levelInReservoir);
                 logicalTestBindingSource.ResetBindings(false);
                 ReSort();
             }
@@ -182,7 +182,7 @@ namespace CalviNor.LogicalTests.UI
 
             if (dayOfWeekTestAddOrEdit.ShowDialog() == DialogResult.OK)
             {
-                logicalTest.Add(dayOfWeekTest);
+                logicalTests.Add(dayOfWeekTest);
                 logicalTestBindingSource.ResetBindings(false);
                 ReSort();
             }
@@ -284,7 +284,7 @@ namespace CalviNor.LogicalTests.UI
                         // The row leaves the list only after the commit returns. If anything
                         // throws, the list is left unchanged and the error message is shown
                         // instead.
-                        logicalTest.Remove(logicalTestToDelete);
+                        logicalTests.Remove(logicalTestToDelete);
                         kryptonTextBox1_TextChanged(sender, EventArgs.Empty);
                     }
                 }
@@ -303,10 +303,10 @@ namespace CalviNor.LogicalTests.UI
         {
             // Runs the same duplicate-name pass after every add, edit, filter and search, so each
             // call can save one more rename.
-            var duplicates = logicalTest.GroupBy(i => i.Name).Where(g => g.Count() > 1).Select(g => g.Key);
+            var duplicates = logicalTests.GroupBy(i => i.Name).Where(g => g.Count() > 1).Select(g => g.Key);
             foreach (var duplicate in duplicates)
             {
-                var singleLogicalTest = logicalTest.First(l => l.Name == duplicate);
+                var singleLogicalTest = logicalTests.First(l => l.Name == duplicate);
                 singleLogicalTest.Name = singleLogicalTest.Name + "_";
                 scope.Save(singleLogicalTest);
             }
@@ -342,11 +342,11 @@ namespace CalviNor.LogicalTests.UI
                         logicalTestCollection.Add(logicalTest);
                     }
                 }
-                logicalTest = new SortableBindingList<LogicalTest>(logicalTestCollection);
+                logicalTests = new SortableBindingList<LogicalTest>(logicalTestCollection);
             }
             else
             {
-                logicalTest = new SortableBindingList<LogicalTest>(logicalTestDAL.GetAll().OrderBy(x => x.Name));
+                logicalTests = new SortableBindingList<LogicalTest>(logicalTestDAL.GetAll().OrderBy(x => x.Name));
             }
 
             // Applies the current name search to the newly filtered list, and that also updates
@@ -360,11 +360,11 @@ namespace CalviNor.LogicalTests.UI
             {
                 // A case-insensitive substring match on Name. For example, "lev" matches "Level
                 // North".
-                logicalTestBindingSource.DataSource = new SortableBindingList<LogicalTest>(logicalTest.Where(x => x.Name.ToLower().Contains(kryptonTextBox1.Text.ToLower())).ToList());
+                logicalTestBindingSource.DataSource = new SortableBindingList<LogicalTest>(logicalTests.Where(x => x.Name.ToLower().Contains(kryptonTextBox1.Text.ToLower())).ToList());
             }
             else
             {
-                logicalTestBindingSource.DataSource = logicalTest;
+                logicalTestBindingSource.DataSource = logicalTests;
             }
 
             ReSort();
