@@ -467,12 +467,12 @@ namespace CalviNor.Shared.Business
                 ed.Save();
             }
 
-            var cg = new Grid(fileName);
-            var gridData = new GridData(cg);
+            var grid = new Grid(fileName);
+            var gridData = new GridData(grid);
 
-            for (int j = 0; j < cg.IUB; j++)
+            for (int j = 0; j < grid.IUB; j++)
             {
-                for (int i = 0; i < cg.JUB; i++)
+                for (int i = 0; i < grid.JUB; i++)
                 {
                     // Cell values and mapping are copied by the same (row, column) index because
                     // the temporary grid declares ILB_IUB up to jub and JLB_JUB up to iub, so the
