@@ -19,7 +19,7 @@ namespace Shared.Tests
     {
     }
 
-    /// <summary>Jobs of the shared business layer (048) that store or read the database.</summary>
+    /// <summary>Jobs of the shared business layer that store or read the database.</summary>
     [Collection("Shared database")]
     public class BusinessDatabaseTests
     {

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Shared.Tests
 {
-    /// <summary>Jobs of the shared business layer (048) that work on files and in memory.</summary>
+    /// <summary>Jobs of the shared business layer that work on files and in memory.</summary>
     public class BusinessTests
     {
         static TimeSeries Series(params object[] instantAndValue)
