@@ -15,15 +15,15 @@ namespace CalviNor.Shared.Business.Views
 		/// </summary>
 		public IList<MonitoringStation> GetAll()
 		{
-			IList<MonitoringStation> timeSeriesList;
+			IList<MonitoringStation> monitoringStationList;
 			using (ISessionScope sessionScope = BDManager.Instance.NewISessionScope(false))
 			{
 				var sharedDAL = new SharedDAL(sessionScope);
 				// The returned entities outlive the session, so members not yet loaded may fail
 				// once it is disposed.
-				timeSeriesList = sharedDAL.MonitoringStation.GetSortByName();
+				monitoringStationList = sharedDAL.MonitoringStation.GetSortByName();
 			}
-			return timeSeriesList;
+			return monitoringStationList;
 		}
 
 		/// <summary>

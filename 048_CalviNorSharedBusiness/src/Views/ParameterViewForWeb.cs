@@ -15,14 +15,14 @@ namespace CalviNor.Shared.Business.Views
 		/// </summary>
 		public IList<Parameter> GetAll()
 		{
-			IList<Parameter> timeSeriesList;
+			IList<Parameter> parameterList;
 			using (ISessionScope sessionScope = BDManager.Instance.NewISessionScope(false))
 			{
 				var sharedDAL = new SharedDAL(sessionScope);
 				// Sorted by display name for lists shown to the user.
-				timeSeriesList = sharedDAL.Parameter.GetSortByDisplayName();
+				parameterList = sharedDAL.Parameter.GetSortByDisplayName();
 			}
-			return timeSeriesList;
+			return parameterList;
 		}
 
 		public IList<Parameter> GetMovingTimeSeriesParameters()
