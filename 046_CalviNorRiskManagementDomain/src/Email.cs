@@ -69,15 +69,15 @@ namespace CalviNor.RiskManagement.Domain
             set { sendDate = value; }
         }
 
-        string m_attachment;
+        string attachment;
 
         /// <summary>
         /// Has no mapping attribute, so the attachment is not stored with the email.
         /// </summary>
         public virtual string Attachment
         {
-            get { return m_attachment; }
-            set { m_attachment = value; }
+            get { return attachment; }
+            set { attachment = value; }
         }
         #endregion
 

@@ -15,7 +15,7 @@ namespace CalviNor.RiskManagement.Domain
         #region Fields
         long id;
         DateTime maintenanceDate;
-        string description;
+        string maintenanceDescription;
         Outdoor outdoor;
         #endregion
         [Generator(1, Class = "native")]
@@ -36,10 +36,10 @@ namespace CalviNor.RiskManagement.Domain
         [Property(Length = 3999)]
         public virtual string MaintenanceDescription
         {
-            get { return description; }
+            get { return maintenanceDescription; }
             // Strings longer than 3999 characters keep only their first 3999, and null is stored
             // as null.
-            set { if (value != null) description = value.Substring(0, Math.Min(value.Length, 3999)); else description = value; }
+            set { if (value != null) maintenanceDescription = value.Substring(0, Math.Min(value.Length, 3999)); else maintenanceDescription = value; }
         }
         #endregion
 

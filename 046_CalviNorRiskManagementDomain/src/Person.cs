@@ -54,15 +54,15 @@ namespace CalviNor.RiskManagement.Domain
             set { phoneNumber = value; }
         }
 
-        string mail;
+        string email;
         /// <summary>
         /// The email of the person to be notified in case of alarm
         /// </summary>
         [Property]
         public virtual string Email
         {
-            get { return mail; }
-            set { mail = value; }
+            get { return email; }
+            set { email = value; }
         }
         IList<PersonGroup> groups;
         /// <summary>

@@ -25,7 +25,7 @@ namespace CalviNor.Shared.Domain
             set { this.defaultValue = value; }
         }
 
-        private string timeSeriesFile;
+        private string timeSeriesFilePath;
 
         /// <summary>
         /// The path of the time series file
@@ -36,8 +36,8 @@ namespace CalviNor.Shared.Domain
          Description("A timeSeries file defining the values for this proerty")]
         public virtual string TimeSeriesFilePath
         {
-            get { return this.timeSeriesFile; }
-            set { this.timeSeriesFile = value; }
+            get { return this.timeSeriesFilePath; }
+            set { this.timeSeriesFilePath = value; }
         }
 
         /// <summary>
