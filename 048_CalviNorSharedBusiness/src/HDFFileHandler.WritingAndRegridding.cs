@@ -201,7 +201,7 @@ namespace CalviNor.Shared.Business
 
                             var child = GridDataFactory.CreateBaseMatrix(destinationGrid, 0.0, fillvalue);
 
-                            var invalidPoints = new List<Coordinate>();
+                            var sourcePoints = new List<Coordinate>();
                             foreach (var gpoint in validPoints)
                             {
                                 // The lookup goes through the current dataset's grid data, so the
@@ -209,28 +209,28 @@ namespace CalviNor.Shared.Business
                                 // set.
                                 var gridPoint = gdFather.GetGridDataPoint(gpoint);
 
-                                invalidPoints.Add(gridPoint.CenterPoint.Coordinate);
+                                sourcePoints.Add(gridPoint.CenterPoint.Coordinate);
                             }
 
                             // With fewer than three points, triangulation is replaced by inverse
                             // weighted distance. The change is made to the parameter itself, so it
                             // stays in force for every later dataset and layer of this call.
-                            if (invalidPoints.Count < 3 &&
+                            if (sourcePoints.Count < 3 &&
                                 interpolationMethod == GridDataFactory.GridInterpolationMethods.Triangulation)
                                 interpolationMethod = GridDataFactory.GridInterpolationMethods.InverseWeightedDistance;
 
                             switch (interpolationMethod)
                             {
                                 case GridDataFactory.GridInterpolationMethods.Average:
-                                    GridDataFactory.FillGridDataByAverage(child, invalidPoints,
+                                    GridDataFactory.FillGridDataByAverage(child, sourcePoints,
                                                                           fillvalue);
 
                                     break;
                                 case GridDataFactory.GridInterpolationMethods.InverseWeightedDistance:
-                                    GridDataFactory.FillGridDataByIWD(child, invalidPoints);
+                                    GridDataFactory.FillGridDataByIWD(child, sourcePoints);
                                     break;
                                 case GridDataFactory.GridInterpolationMethods.Triangulation:
-                                    GridDataFactory.FillGridDataByTriangulation(child, invalidPoints, fillvalue, double.NaN);
+                                    GridDataFactory.FillGridDataByTriangulation(child, sourcePoints, fillvalue, double.NaN);
                                     break;
                                 default:
                                     // Any other enum value fails here. The outer catch wraps it in
@@ -274,7 +274,7 @@ namespace CalviNor.Shared.Business
                             // point Z carries the value of layer k.
                             for (int k = 0; k < hdfFile.NumberOfLayers; k++)
                             {
-                                var invalidPoints = new List<Coordinate>();
+                                var sourcePoints = new List<Coordinate>();
                                 for (int i = 0; i < gdFather3D.Grid.IUB; i++)
                                 {
 
@@ -285,7 +285,7 @@ namespace CalviNor.Shared.Business
                                         // Only cells that are water in layer k and lie inside the
                                         // expanded envelope are used as sources for that layer.
                                         if (gdFather3D.Mapping[i, j, k] && expandedEnvelope.Contains(center))
-                                            invalidPoints.Add(new Coordinate(center.X, center.Y, gdFather3D.Values[i, j, k]));
+                                            sourcePoints.Add(new Coordinate(center.X, center.Y, gdFather3D.Values[i, j, k]));
                                     }
                                 }
 
@@ -293,15 +293,15 @@ namespace CalviNor.Shared.Business
                                 switch (interpolationMethod)
                                 {
                                     case GridDataFactory.GridInterpolationMethods.Average:
-                                        GridDataFactory.FillGridDataByAverage(childK, invalidPoints,
+                                        GridDataFactory.FillGridDataByAverage(childK, sourcePoints,
                                                                               fillvalue);
 
                                         break;
                                     case GridDataFactory.GridInterpolationMethods.InverseWeightedDistance:
-                                        GridDataFactory.FillGridDataByIWD(childK, invalidPoints);
+                                        GridDataFactory.FillGridDataByIWD(childK, sourcePoints);
                                         break;
                                     case GridDataFactory.GridInterpolationMethods.Triangulation:
-                                        GridDataFactory.FillGridDataByTriangulation(childK, invalidPoints, fillvalue, double.NaN);
+                                        GridDataFactory.FillGridDataByTriangulation(childK, sourcePoints, fillvalue, double.NaN);
                                         break;
                                     default:
                                         throw new ArgumentOutOfRangeException("interpolationMethod");
@@ -365,7 +365,7 @@ namespace CalviNor.Shared.Business
 
                                     for (int k = 0; k < hdfFile.NumberOfLayers + 1; k++)
                                     {
-                                        var invalidPoints = new List<Coordinate>();
+                                        var sourcePoints = new List<Coordinate>();
 
                                         var kk = k;
                                         // The top face index equals NumberOfLayers, which has no
@@ -381,7 +381,7 @@ namespace CalviNor.Shared.Business
                                                 var center = gdFather3D.Grid.GetCenter(i, j);
 
                                                 if (gdFather3D.Mapping[i, j, kk] && expandedEnvelope.Contains(center))
-                                                    invalidPoints.Add(new Coordinate(center.X, center.Y,
+                                                    sourcePoints.Add(new Coordinate(center.X, center.Y,
                                                                                      gdFather3D.Values[i, j, k]));
 
                                             }
@@ -390,15 +390,15 @@ namespace CalviNor.Shared.Business
                                         switch (interpolationMethod)
                                         {
                                             case GridDataFactory.GridInterpolationMethods.Average:
-                                                GridDataFactory.FillGridDataByAverage(childK, invalidPoints,
+                                                GridDataFactory.FillGridDataByAverage(childK, sourcePoints,
                                                                                       fillvalue);
 
                                                 break;
                                             case GridDataFactory.GridInterpolationMethods.InverseWeightedDistance:
-                                                GridDataFactory.FillGridDataByIWD(childK, invalidPoints);
+                                                GridDataFactory.FillGridDataByIWD(childK, sourcePoints);
                                                 break;
                                             case GridDataFactory.GridInterpolationMethods.Triangulation:
-                                                GridDataFactory.FillGridDataByTriangulation(childK, invalidPoints,
+                                                GridDataFactory.FillGridDataByTriangulation(childK, sourcePoints,
                                                                                             fillvalue, double.NaN);
                                                 break;
                                             default:
