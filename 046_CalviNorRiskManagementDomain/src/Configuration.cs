@@ -162,7 +162,7 @@ namespace CalviNor.RiskManagement.Domain
             {
                 Configuration result = (Configuration)serializer.Deserialize(sr);
                 sr.Close();
-                return (Configuration)result;
+                return result;
             }
         }
         #endregion
