@@ -16,12 +16,11 @@ namespace CalviNor.RiskManagement.DAL
         /// </summary>
         public OutdoorInoperational GetInoperationalDate(Outdoor Od)
         {
-            OutdoorInoperational Oi = (OutdoorInoperational)Scope.Session.CreateCriteria(typeof(OutdoorInoperational))
+            return Scope.Session.CreateCriteria(typeof(OutdoorInoperational))
                 .Add(Restrictions.Eq("Outdoor", Od))
                 .AddOrder(Order.Desc("DateInoperational"))
                 .SetMaxResults(1)
                 .UniqueResult<OutdoorInoperational>();
-            return Oi;
             
         }
 
