@@ -23,10 +23,6 @@ namespace CalviNor.RiskManagement.DAL
         /// <returns></returns>
         public IList<RiskStatus> GetNameRiskLevel(int level)
         {
-            // These objects are never used by the query.
-            RiskStatus rs = new RiskStatus();
-            AreaAtRisk ar = new AreaAtRisk();
-
             // Despite the class name, this queries RiskStatus by level number and ignores the risk
             // type.
             return base.Scope.Session.CreateQuery("select rs from RiskStatus rs where rs.RiskLevel.Level = :p")
