@@ -26,7 +26,7 @@ namespace CalviNor.Shared.Domain
         [ManyToOne(Column = "TIMESERIES_ID")]
         public virtual TimeSeries TimeSeries { get; set; }
 
-        /// <summary>The value as the value grids show and edit it (051 DlgTimeSeriesAddOrEdit).</summary>
+        /// <summary>The value as the value grids show and edit it (CalviNor.Shared.UI DlgTimeSeriesAddOrEdit).</summary>
         public virtual double ValueFilter
         {
             get { return Value; }
