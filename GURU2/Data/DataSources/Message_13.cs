@@ -32,7 +32,7 @@ namespace GURU2.Data.DataSources
             // The message occupies 2432 bytes counted from the 12-byte channel header, which
             // precedes MessageOffset, so the skip subtracts those 12 bytes and the bytes already
             // read to land on the next message.
-            din.BaseStream.Position += 2432 - (din.BaseStream.Position - MessageOffset) - 12;
+            din.BaseStream.Position += TOTAL_MESSAGE_SIZE - (din.BaseStream.Position - MessageOffset) - CTM_HEADER_SIZE;
         }
 
         public override void Write(BinaryWriterBE bw)

@@ -29,7 +29,7 @@ namespace GURU2.Data.DataSources
 
             // This skips to the 2432-byte boundary, with the 12-byte channel header counted before
             // MessageOffset.
-            din.BaseStream.Position += 2432 - (din.BaseStream.Position - MessageOffset) - 12;
+            din.BaseStream.Position += TOTAL_MESSAGE_SIZE - (din.BaseStream.Position - MessageOffset) - CTM_HEADER_SIZE;
         }
 
         public override void Write(BinaryWriterBE bw)

@@ -302,8 +302,8 @@ namespace GURU2.Data.DataSources
 
             // The size excludes the 12-byte channel header; for example, 1212 bytes of body is
             // stored as 606 halfwords.
-            long newMessageSize = bin.BaseStream.Position - 12;
-            bin.BaseStream.Position = 12;
+            long newMessageSize = bin.BaseStream.Position - CTM_HEADER_SIZE;
+            bin.BaseStream.Position = CTM_HEADER_SIZE;
             bin.Write((ushort) (newMessageSize / 2)); //Size is in units of halfwords.
             bin.BaseStream.Position = pointersLocaiton;
             foreach (long ptr in pointers) bin.Write((uint) ptr);
