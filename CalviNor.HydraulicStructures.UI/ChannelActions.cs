@@ -82,24 +82,22 @@ namespace CalviNor.HydraulicStructures.UI
             // grey outline.
             if (channelReach.CrossSection.CrossSectionType == CrossSectionTypes.CircularPipe || channelReach.CrossSection.CrossSectionType == CrossSectionTypes.RectangularPipe)
             {
-                var tblVectorStyle = new VectorStyle
+                return new VectorStyle
                 {
                     EnableOutline = true,
                     Outline = new System.Drawing.Pen(System.Drawing.Brushes.DarkGray, 7),
                     Line = new System.Drawing.Pen(System.Drawing.Brushes.DarkBlue, 4)
                 };
-                return tblVectorStyle;
             }
             else
             {
                 // Every other cross-section type is drawn as a plain 7 px dark grey line, the same
                 // width as the pipe outline.
-                var tblVectorStyle = new VectorStyle
+                return new VectorStyle
                 {
                     EnableOutline = false,
                     Line = new System.Drawing.Pen(System.Drawing.Brushes.DarkGray, 7)
                 };
-                return tblVectorStyle;
             }
         }
 

@@ -83,13 +83,12 @@ namespace CalviNor.HydraulicStructures.UI
         public VectorStyle GetVectorStyle(object obj)
         {
             // Fill is null, so reservoir shapes are drawn hollow with only the dark blue outline.
-            var tblVectorStyle = new VectorStyle
+            return new VectorStyle
             {
                 EnableOutline = true,
                 Outline = new System.Drawing.Pen(System.Drawing.Color.DarkBlue),
                 Fill = null
             };
-            return tblVectorStyle;
         }
 
         public bool HasCustomVectorStyle

@@ -384,9 +384,7 @@ namespace GURU2.Data
             // along the beam. At 20° tilt, 10 km on the plot becomes 10 / 0.94 ≈ 10.64 km. The
             // absolute value keeps the range positive for tilts beyond 90°.
             double range = Math.Sqrt(X * X + Y * Y) / (Math.Abs(Math.Cos(AngleMath.Radians(FixedTiltAngle))));
-            BeamGeometry b = BeamGeometry.ToTarget(tailPosition, r.RadarLocation.Elevation, r.Azimuth, r.RawElevation, range);
-
-            return b;
+            return BeamGeometry.ToTarget(tailPosition, r.RadarLocation.Elevation, r.Azimuth, r.RawElevation, range);
         }
 
         public double GetPointingAngle(double X, double Y)

@@ -85,8 +85,7 @@ namespace GURU2.Data {
         /// </summary>
         public override List<List<string>> GetNonDataProducts()
         {
-            List<List<string>> prods = new List<List<string>>();
-            return prods;
+            return new List<List<string>>();
         }
 
         public override List<string> GetAllProducts()

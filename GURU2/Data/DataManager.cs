@@ -684,8 +684,7 @@ namespace GURU2.Data
             List<DatasetLayerGroup> All = GetAllLayerGroups();
             // The tolerance check is strict. A slice exactly Equality away from the target does
             // not match.
-            List<DatasetLayerGroup> Matched = All.Where(x => Math.Abs(x.GetSlice() - Slice) < Equality).ToList();
-            return Matched;
+            return All.Where(x => Math.Abs(x.GetSlice() - Slice) < Equality).ToList();
         }
 
         public abstract double GetSliceEquality();

@@ -12,8 +12,7 @@ namespace GURU2.Data {
     /// </summary>
     public class GriddedDataset : Dataset {
         public override List<List<string>> GetProducts(DatasetLayerGroup LayerGroup) {
-            List<List<string>> products = LayerGroup.GetProducts();
-            return products;
+            return LayerGroup.GetProducts();
         }
         /// <summary>
         /// Layers is sorted by start time only once UpdateIndices has run, so before that this

@@ -582,13 +582,12 @@ namespace GURU2.Data
             // Both streams are rewound so the buffers are filled from the first byte.
             ds.Position = 0;
             DataStreamMesh.Position = 0;
-            MeshDatasetGeometry ret = new MeshDatasetGeometry(
+            return new MeshDatasetGeometry(
                 VertexBufferElementSize,
                 VertexBufferElementCount,
                 IndexBufferElementCount,
                 ds,
                 DataStreamMesh);
-            return ret;
         }
         public void RegenerateProductTextures()
         {

@@ -1157,8 +1157,7 @@ namespace GURU2.Data
             Vertices.Position = 0;
             Indexes.Position = 0;
 
-            MeshDatasetGeometry result = new MeshDatasetGeometry(16, ValidVertices, ActPrimitiveCount, Vertices, Indexes);
-            return result;
+            return new MeshDatasetGeometry(16, ValidVertices, ActPrimitiveCount, Vertices, Indexes);
         }
         #endregion
 

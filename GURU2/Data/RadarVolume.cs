@@ -335,8 +335,7 @@ namespace GURU2.Data {
             }
 
             MergedCuts = MergedCuts.OrderBy(x => x.GetAllLayers()[0].GetStartTime()).ThenBy(x => x.FixedAngle).ToList();
-            RadarVolume NewVolume = RadarVolume.FromCuts(MergedCuts, FixedAngles);
-            return NewVolume;
+            return RadarVolume.FromCuts(MergedCuts, FixedAngles);
         }
 
         public RadarVolume ExtractRHI(DataSeries ds, double Azimuth) {

@@ -1704,18 +1704,15 @@ namespace GURU2.Data
             {
                 case "aircraft_fore":
                 case "aircraft_aft":
-                    AirborneVerticalSweep avswcf = new AirborneVerticalSweep(cfrad, df, Sweep);
-                    return avswcf;
+                    return new AirborneVerticalSweep(cfrad, df, Sweep);
                 case "fixed":
                     switch (sweepType)
                     {
                         case "SUR":
                         case "PPI":
-                            GeoreferencedPPI gppicf = new GeoreferencedPPI(cfrad, df, Sweep);
-                            return gppicf;
+                            return new GeoreferencedPPI(cfrad, df, Sweep);
                         case "RHI":
-                            RHI rhicf = new RHI(cfrad, df, Sweep);
-                            return rhicf;
+                            return new RHI(cfrad, df, Sweep);
                     }
                     break;
                 default:
@@ -1732,15 +1729,13 @@ namespace GURU2.Data
             {
                 case 1:                     // PPI
                 case 4:
-                    GeoreferencedPPI gppiraw = new GeoreferencedPPI(RAW, df, Sweep);
-                    return gppiraw;
+                    return new GeoreferencedPPI(RAW, df, Sweep);
 
                 case 2:                     // RHI
                     break;
 
                 case 7:                     // Vertical
-                    AirborneVerticalSweep avswraw = new AirborneVerticalSweep(RAW, df, Sweep);
-                    return avswraw;
+                    return new AirborneVerticalSweep(RAW, df, Sweep);
 
                 case 3:                     // Manual
                     break;
@@ -1759,8 +1754,7 @@ namespace GURU2.Data
             switch (UF.Rays[0].MandatoryHeader.SweepMode)
             {
                 case 1:
-                    GeoreferencedPPI gppiUF = new GeoreferencedPPI(UF, df, Sweep);
-                    return gppiUF;
+                    return new GeoreferencedPPI(UF, df, Sweep);
             }
 
             // Only UF sweep mode 1 is handled; every other mode returns null.

@@ -145,9 +145,7 @@ namespace GURU2.GIS{
             try{
                 var url1 = url;
                 var webClient = new System.Net.WebClient();
-                var html = webClient.DownloadString( url1 );
-
-                return html;
+                return webClient.DownloadString( url1 );
                 }
             catch{
                 // On any failure this returns an empty page, which parses to no positions.

@@ -154,9 +154,7 @@ namespace GURU2.Operations
 
                 DeployedRadar A = DeployedRadar.GetBySequenceNumber(Convert.ToInt32(Elements[Index++]));
                 DeployedRadar B = DeployedRadar.GetBySequenceNumber(Convert.ToInt32(Elements[Index++]));
-                DualDopplerRegion region = new DualDopplerRegion(A, B);
-
-                return region;
+                return new DualDopplerRegion(A, B);
             }
             catch
             {
@@ -176,9 +174,7 @@ namespace GURU2.Operations
 
                 DeployedRadar A = DeployedRadar.GetByName(Elements[Index++]);
                 DeployedRadar B = DeployedRadar.GetByName(Elements[Index++]);
-                DualDopplerRegion region = new DualDopplerRegion(A, B);
-
-                return region;
+                return new DualDopplerRegion(A, B);
             }
             catch
             {

@@ -30,9 +30,7 @@ namespace GURU2.Operations
                 int i = 1;
                 // C# evaluates arguments left to right, so Elements[1] and Elements[2] are passed
                 // in that order; a short array gives null.
-                DummyDualDopplerRegion ddr = new DummyDualDopplerRegion(Elements[i++], Elements[i++]);
-
-                return ddr;
+                return new DummyDualDopplerRegion(Elements[i++], Elements[i++]);
             }
             catch { return null; }
         }

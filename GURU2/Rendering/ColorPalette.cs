@@ -317,8 +317,7 @@ namespace GURU2.Rendering
 
         public ColorPaletteInstance GetInstance()
         {
-            ColorPaletteInstance instance = new ColorPaletteInstance(this);
-            return instance;
+            return new ColorPaletteInstance(this);
         }
 
         public void ClearCache()
@@ -369,8 +368,7 @@ namespace GURU2.Rendering
             
             // Only interpolated results are scaled by OpacityFactor. Color.FromArgb needs every
             // channel in 0..255, so the product must stay in that range.
-            Color colorout = Color.FromArgb((int)(a* OpacityFactor), r, g, b);
-            return colorout;
+            return Color.FromArgb((int)(a* OpacityFactor), r, g, b);
         }
 
         public virtual void MakeTexture()

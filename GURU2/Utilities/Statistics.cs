@@ -122,12 +122,11 @@ namespace GURU2.Utilities
         /// </summary>
         public static double Mode(IEnumerable<float> values)
         {
-            var mode = values
+            return values
                 .GroupBy(v => v)
                 .OrderByDescending(g => g.Count())
                 .First()
                 .Key;
-            return mode;
         }
 
         /// <summary>

@@ -73,8 +73,7 @@ namespace GURU2.Data.DataSources
             int record_len = br.ReadInt32();
             
             int struct_id = br.ReadInt32();
-            bool retVal = struct_id == 14142;
-            return retVal;
+            return struct_id == 14142;
         }
 
         /// <summary>

@@ -145,8 +145,7 @@ namespace GURU2.GIS.Projections {
             return new double[] { Longitude, Latitude };
         }
         public override string GetPRJ() {
-            string fin = "";
-            return fin;
+            return "";
         }
 
         /// <summary>
