@@ -38,7 +38,7 @@ namespace CalviNor.HydraulicStructures.UI
                 // The year is read from the local clock on each load, so the layer shows different
                 // areas once the year changes.
                 var outputList = shDAL.CultivatedArea.GetAllQueryable().Where(x => x.PlantationYear == DateTime.Now.Year).ToList();
-                return outputList as IList;
+                return outputList;
             }
         }
 

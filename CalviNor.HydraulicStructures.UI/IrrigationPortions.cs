@@ -37,7 +37,7 @@ namespace CalviNor.HydraulicStructures.UI
                 var shDAL = new HydraulicStructuresDAL(sessionScope);
                 // ToList runs the type-filtered query before the session is disposed.
                 var outputList = shDAL.IrrigationUnit.GetAllQueryable().Where(x => x.IrrigationUnitType == Domain.IrrigationUnit.IrrigationUnitTypes.IrrigationPortion).ToList();
-                return outputList as IList;
+                return outputList;
             }
         }
 

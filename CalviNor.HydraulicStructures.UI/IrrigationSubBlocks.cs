@@ -37,7 +37,7 @@ namespace CalviNor.HydraulicStructures.UI
                 // The type filter is applied through the queryable, and ToList runs it while the
                 // session is still open.
                 var outputList = shDAL.IrrigationUnit.GetAllQueryable().Where(x => x.IrrigationUnitType == Domain.IrrigationUnit.IrrigationUnitTypes.SubBlock).ToList();
-                return outputList as IList;
+                return outputList;
             }
         }
 

@@ -51,7 +51,7 @@ namespace CalviNor.HydraulicStructures.UI
                     outputList.Add(new IrrigationSubBlocksSourcesView(subBlock));
                 }
 
-                return outputList as IList;
+                return outputList;
             }
         }
 

@@ -31,7 +31,7 @@ namespace CalviNor.HydraulicStructures.UI
                 // query while the session scope is still open.
                 var q = dal.WaterConsumer.GetAllQueryable().Where(x => x.WaterConsumerType== WaterConsumer.WaterConsumerTypes.Generic).ToList();
 
-                return q as IList;
+                return q;
             }
         }
 

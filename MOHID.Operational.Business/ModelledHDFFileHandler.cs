@@ -313,7 +313,7 @@ namespace MOHID.Operational.Business {
 
                             ts.AddSeriesValue(new TimeSeriesValue(hdfDataSet.DataSetInstant, gridData.Values[gp.I, gp.J]));   
                         } else if (hdfDataSet.Rank == 3) {
-                            GridData3D gridData3d = hdf.GetGridData3D(hdfDataSet.FullDataSetPath, ((HDFFile)hdf).MappingElements3D[0]);
+                            GridData3D gridData3d = hdf.GetGridData3D(hdfDataSet.FullDataSetPath, hdf.MappingElements3D[0]);
 
                             if (gp == null) gp = gridData3d.Grid.GetGridPoint(localization);
 
@@ -468,7 +468,7 @@ namespace MOHID.Operational.Business {
 
                             HDFFileHandler.AddGridDataToGridBaseHDFFile(writer, gridData, parmGrouping.Key, loopCount);
                         } else if (hdfDataSet.Rank == 3) {
-                            GridData3D gridData3D = hdf.GetGridData3D(hdfDataSet.FullDataSetPath, ((HDFFile)hdf).MappingElements3D[0]);
+                            GridData3D gridData3D = hdf.GetGridData3D(hdfDataSet.FullDataSetPath, hdf.MappingElements3D[0]);
                             gridData3D.Instant = hdfDataSet.DataSetInstant;
 
                             if (writer == null)

@@ -151,7 +151,7 @@ namespace CalviNor.GIS.UI
             var layer = mapBox.Map.Layers[mapBox.QueryLayerIndex];
             var actions = layer.GetType().GetProperty("LayerDataActions").GetValue(layer, null) as IBusinessObjectLayerDataActions;
             if (actions != null)
-                actions.DoQueryLayerAction(data.Rows.Cast<System.Data.DataRow>().Select(r => r["Object"]).ToList() as IList);
+                actions.DoQueryLayerAction(data.Rows.Cast<System.Data.DataRow>().Select(r => r["Object"]).ToList());
         }
     }
 }

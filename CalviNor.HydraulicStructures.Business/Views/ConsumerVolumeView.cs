@@ -94,11 +94,11 @@ namespace CalviNor.HydraulicStructures.Business.Views
                     // key first appears.
                     foreach (var consumerView in volumeView)
                     {
-                        CalviNor.Utils.OfficeXML.SpreadsheetHandler.SetCellValue(spreadSheet, sheetData, "A", consumerViewRow, consumerView.ConsumerName, ((DocumentFormat.OpenXml.Spreadsheet.CellType)propertiesHeaderCells[0]).StyleIndex);
-                        CalviNor.Utils.OfficeXML.SpreadsheetHandler.SetCellValue(spreadSheet, sheetData, "B", consumerViewRow, consumerView.ConsumerType, ((DocumentFormat.OpenXml.Spreadsheet.CellType)propertiesHeaderCells[1]).StyleIndex);
-                        CalviNor.Utils.OfficeXML.SpreadsheetHandler.SetCellValue(spreadSheet, sheetData, "C", consumerViewRow, consumerView.Instant, ((DocumentFormat.OpenXml.Spreadsheet.CellType)propertiesHeaderCells[2]).StyleIndex);
-                        CalviNor.Utils.OfficeXML.SpreadsheetHandler.SetCellValue(spreadSheet, sheetData, "D", consumerViewRow, consumerView.DeliveredVolume, ((DocumentFormat.OpenXml.Spreadsheet.CellType)propertiesHeaderCells[3]).StyleIndex);
-                        CalviNor.Utils.OfficeXML.SpreadsheetHandler.SetCellValue(spreadSheet, sheetData, "E", consumerViewRow, consumerView.Month, ((DocumentFormat.OpenXml.Spreadsheet.CellType)propertiesHeaderCells[4]).StyleIndex);
+                        CalviNor.Utils.OfficeXML.SpreadsheetHandler.SetCellValue(spreadSheet, sheetData, "A", consumerViewRow, consumerView.ConsumerName, propertiesHeaderCells[0].StyleIndex);
+                        CalviNor.Utils.OfficeXML.SpreadsheetHandler.SetCellValue(spreadSheet, sheetData, "B", consumerViewRow, consumerView.ConsumerType, propertiesHeaderCells[1].StyleIndex);
+                        CalviNor.Utils.OfficeXML.SpreadsheetHandler.SetCellValue(spreadSheet, sheetData, "C", consumerViewRow, consumerView.Instant, propertiesHeaderCells[2].StyleIndex);
+                        CalviNor.Utils.OfficeXML.SpreadsheetHandler.SetCellValue(spreadSheet, sheetData, "D", consumerViewRow, consumerView.DeliveredVolume, propertiesHeaderCells[3].StyleIndex);
+                        CalviNor.Utils.OfficeXML.SpreadsheetHandler.SetCellValue(spreadSheet, sheetData, "E", consumerViewRow, consumerView.Month, propertiesHeaderCells[4].StyleIndex);
                         consumerViewRow++;
                     }
                 }

@@ -78,12 +78,12 @@ namespace CalviNor.HydraulicStructures.Business.Views
                     // copies.
                     foreach (var ccell in cropDistribuitionViews)
                     {
-                        CalviNor.Utils.OfficeXML.SpreadsheetHandler.SetCellValue(spreadSheet, sheetData, "A", dischargeViewRow, ccell.Block, ((DocumentFormat.OpenXml.Spreadsheet.CellType)propertiesHeaderCells[0]).StyleIndex);
-                        CalviNor.Utils.OfficeXML.SpreadsheetHandler.SetCellValue(spreadSheet, sheetData, "B", dischargeViewRow, ccell.SubBlock, ((DocumentFormat.OpenXml.Spreadsheet.CellType)propertiesHeaderCells[1]).StyleIndex);
-                        CalviNor.Utils.OfficeXML.SpreadsheetHandler.SetCellValue(spreadSheet, sheetData, "C", dischargeViewRow, ccell.CultureGroup, ((DocumentFormat.OpenXml.Spreadsheet.CellType)propertiesHeaderCells[2]).StyleIndex);
-                        CalviNor.Utils.OfficeXML.SpreadsheetHandler.SetCellValue(spreadSheet, sheetData, "D", dischargeViewRow, ccell.Culture, ((DocumentFormat.OpenXml.Spreadsheet.CellType)propertiesHeaderCells[3]).StyleIndex);
-                        CalviNor.Utils.OfficeXML.SpreadsheetHandler.SetCellValue(spreadSheet, sheetData, "E", dischargeViewRow, ccell.IrrigationMethod, ((DocumentFormat.OpenXml.Spreadsheet.CellType)propertiesHeaderCells[4]).StyleIndex);
-                        CalviNor.Utils.OfficeXML.SpreadsheetHandler.SetCellValue(spreadSheet, sheetData, "F", dischargeViewRow, ccell.Area, ((DocumentFormat.OpenXml.Spreadsheet.CellType)propertiesHeaderCells[5]).StyleIndex);
+                        CalviNor.Utils.OfficeXML.SpreadsheetHandler.SetCellValue(spreadSheet, sheetData, "A", dischargeViewRow, ccell.Block, propertiesHeaderCells[0].StyleIndex);
+                        CalviNor.Utils.OfficeXML.SpreadsheetHandler.SetCellValue(spreadSheet, sheetData, "B", dischargeViewRow, ccell.SubBlock, propertiesHeaderCells[1].StyleIndex);
+                        CalviNor.Utils.OfficeXML.SpreadsheetHandler.SetCellValue(spreadSheet, sheetData, "C", dischargeViewRow, ccell.CultureGroup, propertiesHeaderCells[2].StyleIndex);
+                        CalviNor.Utils.OfficeXML.SpreadsheetHandler.SetCellValue(spreadSheet, sheetData, "D", dischargeViewRow, ccell.Culture, propertiesHeaderCells[3].StyleIndex);
+                        CalviNor.Utils.OfficeXML.SpreadsheetHandler.SetCellValue(spreadSheet, sheetData, "E", dischargeViewRow, ccell.IrrigationMethod, propertiesHeaderCells[4].StyleIndex);
+                        CalviNor.Utils.OfficeXML.SpreadsheetHandler.SetCellValue(spreadSheet, sheetData, "F", dischargeViewRow, ccell.Area, propertiesHeaderCells[5].StyleIndex);
                         dischargeViewRow++;
                     }
                 }

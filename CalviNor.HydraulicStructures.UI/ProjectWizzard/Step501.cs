@@ -159,7 +159,7 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
             reservoirReforceBindingSource.Position = reservoirReforceBindingSource.IndexOf(e.Node.Tag);
             reservoirReforceBindingSource.ResetBindings(false);
 
-            var water = ((TreeNode)e.Node).Tag as WaterConsumer;
+            var water = e.Node.Tag as WaterConsumer;
             if (water.Source != null)
             {
                 kryptonComboBoxWaterSource.SelectedItem = water.Source;
