@@ -413,7 +413,6 @@ namespace CalviNor.VehicleTracking.Business
         {
             var logger = LogManager.GetLogger(typeof(DownloadVehicleInfo));
 
-            bool fileNotFound = false; // File not Found (404) 
             string tempfilename = getTempFile();
 
             logger.Debug("Download KML File: Get file from web...");

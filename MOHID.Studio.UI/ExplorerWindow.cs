@@ -610,7 +610,6 @@ namespace MOHID.Studio.UI
 
         private void cleanTimeSeriesFiles(Dictionary<Project, IList<Simulation>> simulationsToExecute)
         {
-            int i = 0;
             int totalActivesSimulations = 0;
 
             // Vars for batch runs
@@ -625,7 +624,6 @@ namespace MOHID.Studio.UI
             for (int j = 0; j < totalActivesSimulations; j++)
             {
                 string resultsDirectory = "";
-                i = 0;
                 using (var scope = BDManagerBaseClass.GetInstance().NewISessionScope())
                 {
                     IStudioDAL dal = new StudioDAL(scope);

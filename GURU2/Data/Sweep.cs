@@ -106,7 +106,6 @@ namespace GURU2.Data
             Dictionary<string, float> Minima = new Dictionary<string, float>();
             Dictionary<string, float> Maxima = new Dictionary<string, float>();
 
-            int PublicRayIndex = 0;
             int MaxGates = -1;
 
             Units = new Dictionary<string, string>();
@@ -269,7 +268,6 @@ namespace GURU2.Data
             Dictionary<string, float> MinimaByProduct = new Dictionary<string, float>();
             Dictionary<string, float> MaximaByProduct = new Dictionary<string, float>();
 
-            int PublicRayIndex = 0;
             int MaxGates = -1;
 
 

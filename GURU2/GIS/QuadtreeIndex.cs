@@ -212,7 +212,6 @@ namespace GURU2.GIS
 
         public void Index()
         {
-            int count = 0;
         }
 
         /// <summary>
