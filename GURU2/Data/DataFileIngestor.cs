@@ -641,7 +641,7 @@ namespace GURU2.Data
                                     continue;
                                 }
 
-                                ALPACASPosition position = new ALPACASPosition((long)i, 0, 0, lat, lon, alt, (uint)((time - referenceTime).TotalSeconds), 1);
+                                ALPACASPosition position = new ALPACASPosition(i, 0, 0, lat, lon, alt, (uint)((time - referenceTime).TotalSeconds), 1);
                                 parsedPositions.Add(position);
                             }
 
@@ -714,7 +714,7 @@ namespace GURU2.Data
                                     continue;
                                 }
 
-                                ALPACASPosition position = new ALPACASPosition((long)i, 0, 0, lat, lon, alt, ctime, 1);
+                                ALPACASPosition position = new ALPACASPosition(i, 0, 0, lat, lon, alt, ctime, 1);
                                 parsedPositions.Add(position);
                             }
                         }
@@ -772,7 +772,7 @@ namespace GURU2.Data
                                     continue;
                                 }
 
-                                ALPACASPosition position = new ALPACASPosition((long)i, 0, 0, lat, lon, alt, ctime, 1);
+                                ALPACASPosition position = new ALPACASPosition(i, 0, 0, lat, lon, alt, ctime, 1);
                                 parsedPositions.Add(position);
                             }
                         }
@@ -901,7 +901,7 @@ namespace GURU2.Data
                                 continue;
                             }
 
-                            ALPACASPosition position = new ALPACASPosition((long)i, 0, 0, lat, lon, alt, ctime, 1);
+                            ALPACASPosition position = new ALPACASPosition(i, 0, 0, lat, lon, alt, ctime, 1);
                             parsedPositions.Add(position);
                         }
 
@@ -917,7 +917,7 @@ namespace GURU2.Data
                             // The optional header colour is "#RRGGBB" or "RRGGBB" in hex. It
                             // overrides the fixed fill colour, so "#FF8000" gives orange.
                             string color = headerValues["FILL"].Replace("#", "");
-                            (blco_overlay as GURU2.GIS.VehicleOverlay).Fill = Color.FromArgb((int)Convert.ToByte(color.Substring(0,2), 16), (int)Convert.ToByte(color.Substring(2,2), 16), (int)Convert.ToByte(color.Substring(4,2), 16));
+                            (blco_overlay as GURU2.GIS.VehicleOverlay).Fill = Color.FromArgb(Convert.ToByte(color.Substring(0,2), 16), Convert.ToByte(color.Substring(2,2), 16), Convert.ToByte(color.Substring(4,2), 16));
                         }
 
                         GURU2.GIS.OverlayManager.TestOverlays.Add(blco_overlay);
@@ -1179,7 +1179,7 @@ namespace GURU2.Data
                                 continue;
                             }
 
-                            ALPACASPosition position = new ALPACASPosition((long)i, 0, 0, lat, lon, alt, (uint)((time - referenceTime).TotalSeconds), 1);
+                            ALPACASPosition position = new ALPACASPosition(i, 0, 0, lat, lon, alt, (uint)((time - referenceTime).TotalSeconds), 1);
                             parsedPositions.Add(position);
                         }
 
@@ -1248,7 +1248,7 @@ namespace GURU2.Data
                                 continue;
                             }
 
-                            ALPACASPosition position = new ALPACASPosition((long)i, 0, 0, lat, lon, alt, (uint)((time - referenceTime).TotalSeconds), 1);
+                            ALPACASPosition position = new ALPACASPosition(i, 0, 0, lat, lon, alt, (uint)((time - referenceTime).TotalSeconds), 1);
                             parsedPositions.Add(position);
                         }
 
@@ -1378,7 +1378,7 @@ namespace GURU2.Data
                                 continue;
                             }
 
-                            ALPACASPosition position = new ALPACASPosition((long)i, 0, 0, lat, lon, alt, (uint)((time - referenceTime).TotalSeconds), 600);
+                            ALPACASPosition position = new ALPACASPosition(i, 0, 0, lat, lon, alt, (uint)((time - referenceTime).TotalSeconds), 600);
                             position.ThetaE = wd;
                             position.ThetaV = ws;
                             // Drops samples whose theta-e came out NaN. For example, a log of a
@@ -1466,7 +1466,7 @@ namespace GURU2.Data
                                 continue;
                             }
                             
-                            ALPACASPosition position = new ALPACASPosition((long)i, 0, 0, lat, lon, alt, (uint)((time - referenceTime).TotalSeconds), 600);
+                            ALPACASPosition position = new ALPACASPosition(i, 0, 0, lat, lon, alt, (uint)((time - referenceTime).TotalSeconds), 600);
                             parsedPositions.Add(position);
                         }
 
@@ -1526,7 +1526,7 @@ namespace GURU2.Data
                                 continue;
                             }
 
-                            ALPACASPosition position = new ALPACASPosition((long)i, 0, 0, lat, lon, alt, (uint)((time - referenceTime).TotalSeconds), 600);
+                            ALPACASPosition position = new ALPACASPosition(i, 0, 0, lat, lon, alt, (uint)((time - referenceTime).TotalSeconds), 600);
                             position.ThetaE = 0;
                             position.ThetaV = 0;
                             parsedPositions.Add(position);

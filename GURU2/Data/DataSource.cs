@@ -23,7 +23,7 @@ namespace GURU2.Data
         protected void WriteString(BinaryWriter bw, string s)
         {
             // Length prefix counts chars, not bytes, and ReadString reads back by the same count.
-            bw.Write((int)s.Length);
+            bw.Write(s.Length);
             if(s.Length > 0) bw.Write(s.ToCharArray());
         }
 

@@ -152,7 +152,7 @@ namespace GURU2.Data
                             float Burst_ValueInDB = (float)(10.0 * Math.Log10(Math.Sqrt(Burst_Mag * Burst_Mag + Burst_Ang * Burst_Ang)));
                             currentBuffer.Write<int>(SequenceNumber);
                             currentBuffer.Write<int>(Burst_PulseNumber);
-                            currentBuffer.Write<int>((int)Burst_Index);
+                            currentBuffer.Write<int>(Burst_Index);
                             currentBuffer.Write<float>(Burst_ValueInDB);
 
                             Burst_Mag = Burst[(Burst_Index + 1) * 2];

@@ -245,14 +245,14 @@ namespace GURU2.Data
             MeridianPointCount = br.ReadUInt32BE();
             ProductionDomainInitialBasicAngle = br.ReadUInt32BE();
             BasicAngleSubdivision = br.ReadUInt32BE();
-            double AngleDivisor = (ProductionDomainInitialBasicAngle == 0 && (BasicAngleSubdivision == 0 || BasicAngleSubdivision == UInt32.MaxValue)) ? 1e6 : (double)BasicAngleSubdivision;
-            Latitude1 = (double)br.ReadInt32BE() / AngleDivisor;
-            Longitude1 = (double)br.ReadInt32BE() / AngleDivisor;
+            double AngleDivisor = (ProductionDomainInitialBasicAngle == 0 && (BasicAngleSubdivision == 0 || BasicAngleSubdivision == UInt32.MaxValue)) ? 1e6 : BasicAngleSubdivision;
+            Latitude1 = br.ReadInt32BE() / AngleDivisor;
+            Longitude1 = br.ReadInt32BE() / AngleDivisor;
             ResolutionComponentFlags = br.ReadByte();
-            Latitude2 = (double)br.ReadInt32BE() / AngleDivisor;
-            Longitude2 = (double)br.ReadInt32BE() / AngleDivisor;
-            XIncrement = (double)br.ReadInt32BE() / AngleDivisor;
-            YIncrement = (double)br.ReadInt32BE() / AngleDivisor;
+            Latitude2 = br.ReadInt32BE() / AngleDivisor;
+            Longitude2 = br.ReadInt32BE() / AngleDivisor;
+            XIncrement = br.ReadInt32BE() / AngleDivisor;
+            YIncrement = br.ReadInt32BE() / AngleDivisor;
             if (Longitude1 >= 180) Longitude1 -= 360;
             if (Longitude2 >= 180) Longitude2 -= 360;
 

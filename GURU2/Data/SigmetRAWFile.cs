@@ -56,12 +56,12 @@ namespace GURU2.Data
             // short ReadBytes result, yet Write still asks for 6132 bytes.
             while (br.BaseStream.Position < br.BaseStream.Length) {
                 var brbh = RawProductBinaryHeaderStructure.FromReader(br);
-                if (!SweepNumber.ContainsKey((int)brbh.SweepNumber))
-                    SweepNumber.Add((int)brbh.SweepNumber, new MemoryStream());
+                if (!SweepNumber.ContainsKey(brbh.SweepNumber))
+                    SweepNumber.Add(brbh.SweepNumber, new MemoryStream());
                 // Each block holds a binary header and then 6132 payload bytes (6144 minus 12).
                 // The payload is appended to the stream for the sweep named in that header, so
                 // blocks of one sweep are joined in file order.
-                SweepNumber[(int)brbh.SweepNumber].Write(br.ReadBytes(6132), 0, 6132);
+                SweepNumber[brbh.SweepNumber].Write(br.ReadBytes(6132), 0, 6132);
             }
             //Get Expected Gate Count
             int GateCount = srf.ProductHeader.ProductEnd.GateCount;
@@ -92,7 +92,7 @@ namespace GURU2.Data
                     if (srf.IngestDataHeaders[sn][p].RayCountExpected != srf.IngestDataHeaders[sn][0].RayCountExpected)
                         throw new Exception("Product ray counts do not match!");
                     //Every compressed ray takes at least one 16 bit word in the sweep
-                    long rayCount = (long)srf.IngestDataHeaders[sn][p].RayCountExpected;
+                    long rayCount = srf.IngestDataHeaders[sn][p].RayCountExpected;
                     // Each ray still to be read takes at least one 16-bit word (its terminator),
                     // so rays × products cannot exceed half the remaining bytes. This limits the
                     // array sizes a corrupt header can request. For example, 360 rays × 3 products

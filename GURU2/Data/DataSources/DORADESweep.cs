@@ -343,8 +343,8 @@ namespace GURU2.Data.DataSources
                 bw.Close();
             }
 
-            DateTime ScanDateTime = new DateTime((int) VolumeDescriptionBlock.Year, (int) VolumeDescriptionBlock.Month, (int) VolumeDescriptionBlock.Day,
-                                                  (int) RayInformationBlocks[0].Hour, (int) RayInformationBlocks[0].Minute, (int) RayInformationBlocks[0].Second);
+            DateTime ScanDateTime = new DateTime(VolumeDescriptionBlock.Year, VolumeDescriptionBlock.Month, VolumeDescriptionBlock.Day,
+                                                  RayInformationBlocks[0].Hour, RayInformationBlocks[0].Minute, RayInformationBlocks[0].Second);
 
             // Only sweeps that start between these two dates get the field renames and the ZDR
             // change below. The check uses the volume date and the first ray's time.
@@ -446,12 +446,12 @@ namespace GURU2.Data.DataSources
             RadarInfo.FixedAngle = (SweepInformationBlock.FixedAngle);
             RadarInfo.PulseWidth = (ParameterDescriptionBlocks[0].PulseWidth);
             RadarInfo.NumHits = (ParameterDescriptionBlocks[0].Samples);
-            RadarInfo.StartTime = new DateTime((int) VolumeDescriptionBlock.Year, (int) VolumeDescriptionBlock.Month, (int) VolumeDescriptionBlock.Day,
-                                                  (int) RayInformationBlocks[0].Hour, (int) RayInformationBlocks[0].Minute, (int) RayInformationBlocks[0].Second);
+            RadarInfo.StartTime = new DateTime(VolumeDescriptionBlock.Year, VolumeDescriptionBlock.Month, VolumeDescriptionBlock.Day,
+                                                  RayInformationBlocks[0].Hour, RayInformationBlocks[0].Minute, RayInformationBlocks[0].Second);
             // The stop time combines the volume date with the time in the volume header, while the
             // start time uses the first ray's time.
-            RadarInfo.StopTime = new DateTime((int) VolumeDescriptionBlock.Year, (int) VolumeDescriptionBlock.Month, (int) VolumeDescriptionBlock.Day,
-                                                  (int) VolumeDescriptionBlock.Hour, (int) VolumeDescriptionBlock.Minute, (int) VolumeDescriptionBlock.Second);
+            RadarInfo.StopTime = new DateTime(VolumeDescriptionBlock.Year, VolumeDescriptionBlock.Month, VolumeDescriptionBlock.Day,
+                                                  VolumeDescriptionBlock.Hour, VolumeDescriptionBlock.Minute, VolumeDescriptionBlock.Second);
 
             RadarInfo.VolNum = VolumeDescriptionBlock.VolumeNumber;
             RadarInfo.SwpNum = SweepInformationBlock.SweepNumber;

@@ -694,7 +694,7 @@ namespace GURU2.Data.DataSources
                     for(int i = 0; i < dataBytes; i++)
                     {
                         float v = r.ReadSingle();
-                        if (v != ((float)parm.BadData))
+                        if (v != parm.BadData)
                             this.Data[i] = (v / parameter.ParameterScale) + parameter.ParameterBias;
                         else
                             this.Data[i] = float.NegativeInfinity;

@@ -116,7 +116,7 @@ namespace GURU2.Data.DataSources
 					// Output is stored as [x, y] with rows flipped, so file row 0 becomes the last
 					// y index.
 					if (dataData[y, x] == maxDbz) output.Data[x, output.Y.Length - y - 1] = float.NegativeInfinity;
-					else output.Data[x, output.Y.Length - y - 1] = (float)(dataData[y, x]) * d_scaler + d_offset - offset;
+					else output.Data[x, output.Y.Length - y - 1] = (dataData[y, x]) * d_scaler + d_offset - offset;
 				}
             GOESFileInfo gfi = new GOESFileInfo("", netcdf, "", 0);
 			output.StartTime = gfi.StartTime;

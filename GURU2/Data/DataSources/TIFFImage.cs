@@ -309,8 +309,8 @@ namespace GURU2.Data.DataSources
             IFDEntry ifd = new IFDEntry();
             ifd.Tag = (TIFFTag)br.ReadUInt16();
             ifd.Type = (TIFFDataType)br.ReadUInt16();
-            ifd.Count = (uint)br.ReadUInt32();
-            ifd.Payload = (uint)br.ReadUInt32();
+            ifd.Count = br.ReadUInt32();
+            ifd.Payload = br.ReadUInt32();
             if (TIFFImage.GetTypeSize(ifd.Type) * ifd.Count <= 4) ifd.SelfContained = true;
             return ifd;
         }

@@ -76,7 +76,7 @@ namespace GURU2.Data.Metadata
             // The array is capped at what the stream can hold: a header claiming 100 records of 50
             // bytes over 2000 data bytes yields 40 slots. A RecordSize of zero yields no records.
             long capacity = RecordSize > 0 ? available / RecordSize : 0;
-            this.Records = new DBFRow[Math.Min((long)RecordCount, capacity)];
+            this.Records = new DBFRow[Math.Min(RecordCount, capacity)];
             int row_number = 0;
             // Reading stops at the 0x1A end-of-file marker or a truncated record, so trailing
             // array slots may stay null while RecordCount still holds the header value.
@@ -226,10 +226,10 @@ namespace GURU2.Data.Metadata
             MemoryStream mem = new MemoryStream(buffer);
             BinaryReader br = new BinaryReader(mem);
             FieldName = new string(br.ReadChars(11)).TrimEnd('\0');
-            FieldType = (char)br.ReadChar();
-            FieldDataAddress = (uint)br.ReadUInt32();
-            FieldLength = (byte)br.ReadByte();
-            FieldDecimals = (byte)br.ReadByte();
+            FieldType = br.ReadChar();
+            FieldDataAddress = br.ReadUInt32();
+            FieldLength = br.ReadByte();
+            FieldDecimals = br.ReadByte();
             Reserved00 = br.ReadUInt16();
             WorkAreaID = br.ReadByte();
             Reserved01 = br.ReadUInt16();
@@ -257,7 +257,7 @@ namespace GURU2.Data.Metadata
             MemoryStream mem = new MemoryStream(buffer);
             BinaryReader br = new BinaryReader(mem);
             ID = RowNumber;
-            DeletionMarker = (char)br.ReadChar();
+            DeletionMarker = br.ReadChar();
             Values = new object[InputSignature.Length];
             int ValueIndex = 0;
             string string_chunk = null;
