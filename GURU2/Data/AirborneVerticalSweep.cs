@@ -828,7 +828,7 @@ namespace GURU2.Data
             {
                 for (int si = 0; si < totalStrides; si++)
                 {
-                    int realGate = (int)(si * strider);
+                    int realGate = (si * strider);
                     double realDistance = realGate * gateSize;
                     // The gate coordinate is counted from the first gate. With the first gate at
                     // 300 and a gate size of 150, a vertex at gate 10 (distance 1500) gets gate
@@ -855,7 +855,7 @@ namespace GURU2.Data
                 {
                     for (int si = 0; si < totalStrides; si++)
                     {
-                        int realGate = (int)(si * strider);
+                        int realGate = (si * strider);
                         double realDistance = realGate * gateSize;
                         float realGatePosition = realGate - gateDistance;
                         float realRayIndex = ri + 0.5f;
@@ -873,7 +873,7 @@ namespace GURU2.Data
                 {
                     for (int si = 0; si < totalStrides; si++)
                     {
-                        int realGate = (int)(si * strider);
+                        int realGate = (si * strider);
                         double realDistance = realGate * gateSize;
                         float realGatePosition = realGate - gateDistance;
                         float realRayIndex = ri + 0.5f;

@@ -186,7 +186,7 @@ namespace GURU2.Data
 
                 // Offsets and scalers are reset to identity so the legend shows the raw palette,
                 // not the dataset's scaling or filter.
-                Renderer.DAT_nSteps.Set((int)(cpi.ColorPalette.Values.Count));
+                Renderer.DAT_nSteps.Set(cpi.ColorPalette.Values.Count);
                 Renderer.DAT_ColorSteps.SetResource(cpi.ColorPalette.PaletteTexture.TextureSRV);
                 Renderer.DAT_FilterActive.Set(0);
                 Renderer.DAT_UserOffset.Set(0f);

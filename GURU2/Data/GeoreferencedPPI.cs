@@ -715,7 +715,7 @@ namespace GURU2.Data
                         }
                         List<int> GateCounts = new List<int>();
 
-                        foreach (string Product in GeometryGroups[DataStart][DataSpacing]) GateCounts.Add((int)DataMessages[i].Moments[Product].GateCount);
+                        foreach (string Product in GeometryGroups[DataStart][DataSpacing]) GateCounts.Add(DataMessages[i].Moments[Product].GateCount);
 
                         // Each gate is appended for all products at once, so a ray's product
                         // arrays keep equal length and shared indices. A gate that throws is
@@ -786,8 +786,8 @@ namespace GURU2.Data
                         // Day 1 is the epoch day itself, so day 2 with 3,600,000 ms lands one day
                         // and one hour after the epoch.
                         DateTime ReferenceTime = new DateTime(1970, 1, 1);
-                        ReferenceTime = ReferenceTime.AddDays((double)(DataMessages[i].DataJulianDate - 1));
-                        DateTime FinalTime = ReferenceTime.AddMilliseconds((double)DataMessages[i].DataMillisecondsSinceMidnight);
+                        ReferenceTime = ReferenceTime.AddDays((DataMessages[i].DataJulianDate - 1));
+                        DateTime FinalTime = ReferenceTime.AddMilliseconds(DataMessages[i].DataMillisecondsSinceMidnight);
 
                         Ray NewRay = new Ray(DataMessages[i].Azimuth, DataMessages[i].Elevation, FinalTime, DataStart, DataSpacing, DataFinal);
                         GatesWithData += NewRay.GatesWithData;
@@ -932,7 +932,7 @@ namespace GURU2.Data
                             }
 
                             nonDiscAvg.Add(nonDiscSum[i] / nonDiscTotal[i]);
-                            analyzedAvg[i] = analyzedAvg[i] / (float)analyzedTotal[i];
+                            analyzedAvg[i] = analyzedAvg[i] / analyzedTotal[i];
                         }
 
                         PPI.GetBeamAdjacency(out NextAdj, out PrevAdj);
@@ -1766,8 +1766,8 @@ namespace GURU2.Data
                         PPI.RayTolerance = (float)(MedianInterval + PPI.RadarInfo.BeamWidth) / 2.0F;
 
                         DateTime ReferenceTime = new DateTime(1970, 1, 1);
-                        ReferenceTime = ReferenceTime.AddDays((double)(DataMessages[i].DataJulianDate - 1));
-                        DateTime FinalTime = ReferenceTime.AddMilliseconds((double)DataMessages[i].DataMilliseconds);
+                        ReferenceTime = ReferenceTime.AddDays((DataMessages[i].DataJulianDate - 1));
+                        DateTime FinalTime = ReferenceTime.AddMilliseconds(DataMessages[i].DataMilliseconds);
 
                         Ray NewRay = new Ray(DataMessages[i].Azimuth, DataMessages[i].ElevationAngle, FinalTime, DataStart, DataSpacing, DataArrays);
                         GatesWithData += NewRay.GatesWithData;
@@ -2011,7 +2011,7 @@ namespace GURU2.Data
             // There is one vertex more than there are gate steps, so the last row lies at or
             // beyond the final gate. For 1832 gates and a Tick of 101 this gives ceil(18.14) + 1 =
             // 20 vertices per column, the last at gate 1919.
-            int Y = (int)Math.Ceiling((double)this.GateCount / (double)Tick) + 1;
+            int Y = (int)Math.Ceiling((double)this.GateCount / Tick) + 1;
             int[,] lats = new int[X, Y];
             int[,] lons = new int[X, Y];
             float[,] s = new float[X, Y];

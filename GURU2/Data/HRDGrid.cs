@@ -116,7 +116,7 @@ namespace GURU2.Data
                     // A byte decodes to dBZ as (Item-64)/2, e.g. 84 gives 10. Bytes 0 and 1 mean
                     // no data: they become -infinity and are left out of Min/Max.
                     float Val = (Item - 64.0f) / 2.0f;
-                    if (Item <= 1) Val = (float)float.NegativeInfinity;
+                    if (Item <= 1) Val = float.NegativeInfinity;
                     Data[XIdx, YIdx] = Val;
                     if (!float.IsNegativeInfinity(Val))
                     {

@@ -725,9 +725,9 @@ namespace GURU2.Data
             dbw.Write(Layers[0].OriginCoordinates[0]);
             dbw.Write(Layers[0].OriginCoordinates[1]);
             dbw.Write(Layers[0].AltitudeMSL);
-            dbw.Write((double)Layers[0].X_CellSize);
-            dbw.Write((double)Layers[0].Y_CellSize);
-            dbw.Write((double)Layers[0].Z_CellSize);
+            dbw.Write(Layers[0].X_CellSize);
+            dbw.Write(Layers[0].Y_CellSize);
+            dbw.Write(Layers[0].Z_CellSize);
             dbw.Write(Layers[0].X_Dimension);
             dbw.Write(Layers[0].Y_Dimension);
             dbw.Write(Layers.Count);

@@ -262,7 +262,7 @@ namespace GURU2.Data
             psg.Data.Add(new float[psg.X_Dimension, psg.Y_Dimension]);
             for (int i = 0; i < psg.X_Dimension; i++)
                 for (int j = 0; j < psg.Y_Dimension; j++)
-                    psg.Data[0][i,j] = (float)(((j * psg.X_Dimension) + i)) / 10f;
+                    psg.Data[0][i,j] = (((j * psg.X_Dimension) + i)) / 10f;
 
             psg.Products = Maxima.Keys.ToList();
 
@@ -592,7 +592,7 @@ namespace GURU2.Data
                 psg.RadarInfo.AltitudeMSL = 0;
 
             var IDSection = GRIBs[0].IdentificationSection;
-            psg.StartTime = new DateTime((int)IDSection.Year, (int)IDSection.Month, (int)IDSection.Day, (int)IDSection.Hour, (int)IDSection.Minute, (int)IDSection.Second);
+            psg.StartTime = new DateTime(IDSection.Year, IDSection.Month, IDSection.Day, IDSection.Hour, IDSection.Minute, IDSection.Second);
             // Each grid is given a one-minute span from its GRIB reference time.
             psg.EndTime = psg.StartTime.AddMinutes(1);
             
@@ -1056,8 +1056,8 @@ namespace GURU2.Data
             {
                 for (int j = 0; j <= Steps; j++)
                 {
-                    double Coord_X = OriginCoordinates[0] + ((double)i * Delta_X);
-                    double Coord_Y = OriginCoordinates[1] + ((double)j * Delta_Y);
+                    double Coord_X = OriginCoordinates[0] + (i * Delta_X);
+                    double Coord_Y = OriginCoordinates[1] + (j * Delta_Y);
                     double[] lonlat = GeographicProjection.GetGeographicCoordinates(Coord_X, Coord_Y);
 
                     // A NaN coordinate marks a node the projection cannot map. Such a node gets no
@@ -1085,8 +1085,8 @@ namespace GURU2.Data
                         Lats[i, j] = y;
                         // Texture coordinates run from 0 to 1 across the full grid extent, so the
                         // textures must cover exactly X_Dimension by Y_Dimension cells.
-                        TexCoord_X[i, j] = (float)i / (float)Steps;
-                        TexCoord_Y[i, j] = (float)j / (float)Steps;
+                        TexCoord_X[i, j] = (float)i / Steps;
+                        TexCoord_Y[i, j] = (float)j / Steps;
                         // Indices are handed out in the same i/j order and with the same skips as
                         // the vertex-writing loop below. Both loops must stay identical, or the
                         // index buffer will point at the wrong vertices.

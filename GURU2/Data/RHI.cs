@@ -542,7 +542,7 @@ namespace GURU2.Data
             // These are vertices per ray edge. With 1000 gates and 101 gates per segment,
             // ceil(9.9) + 1 gives 11, reaching 10 * 101 * 250 = 252,500 m, beyond the 250 km of
             // data.
-            int TotalGates = (int)Math.Ceiling(((double)GateCount / (double)SubdivisionRayLength)) + 1;
+            int TotalGates = (int)Math.Ceiling(((double)GateCount / SubdivisionRayLength)) + 1;
 
             float[,] yVals = new float[nRays, TotalGates];
             float[,] xVals = new float[nRays, TotalGates];

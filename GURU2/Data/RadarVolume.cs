@@ -945,7 +945,7 @@ namespace GURU2.Data {
                     if (VCP == 121) {
                         for (var j = 0; j < Indices[i].Count; j++) {
                             Interweaved.Add(Indices[i][j], new Dictionary<string, string>());
-                            int PRFNumber = NEXRADVolume.GetPRFNumber((double)tilts[j + 1][0].NyquistVelocity);
+                            int PRFNumber = NEXRADVolume.GetPRFNumber(tilts[j + 1][0].NyquistVelocity);
                             if (tilts[j + 1][0].NyquistVelocity == 0f) PRFNumber = 0;
                             foreach (string Product in Products[i][j]) {
                                 if (PRFNumber > 0) Interweaved[Indices[i][j]].Add(Product, Product + "_" + PRFNumber);
@@ -1180,7 +1180,7 @@ namespace GURU2.Data {
                 } else {
                     foreach (ElevationInfo einfo in s1.VolumeCoveragePatternMessages[0].Elevations) {
                         tiltslist.Add(einfo.ElevationAngle);
-                        PRFList.Add((int)einfo.DopplerPRFNumberS1);
+                        PRFList.Add(einfo.DopplerPRFNumberS1);
                     }
                 }
                 double LastAngle = double.NegativeInfinity;

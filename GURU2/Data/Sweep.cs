@@ -59,14 +59,14 @@ namespace GURU2.Data
             /* Radar */
 
             RadarInfo = new Radar(swp.RadarInfo.Frequency);
-            RadarInfo.AltitudeMSL = (double)swp.RadarInfo.AltitudeMSL;
+            RadarInfo.AltitudeMSL = swp.RadarInfo.AltitudeMSL;
             RadarInfo.AntennaHeightAGL = 0;
-            RadarInfo.AntennaHeading = (double)swp.RadarInfo.AntennaHeading;
-            RadarInfo.AntennaSpeed = (double)swp.RadarInfo.AntennaSpeed;
-            RadarInfo.BeamWidth = (double)swp.RadarInfo.BeamWidth;
-            RadarInfo.Frequency = (double)swp.RadarInfo.Frequency;
-            RadarInfo.Latitude = (double)swp.RadarInfo.Latitude;
-            RadarInfo.Longitude = (double)swp.RadarInfo.Longitude;
+            RadarInfo.AntennaHeading = swp.RadarInfo.AntennaHeading;
+            RadarInfo.AntennaSpeed = swp.RadarInfo.AntennaSpeed;
+            RadarInfo.BeamWidth = swp.RadarInfo.BeamWidth;
+            RadarInfo.Frequency = swp.RadarInfo.Frequency;
+            RadarInfo.Latitude = swp.RadarInfo.Latitude;
+            RadarInfo.Longitude = swp.RadarInfo.Longitude;
             RadarInfo.Name = swp.RadarInfo.Name;
 
             float OutboundAzimuthCompensation = 0;
@@ -97,10 +97,10 @@ namespace GURU2.Data
             BoundMetadata();
 
             /* Sweep */
-            FixedTiltAngle = (double)swp.SweepInformationBlock.FixedAngle;
+            FixedTiltAngle = swp.SweepInformationBlock.FixedAngle;
             SwpNum = swp.RadarInfo.SwpNum;
             // CutNum is taken from the sweep number.
-            CutNum = (int)swp.RadarInfo.SwpNum;
+            CutNum = swp.RadarInfo.SwpNum;
             VolNum = swp.RadarInfo.VolNum;
 
             Dictionary<string, float> Minima = new Dictionary<string, float>();
@@ -165,14 +165,14 @@ namespace GURU2.Data
 
                 // Ray time is built from the volume year plus the ray's day of year, counted from
                 // 1, and its clock fields. For example, day 104 is 1 January plus 103 days.
-                DateTime Day = new DateTime((int)swp.VolumeDescriptionBlock.Year, 1, 1, 0, 0, 0);
+                DateTime Day = new DateTime(swp.VolumeDescriptionBlock.Year, 1, 1, 0, 0, 0);
                 Day = Day.AddDays(swp.PublicRays[RayNum].RYIB.JulianDay - 1);
                 Day = Day.AddHours(swp.PublicRays[RayNum].RYIB.Hour);    
                 Day = Day.AddMinutes(swp.PublicRays[RayNum].RYIB.Minute);
                 Day = Day.AddSeconds(swp.PublicRays[RayNum].RYIB.Second);
                 DateTime time = Day.AddMilliseconds(swp.PublicRays[RayNum].RYIB.Milliseconds);
 
-                Ray r = new Ray((float)(swp.PublicRays[RayNum].RYIB.Azimuth + OutboundAzimuthCompensation), (double)swp.PublicRays[RayNum].RYIB.Elevation, time, swp.GetGateStart(), swp.GetGateSize(), RayProductData);
+                Ray r = new Ray((float)(swp.PublicRays[RayNum].RYIB.Azimuth + OutboundAzimuthCompensation), swp.PublicRays[RayNum].RYIB.Elevation, time, swp.GetGateStart(), swp.GetGateSize(), RayProductData);
                 r.SourceRay = swp.PublicRays[RayNum].SourceIdx;
 
                 switch (swp.RadarDescriptionBlocks[0].ScanMode)
@@ -192,7 +192,7 @@ namespace GURU2.Data
 
                     case DORADEScanMode.VerticalSweep:          // Rotation angle is azimuth, base elevations
                         r.RotationAngle = swp.PublicRays[RayNum].ASIB.RotationAngle;
-                        r.ActualTiltAngle = (double)swp.SweepInformationBlock.FixedAngle;
+                        r.ActualTiltAngle = swp.SweepInformationBlock.FixedAngle;
                         // The altitude is multiplied by 1000 because this header gives it in
                         // kilometres.
                         r.RadarLocation = new GlobalPosition(new GlobalCoordinates((double)swp.PublicRays[RayNum].ASIB.Latitude, (double)swp.PublicRays[RayNum].ASIB.Longitude), swp.PublicRays[RayNum].ASIB.AltitudeASL * 1000);
@@ -592,7 +592,7 @@ namespace GURU2.Data
                 Ray r = new Ray(mh.Azimuth,
                                 mh.Elevation,
                                 time,
-                                (double)fh.StartRangeMeters,
+                                fh.StartRangeMeters,
                                 fh.GateSize,
                                 RayProductData);
 
@@ -685,16 +685,16 @@ namespace GURU2.Data
 
             float Frequency = float.NegativeInfinity;
             // Without frequency data the radar frequency stays at negative infinity.
-            if (cf.Frequencies != null) Frequency = (float)cf.Frequencies[0];
+            if (cf.Frequencies != null) Frequency = cf.Frequencies[0];
 
             RadarInfo = new Radar(Frequency);
-            RadarInfo.AltitudeMSL = (double)cf.Altitude[0];
+            RadarInfo.AltitudeMSL = cf.Altitude[0];
             RadarInfo.AntennaHeightAGL = 0;
             RadarInfo.AntennaHeading = 0;
             RadarInfo.AntennaSpeed = 0;
             RadarInfo.BeamWidth = 1;            // Adjusted for each ray on Nyquist later
-            RadarInfo.Latitude = (double)cf.Latitude[0];
-            RadarInfo.Longitude = (double)cf.Longitude[0];
+            RadarInfo.Latitude = cf.Latitude[0];
+            RadarInfo.Longitude = cf.Longitude[0];
             RadarInfo.Name = cf.RadarName;
 
             BoundGeography();
@@ -734,7 +734,7 @@ namespace GURU2.Data
 
             /* Sweep */
             
-            FixedTiltAngle = (double)cf.FixedAngles[SweepIndex];
+            FixedTiltAngle = cf.FixedAngles[SweepIndex];
 
             int StartIndex = 0;
             int EndIndex = cf.Azimuths.Length - 1;
@@ -742,8 +742,8 @@ namespace GURU2.Data
             // per-sweep index range is used.
             if (SweepIndex > 0 || cf.SweepEndIndices != null)
             {
-                StartIndex = (int)cf.SweepStartIndices[SweepIndex];
-                EndIndex = (int)cf.SweepEndIndices[SweepIndex];
+                StartIndex = cf.SweepStartIndices[SweepIndex];
+                EndIndex = cf.SweepEndIndices[SweepIndex];
             }
 
             int NumRaysInSweep = EndIndex - StartIndex;
@@ -831,9 +831,9 @@ namespace GURU2.Data
                 }
 
                 Ray r = new Ray(RayAzimuth,
-                                (float)cf.Elevations[RayNumber],
+                                cf.Elevations[RayNumber],
                                 time,
-                                (double)cf.RangeToFirstGate[RayNumber],
+                                cf.RangeToFirstGate[RayNumber],
                                 cf.GateSize[RayNumber],
                                 RayProductData);
 
@@ -1035,7 +1035,7 @@ namespace GURU2.Data
                 Ray r = new Ray(NCFiles[0].Azimuths[RayNumber],
                                 NCFiles[0].Elevations[RayNumber],
                                 time,
-                                (double)NCFiles[0].RangeToFirstGate,
+                                NCFiles[0].RangeToFirstGate,
                                 NCFiles[0].GateSize[RayNumber],
                                 RayProductData);
 
