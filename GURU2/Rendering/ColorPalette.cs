@@ -353,7 +353,7 @@ namespace GURU2.Rendering
             j--;
             // The factor runs from 0 to 1 across the segment. With stops 0 and 10 and red going 0
             // → 255, vj = 2.5 gives factor 0.25 and r = (int)63.75 = 63.
-            float factor = ((float)vj - (float)Values[j][0]) / ((float)Values[j + 1][0] - (float)Values[j][0]);
+            float factor = ((float)vj - Values[j][0]) / (Values[j + 1][0] - Values[j][0]);
 
             float incR = Values[j][5] - Values[j][1];
             float incG = Values[j][6] - Values[j][2];

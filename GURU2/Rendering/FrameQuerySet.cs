@@ -70,8 +70,8 @@ namespace GURU2.Rendering {
 
             // Dividing a tick count by the frequency gives seconds, not milliseconds: 2,000,000
             // ticks at 1,000,000 Hz is 2.
-            double ms1 = (double)Front / (double)Tempo;
-            double ms2 = (double)End / (double)Tempo;
+            double ms1 = (double)Front / Tempo;
+            double ms2 = (double)End / Tempo;
 
             return true;
             

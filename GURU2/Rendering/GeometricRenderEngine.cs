@@ -245,7 +245,7 @@ namespace GURU2.Rendering
                     {
                         Renderer.DAT_FilterActive.Set(1);
                         Renderer.DAT_FilterValue.Set(rs.dataBinding.FilterValue);
-                        Renderer.DAT_FilterComparison.Set((int)rs.dataBinding.FilterOperation);
+                        Renderer.DAT_FilterComparison.Set(rs.dataBinding.FilterOperation);
                     }
                     else
                     {
@@ -314,14 +314,14 @@ namespace GURU2.Rendering
                     // 2 divided by the texture width converts one point into clip units, because
                     // clip space is 2 units wide. The DPI scale then enlarges this on high-DPI
                     // screens.
-                    Renderer.TXT_PtScaleX.Set((float)(Renderer.DPIScale * 2.0) / (float)TextureWidth);
-                    Renderer.TXT_PtScaleY.Set((float)(Renderer.DPIScale * 2.0) / (float)TextureHeight);
+                    Renderer.TXT_PtScaleX.Set((float)(Renderer.DPIScale * 2.0) / TextureWidth);
+                    Renderer.TXT_PtScaleY.Set((float)(Renderer.DPIScale * 2.0) / TextureHeight);
                     Renderer.TXT_VertexOffsets.SetResource(Renderer.OpenSans.VTex.TextureSRV);
                     Renderer.TXT_TextureCoordinates.SetResource(Renderer.OpenSans.TTex.TextureSRV);
                     Renderer.TXT_SDFData.SetResource(Renderer.OpenSans.DTex.TextureSRV);
                     // This is a 5-point dot size expressed in clip units and scaled by DPI.
-                    Renderer.TXT_DotSizeX.Set((5.0f / (float)TextureWidth) * (float)Renderer.DPIScale);
-                    Renderer.TXT_DotSizeY.Set((5.0f / (float)TextureHeight) * (float)Renderer.DPIScale);
+                    Renderer.TXT_DotSizeX.Set((5.0f / TextureWidth) * (float)Renderer.DPIScale);
+                    Renderer.TXT_DotSizeY.Set((5.0f / TextureHeight) * (float)Renderer.DPIScale);
                     Renderer.TXT_RestrictOriginX.Set(0);
                     Renderer.TXT_RestrictOriginY.Set(0);
                     Renderer.TXT_MinX.Set(0.0f);
@@ -363,11 +363,11 @@ namespace GURU2.Rendering
                         //Render watches...
                         //
                         Renderer.TXT_ReductionDivisor.Set(1);
-                        WatchMonitor.Draw((float)TextureWidth, (float)TextureHeight, Now, rs);
-                        WarningMonitor.Draw((float)TextureWidth, (float)TextureHeight, Now, rs);
+                        WatchMonitor.Draw(TextureWidth, TextureHeight, Now, rs);
+                        WarningMonitor.Draw(TextureWidth, TextureHeight, Now, rs);
                         for (int i = 0; i < OverlayManager.TestOverlays.Count; i++)
                         {
-                            OverlayManager.TestOverlays[i].Draw((float)TextureWidth, (float)TextureHeight, Now, rs);
+                            OverlayManager.TestOverlays[i].Draw(TextureWidth, TextureHeight, Now, rs);
                         }
 
                         // City labels are masked by the first visibility texture when one exists.
@@ -413,7 +413,7 @@ namespace GURU2.Rendering
                         Overlay[] ooo = OverlayManager.ALPACASCellOverlays.ToArray();
                         for (int i = 0; i < OverlayManager.ALPACASCellOverlays.Count; i++)
                         {
-                            ooo[i].Draw((float)TextureWidth, (float)TextureHeight, Now, rs);
+                            ooo[i].Draw(TextureWidth, TextureHeight, Now, rs);
                         }
                         ooo = null;
 
@@ -452,9 +452,9 @@ namespace GURU2.Rendering
                         //
                         //Render cloud trackers over everything.
                         //
-                        WinsondMonitor.Draw((float)TextureWidth, (float)TextureHeight, Now, rs);
-                        LSRMonitor.Draw((float)TextureWidth, (float)TextureHeight, Now, rs);
-                        LocalGNSS.Draw((float)TextureWidth, (float)TextureHeight, Now, rs);
+                        WinsondMonitor.Draw(TextureWidth, TextureHeight, Now, rs);
+                        LSRMonitor.Draw(TextureWidth, TextureHeight, Now, rs);
+                        LocalGNSS.Draw(TextureWidth, TextureHeight, Now, rs);
 
                         if (App.OSM_ShowLayer > 0 && OpenStreetMap.OSM_RoadLabel != null && App.OSM_LookupDataFrame > 0)
                         {
@@ -482,7 +482,7 @@ namespace GURU2.Rendering
                         for (int i = 0; i < OverlayManager.TestOverlays.Count; i++)
                         {
                             if (OverlayManager.TestOverlays[i] is LMAOverlay || OverlayManager.TestOverlays[i] is LMAFlashOverlay)
-                                OverlayManager.TestOverlays[i].Draw((float)TextureWidth, (float)TextureHeight, Now, rs);
+                                OverlayManager.TestOverlays[i].Draw(TextureWidth, TextureHeight, Now, rs);
                         }
                     }
                 }
@@ -563,8 +563,8 @@ namespace GURU2.Rendering
                 {
                     Device.ImmediateContext.OutputMerger.SetTargets(rtv);
 
-                    Renderer.DAT_PtScaleX.Set((float)(Renderer.DPIScale * 2.0) / (float)TextureWidth);
-                    Renderer.DAT_PtScaleY.Set((float)(Renderer.DPIScale * 2.0) / (float)TextureHeight);
+                    Renderer.DAT_PtScaleX.Set((float)(Renderer.DPIScale * 2.0) / TextureWidth);
+                    Renderer.DAT_PtScaleY.Set((float)(Renderer.DPIScale * 2.0) / TextureHeight);
 
                     dl.RenderOverlay(rs.Product);
                 }

@@ -89,11 +89,11 @@ namespace GURU2.Rendering
                     // from being replaced partway through the draw.
                     lock (st.SolarLock)
                     {
-                        Renderer.PLT_MinMag.Set((float)st.MinPower);
-                        Renderer.PLT_MaxMag.Set((float)st.MaxPower);
-                        Renderer.PLT_AzCenter.Set((float)st.CenterAz);
-                        Renderer.PLT_HalfAzWindow.Set((float)st.HalfAzWindow);
-                        Renderer.PLT_DetectionThreshold.Set((float)st.DetectionThreshold);
+                        Renderer.PLT_MinMag.Set(st.MinPower);
+                        Renderer.PLT_MaxMag.Set(st.MaxPower);
+                        Renderer.PLT_AzCenter.Set(st.CenterAz);
+                        Renderer.PLT_HalfAzWindow.Set(st.HalfAzWindow);
+                        Renderer.PLT_DetectionThreshold.Set(st.DetectionThreshold);
                         Device.ImmediateContext.InputAssembler.InputLayout = Renderer.PLT_SolarInputLayout;
                         // With a line list, each pair of vertices forms one segment, so an odd
                         // final vertex draws nothing.

@@ -57,7 +57,7 @@ namespace GURU2.Rendering
                 dataStream.Write<float>((float)item.R0);
                 dataStream.Write<float>((float)item.R1);
                 dataStream.Write<float>((float)item.InitialAngle);
-                dataStream.Write<int>((int)item.nSteps);
+                dataStream.Write<int>(item.nSteps);
                 dataStream.Write<float>((float)item.StepSize);
                 dataStream.Write<float>((float)item.Rotate);
                 dataStream.Write<int>((int)item.UnixTime);

@@ -42,7 +42,7 @@ namespace GURU2.Rendering
             // RowCount is rounded up, so the last row can be partly filled. For example, Records =
             // 100 and RowSize = 16 give 7 rows. The last row holds 4 glyphs, and its remaining 12
             // cells stay 0.
-            int RowCount = (int)Math.Ceiling((float)Records / (float)RowSize);
+            int RowCount = (int)Math.Ceiling((float)Records / RowSize);
 
             List<SignedDistanceField> s = new List<SignedDistanceField>();
             // Records are read in file order, and a record's index in this list becomes its glyph
@@ -77,18 +77,18 @@ namespace GURU2.Rendering
             // These remap per-glyph texture coordinates from 0..1 into the glyph's cell of the
             // atlas. The first index (size RowSize) is scaled by dh, and the second (size
             // RowCount) by dw.
-            float dw = 1.0f / (float)RowCount;
-            float dh = 1.0f / (float)RowSize;
+            float dw = 1.0f / RowCount;
+            float dh = 1.0f / RowSize;
             for (int y = 0; y < RowSize; y++)
             {
                 for (int x = 0; x < RowCount; x++)
                 {
                     // For example, with RowSize = 16, cell row y = 3 and a stored coordinate of
                     // 0.5, the result is (3 + 0.5) / 16 = 0.21875.
-                    TX1Tex[y, x] = ((float)y) * dh + TX1Tex[y, x] * dh;
-                    TX2Tex[y, x] = ((float)y) * dh + TX2Tex[y, x] * dh;
-                    TY1Tex[y, x] = ((float)x) * dw + TY1Tex[y, x] * dw;
-                    TY2Tex[y, x] = ((float)x) * dw + TY2Tex[y, x] * dw;
+                    TX1Tex[y, x] = y * dh + TX1Tex[y, x] * dh;
+                    TX2Tex[y, x] = y * dh + TX2Tex[y, x] * dh;
+                    TY1Tex[y, x] = x * dw + TY1Tex[y, x] * dw;
+                    TY2Tex[y, x] = x * dw + TY2Tex[y, x] * dw;
                 }
             }
 
@@ -241,10 +241,10 @@ namespace GURU2.Rendering
                     // j counts every character, including skipped ones, so order values can have
                     // gaps.
                     stream.Write((Int16)j); // Ordering
-                    stream.Write((Int32)CharacterIDs[c[j]]); // Font ID
+                    stream.Write(CharacterIDs[c[j]]); // Font ID
                     stream.Write((float)0);
                     // The label index lets each vertex be traced back to its label.
-                    stream.Write((int)i);
+                    stream.Write(i);
                     xOff += CharacterWidths[c[j]];
                 }
             }
@@ -296,7 +296,7 @@ namespace GURU2.Rendering
                     stream.Write(yOff); // yOff (within Font)
                     stream.Write((Int16)(size * 100.0)); // Scale
                     stream.Write((Int16)j); // Ordering
-                    stream.Write((Int32)CharacterIDs[c[j]]); // Font ID
+                    stream.Write(CharacterIDs[c[j]]); // Font ID
                     stream.Write((float)0);
                     stream.Write(i);
                     xOff += CharacterWidths[c[j]];
@@ -377,9 +377,9 @@ namespace GURU2.Rendering
                     stream.Write((float)yOff); // yOff (within Font)
                     stream.Write((Int16)(size * 100.0)); // Scale
                     stream.Write((Int16)j); // Ordering
-                    stream.Write((Int32)CharacterIDs[c[j]]); // Font ID
+                    stream.Write(CharacterIDs[c[j]]); // Font ID
                     stream.Write((float)0);
-                    stream.Write((int)i);
+                    stream.Write(i);
                     xOff += CharacterWidths[c[j]];
                 }
             }
@@ -466,9 +466,9 @@ namespace GURU2.Rendering
                     stream.Write((float)yOff); // yOff (within Font)
                     stream.Write((Int16)(size * 100.0)); // Scale
                     stream.Write((Int16)j); // Ordering
-                    stream.Write((Int32)CharacterIDs[c[j]]); // Font ID
+                    stream.Write(CharacterIDs[c[j]]); // Font ID
                     stream.Write((float)0);
-                    stream.Write((int)i);
+                    stream.Write(i);
                     xOff += CharacterWidths[c[j]];
                 }
             }
@@ -523,12 +523,12 @@ namespace GURU2.Rendering
                     stream.Write((float)yOff); // yOff (within Font)
                     stream.Write((Int16)(size * 100.0)); // Scale
                     stream.Write((Int16)j); // Ordering
-                    stream.Write((Int32)CharacterIDs[c[j]]); // Font ID
+                    stream.Write(CharacterIDs[c[j]]); // Font ID
                     stream.Write((float)0);
-                    stream.Write((int)i);
+                    stream.Write(i);
 
-                    stream.Write((UInt32)UnixTimes[i]);
-                    stream.Write((UInt32)Durations[i]);
+                    stream.Write(UnixTimes[i]);
+                    stream.Write(Durations[i]);
                     if (UnixTimes[i] + Durations[i] > maxUTime) maxUTime = UnixTimes[i] + Durations[i];
 
                     xOff += CharacterWidths[c[j]];
@@ -579,9 +579,9 @@ namespace GURU2.Rendering
                 stream.Write((Int16)0); // Ordering
                 // The glyph ID is written directly, not looked up from a character. It must be a
                 // valid record index in the loaded font.
-                stream.Write((Int32)829); // Font ID
+                stream.Write(829); // Font ID
                 stream.Write((float)0);
-                stream.Write((int)i);
+                stream.Write(i);
 
                 // Street Name- caller can change xOff and yOff to control where the displayed text appears for each street.
                 float xOff = (4.0f), yOff = (4.0f);
@@ -603,9 +603,9 @@ namespace GURU2.Rendering
                     stream.Write((float)yOff); // yOff (within Font)
                     stream.Write((Int16)(size * 100.0)); // Scale
                     stream.Write((Int16)j); // Ordering
-                    stream.Write((Int32)CharacterIDs[c[j]]); // Font ID
+                    stream.Write(CharacterIDs[c[j]]); // Font ID
                     stream.Write((float)0);
-                    stream.Write((int)i);
+                    stream.Write(i);
                     xOff += CharacterWidths[c[j]];
                 }
             }
@@ -676,16 +676,16 @@ namespace GURU2.Rendering
                 }
                 // Static labels write Origin as floats unchanged, unlike the scaled integer
                 // coordinates used for place labels.
-                stream.Write((float)Origin[0]); // X Vector for Mercator Quad Tree
-                stream.Write((float)Origin[1]); // Y Vector for Mercator Quad Tree
+                stream.Write(Origin[0]); // X Vector for Mercator Quad Tree
+                stream.Write(Origin[1]); // Y Vector for Mercator Quad Tree
                 stream.Write((float)xOff); // xOff (within Font)
                 stream.Write((float)yOff); // yOff (within Font)
                 stream.Write((Int16)(size * 100.0)); // Scale
                 stream.Write((Int16)j); // Ordering
-                stream.Write((Int32)CharacterIDs[c[j]]); // Font ID
+                stream.Write(CharacterIDs[c[j]]); // Font ID
                 stream.Write((float)0);
                 // A static label has a single text, so the label index is always 0.
-                stream.Write((int)0);
+                stream.Write(0);
                 xOff += CharacterWidths[c[j]];
             }
 

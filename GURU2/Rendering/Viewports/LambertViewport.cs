@@ -160,7 +160,7 @@ namespace GURU2.Rendering.Viewports
 			}, new float[2]
 			{
 				(TickLabel.PointWidth + 6f) * Renderer.BaseScaleLabelFontSize / 12f,
-				(float)Renderer.BaseScaleLabelFontSize + 5f
+				Renderer.BaseScaleLabelFontSize + 5f
 			}, new float[2], new float[4] { 0f, 0f, 0f, 0.5f });
 		}
 
@@ -184,7 +184,7 @@ namespace GURU2.Rendering.Viewports
 				}, new float[2]
 				{
 					(TickLabel.PointWidth + 6f) * Renderer.BaseScaleLabelFontSize / 12f,
-					(float)Renderer.BaseScaleLabelFontSize + 5f
+					Renderer.BaseScaleLabelFontSize + 5f
 				}, new float[2], new float[4] { 0f, 0f, 0f, 0.5f });
 				// Entries go through Clone instead of sharing src's references, because
 				// UpdateVisibleFeatures disposes the textures it replaces.
