@@ -109,7 +109,7 @@ namespace GURU2.GIS
             // the bound depth buffer.
             Renderer.SHP_DrawDepth.Set(0.1f);
             Renderer.SHP_SelectedIndex.Set(-1);
-            Renderer.SHP_CurrentTime.Set((int)UnixTime);
+            Renderer.SHP_CurrentTime.Set(UnixTime);
             Renderer.SHP_A.Set(Border.A / 255f);
             Renderer.SHP_R.Set(Border.R / 255f);
             Renderer.SHP_G.Set(Border.G / 255f);
@@ -166,7 +166,7 @@ namespace GURU2.GIS
             }
                        
             Renderer.SHP_SelectedIndex.Set(-1);
-            Renderer.SHP_CurrentTime.Set((int)UnixTime);
+            Renderer.SHP_CurrentTime.Set(UnixTime);
             Renderer.SHP_A.Set(Fill.A / 255f);
             Renderer.SHP_R.Set(Fill.R / 255f);
             Renderer.SHP_G.Set(Fill.G / 255f);
@@ -225,7 +225,7 @@ namespace GURU2.GIS
             Renderer.device.ImmediateContext.InputAssembler.PrimitiveTopology = SlimDX.Direct3D11.PrimitiveTopology.TriangleList;
             Renderer.device.ImmediateContext.InputAssembler.InputLayout = Renderer.TXT_GeographicalTemporalInputLayout;
             Renderer.TXT_MetersPerPoint.Set((float)rs.viewport.GetScale(rs.GetSelectedDatasetType()));
-            Renderer.TXT_CurrentTime.Set((int)UnixTime);
+            Renderer.TXT_CurrentTime.Set(UnixTime);
             Renderer.TXT_FilterVisibility.Set(0f);
             Renderer.TXT_DrawDepth.Set(0);
 

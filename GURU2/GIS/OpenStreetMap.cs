@@ -672,7 +672,7 @@ namespace GURU2.GIS
                 // Draw order within the depth range: each class gets its own depth, 0.2 + v * (0.1
                 // / 7) with seven classes, so motorway is 0.2 and water (v = 6) is about 0.2857.
                 // Classes stay ordered against each other when lines overlap.
-                styledata[3, v] = 0.2f + ((float)v) * (0.1f / flms.Length);
+                styledata[3, v] = 0.2f + v * (0.1f / flms.Length);
                 styledata[4, v] = thicks[v];
                 styledata[5, v] = (float)maxscales[v];
 
@@ -733,7 +733,7 @@ namespace GURU2.GIS
             for (uint i = 0; i < lbls.Count; i++)
             {
                 lookuptbl.Add(i + 1, lbls[(int)i]);
-                bw.Write((int)lbls[(int)i].Length);
+                bw.Write(lbls[(int)i].Length);
                 if (lbls[(int)i].Length > 0)
                     bw.Write(System.Text.Encoding.ASCII.GetBytes(lbls[(int)i]));
             }

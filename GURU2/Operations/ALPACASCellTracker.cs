@@ -40,8 +40,8 @@ namespace GURU2.Operations
 
             FileName = "";
             Name = GroupTracker.GroupID.ToString();
-            Fill = Color.FromArgb((int)style.FG_A, (int)style.FG_R, (int)style.FG_G, (int)style.FG_B);
-            Border = Color.FromArgb((int)style.BG_A, (int)style.BG_R, (int)style.BG_G, (int)style.BG_B);
+            Fill = Color.FromArgb(style.FG_A, style.FG_R, style.FG_G, style.FG_B);
+            Border = Color.FromArgb(style.BG_A, style.BG_R, style.BG_G, style.BG_B);
             MarkerSize = style.MarkerSize;
 
             double HoldLastPositionSeconds = 60 * 60; // 1 hour
@@ -201,14 +201,14 @@ namespace GURU2.Operations
 
                     // then the asset with current screen colours
                     Renderer.SHP_TemporalFilterMode.Set(0);
-                    float A = (float)Border.A / 255f;
-                    float R = (float)Border.R / 255f;
-                    float G = (float)Border.G / 255f;
-                    float B = (float)Border.B / 255f;
-                    float a = (float)Fill.A / 255f;
-                    float r = (float)Fill.R / 255f;
-                    float g = (float)Fill.G / 255f;
-                    float b = (float)Fill.B / 255f;
+                    float A = Border.A / 255f;
+                    float R = Border.R / 255f;
+                    float G = Border.G / 255f;
+                    float B = Border.B / 255f;
+                    float a = Fill.A / 255f;
+                    float r = Fill.R / 255f;
+                    float g = Fill.G / 255f;
+                    float b = Fill.B / 255f;
                     // Blinking inverts only the colour channels. Alpha is left unchanged, so the
                     // marker's transparency does not change while it flashes.
                     if (App.ALPACAS_BlinkTrackingAssets > 0 && App.ALPACAS_BlinkState > 0)

@@ -85,7 +85,7 @@ namespace GURU2.Operations
 
             bw.Write(new byte[] { 0xFA, 0x52, 0x4D, 0x00});
             bw.Write("anno".ToCharArray());
-            bw.Write((int)2);
+            bw.Write(2);
 
             // Strings are written as a char count then raw chars, not with BinaryWriter's length
             // prefix, so Unpack must read them the same way.
@@ -404,17 +404,17 @@ namespace GURU2.Operations
                     Renderer.device.ImmediateContext.InputAssembler.SetVertexBuffers(0, new SlimDX.Direct3D11.VertexBufferBinding(g.VertexBuffer, g.VertexSize, 0));
                     Renderer.device.ImmediateContext.InputAssembler.SetIndexBuffer(g.IndexBuffer, g.IndexBufferFormat, 0);
                     // Colour arrays are stored as A,R,G,B, so index 0 goes to alpha.
-                    Renderer.SHP_A.Set((float)FigureColorsFG[i][0]);
-                    Renderer.SHP_R.Set((float)FigureColorsFG[i][1]);
-                    Renderer.SHP_G.Set((float)FigureColorsFG[i][2]);
-                    Renderer.SHP_B.Set((float)FigureColorsFG[i][3]);
+                    Renderer.SHP_A.Set(FigureColorsFG[i][0]);
+                    Renderer.SHP_R.Set(FigureColorsFG[i][1]);
+                    Renderer.SHP_G.Set(FigureColorsFG[i][2]);
+                    Renderer.SHP_B.Set(FigureColorsFG[i][3]);
                     Renderer.SHP_XHalfLineWidth.Set((HalfLineWidth / RenderSurface.control.RenderEngine.TextureWidth) * (float)Renderer.DPIScale);
                     Renderer.SHP_YHalfLineWidth.Set((HalfLineWidth / RenderSurface.control.RenderEngine.TextureHeight) * (float)Renderer.DPIScale);
                     Renderer.ExecuteTechniqueIndexed(Renderer.SHP_RenderLines, g.PrimitiveCount * 2);
-                    Renderer.SHP_R.Set((float)FigureColorsBG[i][1]);
-                    Renderer.SHP_G.Set((float)FigureColorsBG[i][2]);
-                    Renderer.SHP_B.Set((float)FigureColorsBG[i][3]);
-                    Renderer.SHP_A.Set((float)FigureColorsBG[i][0]);
+                    Renderer.SHP_R.Set(FigureColorsBG[i][1]);
+                    Renderer.SHP_G.Set(FigureColorsBG[i][2]);
+                    Renderer.SHP_B.Set(FigureColorsBG[i][3]);
+                    Renderer.SHP_A.Set(FigureColorsBG[i][0]);
                     // The background pass is drawn after the foreground with a line 1.57 times
                     // wider.
                     Renderer.SHP_XHalfLineWidth.Set(((HalfLineWidth*1.57f) / RenderSurface.control.RenderEngine.TextureWidth) * (float)Renderer.DPIScale);

@@ -337,15 +337,15 @@ namespace GURU2.Tools
                             // Each step adds one line segment: two 16-byte vertices (int 0, int
                             // channel, float azimuth, float power) from the previous to the
                             // current sample.
-                            CurrentScanStreams[observation.Frequency].Write((int)0);
+                            CurrentScanStreams[observation.Frequency].Write(0);
                             CurrentScanStreams[observation.Frequency].Write((int)o2.Frequency);
-                            CurrentScanStreams[observation.Frequency].Write((float)o2.Azimuth);
-                            CurrentScanStreams[observation.Frequency].Write((float)o2.Power);
+                            CurrentScanStreams[observation.Frequency].Write(o2.Azimuth);
+                            CurrentScanStreams[observation.Frequency].Write(o2.Power);
 
-                            CurrentScanStreams[observation.Frequency].Write((int)0);
+                            CurrentScanStreams[observation.Frequency].Write(0);
                             CurrentScanStreams[observation.Frequency].Write((int)observation.Frequency);
-                            CurrentScanStreams[observation.Frequency].Write((float)observation.Azimuth);
-                            CurrentScanStreams[observation.Frequency].Write((float)observation.Power);
+                            CurrentScanStreams[observation.Frequency].Write(observation.Azimuth);
+                            CurrentScanStreams[observation.Frequency].Write(observation.Power);
 
                             CurrentScanVertexCounts[observation.Frequency] = (int)Math.Min(CurrentScanVertexCounts[observation.Frequency] + 2,
                                 CurrentScanStreams[observation.Frequency].Length / (sizeof(int) + sizeof(int) + sizeof(float) + sizeof(float)));
@@ -371,7 +371,7 @@ namespace GURU2.Tools
                     this.CurrentScanStreams[0].Position = 0;
                     newBuff1 = new Buffer(GURU2.Rendering.Renderer.device,
                                                 this.CurrentScanStreams[0],
-                                                new BufferDescription((int)this.CurrentScanVertexCounts[0] * (sizeof(int) + sizeof(int) + sizeof(float) + sizeof(float)),
+                                                new BufferDescription(this.CurrentScanVertexCounts[0] * (sizeof(int) + sizeof(int) + sizeof(float) + sizeof(float)),
                                                     ResourceUsage.Default,
                                                     BindFlags.VertexBuffer,
                                                     CpuAccessFlags.None,
@@ -387,7 +387,7 @@ namespace GURU2.Tools
                     this.CurrentScanStreams[1].Position = 0;
                     newBuff2 = new Buffer(GURU2.Rendering.Renderer.device,
                                                 this.CurrentScanStreams[1],
-                                                new BufferDescription((int)this.CurrentScanVertexCounts[1] * (sizeof(int) + sizeof(int) + sizeof(float) + sizeof(float)),
+                                                new BufferDescription(this.CurrentScanVertexCounts[1] * (sizeof(int) + sizeof(int) + sizeof(float) + sizeof(float)),
                                                     ResourceUsage.Default,
                                                     BindFlags.VertexBuffer,
                                                     CpuAccessFlags.None,
