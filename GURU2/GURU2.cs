@@ -605,7 +605,7 @@ namespace GURU2
 				// With only one device, this is TotalCUDAKernels * ComputeScore /
 				// TotalCUDAKernels, i.e. the score truncated, not a share of the kernels; the
 				// last-device branch below overrides it anyway.
-				int count = (int)(((double)TotalCUDAKernels) * corer.ComputeScore / TotalCUDAKernels);
+				int count = (int)(TotalCUDAKernels * corer.ComputeScore / TotalCUDAKernels);
 				// The last device takes every kernel not yet assigned, minus one. With 100 kernels
 				// and nothing used, it gets count = 99 starting at index 0.
 				if (i == DevicestoUse.Count - 1)

@@ -270,7 +270,7 @@ namespace GURU2
 
                 // Each video frame moves the cursor by Loop_Speed/fps seconds of data time. For
                 // example a Loop_Speed of 300 at 30 fps steps 10 seconds per frame.
-                time = time.AddSeconds((double)(App.Loop_Speed / fps));
+                time = time.AddSeconds((App.Loop_Speed / fps));
 
                 looper.SetCursorTime(time, false);
 
@@ -795,7 +795,7 @@ namespace GURU2
                         brush.Stretch = Stretch.None;
                         // The viewbox is given as fractions of the full bitmap size, so each tile
                         // shows only its own window of the grid.
-                        brush.Viewbox = new Rect((double)offX / (double)full.Width, (double)offY / (double)full.Height, (double)actWidth / (double)full.Width, (double)actHeight / (double)full.Height);
+                        brush.Viewbox = new Rect((double)offX / full.Width, (double)offY / full.Height, (double)actWidth / full.Width, (double)actHeight / full.Height);
                         context.DrawRectangle(brush, null, new Rect(new System.Windows.Point(0, 0), new System.Windows.Size(xSiz, ySiz)));
                     }
 

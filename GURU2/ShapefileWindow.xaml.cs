@@ -461,17 +461,17 @@ namespace GURU2
 
                             for (int b = 0; b < p.NumParts; b++)
                             {
-                                int pstart = (int)p.PartIndices[b];
+                                int pstart = p.PartIndices[b];
                                 // The last part runs to the end of the point list. Every other
                                 // part ends where the next one starts.
-                                int pend = (b == p.NumParts - 1) ? p.NumPoints : (int)p.PartIndices[b + 1];
+                                int pend = (b == p.NumParts - 1) ? p.NumPoints : p.PartIndices[b + 1];
 
                                 for (int c = pstart; c < pend - 1; c++)
                                 {
                                     // Segment indices refer to this feature's own vertex list,
                                     // starting at 0, and not to the concatenated .lvx stream.
-                                    PolylineIndices_packaged[y][PolyPrebufferIndex++] = (int)c;
-                                    PolylineIndices_packaged[y][PolyPrebufferIndex++] = (int)c + 1;
+                                    PolylineIndices_packaged[y][PolyPrebufferIndex++] = c;
+                                    PolylineIndices_packaged[y][PolyPrebufferIndex++] = c + 1;
                                 }
                             }
 
@@ -520,18 +520,18 @@ namespace GURU2
 
                             for (int b = 0; b < p.NumParts; b++)
                             {
-                                int pstart = (int)p.PartIndices[b];
-                                int pend = (b == p.NumParts - 1) ? p.NumPoints : (int)p.PartIndices[b + 1];
+                                int pstart = p.PartIndices[b];
+                                int pend = (b == p.NumParts - 1) ? p.NumPoints : p.PartIndices[b + 1];
 
                                 for (int c = pstart; c < pend - 1; c++)
                                 {
-                                    PolylineIndices_packaged[y][PolyPrebufferIndex++] = (int)c;
-                                    PolylineIndices_packaged[y][PolyPrebufferIndex++] = (int)c + 1;
+                                    PolylineIndices_packaged[y][PolyPrebufferIndex++] = c;
+                                    PolylineIndices_packaged[y][PolyPrebufferIndex++] = c + 1;
 
                                     // Each ring edge becomes a constraint segment. A ring is only
                                     // closed if its last point repeats its first, as shapefile
                                     // rings do.
-                                    poly.Segments.Add(new Segment(poly.Points[(int)c], poly.Points[(int)c + 1]));
+                                    poly.Segments.Add(new Segment(poly.Points[c], poly.Points[c + 1]));
                                 }
                             }
 
@@ -3291,8 +3291,8 @@ namespace GURU2
                                 // The int coordinates are scaled back to doubles before averaging.
                                 // For example, stored x values 17895697 and 0 give a midpoint x of
                                 // about 0.75.
-                                double midx = ((double)lvx[lvx_p + idx1 * 2] / 11930464.711111112 + (double)lvx[lvx_p + idx2 * 2] / 11930464.711111112) / 2;
-                                double midy = ((double)lvx[lvx_p + idx1 * 2 + 1] / 23860929.422222223 + (double)lvx[lvx_p + idx2 * 2 + 1] / 23860929.422222223) / 2;
+                                double midx = (lvx[lvx_p + idx1 * 2] / 11930464.711111112 + lvx[lvx_p + idx2 * 2] / 11930464.711111112) / 2;
+                                double midy = (lvx[lvx_p + idx1 * 2 + 1] / 23860929.422222223 + lvx[lvx_p + idx2 * 2 + 1] / 23860929.422222223) / 2;
 
                                 MidpointsX.Add(new double[] { midx, midy });
                                 ScalesX.Add(12.0f);

@@ -917,7 +917,7 @@ namespace GURU2.CUDA.Tasks
 				blocks = totalMultiprocessors;
 				// The launch uses one block per multiprocessor. This count is how many sequential
 				// launches are needed to cover every cell.
-				threadsPerMultiprocessor = (int)Math.Ceiling((double)requiredCores / (double)blocks);
+				threadsPerMultiprocessor = (int)Math.Ceiling((double)requiredCores / blocks);
 
 				GPGPU gpu = CudafyHost.GetDevice(eGPUType.Cuda, d.ID);
 				// Modules left on the device are unloaded and its memory is freed before this task

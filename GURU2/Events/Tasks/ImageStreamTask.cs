@@ -109,7 +109,7 @@ namespace GURU2.Events.Tasks
 
                 // Select the appropriate dataset layer group (sweep)
 
-                DatasetLayerGroup dlg = (re.DataSeries as DataSeries).Bindings[0].GetSelectedDatasetLayerGroup();
+                DatasetLayerGroup dlg = re.DataSeries.Bindings[0].GetSelectedDatasetLayerGroup();
                 if (dlg == null) return;
 
 
