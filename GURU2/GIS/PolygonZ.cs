@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace GURU2.GIS
 {
     /// <summary>
-    /// Adds Z and M range fields, but bounds stay X/Y and the type is reported as plain Polygon.
+    /// Adds Z and M range fields and reports PolygonZ, but bounds stay X/Y.
     /// The split is inherited and yields Polyline pieces, which have no Z/M range fields. Their
     /// points are still these objects.
     /// </summary>
@@ -28,7 +28,7 @@ namespace GURU2.GIS
 
         public override ShapeIdentifier GetShapeType()
         {
-            return ShapeIdentifier.Polygon;
+            return ShapeIdentifier.PolygonZ;
         }
 
         public override double[] GetBounds()

@@ -4,7 +4,7 @@ using System.Linq;
 namespace GURU2.GIS
 {
     /// <summary>
-    /// Reports PolylineZ, while PolygonZ reports Polygon. Bounds stay X/Y only. The split is
+    /// Reports PolylineZ. Bounds stay X/Y only. The split is
     /// inherited and yields plain Polyline pieces, whose points remain these objects.
     /// </summary>
     public class PolylineZ : Polyline

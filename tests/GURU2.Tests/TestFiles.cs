@@ -49,21 +49,30 @@ namespace GURU2.Tests
             });
         }
 
-        /// <summary>A polygon shapefile (.shp), one single-part record per ring of (x, y).</summary>
+        /// <summary>
+        /// A polygon shapefile (.shp), one single-part record per ring of (x, y); rings of (x, y, z)
+        /// make a PolygonZ file, each point with its z and an m of 0.
+        /// </summary>
         public static byte[] PolygonShapefile(params double[][][] rings)
         {
+            int type = rings[0][0].Length == 3 ? 15 : 5;
             var records = rings.Select(r => Build(w =>
             {
-                w.Write(5); foreach (double v in new[] { r.Min(p => p[0]), r.Min(p => p[1]), r.Max(p => p[0]), r.Max(p => p[1]) }) w.Write(v);
+                w.Write(type); foreach (double v in new[] { r.Min(p => p[0]), r.Min(p => p[1]), r.Max(p => p[0]), r.Max(p => p[1]) }) w.Write(v);
                 w.Write(1); w.Write(r.Length); w.Write(0);
                 foreach (var p in r) { w.Write(p[0]); w.Write(p[1]); }
+                if (type == 15)
+                {
+                    w.Write(r.Min(p => p[2])); w.Write(r.Max(p => p[2])); foreach (var p in r) w.Write(p[2]);
+                    for (int i = 0; i < r.Length + 2; i++) w.Write(0.0);
+                }
             })).ToArray();
             return Build(w =>
             {
                 var be = new BinaryWriterBE(w.BaseStream);
                 be.Write(9994); for (int i = 0; i < 5; i++) be.Write(0);
                 be.Write((100 + records.Sum(r => r.Length + 8)) / 2);
-                w.Write(1000); w.Write(5);
+                w.Write(1000); w.Write(type);
                 for (int i = 0; i < 8; i++) w.Write(0.0);
                 for (int i = 0; i < records.Length; i++) { be.Write(i + 1); be.Write(records[i].Length / 2); w.Write(records[i]); }
             });
