@@ -166,6 +166,15 @@ namespace GURU2.Tests
         }
 
         [Fact]
+        public void Mdv_FieldWithFewerLevelsThanTheFileReadsItsOwnLevelTable()
+        {
+            // Another field of two levels would make the file-wide maximum 2; this field has one.
+            var mdv = new MDVFile(new DataFile("120000.mdv", new MemoryStream(TestFiles.Mdv(2)), FileFormat.MDVFile));
+            Assert.Equal(2, mdv.MasterHeader.max_nz);
+            Assert.Equal(new byte[] { 100, 0, 80, 120 }, Assert.Single(mdv.FieldData[0].DecompressedData));
+        }
+
+        [Fact]
         public void MrmsGrib2_SectionsAndPngFieldDecoded()
         {
             // Read section by section as the MRMSGRIB2 constructor does: that constructor cannot

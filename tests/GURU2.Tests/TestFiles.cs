@@ -288,16 +288,17 @@ namespace GURU2.Tests
 
         /// <summary>
         /// A big-endian MDV file with one 2 x 2 x 1 byte field DBZ (scale 0.5, bias -30) on a Lambert
-        /// tangential grid, its one level at 0.5 km zlib-compressed (codes 100, 0, 80, 120).
+        /// tangential grid, its one level at 0.5 km zlib-compressed (codes 100, 0, 80, 120). MaxNz is
+        /// the master header's largest level count of all fields.
         /// </summary>
-        public static byte[] Mdv()
+        public static byte[] Mdv(int maxNz = 1)
         {
             var packed = new MemoryStream();
             packed.WriteByte(0x78); packed.WriteByte(0x9C);
             using (var ds = new DeflateStream(packed, CompressionMode.Compress, true)) ds.Write(new byte[] { 100, 0, 80, 120 }, 0, 4);
             return Build(w =>
             {
-                w.Write(1016); foreach (int i in new[] { 14142, 1, 0, 0, 1651406400, 1651406700, 0, 0, 1, 0, 2, 0, 0, 0, 0, 1, 0, 0, 1, 2, 2, 1, 0, 1024, 1440, 2464, 0 }) w.Write(i);
+                w.Write(1016); foreach (int i in new[] { 14142, 1, 0, 0, 1651406400, 1651406700, 0, 0, 1, 0, 2, 0, 0, 0, 0, 1, 0, 0, 1, 2, 2, maxNz, 0, 1024, 1440, 2464, 0 }) w.Write(i);
                 w.Write(new byte[35 * 4 + 512]); w.Write("DOW7".PadRight(256, '\0').ToCharArray()); w.Write(1016);
                 w.Write(408); foreach (int i in new[] { 14143, 0, 0, 0, 0, 0, 0, 0, 2, 2, 1, 3, 1, 1, 2464, 0 }) w.Write(i);
                 w.Write(new byte[40]); w.Write(1); w.Write(new byte[12 * 4]);

@@ -383,17 +383,17 @@ namespace GURU2.Data.DataSources
             MDVFieldData Ret = new MDVFieldData();
             if (hdr.compression_type > 0)
             {
-                if (mh.max_nz < 0 || mh.max_nz > br.BaseStream.Length / 8)
+                if (hdr.nz < 0 || hdr.nz > br.BaseStream.Length / 8)
                     throw new InvalidDataException("Invalid vertical level count.");
-                Ret.VLevelPointers = new int[mh.max_nz];
-                Ret.VLevelLengths = new int[mh.max_nz];
-                for (int i = 0; i < mh.max_nz; i++) Ret.VLevelPointers[i] = br.ReadInt32();
-                for (int i = 0; i < mh.max_nz; i++) Ret.VLevelLengths[i] = br.ReadInt32();
+                Ret.VLevelPointers = new int[hdr.nz];
+                Ret.VLevelLengths = new int[hdr.nz];
+                for (int i = 0; i < hdr.nz; i++) Ret.VLevelPointers[i] = br.ReadInt32();
+                for (int i = 0; i < hdr.nz; i++) Ret.VLevelLengths[i] = br.ReadInt32();
                 long Marker = br.BaseStream.Position;
-                Ret.BufferHeaders = new VLevelBufferHeader[mh.max_nz];
-                Ret.CompressedData = new byte[mh.max_nz][];
-                Ret.DecompressedData = new byte[mh.max_nz][];
-                for (int i = 0; i < mh.max_nz; i++)
+                Ret.BufferHeaders = new VLevelBufferHeader[hdr.nz];
+                Ret.CompressedData = new byte[hdr.nz][];
+                Ret.DecompressedData = new byte[hdr.nz][];
+                for (int i = 0; i < hdr.nz; i++)
                 {
                     br.BaseStream.Position = Marker + Ret.VLevelPointers[i];
                     Ret.BufferHeaders[i] = VLevelBufferHeader.FromReader(br);
