@@ -132,12 +132,13 @@ namespace GURU2.Polling
         }
 
         /// <summary>
-        /// Runs on the thread pool. ArchiverActive stays true until DoArchive finishes.
+        /// Runs on the thread pool. ArchiverActive stays true until this job's DoArchive finishes;
+        /// the polling loop's own passes leave it alone.
         /// </summary>
         public override void GetArchive(int DurationMinutes)
         {
             ArchiverActive = true;
-            ThreadPool.QueueUserWorkItem(new WaitCallback(DoArchive), DurationMinutes);
+            ThreadPool.QueueUserWorkItem(StateInfo => { DoArchive(StateInfo); ArchiverActive = false; }, DurationMinutes);
         }
 
         void DoArchive(object StateInfo)
@@ -175,8 +176,6 @@ namespace GURU2.Polling
             catch
             {
             }
-            // Reached even after a failure, because the catch swallows every exception.
-            ArchiverActive = false;
         }
 
         public override void Loop()

@@ -82,6 +82,22 @@ namespace GURU2.Tests
         }
 
         [Fact]
+        public void GoesBandPoller_ArchiveStaysActiveUntilItsOwnJobEnds()
+        {
+            var poller = new GURU2.Polling.GOESBandPoller(null, "GOES-16", "CMI", GURU2.Data.DataSources.FileFormat.Unknown, 0, Path.Combine(Path.GetTempPath(), "guru2-tests", "goes"), "noaa-goes16", "C", new List<string>(), new List<int>());
+            // An archive job is still running (GetArchive set the flag) while the polling loop ends a pass.
+            poller.ArchiverActive = true;
+            poller.End();
+            poller.Loop();
+            Assert.True(poller.ArchiverActive);
+            // The job itself clears the flag when it ends.
+            poller.ArchiverActive = false;
+            poller.GetArchive(15);
+            for (int i = 0; i < 100 && poller.ArchiverActive; i++) System.Threading.Thread.Sleep(100);
+            Assert.False(poller.ArchiverActive);
+        }
+
+        [Fact]
         public void DeploymentData_ReadsEveryLineOfACrLfText()
         {
             var dd = new DeploymentData("POD2,1,P1,35.1,-97.2,0.01,\r\nPOD2,2,P2,35.2,-97.3,0.02,\r\n");
