@@ -521,9 +521,10 @@ namespace GURU2.Data
         {
             Type = DatasetLayerType.AirborneVertical;
 
-            // Same roll correction as the other readers, applied before any ordering or geometry.
+            // Same 90° turn and roll correction as the DORADE reader, applied before any ordering or
+            // geometry.
             double averageBias = AngleMath.AverageAngles(swp.Roll);
-            foreach (Ray r in Rays) r.RotationAngle = AngleMath.BoundAngle(r.RotationAngle + averageBias);
+            foreach (Ray r in Rays) r.RotationAngle = AngleMath.BoundAngle(r.RotationAngle + 90 + averageBias);
 
             DateTime begIOP7 = new DateTime(1995, 05, 1);
             DateTime endIOP7 = new DateTime(1995, 06, 10);

@@ -62,6 +62,22 @@ namespace GURU2.Tests
         }
 
         [Fact]
+        public void AirborneCfRadial_RotationTurnedAsByTheDoradeReader()
+        {
+            // Four rays of a tail radar (rotation 0, 90, 180, 270, no roll), one gate each.
+            var cf = (CFRadialVolume)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(CFRadialVolume));
+            cf.RadarName = "TA-P3"; cf.PlatformType = "aircraft_tail"; cf.PrimaryAxis = "axis_y_prime"; cf.ScanMode = new[] { "vertical_pointing" };
+            cf.Frequencies = new[] { 9.4e9f }; cf.FixedAngles = new[] { -20f };
+            cf.Latitude = new[] { 25.0, 25.0, 25.0, 25.0 }; cf.Longitude = new[] { -80.0, -80.0, -80.0, -80.0 }; cf.Altitude = new[] { 3000.0, 3000.0, 3000.0, 3000.0 };
+            cf.Azimuths = new[] { 0f, 0f, 0f, 0f }; cf.Elevations = new[] { 90f, 0f, -90f, 0f }; cf.RotationAngles = new[] { 0f, 90f, 180f, 270f }; cf.Roll = new float[4];
+            cf.StartTime = new DateTime(2022, 9, 1, 12, 0, 0); cf.Times = new[] { 0.0, 1, 2, 3 };
+            cf.RangeToFirstGate = new float[4]; cf.GateSize = new[] { 150f, 150f, 150f, 150f }; cf.NyquistVelocity = new[] { 13f }; cf.UnambiguousRange = new[] { 50000f };
+            cf.Moments = new[] { "DBZ" }; cf.Units = new[] { "dBZ" }; cf.Data = new[] { Enumerable.Range(0, 4).Select(i => new[] { 10f + i }).ToArray() };
+            var sweep = new AirborneVerticalSweep(cf, new DataFile("cfrad.20220901_120000.000_TA-P3_v1_s00_el-20.00_AIR.nc", new MemoryStream(), FileFormat.Unknown), 0);
+            Assert.Equal(new[] { 90.0, 180.0, 270.0, 0.0 }, sweep.Rays.Select(x => x.RotationAngle));
+        }
+
+        [Fact]
         public void RadarVolume_StepsUpAndDownAtTheSameTime()
         {
             var rv = new RadarVolume();
