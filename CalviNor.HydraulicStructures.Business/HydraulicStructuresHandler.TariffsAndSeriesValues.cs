@@ -140,15 +140,20 @@ namespace CalviNor.HydraulicStructures.Business
                     // The download window runs from six months before the start date to three
                     // months after it.
                     Shared.Domain.TimeSeries timeSeries = INAGDownloader.DownloadTimeSeries(inagStation, inagParameter, startDate.AddMonths(-6), startDate.AddMonths(3), 1, 0);
-                    TimeSeriesValue value = TimeSeriesHandler.InterpolateInTime(startDate, timeSeries);
+                    TimeSeriesValue value = timeSeries.Values.Count > 0 ? TimeSeriesHandler.InterpolateInTime(startDate, timeSeries) : null;
                     // An interpolated value is preferred. Otherwise the last downloaded value and
-                    // its instant are returned.
+                    // its instant are returned; a series without values gives -1.
                     if (value != null)
                     {
                         refDate = value.Instant;
                         return value.Value;
                     }
-                    else if ((timeSeries.Values.Count<=0 ) || (((timeSeries.Values.Last().Instant-startDate).Duration().TotalDays >= 15)))
+                    else if (timeSeries.Values.Count<=0 )
+                    {
+                        refDate = DateTime.MinValue;
+                        return -1;
+                    }
+                    else if (((timeSeries.Values.Last().Instant-startDate).Duration().TotalDays >= 15))
                     {
                         refDate = timeSeries.Values.Last().Instant;
                         return timeSeries.Values.Last().Value;

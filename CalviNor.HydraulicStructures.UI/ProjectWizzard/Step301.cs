@@ -61,7 +61,7 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
                 {
                     DateTime refDate;
                     double level = HydraulicStructuresHandler.GetInitialWaterLevelFromInag(reservoir, startInstant, out refDate);
-                    // -1: the reservoir has no INAG station.
+                    // -1: the reservoir has no INAG station, or the download gave no values.
                     if (level != -1)
                         reservoir.InitialWaterLevel = level;
                 }

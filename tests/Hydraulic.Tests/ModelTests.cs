@@ -1,8 +1,10 @@
 using System;
+using System.IO;
 using System.Linq;
 using CalviNor.HydraulicStructures.Domain;
 using CalviNor.LogicalTests.Domain;
 using CalviNor.Shared.Domain;
+using Tests.Common;
 using Xunit;
 using H = CalviNor.HydraulicStructures.Business.HydraulicStructuresHandler;
 
@@ -170,6 +172,23 @@ namespace Hydraulic.Tests
             H.UpdateWaterConsumerFlow(consumer, March);
 
             Assert.Equal(0, consumer.CurrentFlow);
+        }
+
+        [Fact]
+        public void InitialLevelOfAStationWithoutValuesIsMinusOne()
+        {
+            string root = Temp.Folder();
+            Directory.CreateDirectory(Path.Combine(root, "snirh/_dadosbase/site"));
+            File.WriteAllText(Path.Combine(root, "snirh/_dadosbase/site/janela_verdados.php"), "<table></table>");
+            using (var server = LocalServer.Http(root))
+            {
+                CalviNor.EnvironmentalMonitoring.Configuration.Configuration.CurrentConfiguration.SnirhUrl = server.Url;
+                DateTime refDate;
+
+                Assert.Equal(-1, H.GetInitialWaterLevelFromInag(new ValleyDamedReservoir { Name = "R", MonitoringStationID = "1627580" }, March, out refDate));
+                Assert.Equal(DateTime.MinValue, refDate);
+            }
+            Directory.Delete(root, true);
         }
 
         [Fact]
