@@ -32,6 +32,7 @@ namespace CalviNor.HydraulicStructures.DAL
             return this.Scope.Session
                        .CreateCriteria(typeof (IrrigationUnit))
                        .Add(Restrictions.Eq("IrrigationUnitType", IrrigationUnit.IrrigationUnitTypes.SubBlock))
+                       .Add(Restrictions.Eq("ParentUnit", parentIrrigationUnit))
                        .List<IrrigationUnit>();
         }
 

@@ -174,6 +174,7 @@ namespace Domains2.Tests
                 foreach (WaterStructure ws in new WaterStructure[] { upper, channel, reach, plant, pumps, gate, block, block.SubUnits[0] })
                     subSystem.AddWaterStructures(ws);
                 scope.Save(subSystem);
+                scope.Save(new IrrigationUnit { Name = "G", IrrigationUnitType = IrrigationUnit.IrrigationUnitTypes.Group });
                 var scenario = new SimulationScenario { Name = "wet" };
                 scope.Save(scenario);
                 var withNeeds = new CropGroup("Cereals", "Maize");
@@ -189,6 +190,8 @@ namespace Domains2.Tests
                 Assert.Equal(new[] { "P", "PS" }, dal.WaterObjectConnector.GetAllPowerPlantsAndPumpingStation().Select(c => c.Name).OrderBy(n => n));
                 Assert.Equal("B", dal.IrrigationUnit.GetAllBlocks().Single().Name);
                 Assert.Equal("B1", dal.IrrigationUnit.GetByType(IrrigationUnit.IrrigationUnitTypes.SubBlock).Single().Name);
+                Assert.Equal(new[] { "B1" }, dal.IrrigationUnit.GetAllSubBlocks(dal.IrrigationUnit.GetAllBlocks().Single()).Select(u => u.Name));
+                Assert.Empty(dal.IrrigationUnit.GetAllSubBlocks(dal.IrrigationUnit.GetByType(IrrigationUnit.IrrigationUnitTypes.Group).Single()));
                 Assert.Equal("Cereals", dal.CropGroup.GetAllWithWaterNeeds().Single().CultureGroup);
                 var subSystem = dal.SubSystem.GetAll().Single();
                 var upper = subSystem.ValleyDamedReservoirsInSubSystem.Single();
