@@ -44,6 +44,7 @@ namespace CalviNor.HydraulicStructures.Business.Modules
             catch (Exception)
             {
                 Console.WriteLine("Unhandled Exception");
+                throw;
             }
         }
 

@@ -93,6 +93,18 @@ namespace Hydraulic.Tests
         }
 
         [Fact]
+        public void ModelRunStopsWhenItsScheduleFileCannotBeRead()
+        {
+            using (var fileList = new EnterData(ModelUtils.FileList, FileAccess.Write, true))
+            {
+                fileList.WriteLine("SCHEDULE_DAT", "missing.dat");
+                fileList.Save();
+            }
+
+            Assert.Throws<FileNotFoundException>(() => new ModuleSchedule(new SubSystem(), null));
+        }
+
+        [Fact]
         public void ModelProgramRunsTheFilesOfTheStudiosModelAndOptimises()
         {
             var model = new HydraulicStructuresModel();
