@@ -207,15 +207,17 @@ namespace CalviNor.VehicleTracking.Business
 
                                 //update only "valid" properties (not empty values)
                                 if (String.Compare(updateVesselWithProperties.Name.Trim(), vesselView.Name, StringComparison.InvariantCultureIgnoreCase) != 0 ||
-                                    String.Compare(updateVesselWithProperties.Flag.Trim(), vesselView.Flag, StringComparison.InvariantCultureIgnoreCase) != 0)
+                                    String.Compare((updateVesselWithProperties.Flag ?? "").Trim(), vesselView.Flag, StringComparison.InvariantCultureIgnoreCase) != 0)
                                 {
                                     // WARNING !!!
                                     // ---------------
                                     // A name changed is not supposed to happened in the properties Update service.
                                     // We should take in attention the permanency of the clients.Changing clients names
                                     // will lead to inconsistent client name in the client table and in the history table
-                                    updateVesselWithProperties.Name = vesselView.Name;
-                                    updateVesselWithProperties.Flag = vesselView.Flag;
+                                    if (!String.IsNullOrEmpty(vesselView.Name))
+                                        updateVesselWithProperties.Name = vesselView.Name;
+                                    if (!String.IsNullOrEmpty(vesselView.Flag))
+                                        updateVesselWithProperties.Flag = vesselView.Flag;
                                 }
 
                                 if (!String.IsNullOrEmpty(vesselView.Photo) &&
@@ -812,8 +814,8 @@ namespace CalviNor.VehicleTracking.Business
                             string name = matchData.Value.Replace("<title>", "").Replace("</h1>", "").Trim();
 
                             // The title is expected to have the form "NAME - ...". Without a dash
-                            // the name is set to empty, and the update step will then overwrite
-                            // the stored name.
+                            // the name is set to empty, and the update step then keeps the stored
+                            // name.
                             string[] nameParts = name.Split('-');
                             if (nameParts.Length > 1)
                                 vesselView.Name = nameParts[0].TrimEnd().TrimStart();

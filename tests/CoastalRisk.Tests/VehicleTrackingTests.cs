@@ -178,6 +178,42 @@ namespace CoastalRisk.Tests
         }
 
         [Fact]
+        public void DetailsPageWithoutNameOrFlagKeepsTheStoredOnesAndAStoredShipWithoutFlagIsUpdated()
+        {
+            var stamp = new DateTime(2021, 5, 6, 10, 0, 0);
+            var configuration = Configuration.CurrentConfiguration;
+            configuration.ThreadSleepTimeAfterDownloadRequest = 0;
+            configuration.VesselPropertiesUpdateInterval = 60;
+            using (var server = LocalServer.Http(Temp.Folder()))
+            {
+                configuration.MarineTrafficShipDetailsUrl = server.Url + "ships/";
+                // Ships of other tests still due would take the five places of a run; their pages are missing here,
+                // which puts them off for a day.
+                for (int i = 0; i < 20 && Due(stamp) > 0; i++) DownloadVehicleInfo.UpdateVesselsPropertiesFromMarineTraffic(stamp);
+                Db.Save(new Vessel("KEPT NAME", "PT", "263600001", Types.Cargo) { NextVesselPropertiesUpdateDateTime = stamp.AddMinutes(-1) },
+                    new Vessel("SAME NAME", null, "263600002", Types.Cargo) { NextVesselPropertiesUpdateDateTime = stamp.AddMinutes(-1) });
+                Directory.CreateDirectory(Path.Combine(server.Folder, "ships"));
+                File.WriteAllText(Path.Combine(server.Folder, "ships", "263600001"), "<html><head><title>Ship details</title></head></html>");
+                File.WriteAllText(Path.Combine(server.Folder, "ships", "263600002"), "<html><head><title>SAME NAME - Ship details</title></head><body><img class=\"flag:ES\"/></body></html>");
+
+                DownloadVehicleInfo.UpdateVesselsPropertiesFromMarineTraffic(stamp);
+            }
+
+            var kept = Stored("263600001");
+            Assert.Equal(new[] { "KEPT NAME", "PT" }, new[] { kept.Name, kept.Flag });
+            Assert.Equal(stamp.AddMinutes(60), kept.NextVesselPropertiesUpdateDateTime);
+            var flagged = Stored("263600002");
+            Assert.Equal(new[] { "SAME NAME", "ES" }, new[] { flagged.Name, flagged.Flag });
+            Assert.Equal(stamp.AddMinutes(60), flagged.NextVesselPropertiesUpdateDateTime);
+        }
+
+        static int Due(DateTime stamp)
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                return new VehicleTrackingDAL(scope).Vessel.GetAllQueryable().Count(v => v.NextVesselPropertiesUpdateDateTime <= stamp);
+        }
+
+        [Fact]
         public void VesselTypeGroupsAreSeededOnceAndReadBackAsTheirTypes()
         {
             VehicleTrackingHandler.VesselTypesDeploy();
