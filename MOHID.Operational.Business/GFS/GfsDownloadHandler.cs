@@ -156,23 +156,23 @@ namespace MOHID.Operational.Business.GFS
                                 // The worker thread blocks here until the completion handler
                                 // releases the semaphore, which turns the async download into a
                                 // synchronous one per parallel slot. The semaphore starts at 0
-                                // with a maximum of 1, so a single release ends the wait.
-                                if (downloadHelper.Semaphore.WaitOne(TimeSpan.FromMinutes(timeOutMinutes)))
+                                // with a maximum of 1, so a single release ends the wait. The
+                                // handler releases it after a failed download too, and sets
+                                // DownloadCompleted only after a successful one.
+                                if (downloadHelper.Semaphore.WaitOne(TimeSpan.FromMinutes(timeOutMinutes)) && downloadHelper.DownloadCompleted)
                                 {
-                                    downloadHelper.DownloadCompleted = true;
-
                                     logger.Info("Finished downloading: " + downloadHelper.FileName);
                                 }
                                 else
                                 {
-                                    // After a timeout, the partial file is removed and
-                                    // DownloadCompleted stays false, so the next round of the
-                                    // outer loop retries this file.
+                                    // After a timeout or a failed download, the partial file is
+                                    // removed and DownloadCompleted stays false, so the next round
+                                    // of the outer loop retries this file.
                                     webClient.CancelAsync();
 
                                     deleteDestinationFile(downloadHelper.FileName);
 
-                                    logger.Info("Timeout downloading: " + downloadHelper.FileName);
+                                    logger.Info("Timeout or error downloading: " + downloadHelper.FileName);
                                 }
 
                                 downloadHelper.WebClient = null;
@@ -260,9 +260,10 @@ namespace MOHID.Operational.Business.GFS
             // or nulled, or if two helpers share a client.
             var downloadHelper = downloadHelpers.Single(x => x.WebClient == sender);
 
-            // On error or cancel, the semaphore is not released. The waiting worker then blocks
-            // until its timeout before the file is retried, so a failed file costs up to 25
-            // minutes per round.
+            // On error the semaphore is released as well, with DownloadCompleted left false, so
+            // the waiting worker goes on at once and the file is retried in the next round. A
+            // cancel comes only from the worker after its timeout, when nothing waits any more,
+            // so it releases nothing.
             if (e.Cancelled || e.Error != null)
             {
                 logger.Warn("Error downloading file:" + downloadHelper.FileName);
@@ -272,8 +273,11 @@ namespace MOHID.Operational.Business.GFS
             }
             else
             {
-               downloadHelper.Semaphore.Release();
+               downloadHelper.DownloadCompleted = true;
             }
+
+            if (!e.Cancelled)
+                downloadHelper.Semaphore.Release();
         }
 
         /// <summary>

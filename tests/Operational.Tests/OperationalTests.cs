@@ -317,6 +317,30 @@ namespace Operational.Tests
         }
 
         [Fact]
+        public void AGfsCycleWithAFileNotYetPublishedEndsAtOnceWithoutAFolder()
+        {
+            DateTime cycle = GfsDownloadHandler.GetResultCyleTime();
+            string site = DatabaseFixture.Temp(), storage = DatabaseFixture.Temp();
+            Directory.CreateDirectory(Path.Combine(site, "gfs." + cycle.ToString("yyyyMMddHH")));
+
+            using (var server = LocalServer.Http(site))
+            {
+                OperationalConfiguration configuration = OperationalConfiguration.CurrentConfiguration;
+                configuration.GfsServerUrl = "http://127.0.0.1:" + server.Port;
+                configuration.Save();
+
+                // Each round retries the missing file at once instead of waiting for the download timeout.
+                string result = null;
+                var download = new Thread(() => result = GfsDownloadHandler.DownloadGfsFiles(storage, 0, 2, false)) { IsBackground = true };
+                download.Start();
+
+                Assert.True(download.Join(TimeSpan.FromSeconds(60)));
+                Assert.Equal("Maximum of retry exceeded", result);
+                Assert.False(Directory.Exists(Path.Combine(storage, cycle.ToString("yyyyMMddHH"))));
+            }
+        }
+
+        [Fact]
         public void ManagerSchedulesTheLocalRootDomainsAndTheFileImport()
         {
             var root = Save(new ModelDomain("managed root", ModelDomain.ModelTypes.MohidWater) { IsLocalDomain = true, EnableScheduling = true, CronExpression = "0 0 0 1 1 ? 2099" });
