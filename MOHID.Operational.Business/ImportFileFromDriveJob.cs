@@ -155,9 +155,10 @@ namespace MOHID.Operational.Business
                         session.RollbackAndClose();
                         log.Error("Error on importing HDFs file: Rollback", ex);
 
-                        // The stored copy is removed only if it differs from the source and
-                        // exists. The source file itself is never deleted here.
-                        if (string.Compare(tempFile, currentFile, StringComparison.InvariantCulture) != 0 && File.Exists(currentFile) && (importFileConfiguration.CopyFileToStoreDirectory || importFileConfiguration.MoveFileToStoreDirectory))
+                        // The stored copy is removed only if it was copied, differs from the
+                        // source and exists. A moved file is the only copy and stays in storage.
+                        // The source file itself is never deleted here.
+                        if (string.Compare(tempFile, currentFile, StringComparison.InvariantCulture) != 0 && File.Exists(currentFile) && importFileConfiguration.CopyFileToStoreDirectory)
                         {
                             FileHandler.DeleteFileSafe(currentFile);
                             log.Info("Deleting file: " + currentFile);

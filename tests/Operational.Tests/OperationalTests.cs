@@ -242,6 +242,29 @@ namespace Operational.Tests
         }
 
         [Fact]
+        public void AMovedResultsFileIsKeptInTheStorageWhenItsImportFails()
+        {
+            string hdfFolder = DatabaseFixture.Temp(), storage = DatabaseFixture.Temp();
+            ModelDomain domain = Save(new ModelDomain("moved import domain", ModelDomain.ModelTypes.MohidWater));
+            Results(hdfFolder, "moved.hdf5", "moved level", new DateTime(2024, 3, 5), 2, 1);
+            Save(new ImportFileFromDrive { Directory = hdfFolder, FileFilter = "*.hdf5", FilterByCreationDate = 24, ModelDomain = domain, StorageDirectory = storage, MoveFileToStoreDirectory = true });
+            // A subscriber of the recent events that fails makes the import fail after the move.
+            EventHandler failing = (s, e) => { throw new InvalidOperationException("subscriber failed"); };
+            RecentEventsManager.NewEventAdded += failing;
+            try
+            {
+                IJobDetail job = JobBuilder.Create<ImportFileFromDriveJob>().WithIdentity("import moved", "tests").Build();
+                new ImportFileFromDriveJob().Execute(new JobContext { JobDetail = job });
+            }
+            finally
+            {
+                RecentEventsManager.NewEventAdded -= failing;
+            }
+
+            Assert.True(File.Exists(Path.Combine(storage, "20240305_20240305_moved.hdf5")));
+        }
+
+        [Fact]
         public void AFileOfAWatchedFolderThatHoldsNoSeriesDoesNotStopTheOthers()
         {
             string folder = DatabaseFixture.Temp();
