@@ -42,8 +42,8 @@ namespace MOHID.Operational.Business
 
         /// <summary>
         /// Static, so it is shared by every job instance in the process and keyed by domain ID; a
-        /// true entry makes a new firing for that domain return at once. Check and set are not
-        /// atomic, so two firings at the same moment can both pass.
+        /// true entry makes a new firing for that domain return at once. Every read and write
+        /// holds its lock, since jobs fire on several scheduler threads at once.
         /// </summary>
         private static Dictionary<long, bool> currentActiveModels = new Dictionary<long, bool>();
         /// <summary>
@@ -69,22 +69,26 @@ namespace MOHID.Operational.Business
            
                 bool running;
                 // A domain seen for the first time is added as running; a finished one is flipped
-                // back to true.
-                if (currentActiveModels.TryGetValue(Domain.ID,out running))
+                // back to true. Check and set are done under one lock, so two firings at the same
+                // moment cannot both pass.
+                lock (currentActiveModels)
                 {
-                    if (running)
+                    if (currentActiveModels.TryGetValue(Domain.ID,out running))
                     {
-                        log.Warn(String.Format("Operational Job for model domain {0} already running. Finished Job.", Domain.Name));
-                        return;
+                        if (running)
+                        {
+                            log.Warn(String.Format("Operational Job for model domain {0} already running. Finished Job.", Domain.Name));
+                            return;
+                        }
+                        else
+                        {
+                            currentActiveModels[Domain.ID] = true;
+                        }
                     }
                     else
                     {
-                        currentActiveModels[Domain.ID] = true;
+                        currentActiveModels.Add(Domain.ID, true);
                     }
-                }
-                else
-                {
-                    currentActiveModels.Add(Domain.ID, true);
                 }
 
                 progressStatus = context.JobDetail.JobDataMap["ProgressStatus"] as ProgressStatus;
@@ -190,7 +194,10 @@ namespace MOHID.Operational.Business
 
                 // Reset only on the normal path and in the catch below; any early return after the
                 // flag is set would leave the domain blocked for all later firings.
-                currentActiveModels[Domain.ID] = false;
+                lock (currentActiveModels)
+                {
+                    currentActiveModels[Domain.ID] = false;
+                }
 
                 log.Warn(string.Format("Operational Job for model domain {0} Finished.", Domain.Name));
                 #endregion
@@ -204,8 +211,11 @@ namespace MOHID.Operational.Business
                 bool running;
                 // Only clears a flag that exists, so an exception before registration adds
                 // nothing.
-                if(currentActiveModels.TryGetValue(Domain.ID,out running))
-                    currentActiveModels[Domain.ID] = false;
+                lock (currentActiveModels)
+                {
+                    if(currentActiveModels.TryGetValue(Domain.ID,out running))
+                        currentActiveModels[Domain.ID] = false;
+                }
 
                 log.Error(string.Format("Operational Job for model domain {0} Exception found : ",Domain.Name) + str);
             }
