@@ -256,19 +256,23 @@ namespace MOHID.Operational.Business.GFS
         /// <param name="e">Arguments of this event.</param>
         static void webClient_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            // A cancel comes only from the worker after its timeout. The worker has already removed
+            // the file and let go of the client, and nothing waits any more, so there is nothing
+            // to do; the lookup below would throw on this thread pool thread and end the process.
+            if (e.Cancelled)
+                return;
+
             // Helpers are matched by client reference. Single throws if the list has been cleared
             // or nulled, or if two helpers share a client.
             var downloadHelper = downloadHelpers.Single(x => x.WebClient == sender);
 
             // On error the semaphore is released as well, with DownloadCompleted left false, so
-            // the waiting worker goes on at once and the file is retried in the next round. A
-            // cancel comes only from the worker after its timeout, when nothing waits any more,
-            // so it releases nothing.
+            // the waiting worker goes on at once and the file is retried in the next round.
             if (e.Cancelled || e.Error != null)
             {
                 logger.Warn("Error downloading file:" + downloadHelper.FileName);
 
-                //Delete output file in case of any error occurs or process are canceled by user.
+                //Delete output file in case of any error occurs.
                 deleteDestinationFile(downloadHelper.FileName);
             }
             else
@@ -276,8 +280,7 @@ namespace MOHID.Operational.Business.GFS
                downloadHelper.DownloadCompleted = true;
             }
 
-            if (!e.Cancelled)
-                downloadHelper.Semaphore.Release();
+            downloadHelper.Semaphore.Release();
         }
 
         /// <summary>
