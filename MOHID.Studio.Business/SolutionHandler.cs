@@ -673,7 +673,7 @@ namespace MOHID.Studio.Business
                             if (File.Exists(tidalDat))
                             {
                                 var tideModule = InsertModuleIntoSimulation(sim, GetModuleByName(GetModelByName("Mohid Water"), "Tide"));
-                                File.Copy(tidalDat, tideModule.DataFileName);
+                                File.Copy(tidalDat, tideModule.DataFileName, true);
                             }
                         }
                         else
