@@ -147,10 +147,10 @@ namespace PT.FrameworkIntegration.UI.Forms
             //collect all the parts from the current assembly and folder (CalviNor.Tools.*.dll)
             var directoryPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             // Assemblies can match more than one pattern, for example CalviNor.Plugins.X.UI.dll.
-            // Its exports would then be imported twice.
-            catalog.Catalogs.Add(new DirectoryCatalog(directoryPath, "*.UI.dll"));
-            catalog.Catalogs.Add(new DirectoryCatalog(directoryPath, "CalviNor.Tools.*.dll"));
-            catalog.Catalogs.Add(new DirectoryCatalog(directoryPath, "CalviNor.Plugins.*.dll"));
+            // Each matching file is catalogued once, so its exports are imported once.
+            foreach (var file in new[] { "*.UI.dll", "CalviNor.Tools.*.dll", "CalviNor.Plugins.*.dll" }
+                .SelectMany(pattern => Directory.GetFiles(directoryPath, pattern)).Distinct())
+                catalog.Catalogs.Add(new DirectoryCatalog(directoryPath, Path.GetFileName(file)));
 
             var container = new CompositionContainer(catalog);
             try

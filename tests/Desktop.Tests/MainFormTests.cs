@@ -47,6 +47,18 @@ namespace Desktop.Tests
         }
 
         [Fact]
+        public void LoadToolPluginsImportsTheToolsOfAnAssemblyMatchingTwoPatternsOnce()
+        {
+            using (var form = new ToolHost())
+            {
+                form.LoadTools();
+
+                Assert.Single(form.Tools, t => t is FreeTool);
+                Assert.IsType<FreeTool>(form.GetToolByGroupSubGroupAndName("Tests", "Tools", "FreeTool"));
+            }
+        }
+
+        [Fact]
         public void GetPanelForToolCreatesEachPageAndPanelOnce()
         {
             using (var form = new ToolHost())
