@@ -65,7 +65,7 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
                             //Remove character * at the end of the message
                             message.Message = message.Message.Trim().Substring(0, message.Message.Trim().Length - 1);
                             //Get message type "REP", "PNT", "RPT" or "BAT"
-                            string type = message.Message.Substring(0, 3);
+                            string type = message.Message.Substring(0, Math.Min(3, message.Message.Length));
                             switch (type)
                             {
                                 case "REP"://Update com Status Message
@@ -97,7 +97,7 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
         public static void UpdateOutdoorStatus(ISessionScope scope, IList<Outdoor> outdoors, SMSMessage smsMessage)
         {
             IRiskManagementDAL rmDAL = new RiskManagementDAL(scope);
-            string message = smsMessage.Message.Substring(4);
+            string message = smsMessage.Message.Substring(Math.Min(4, smsMessage.Message.Length));
             string[] tokens = message.Split(',');
             ILog logger = LogManager.GetLogger(typeof(ProcessIncomingMessageJob));
             if (tokens.Length != 5)
@@ -204,7 +204,7 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
         public static void LowBattery(ISessionScope scope, IList<Outdoor> outdoors, SMSMessage smsMessage)
         {
             IRiskManagementDAL rmDAL = new RiskManagementDAL(scope);
-            string message = smsMessage.Message.Substring(4);
+            string message = smsMessage.Message.Substring(Math.Min(4, smsMessage.Message.Length));
             string[] tokens = message.Split(',');
             ILog logger = LogManager.GetLogger(typeof(ProcessIncomingMessageJob));
             if (tokens.Length != 5)

@@ -98,6 +98,39 @@ namespace Risk.Tests
             }
         }
 
+        static SMSMessage[] SaveIncoming(string phoneNumber, params string[] texts)
+        {
+            SMSMessage[] messages = texts.Select(t => new SMSMessage(SMSMessage.SMSMessageTypes.Incoming, SMSMessage.SMSPriorityTypes.Mid, phoneNumber, t, DateTime.Now)).ToArray();
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                foreach (SMSMessage message in messages) scope.Save(message);
+            return messages;
+        }
+
+        static void AssertOld(params SMSMessage[] messages)
+        {
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                Assert.All(messages, m => Assert.Equal(SMSMessage.SMSMessageTypes.Old, new ComunicationDal(scope).SMSMessage.GetByID(m.ID).SMSMessageType));
+        }
+
+        [Fact]
+        public void ShortIncomingMessagesAreMarkedOldAndTheOthersOfTheRunStillRead()
+        {
+            Outdoor outdoor = new Outdoor("Tavira 1", "", Data.Square(0, 0).Centroid, "+351966666666", false);
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                RiskManagementTests.ForestFire(scope);
+                scope.Save(outdoor);
+            }
+            // A star alone, a message shorter than a type, and types with no fields.
+            SMSMessage[] messages = SaveIncoming("966666666", "*", "OK*", "REP*", "BAT*", "REP T1,LVL:2,TMP:215C,HUM:40,GPSID7 DELAY:5*");
+
+            new ProcessIncomingMessageJob().Execute(Run());
+
+            AssertOld(messages);
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                Assert.Equal(4, Assert.Single(new RiskManagementDAL(scope).Outdoor.GetByID(outdoor.ID).OrderStatusList).RiskLevel.Level);
+        }
+
         static bool Processed(SMSMessage message)
         {
             for (int i = 0; i < 100; i++)
