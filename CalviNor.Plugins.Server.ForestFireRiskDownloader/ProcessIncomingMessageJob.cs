@@ -153,8 +153,13 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
             IRiskManagementDAL rmDAL = new RiskManagementDAL(scope);
             ILog logger = LogManager.GetLogger(typeof(ProcessIncomingMessageJob));
 
-            string message = smsMessage.Message.Substring(4);
+            string message = smsMessage.Message.Substring(Math.Min(4, smsMessage.Message.Length));
             string[] tokens = message.Split(',');
+            if (tokens.Length < 3)
+            {
+                logger.Warn("Message in wrong format, only " + tokens.Length + " fields.");
+                return;
+            }
 
             string identification = tokens[0];
             string numberAlertA = tokens[1];

@@ -131,6 +131,16 @@ namespace Risk.Tests
                 Assert.Equal(4, Assert.Single(new RiskManagementDAL(scope).Outdoor.GetByID(outdoor.ID).OrderStatusList).RiskLevel.Level);
         }
 
+        [Fact]
+        public void AConfigurationReplyWithTooFewFieldsIsMarkedOld()
+        {
+            SMSMessage[] messages = SaveIncoming("977777777", "RPT T2,ON1:NO*", "RPT T2*", "RPT*");
+
+            new ProcessIncomingMessageJob().Execute(Run());
+
+            AssertOld(messages);
+        }
+
         static bool Processed(SMSMessage message)
         {
             for (int i = 0; i < 100; i++)
