@@ -86,8 +86,8 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
                     if (scheduler == null)
                     {
                         IProgress<Tuple<int, string>> progress = new Progress<Tuple<int, string>>(ReportProgressUpdate);
-                        FileDownloadJobDetail.JobDataMap.Add("Progress", progress);
-                        ProcessIncomingMessageJobDetail.JobDataMap.Add("Progress", progress);
+                        FileDownloadJobDetail.JobDataMap["Progress"] = progress;
+                        ProcessIncomingMessageJobDetail.JobDataMap["Progress"] = progress;
                         ISchedulerFactory schedFact = new StdSchedulerFactory();
 
                         scheduler = schedFact.GetScheduler();
@@ -124,6 +124,10 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
                 catch (Exception e)
                 {
                     logger.Error("Error Starting " + Name, e);
+                    // A start that fails leaves nothing half scheduled, so the next start schedules every job afresh.
+                    if (scheduler != null)
+                        scheduler.Shutdown();
+                    scheduler = null;
                     return false;
                 }
             }

@@ -169,6 +169,11 @@ namespace Risk.Tests
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
                 scope.Save(silent);
             var plugin = new ForestFireRiskPlugin();
+            // A start that fails on a cron expression schedules nothing: the next start schedules every job.
+            ForestFireRiskDownloadConfiguration.CurrentConfiguration.IncomingMessageCronExpression = "every second";
+            Assert.False(plugin.Start());
+            Assert.Equal("Off", plugin.GetPluginDetails().PluginStatus);
+            ForestFireRiskDownloadConfiguration.CurrentConfiguration.IncomingMessageCronExpression = "0/1 * * * * ?";
             Assert.True(plugin.Start());
             Assert.True(Processed(SaveIncoming()));
             // The check of the outdoors runs on its own schedule: the outdoor that never reported is inoperational.
