@@ -268,7 +268,7 @@ namespace MOHID.Operational.Business.GFS
 
             // On error the semaphore is released as well, with DownloadCompleted left false, so
             // the waiting worker goes on at once and the file is retried in the next round.
-            if (e.Cancelled || e.Error != null)
+            if (e.Error != null)
             {
                 logger.Warn("Error downloading file:" + downloadHelper.FileName);
 

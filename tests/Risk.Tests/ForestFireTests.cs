@@ -154,10 +154,7 @@ namespace Risk.Tests
 
         static SMSMessage SaveIncoming()
         {
-            var message = new SMSMessage(SMSMessage.SMSMessageTypes.Incoming, SMSMessage.SMSPriorityTypes.Mid, "955555555", "ACK*", DateTime.Now);
-            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
-                scope.Save(message);
-            return message;
+            return SaveIncoming("955555555", "ACK*").Single();
         }
 
         [Fact]
