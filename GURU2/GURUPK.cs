@@ -13,7 +13,7 @@ namespace GURU2
         public static void GenerateMD5(ZipArchive za)
         {
             MD5 md5 = MD5.Create();
-            List<string> filenames = za.Entries.Select(x => x.Name).OrderBy(x => x).ToList();
+            List<string> filenames = za.Entries.Select(x => x.FullName).OrderBy(x => x).ToList();
             string pkmd5 = "guru-pk";
             foreach (string filename in filenames)
             {
@@ -51,9 +51,9 @@ namespace GURU2
 
         public static bool ValidateMD5(ZipArchive za)
         {
-            if (!za.Entries.Select(x => x.Name).Contains("md5")) return false;
+            if (!za.Entries.Select(x => x.FullName).Contains("md5")) return false;
             MD5 md5 = MD5.Create();
-            List<string> filenames = za.Entries.Select(x => x.Name).OrderBy(x => x).ToList();
+            List<string> filenames = za.Entries.Select(x => x.FullName).OrderBy(x => x).ToList();
             string pkmd5 = "guru-pk";
             foreach (string filename in filenames)
             {

@@ -48,6 +48,26 @@ namespace GURU2.Tests
         }
 
         [Fact]
+        public void GuruPk_Md5CoversEntriesInSubfolders()
+        {
+            string path = TestFiles.Temp("GPK_folders.zip");
+            File.Delete(path);
+            using (var za = ZipFile.Open(path, ZipArchiveMode.Update))
+            {
+                using (var w = new StreamWriter(za.CreateEntry("guru-pk.txt").Open())) w.Write("[GURU-PK]\nVRSN 1\n");
+                using (var w = new StreamWriter(za.CreateEntry("bands/band1.nc").Open())) w.Write("1 2 3");
+            }
+            using (var za = ZipFile.Open(path, ZipArchiveMode.Update)) GURUPK.GenerateMD5(za);
+            using (var za = ZipFile.Open(path, ZipArchiveMode.Read)) Assert.True(GURUPK.ValidateMD5(za));
+            using (var za = ZipFile.Open(path, ZipArchiveMode.Update))
+            {
+                za.GetEntry("bands/band1.nc").Delete();
+                using (var w = new StreamWriter(za.CreateEntry("bands/band1.nc").Open())) w.Write("1 2 4");
+            }
+            using (var za = ZipFile.Open(path, ZipArchiveMode.Read)) Assert.False(GURUPK.ValidateMD5(za));
+        }
+
+        [Fact]
         public void DataFile_SniffsSwathFilesAndRejectsUnknownOnes()
         {
             string swath = TestFiles.Temp("swath.dow7.txt");
