@@ -11,6 +11,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Net;
+using System.Runtime.CompilerServices;
 using System.Threading;
 
 namespace GURU2.Polling
@@ -212,8 +213,10 @@ namespace GURU2.Polling
 
         /// <summary>
         /// Files holds one file per band for a single time step. The archive name is built from the
-        /// satellite, sector, product and the first file's time.
+        /// satellite, sector, product and the first file's time. The archive job and the polling
+        /// loop enter one at a time, so a step that both take is built once and then skipped.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public void DownloadFiles(List<WebFile> Files)
         {
             //Check if file exists already

@@ -210,6 +210,11 @@ namespace GURU2.Polling
             isAlive = false;
         }
         
+        /// <summary>
+        /// The archive job and the polling loop enter one at a time, so a step that both take is
+        /// built once and then skipped.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public void DownloadFiles(List<WebFile> Files)
         {
             // The name is GPK.GRID.<sensor>.<product count>.yyyyMMdd.HHmmss.zip. Splitting it on

@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using Cudafy;
 using GURU2.CUDA.Tasks;
 using GURU2.Data.Datasets;
@@ -95,6 +98,69 @@ namespace GURU2.Tests
             poller.GetArchive(15);
             for (int i = 0; i < 100 && poller.ArchiverActive; i++) System.Threading.Thread.Sleep(100);
             Assert.False(poller.ArchiverActive);
+        }
+
+        [Fact]
+        public void GoesAndMrmsPollers_StepTakenByArchiveAndLoopAtOnceIsBuiltOnce()
+        {
+            // The band server answers after half a second, so both callers have passed their
+            // checks for the step before either has its file.
+            var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            string url = "http://localhost:" + ((System.Net.IPEndPoint)free.LocalEndpoint).Port + "/";
+            free.Stop();
+            var server = new System.Net.HttpListener();
+            server.Prefixes.Add(url);
+            server.Start();
+            ThreadPool.QueueUserWorkItem(_ =>
+            {
+                while (server.IsListening)
+                    try
+                    {
+                        var c = server.GetContext();
+                        ThreadPool.QueueUserWorkItem(__ => { Thread.Sleep(500); c.Response.ContentLength64 = 3; c.Response.OutputStream.Write(new byte[] { 1, 2, 3 }, 0, 3); c.Response.Close(); });
+                    }
+                    catch { }
+            });
+            string store = Path.Combine(Path.GetTempPath(), "guru2-tests", "goes-step") + Path.DirectorySeparatorChar;
+            if (Directory.Exists(store)) Directory.Delete(store, true);
+            Directory.CreateDirectory(store);
+            ApplicationData.SetupFolders();
+            var series = new RecordingSeries();
+            var poller = new GURU2.Polling.GOESBandPoller(series, "GOES-16", "CMI", GURU2.Data.DataSources.FileFormat.Unknown, 0, store, "noaa-goes16", "C", new List<string>(), new List<int>()) { Satellite = "G16" };
+            var step = new List<GURU2.Polling.WebFile> { new GURU2.Polling.WebFile(url + "OR_ABI-L2-CMIPC-M6C13_G16_s20221211200.nc", 3, new DateTime(2022, 5, 1, 12, 0, 0)) };
+            Assert.Empty(TwoAtOnce(() => poller.DownloadFiles(step)));
+            Assert.Equal(new[] { "GPK.SAT.G16C.CMI.20220501.120000.zip" }, series.Ingested);
+            using (var gpk = ZipFile.OpenRead(Directory.GetFiles(store).Single()))
+                Assert.Equal(new[] { "OR_ABI-L2-CMIPC-M6C13_G16_s20221211200.nc", "guru-pk.txt" }, gpk.Entries.Select(x => x.Name));
+
+            // The MRMS poller builds its grid packages the same way.
+            Directory.Delete(store, true);
+            Directory.CreateDirectory(store);
+            series = new RecordingSeries();
+            var mrms = new GURU2.Polling.MRMSPoller(series, "MRMS", new List<GURU2.Data.MRMSProduct>(), "mrms-grid-01", GURU2.Data.DataSources.FileFormat.GURU_PK, 0, store);
+            step[0].FullURL = step[0].FileName;
+            Assert.Empty(TwoAtOnce(() => mrms.DownloadFiles(step)));
+            server.Stop();
+            Assert.Equal(new[] { "GPK.GRID.MRMS.0.20220501.120000.zip" }, series.Ingested);
+        }
+
+        /// <summary>Runs the job on two threads at once and returns what they threw.</summary>
+        static List<Exception> TwoAtOnce(Action job)
+        {
+            var errors = new ConcurrentBag<Exception>();
+            var callers = Enumerable.Range(0, 2).Select(i => new Thread(() => { try { job(); } catch (Exception e) { errors.Add(e); } })).ToList();
+            callers.ForEach(t => t.Start());
+            callers.ForEach(t => t.Join());
+            return errors.ToList();
+        }
+
+        /// <summary>A live series that records the files handed to it.</summary>
+        class RecordingSeries : GURU2.Data.LiveDataSeries
+        {
+            public ConcurrentBag<string> Ingested = new ConcurrentBag<string>();
+            public RecordingSeries() : base("GOES-16 / Live", "GOES-16", null) { }
+            public override void IngestDataFile(GURU2.Data.DataSources.DataFile df) { Ingested.Add(df.FileName); }
         }
 
         [Fact]
