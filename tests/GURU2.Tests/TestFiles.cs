@@ -346,8 +346,9 @@ namespace GURU2.Tests
         /// A little-endian 2 x 2 palette GeoTIFF in one uncompressed strip (pixels 1 2 / 3 4), whose
         /// offset and size sit in the directory entries themselves; 30 m cells tied at (-2000000,
         /// 3000000) on the Albers equal-area projection of 29.5 and 45.5 N, origin 23 N 96 W.
+        /// BigEndian writes it in Motorola byte order ("MM").
         /// </summary>
-        public static byte[] GeoTiff()
+        public static byte[] GeoTiff(bool bigEndian = false)
         {
             const int count = 14, start = 8 + 2 + 12 * count + 4;
             var extra = new MemoryStream();
@@ -356,22 +357,24 @@ namespace GURU2.Tests
             void Tag(ushort tag, ushort type, int n, int value, byte[] data = null)
             {
                 if (data != null) { value = start + (int)extra.Length; extra.Write(data, 0, data.Length); }
-                entries.Add(Build(w => { w.Write(tag); w.Write(type); w.Write(n); w.Write(value); }));
+                // In that order a single SHORT value fills the first two bytes of the field.
+                if (bigEndian && type == 3 && n == 1) value <<= 16;
+                entries.Add(Build(w => { w.Write(tag); w.Write(type); w.Write(n); w.Write(value); }, bigEndian));
             }
-            byte[] Doubles(params double[] v) => Build(w => { foreach (double d in v) w.Write(d); });
+            byte[] Doubles(params double[] v) => Build(w => { foreach (double d in v) w.Write(d); }, bigEndian);
             foreach (var t in new[] { new[] { 256, 2 }, new[] { 257, 2 }, new[] { 258, 8 }, new[] { 259, 1 }, new[] { 262, 3 } }) Tag((ushort)t[0], 3, 1, t[1]);
             Tag(273, 4, 1, start); Tag(277, 3, 1, 1); Tag(278, 3, 1, 2); Tag(279, 4, 1, 4);
             Tag(339, 3, 1, 1);
             Tag(33550, 12, 3, 0, Doubles(30, 30, 0));
             Tag(33922, 12, 6, 0, Doubles(0, 0, 0, -2000000, 3000000, 0));
-            Tag(34735, 3, 32, 0, Build(w => { foreach (ushort v in new ushort[] { 1, 1, 0, 7, 1024, 0, 1, 1, 1025, 0, 1, 1, 3075, 0, 1, 11, 3078, 34736, 1, 0, 3079, 34736, 1, 1, 3080, 34736, 1, 2, 3081, 34736, 1, 3 }) w.Write(v); }));
+            Tag(34735, 3, 32, 0, Build(w => { foreach (ushort v in new ushort[] { 1, 1, 0, 7, 1024, 0, 1, 1, 1025, 0, 1, 1, 3075, 0, 1, 11, 3078, 34736, 1, 0, 3079, 34736, 1, 1, 3080, 34736, 1, 2, 3081, 34736, 1, 3 }) w.Write(v); }, bigEndian));
             Tag(34736, 12, 4, 0, Doubles(29.5, 45.5, -96, 23));
             return Build(w =>
             {
-                w.Write("II".ToCharArray()); w.Write((ushort)42); w.Write(8); w.Write((ushort)count);
+                w.Write((bigEndian ? "MM" : "II").ToCharArray()); w.Write((ushort)42); w.Write(8); w.Write((ushort)count);
                 foreach (byte[] e in entries) w.Write(e);
                 w.Write(0); w.Write(extra.ToArray());
-            });
+            }, bigEndian);
         }
 
         [DllImport("libhdf5_serial.so.103")] static extern long H5Fcreate(string name, uint flags, long fcpl, long fapl);

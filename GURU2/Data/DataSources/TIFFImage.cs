@@ -311,6 +311,8 @@ namespace GURU2.Data.DataSources
             ifd.Type = (TIFFDataType)br.ReadUInt16();
             ifd.Count = br.ReadUInt32();
             ifd.Payload = br.ReadUInt32();
+            // A big-endian file keeps a single SHORT value in the first two bytes of the field.
+            if (br is GURU.Core.IO.BinaryReaderBE && ifd.Type == TIFFDataType.SHORT && ifd.Count == 1) ifd.Payload >>= 16;
             if (TIFFImage.GetTypeSize(ifd.Type) * ifd.Count <= 4) ifd.SelfContained = true;
             return ifd;
         }
