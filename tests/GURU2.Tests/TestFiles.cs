@@ -346,13 +346,15 @@ namespace GURU2.Tests
         /// A little-endian 2 x 2 palette GeoTIFF in one uncompressed strip (pixels 1 2 / 3 4), whose
         /// offset and size sit in the directory entries themselves; 30 m cells tied at (-2000000,
         /// 3000000) on the Albers equal-area projection of 29.5 and 45.5 N, origin 23 N 96 W.
-        /// BigEndian writes it in Motorola byte order ("MM").
+        /// BigEndian writes it in Motorola byte order ("MM"); Lzw makes it 16 x 8 (each pixel 8 x 4
+        /// cells) in one LZW strip as libtiff writes it.
         /// </summary>
-        public static byte[] GeoTiff(bool bigEndian = false)
+        public static byte[] GeoTiff(bool bigEndian = false, bool lzw = false)
         {
             const int count = 14, start = 8 + 2 + 12 * count + 4;
+            byte[] strip = lzw ? Convert.FromBase64String("gABgUDgQCg0Hg0EgkIhEKgcMg8OgsQAQDi0XiwEjUbjUYjEcjkei8gjcijMkAkBA") : new byte[] { 1, 2, 3, 4 };
             var extra = new MemoryStream();
-            extra.Write(new byte[] { 1, 2, 3, 4 }, 0, 4);
+            extra.Write(strip, 0, strip.Length);
             var entries = new List<byte[]>();
             void Tag(ushort tag, ushort type, int n, int value, byte[] data = null)
             {
@@ -362,8 +364,8 @@ namespace GURU2.Tests
                 entries.Add(Build(w => { w.Write(tag); w.Write(type); w.Write(n); w.Write(value); }, bigEndian));
             }
             byte[] Doubles(params double[] v) => Build(w => { foreach (double d in v) w.Write(d); }, bigEndian);
-            foreach (var t in new[] { new[] { 256, 2 }, new[] { 257, 2 }, new[] { 258, 8 }, new[] { 259, 1 }, new[] { 262, 3 } }) Tag((ushort)t[0], 3, 1, t[1]);
-            Tag(273, 4, 1, start); Tag(277, 3, 1, 1); Tag(278, 3, 1, 2); Tag(279, 4, 1, 4);
+            foreach (var t in new[] { new[] { 256, lzw ? 16 : 2 }, new[] { 257, lzw ? 8 : 2 }, new[] { 258, 8 }, new[] { 259, lzw ? 5 : 1 }, new[] { 262, 3 } }) Tag((ushort)t[0], 3, 1, t[1]);
+            Tag(273, 4, 1, start); Tag(277, 3, 1, 1); Tag(278, 3, 1, lzw ? 8 : 2); Tag(279, 4, 1, strip.Length);
             Tag(339, 3, 1, 1);
             Tag(33550, 12, 3, 0, Doubles(30, 30, 0));
             Tag(33922, 12, 6, 0, Doubles(0, 0, 0, -2000000, 3000000, 0));

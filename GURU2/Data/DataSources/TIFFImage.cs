@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using ICSharpCode.SharpZipLib.Lzw;
+using System.Linq;
 
 namespace GURU2.Data.DataSources
 {
@@ -180,13 +180,7 @@ namespace GURU2.Data.DataSources
                         BestResult = TempResult1;
                         break;
                     case TIFFCompression.LZW:
-                        MemoryStream ms3 = new MemoryStream(TempResult1.Length + 3);
-                        ms3.Write(new byte[] { 0x1f, 0x9d, 0x90 }, 0, 3);
-                        ms3.Write(TempResult1, 0, TempResult1.Length);
-                        LzwInputStream lzwStream = new LzwInputStream(ms3);
-                        MemoryStream ms2 = new MemoryStream(Width * RowsPerStrip);
-                        lzwStream.CopyTo(ms2);
-                        BestResult = ms2.GetBuffer();
+                        BestResult = DecodeLZW(TempResult1);
                         break;
                 }
 
@@ -223,11 +217,7 @@ namespace GURU2.Data.DataSources
                             BestResult = TempResult;
                             break;
                         case TIFFCompression.LZW:
-                            MemoryStream ms = new MemoryStream(TempResult);
-                            LzwInputStream lzwStream = new LzwInputStream(ms);
-                            MemoryStream ms2 = new MemoryStream(TileWidth * TileHeight);
-                            lzwStream.CopyTo(ms2);
-                            BestResult = ms2.GetBuffer();
+                            BestResult = DecodeLZW(TempResult);
                             break;
                     }
 
@@ -244,6 +234,42 @@ namespace GURU2.Data.DataSources
                     Counter++;
                 }
             Bands_8U.Add(Result);
+        }
+
+        /// <summary>
+        /// TIFF's LZW, which is not the Unix compress variant: codes of 9 to 12 bits, most
+        /// significant bit first, 256 clears the table and 257 ends the data, and a code grows one
+        /// bit wider as the table reaches 511, 1023 and 2047 entries.
+        /// </summary>
+        private static byte[] DecodeLZW(byte[] Data)
+        {
+            MemoryStream Output = new MemoryStream();
+            List<byte[]> Table = new List<byte[]>();
+            for (int i = 0; i < 258; i++) Table.Add(new byte[] { (byte)i });
+            byte[] Previous = null;
+            int CodeWidth = 9;
+            long BitPosition = 0;
+            while (BitPosition + CodeWidth <= Data.Length * 8L)
+            {
+                int Code = 0;
+                for (int b = 0; b < CodeWidth; b++, BitPosition++)
+                    Code = (Code << 1) | ((Data[BitPosition >> 3] >> (7 - (int)(BitPosition & 7))) & 1);
+                if (Code == 257) break;
+                if (Code == 256)
+                {
+                    Table.RemoveRange(258, Table.Count - 258);
+                    CodeWidth = 9;
+                    Previous = null;
+                    continue;
+                }
+                // A code one past the table is the previous string followed by its own first byte.
+                byte[] Entry = Code < Table.Count ? Table[Code] : Previous.Concat(new byte[] { Previous[0] }).ToArray();
+                Output.Write(Entry, 0, Entry.Length);
+                if (Previous != null) Table.Add(Previous.Concat(new byte[] { Entry[0] }).ToArray());
+                Previous = Entry;
+                if (Table.Count + 1 >= (1 << CodeWidth) && CodeWidth < 12) CodeWidth++;
+            }
+            return Output.ToArray();
         }
 
         private void TestSave()
