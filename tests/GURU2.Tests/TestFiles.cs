@@ -347,12 +347,12 @@ namespace GURU2.Tests
         /// offset and size sit in the directory entries themselves; 30 m cells tied at (-2000000,
         /// 3000000) on the Albers equal-area projection of 29.5 and 45.5 N, origin 23 N 96 W.
         /// BigEndian writes it in Motorola byte order ("MM"); Lzw makes it 16 x 8 (each pixel 8 x 4
-        /// cells) in one LZW strip as libtiff writes it.
+        /// cells) in four LZW strips of two rows as libtiff writes them, their byte counts SHORTs.
         /// </summary>
         public static byte[] GeoTiff(bool bigEndian = false, bool lzw = false)
         {
             const int count = 14, start = 8 + 2 + 12 * count + 4;
-            byte[] strip = lzw ? Convert.FromBase64String("gABgUDgQCg0Hg0EgkIhEKgcMg8OgsQAQDi0XiwEjUbjUYjEcjkei8gjcijMkAkBA") : new byte[] { 1, 2, 3, 4 };
+            byte[] strip = lzw ? Convert.FromBase64String("gABgUDgQCg0Hg0EgkIhEBIAAYFA4EAoNB4NBIJCIRASAAOBQOBASDQeDQSCQiEQEgADgUDgQEg0Hg0EgkIhEBA==") : new byte[] { 1, 2, 3, 4 };
             var extra = new MemoryStream();
             extra.Write(strip, 0, strip.Length);
             var entries = new List<byte[]>();
@@ -365,7 +365,9 @@ namespace GURU2.Tests
             }
             byte[] Doubles(params double[] v) => Build(w => { foreach (double d in v) w.Write(d); }, bigEndian);
             foreach (var t in new[] { new[] { 256, lzw ? 16 : 2 }, new[] { 257, lzw ? 8 : 2 }, new[] { 258, 8 }, new[] { 259, lzw ? 5 : 1 }, new[] { 262, 3 } }) Tag((ushort)t[0], 3, 1, t[1]);
-            Tag(273, 4, 1, start); Tag(277, 3, 1, 1); Tag(278, 3, 1, lzw ? 8 : 2); Tag(279, 4, 1, strip.Length);
+            Tag(273, 4, lzw ? 4 : 1, start, lzw ? Build(w => { for (int k = 0; k < 4; k++) w.Write(start + 16 * k); }, bigEndian) : null);
+            Tag(277, 3, 1, 1); Tag(278, 3, 1, 2);
+            Tag(279, lzw ? (ushort)3 : (ushort)4, lzw ? 4 : 1, strip.Length, lzw ? Build(w => { for (int k = 0; k < 4; k++) w.Write((ushort)16); }, bigEndian) : null);
             Tag(339, 3, 1, 1);
             Tag(33550, 12, 3, 0, Doubles(30, 30, 0));
             Tag(33922, 12, 6, 0, Doubles(0, 0, 0, -2000000, 3000000, 0));

@@ -96,13 +96,13 @@ namespace GURU2.Data.DataSources
                         uint Offset = IFD.Payload;
                         uint Count = IFD.Count;
                         br.BaseStream.Position = Offset;
-                        if (IFD.SelfContained) TileOffsets.Add(Offset); else for (long i = 0; i < Count; i++) TileOffsets.Add(br.ReadUInt32());
+                        if (IFD.SelfContained) TileOffsets.Add(Offset); else for (long i = 0; i < Count; i++) TileOffsets.Add(IFD.Type == TIFFDataType.SHORT ? br.ReadUInt16() : br.ReadUInt32());
                         break;
                     case TIFFTag.TileByteCounts:
                         uint Offset1 = IFD.Payload;
                         uint Count1 = IFD.Count;
                         br.BaseStream.Position = Offset1;
-                        if (IFD.SelfContained) TileLengths.Add(Offset1); else for (long i = 0; i < Count1; i++) TileLengths.Add(br.ReadUInt32());
+                        if (IFD.SelfContained) TileLengths.Add(Offset1); else for (long i = 0; i < Count1; i++) TileLengths.Add(IFD.Type == TIFFDataType.SHORT ? br.ReadUInt16() : br.ReadUInt32());
                         break;
 
                     case TIFFTag.SampleFormat:
@@ -112,13 +112,13 @@ namespace GURU2.Data.DataSources
                         Offset = IFD.Payload;
                         Count = IFD.Count;
                         br.BaseStream.Position = Offset;
-                        if (IFD.SelfContained) StripOffsets.Add(Offset); else for (long i = 0; i < Count; i++) StripOffsets.Add(br.ReadUInt32());
+                        if (IFD.SelfContained) StripOffsets.Add(Offset); else for (long i = 0; i < Count; i++) StripOffsets.Add(IFD.Type == TIFFDataType.SHORT ? br.ReadUInt16() : br.ReadUInt32());
                         break;
                     case TIFFTag.StripByteCounts:
                         Offset1 = IFD.Payload;
                         Count1 = IFD.Count;
                         br.BaseStream.Position = Offset1;
-                        if (IFD.SelfContained) StripLengths.Add(Offset1); else for (long i = 0; i < Count1; i++) StripLengths.Add(br.ReadUInt32());
+                        if (IFD.SelfContained) StripLengths.Add(Offset1); else for (long i = 0; i < Count1; i++) StripLengths.Add(IFD.Type == TIFFDataType.SHORT ? br.ReadUInt16() : br.ReadUInt32());
                         break;
                     case TIFFTag.RowsPerStrip:
                         RowsPerStrip = (int)IFD.Payload;
