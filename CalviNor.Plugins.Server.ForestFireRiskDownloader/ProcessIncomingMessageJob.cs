@@ -162,8 +162,8 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
             }
 
             string identification = tokens[0];
-            string numberAlertA = tokens[1];
-            string numberAlertB = tokens[2];
+            string numberAlertA = tokens[1].Substring(Math.Min(4, tokens[1].Length));
+            string numberAlertB = tokens[2].Substring(Math.Min(4, tokens[2].Length));
 
             try
             {

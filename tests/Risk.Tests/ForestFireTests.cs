@@ -141,6 +141,31 @@ namespace Risk.Tests
             AssertOld(messages);
         }
 
+        [Fact]
+        public void AConfigurationReplyWithTheAlertNumbersRecordsTheUpdateAndAMismatchDoesNot()
+        {
+            Person alert = new Person("Rita", "Dias", "+351930000021", "rita@localhost");
+            Outdoor updated = new Outdoor("Olhao 1", "", Data.Square(0, 0).Centroid, "+351988888888", alert, null, false);
+            Outdoor mismatched = new Outdoor("Olhao 2", "", Data.Square(0, 0).Centroid, "+351989999999", alert, null, false);
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                scope.Save(alert);
+                scope.Save(updated);
+                scope.Save(mismatched);
+            }
+            // The reply carries the numbers the configuration message sent, "NO" for a missing one, after their labels.
+            SaveIncoming("988888888", "RPT O1,ON1:+351930000021,ON2:NO*");
+            SaveIncoming("989999999", "RPT O2,ON1:+351930000022,ON2:NO*");
+
+            new ProcessIncomingMessageJob().Execute(Run());
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                Assert.NotNull(new RiskManagementDAL(scope).Outdoor.GetByID(updated.ID).UpdatePhoneNumberAlertDate);
+                Assert.Null(new RiskManagementDAL(scope).Outdoor.GetByID(mismatched.ID).UpdatePhoneNumberAlertDate);
+            }
+        }
+
         static bool Processed(SMSMessage message)
         {
             for (int i = 0; i < 100; i++)
