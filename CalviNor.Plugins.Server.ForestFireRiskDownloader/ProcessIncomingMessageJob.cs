@@ -116,7 +116,7 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
                 string gpsLocationID = tokens2[0].Substring(5);
                 DateTime dateTimeMessage = DateTime.Now.AddMinutes(-System.Convert.ToDouble(tokens2[1].Substring(6)));
                 bool lowBattery = false;
-                Outdoor outdoor = outdoors.Single(x => x.PhoneNumber.Substring(x.PhoneNumber.Length - 9) == smsMessage.PhoneNumber.Substring(smsMessage.PhoneNumber.Length - 9));
+                Outdoor outdoor = outdoors.Single(x => x.PhoneNumber.Substring(Math.Max(0, x.PhoneNumber.Length - 9)) == smsMessage.PhoneNumber.Substring(smsMessage.PhoneNumber.Length - 9));
                 RiskLevel riskLevelEntity = rmDAL.RiskLevel.GetRiskLevel(riskLevel, RiskType.RiskTypes.ForestFireRisk);
 
                 if (riskLevelEntity == null) return;
@@ -167,7 +167,7 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
 
             try
             {
-                Outdoor outdoor = outdoors.Single(x => x.PhoneNumber.Substring(x.PhoneNumber.Length - 9) == smsMessage.PhoneNumber.Substring(smsMessage.PhoneNumber.Length - 9));
+                Outdoor outdoor = outdoors.Single(x => x.PhoneNumber.Substring(Math.Max(0, x.PhoneNumber.Length - 9)) == smsMessage.PhoneNumber.Substring(smsMessage.PhoneNumber.Length - 9));
 
                 //If the sensor was inoperational set it operational again
                 if (outdoor.Inoperational)
@@ -228,7 +228,7 @@ namespace CalviNor.Plugins.Server.ForestFireRiskDownloader
                 string gpsLocationID = tokens2[0].Substring(5);
                 DateTime dateTimeMessage = DateTime.Now.AddMinutes(-System.Convert.ToDouble(tokens2[1].Substring(6)));
                 bool lowBattery = true;
-                Outdoor outdoor = outdoors.Single(x => x.PhoneNumber.Substring(x.PhoneNumber.Length - 9) == smsMessage.PhoneNumber.Substring(smsMessage.PhoneNumber.Length - 9));
+                Outdoor outdoor = outdoors.Single(x => x.PhoneNumber.Substring(Math.Max(0, x.PhoneNumber.Length - 9)) == smsMessage.PhoneNumber.Substring(smsMessage.PhoneNumber.Length - 9));
                 RiskLevel riskLevelEntity = rmDAL.RiskLevel.GetRiskLevel(riskLevel, RiskType.RiskTypes.ForestFireRisk);
 
                 if (riskLevelEntity == null) return;

@@ -98,6 +98,25 @@ namespace Risk.Tests
             }
         }
 
+        [Fact]
+        public void AnOutdoorWithoutPhoneNumberDoesNotStopTheMessagesOfTheOthers()
+        {
+            Outdoor outdoor = new Outdoor("Silves 1", "", Data.Square(0, 0).Centroid, "+351981111111", false);
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                RiskManagementTests.ForestFire(scope);
+                // An outdoor of Outdoors.txt whose block has no PHONE.
+                scope.Save(new Outdoor("Silves 2", "", Data.Square(0, 0).Centroid, "", false));
+                scope.Save(outdoor);
+            }
+            SaveIncoming("981111111", "REP S1,LVL:2,TMP:215C,HUM:40,GPSID7 DELAY:5*");
+
+            new ProcessIncomingMessageJob().Execute(Run());
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                Assert.Equal(4, Assert.Single(new RiskManagementDAL(scope).Outdoor.GetByID(outdoor.ID).OrderStatusList).RiskLevel.Level);
+        }
+
         static SMSMessage[] SaveIncoming(string phoneNumber, params string[] texts)
         {
             SMSMessage[] messages = texts.Select(t => new SMSMessage(SMSMessage.SMSMessageTypes.Incoming, SMSMessage.SMSPriorityTypes.Mid, phoneNumber, t, DateTime.Now)).ToArray();
