@@ -738,18 +738,20 @@ namespace CalviNor.Shared.Business
                                 for (var j = 0; j < gridData3DRefined.Grid.JUB; j++)
                                 {
 
-                                    for (int k = 0; k <= hdfFile.NumberOfLayers + kMinRefinement; k++)
+                                    // Results hold NumberOfLayers cell layers, one fewer than the
+                                    // VerticalZ faces, so the top layer is NumberOfLayers - 1.
+                                    for (int k = 0; k <= hdfFile.NumberOfLayers + kMinRefinement && k < hdfFile.NumberOfLayers; k++)
                                     {
                                         gridData3DRefined.Values[i, j, k] = gridData3DFather.Values[i, j, k];
                                     }
 
                                     for (int k = kMinRefinement + 1; k < gridData3DRefined.Grid.KUB; k++)
                                     {
-                                        float diff = (float)Math.Abs(gridData3DFather.Values[i, j, hdfFile.NumberOfLayers] -
-                                                              gridData3DFather.Values[i, j, hdfFile.NumberOfLayers - 1]);
+                                        float diff = (float)Math.Abs(gridData3DFather.Values[i, j, hdfFile.NumberOfLayers - 1] -
+                                                              gridData3DFather.Values[i, j, Math.Max(hdfFile.NumberOfLayers - 2, 0)]);
 
                                         var depVal = diff * (k - kMinRefinement) / ((kMaxRefinement - kMinRefinement) * sonVerticalRefinment) +
-                                                     gridData3DFather.Values[i, j, hdfFile.NumberOfLayers];
+                                                     gridData3DFather.Values[i, j, hdfFile.NumberOfLayers - 1];
 
                                         // A new level whose computed depth does not exceed the
                                         // value already stored takes the father's top-layer value.

@@ -65,6 +65,33 @@ namespace Shared.Tests
         }
 
         [Fact]
+        public void ResultsOfTwoLayersAreRefinedToANestedGrid()
+        {
+            // Salinity 33 in the bottom layer and 31 in the top one; the layer faces at 10, 5 and 0 m.
+            var grid = Grid.BuildConstantGrid(0, 0, 0, 10, 10, 4, 3, 5, null);
+            var salinity = new GridData3D(grid, 2) { Instant = t0 };
+            var verticalZ = new GridData3D(grid, 3);
+            for (int i = 0; i < 3; i++) for (int j = 0; j < 4; j++)
+                {
+                    for (int k = 0; k < 2; k++) { salinity.Values[i, j, k] = 33 - 2 * k; salinity.Mapping[i, j, k] = true; }
+                    for (int k = 0; k < 3; k++) verticalZ.Values[i, j, k] = 10 - 5 * k;
+                }
+            var results = new Dictionary<Parameter, IList<GridData3D>>();
+            results.Add(new Parameter("salinity"), new[] { salinity });
+            var file = FileTests.Temp(".hdf5");
+            HDFFileHandler.WriteGridBasedHDFFile(file, new Dictionary<Parameter, IList<GridData>>(), results, GridBusinessTests.Grid(3, 4, (i, j) => 10), new[] { verticalZ });
+            var output = FileTests.Temp(".hdf5");
+
+            HDFFileHandler.RefineHDFFileInNewNestedGrid(file, grid, 1, 0, 1, output, progress, CancellationToken.None);
+
+            using (var hdf = HDFFileHandler.LoadGridBasedHDFFile(output, "/Results", false))
+            {
+                var refined = hdf.GetGridData3D(hdf.HDFDataSets.Single(d => d.Parameter.Name == "salinity").FullDataSetPath, "WaterPoints3D");
+                Assert.Equal(new[] { 33.0, 31 }, new[] { refined.Values[1, 2, 0], refined.Values[1, 2, 1] });
+            }
+        }
+
+        [Fact]
         public void VerticalCutAlongALine()
         {
             // Depths from 10 m (bottom face) to 0 (surface) in two layers; salinity grows with depth, the current is uniform.
