@@ -505,7 +505,7 @@ namespace CalviNor.Shared.Business
                     }
                 }
 
-                depressionsID.SaveAs(@"d:\temp\depressionsID.dat");
+                depressionsID.SaveAs(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "depressionsID.dat"));
 
 
                 bool changed = true;

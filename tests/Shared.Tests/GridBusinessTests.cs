@@ -127,6 +127,18 @@ namespace Shared.Tests
         }
 
         [Fact]
+        public void DepressionOfADrainageSinkHoldsTheCellsDrainingToIt()
+        {
+            // The bowl above: its pit and the eight cells around it, the border draining out.
+            var dtm = Grid(5, 5, (i, j) => i == 2 && j == 2 ? 1 : i == 0 || j == 0 || i == 4 || j == 4 ? 4 : 5);
+
+            var depression = GridDataHandler.FindDepressions2(dtm, GridDataHandler.CalculateDrainageDirection(dtm)).Single();
+
+            Assert.Equal(new GridPoint(dtm.Grid, 2, 2), depression.CenterPoint);
+            Assert.Equal(9, depression.NumberPoints);
+        }
+
+        [Fact]
         public void SlopeSoilDepthAndWaterTable()
         {
             var dtm = Grid(3, 3, (i, j) => 10 * i);
