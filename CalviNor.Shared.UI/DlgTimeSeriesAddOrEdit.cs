@@ -97,16 +97,16 @@ namespace CalviNor.Shared.UI
                 kryptonComboBoxTimeSeriesTypes.Visible = false;
             }
 
+            // Reattaches the series to this scope before the binding below reads its Parameter and
+            // Values, and before its MonitoringStation is read.
+            scope.Reconnect(domainObjectOV.BusinessObject);
+
             // These handlers are attached before DataSource is assigned. That way the assignment
             // raises CurrentChanged and fills the value grid from BusinessObject.Values straight
             // away.
             timeSeriesValueBindingSource.CurrentChanged += new EventHandler(this.timeSeriesValueBindingSource_CurrentChanged);
             timeSeriesBindingSource.CurrentChanged += new EventHandler(this.timeSeriesBindingSource_CurrentChanged);
             timeSeriesBindingSource.DataSource = domainObjectOV.BusinessObject;
-
-            // Reattaches the series to this scope before its MonitoringStation and Values are read
-            // below.
-            scope.Reconnect(domainObjectOV.BusinessObject);
 
             if (domainObjectOV.BusinessObject.MonitoringStation != null)
             {

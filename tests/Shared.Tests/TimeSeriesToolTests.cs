@@ -51,5 +51,33 @@ namespace Shared.Tests
                 scope.Delete(series.Parameter);
             }
         }
+
+        [Fact]
+        public void StoredSeriesOpenedFromAnotherSessionShowsItsValues()
+        {
+            TimeSeries series;
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                var parameter = new Parameter("discharge", "Discharge");
+                scope.Save(parameter);
+                series = new TimeSeries(parameter, TimeSeries.TimeSeriesTypes.Hourly);
+                series.AddSeriesValue(new TimeSeriesValue(new System.DateTime(2020, 1, 1), 3));
+                series.AddSeriesValue(new TimeSeriesValue(new System.DateTime(2020, 1, 1, 1, 0, 0), 4));
+                scope.Save(series);
+            }
+            // Loaded in a session that is closed when the dialog opens: its values are not read yet.
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                series = new SharedDAL(scope).TimeSeries.GetByID(series.ID);
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            using (var dialog = new DlgTimeSeriesAddOrEdit(scope, series, false, true, CalviNor.Generic.UI.Controls.CalviNorApplications.CalviNorHydrology))
+            {
+                dialog.Show();
+                Application.DoEvents();
+                Assert.Equal(new[] { 3.0, 4 }, Forms.Descendants(dialog).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Select(r => ((TimeSeriesValue)r.DataBoundItem).Value));
+                scope.Delete(series);
+                scope.Delete(series.Parameter);
+            }
+        }
     }
 }
