@@ -568,10 +568,9 @@ namespace CalviNor.Shared.Business
                                 dep.Value.AddDepressionPoint(gdpffd);
                                 depressionID.Values[gdpffd.I, gdpffd.J] = dep.Key;
                             }
-                            // The entry is removed by otherDepressionToConnect.ID. That is the
-                            // DTMDepression's own ID, not necessarily the dictionary key used to
-                            // find it.
-                            depressions.Remove(otherDepressionToConnect.ID);
+                            // The entry is removed by the dictionary key it was found under, not
+                            // by the DTMDepression's own ID, which numbers every depression made.
+                            depressions.Remove(depressions.First(d => d.Value == otherDepressionToConnect).Key);
                             return true;
                         }
                     }

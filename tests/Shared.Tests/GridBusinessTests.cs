@@ -139,6 +139,22 @@ namespace Shared.Tests
         }
 
         [Fact]
+        public void DepressionsOfNeighbouringSinksAreJoinedOnEverySearch()
+        {
+            // Pits at (2, 2) and (2, 4) in a bowl of 5 x 7 cells, the cell between them draining to the lower one.
+            var dtm = Grid(5, 7, (i, j) => i == 2 && j == 2 ? 1 : i == 2 && j == 4 ? 2 : i == 0 || j == 0 || i == 4 || j == 6 ? 4 : 5);
+            var direction = GridDataHandler.CalculateDrainageDirection(dtm);
+
+            // The second search numbers its depressions again from 1.
+            for (int search = 0; search < 2; search++)
+            {
+                var depression = GridDataHandler.FindDepressions2(dtm, direction).Single();
+                Assert.Equal(new GridPoint(dtm.Grid, 2, 2), depression.CenterPoint);
+                Assert.Equal(15, depression.NumberPoints);
+            }
+        }
+
+        [Fact]
         public void SlopeSoilDepthAndWaterTable()
         {
             var dtm = Grid(3, 3, (i, j) => 10 * i);
