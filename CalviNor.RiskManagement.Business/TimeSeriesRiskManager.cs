@@ -48,17 +48,17 @@ namespace CalviNor.RiskManagement.Business
 							   if (result == LogicalTest.Results.True)
 								   return i;
 
-							   // Any False at a level stops the walk with -1. Only a result that
-							   // is neither True nor False moves on to the next lower level.
+							   // A False at a level moves on to the next lower level, as does a
+							   // result that is neither True nor False.
 							   if (result == LogicalTest.Results.False)
-								   return -1;
+								   continue;
 						   }
 					   else
 						   return -1;
 				   }
                
-				   // Reached only when every level above 1 ended undecided or had no test, so
-				   // level 1 is the default.
+				   // Reached only when every level above 1 ended False or undecided or had no
+				   // test, so level 1 is the default.
 				   return 1;
 			   }
 		}

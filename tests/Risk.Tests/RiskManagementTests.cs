@@ -65,7 +65,10 @@ namespace Risk.Tests
 
             Assert.False(RiskManagementDeploy.SetUpForestFireRisk());
             Assert.Equal(5, RiskManagementManager.Instance.DetermineRiskLevel(area, LogicalTestTests.T0.AddHours(3)).Level);
-            Assert.Equal(0, RiskManagementManager.Instance.DetermineRiskLevel(area, LogicalTestTests.T0.AddDays(10)).Level);
+            // At 01:00 only half an hour lies above 10: the level 5 test fails, the level 4 test passes.
+            Assert.Equal(4, RiskManagementManager.Instance.DetermineRiskLevel(area, LogicalTestTests.T0.AddHours(1)).Level);
+            // With no values in the window every test fails, which gives the provider's default level 1.
+            Assert.Equal(1, RiskManagementManager.Instance.DetermineRiskLevel(area, LogicalTestTests.T0.AddDays(10)).Level);
             Assert.Equal(1, RiskManagementManager.Instance.DetermineRiskLevel(none, LogicalTestTests.T0).Level);
         }
 
