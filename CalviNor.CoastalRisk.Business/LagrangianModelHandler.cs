@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using CalviNor.Models.MohidWater.NumericalModel;
@@ -316,7 +317,7 @@ namespace CalviNor.CoastalRisk.Business
                     if (actual.Trim().StartsWith("ORIGIN_NAME"))
                         dataFileLagResultData.WriteLine("ORIGIN_NAME", position.Vehicle.UniqueIdentification);
                     else if (actual.Trim().StartsWith("POSITION_COORDINATES"))
-                        dataFileLagResultData.WriteLine("POSITION_COORDINATES", point.X.ToString("N6") + "  " + point.Y.ToString("N6"));
+                        dataFileLagResultData.WriteLine("POSITION_COORDINATES", point.X.ToString("N6", CultureInfo.InvariantCulture) + "  " + point.Y.ToString("N6", CultureInfo.InvariantCulture));
 
                     // The oil time series is keyed by the vessel identifier, the same value used
                     // for ORIGIN_NAME.

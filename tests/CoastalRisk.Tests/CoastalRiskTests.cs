@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -173,6 +174,39 @@ namespace CoastalRisk.Tests
             Assert.Contains("SUCCESSFUL : 1", File.ReadAllText(Path.Combine(exe, "Error_and_Messages_1.log")));
             Assert.Single(Directory.GetFiles(configuration.CustomStorageDirectory, "Result_Files_20210602-122000.zip"));
             Assert.Single(Directory.GetFiles(configuration.CustomStorageDirectory, "Input_Files_20210602-122000.zip"));
+        }
+
+        [Fact]
+        public void DriftModelRunWritesTheOriginCoordinatesWithADecimalPointUnderACommaCulture()
+        {
+            var start = new DateTime(2021, 6, 4, 12, 20, 0);
+            string root = Temp.Folder(), data = Path.Combine(root, "data");
+            Directory.CreateDirectory(data);
+            File.WriteAllLines(Path.Combine(data, "Model_1.dat"), new[] { "START : 2000 1 1 0 0 0", "END : 2000 1 1 0 0 0" });
+            File.WriteAllLines(Path.Combine(data, "Lagrangian_x.dat"), new[] { "<BeginGeneralKeywords>", "<EndGeneralKeywords>",
+                "<BeginOrigin>", "ORIGIN_NAME : x", "POSITION_COORDINATES : 0 0", "<EndOrigin>" });
+            var bathymetry = new GridData(Grid.BuildConstantGrid(-10, 37, 0, 0.5, 0.5, 4, 6, 4, null));
+            for (int i = 0; i < 6; i++) for (int j = 0; j < 4; j++) { bathymetry.Values[i, j] = 50; bathymetry.Mapping[i, j] = true; }
+            Directory.CreateDirectory(Path.Combine(root, "GeneralData", "Batim"));
+            bathymetry.SaveAs(Path.Combine(root, "GeneralData", "Batim", "Portugal_20080707Final.dat"));
+            CoastalWorld.Cargo("264630001", -9.3, 38.3, start.AddMinutes(-25));
+            var configuration = new Configuration();
+            configuration.ConfigurationInitialize();
+            configuration.ModelRootDirectory = configuration.WorkingModelRootDirectory = root;
+            configuration.CustomStorageDirectory = Path.Combine(root, "ModelRuns");
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-PT");
+            try
+            {
+                LagrangianModelHandler.RunModelFromDataBase(start, configuration, progress, CancellationToken.None);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            var coordinates = File.ReadAllLines(Path.Combine(data, "Lagrangian_1.dat")).Single(l => l.StartsWith("POSITION_COORDINATES"));
+            Assert.Equal(new[] { "-9.300000", "38.300000" }, coordinates.Split(':')[1].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
         }
 
         [Fact]
