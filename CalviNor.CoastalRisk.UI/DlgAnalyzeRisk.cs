@@ -416,7 +416,8 @@ namespace CalviNor.CoastalRisk.UI
         {
             // Only the first row of the query result is used. The "Object" column holds the
             // business object. The as cast yields null for any other type, and then no ID is
-            // stored.
+            // stored. A click on no feature gives no row and changes nothing.
+            if (data.Rows.Count == 0) return;
             this.selectedQueryGeoLocation = data.Rows[0]["Object"] as GeoLocationView;
             if (selectedQueryGeoLocation != null) selectedGeoLocationId = this.selectedQueryGeoLocation.ID.ToString();
             this.bindingSourceBusinessObjectSelected.DataSource = this.selectedQueryGeoLocation;
@@ -446,6 +447,7 @@ namespace CalviNor.CoastalRisk.UI
         {
             // Same pattern as for shorelines. A non-vessel object leaves selectedQueryVessel null
             // and the MMSI unchanged.
+            if (data.Rows.Count == 0) return;
             this.selectedQueryVessel = data.Rows[0]["Object"] as VesselRiskView;
             if (this.selectedQueryVessel != null) selectedVehicleMmsi = this.selectedQueryVessel.MMSI;
             this.bindingSourceBusinessObjectSelected.DataSource = this.selectedQueryVessel;

@@ -109,6 +109,21 @@ namespace CoastalRisk.Tests
         }
 
         [Fact]
+        public void AnalyzeRiskClickOnNoFeatureKeepsThePickedShoreline()
+        {
+            using (var form = Studio(out LayerManager layerManager, out MapWindow2 map))
+            {
+                var dlg = AnalyzeRisk("264500003", form, layerManager, map);
+
+                map.MapControl.mapBox.ToolClick(layerManager.Map.WorldToImage(new Coordinate(-9.8, 37.2)));
+
+                Assert.Equal("Analyzed Coast", Forms.Descendants(dlg).OfType<DataGridView>().Single().Rows[0].Cells["LabelProperty"].Value);
+                Assert.True(Control<KryptonButton>(dlg, "executeKryptonButton").Enabled);
+                dlg.Close();
+            }
+        }
+
+        [Fact]
         public void AnalyzeRiskClickDuringARunCancelsItAndTheNextClickRunsAgain()
         {
             using (var form = Studio(out LayerManager layerManager, out MapWindow2 map))
