@@ -704,10 +704,13 @@ namespace CalviNor.VehicleTracking.Business
                     // whatever its colour.
                     if (Configuration.CurrentConfiguration.FilterVesselTypebyCargoFishingTanker)
                     {
+                        // A placemark without a styleUrl has no type and is skipped.
                         // Substring(46) assumes every styleUrl value has a fixed prefix of at
                         // least 46 characters. A shorter value throws, and the outer catch then
                         // drops the whole file's results, returning null rather than a partial
                         // list.
+                        if (!matchData.Success)
+                            continue;
                         string type = matchData.Value.Replace("<styleUrl>", "").Replace("</styleUrl>", "").Substring(46);
 
                         //The current types to show only.
@@ -732,8 +735,9 @@ namespace CalviNor.VehicleTracking.Business
                     }
                     matchData = rgxCoordinate.Match(match.Value);
                     // The coordinate text is split on commas and must hold at least a longitude
-                    // then a latitude, in that order. A placemark with no coordinates throws an
-                    // index error, which aborts the whole parse.
+                    // then a latitude, in that order. A placemark with no coordinates is skipped.
+                    if (!matchData.Success)
+                        continue;
                     string[] longitudeLatitude = matchData.Value.Replace("<coordinates>", "").Replace("</coordinates>", "").Split(',');
                     vesselView.Longitude = EnterData.ConvertToDouble(longitudeLatitude[0]);
                     vesselView.Latitude = EnterData.ConvertToDouble(longitudeLatitude[1]);
@@ -745,7 +749,9 @@ namespace CalviNor.VehicleTracking.Business
                         // The description arrives HTML-escaped inside the KML, so the markers are
                         // matched in their escaped form. The remaining "speed knots/course" text
                         // is split on "/": the first part is the speed and the second is the
-                        // heading.
+                        // heading. A placemark without it is skipped.
+                        if (!matchData.Success)
+                            continue;
                         string[] velocity = matchData.Value.Replace("Speed/Course:&lt;/b&gt;&amp;nbsp;", "")
                                                       .Replace("&amp;deg;", "")
                                                       .Split('/');
@@ -758,8 +764,10 @@ namespace CalviNor.VehicleTracking.Business
 
                         matchData = rgxMmsi.Match(match.Value);
                         // Substring(6) drops a fixed six-character query prefix left in front of
-                        // the MMSI once the page path is removed. A link without it throws and
-                        // ends the whole parse.
+                        // the MMSI once the page path is removed. A placemark without the details
+                        // link has no MMSI and is skipped.
+                        if (!matchData.Success)
+                            continue;
                         vesselView.MMSI = matchData.Value.Replace("www.marinetraffic.com/ais/shipdetails.aspx", "").Replace("\"&gt;&lt;", "").Substring(6);
 
                         vesselViews.Add(vesselView);

@@ -146,6 +146,28 @@ namespace CoastalRisk.Tests
         }
 
         [Fact]
+        public void KmlPlacemarkWithoutSpeedCoordinatesOrDetailLinkIsSkippedAndTheOthersAreRead()
+        {
+            var configuration = Configuration.CurrentConfiguration;
+            configuration.DownloadRegionLongitudeWest = -10;
+            configuration.DownloadRegionLongitudeEast = -8;
+            configuration.DownloadRegionLatitudeSouth = 37;
+            configuration.DownloadRegionLatitudeNorth = 40;
+            configuration.FilterVesselTypebyCargoFishingTanker = true;
+            string kml = Path.Combine(Temp.Folder(), "ships.kml");
+            File.WriteAllText(kml, "<?xml version=\"1.0\" encoding=\"UTF-8\"?><kml><Document>" + Placemark("FIRST", "green", -9.1, 38.1, "264620001") +
+                Placemark("NO SPEED", "green", -9.2, 38.2, "264620002").Replace("Speed/Course:", "Course:") +
+                Placemark("NO COORDINATES", "green", -9.3, 38.3, "264620003").Replace("<coordinates>-9.3,38.3,0</coordinates>", "") +
+                Placemark("NO LINK", "green", -9.4, 38.4, "264620004").Replace("shipdetails.aspx", "ship") +
+                Placemark("NO STYLE", "green", -9.5, 38.5, "264620005").Replace("<styleUrl>", "<!--").Replace("</styleUrl>", "-->") +
+                Placemark("LAST", "red", -9.6, 38.6, "264620006") + "</Document></kml>");
+
+            var views = DownloadVehicleInfo.ParseKMLMarineTraffic(kml);
+
+            Assert.Equal(new[] { "264620001", "264620006" }, views.Select(v => v.MMSI));
+        }
+
+        [Fact]
         public void DetailsPageUpdatesTheVesselsThatAreDue()
         {
             var stamp = new DateTime(2021, 5, 3, 10, 0, 0);
@@ -205,6 +227,11 @@ namespace CoastalRisk.Tests
             var flagged = Stored("263600002");
             Assert.Equal(new[] { "SAME NAME", "ES" }, new[] { flagged.Name, flagged.Flag });
             Assert.Equal(stamp.AddMinutes(60), flagged.NextVesselPropertiesUpdateDateTime);
+        }
+
+            var vessel = Stored("264600001");
+            Assert.Equal(stamp, vessel.VehicleVoyages.Single().UpdateDateTime);
+            Assert.Equal(stamp.AddMinutes(60), vessel.NextVesselPropertiesUpdateDateTime);
         }
 
         static int Due(DateTime stamp)
