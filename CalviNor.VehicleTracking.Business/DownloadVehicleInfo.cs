@@ -81,8 +81,9 @@ namespace CalviNor.VehicleTracking.Business
                         // VesselPositionUpdateInterval minutes have passed since the last one.
                         // Snapshots arriving more often than that are ignored for known ships. For
                         // example, with an interval of 10, a last position at 12:00 and a snapshot
-                        // at 12:05, the ship is left unchanged.
-                        if (updatedDateTimeStamp > vessel.LastPositionReceived.UpdateDateTime.AddMinutes(Configuration.CurrentConfiguration.VesselPositionUpdateInterval))
+                        // at 12:05, the ship is left unchanged. A ship without a position yet
+                        // (added by hand) takes the first one.
+                        if (vessel.LastPositionReceived == null || updatedDateTimeStamp > vessel.LastPositionReceived.UpdateDateTime.AddMinutes(Configuration.CurrentConfiguration.VesselPositionUpdateInterval))
                         {
                             try
                             {

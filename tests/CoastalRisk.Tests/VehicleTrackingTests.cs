@@ -168,6 +168,27 @@ namespace CoastalRisk.Tests
         }
 
         [Fact]
+        public void KmzSnapshotGivesAShipAddedByHandItsFirstPositionAndGoesOnWithTheNextShips()
+        {
+            var configuration = Configuration.CurrentConfiguration;
+            configuration.DownloadRegionLongitudeWest = -10;
+            configuration.DownloadRegionLongitudeEast = -8;
+            configuration.DownloadRegionLatitudeSouth = 37;
+            configuration.DownloadRegionLatitudeNorth = 40;
+            configuration.FilterVesselTypebyCargoFishingTanker = true;
+            // Saved as the vessel list's Add saves it: no position yet.
+            Db.Save(new Vessel("BY HAND", "PT", "264610001", Types.Cargo) { NextVesselPropertiesUpdateDateTime = DateTime.Now.AddDays(1) });
+            string kml = Path.Combine(Temp.Folder(), "ships.kml");
+            File.WriteAllText(kml, "<?xml version=\"1.0\" encoding=\"UTF-8\"?><kml><Document>" +
+                Placemark("BY HAND", "green", -9.1, 38.1, "264610001") + Placemark("NEXT", "red", -9.2, 38.2, "264610002") + "</Document></kml>");
+
+            DownloadVehicleInfo.UpdateVesselsPositionFromMarineTraffic(kml, new DateTime(2021, 5, 8, 10, 0, 0));
+
+            Assert.Equal(-9.1, Stored("264610001").VehiclePositions.Single().Longitude);
+            Assert.Equal(-9.2, Stored("264610002").VehiclePositions.Single().Longitude);
+        }
+
+        [Fact]
         public void DetailsPageUpdatesTheVesselsThatAreDue()
         {
             var stamp = new DateTime(2021, 5, 3, 10, 0, 0);
