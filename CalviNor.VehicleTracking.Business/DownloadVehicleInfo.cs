@@ -253,10 +253,10 @@ namespace CalviNor.VehicleTracking.Business
                                     updateVesselWithProperties.DeadWeight = vesselView.DeadWeight;
                                 }
 
-                                // A new voyage is only added when a draught above zero was
-                                // already recorded and the new one differs, so the first voyage
-                                // is never created here.
-                                if (updateVesselWithProperties.LastVoyageReceived != null &&
+                                // The first voyage of a ship is created here. A further voyage is
+                                // only added when a draught above zero was already recorded and
+                                // the new one differs.
+                                if (updateVesselWithProperties.LastVoyageReceived == null ||
                                     updateVesselWithProperties.LastVoyageReceived.Draught > 0 && //not a new voyage.
                                     !updateVesselWithProperties.LastVoyageReceived.Draught.Equals(vesselView.Draught))
                                 {

@@ -250,6 +250,25 @@ namespace CoastalRisk.Tests
             Assert.Equal(stamp.AddMinutes(60), flagged.NextVesselPropertiesUpdateDateTime);
         }
 
+        [Fact]
+        public void DetailsPageGivesANewShipItsFirstVoyage()
+        {
+            var stamp = new DateTime(2021, 5, 7, 10, 0, 0);
+            var configuration = Configuration.CurrentConfiguration;
+            configuration.ThreadSleepTimeAfterDownloadRequest = 0;
+            configuration.VesselPropertiesUpdateInterval = 60;
+            using (var server = LocalServer.Http(Temp.Folder()))
+            {
+                configuration.MarineTrafficShipDetailsUrl = server.Url + "ships/";
+                for (int i = 0; i < 20 && Due(stamp) > 0; i++) DownloadVehicleInfo.UpdateVesselsPropertiesFromMarineTraffic(stamp);
+                // Saved as the position update saves a ship it meets first: no voyage, due at once.
+                Db.Save(new Vessel("NEW SHIP", "PT", "264600001", Types.Cargo) { NextVesselPropertiesUpdateDateTime = stamp.AddSeconds(-1) });
+                Directory.CreateDirectory(Path.Combine(server.Folder, "ships"));
+                File.WriteAllText(Path.Combine(server.Folder, "ships", "264600001"), "<html><head><title>NEW SHIP - Ship details</title></head></html>");
+
+                DownloadVehicleInfo.UpdateVesselsPropertiesFromMarineTraffic(stamp);
+            }
+
             var vessel = Stored("264600001");
             Assert.Equal(stamp, vessel.VehicleVoyages.Single().UpdateDateTime);
             Assert.Equal(stamp.AddMinutes(60), vessel.NextVesselPropertiesUpdateDateTime);
