@@ -456,7 +456,8 @@ namespace MOHID.Operational.Business
                 //old problem has to find restart that fits the module
                 domainSimulationDic.TryGetValue(domain, out Simulation sim);
                 INumericalModel numericalModel = SolutionHandler.GetModelByName(sim.Project.NumericalModelName);
-                // Never set to false in this method, so the error below is never produced.
+                // Cleared by a module with an initial keyword but no restart file at the chosen
+                // instant, so the error below reports it.
                 bool resetFiles = true;
                 foreach (ModuleInSimulation module in sim.Modules)
                 {
@@ -489,6 +490,10 @@ namespace MOHID.Operational.Business
                                 d.SetData(key, moduleRestartfile.Path);
                                 d.Save();
                             }
+                        }
+                        else
+                        {
+                            resetFiles = false;
                         }
                     }
                 }

@@ -115,6 +115,61 @@ namespace Operational.Tests
             }
         }
 
+        /// <summary>A Mohid Water domain (not yet saved) run in a project of its own with the cold and hot start templates, on the engine stand-in.</summary>
+        static ModelDomain TemplateDomain(string name)
+        {
+            if (SolutionHandler.InstalledModelsCount == 0)
+                SolutionHandler.LoadInstalledModels(null, new List<string>());
+            OperationalConfiguration configuration = OperationalConfiguration.CurrentConfiguration;
+            configuration.MohidWater = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "build", "MohidEngine.exe"));
+            configuration.Save();
+            string root = DatabaseFixture.Temp();
+            var project = new Project(SolutionHandler.GetNumericalModelFromDB("Mohid Water")) { Name = name + " project", RootDirectory = root };
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                SolutionHandler.CreateProjectDirectories(project);
+                scope.Save(project);
+                SolutionHandler.CreateSimulation_v2(scope, project, SolutionHandler.CreateSimulation_v2(scope, project, null));
+                foreach (Simulation template in project.Simulations)
+                    template.IsTemplateSimulation = true;
+            }
+            string grid = Path.Combine(root, "grid.dat");
+            Field(DateTime.Today, 0).SaveAs(grid);
+            return new ModelDomain(name, ModelDomain.ModelTypes.MohidWater) { IsLocalDomain = true, LocalProjectID = project.ID, WorkingDirectory = project.ExeDirectory, GridFile = grid, SpinUpHours = 24, ForecastHours = 48 };
+        }
+
+        /// <summary>Fires the operational job of the domain once.</summary>
+        static void Run(ModelDomain domain)
+        {
+            IJobDetail job = JobBuilder.Create<OperationalModelJob>().WithIdentity(domain.Name, "tests").Build();
+            job.JobDataMap["ModelDomain"] = domain;
+            job.JobDataMap["ProgressStatus"] = new ProgressStatus(domain.Name);
+            new OperationalModelJob().Execute(new JobContext { JobDetail = job });
+        }
+
+        [Fact]
+        public void AHotStartRunsOnlyWhenEveryModuleThatNeedsARestartFileHasOne()
+        {
+            // The default Mohid Water modules that read a restart file by an initial keyword.
+            string[] modules = { "Hydrodynamic", "InterfaceSedimentWater", "InterfaceWaterAir", "WaterProperties" };
+            foreach (int stored in new[] { 4, 1 })
+            {
+                ModelDomain domain = TemplateDomain("hot start with " + stored + " restart files");
+                domain.HindcastHours = 12;
+                foreach (string module in modules.Take(stored))
+                    domain.AddRestartFile(new RestartFile(DateTime.Today.AddHours(-12), Path.Combine(DatabaseFixture.Temp(), module + ".fin"), module));
+
+                Run(Save(domain));
+
+                using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+                {
+                    ModelRun run = new OperationalDAL(scope).ModelDomain.GetByID(domain.ID).ModelRuns.Single();
+                    Assert.False(run.ColdStart);
+                    Assert.Equal(stored == 4 ? null : "\n ERROR: Not all Modules that need a restart file have one.", run.DataPreparationError);
+                }
+            }
+        }
+
         [Fact]
         public void ConfigurationGivesDefaultsWhenUnreadableKeepsTheFileAndIsReadBackAfterSave()
         {
