@@ -383,10 +383,12 @@ namespace MOHID.Operational.Business
                 //first prepare all boundary conditions
                 if (run.DataPreparationError == null)
                 {
-                    //prepare all childs
+                    //prepare all childs; a child's error is also this run's, so nothing runs with a broken child
                     foreach (ModelDomain child in Domain.ChildDomains)
                     {
-                        prepareModelRun(scope, child, run);
+                        string childError = prepareModelRun(scope, child, run).DataPreparationError;
+                        if (childError != null)
+                            run.DataPreparationError += childError;
                     }
                 }
             }

@@ -171,6 +171,23 @@ namespace Operational.Tests
         }
 
         [Fact]
+        public void AChildDomainThatFailsItsPreparationStopsTheRunOfItsRoot()
+        {
+            ModelDomain root = Save(TemplateDomain("root of a failing child"));
+            Save(new ModelDomain("failing child", ModelDomain.ModelTypes.MohidWater) { IsLocalDomain = true, LocalProjectID = 999, FatherDomain = root });
+
+            Run(root);
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+            {
+                root = new OperationalDAL(scope).ModelDomain.GetByID(root.ID);
+                ModelRun run = root.ModelRuns.Single();
+                Assert.Equal(new[] { "\n ERROR: MOHID project not found.", null }, new[] { run.DataPreparationError, run.ModelExecutionError });
+                Assert.Empty(root.RestartFiles);
+            }
+        }
+
+        [Fact]
         public void ConfigurationGivesDefaultsWhenUnreadableKeepsTheFileAndIsReadBackAfterSave()
         {
             FieldInfo cache = typeof(OperationalConfiguration).GetField("config", BindingFlags.NonPublic | BindingFlags.Static);
