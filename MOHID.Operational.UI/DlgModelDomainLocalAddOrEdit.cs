@@ -475,7 +475,9 @@ namespace MOHID.Operational.UI
                 if (dialogRes == DialogResult.Yes)
                 {
                     // The same project checks and validation as OK are applied before the save.
-                    CheckAndAssociateUserOptions();
+                    // A refused project saves nothing and adds no condition.
+                    if (!CheckAndAssociateUserOptions())
+                        return;
                     string result = _domainObjectOV.ValidateAndSaveObject();
 
                     if (result != string.Empty)

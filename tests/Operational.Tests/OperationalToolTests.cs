@@ -7,6 +7,7 @@ using MOHID.Operational.DAL;
 using MOHID.Operational.Domain;
 using MOHID.Operational.UI;
 using MOHID.Studio.Business;
+using MOHID.Studio.DAL;
 using MOHID.Studio.Domain;
 using PT.FrameworkIntegration.DAL;
 using Tests.Common;
@@ -215,17 +216,16 @@ namespace Operational.Tests
         [Fact]
         public void ALocalMohidDomainWhoseProjectHasNoTemplateSimulationsIsNotSaved()
         {
+            // The model is the one the other tests' projects use: a second "Mohid Water" model would stop them finding it.
+            var project = new Project(SolutionHandler.GetNumericalModelFromDB("Mohid Water")) { Name = "no templates", RootDirectory = DatabaseFixture.Temp() };
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
-            {
-                var model = new NumericalModel(NumericalModel.ModelTypes.MohidWater);
-                scope.Save(model);
-                scope.Save(new Project(model) { Name = "no templates", RootDirectory = DatabaseFixture.Temp() });
-            }
+                scope.Save(project);
             using (var host = new ToolHost())
             using (var closeMessage = new Timer { Interval = 200 })
             {
                 host.LoadTools();
                 Form domain = Forms.Open(host.Tools.OfType<ModelDomainLocalAddTool>().Single(), host);
+                ((ComboBox)domain.Controls.Find("kryptonComboBoxProject", true).Single()).SelectedItem = project;
                 Type(domain, "modelDomainNameTextBox", "refused domain");
                 // The refusal's message box is closed as the user closes it.
                 closeMessage.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Text == "Error").ToList().ForEach(f => f.Close());
@@ -236,6 +236,55 @@ namespace Operational.Tests
 
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
                 Assert.DoesNotContain(new OperationalDAL(scope).ModelDomain.GetLocal(), d => d.Name == "refused domain");
+        }
+
+        /// <summary>
+        /// Clicks Add of a new domain's dialog and answers as the user does: Yes to saving the domain first, OK to an
+        /// error message and Cancel to the condition dialog. Returns whether the condition dialog opened.
+        /// </summary>
+        static bool AddConditionToNewDomain(Form domain)
+        {
+            bool opened = false;
+            using (var answer = new Timer { Interval = 200 })
+            {
+                answer.Tick += (s, e) =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                    if (box is DlgBoundaryConditionAddOrEdit)
+                    {
+                        opened = true;
+                        box.Close();
+                    }
+                    else if (box?.Text == "Save?")
+                        Forms.Descendants(box).OfType<Button>().First(b => b.Text.Replace("&", "") == "Yes").PerformClick();
+                    else if (box?.Text == "Error")
+                        box.Close();
+                };
+                answer.Start();
+                ((Button)domain.Controls.Find("btnAdd", true).Single()).PerformClick();
+            }
+            return opened;
+        }
+
+        [Fact]
+        public void ANewDomainWhoseProjectIsRefusedIsNotSavedToAddABoundaryCondition()
+        {
+            var project = new Project(SolutionHandler.GetNumericalModelFromDB("Mohid Water")) { Name = "refused bc project", RootDirectory = DatabaseFixture.Temp() };
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+                scope.Save(project);
+            using (var host = new ToolHost())
+            {
+                host.LoadTools();
+                Form domain = Forms.Open(host.Tools.OfType<ModelDomainLocalAddTool>().Single(), host);
+                ((ComboBox)domain.Controls.Find("kryptonComboBoxModelType", true).Single()).SelectedItem = ModelDomain.ModelTypes.MohidWater;
+                ((ComboBox)domain.Controls.Find("kryptonComboBoxProject", true).Single()).SelectedItem = project;
+                Type(domain, "modelDomainNameTextBox", "refused bc domain");
+                Assert.False(AddConditionToNewDomain(domain));
+                domain.Close();
+            }
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+                Assert.DoesNotContain(new OperationalDAL(scope).ModelDomain.GetLocal(), d => d.Name == "refused bc domain");
         }
     
 
