@@ -474,8 +474,9 @@ namespace MOHID.Operational.UI
                 DialogResult dialogRes = MessageBox.Show(Resources.DlgModelDomainLocalAddOrEdit_btnAdd_Click_1, "Save?", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Warning);
                 if (dialogRes == DialogResult.Yes)
                 {
-                    // The same project checks and validation as OK are applied before the save.
+                    // The same parent, project checks and validation as OK are applied before the save.
                     // A refused project saves nothing and adds no condition.
+                    _domainObjectOV.BusinessObject.FatherDomain = kryptonCheckBoxParentDomain.Checked ? modelDomainBindingSourceParent.Current as ModelDomain : null;
                     if (!CheckAndAssociateUserOptions())
                         return;
                     string result = _domainObjectOV.ValidateAndSaveObject();

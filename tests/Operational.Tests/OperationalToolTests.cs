@@ -286,6 +286,40 @@ namespace Operational.Tests
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
                 Assert.DoesNotContain(new OperationalDAL(scope).ModelDomain.GetLocal(), d => d.Name == "refused bc domain");
         }
+
+        [Fact]
+        public void ANewChildDomainSavedToAddABoundaryConditionKeepsItsParentAndTheDtmOfTheRootProject()
+        {
+            Project rootProject = SaveTemplateProject("parent domain project");
+            var parent = new ModelDomain { Name = "parent domain", IsLocalDomain = true, ModelType = ModelDomain.ModelTypes.MohidWater, LocalProjectID = rootProject.ID,
+                WorkingDirectory = rootProject.ExeDirectory, GridFile = rootProject.DTMFile };
+            // The child's project names its DTM relative to the exe folder of the root domain's project.
+            Project childProject = SaveTemplateProject("relative dtm project");
+            File.WriteAllText(Path.Combine(rootProject.ExeDirectory, "child grid.dat"), "");
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
+            {
+                scope.Save(parent);
+                new StudioDAL(scope).Project.GetByID(childProject.ID).DTMFile = "child grid.dat";
+            }
+            using (var host = new ToolHost())
+            {
+                host.LoadTools();
+                Form domain = Forms.Open(host.Tools.OfType<ModelDomainLocalAddTool>().Single(), host);
+                ((ComboBox)domain.Controls.Find("kryptonComboBoxModelType", true).Single()).SelectedItem = ModelDomain.ModelTypes.MohidWater;
+                ((ComboBox)domain.Controls.Find("kryptonComboBoxProject", true).Single()).SelectedItem = childProject;
+                Type(domain, "modelDomainNameTextBox", "child domain");
+                ((CheckBox)domain.Controls.Find("kryptonCheckBoxParentDomain", true).Single()).Checked = true;
+                ((ComboBox)domain.Controls.Find("modelDomainKryptonComboBox", true).Single()).SelectedItem = parent;
+                Assert.True(AddConditionToNewDomain(domain));
+                domain.Close();
+            }
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+            {
+                ModelDomain saved = new OperationalDAL(scope).ModelDomain.GetByName("child domain");
+                Assert.Equal(("parent domain", Path.Combine(rootProject.ExeDirectory, "child grid.dat")), (saved.FatherDomain?.Name, saved.GridFile));
+            }
+        }
     
 
         [Fact]
