@@ -194,8 +194,7 @@ namespace CalviNor.HydraulicStructures.Business.Modules
 
         /// <summary>
         /// Reads CHANNEL_DAT. If no file name is given, or a ModelException occurs, the whole
-        /// process ends. Any other exception is only printed, and construction goes on with
-        /// whatever channels were added before the failure.
+        /// process ends. Any other exception is printed and thrown on to the caller.
         /// </summary>
         private void readKeywords(SubSystem subSystem)
         {
@@ -217,6 +216,7 @@ namespace CalviNor.HydraulicStructures.Business.Modules
             catch (Exception)
             {
                 Console.WriteLine("Unhandled Exception");
+                throw;
             }
 
         }

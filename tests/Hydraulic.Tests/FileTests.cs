@@ -105,6 +105,19 @@ namespace Hydraulic.Tests
         }
 
         [Fact]
+        public void ModelRunStopsWhenItsChannelFileHasABadNumber()
+        {
+            File.WriteAllLines("channels.dat", new[] { "<BeginChannel>", "NAME : Canal", "<<BeginReach>>", "NAME : Reach 1", "LENGTH : 1O0", "<<EndReach>>", "<EndChannel>" });
+            using (var fileList = new EnterData(ModelUtils.FileList, FileAccess.Write, true))
+            {
+                fileList.WriteLine("CHANNEL_DAT", "channels.dat");
+                fileList.Save();
+            }
+
+            Assert.Throws<FormatException>(() => new ModuleChannel(new SubSystem(), null));
+        }
+
+        [Fact]
         public void ModelProgramRunsTheFilesOfTheStudiosModelAndOptimises()
         {
             var model = new HydraulicStructuresModel();
