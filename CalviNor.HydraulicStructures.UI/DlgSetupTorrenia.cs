@@ -124,8 +124,9 @@ namespace CalviNor.HydraulicStructures.UI
 
                 
             }
-            catch (Exception )
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, Resources.DlgSetupTorrenia_kryptonButton1_Click_Erros_Found, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
             // The StreamWriter buffers its output, so it is flushed before reading, or the last

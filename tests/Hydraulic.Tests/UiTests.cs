@@ -601,6 +601,38 @@ namespace Hydraulic.Tests
         }
 
         [Fact]
+        public void SetupTorreniaWhoseImportFailsSaysSo()
+        {
+            string folder = Temp.Folder(), zip = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".zip");
+            // A link line without its container.
+            File.WriteAllText(Path.Combine(folder, "LigacaoBlocoRegaWaterConsumer.dat"), "Bloco X;Sub-bloco 1\n");
+            new ICSharpCode.SharpZipLib.Zip.FastZip().CreateZip(zip, folder, false, null);
+            using (var dialog = new DlgSetupTorrenia())
+            {
+                dialog.Show();
+                Application.DoEvents();
+                var controls = Forms.Descendants(dialog).ToList();
+                controls.Single(c => c.Name == "kryptonTextBox1").Text = zip;
+                ((CheckBox)controls.Single(c => c.Name == "kryptonCheckBoxBaseParameters")).Checked = false;
+                ((CheckBox)controls.Single(c => c.Name == "kryptonCheckBoxFiles")).Checked = false;
+                var said = new List<string>();
+                // The box opens in the click's continuation, in a loop of its own: a timer answers it.
+                var answer = new Timer { Interval = 100, Enabled = true };
+                answer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.GetType().DeclaringType == typeof(MessageBox)).ToList().ForEach(f => { said.Add(f.Text); f.Close(); });
+                var start = (Button)controls.Single(c => c.Name == "kryptonButton1");
+                start.PerformClick();
+                for (var end = DateTime.Now.AddMinutes(1); !start.Enabled && DateTime.Now < end; )
+                    Application.DoEvents();
+                answer.Dispose();
+
+                Assert.Equal(new[] { "Errors Found" }, said);
+                dialog.Close();
+            }
+            Directory.Delete(folder, true);
+            File.Delete(zip);
+        }
+
+        [Fact]
         public void ScheduleListShowsTheDescriptionsOfTheSchedules()
         {
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
