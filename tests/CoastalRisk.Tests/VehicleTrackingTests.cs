@@ -22,6 +22,18 @@ namespace CoastalRisk.Tests
     [Collection("Database")]
     public class VehicleTrackingTests
     {
+        /// <summary>The download region of the KMZ tests, with the cargo, fishing and tanker filter on.</summary>
+        internal static Configuration Region()
+        {
+            var configuration = Configuration.CurrentConfiguration;
+            configuration.DownloadRegionLongitudeWest = -10;
+            configuration.DownloadRegionLongitudeEast = -8;
+            configuration.DownloadRegionLatitudeSouth = 37;
+            configuration.DownloadRegionLatitudeNorth = 40;
+            configuration.FilterVesselTypebyCargoFishingTanker = true;
+            return configuration;
+        }
+
         static Vessel Stored(string mmsi)
         {
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
@@ -108,12 +120,7 @@ namespace CoastalRisk.Tests
         [Fact]
         public void KmzSnapshotUpdatesShipsOfTheRegionAtTheConfiguredInterval()
         {
-            var configuration = Configuration.CurrentConfiguration;
-            configuration.DownloadRegionLongitudeWest = -10;
-            configuration.DownloadRegionLongitudeEast = -8;
-            configuration.DownloadRegionLatitudeSouth = 37;
-            configuration.DownloadRegionLatitudeNorth = 40;
-            configuration.FilterVesselTypebyCargoFishingTanker = true;
+            var configuration = Region();
             configuration.VesselPositionUpdateInterval = 10;
             using (var server = LocalServer.Http(Temp.Folder()))
             {
@@ -148,12 +155,7 @@ namespace CoastalRisk.Tests
         [Fact]
         public void KmlPlacemarkWithoutSpeedCoordinatesOrDetailLinkIsSkippedAndTheOthersAreRead()
         {
-            var configuration = Configuration.CurrentConfiguration;
-            configuration.DownloadRegionLongitudeWest = -10;
-            configuration.DownloadRegionLongitudeEast = -8;
-            configuration.DownloadRegionLatitudeSouth = 37;
-            configuration.DownloadRegionLatitudeNorth = 40;
-            configuration.FilterVesselTypebyCargoFishingTanker = true;
+            Region();
             string kml = Path.Combine(Temp.Folder(), "ships.kml");
             File.WriteAllText(kml, "<?xml version=\"1.0\" encoding=\"UTF-8\"?><kml><Document>" + Placemark("FIRST", "green", -9.1, 38.1, "264620001") +
                 Placemark("NO SPEED", "green", -9.2, 38.2, "264620002").Replace("Speed/Course:", "Course:") +
@@ -170,12 +172,7 @@ namespace CoastalRisk.Tests
         [Fact]
         public void KmzSnapshotGivesAShipAddedByHandItsFirstPositionAndGoesOnWithTheNextShips()
         {
-            var configuration = Configuration.CurrentConfiguration;
-            configuration.DownloadRegionLongitudeWest = -10;
-            configuration.DownloadRegionLongitudeEast = -8;
-            configuration.DownloadRegionLatitudeSouth = 37;
-            configuration.DownloadRegionLatitudeNorth = 40;
-            configuration.FilterVesselTypebyCargoFishingTanker = true;
+            Region();
             // Saved as the vessel list's Add saves it: no position yet.
             Db.Save(new Vessel("BY HAND", "PT", "264610001", Types.Cargo) { NextVesselPropertiesUpdateDateTime = DateTime.Now.AddDays(1) });
             string kml = Path.Combine(Temp.Folder(), "ships.kml");
@@ -192,24 +189,14 @@ namespace CoastalRisk.Tests
         public void DetailsPageUpdatesTheVesselsThatAreDue()
         {
             var stamp = new DateTime(2021, 5, 3, 10, 0, 0);
-            var configuration = Configuration.CurrentConfiguration;
-            configuration.ThreadSleepTimeAfterDownloadRequest = 0;
-            configuration.VesselPropertiesUpdateInterval = 60;
             var due = new Vessel("OLD NAME", "ES", "263300001", Types.Cargo) { NextVesselPropertiesUpdateDateTime = stamp.AddMinutes(-1) };
             due.AddNewVoyage(new VehicleVoyage("SINES", null, 8, stamp.AddDays(-1)));
-            Db.Save(due, new Vessel("LATER", "ES", "263300002", Types.Cargo) { NextVesselPropertiesUpdateDateTime = stamp.AddDays(1) });
-            using (var server = LocalServer.Http(Temp.Folder()))
-            {
-                configuration.MarineTrafficShipDetailsUrl = server.Url + "ships/";
-                Directory.CreateDirectory(Path.Combine(server.Folder, "ships"));
-                File.WriteAllText(Path.Combine(server.Folder, "ships", "263300001"),
-                    "<html><head><title>NEW NAME - Ship details</title></head><body><img class=\"flag:PT\"/>" +
+
+            UpdateDetails(stamp, new[] { due, new Vessel("LATER", "ES", "263300002", Types.Cargo) { NextVesselPropertiesUpdateDateTime = stamp.AddDays(1) } },
+                "263300001", "<html><head><title>NEW NAME - Ship details</title></head><body><img class=\"flag:PT\"/>" +
                     "<span>IMO: </span><b>9300001</b><span>Year Built: </span><b>2005</b>" +
                     "<span>Length \u00d7 Breadth: </span><b>200 &times; 30 m</b><span>DeadWeight: </span><b>50000 t</b>" +
-                    "<div class=\"panel-body\"><img data-original=\"http://photos/1.jpg\" alt=\"ship\"/></div></body></html>", new UTF8Encoding(false));
-
-                DownloadVehicleInfo.UpdateVesselsPropertiesFromMarineTraffic(stamp);
-            }
+                    "<div class=\"panel-body\"><img data-original=\"http://photos/1.jpg\" alt=\"ship\"/></div></body></html>");
 
             var vessel = Stored("263300001");
             Assert.Equal(new[] { "NEW NAME", "PT", "9300001", "http://photos/1.jpg" }, new[] { vessel.Name, vessel.Flag, vessel.IMO, vessel.Photo });
@@ -224,23 +211,10 @@ namespace CoastalRisk.Tests
         public void DetailsPageWithoutNameOrFlagKeepsTheStoredOnesAndAStoredShipWithoutFlagIsUpdated()
         {
             var stamp = new DateTime(2021, 5, 6, 10, 0, 0);
-            var configuration = Configuration.CurrentConfiguration;
-            configuration.ThreadSleepTimeAfterDownloadRequest = 0;
-            configuration.VesselPropertiesUpdateInterval = 60;
-            using (var server = LocalServer.Http(Temp.Folder()))
-            {
-                configuration.MarineTrafficShipDetailsUrl = server.Url + "ships/";
-                // Ships of other tests still due would take the five places of a run; their pages are missing here,
-                // which puts them off for a day.
-                for (int i = 0; i < 20 && Due(stamp) > 0; i++) DownloadVehicleInfo.UpdateVesselsPropertiesFromMarineTraffic(stamp);
-                Db.Save(new Vessel("KEPT NAME", "PT", "263600001", Types.Cargo) { NextVesselPropertiesUpdateDateTime = stamp.AddMinutes(-1) },
-                    new Vessel("SAME NAME", null, "263600002", Types.Cargo) { NextVesselPropertiesUpdateDateTime = stamp.AddMinutes(-1) });
-                Directory.CreateDirectory(Path.Combine(server.Folder, "ships"));
-                File.WriteAllText(Path.Combine(server.Folder, "ships", "263600001"), "<html><head><title>Ship details</title></head></html>");
-                File.WriteAllText(Path.Combine(server.Folder, "ships", "263600002"), "<html><head><title>SAME NAME - Ship details</title></head><body><img class=\"flag:ES\"/></body></html>");
-
-                DownloadVehicleInfo.UpdateVesselsPropertiesFromMarineTraffic(stamp);
-            }
+            UpdateDetails(stamp, new[] { new Vessel("KEPT NAME", "PT", "263600001", Types.Cargo) { NextVesselPropertiesUpdateDateTime = stamp.AddMinutes(-1) },
+                    new Vessel("SAME NAME", null, "263600002", Types.Cargo) { NextVesselPropertiesUpdateDateTime = stamp.AddMinutes(-1) } },
+                "263600001", "<html><head><title>Ship details</title></head></html>",
+                "263600002", "<html><head><title>SAME NAME - Ship details</title></head><body><img class=\"flag:ES\"/></body></html>");
 
             var kept = Stored("263600001");
             Assert.Equal(new[] { "KEPT NAME", "PT" }, new[] { kept.Name, kept.Flag });
@@ -254,6 +228,22 @@ namespace CoastalRisk.Tests
         public void DetailsPageGivesANewShipItsFirstVoyage()
         {
             var stamp = new DateTime(2021, 5, 7, 10, 0, 0);
+            // Saved as the position update saves a ship it meets first: no voyage, due at once.
+            UpdateDetails(stamp, new[] { new Vessel("NEW SHIP", "PT", "264600001", Types.Cargo) { NextVesselPropertiesUpdateDateTime = stamp.AddSeconds(-1) } },
+                "264600001", "<html><head><title>NEW SHIP - Ship details</title></head></html>");
+
+            var vessel = Stored("264600001");
+            Assert.Equal(stamp, vessel.VehicleVoyages.Single().UpdateDateTime);
+            Assert.Equal(stamp.AddMinutes(60), vessel.NextVesselPropertiesUpdateDateTime);
+        }
+
+        /// <summary>
+        /// Saves the ships and runs the details update at the stamp, with the pages given as MMSI and page pairs (60-minute
+        /// interval). Ships of other tests still due would take the five places of a run; their pages are missing here, which
+        /// puts them off for a day, so they are run off first.
+        /// </summary>
+        static void UpdateDetails(DateTime stamp, Vessel[] ships, params string[] mmsiAndPage)
+        {
             var configuration = Configuration.CurrentConfiguration;
             configuration.ThreadSleepTimeAfterDownloadRequest = 0;
             configuration.VesselPropertiesUpdateInterval = 60;
@@ -261,17 +251,13 @@ namespace CoastalRisk.Tests
             {
                 configuration.MarineTrafficShipDetailsUrl = server.Url + "ships/";
                 for (int i = 0; i < 20 && Due(stamp) > 0; i++) DownloadVehicleInfo.UpdateVesselsPropertiesFromMarineTraffic(stamp);
-                // Saved as the position update saves a ship it meets first: no voyage, due at once.
-                Db.Save(new Vessel("NEW SHIP", "PT", "264600001", Types.Cargo) { NextVesselPropertiesUpdateDateTime = stamp.AddSeconds(-1) });
+                Db.Save(ships);
                 Directory.CreateDirectory(Path.Combine(server.Folder, "ships"));
-                File.WriteAllText(Path.Combine(server.Folder, "ships", "264600001"), "<html><head><title>NEW SHIP - Ship details</title></head></html>");
+                for (int i = 0; i < mmsiAndPage.Length; i += 2)
+                    File.WriteAllText(Path.Combine(server.Folder, "ships", mmsiAndPage[i]), mmsiAndPage[i + 1], new UTF8Encoding(false));
 
                 DownloadVehicleInfo.UpdateVesselsPropertiesFromMarineTraffic(stamp);
             }
-
-            var vessel = Stored("264600001");
-            Assert.Equal(stamp, vessel.VehicleVoyages.Single().UpdateDateTime);
-            Assert.Equal(stamp.AddMinutes(60), vessel.NextVesselPropertiesUpdateDateTime);
         }
 
         static int Due(DateTime stamp)

@@ -6,7 +6,6 @@ using CalviNor.VehicleTracking.UI;
 using ComponentFactory.Krypton.Toolkit;
 using Tests.Common;
 using Xunit;
-using Configuration = CalviNor.VehicleTracking.Business.Configuration;
 
 namespace CoastalRisk.Tests
 {
@@ -16,11 +15,7 @@ namespace CoastalRisk.Tests
         [Fact]
         public void VesselListButtonsDownloadTheListAndTheKmzPositionsThenUpdateTheDetailsOfTheVesselsDue()
         {
-            var configuration = Configuration.CurrentConfiguration;
-            configuration.DownloadRegionLongitudeWest = -10;
-            configuration.DownloadRegionLongitudeEast = -8;
-            configuration.DownloadRegionLatitudeSouth = 37;
-            configuration.DownloadRegionLatitudeNorth = 40;
+            var configuration = VehicleTrackingTests.Region();
             configuration.ThreadSleepTimeAfterDownloadRequest = 0;
             using (var server = LocalServer.Http(Temp.Folder()))
             using (var vessels = new DlgVessel())

@@ -29,14 +29,15 @@ namespace GURU2.Tests
             using (var za = ZipFile.Open(path, ZipArchiveMode.Update))
             {
                 using (var w = new StreamWriter(za.CreateEntry("guru-pk.txt").Open())) w.Write("[GURU-PK]\nVRSN 1\nSNSR DOW7-meso\n");
-                using (var w = new StreamWriter(za.CreateEntry("data.txt").Open())) w.Write("1 2 3");
+                // An entry in a subfolder is hashed and found by its full name.
+                using (var w = new StreamWriter(za.CreateEntry("bands/data.txt").Open())) w.Write("1 2 3");
             }
             using (var za = ZipFile.Open(path, ZipArchiveMode.Update)) GURUPK.GenerateMD5(za);
             using (var za = ZipFile.Open(path, ZipArchiveMode.Read)) Assert.True(GURUPK.ValidateMD5(za));
             using (var za = ZipFile.Open(path, ZipArchiveMode.Update))
             {
-                za.GetEntry("data.txt").Delete();
-                using (var w = new StreamWriter(za.CreateEntry("data.txt").Open())) w.Write("1 2 4");
+                za.GetEntry("bands/data.txt").Delete();
+                using (var w = new StreamWriter(za.CreateEntry("bands/data.txt").Open())) w.Write("1 2 4");
             }
             using (var za = ZipFile.Open(path, ZipArchiveMode.Read)) Assert.False(GURUPK.ValidateMD5(za));
 
@@ -45,26 +46,6 @@ namespace GURU2.Tests
             Assert.Equal("GPK_test.zip", df.FileName);
             Assert.Equal(FileFormat.GURU_PK, df.Format);
             Assert.Equal("DOW7-meso", df.SensorName);
-        }
-
-        [Fact]
-        public void GuruPk_Md5CoversEntriesInSubfolders()
-        {
-            string path = TestFiles.Temp("GPK_folders.zip");
-            File.Delete(path);
-            using (var za = ZipFile.Open(path, ZipArchiveMode.Update))
-            {
-                using (var w = new StreamWriter(za.CreateEntry("guru-pk.txt").Open())) w.Write("[GURU-PK]\nVRSN 1\n");
-                using (var w = new StreamWriter(za.CreateEntry("bands/band1.nc").Open())) w.Write("1 2 3");
-            }
-            using (var za = ZipFile.Open(path, ZipArchiveMode.Update)) GURUPK.GenerateMD5(za);
-            using (var za = ZipFile.Open(path, ZipArchiveMode.Read)) Assert.True(GURUPK.ValidateMD5(za));
-            using (var za = ZipFile.Open(path, ZipArchiveMode.Update))
-            {
-                za.GetEntry("bands/band1.nc").Delete();
-                using (var w = new StreamWriter(za.CreateEntry("bands/band1.nc").Open())) w.Write("1 2 4");
-            }
-            using (var za = ZipFile.Open(path, ZipArchiveMode.Read)) Assert.False(GURUPK.ValidateMD5(za));
         }
 
         [Fact]

@@ -93,27 +93,17 @@ namespace Hydraulic.Tests
         }
 
         [Fact]
-        public void ModelRunStopsWhenItsScheduleFileCannotBeRead()
-        {
-            using (var fileList = new EnterData(ModelUtils.FileList, FileAccess.Write, true))
-            {
-                fileList.WriteLine("SCHEDULE_DAT", "missing.dat");
-                fileList.Save();
-            }
-
-            Assert.Throws<FileNotFoundException>(() => new ModuleSchedule(new SubSystem(), null));
-        }
-
-        [Fact]
-        public void ModelRunStopsWhenItsChannelFileHasABadNumber()
+        public void ModelRunStopsWhenItsScheduleOrChannelFileCannotBeRead()
         {
             File.WriteAllLines("channels.dat", new[] { "<BeginChannel>", "NAME : Canal", "<<BeginReach>>", "NAME : Reach 1", "LENGTH : 1O0", "<<EndReach>>", "<EndChannel>" });
             using (var fileList = new EnterData(ModelUtils.FileList, FileAccess.Write, true))
             {
+                fileList.WriteLine("SCHEDULE_DAT", "missing.dat");
                 fileList.WriteLine("CHANNEL_DAT", "channels.dat");
                 fileList.Save();
             }
 
+            Assert.Throws<FileNotFoundException>(() => new ModuleSchedule(new SubSystem(), null));
             Assert.Throws<FormatException>(() => new ModuleChannel(new SubSystem(), null));
         }
 

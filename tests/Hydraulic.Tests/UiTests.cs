@@ -571,14 +571,13 @@ namespace Hydraulic.Tests
             }
         }
 
-        [Fact]
-        public void SetupTorreniaWithoutBaseParametersImportsNone()
+        /// <summary>Runs Setup TORRENIA, irrigation units only, on an archive holding the link file alone; returns its log.</summary>
+        static string SetupTorrenia(string links)
         {
             string folder = Temp.Folder(), zip = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".zip");
-            File.WriteAllText(Path.Combine(folder, "LigacaoBlocoRegaWaterConsumer.dat"), "");
+            File.WriteAllText(Path.Combine(folder, "LigacaoBlocoRegaWaterConsumer.dat"), links);
             new ICSharpCode.SharpZipLib.Zip.FastZip().CreateZip(zip, folder, false, null);
-            Func<int> subSystems = () => { using (var scope = BDManagerBaseClass.Instance.NewISessionScope()) return new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope).SubSystem.GetAll().Count; };
-            int before = subSystems();
+            string log;
             using (var dialog = new DlgSetupTorrenia())
             {
                 dialog.Show();
@@ -591,45 +590,41 @@ namespace Hydraulic.Tests
                 start.PerformClick();
                 for (var end = DateTime.Now.AddMinutes(1); !start.Enabled && DateTime.Now < end; )
                     Application.DoEvents();
-                // Only the irrigation units are imported: no subsystem, scenario or tariff is added.
-                Assert.DoesNotContain("Creating Parameters", controls.Single(c => c.Name == "kryptonRichTextBox1").Text);
-                Assert.Equal(before, subSystems());
+                log = controls.Single(c => c.Name == "kryptonRichTextBox1").Text;
                 dialog.Close();
             }
             Directory.Delete(folder, true);
             File.Delete(zip);
+            return log;
+        }
+
+        [Fact]
+        public void SetupTorreniaWithoutBaseParametersImportsNone()
+        {
+            Func<int> subSystems = () => { using (var scope = BDManagerBaseClass.Instance.NewISessionScope()) return new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope).SubSystem.GetAll().Count; };
+            int before = subSystems();
+
+            string log = SetupTorrenia("");
+
+            // Only the irrigation units are imported: no subsystem, scenario or tariff is added.
+            Assert.DoesNotContain("Creating Parameters", log);
+            Assert.Equal(before, subSystems());
         }
 
         [Fact]
         public void SetupTorreniaWhoseImportFailsSaysSo()
         {
-            string folder = Temp.Folder(), zip = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".zip");
-            // A link line without its container.
-            File.WriteAllText(Path.Combine(folder, "LigacaoBlocoRegaWaterConsumer.dat"), "Bloco X;Sub-bloco 1\n");
-            new ICSharpCode.SharpZipLib.Zip.FastZip().CreateZip(zip, folder, false, null);
-            using (var dialog = new DlgSetupTorrenia())
+            var said = new List<string>();
+            // The box opens in the click's continuation, in a loop of its own: a timer answers it.
+            using (var answer = new Timer { Interval = 100, Enabled = true })
             {
-                dialog.Show();
-                Application.DoEvents();
-                var controls = Forms.Descendants(dialog).ToList();
-                controls.Single(c => c.Name == "kryptonTextBox1").Text = zip;
-                ((CheckBox)controls.Single(c => c.Name == "kryptonCheckBoxBaseParameters")).Checked = false;
-                ((CheckBox)controls.Single(c => c.Name == "kryptonCheckBoxFiles")).Checked = false;
-                var said = new List<string>();
-                // The box opens in the click's continuation, in a loop of its own: a timer answers it.
-                var answer = new Timer { Interval = 100, Enabled = true };
                 answer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.GetType().DeclaringType == typeof(MessageBox)).ToList().ForEach(f => { said.Add(f.Text); f.Close(); });
-                var start = (Button)controls.Single(c => c.Name == "kryptonButton1");
-                start.PerformClick();
-                for (var end = DateTime.Now.AddMinutes(1); !start.Enabled && DateTime.Now < end; )
-                    Application.DoEvents();
-                answer.Dispose();
 
-                Assert.Equal(new[] { "Errors Found" }, said);
-                dialog.Close();
+                // A link line without its container.
+                SetupTorrenia("Bloco X;Sub-bloco 1\n");
             }
-            Directory.Delete(folder, true);
-            File.Delete(zip);
+
+            Assert.Equal(new[] { "Errors Found" }, said);
         }
 
         [Fact]

@@ -71,36 +71,11 @@ namespace Operational.Tests
         [Fact]
         public void OperationalJobRunsTheDomainOnTheEngineAndStoresItsRestartFiles()
         {
-            // The host loads the model plug-ins beside it; the engine stand-in is in build/.
-            if (SolutionHandler.InstalledModelsCount == 0)
-                SolutionHandler.LoadInstalledModels(null, new List<string>());
-            OperationalConfiguration configuration = OperationalConfiguration.CurrentConfiguration;
-            configuration.MohidWater = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "build", "MohidEngine.exe"));
-            configuration.Save();
-            string root = DatabaseFixture.Temp();
-            var project = new Project(SolutionHandler.GetNumericalModelFromDB("Mohid Water")) { Name = "operational project", RootDirectory = root };
-            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
-            {
-                SolutionHandler.CreateProjectDirectories(project);
-                scope.Save(project);
-                Simulation coldStart = SolutionHandler.CreateSimulation_v2(scope, project, null);
-                SolutionHandler.CreateSimulation_v2(scope, project, coldStart);
-                foreach (Simulation template in project.Simulations)
-                    template.IsTemplateSimulation = true;
-            }
-            string grid = Path.Combine(root, "grid.dat");
-            Field(DateTime.Today, 0).SaveAs(grid);
-            ModelDomain domain = Save(new ModelDomain("operational domain", ModelDomain.ModelTypes.MohidWater)
-            {
-                IsLocalDomain = true, LocalProjectID = project.ID, WorkingDirectory = project.ExeDirectory, GridFile = grid, SpinUpHours = 24, ForecastHours = 48
-            });
-            IJobDetail job = JobBuilder.Create<OperationalModelJob>().WithIdentity("operational domain", "tests").Build();
-            job.JobDataMap["ModelDomain"] = domain;
-            job.JobDataMap["ProgressStatus"] = new ProgressStatus("operational domain");
+            ModelDomain domain = Save(TemplateDomain("operational domain"));
 
-            new OperationalModelJob().Execute(new JobContext { JobDetail = job });
+            Run(domain);
             // A second firing the same day finds the run stored and runs nothing.
-            new OperationalModelJob().Execute(new JobContext { JobDetail = job });
+            Run(domain);
 
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
             {
@@ -118,24 +93,13 @@ namespace Operational.Tests
         /// <summary>A Mohid Water domain (not yet saved) run in a project of its own with the cold and hot start templates, on the engine stand-in.</summary>
         static ModelDomain TemplateDomain(string name)
         {
-            if (SolutionHandler.InstalledModelsCount == 0)
-                SolutionHandler.LoadInstalledModels(null, new List<string>());
+            // The engine stand-in is in build/.
             OperationalConfiguration configuration = OperationalConfiguration.CurrentConfiguration;
             configuration.MohidWater = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "build", "MohidEngine.exe"));
             configuration.Save();
-            string root = DatabaseFixture.Temp();
-            var project = new Project(SolutionHandler.GetNumericalModelFromDB("Mohid Water")) { Name = name + " project", RootDirectory = root };
-            using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
-            {
-                SolutionHandler.CreateProjectDirectories(project);
-                scope.Save(project);
-                SolutionHandler.CreateSimulation_v2(scope, project, SolutionHandler.CreateSimulation_v2(scope, project, null));
-                foreach (Simulation template in project.Simulations)
-                    template.IsTemplateSimulation = true;
-            }
-            string grid = Path.Combine(root, "grid.dat");
-            Field(DateTime.Today, 0).SaveAs(grid);
-            return new ModelDomain(name, ModelDomain.ModelTypes.MohidWater) { IsLocalDomain = true, LocalProjectID = project.ID, WorkingDirectory = project.ExeDirectory, GridFile = grid, SpinUpHours = 24, ForecastHours = 48 };
+            Project project = OperationalToolTests.SaveTemplateProject(name + " project");
+            Field(DateTime.Today, 0).SaveAs(project.DTMFile);
+            return new ModelDomain(name, ModelDomain.ModelTypes.MohidWater) { IsLocalDomain = true, LocalProjectID = project.ID, WorkingDirectory = project.ExeDirectory, GridFile = project.DTMFile, SpinUpHours = 24, ForecastHours = 48 };
         }
 
         /// <summary>Fires the operational job of the domain once.</summary>

@@ -86,7 +86,7 @@ namespace Operational.Tests
         }
 
         /// <summary>A Mohid Water project with its DTM and the cold and hot start template simulations, as README's step 1 makes it.</summary>
-        static Project SaveTemplateProject(string name)
+        internal static Project SaveTemplateProject(string name)
         {
             if (SolutionHandler.InstalledModelsCount == 0)
                 SolutionHandler.LoadInstalledModels(null, new List<string>());
