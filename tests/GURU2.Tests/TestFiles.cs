@@ -344,8 +344,9 @@ namespace GURU2.Tests
 
         /// <summary>
         /// A little-endian 2 x 2 palette GeoTIFF in one uncompressed strip (pixels 1 2 / 3 4), whose
-        /// offset and size sit in the directory entries themselves; 30 m cells tied at (-2000000,
-        /// 3000000) on the Albers equal-area projection of 29.5 and 45.5 N, origin 23 N 96 W.
+        /// offset and size sit in the directory entries themselves and whose RowsPerStrip is the
+        /// default, 2^32-1 (the whole image); 30 m cells tied at (-2000000, 3000000) on the Albers
+        /// equal-area projection of 29.5 and 45.5 N, origin 23 N 96 W.
         /// BigEndian writes it in Motorola byte order ("MM"); Lzw makes it 16 x 8 (each pixel 8 x 4
         /// cells) in four LZW strips of two rows as libtiff writes them, their byte counts SHORTs.
         /// </summary>
@@ -366,7 +367,7 @@ namespace GURU2.Tests
             byte[] Doubles(params double[] v) => Build(w => { foreach (double d in v) w.Write(d); }, bigEndian);
             foreach (var t in new[] { new[] { 256, lzw ? 16 : 2 }, new[] { 257, lzw ? 8 : 2 }, new[] { 258, 8 }, new[] { 259, lzw ? 5 : 1 }, new[] { 262, 3 } }) Tag((ushort)t[0], 3, 1, t[1]);
             Tag(273, 4, lzw ? 4 : 1, start, lzw ? Build(w => { for (int k = 0; k < 4; k++) w.Write(start + 16 * k); }, bigEndian) : null);
-            Tag(277, 3, 1, 1); Tag(278, 3, 1, 2);
+            Tag(277, 3, 1, 1); Tag(278, lzw ? (ushort)3 : (ushort)4, 1, lzw ? 2 : -1);
             Tag(279, lzw ? (ushort)3 : (ushort)4, lzw ? 4 : 1, strip.Length, lzw ? Build(w => { for (int k = 0; k < 4; k++) w.Write((ushort)16); }, bigEndian) : null);
             Tag(339, 3, 1, 1);
             Tag(33550, 12, 3, 0, Doubles(30, 30, 0));

@@ -165,6 +165,9 @@ namespace GURU2.Data.DataSources
         private void LoadStrips8U(BinaryReader br)
         {
             byte[,] Result = new byte[Width, Height];
+            // A missing RowsPerStrip, or its default 2^32-1 (read here as -1), puts the whole image
+            // in one strip.
+            if (RowsPerStrip <= 0 || RowsPerStrip > Height) RowsPerStrip = Height;
             int NumStrips = (Height + RowsPerStrip - 1) / RowsPerStrip;
             int counter2 = 0;
             for (int strip = 0; strip < NumStrips; strip++)
