@@ -348,12 +348,14 @@ namespace GURU2.Tests
         /// default, 2^32-1 (the whole image); 30 m cells tied at (-2000000, 3000000) on the Albers
         /// equal-area projection of 29.5 and 45.5 N, origin 23 N 96 W.
         /// BigEndian writes it in Motorola byte order ("MM"); Lzw makes it 16 x 8 (each pixel 8 x 4
-        /// cells) in four LZW strips of two rows as libtiff writes them, their byte counts SHORTs.
+        /// cells) in four LZW strips of two rows as libtiff writes them, their byte counts SHORTs;
+        /// Tiled makes that image one LZW tile of 16 x 16 as GDAL writes it.
         /// </summary>
-        public static byte[] GeoTiff(bool bigEndian = false, bool lzw = false)
+        public static byte[] GeoTiff(bool bigEndian = false, bool lzw = false, bool tiled = false)
         {
-            const int count = 14, start = 8 + 2 + 12 * count + 4;
-            byte[] strip = lzw ? Convert.FromBase64String("gABgUDgQCg0Hg0EgkIhEBIAAYFA4EAoNB4NBIJCIRASAAOBQOBASDQeDQSCQiEQEgADgUDgQEg0Hg0EgkIhEBA==") : new byte[] { 1, 2, 3, 4 };
+            int count = tiled ? 15 : 14, start = 8 + 2 + 12 * count + 4;
+            byte[] strip = tiled ? Convert.FromBase64String("gABgUDgQCg0Hg0EgkIhEKgcMg8OgsQAQDi0XiwEjUbjUYjEcjkei8gjcijMkAgAlUrlktl0vmExmUzmk1m03mEBA")
+                : lzw ? Convert.FromBase64String("gABgUDgQCg0Hg0EgkIhEBIAAYFA4EAoNB4NBIJCIRASAAOBQOBASDQeDQSCQiEQEgADgUDgQEg0Hg0EgkIhEBA==") : new byte[] { 1, 2, 3, 4 };
             var extra = new MemoryStream();
             extra.Write(strip, 0, strip.Length);
             var entries = new List<byte[]>();
@@ -366,9 +368,10 @@ namespace GURU2.Tests
             }
             byte[] Doubles(params double[] v) => Build(w => { foreach (double d in v) w.Write(d); }, bigEndian);
             foreach (var t in new[] { new[] { 256, lzw ? 16 : 2 }, new[] { 257, lzw ? 8 : 2 }, new[] { 258, 8 }, new[] { 259, lzw ? 5 : 1 }, new[] { 262, 3 } }) Tag((ushort)t[0], 3, 1, t[1]);
-            Tag(273, 4, lzw ? 4 : 1, start, lzw ? Build(w => { for (int k = 0; k < 4; k++) w.Write(start + 16 * k); }, bigEndian) : null);
-            Tag(277, 3, 1, 1); Tag(278, lzw ? (ushort)3 : (ushort)4, 1, lzw ? 2 : -1);
-            Tag(279, lzw ? (ushort)3 : (ushort)4, lzw ? 4 : 1, strip.Length, lzw ? Build(w => { for (int k = 0; k < 4; k++) w.Write((ushort)16); }, bigEndian) : null);
+            if (!tiled) Tag(273, 4, lzw ? 4 : 1, start, lzw ? Build(w => { for (int k = 0; k < 4; k++) w.Write(start + 16 * k); }, bigEndian) : null);
+            Tag(277, 3, 1, 1);
+            if (!tiled) { Tag(278, lzw ? (ushort)3 : (ushort)4, 1, lzw ? 2 : -1); Tag(279, lzw ? (ushort)3 : (ushort)4, lzw ? 4 : 1, strip.Length, lzw ? Build(w => { for (int k = 0; k < 4; k++) w.Write((ushort)16); }, bigEndian) : null); }
+            else foreach (var t in new[] { new[] { 322, 3, 16 }, new[] { 323, 3, 16 }, new[] { 324, 4, start }, new[] { 325, 4, strip.Length } }) Tag((ushort)t[0], (ushort)t[1], 1, t[2]);
             Tag(339, 3, 1, 1);
             Tag(33550, 12, 3, 0, Doubles(30, 30, 0));
             Tag(33922, 12, 6, 0, Doubles(0, 0, 0, -2000000, 3000000, 0));
