@@ -658,9 +658,9 @@ namespace GURU2.Data
             swHDR.WriteLine("nrows         " + Y_Dimension);
             // The origin is written as the lower-left corner, in projected units of the projection
             // saved to the .prj file.
-            swHDR.WriteLine("xllcorner     " + OriginCoordinates[0]);
-            swHDR.WriteLine("yllcorner     " + OriginCoordinates[1]);
-            swHDR.WriteLine("cellsize      " + X_CellSize);
+            swHDR.WriteLine("xllcorner     " + OriginCoordinates[0].ToString(System.Globalization.CultureInfo.InvariantCulture));
+            swHDR.WriteLine("yllcorner     " + OriginCoordinates[1].ToString(System.Globalization.CultureInfo.InvariantCulture));
+            swHDR.WriteLine("cellsize      " + X_CellSize.ToString(System.Globalization.CultureInfo.InvariantCulture));
             swHDR.WriteLine("NODATA_value  " + -9999);
             // BinaryWriter writes little-endian floats, which matches the LSBFIRST declared here.
             swHDR.WriteLine("byteorder     LSBFIRST");

@@ -1228,9 +1228,9 @@ namespace GURU2.Data
             var HeaderWriter = new System.IO.StreamWriter(HeaderPath);
             HeaderWriter.WriteLine("ncols         " + X_Dimension.ToString());
             HeaderWriter.WriteLine("nrows         " + Y_Dimension.ToString());
-            HeaderWriter.WriteLine("xllcorner     " + OriginCoordinates[0].ToString());
-            HeaderWriter.WriteLine("yllcorner     " + OriginCoordinates[1].ToString());
-            HeaderWriter.WriteLine("cellsize      " + X_CellSize.ToString());
+            HeaderWriter.WriteLine("xllcorner     " + OriginCoordinates[0].ToString(System.Globalization.CultureInfo.InvariantCulture));
+            HeaderWriter.WriteLine("yllcorner     " + OriginCoordinates[1].ToString(System.Globalization.CultureInfo.InvariantCulture));
+            HeaderWriter.WriteLine("cellsize      " + X_CellSize.ToString(System.Globalization.CultureInfo.InvariantCulture));
             HeaderWriter.WriteLine("NODATA_value  " + (-9999).ToString());
             // BinaryWriter always writes little-endian, which is why the header says LSBFIRST.
             HeaderWriter.WriteLine("byteorder     LSBFIRST");

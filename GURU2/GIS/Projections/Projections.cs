@@ -71,11 +71,14 @@ namespace GURU2.GIS.Projections {
             double lat = AngleMath.Degrees(Math.Atan(tang * (Sz / powerX)));
             return new double[]{lat,lon};
         }
+        /// <summary>
+        /// X and Y are scan angles in radians, as GetGeographicCoordinates takes them: the linear
+        /// unit is the satellite's height of 35786023 m, so the height is 1 of it. Option 1 sweeps
+        /// the x axis, as the Sx, Sy, Sz above do.
+        /// </summary>
         public override string GetPRJ() {
-            string fin = "PROJCS[\"GURU2_Transverse_Mercator\",GEOGCS[\"GCS_WGS_1984\",DATUM[\"D_WGS_1984\",SPHEROID[\"WGS_1984\",6378137.0,298.257223563]],PRIMEM[ \"Greenwich\", 0.0 ],UNIT[ \"Degree\", 0.0174532925199433 ]],PROJECTION[ \"Transverse_Mercator\" ],PARAMETER[ \"False_Easting\", 0.0 ],PARAMETER[ \"False_Northing\", 0.0 ],PARAMETER[ \"Central_Meridian\", \\CENTRAL_MERIDIAN\\ ],PARAMETER[ \"Scale_Factor\", 0.9996 ],PARAMETER[ \"Latitude_Of_Origin\", 0.0 ],UNIT[ \"Meter\", 1.0 ]]";
-            // ToString uses the current culture, so the decimal separator in the output depends on
-            // the locale.
-            fin = fin.Replace("\\CENTRAL_MERIDIAN\\", LongitudeOrigin.ToString());
+            string fin = "PROJCS[\"GURU2_Geostationary_Satellite\",GEOGCS[\"GCS_WGS_1984\",DATUM[\"D_WGS_1984\",SPHEROID[\"WGS_1984\",6378137.0,298.257223563]],PRIMEM[ \"Greenwich\", 0.0 ],UNIT[ \"Degree\", 0.0174532925199433 ]],PROJECTION[ \"Geostationary_Satellite\" ],PARAMETER[ \"False_Easting\", 0.0 ],PARAMETER[ \"False_Northing\", 0.0 ],PARAMETER[ \"Longitude_Of_Center\", \\CENTRAL_MERIDIAN\\ ],PARAMETER[ \"Height\", 1.0 ],PARAMETER[ \"Option\", 1.0 ],UNIT[ \"Scan_Angle_Radian\", 35786023.0 ]]";
+            fin = fin.Replace("\\CENTRAL_MERIDIAN\\", LongitudeOrigin.ToString(System.Globalization.CultureInfo.InvariantCulture));
             return fin;
         }
     }
@@ -251,7 +254,7 @@ namespace GURU2.GIS.Projections {
         }
         public override string GetPRJ() {
             string fin = "PROJCS[\"GURU2_Transverse_Mercator\",GEOGCS[\"GCS_WGS_1984\",DATUM[\"D_WGS_1984\",SPHEROID[\"WGS_1984\",6378137.0,298.257223563]],PRIMEM[ \"Greenwich\", 0.0 ],UNIT[ \"Degree\", 0.0174532925199433 ]],PROJECTION[ \"Transverse_Mercator\" ],PARAMETER[ \"False_Easting\", 0.0 ],PARAMETER[ \"False_Northing\", 0.0 ],PARAMETER[ \"Central_Meridian\", \\CENTRAL_MERIDIAN\\ ],PARAMETER[ \"Scale_Factor\", 0.9996 ],PARAMETER[ \"Latitude_Of_Origin\", 0.0 ],UNIT[ \"Meter\", 1.0 ]]";
-            fin = fin.Replace("\\CENTRAL_MERIDIAN\\", LongitudeOrigin.ToString());
+            fin = fin.Replace("\\CENTRAL_MERIDIAN\\", LongitudeOrigin.ToString(System.Globalization.CultureInfo.InvariantCulture));
             return fin;
         }
     }
