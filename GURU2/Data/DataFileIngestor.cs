@@ -1070,16 +1070,15 @@ namespace GURU2.Data
                         string csd_ts = shw_parts[1];
                         int hour = Convert.ToInt32(csd_ts.Substring(0, 2));
                         int minute = Convert.ToInt32(csd_ts.Substring(3, 2));
+                        int second = Convert.ToInt32(csd_ts.Substring(6, 2));
                         // Only the last digit of the timestamp is used, as tenths of a second. For
-                        // example, "17:24:05.000" gives 0 ms. The parsed values fill the hour,
-                        // minute and second slots of that date.
+                        // example, "17:24:05.000" gives 0 ms.
                         int millisecond = Convert.ToInt32(csd_ts.Substring(csd_ts.Length - 1)) * 100;
-                        // A drop in hour is taken as a midnight crossing. The day count is added
-                        // to the fourth constructor argument, which is the hour of a fixed date,
-                        // so it shifts the hour.
+                        // A drop in hour is taken as a midnight crossing, which adds a day. The
+                        // clock time on the fixed date is moved 4 hours later.
                         if (hour < prev_hour) day++;
                         prev_hour = hour;
-                        shw_times.Add(new DateTime(2017, 10, 17, 4 + day, hour, minute, millisecond));
+                        shw_times.Add(new DateTime(2017, 10, 17, hour, minute, second, millisecond).AddHours(4 + 24 * day));
                     }
                     DateTime shw_reference = new DateTime(1970, 1, 1);
                     ALPACASPosition[] shw_positions = new ALPACASPosition[shw_x.Count];
