@@ -68,6 +68,7 @@ namespace CalviNor.HydraulicStructures.Business.Modules
 
         private Dictionary<ValleyDamedReservoir, Dictionary<DateTime, double>> aductionInflows = new Dictionary<ValleyDamedReservoir, Dictionary<DateTime, double>>();
         private Dictionary<ValleyDamedReservoir, Dictionary<DateTime, double>> totalOutFlows = new Dictionary<ValleyDamedReservoir, Dictionary<DateTime, double>>();
+        private Dictionary<ValleyDamedReservoir, Dictionary<DateTime, double>> spillFlows = new Dictionary<ValleyDamedReservoir, Dictionary<DateTime, double>>();
         private Dictionary<ValleyDamedReservoir, Dictionary<DateTime, double>> naturalInflows = new Dictionary<ValleyDamedReservoir, Dictionary<DateTime, double>>();
         private Dictionary<ValleyDamedReservoir, Dictionary<DateTime, double>> minimumVolumes = new Dictionary<ValleyDamedReservoir, Dictionary<DateTime, double>>();
         private Dictionary<ValleyDamedReservoir, Dictionary<DateTime, double>> realVolumes = new Dictionary<ValleyDamedReservoir, Dictionary<DateTime, double>>();
@@ -102,6 +103,7 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                 if (valleyDamedReservoir.CalculateLevel)
                 {
                     totalOutFlows.Add(valleyDamedReservoir, new Dictionary<DateTime, double>());
+                    spillFlows.Add(valleyDamedReservoir, new Dictionary<DateTime, double>());
                     naturalInflows.Add(valleyDamedReservoir, new Dictionary<DateTime, double>());
                     minimumVolumes.Add(valleyDamedReservoir, new Dictionary<DateTime, double>());
                     realVolumes.Add(valleyDamedReservoir, new Dictionary<DateTime, double>());
@@ -208,6 +210,7 @@ namespace CalviNor.HydraulicStructures.Business.Modules
 
 
                         totalOutFlows[valleyDamedReservoir].Add(model.CurrentTime, totalOutflow);
+                        spillFlows[valleyDamedReservoir].Add(model.CurrentTime, 0);
 
                         var naturalInflow = 0.0;
                         if (valleyDamedReservoir.NaturalInflowActive)
@@ -1124,6 +1127,11 @@ namespace CalviNor.HydraulicStructures.Business.Modules
 
             while (model.CurrentTime < model.EndInstant)
             {
+                // The spill of the previous balance is taken out of the outflow before this one
+                // is computed.
+                totalOutFlows[valleyDamedReservoir][model.CurrentTime] -= spillFlows[valleyDamedReservoir][model.CurrentTime];
+                spillFlows[valleyDamedReservoir][model.CurrentTime] = 0;
+
                 var waterEvaporation = GetUnconditionedEvaporationFlow(valleyDamedReservoir, volume, model);
                 var precipitation = GetPrecipitationFlow(valleyDamedReservoir, volume, model);
 
@@ -1140,12 +1148,14 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                 if (volume < littleVolume && -1 * volume < littleVolume) volume = 0;
 
                 // Overflow becomes spill: the excess is added to that step's outflow and the
-                // volume is clamped. totalOutFlows therefore grows on every call in which the
-                // reservoir overflows.
+                // volume is clamped. totalOutFlows therefore holds the spill of the last call
+                // only.
                 if (volume > valleyDamedReservoir.MaximumVolume)
                 {
-                    totalOutFlows[valleyDamedReservoir][model.CurrentTime] +=
+                    spillFlows[valleyDamedReservoir][model.CurrentTime] =
                         (volume - valleyDamedReservoir.MaximumVolume) / model.TimeStep;
+                    totalOutFlows[valleyDamedReservoir][model.CurrentTime] +=
+                        spillFlows[valleyDamedReservoir][model.CurrentTime];
                     volume = valleyDamedReservoir.MaximumVolume;
                 }
 

@@ -154,6 +154,41 @@ namespace Hydraulic.Tests
             Assert.Contains("Water Containers with the same name: North", model.ModelEngine.ModelLog);
         }
 
+        [Fact]
+        public void OptimisationSpillsOnlyWhatTheLastBalanceOverflows()
+        {
+            // Ten-day steps from January to April, flows given in m3 per step.
+            const double step = 864000;
+            var subSystem = new SubSystem();
+            var source = ModelTests.Reservoir("Source", 1000);
+            source.CalculateLevel = false;
+            var reservoir = ModelTests.Reservoir("R", 0);
+            reservoir.InitialWaterLevel = 100;
+            reservoir.NaturalInflowActive = reservoir.EcologicalFlowActive = true;
+            reservoir.NaturalInflowSeries = H.InitializeMontlhyTimeSeries();
+            reservoir.EcologicalFlowSeries = H.InitializeMontlhyTimeSeries();
+            for (var month = 0; month < 12; month++)
+            {
+                reservoir.NaturalInflowSeries.Values[month].Value = new[] { 600.0, 0, 1600 }.ElementAtOrDefault(month) / step;
+                reservoir.EcologicalFlowSeries.Values[month].Value = 500 / step;
+            }
+            var station = new PumpingStation("P");
+            H.CreateConnectionBetweenWaterContainer(source, reservoir, station);
+            station.AddPump(new Pump { NominalFlow = 100 / step, PumpStatusType = Pump.PumpStatusTypes.Active });
+            foreach (var structure in new WaterStructure[] { source, reservoir, station, new Channel { Name = "Canal", ChannelType = Channel.ChannelTypes.Channel, InletContainer = source, OutletContainer = reservoir } })
+                H.AddWaterStructureToSubSystem(structure, subSystem);
+            foreach (DayOfWeekTypes day in Enum.GetValues(typeof(DayOfWeekTypes)))
+                subSystem.EnergyTariffSchedules.Add(new EnergyTariffSchedule { EnergyTariffScheduleType = EnergyTariffSchedule.EnergyTariffScheduleTypes.vazio, DaylightSavingTimePeriod = EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Wintertime, DayOfWeek = day, TimeStart = new DateTime(1900, 1, 1), TimeEnd = new DateTime(1900, 1, 1, 23, 59, 59) });
+
+            var optimisation = new ModuleOptimization(subSystem, new ModuleModel(false) { StartInstant = new DateTime(2021, 1, 1), EndInstant = new DateTime(2021, 4, 1), TimeStep = step });
+
+            // February empties the full reservoir: the 50 m3 pumped for it, regrouped to the first step, spill in
+            // January, and the March flood (1100 m3 a step) still fills the reservoir to its top.
+            var conditions = optimisation.OptimizedConditions.Single().Value;
+            Assert.Equal(50 / step, conditions[new DateTime(2021, 1, 1)].Flow, 12);
+            Assert.Equal(100, conditions[new DateTime(2021, 4, 1)].Level, 6);
+        }
+
         class ModuleFile : IModuleInSimulation
         {
             public ModuleFile(INumericalModule module, string folder)
