@@ -335,14 +335,14 @@ namespace CalviNor.HydraulicStructures.UI.ProjectWizzard
                     if (otherReservoir != null)
                     {
                         // The far reservoir is unticked only when no other channel stays ticked
-                        // under this parent.
+                        // under it.
                         _reentrant = true;
                         bool hasAnotherCheckedChannel = false;
-                        var channels = e.Node.Parent.Nodes.Cast<TreeNode>().ToList();
+                        var channels = otherReservoir.Nodes.Cast<TreeNode>().ToList();
                         foreach (var channel in channels)
                         {
-                            // Any other ticked node with the same name as the channel just
-                            // unticked is unticked too.
+                            // The node of the channel just unticked is unticked at the far end
+                            // too.
                             if (channel != null && channel.Text == e.Node.Text && channel.Checked)
                             {
                                 channel.Checked = false;

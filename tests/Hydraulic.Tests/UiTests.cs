@@ -727,6 +727,7 @@ namespace Hydraulic.Tests
         public void AChannelWithNoInletIsTickedUnderTheReservoirItFlowsInto()
         {
             var channel = new Channel { Name = "Inletless Canal" };
+            var feeder = new Channel { Name = "Feeder Canal" };
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
             {
                 var reservoir = ModelTests.Reservoir("Inletless Dam", 0);
@@ -734,6 +735,12 @@ namespace Hydraulic.Tests
                 scope.Save(reservoir);
                 channel.OutletContainer = reservoir;
                 scope.Save(channel);
+                var head = ModelTests.Reservoir("Feeder Dam", 0);
+                head.Geometry = new NetTopologySuite.Geometries.Point(-8, 38);
+                scope.Save(head);
+                feeder.InletContainer = head;
+                feeder.OutletContainer = reservoir;
+                scope.Save(feeder);
             }
             using (var wizard = new TestWizard())
             {
@@ -741,16 +748,24 @@ namespace Hydraulic.Tests
                 Application.DoEvents();
                 while (!(wizard.Current is Step3))
                     wizard.Next();
-                var dam = Forms.Descendants(wizard.Current).OfType<TreeView>().First().Nodes.Cast<TreeNode>().Single(n => n.Text == "Inletless Dam");
+                var nodes = Forms.Descendants(wizard.Current).OfType<TreeView>().First().Nodes.Cast<TreeNode>().ToList();
+                var dam = nodes.Single(n => n.Text == "Inletless Dam");
                 dam.Checked = true;
                 dam.Nodes.Cast<TreeNode>().Single(n => n.Text == "Inletless Canal").Checked = true;
 
+                Assert.Equal("Inletless Canal", ((Step3)wizard.Current).SelectedChannels.Single().Name);
+
+                // The feeder ticked at the dam ticks its head reservoir; unticked there, it leaves the dam and its other channel ticked.
+                dam.Nodes.Cast<TreeNode>().Single(n => n.Text == "Feeder Canal").Checked = true;
+                nodes.Single(n => n.Text == "Feeder Dam").Nodes.Cast<TreeNode>().Single().Checked = false;
+                Assert.Equal(new[] { "Inletless Dam" }, ((Step3)wizard.Current).SelectedReservoirs.Select(r => r.Name));
                 Assert.Equal("Inletless Canal", ((Step3)wizard.Current).SelectedChannels.Single().Name);
                 wizard.Close();
             }
             // A local channel the reference database doesn't hold stops a later synchronisation (first-commit rule).
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
-                scope.Delete(new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope).Channel.GetByID(channel.ID));
+                foreach (var saved in new[] { channel, feeder })
+                    scope.Delete(new CalviNor.HydraulicStructures.DAL.HydraulicStructuresDAL(scope).Channel.GetByID(saved.ID));
         }
 
         [Fact]
