@@ -356,8 +356,9 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                         shiftedInflow += aductionInflows[valleyDamedReservoir][model.CurrentTime];
 
                         // A step gets a full block only when the pool can supply it and one more
-                        // block fits below MaximumVolume. Otherwise its inflow stays pooled for an
-                        // earlier step, or is zeroed in the else branch.
+                        // block fits below MaximumVolume. A step with no room for the block keeps
+                        // its own inflow, which leaves the pool. Otherwise its inflow stays pooled
+                        // for an earlier step and is zeroed in the else branch.
                         if (shiftedInflow >= maxInflowRate)
                         {
                             if (volumeBalance + maxInflowRate * model.TimeStep <
@@ -365,6 +366,10 @@ namespace CalviNor.HydraulicStructures.Business.Modules
                             {
                                 shiftedInflow -= maxInflowRate;
                                 aductionInflows[valleyDamedReservoir][model.CurrentTime] = maxInflowRate;
+                            }
+                            else
+                            {
+                                shiftedInflow -= aductionInflows[valleyDamedReservoir][model.CurrentTime];
                             }
                         }
                         else

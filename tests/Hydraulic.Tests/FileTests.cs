@@ -154,23 +154,22 @@ namespace Hydraulic.Tests
             Assert.Contains("Water Containers with the same name: North", model.ModelEngine.ModelLog);
         }
 
-        [Fact]
-        public void OptimisationSpillsOnlyWhatTheLastBalanceOverflows()
+        /// <summary>Optimises reservoir R, fed by a pump of 100 m3 a step, from January 1 with the given step: R starts
+        /// at the level, its inflow and ecological flow are given in m3 a step for January, February and March.</summary>
+        static IDictionary<DateTime, ModuleOptimization.OptimizedCondition> Optimise(double step, double level, double[] inflows, double[] outflows, DateTime end)
         {
-            // Ten-day steps from January to April, flows given in m3 per step.
-            const double step = 864000;
             var subSystem = new SubSystem();
             var source = ModelTests.Reservoir("Source", 1000);
             source.CalculateLevel = false;
             var reservoir = ModelTests.Reservoir("R", 0);
-            reservoir.InitialWaterLevel = 100;
+            reservoir.InitialWaterLevel = level;
             reservoir.NaturalInflowActive = reservoir.EcologicalFlowActive = true;
             reservoir.NaturalInflowSeries = H.InitializeMontlhyTimeSeries();
             reservoir.EcologicalFlowSeries = H.InitializeMontlhyTimeSeries();
-            for (var month = 0; month < 12; month++)
+            for (var month = 0; month < 3; month++)
             {
-                reservoir.NaturalInflowSeries.Values[month].Value = new[] { 600.0, 0, 1600 }.ElementAtOrDefault(month) / step;
-                reservoir.EcologicalFlowSeries.Values[month].Value = 500 / step;
+                reservoir.NaturalInflowSeries.Values[month].Value = inflows[month] / step;
+                reservoir.EcologicalFlowSeries.Values[month].Value = outflows[month] / step;
             }
             var station = new PumpingStation("P");
             H.CreateConnectionBetweenWaterContainer(source, reservoir, station);
@@ -180,13 +179,28 @@ namespace Hydraulic.Tests
             foreach (DayOfWeekTypes day in Enum.GetValues(typeof(DayOfWeekTypes)))
                 subSystem.EnergyTariffSchedules.Add(new EnergyTariffSchedule { EnergyTariffScheduleType = EnergyTariffSchedule.EnergyTariffScheduleTypes.vazio, DaylightSavingTimePeriod = EnergyTariffSchedule.DaylightSavingTimePeriodTypes.Wintertime, DayOfWeek = day, TimeStart = new DateTime(1900, 1, 1), TimeEnd = new DateTime(1900, 1, 1, 23, 59, 59) });
 
-            var optimisation = new ModuleOptimization(subSystem, new ModuleModel(false) { StartInstant = new DateTime(2021, 1, 1), EndInstant = new DateTime(2021, 4, 1), TimeStep = step });
+            return new ModuleOptimization(subSystem, new ModuleModel(false) { StartInstant = new DateTime(2021, 1, 1), EndInstant = end, TimeStep = step }).OptimizedConditions.Single().Value;
+        }
 
-            // February empties the full reservoir: the 50 m3 pumped for it, regrouped to the first step, spill in
-            // January, and the March flood (1100 m3 a step) still fills the reservoir to its top.
-            var conditions = optimisation.OptimizedConditions.Single().Value;
-            Assert.Equal(50 / step, conditions[new DateTime(2021, 1, 1)].Flow, 12);
+        [Fact]
+        public void OptimisationSpillsOnlyWhatTheLastBalanceOverflows()
+        {
+            // Ten-day steps. February empties the full reservoir: the 50 m3 pumped for it, regrouped to the first step,
+            // spill in January, and the March flood (1100 m3 a step) still fills the reservoir to its top.
+            var conditions = Optimise(864000, 100, new[] { 600.0, 0, 1600 }, new[] { 500.0, 500, 500 }, new DateTime(2021, 4, 1));
+
+            Assert.Equal(50 / 864000.0, conditions[new DateTime(2021, 1, 1)].Flow, 12);
             Assert.Equal(100, conditions[new DateTime(2021, 4, 1)].Level, 6);
+        }
+
+        [Fact]
+        public void OptimisationPumpsOnceTheBlockThatHasNoRoomToMoveEarlier()
+        {
+            // Twenty-day steps, one in February, which drains the reservoir from 950 m3 to 50 below its minimum: the
+            // 100 m3 block pumped then has no room at any earlier step of the nearly full reservoir, and stays alone.
+            var conditions = Optimise(1728000, 95, new[] { 1000.0, 0, 0 }, new[] { 1000.0, 1000, 0 }, new DateTime(2021, 3, 22));
+
+            Assert.Equal(new[] { 0, 0, 100 / 1728000.0, 0, 0 }, conditions.Values.Select(c => c.Flow));
         }
 
         class ModuleFile : IModuleInSimulation
