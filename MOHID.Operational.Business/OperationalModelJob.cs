@@ -307,11 +307,14 @@ namespace MOHID.Operational.Business
                 // serves to detect a mismatch with the father.
                 var fatherHotStart = prepareHotColdStart(scope, Domain, ref fatherForecatStartTime, ref dataPreparationError);
                 // A child hot start is accepted only if it found exactly the father's start
-                // instant.
+                // instant; a child whose simulation was copied from the cold template cannot
+                // follow a hot father.
                 if (fatherHotStart != null && !fatherRun.ColdStart && fatherHotStart.Value != fatherRun.StartInstant)
                     dataPreparationError = "\n ERROR: Hotstart time miss match [Different Start Times]";
                 if (fatherHotStart != null && fatherRun.ColdStart)
                     dataPreparationError = "\n ERROR: Hotstart time miss match [Child Hot - Father Cold]";
+                if (fatherHotStart == null && !fatherRun.ColdStart && domainSimulationDic.ContainsKey(Domain))
+                    dataPreparationError = "\n ERROR: Hotstart time miss match [Child Cold - Father Hot]";
                 coldStart = fatherRun.ColdStart;
                 startTime = fatherRun.StartInstant;
                 endTime = fatherRun.EndInstant;

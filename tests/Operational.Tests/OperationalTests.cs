@@ -149,6 +149,20 @@ namespace Operational.Tests
                 Assert.Equal(new[] { "\n ERROR: MOHID project not found.", null }, new[] { run.DataPreparationError, run.ModelExecutionError });
                 Assert.Empty(root.RestartFiles);
             }
+
+            // A child with no restart file at the instant of its hot root would start cold in the root's window.
+            ModelDomain hotRoot = TemplateDomain("hot root of a cold child");
+            hotRoot.HindcastHours = 12;
+            foreach (string module in new[] { "Hydrodynamic", "InterfaceSedimentWater", "InterfaceWaterAir", "WaterProperties" })
+                hotRoot.AddRestartFile(new RestartFile(DateTime.Today.AddHours(-12), Path.Combine(DatabaseFixture.Temp(), module + ".fin"), module));
+            ModelDomain coldChild = TemplateDomain("cold child of a hot root");
+            coldChild.FatherDomain = Save(hotRoot);
+            Save(coldChild);
+
+            Run(hotRoot);
+
+            using (var scope = BDManagerBaseClass.Instance.NewISessionScope(false))
+                Assert.Equal("\n ERROR: Hotstart time miss match [Child Cold - Father Hot]", new OperationalDAL(scope).ModelDomain.GetByID(hotRoot.ID).ModelRuns.Single().DataPreparationError);
         }
 
         [Fact]
