@@ -585,7 +585,7 @@ namespace MOHID.Operational.Business.GFS
             var tempFile = Path.Combine(ConfigurationBase.ApplicationTempFolder,"Temp.bin");
 
             // An old Temp.bin is removed first. If the tool then fails, the open below throws and
-            // the grid is returned with zero values instead of stale data.
+            // the conversion fails instead of reading stale data.
             if (File.Exists(tempFile))
                 File.Delete(tempFile);
 
@@ -661,8 +661,7 @@ namespace MOHID.Operational.Business.GFS
                           }
 
                           // If the tool writes more than columns * rows floats, this throws. The
-                          // catch below then logs it and keeps the values read so far. Cells never
-                          // read stay 0.
+                          // catch below then logs it and passes it on, so the conversion fails.
                           values[cont] = val;
 
                           cont++;
@@ -677,6 +676,7 @@ namespace MOHID.Operational.Business.GFS
             catch (Exception ex)
             {
                 logger.Error("Error converting file "+gfsFile, ex);
+                throw;
             }
 
             //at this point we have an array of values from the file from the converter;

@@ -62,6 +62,11 @@ namespace Operational.Tests
                 HDFDataSet humidity = file.GetDataSetByParameter(new Parameter("relative humidity")).First();
                 Assert.Equal(0.8, file.GetGridData(humidity.FullDataSetPath, file.MappingElements[0]).Values[100, 100], 3);
             }
+
+            // A tool that writes no values fails the conversion instead of storing empty grids.
+            string failed = Path.Combine(DatabaseFixture.Temp(), "GFS_failed.hdf5");
+            Assert.Equal("Error while converting GFS file", GfsDownloadHandler.ConvertGfsFileToHDF(folder, failed, "/bin/true", false));
+            Assert.False(File.Exists(failed));
         }
     }
 }
