@@ -377,10 +377,10 @@ namespace CalviNor.CoastalRisk.UI
                 foreach(GeoLocationView geo in providerNonModelled.BusinessObjects)
                 {
                     // Shorelines are matched by name: a layer feature's LabelProperty against a
-                    // result's Name. Only true is assigned here, so features without a match keep
-                    // whatever IsSelected value they already had.
+                    // result's Name. IsSelected is assigned for every feature, so highlights from a
+                    // previous run are reset as well as new ones set.
                     geoSelected = geoList.Where(g => geo.LabelProperty == g.Name).FirstOrDefault();
-                    if (geoSelected != null) geo.IsSelected = true;
+                    geo.IsSelected = geoSelected != null;
                 }
 
                 progress.Report(new Tuple<int, string>(96, "Executing"));
@@ -390,7 +390,7 @@ namespace CalviNor.CoastalRisk.UI
                 foreach (GeoLocationView geo in providerModelled.BusinessObjects)
                 {
                     geoSelected = geoList.Where(g => geo.LabelProperty == g.Name).FirstOrDefault();
-                    if (geoSelected != null) geo.IsSelected = true;
+                    geo.IsSelected = geoSelected != null;
                 }
 
             }
