@@ -558,7 +558,7 @@ namespace CalviNor.CoastalRisk.UI
             if (this.selectedQueryGeoLocation != null)
             {
                 // A queried shoreline means the vessel layer holds the highlights, so the vessel
-                // flags are reset. A queried vessel resets the non-modelled shoreline layer only.
+                // flags are reset. A queried vessel resets both shoreline layers.
                 PresistableLayer layer = base.LayerManager.GetLayerByName(queryLayerNameVessel);
                 IProvider dataSource = (layer.Layer as BusinessObjectLayer<VesselRiskView>).DataSource;
                 BusinessObjectProvider<VesselRiskView> provider = dataSource as BusinessObjectProvider<VesselRiskView>;
@@ -573,6 +573,14 @@ namespace CalviNor.CoastalRisk.UI
                 PresistableLayer layer = base.LayerManager.GetLayerByName(queryLayerNameGeoLocationNonModelled);
                 IProvider dataSource = (layer.Layer as BusinessObjectLayer<GeoLocationView>).DataSource;
                 BusinessObjectProvider<GeoLocationView> provider = dataSource as BusinessObjectProvider<GeoLocationView>;
+
+                foreach (GeoLocationView geoLocation in provider.BusinessObjects)
+                {
+                    geoLocation.IsSelected = false;
+                }
+                layer = base.LayerManager.GetLayerByName(queryLayerNameGeoLocationModelled);
+                dataSource = (layer.Layer as BusinessObjectLayer<GeoLocationView>).DataSource;
+                provider = dataSource as BusinessObjectProvider<GeoLocationView>;
 
                 foreach (GeoLocationView geoLocation in provider.BusinessObjects)
                 {
