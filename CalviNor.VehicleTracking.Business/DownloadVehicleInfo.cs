@@ -528,6 +528,7 @@ namespace CalviNor.VehicleTracking.Business
                 return tempfilename;
             }
 
+            FileHandler.DeleteFileSafe(tempfilename);
             return string.Empty;
         }
 
@@ -542,6 +543,7 @@ namespace CalviNor.VehicleTracking.Business
             try
             {
                 extractZipEntries(kmzFile, extractPath);
+                FileHandler.DeleteFileSafe(kmzFile);
 
 
                 // The extracted doc.kml is renamed with a timestamp to the second. File.Move
@@ -590,6 +592,7 @@ namespace CalviNor.VehicleTracking.Business
                 {
                     logger.Error("Extract KMZ file: Fail! The file could not be copied.", copyEx);
                 }
+                FileHandler.DeleteFileSafe(kmzFile);
                
             }
             catch (Exception ex)

@@ -129,11 +129,19 @@ namespace CoastalRisk.Tests
                     Placemark("BLUE", "blue", -9.3, 38.3, "263200003") + Placemark("FAR CARGO", "green", -20, 38.4, "263200004") +
                     "<!--" + new string(' ', 30000) + "--></Document></kml>";
                 WriteKmz(Path.Combine(server.Folder, "ships.kmz"), kml);
+                File.WriteAllText(Path.Combine(server.Folder, "small.kmz"), "PK");
+                File.WriteAllText(Path.Combine(server.Folder, "broken.kmz"), new string('x', 30000));
+                var before = Directory.GetFiles(Path.GetTempPath(), "tmp*");
 
                 // The extracted file is named to the second and a second extraction within one fails, so an earlier test's
                 // extraction is left a second behind.
                 System.Threading.Thread.Sleep(1000);
                 string kmlFile = DownloadVehicleInfo.DownloadAndExtractVesselFileFromMarineTraffic(server.Url + "ships.kmz");
+                Assert.Equal("", DownloadVehicleInfo.DownloadAndExtractVesselFileFromMarineTraffic(server.Url + "small.kmz"));
+                Assert.Equal("", DownloadVehicleInfo.DownloadAndExtractVesselFileFromMarineTraffic(server.Url + "broken.kmz"));
+                // No downloaded archive is left in the temporary folder.
+                var served = Directory.GetFiles(server.Folder).Select(f => new FileInfo(f).Length).ToList();
+                Assert.DoesNotContain(Directory.GetFiles(Path.GetTempPath(), "tmp*").Except(before), f => File.Exists(f) && served.Contains(new FileInfo(f).Length));
                 var stamp = new DateTime(2021, 5, 2, 10, 0, 0);
                 DownloadVehicleInfo.UpdateVesselsPositionFromMarineTraffic(kmlFile, stamp);
                 DownloadVehicleInfo.UpdateVesselsPositionFromMarineTraffic(kmlFile, stamp.AddMinutes(5));
