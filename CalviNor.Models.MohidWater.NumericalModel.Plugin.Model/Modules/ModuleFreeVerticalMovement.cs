@@ -18,8 +18,8 @@ namespace CalviNor.Models.MohidWater.NumericalModel.Modules
 
 
         /// <summary>
-        /// Seeds a single "cohesive sediment" property; ReadFromFile appends after it rather than
-        /// replacing it.
+        /// Seeds a single "cohesive sediment" property; ReadFromFile replaces it with the file's
+        /// properties.
         /// </summary>
         public ModuleFreeVerticalMovement()
         {
@@ -48,6 +48,7 @@ namespace CalviNor.Models.MohidWater.NumericalModel.Modules
             {
                 using (EnterData data = new EnterData(fileName, System.IO.FileAccess.Read, true))
                 {
+                    FreeVerticalMovementProperties.Clear();
                     bool bi = false;
                     string si = "";
                     int ii = 0;

@@ -130,6 +130,14 @@ namespace Models.Tests
             Assert.Equal("", readModel.ReadFromFile(file));
             Assert.Equal(model.End, readModel.End);
             Assert.Equal(30, readModel.Dt);
+
+            var settling = new ModuleFreeVerticalMovement();
+            settling.FreeVerticalMovementProperties[0].WSValue = 0.0001;
+            file = Path.Combine(dir, "FreeVerticalMovement_1.dat");
+            Assert.Equal("", settling.WriteToFile(file));
+            var readSettling = new ModuleFreeVerticalMovement();
+            Assert.Equal("", readSettling.ReadFromFile(file));
+            Assert.Equal(0.0001, readSettling.FreeVerticalMovementProperties.Single().WSValue);
         }
 
         [Fact]
