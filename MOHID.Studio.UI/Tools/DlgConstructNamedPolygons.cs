@@ -220,8 +220,12 @@ namespace MOHID.Studio.UI.Tools
         {
             // Clears the provider and refills it from the polygons list, so removals, renames and
             // reshapes all reach the map through this one path. It assumes the edit layer is a
-            // VectorLayer backed by a NamedGeometryProvider.
-            NamedGeometryProvider ngp = (NamedGeometryProvider)((VectorLayer)geoTempLayer.Layer).DataSource;
+            // VectorLayer; an existing layer with another source is given a NamedGeometryProvider
+            // on the first change.
+            var vectorLayer = (VectorLayer)geoTempLayer.Layer;
+            NamedGeometryProvider ngp = vectorLayer.DataSource as NamedGeometryProvider;
+            if (ngp == null)
+                vectorLayer.DataSource = ngp = new NamedGeometryProvider(new NamedGeometryCollection()) { Filename = fileName };
             ngp.NamedGeometryCollection.NamedGeometries.Clear();
 
             foreach (NamedPolygon p in polygons)

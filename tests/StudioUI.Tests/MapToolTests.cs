@@ -83,7 +83,7 @@ namespace StudioUI.Tests
         }
 
         [Fact]
-        public void NamedPolygons_DigitisesAPolygonClickByClickAndLetsGoOfTheMapWhenClosed()
+        public void NamedPolygons_DigitisesAPolygonClickByClickAndLetsGoOfTheMapWhenClosed_AlsoOnAShapefileLayer()
         {
             using (var main = new GenericMainForm())
             {
@@ -104,6 +104,18 @@ namespace StudioUI.Tests
                 map.mapBox.ActiveTool = MapBox.Tools.ShowCoordinates;
                 ClickAt(map, 2, 2);
                 Assert.Single(Field<IList<NamedPolygon>>(tool, "polygons"));
+
+                var coast = new PresistableLayer(PresistableLayer.LayerTypes.ShapeFile, new VectorLayer("Coast", new ShapeFile(Shapefile.Write(Path.Combine(fixture.Folder, "Coast"), "Name", new[] { "coast" }, Shapefile.Box(0, 0, 2, 2)))));
+                layerManager.AddLayer(coast);
+                var onLayer = new DlgConstructNamedPolygons(coast);
+                GenericMapToolWindow.ShowToolWindow(onLayer, layerManager, map, main.dockPanelMain, null);
+                Application.DoEvents();
+                Toggle(Field<CheckBox>(onLayer, "kryptonCheckButtonSelectOnMap"));
+                ClickAt(map, 1, 1);
+                ClickAt(map, 5, 1);
+                ClickAt(map, 5, 4);
+                map.mapBox.FinishSketch();
+                Assert.Equal(6, ((NamedGeometryProvider)((VectorLayer)coast.Layer).DataSource).NamedGeometryCollection.NamedGeometries.Single().Geometry.Area, 3);
             }
         }
 
