@@ -600,6 +600,7 @@ namespace MOHID.Studio.Business
                     // Tidal
                     string tidalDat;
                     {
+                        name = "";
                         ed.GetData("TIDAL_FILE", ref name);
                         if (string.IsNullOrEmpty(name))
                         {

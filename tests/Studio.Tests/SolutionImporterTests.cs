@@ -66,17 +66,23 @@ namespace Studio.Tests
             File.WriteAllText(Path.Combine(old, "Bay", "data", "Model_1.dat"), "START : 2024 1 1 0 0 0");
             string tide = Path.Combine(old, "Bay", "Tide.dat");
             File.WriteAllText(tide, "WAVE : M2");
+            string dem = Path.Combine(old, "Estuary.dat");
+            File.WriteAllText(dem, "COLUMNS : 2");
             string project = Path.Combine(old, "Old.mgproj");
             File.WriteAllLines(project, new[] { "PROJECT_NAME : Old Bay", "<BeginSimulation>", "SIMULATION_NAME : Bay", "SIMULATION_ID : 1", "SIMULATION_DIR : Bay",
                 "TIDAL_FILE : " + tide, "SIMULATION_TYPE : 0", "FATHER_ID : 0", "<BeginRun>", "RUN_ID : 1", "RUN_NAME : First run", "FATHER_RUN_ID : 0",
-                "<BeginDescription>", "<EndDescription>" }.Concat(Module("MODEL", "Bay/data/Model_1.dat")).Concat(new[] { "<EndRun>", "<EndSimulation>" }));
+                "<BeginDescription>", "<EndDescription>" }.Concat(Module("MODEL", "Bay/data/Model_1.dat")).Concat(new[] { "<EndRun>", "<EndSimulation>" })
+                .Concat(new[] { "<BeginSimulation>", "SIMULATION_NAME : Estuary", "SIMULATION_ID : 2", "SIMULATION_DIR : Estuary", "BATHYMETRY : " + dem,
+                "SIMULATION_TYPE : 0", "FATHER_ID : 0", "<BeginRun>", "RUN_ID : 1", "RUN_NAME : First run", "FATHER_RUN_ID : 0" })
+                .Concat(Module("MODEL", "Bay/data/Model_1.dat")).Concat(new[] { "<EndRun>", "<EndSimulation>" }));
 
             string name;
             Assert.StartsWith("Import of Old Bay completed", SolutionHandler.ImportMohidGuiProject(project, Path.Combine(fixture.Folder, "FromOldWaterGui"), out name));
             using (var scope = BDManagerBaseClass.Instance.NewISessionScope())
             {
-                var simulation = new StudioDAL(scope).Solution.GetByName("Old Bay").Projects.Single().Simulations.Single();
-                Assert.Equal("WAVE : M2", File.ReadAllText(simulation.Modules.Single(m => m.ModuleName == "Tide").DataFileName));
+                var projects = new StudioDAL(scope).Solution.GetByName("Old Bay").Projects;
+                Assert.Equal("WAVE : M2", File.ReadAllText(projects.Single(p => p.Name == "Bay").Simulations.Single().Modules.Single(m => m.ModuleName == "Tide").DataFileName));
+                Assert.DoesNotContain(projects.Single(p => p.Name == "Estuary").Simulations.Single().Modules, m => m.ModuleName == "Tide");
             }
         }
     }
