@@ -152,6 +152,7 @@ namespace CalviNor.EnvironmentalMonitoring.Business
             try
             {
                 timeSeriesImportedFromXLSViewsList = ImportProfileValues(fileNameAndPath);
+                closeExcel(fileNameAndPath);
             }
             catch (Exception )
             {

@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using CalviNor.EnvironmentalMonitoring.Business;
 using CalviNor.EnvironmentalMonitoring.Domain;
 using Xunit;
@@ -26,6 +28,19 @@ namespace EnvMonitoring.Tests
             Assert.Equal(new[] { 4.2, 5.5 }, series.Select(v => v.ValueFiltered));
             Assert.Equal((1.5, 2.0), (profile.ValueFiltered, profile.DepthFilter));
             Assert.Equal((38.7, -9.1), (cruise.Latitude, cruise.Longitude));
+
+            // A workbook without the profile sheet fails, and the user's culture comes back.
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-PT");
+            try
+            {
+                Assert.Null(handler.LoadFromXLSProfileValues(Write(Row(8, 2014, 3, 7, 13, 0, 0, 4.2))));
+                Assert.Equal("pt-PT", Thread.CurrentThread.CurrentCulture.Name);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
