@@ -42,7 +42,10 @@ namespace CalviNor.Shared.Business
 
                         // Coordinates are sorted ascending before the grid is built, so the grid
                         // origin is the smallest longitude and latitude regardless of how the file
-                        // stores them.
+                        // stores them. An axis stored descending is then read into the grid from
+                        // its last row (latitude) or column (longitude) back.
+                        bool latitudesDescending = cLatitudes[0] > cLatitudes[cLatitudes.Count - 1];
+                        bool longitudesDescending = cLongitudes[0] > cLongitudes[cLongitudes.Count - 1];
                         cLongitudes = cLongitudes.OrderBy(x => x).ToList();
                         cLatitudes = cLatitudes.OrderBy(x => x).ToList();
 
@@ -59,13 +62,14 @@ namespace CalviNor.Shared.Business
                             firstGridData = new GridData3D(grid, 1);
 
                             // The iterator must be selected before GetNextValue is called. Values
-                            // come out in i-major, j-minor order, matching the nested loops.
+                            // come out in i-major, j-minor order, matching the nested loops, which
+                            // run an axis stored descending from its upper end.
                             netcdfReader.SelectArrayIterator(parameterAndFile.Key);
                             double missingValue = (double) netcdfReader.GetAttribute(parameterAndFile.Key, "_FillValue");
 
-                            for (int i = 0; i < firstGridData.Grid.IUB; i++)
+                            for (int i = latitudesDescending ? firstGridData.Grid.IUB - 1 : 0; i >= 0 && i < firstGridData.Grid.IUB; i += latitudesDescending ? -1 : 1)
                             {
-                                for (int j = 0; j < firstGridData.Grid.JUB; j++)
+                                for (int j = longitudesDescending ? firstGridData.Grid.JUB - 1 : 0; j >= 0 && j < firstGridData.Grid.JUB; j += longitudesDescending ? -1 : 1)
                                 {
                                     // The first file's first time step fills the land mask. Its
                                     // values are read through the same iterator that the parameter
@@ -200,9 +204,9 @@ namespace CalviNor.Shared.Business
                                         if (cts.IsCancellationRequested)
                                             return;
 
-                                        for (int i = 0; i < gridData.Grid.IUB; i++)
+                                        for (int i = latitudesDescending ? gridData.Grid.IUB - 1 : 0; i >= 0 && i < gridData.Grid.IUB; i += latitudesDescending ? -1 : 1)
                                         {
-                                            for (int j = 0; j < gridData.Grid.JUB; j++)
+                                            for (int j = longitudesDescending ? gridData.Grid.JUB - 1 : 0; j >= 0 && j < gridData.Grid.JUB; j += longitudesDescending ? -1 : 1)
                                             {
                                                 gridData.Values[i, j] = netcdfReader.GetNextValue();
 
@@ -234,9 +238,9 @@ namespace CalviNor.Shared.Business
                                         if (cts.IsCancellationRequested)
                                             return;
 
-                                        for (int i = 0; i < gridData.Grid.IUB; i++)
+                                        for (int i = latitudesDescending ? gridData.Grid.IUB - 1 : 0; i >= 0 && i < gridData.Grid.IUB; i += latitudesDescending ? -1 : 1)
                                         {
-                                            for (int j = 0; j < gridData.Grid.JUB; j++)
+                                            for (int j = longitudesDescending ? gridData.Grid.JUB - 1 : 0; j >= 0 && j < gridData.Grid.JUB; j += longitudesDescending ? -1 : 1)
                                             {
                                                 gridData.Values[i, j, 0] = netcdfReader.GetNextValue();
 

@@ -192,6 +192,17 @@ namespace Shared.Tests
                 Assert.Equal(new[] { true, true, true, true, true, false }, second.Mapping.Cast<bool>());
                 Assert.Equal(new Coordinate(-7, 41), hdf.Grid.GetCenter(1, 2));
             }
+
+            // The same field stored north to south and east to west lands on the same cells.
+            nc = WriteNetCdf(new Dictionary<string, int> { { "time_counter", 2 }, { "latitude", 2 }, { "longitude", 3 } },
+                Tuple.Create("time_counter", new[] { "time_counter" }, new[] { 0.0, 6 }, (IDictionary<string, object>)new Dictionary<string, object> { { "units", "hours since 2020-01-01 00:00:00" } }),
+                Tuple.Create("latitude", new[] { "latitude" }, new[] { 41.0, 40 }, (IDictionary<string, object>)none),
+                Tuple.Create("longitude", new[] { "longitude" }, new[] { -7.0, -8, -9 }, (IDictionary<string, object>)none),
+                Tuple.Create("ssh", new[] { "time_counter", "latitude", "longitude" }, new[] { -999.0, 4, 3, 2, 1, 0, -999, 14, 13, 12, 11, 10 },
+                    (IDictionary<string, object>)new Dictionary<string, object> { { "add_offset", 1.0 }, { "scale_factor", 0.5 }, { "units", "m" }, { "_FillValue", -999.0 } }));
+            HDFFileHandler.ConvertMyOceanToHDF5(new Dictionary<string, string> { { "ssh", nc } }, output = FileTests.Temp(".hdf5"), progress, CancellationToken.None, ref error);
+            using (var hdf = HDFFileHandler.LoadGridBasedHDFFile(output, "/Results", true))
+                Assert.Equal(new[] { 6, 6.5, 7, 7.5, 8, -9.9e15 }, hdf.GetGridData(hdf.HDFDataSets.Last().FullDataSetPath, "WaterPoints3D").Values.Cast<double>());
         }
     }
 }
