@@ -570,21 +570,16 @@ namespace CalviNor.CoastalRisk.UI
             }else if (this.selectedQueryVessel != null)
             {
                 this.selectedQueryVessel = null;
-                PresistableLayer layer = base.LayerManager.GetLayerByName(queryLayerNameGeoLocationNonModelled);
-                IProvider dataSource = (layer.Layer as BusinessObjectLayer<GeoLocationView>).DataSource;
-                BusinessObjectProvider<GeoLocationView> provider = dataSource as BusinessObjectProvider<GeoLocationView>;
-
-                foreach (GeoLocationView geoLocation in provider.BusinessObjects)
+                foreach (string layerName in new[] { queryLayerNameGeoLocationNonModelled, queryLayerNameGeoLocationModelled })
                 {
-                    geoLocation.IsSelected = false;
-                }
-                layer = base.LayerManager.GetLayerByName(queryLayerNameGeoLocationModelled);
-                dataSource = (layer.Layer as BusinessObjectLayer<GeoLocationView>).DataSource;
-                provider = dataSource as BusinessObjectProvider<GeoLocationView>;
+                    PresistableLayer layer = base.LayerManager.GetLayerByName(layerName);
+                    IProvider dataSource = (layer.Layer as BusinessObjectLayer<GeoLocationView>).DataSource;
+                    BusinessObjectProvider<GeoLocationView> provider = dataSource as BusinessObjectProvider<GeoLocationView>;
 
-                foreach (GeoLocationView geoLocation in provider.BusinessObjects)
-                {
-                    geoLocation.IsSelected = false;
+                    foreach (GeoLocationView geoLocation in provider.BusinessObjects)
+                    {
+                        geoLocation.IsSelected = false;
+                    }
                 }
             }
             // The map is redrawn so that the reset flags take effect immediately.

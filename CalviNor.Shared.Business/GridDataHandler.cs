@@ -562,7 +562,8 @@ namespace CalviNor.Shared.Business
                         // neighbour, whatever the exit heights.
                         if (depressionID.Values[gdp.I + i, gdp.J + j] > 0 && depressionID.Values[gdp.I + i, gdp.J + j] != dep.Key)
                         {
-                            var otherDepressionToConnect = depressions[Convert.ToInt32(depressionID.Values[gdp.I + i, gdp.J + j])];
+                            int otherDepressionKey = Convert.ToInt32(depressionID.Values[gdp.I + i, gdp.J + j]);
+                            var otherDepressionToConnect = depressions[otherDepressionKey];
                             foreach (var gdpffd in otherDepressionToConnect.GetDepressionPoints())
                             {
                                 dep.Value.AddDepressionPoint(gdpffd);
@@ -570,7 +571,7 @@ namespace CalviNor.Shared.Business
                             }
                             // The entry is removed by the dictionary key it was found under, not
                             // by the DTMDepression's own ID, which numbers every depression made.
-                            depressions.Remove(depressions.First(d => d.Value == otherDepressionToConnect).Key);
+                            depressions.Remove(otherDepressionKey);
                             return true;
                         }
                     }

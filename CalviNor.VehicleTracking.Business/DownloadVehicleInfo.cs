@@ -543,7 +543,6 @@ namespace CalviNor.VehicleTracking.Business
             try
             {
                 extractZipEntries(kmzFile, extractPath);
-                FileHandler.DeleteFileSafe(kmzFile);
 
 
                 // The extracted doc.kml is renamed with a timestamp to the second. File.Move
@@ -592,7 +591,6 @@ namespace CalviNor.VehicleTracking.Business
                 {
                     logger.Error("Extract KMZ file: Fail! The file could not be copied.", copyEx);
                 }
-                FileHandler.DeleteFileSafe(kmzFile);
                
             }
             catch (Exception ex)
@@ -615,7 +613,10 @@ namespace CalviNor.VehicleTracking.Business
                     }
 
                 }
-                //finally delete the invalid file in order to make a new download attempt!
+            }
+            finally
+            {
+                //finally delete the downloaded file, extracted or invalid, in order to make a new download attempt!
                 FileHandler.DeleteFileSafe(kmzFile);
             }
 

@@ -26,6 +26,17 @@ namespace Operational.Tests
             control.DataBindings[0].WriteValue();
         }
 
+        /// <summary>The domain dialog opened from its tool, for a Mohid Water domain of the project, with the name typed.</summary>
+        static Form OpenMohidWaterDomain(ToolHost host, Project project, string name)
+        {
+            host.LoadTools();
+            Form domain = Forms.Open(host.Tools.OfType<ModelDomainLocalAddTool>().Single(), host);
+            ((ComboBox)domain.Controls.Find("kryptonComboBoxModelType", true).Single()).SelectedItem = ModelDomain.ModelTypes.MohidWater;
+            ((ComboBox)domain.Controls.Find("kryptonComboBoxProject", true).Single()).SelectedItem = project;
+            Type(domain, "modelDomainNameTextBox", name);
+            return domain;
+        }
+
         [Fact]
         public void ToolsSaveALocalDomainAndATimeSeriesFolderAsThePluginReadsThem()
         {
@@ -111,11 +122,7 @@ namespace Operational.Tests
             Project project = SaveTemplateProject("tool project");
             using (var host = new ToolHost())
             {
-                host.LoadTools();
-                Form domain = Forms.Open(host.Tools.OfType<ModelDomainLocalAddTool>().Single(), host);
-                ((ComboBox)domain.Controls.Find("kryptonComboBoxModelType", true).Single()).SelectedItem = ModelDomain.ModelTypes.MohidWater;
-                ((ComboBox)domain.Controls.Find("kryptonComboBoxProject", true).Single()).SelectedItem = project;
-                Type(domain, "modelDomainNameTextBox", "tool mohid domain");
+                Form domain = OpenMohidWaterDomain(host, project, "tool mohid domain");
                 ((CheckBox)domain.Controls.Find("cleanUpkryptonCheckBox", true).Single()).Checked = true;
                 Type(domain, "storageTextBox", storage);
                 ((CheckBox)domain.Controls.Find("enableSchedulingKryptonCheckBox", true).Single()).Checked = true;
@@ -274,11 +281,7 @@ namespace Operational.Tests
                 scope.Save(project);
             using (var host = new ToolHost())
             {
-                host.LoadTools();
-                Form domain = Forms.Open(host.Tools.OfType<ModelDomainLocalAddTool>().Single(), host);
-                ((ComboBox)domain.Controls.Find("kryptonComboBoxModelType", true).Single()).SelectedItem = ModelDomain.ModelTypes.MohidWater;
-                ((ComboBox)domain.Controls.Find("kryptonComboBoxProject", true).Single()).SelectedItem = project;
-                Type(domain, "modelDomainNameTextBox", "refused bc domain");
+                Form domain = OpenMohidWaterDomain(host, project, "refused bc domain");
                 Assert.False(AddConditionToNewDomain(domain));
                 domain.Close();
             }
@@ -303,11 +306,7 @@ namespace Operational.Tests
             }
             using (var host = new ToolHost())
             {
-                host.LoadTools();
-                Form domain = Forms.Open(host.Tools.OfType<ModelDomainLocalAddTool>().Single(), host);
-                ((ComboBox)domain.Controls.Find("kryptonComboBoxModelType", true).Single()).SelectedItem = ModelDomain.ModelTypes.MohidWater;
-                ((ComboBox)domain.Controls.Find("kryptonComboBoxProject", true).Single()).SelectedItem = childProject;
-                Type(domain, "modelDomainNameTextBox", "child domain");
+                Form domain = OpenMohidWaterDomain(host, childProject, "child domain");
                 ((CheckBox)domain.Controls.Find("kryptonCheckBoxParentDomain", true).Single()).Checked = true;
                 ((ComboBox)domain.Controls.Find("modelDomainKryptonComboBox", true).Single()).SelectedItem = parent;
                 Assert.True(AddConditionToNewDomain(domain));
